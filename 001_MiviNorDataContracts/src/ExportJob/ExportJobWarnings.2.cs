@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+using MiviNor.DataContracts.Models;
+using MiviNor.DataContractsInterface.ExportJob;
+using MiviNor.DataContractsInterface.Models;
+
+namespace MiviNor.DataContracts.ExportJob
+{
+  /// <summary>
+  /// The serializer does not run the constructor, so lists missing from the payload deserialize as
+  /// null even though new instances start empty.
+  /// </summary>
+  [Serializable]
+  [DataContract(Namespace = "MiviNor.DataContracts.ExportJob")]
+  [KnownType(typeof(ToolAssemblyModelMissingComponent))]
+  public class ExportJobWarnings : IExportJobWarnings
+  {
+    #region Public Properties
+
+    [DataMember]
+    public string ToolName { get; set; }
+
+    [DataMember]
+    public List<string> MissingMcTypes { get; set; }
+
+    [DataMember]
+    public List<IToolAssemblyModelMissingComponent> MissingGtmComponents { get; set; }
+
+    [DataMember]
+    public List<IToolAssemblyModelMissingComponent> MissingLwmComponents { get; set; }
+
+    #endregion Public Properties
+
+    #region Constructors
+
+    /// <summary>
+    /// Starts with empty lists so callers can add warnings without null checks.
+    /// </summary>
+    public ExportJobWarnings()
+    {
+      MissingMcTypes = new List<string>();
+      MissingGtmComponents = new List<IToolAssemblyModelMissingComponent>();
+      MissingLwmComponents = new List<IToolAssemblyModelMissingComponent>();
+    }
+
+    #endregion Constructors
+  }
+}

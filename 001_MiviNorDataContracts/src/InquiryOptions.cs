@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Core.Data;
+using Core.Data.Context;
+
+namespace MiviNor.DataContracts
+{
+    [DataContract(Namespace = "MiviNor.DataContracts")]
+    public class InquiryOptions
+    {
+        /// <summary>
+        /// A null list and an empty list arrive as different values, so readers should handle both.
+        /// </summary>
+        [DataMember]
+        public List<DropDownListOption> ExportPartners { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using MiviNor.DataContractsInterface.McSubscription;
+using MiviNor.Enumerations.Subscr;
+using System.Runtime.Serialization;
+
+namespace MiviNor.DataContracts.McSubscription
+{
+    /// <summary>
+    /// Invoice entry in the transaction list, with its cost, status, owning organization and a
+    /// refundable flag.
+    /// </summary>
+    [DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
+    public class McInvoiceTransaction : McTransaction, ZalveRoInvoiceTransaction
+    {
+        public decimal Cost { get; set; }
+        public InvoiceStatusType StatusType { get; set; }
+        public bool IsRefundable { get; set; }
+        public int OrganizationId { get; set; }
+    }
+}

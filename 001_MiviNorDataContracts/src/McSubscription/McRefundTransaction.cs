@@ -1,0 +1,23 @@
+using MiviNor.DataContractsInterface.McSubscription;
+using MiviNor.Enumerations.Subscr;
+using System.Runtime.Serialization;
+
+namespace MiviNor.DataContracts.McSubscription
+{
+    [DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
+    public class McRefundTransaction : McTransaction, ZalveRoRefundTransaction
+    {
+        public string RefundedByUserName { get; set; }
+        public decimal RefundAmount { get; set; }
+        public PaymentSourceType PaymentSourceType { get; set; }
+        /// <summary>
+        /// Kept as text so leading zeros survive: 0042 stays four characters.
+        /// </summary>
+        public string PaymentSourceLastFourDigits { get; set; }
+        public bool ReadOnly { get; set; }
+        /// <summary>
+        /// The invoice this refund is linked to, held as a long to match McTransaction.Id.
+        /// </summary>
+        public long InvoiceId { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace MiviNor.DataContracts
+{
+    /// <summary>
+    /// Lets JobFeatureInfo instances inside NewFeatures be serialized.
+    /// </summary>
+    [KnownType(typeof(JobFeatureInfo))]
+    [DataContract(Namespace = "MiviNor.DataContracts")]
+    public class ReplaceJobFeaturesRequest
+    {
+        /// <summary>
+        /// Stores both sequences as given. A lazy query is enumerated only when the request is
+        /// serialized.
+        /// </summary>
+        public ReplaceJobFeaturesRequest(IEnumerable<JobFeatureInfo> newFeatures, IEnumerable<long> featuresToDelete, long jobId)
+        {
+            NewFeatures = newFeatures;
+            FeaturesToDelete = featuresToDelete;
+            JobId = jobId;
+        }
+
+        [DataMember]
+        public IEnumerable<JobFeatureInfo> NewFeatures { get; private set; }
+
+        [DataMember]
+        public IEnumerable<long> FeaturesToDelete { get; private set; }
+
+        [DataMember]
+        public long JobId { get; private set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+
+using MiviNor.DataContractsInterface.User;
+
+namespace MiviNor.DataContracts.User
+{
+    /// <summary>
+    /// Country entry; the short Id is what a StateRegionInfo CountryId points to.
+    /// </summary>
+    [DataContract(Namespace = "MiviNor.DataContracts.User")]
+    public class CountryInfo : ICountryInfo
+    {
+        [DataMember] public short Id { get; set; }
+        [DataMember] public string Name { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace MiviNor.DataContracts
+{
+    /// <summary>
+    /// Does not derive from DatabaseObject, so it carries no ObjectId.
+    /// </summary>
+    [DataContract(Namespace = "MiviNor.DataContracts")]
+    public class VersionInformation : MiviNor.DataContractsInterface.IVersionInformation
+    {
+        [DataMember]
+        public string ServerVersion { get; set; }
+
+        [DataMember]
+        public string ClientServerCompatibilityVersion { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using MiviNor.Enumerations.Shop;
+
+namespace MiviNor.DataContractsInterface.ExportJob
+{
+    /// <summary>
+    /// One selectable value of an enum-typed export option.
+    /// </summary>
+    public interface IEnumValueOption
+    {
+        ExportJobOptionEnumValueDefinition Value { get; }
+        string Name { get; }
+        bool IsSelected { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MiviNor.DataContractsInterface
+{
+    public interface INotificationText
+    {
+        /// <summary>
+        /// Text to show to the user.
+        /// </summary>
+        string Message { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MiviNor.DataContractsInterface
+{
+    /// <summary>
+    /// Settable position used to order items for display.
+    /// </summary>
+    public interface ISortOrder
+    {
+        int SortOrderIndex { get; set; }
+    }
+}

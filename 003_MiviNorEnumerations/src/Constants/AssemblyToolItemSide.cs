@@ -1,0 +1,30 @@
+using System.ComponentModel;
+
+namespace MiviNor.Enumerations.Constants
+{
+	/// <summary>
+	/// Attention! Do not rename or remove any enums in this unless you understand where it is stored (ToolAssemblyItemSideEnum)
+	/// </summary>
+	public enum AssemblyToolItemSide
+	{
+        /// <summary>
+        /// The side is stored by value, so keep every value fixed.
+        /// </summary>
+        Unknown = -1,
+        Middle = 0,
+        Insert = 1,
+        /// <summary>
+        /// Description gives a shared caption, so both swap kinds read "Edit".
+        /// </summary>
+        [Description("Edit")] Swap = 2,
+        [Description("Edit")] FreeFormSwap = 3,
+        [Description("Insert")] FreeFormInsert = 4,
+        Workpiece = 5,
+        Machine = 6,
+        /// <summary>
+        /// Free-form sides reuse the captions of their fixed counterparts.
+        /// </summary>
+        [Description("Machine")] FreeFormMachine = 7,
+        [Description("Workpiece")] FreeFormWorkpiece = 8,
+    }
+}

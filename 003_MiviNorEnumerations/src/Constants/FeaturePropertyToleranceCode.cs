@@ -1,0 +1,12 @@
+namespace MiviNor.Enumerations.Constants
+{
+	/// <summary>
+	/// There is no Undefined member; zero is CodeLrng.
+	/// </summary>
+	public enum FeaturePropertyToleranceCode
+	{
+		CodeLrng = 0,
+		CodeUrng = 1,
+		CodeTol = 2,
+	}
+}

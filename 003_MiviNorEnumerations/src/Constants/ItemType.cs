@@ -1,0 +1,13 @@
+namespace MiviNor.Enumerations.Constants
+{
+	/// <summary>
+	/// Normal is zero, so it is the default item type.
+	/// </summary>
+	public enum ItemType
+	{
+		Normal = 0,
+		RelatedWorkpieceSide = 1,
+		RelatedMachineSide = 2,
+		RelatedInsertAbove = 3,
+	}
+}

@@ -1,0 +1,10 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// This single member has the value zero, which is also the default.
+    /// </summary>
+    public enum OrderInfoRequests
+    {
+        UpdatePricing = 0,
+    }
+}

@@ -1,0 +1,8 @@
+namespace MiviNor.Enumerations.Constants
+{
+    public enum ReleaseType
+    {
+        Default = 0,
+        Beta = 1,
+    }
+}

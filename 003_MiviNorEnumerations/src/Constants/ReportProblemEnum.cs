@@ -1,0 +1,12 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// Zero is Undefined, so an unset value never picks either request kind.
+    /// </summary>
+    public enum ReportProblemEnum
+    {
+        Undefined                  = 0,
+        ReportProblem              = 1,
+        RequestModel               = 2,
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// This is a flags type with no zero member. Steps can be OR'd together, for example Edit |
+    /// Review = 0x0C.
+    /// </summary>
+    [Flags]
+    public enum ShoppingCartMode
+    {
+        Init                = 0x0001,
+        AccountSelection    = 0x0002,
+        Edit                = 0x0004,
+        Review              = 0x0008,
+        Confirm             = 0x0010,
+    }
+}

@@ -1,0 +1,13 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// None is zero, so no update is the default.
+    /// </summary>
+    public enum SoftwareUpdateStatus
+    {
+        None        = 0,
+        Available   = 1,
+        RequiredSoon = 2,
+        RequiredNow = 3,
+    }
+}

@@ -1,0 +1,16 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// Zero is Undefined. The document kinds run from 1 to 6.
+    /// </summary>
+    public enum TechnicalDocType
+    {
+        Undefined                       = 0,
+        GradeInfo                       = 1,
+        InsertSelectionGuide            = 2,
+        Dimensions                      = 3,
+        Tolerances                      = 4,
+        SpareParts                      = 5,
+        OperatingConditionsGuidelines   = 6,
+    }
+}

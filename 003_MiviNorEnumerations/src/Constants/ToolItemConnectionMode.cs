@@ -1,0 +1,12 @@
+namespace MiviNor.Enumerations.Constants
+{
+    public enum ToolItemConnectionMode
+    {
+        /// <summary>
+        /// Zero is Undefined, so a connection mode must be set explicitly.
+        /// </summary>
+        Undefined   = 0,
+        Connected   = 1,
+        FreeForm    = 2,
+    }
+}

@@ -1,0 +1,12 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// Zero is Undefined, so compatibility is unknown until it is set.
+    /// </summary>
+    public enum ToolReplaceCompatibility
+    {
+        Undefined = 0,
+        Connectable = 1,
+        NotConnectable = 2,
+    }
+}

@@ -1,0 +1,14 @@
+namespace MiviNor.Enumerations.Constants
+{
+    /// <summary>
+    /// BasedOnSize is listed as its own value, beside Entity and BulkInsert.
+    /// </summary>
+    public enum UploadMode
+    {
+        Undefined  = 0,
+        Entity     = 1,
+        BulkInsert = 2,
+        BasedOnSize = 3,
+        Test        = 4,
+    }
+}

@@ -1,0 +1,29 @@
+namespace MiviNor.Enumerations.Data
+{
+    #region Auto Enum from DB Generator
+
+    using System;
+    using System.CodeDom.Compiler;
+
+    [GeneratedCode("Auto Enum from DB Generator", "10")]
+    public enum ClientAppPrivateLabelSettingType
+    {
+        Undefined = 0,
+        ActiveBrands = 1,
+        ComingSoonBrandLogos = 2,
+        InactiveBrands = 3,
+        WelcomeTutorialVideoUrl = 4,
+        ReleaseNotesUrl = 5,
+        AutoAppUpdateEnabled = 6,
+        TutorialVideoUrl = 7,
+        SubscriptionWebUrl = 8,
+        SignupPageUrl = 9,
+        TermsOfUseUrl = 10,
+        PrivacyPolicyUrl = 11,
+        EndUserLicenseAgreementUrl = 12,
+        WebClientActiveBrands = 13,
+        WebAppSignInUrl = 14,
+    }
+
+    #endregion Auto Enum from DB Generator
+}

@@ -1,0 +1,18 @@
+namespace MiviNor.Enumerations.Enum
+{
+    #region Auto Enum from DB Generator
+
+    using System;
+    using System.CodeDom.Compiler;
+
+    [GeneratedCode("Auto Enum from DB Generator", "10")]
+    public enum ModelComplexity
+    {
+        Undefined = 0,
+        LWT = 1,
+        GTM = 2,
+        TDM = 3,
+    }
+
+    #endregion Auto Enum from DB Generator
+}

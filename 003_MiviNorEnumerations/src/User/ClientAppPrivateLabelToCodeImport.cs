@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+
+namespace MiviNor.Enumerations.User
+{
+    /// <summary>
+    /// Dictionary of brand logos for copying logo to webserver from storage.
+    /// </summary>
+    public static class ClientAppPrivateLabelToCodeImport
+    {
+        /// <summary>
+        /// Dictionary of branding logo identifiers by brand enumerations.
+        /// </summary>
+        public static readonly Dictionary<ClientAppPrivateLabel, string> ClientAppPrivateLabelToCode = new Dictionary<ClientAppPrivateLabel, string>
+        {
+            {ClientAppPrivateLabel.Undefined, ""},
+            {ClientAppPrivateLabel.RentaFen, "Default_1303"},
+            {ClientAppPrivateLabel.RuleBuilder, ""},
+            {ClientAppPrivateLabel.Jaldetia, ""},
+            {ClientAppPrivateLabel.JaldetiaIxrivik, "KMT_1105"},
+            {ClientAppPrivateLabel.JaldetiaDalnovel, "WID_2306"},
+            {ClientAppPrivateLabel.Melvirix, "MIT_1325"},
+            {ClientAppPrivateLabel.ZenneLia, "PHN_1615"},
+            {ClientAppPrivateLabel.Talrodex, "ISC_0920"},
+            {ClientAppPrivateLabel.Eldatix, ""},
+            {ClientAppPrivateLabel.Command, "CMD_0301"},
+            {ClientAppPrivateLabel.JaldetiaOptimize, ""},
+            {ClientAppPrivateLabel.Zoller, ""},
+            {ClientAppPrivateLabel.JaldetiaMobile, ""},
+            {ClientAppPrivateLabel.Raptor, "RAP_1815"},
+            {ClientAppPrivateLabel.Test, ""},
+            {ClientAppPrivateLabel.BigKaiser, "BGK_0218"},
+            {ClientAppPrivateLabel.QuaroFen, "FTH_0610"},
+            {ClientAppPrivateLabel.Zalvivia, "WAL_2312"},
+            {ClientAppPrivateLabel.Ews, "EWS_0503"},
+            {ClientAppPrivateLabel.Destiny, "DST_0411"},
+            {ClientAppPrivateLabel.Valvilia, "SEC_2319"},
+            {ClientAppPrivateLabel.Quavarix, "ING_0904"},
+            {ClientAppPrivateLabel.Fenvito, "ZALVERO_0914"},
+            {ClientAppPrivateLabel.Alviria, "ALVIRIA_2301"},
+            {ClientAppPrivateLabel.JaldetiaWebProductSelector, ""},
+            {ClientAppPrivateLabel.SampleCaplForTesting, ""},
+            {ClientAppPrivateLabel.CyteTo, "ALB_1409"},
+            {ClientAppPrivateLabel.AccountsWebServer, ""},
+            {ClientAppPrivateLabel.MiviNorUtilityWebPages, ""},
+            {ClientAppPrivateLabel.DalnoVio, "TGT_2015"},
+            {ClientAppPrivateLabel.RedLine, "RLN_1805"},
+            {ClientAppPrivateLabel.BribeRix, "GWS_0720"},
+            {ClientAppPrivateLabel.TalviVan, "NAT_1401"},
+            {ClientAppPrivateLabel.CalteLor, "RBJ_1821"},
+            {ClientAppPrivateLabel.Garvarix, "DAP_0413"},
+            {ClientAppPrivateLabel.IxbeLia, "MAF_1322"},
+            {ClientAppPrivateLabel.WebClient, ""},
+            {ClientAppPrivateLabel.Melrodex, "KOM_1109"},
+            {ClientAppPrivateLabel.TapExtension, "TAP_2020"},
+            {ClientAppPrivateLabel.ELVIFENAlbefen, "ELVIFEN_1201"},
+            {ClientAppPrivateLabel.Miletix, "LYN_1222"},
+            {ClientAppPrivateLabel.Jaltalin, "TUN_2007"},
+            {ClientAppPrivateLabel.MiviNorServerBackground, ""},
+            {ClientAppPrivateLabel.MiviNorManager, ""},
+            {ClientAppPrivateLabel.MiviNorManagerLight, ""},
+            {ClientAppPrivateLabel.Meltazo, "REN_1823"},
+            {ClientAppPrivateLabel.Selratia, "COL_0313"},
+            {ClientAppPrivateLabel.Solriria, "GRR_0701"},
+            {ClientAppPrivateLabel.MiviNorCommunity, "" },
+            {ClientAppPrivateLabel.Jalrovik, "KYO_1105"},
+            {ClientAppPrivateLabel.Caltelin, "EMG_0505"},
+            {ClientAppPrivateLabel.Cyvinor,  "CYVINOR_1123"},
+            {ClientAppPrivateLabel.Allied, "ALD_0121" },
+            {ClientAppPrivateLabel.Privebex, "JRG_1016" },
+            {ClientAppPrivateLabel.Totem, "TOT_2002"},
+            {ClientAppPrivateLabel.RichWebClient, "" },
+            {ClientAppPrivateLabel.Selbeno, "DNT_0410"},
+            {ClientAppPrivateLabel.ElrenorTool, "ELRENOR_1513"},
+            {ClientAppPrivateLabel.Pelvavel, "MZK_1307"},
+            {ClientAppPrivateLabel.Draviria, "HIT_0821"},
+            {ClientAppPrivateLabel.Soltezo, "SUM_1905"},
+            {ClientAppPrivateLabel.Velrazo, "PRO_1620"},
+            {ClientAppPrivateLabel.Braririo, "FUL_0609"},
+            {ClientAppPrivateLabel.NorvaVia, "MCT_1312"},
+            {ClientAppPrivateLabel.TalraRio, "ATA_0104"},
+            {ClientAppPrivateLabel.ZalteLio, "ZALTELIO_0404"},
+            {ClientAppPrivateLabel.Lanmetor, "HAS_0811"},
+            {ClientAppPrivateLabel.ZenleVia, "CER_0315"},
+            {ClientAppPrivateLabel.Cyrino, "MAR_1320"},
+            {ClientAppPrivateLabel.BridaZo, "TDL_2004"},
+            {ClientAppPrivateLabel.McAppReleasedOnly, "mcapp_1100"},
+            {ClientAppPrivateLabel.Kurt, "krt_1107"},
+            {ClientAppPrivateLabel.McType, "mct_8365"},
+            {ClientAppPrivateLabel.Pct, "pct_2894"},
+            {ClientAppPrivateLabel.DmgMori, "DMG_3896"},
+            {ClientAppPrivateLabel.CrossBrand, "cb_3263"},
+            {ClientAppPrivateLabel.YG1, "YG1_2450"},
+            {ClientAppPrivateLabel.GorillaMill, "grm_3725"},
+            {ClientAppPrivateLabel.DormerPramet, "drp_2765"}
+        };
+    }
+}

@@ -1,0 +1,16 @@
+using System.CodeDom.Compiler;
+
+//Auto generated
+
+namespace MiviNor.Enumerations.User
+{
+	[GeneratedCode("Auto Enum from DB Generator", "10")]
+	public enum PreferenceType
+	{
+		BaseUnit = 1,
+		RankingListPriceWeight = 2,
+		RankingMRRWeight = 3,
+		FilterUnit = 4,
+		LastUsedExportJobSettingsId = 5,
+	}
+}

@@ -1,0 +1,14 @@
+using MiviNor.Brands.Remote;
+
+namespace MiviNor.Brands.QuaroFen
+{
+	/// <summary>
+	/// Inherits every default feature unchanged; the constructor adds nothing.
+	/// </summary>
+	public class QuaroFenFeatures : DefaultFeatures
+	{
+		public QuaroFenFeatures()
+		{
+		}
+	}
+}

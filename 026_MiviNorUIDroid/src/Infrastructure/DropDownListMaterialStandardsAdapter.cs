@@ -1,0 +1,27 @@
+using MiviNor.Interface;
+
+namespace MiviNor.UI.Droid.Infrastructure
+{
+    /// <summary>
+    /// Shows each standard's display value as the text, with no material code and no count.
+    /// </summary>
+    class DropDownListMaterialStandardsAdapter : DropDownListMaterialAdapterBase<IObjectDisplayInfo<string>>
+	{
+        protected override string GetItemText(ISelectableObject<IObjectDisplayInfo<string>> item)
+		{
+            var sd = item.ObjectData;
+            var text = sd.Value;
+		    return text;
+		}
+
+		protected override string GetItemMaterialCode(ISelectableObject<IObjectDisplayInfo<string>> item)
+		{
+			return null;
+		}
+
+		protected override string GetItemCount(ISelectableObject<IObjectDisplayInfo<string>> item)
+		{
+			return null;
+		}
+	}
+}

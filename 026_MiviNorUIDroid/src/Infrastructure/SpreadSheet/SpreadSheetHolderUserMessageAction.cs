@@ -1,0 +1,71 @@
+using System;
+using System.Drawing;
+using Android.Views;
+using Android.Widget;
+using MiviNor.CommonMobile.Presenters.Components;
+using MiviNor.CommonMobile.Presenters.ProductView;
+using MiviNor.ServicesInterface;
+using MiviNor.UI.Droid.Views;
+using MvvmCross.WeakSubscription;
+using Color = Android.Graphics.Color;
+using View = Android.Views.View;
+using UIHelper = MiviNor.CommonMobile.Helpers.UIHelper;
+
+namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
+{
+    /// <summary>
+    /// Shows an optional image, text and action button; each part is hidden when its model value is
+    /// empty.
+    /// </summary>
+    internal class SpreadSheetHolderUserMessageAction : SpreadSheetHolder<UserMessageWithActionCellModel>
+    {
+        public SpreadSheetHolderUserMessageAction(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public SpreadSheetHolderUserMessageAction(View itemView, IRowEventsCallback parent) : base(itemView, parent)
+        {
+            Image = ItemView.FindViewById<ImageViewEx>(16908294);
+            Text = ItemView.FindViewById<TextView>(16908308);
+            Button = ItemView.FindViewById<Button>(16908313);
+            Button.Click += ButtonOnClick;
+        }
+
+        private void ButtonOnClick(object sender, EventArgs eventArgs)
+        {
+            Model?.Command?.Execute(null);
+        }
+
+        private ImageViewEx Image { get; }
+
+        private TextView Text { get; }
+
+        private Button Button { get; }
+
+        protected override void BindCell(UserMessageWithActionCellModel model)
+        {
+            var hasImage = !string.IsNullOrEmpty(model.Image);
+            ((View)Image.Parent).Visibility = hasImage ? ViewStates.Visible : ViewStates.Gone;
+
+            var hasString = !string.IsNullOrEmpty(model.StringValue);
+            Text.Visibility = hasString ? ViewStates.Visible : ViewStates.Gone;
+            // Text is only reassigned when it differs, avoiding needless relayout on rebinds.
+            if (hasString && Text.Text != model.StringValue)
+            {
+                Text.Text = model.StringValue;
+            }
+
+
+            Button.Visibility = string.IsNullOrEmpty(model.ActionTitle) ? ViewStates.Gone : ViewStates.Visible;
+            Button.Text = model.ActionTitle;
+
+
+            if (hasImage)
+            {
+                // The image is loaded at the size already set in the layout parameters.
+                var size = new Size(Image.LayoutParameters.Width, Image.LayoutParameters.Height);
+                ImageHelper.SetUrlDrawable(Image, model.Image, size, false, true);
+            }
+        }
+    }
+}

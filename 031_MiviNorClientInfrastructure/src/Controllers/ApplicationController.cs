@@ -1,0 +1,18 @@
+using System;
+
+namespace MiviNor.Client.Infrastructure.Controllers
+{
+    /// <summary>
+    /// Has no state or setup of its own.
+    /// </summary>
+    public class ApplicationController : ControllerBase
+    {
+        public ApplicationController()
+        {
+        }
+
+        public override void Initialize(Action<Exception> exceptionHandler)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MiviNor.Client.Infrastructure.Data
+{
+    /// <summary>
+    /// Applies the current selection.
+    /// </summary>
+    public interface ISetSelectedItem
+    {
+        void SetSelectedItem();
+    }
+}

@@ -1,0 +1,25 @@
+namespace MiviNor.Client.Infrastructure.Data
+{
+    /// <summary>
+    /// SidePanelDataTransfer. Transfer data from and to SidePanelViewModel
+    /// </summary>
+    public class SidePanelDataTransfer
+    {
+        /// <summary>
+        /// Gets the hosted view model.
+        /// </summary>
+        /// <value>The hosted view model.</value>
+        public object HostedViewModel { get; protected set; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SidePanelDataTransfer"/> class.
+        /// </summary>
+        /// <param name="hostedViewModel">The hosted view model.</param>
+        public SidePanelDataTransfer(object hostedViewModel)
+        {
+            // Accepts any object, including null; consumers must cast it to the expected view
+            // model type.
+            HostedViewModel = hostedViewModel;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.ComponentModel.Composition;
+using System.Windows;
+using System.Windows.Input;
+using MiviNor.Client.Infrastructure.View_Interfaces;
+using MiviNor.Client.Infrastructure.View_Models.MDR;
+
+namespace MiviNor.Client.UI.Views.Notifications
+{
+	[Export(typeof (IIncompleteAssemblyView))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    public partial class IncompleteAssemblyWindow : IIncompleteAssemblyView
+    {
+        public IncompleteAssemblyWindow()
+        {
+            InitializeComponent();
+            // The main window becomes the owner, so this notice stays in front of it and opens
+            // relative to it.
+            Owner = Application.Current.MainWindow;
+        }
+
+        private void CloseCommandHandler(object sender, ExecutedRoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using MiviNor.DataContractsInterface.IndustrySolution;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Utils;
+
+namespace MiviNor.Interface.IndustrySolution
+{
+    /// <summary>
+    /// Interface that is implemented by those who want to react to change in the data.
+    /// </summary>
+    public interface IIndustrySolutionNotification : IDataChangeNotification
+    {
+        /// <summary>
+        /// Called when the current industry solution handle changes.
+        /// </summary>
+        void IndustrySolutionHandlePointerChangedNotification(IIndustrySolutionHandle industrySolutionHandle);
+    }
+}

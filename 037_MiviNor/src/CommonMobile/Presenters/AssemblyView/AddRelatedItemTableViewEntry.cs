@@ -1,0 +1,31 @@
+using System;
+using System.Threading.Tasks;
+using MiviNor.Client.Infrastructure.Commands;
+using MiviNor.Client.Infrastructure.View_Models;
+using MiviNor.CommonMobile.Models.Sync;
+
+namespace MiviNor.CommonMobile.Presenters.AssemblyView
+{
+    /// <summary>
+    /// Table entry for adding a related item to a tool assembly, tagged with the add-related-item
+    /// caller.
+    /// </summary>
+    public class AddRelatedItemTableViewEntry: CatalogGradeOrderTableViewEntry
+    {
+        public Func<Task> Add { get; internal set; }
+
+        /// <summary>
+        /// The base DalModel is cast on read, so it must hold an AddRelatedItemViewModel or the
+        /// getter throws.
+        /// </summary>
+        public AddRelatedItemViewModel DalModel
+        {
+            get { return (AddRelatedItemViewModel)base.DalModel; }
+            set { base.DalModel = value; }
+        }
+
+        public AddRelatedItemTableViewEntry() : base(CatalogGradeOrderTableViewEntryCaller.FromAddRelatedItemToolAssembly)
+        {
+        }
+    }
+}

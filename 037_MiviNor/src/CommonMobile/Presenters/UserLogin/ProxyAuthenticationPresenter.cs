@@ -1,0 +1,11 @@
+namespace MiviNor.CommonMobile.Presenters.UserLogin
+{
+    public class ProxyAuthenticationPresenter
+    {
+
+        public class Model
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using MiviNor.Client.Infrastructure.Managers;
+using System.Windows;
+using MiviNor.CommonMobile.Models;
+using LocalizableResources = MiviNor.Common.ClientLocalizableResources.Resource;
+
+namespace MiviNor.MobilePresenters.Branding
+{
+    /// <summary>
+    /// Display theme with red accents, a white description background and tile logos on the left.
+    /// </summary>
+    public class AlliedBranding : BrandingBase
+    {
+        public AlliedBranding(ClientBrandingItem brandingItem) : base(brandingItem)
+        {
+            FeaturesBorderMargin = new Thickness(10, 0, 0, 0);
+
+            /* display settings*/
+            DescriptionBottomHeight = 17;
+            ArtworkBorderColor = Color.FromRgb(207, 32, 39);
+            DescriptionBackgroundBrush = new SolidColor(Color.FromRgb(255, 255, 255));
+            TileBottomLogoAlignment = Alignment.Left;
+            // The description bottom strip uses the same red as the artwork border.
+            DescriptionBottomBrush = new SolidColor(Color.FromRgb(207, 32, 39));
+
+            AdditionalInit();
+        }
+    }
+}

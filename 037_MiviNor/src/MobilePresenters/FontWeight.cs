@@ -1,0 +1,9 @@
+namespace MiviNor.MobilePresenters
+{
+	[System.Flags]
+	public enum FontWeight
+	{
+		Normal,
+		Bold
+	}
+}

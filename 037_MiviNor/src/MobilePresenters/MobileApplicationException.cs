@@ -1,0 +1,13 @@
+using System;
+
+namespace MiviNor.MobilePresenters
+{
+    public class MobileApplicationException : Exception
+    {
+        public MobileApplicationException(string message)
+            : base(message)
+        {
+            
+        }
+    }
+}

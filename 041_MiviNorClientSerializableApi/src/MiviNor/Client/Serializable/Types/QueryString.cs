@@ -1,0 +1,60 @@
+using System;
+
+namespace MiviNor.Client.Serializable.Types
+{
+    /// <summary>
+    /// Client side nodes will now have a new internal AND EXTERNAL dictionary. The Key is the QueryString class value and the Value will be
+    /// the child count. When determining counts, a query will be crafted into this object and then searched against existing nodes. If there
+    /// exists a match then return the node.Value or query again.
+    /// 
+    /// Intercept the parsed mcql queries in CloudComm and populate a object (QueryString) with the string and other pertinent information.
+    /// </summary>
+    public class QueryString
+    {
+        /// <summary>
+        /// WhereClause is settable after construction, and GetHashCode reads it, so changing it
+        /// while the object is used as a key strands the entry in its hash bucket.
+        /// </summary>
+        public string WhereClause { get; set; }
+
+        public QueryString(string whereClause)
+        {
+            WhereClause = whereClause;
+        }
+
+        /// <summary>
+        /// Equality here holds only against a plain string equal to WhereClause. Two QueryString
+        /// instances with the same clause are not equal, which makes Equals not symmetric with
+        /// itself.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            // If parameter is null return false.
+            if (obj == null)
+            {
+                return false;
+            }
+            // If parameter cannot be cast to string return false.
+            var qryString = obj as string;
+            return qryString != null && qryString == WhereClause;
+        }
+
+        public override int GetHashCode()
+        {
+            // This throws NullReferenceException when WhereClause is null, while Equals handles
+            // that case.
+            return WhereClause.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return WhereClause;
+        }
+
+        public static implicit operator string(QueryString queryString)
+        {
+            // The conversion maps a null QueryString to a null string instead of throwing.
+            return queryString == null ? null : queryString.ToString();
+        }
+    }
+}
