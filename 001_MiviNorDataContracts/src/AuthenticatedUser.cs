@@ -45,5 +45,13 @@ namespace MiviNor.DataContracts {
 		/// </summary>
 		[DataMember]
 		public IEnumerable<IUserPrivilege> Privileges { get; set; }
+		[DataMember] public string NewSessionToken { get; set; }
+		[DataMember] public string PartnerName { get; set; }
+		[DataMember] public string OtherUserEmailAddress { get; set; }
+		[DataMember] public bool SessionIsDegraded_NoValidSubscription { get; set; }
+		[DataMember] public bool EnableSubscriptionsForSession { get; set; }
+		[DataMember] public IList<DataContractsInterface.McSubscription.ZalveRoProductDetailInfo> AvailableSubscriptionProductInfos { get; set; }
+		[DataMember] public List<Enumerations.Enum.Brand> SessionBrands { get; set; }
+		[DataMember] public bool IsGdprConsentRequired { get; set; }
 	}
 }

@@ -3,7 +3,6 @@ namespace MiviNor.DataContracts {
 	using System.Runtime.Serialization;
 	using Enumerations.Constants;
 	using Enumerations.Enum;
-	using Enumerations.License;
 	using Enumerations.Oav;
 	using Enumerations.User;
 
@@ -73,5 +72,7 @@ namespace MiviNor.DataContracts {
 		/// </summary>
 		[DataMember]
 		public DatabaseSourceOverride RuleDatabaseSourceOverride { get; set; }
+		[DataMember] public string ClientPrivateLabelCode { get; set; }
+		[DataMember] public bool? EnableSubscriptionsForTestOverride { get; set; }
 	}
 }

@@ -3,7 +3,6 @@ namespace MiviNor.DataContracts {
 	using DataContractsInterface;
 	using Enumerations.Constants;
 	using Enumerations.Enum;
-	using Enumerations.License;
 	using Enumerations.Oav;
 	using Enumerations.User;
 

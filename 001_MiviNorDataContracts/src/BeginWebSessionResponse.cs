@@ -48,5 +48,6 @@ namespace MiviNor.DataContracts {
 		/// </summary>
 		[DataMember]
 		public Dictionary<string, IUserInfo> UserInformationByTokenOpt { get; set; }
+		[DataMember] public bool EnableSubscriptions { get; set; }
 	}
 }

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Core.Data;
 using McEnum = MiviNor.Enumerations.Enum;
 
 namespace MiviNor.DataContracts

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Core.Utilities;
 
 namespace MiviNor.DataContracts
 {

@@ -7,18 +7,8 @@ namespace MiviNor.DataContracts
   /// <summary>
   /// Both interface-typed members need their concrete types declared known to deserialize.
   /// </summary>
-  [DataContract(Namespace = Finals.Namespace), KnownType(typeof(User.UserInfo)), KnownType(typeof(QueryContextFields))]
-  public class CreateUser : ICreateUser
+  [KnownType(typeof(User.UserInfo))]
+  public partial class CreateUser
   {
-    #region Properties
-    [DataMember]
-    public IQueryContextFields QueryContext { get; set; }
-
-    [DataMember]
-    public IUserInfo UserInformation { get; set; }
-
-    [DataMember]
-    public string UserPassword { get; set; }
-    #endregion Properties
   }
 }

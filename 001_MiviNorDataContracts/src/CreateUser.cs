@@ -12,7 +12,7 @@ namespace MiviNor.DataContracts
     [DataContract(Namespace = "MiviNor.DataContracts")]
     [KnownType(typeof(QueryContextFields))]
     [KnownType(typeof(UserInfo))]
-    public class CreateUser : ICreateUser
+    public partial class CreateUser : ICreateUser
     {
         #region ICreateUser members
 

@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts
     [KnownType(typeof(DeleteFolderResult))]
     [KnownType(typeof(CollaborationServiceResult))]
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class DeleteJobsAndFoldersResult : IDeleteJobsAndFoldersResult
+    public partial class DeleteJobsAndFoldersResult : IDeleteJobsAndFoldersResult
     {
         [DataMember]
         public List<IDeleteFolderResult> Folders { get; set; }

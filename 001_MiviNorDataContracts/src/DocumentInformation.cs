@@ -94,5 +94,7 @@ namespace MiviNor.DataContracts
 
 
         #endregion
+        [DataMember] public string CreatedBy { get; set; }
+        [DataMember] public string ModifiedBy { get; set; }
     }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Core.Data;
-using Core.Data.Context;
 
 namespace MiviNor.DataContracts
 {

@@ -5,20 +5,9 @@ using MiviNor.Enumerations.Pub;
 
 namespace MiviNor.DataContracts
 {
-  [DataContract(Namespace = Finals.Namespace)]
-  public class GetConnectableItemsContext : GetItemsContext
+  public partial class GetConnectableItemsContext
   {
-    #region Properties
-    [DataMember]
-    public long AssemblyToolItemId { get; set; }
-
-    /// <summary>
-    /// Optional item being replaced; null when no item is being replaced.
-    /// </summary>
-    [DataMember]
-    public long? ReplacingAssemblyToolItemIdOpt { get; set; }
    
-    #endregion Properties
 
     #region Constructors
     /// <summary>

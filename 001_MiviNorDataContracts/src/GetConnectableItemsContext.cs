@@ -14,7 +14,7 @@ namespace MiviNor.DataContracts
     /// Shared query, filter, item group and port settings live in GetItemsContext.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class GetConnectableItemsContext : GetItemsContext
+    public partial class GetConnectableItemsContext : GetItemsContext
     {
         [DataMember]
         public List<Brand> SearchBrandsOpt { get; set; }

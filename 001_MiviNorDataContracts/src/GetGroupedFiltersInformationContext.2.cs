@@ -4,42 +4,11 @@ using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts
 {
-  /// <summary>
-  /// Request context for grouped filter information on a node or a set of tool items.
-  /// </summary>
-  [DataContract(Namespace = Finals.Namespace)]
-  public class GetGroupedFiltersInformationContext
+  public partial class GetGroupedFiltersInformationContext
   {
-    #region Properties
-    [DataMember]
-    public QueryContextFields QueryContextFields { get; set; }
-
-    [DataMember]
-    public long? NodeId { get; set; }
-
-    [DataMember]
-    public IList<long> ToolItems { get; set; }
 
     [DataMember]
     public long? ResetFromAssemblyId { get; set; }
-
-    [DataMember]
-    public long? ResetFromAssemblyToolItemId { get; set; }
-
-    [DataMember]
-    public bool ToggleActiveBasedOnTheNodeProperties { get; set; }
-    /// <summary>
-    /// Built by the constructor from the ignore-cache flag, group states and quick search text.
-    /// </summary>
-    [DataMember]
-    public Filters.ClientFilterContext FilterContext { get; set; }
-    #endregion Properties
-
-    [DataMember]
-    public bool RequestAllFilterValuesAndCounts { get; set; }
-
-    [DataMember]
-    public bool SetCustomToolsFilter { get; set; }
 
     #region Constructors
     /// <summary>

@@ -8,7 +8,7 @@ namespace MiviNor.DataContracts
 {
     [KnownType(typeof(AssemblyConnectionContext))]
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class GetGroupedFiltersInformationContext
+    public partial class GetGroupedFiltersInformationContext
     {
         /// <summary>
         /// Unless given, ignoreCache is false and the toggle and request-all flags are true.

@@ -10,8 +10,7 @@ using MiviNor.Enumerations.Pub;
 
 namespace MiviNor.DataContracts
 {
-    [DataContract(Namespace = Ns.MiviNorDataContracts)]
-    public class GetItemsContext
+    public partial class GetItemsContext
     {
         #region Construction and Destruction
 
@@ -35,33 +34,10 @@ namespace MiviNor.DataContracts
             AssemblyItemGroupOpt = assemblyItemGroupOpt;
             LimitQueryStringToSeeThroughs = limitQueryStringToSeeThroughs;
             RequestAllFilterValuesAndCounts = requestAllFilterValuesAndCounts;
-            AssemblyToolItemPort = assemblyToolItemPort;
+            AssemblyToolItemPort = (short?)assemblyToolItemPort;
         }
-
-        #endregion
-
-        #region Properties
-
-        [DataMember]
-        public QueryContextFields QueryContextFields { get; set; }
-        [DataMember]
-        public FilterMergeMode FilterMergeMode { get; set; }
-        /// <summary>
-        /// Null means no assembly item group restriction was given.
-        /// </summary>
-        [DataMember]
-        public AssemblyItemGroup? AssemblyItemGroupOpt { get; set; }
         [DataMember]
         public bool LimitQueryStringToSeeThroughs { get; set; }
-        [DataMember]
-        public ClientFilterContext FilterContext { get; set; }
-        [DataMember]
-        public bool RequestAllFilterValuesAndCounts { get; set; }
-        /// <summary>
-        /// Null when no assembly tool item port was specified.
-        /// </summary>
-        [DataMember]
-        public int? AssemblyToolItemPort { get; set; }
 
         #endregion
     }

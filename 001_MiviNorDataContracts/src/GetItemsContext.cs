@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace MiviNor.DataContracts
 {
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class GetItemsContext
+    public partial class GetItemsContext
     {
         /// <summary>
         /// The serializer does not call constructors. Received instances skip this code, so nothing

@@ -13,7 +13,7 @@ namespace MiviNor.DataContracts
     [KnownType(typeof(ToolItemInfo))]
     [KnownType(typeof(MiscItemInfo))]
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class GetReplacementItemsContext : GetItemsContext
+    public partial class GetReplacementItemsContext : GetItemsContext
     {
         /// <summary>
         /// requestFilters ends up in IncludeFilters.

@@ -14,7 +14,7 @@ namespace MiviNor.DataContracts
     [DataContract(Namespace = "MiviNor.DataContracts")]
     [KnownType(typeof(ParentChildObject))]
     [KnownType(typeof(GroupedFiltersInformation))]
-    public class ItemsInformation : IItemsInformation
+    public partial class ItemsInformation : IItemsInformation
     {
         #region IItemsInformation members
 

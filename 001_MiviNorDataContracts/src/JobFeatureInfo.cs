@@ -14,7 +14,7 @@ namespace MiviNor.DataContracts
     [KnownType(typeof(ToolAssemblyInfo))]
     [KnownType(typeof(JobFeatureOperationInfo))]
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class JobFeatureInfo : IJobFeatureInfo
+    public partial class JobFeatureInfo : IJobFeatureInfo
     {
         [DataMember]
         public long JobFeatureId { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Core.Utilities;
 
 namespace MiviNor.DataContracts
 {

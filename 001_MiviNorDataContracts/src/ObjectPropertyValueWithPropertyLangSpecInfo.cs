@@ -8,7 +8,7 @@ namespace MiviNor.DataContracts
     /// ObjectPropertyValue's data.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class ObjectPropertyValueWithPropertyLangSpecInfo : ObjectPropertyValue, IObjectPropertyValueWithPropertyLangSpecInfo
+    public partial class ObjectPropertyValueWithPropertyLangSpecInfo : ObjectPropertyValue, IObjectPropertyValueWithPropertyLangSpecInfo
     {
         [DataMember]
         public string InvariantPropertyKey { get; set; }

@@ -5,7 +5,7 @@ namespace MiviNor.DataContracts
     using System.Runtime.Serialization;
 
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class PropertyValueInformation : PropertyValueInformationBase, IPropertyValueInformation
+    public partial class PropertyValueInformation : PropertyValueInformationBase, IPropertyValueInformation
     {
         #region IPropertyValueInformation members
 

@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts
     using System.Runtime.Serialization;
 
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class QueryContextFields : IQueryContextFields
+    public partial class QueryContextFields : IQueryContextFields
     {
         [DataMember]
         public LanguageId LanguageId { get; set; }

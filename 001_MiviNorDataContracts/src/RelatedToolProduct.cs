@@ -7,7 +7,7 @@ namespace MiviNor.DataContracts
     /// Also the base of ToolInsert, so these two members travel with every insert.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class RelatedToolProduct : DatabaseObject, IRelatedToolProduct
+    public partial class RelatedToolProduct : DatabaseObject, IRelatedToolProduct
     {
         [DataMember]
         public string MaterialNumber { get; set; }

@@ -4,12 +4,7 @@ using MiviNor.DataContractsInterface;
 
 namespace MiviNor.DataContracts
 {
-    /// <summary>
-    /// KnownType lets the serializer resolve JobFeatureInfo behind the interface-typed NewFeatures
-    /// sequence; other implementations would need their own KnownType entry.
-    /// </summary>
-    [DataContract(Namespace = Finals.Namespace), KnownType(typeof(JobFeatureInfo))]
-    public class ReplaceJobFeaturesRequest : IReplaceJobFeaturesRequest
+    public partial class ReplaceJobFeaturesRequest : IReplaceJobFeaturesRequest
     {
         public ReplaceJobFeaturesRequest(IEnumerable<IJobFeatureInfo> newFeatures
             , IEnumerable<long> featuresToDelete, long jobId)
@@ -20,14 +15,5 @@ namespace MiviNor.DataContracts
             FeaturesToDelete = featuresToDelete;
             JobId = jobId;
         }
-
-        [DataMember]
-        public IEnumerable<IJobFeatureInfo> NewFeatures { get; private set; }
-
-        [DataMember]
-        public IEnumerable<long> FeaturesToDelete { get; private set; }
-
-        [DataMember]
-        public long JobId { get; private set; }
     }
 }

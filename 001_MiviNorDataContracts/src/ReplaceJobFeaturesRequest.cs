@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using MiviNor.DataContractsInterface;
 
 namespace MiviNor.DataContracts
 {
@@ -8,7 +9,7 @@ namespace MiviNor.DataContracts
     /// </summary>
     [KnownType(typeof(JobFeatureInfo))]
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class ReplaceJobFeaturesRequest
+    public partial class ReplaceJobFeaturesRequest
     {
         /// <summary>
         /// Stores both sequences as given. A lazy query is enumerated only when the request is
@@ -22,7 +23,7 @@ namespace MiviNor.DataContracts
         }
 
         [DataMember]
-        public IEnumerable<JobFeatureInfo> NewFeatures { get; private set; }
+        public IEnumerable<IJobFeatureInfo> NewFeatures { get; private set; }
 
         [DataMember]
         public IEnumerable<long> FeaturesToDelete { get; private set; }

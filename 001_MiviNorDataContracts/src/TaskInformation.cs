@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using MiviNor.DataContracts.ExportJob;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.ExportJob;
-using ExportJobEnum = MiviNor.Enumerations.ExportJob;
-using AuthenticateEnum = MiviNor.Enumerations.Authenticate;
 using McEnum = MiviNor.Enumerations.Enum;
 using Pub = MiviNor.Enumerations.Pub;
 using Usr = MiviNor.Enumerations.User;

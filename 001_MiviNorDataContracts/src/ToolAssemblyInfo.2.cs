@@ -10,76 +10,8 @@ using MiviNor.Enumerations.User;
 
 namespace MiviNor.DataContracts
 {
-    [DataContract(Namespace = @"MiviNor.DataContracts")]
-    [KnownType(typeof(ToolAssemblyItems))]
     [KnownType(typeof(MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInfo))]
-    [KnownType(typeof(ConnectableItemsGroupInformation))]
-    [KnownType(typeof(LockInfo))]
-    public class ToolAssemblyInfo : IToolAssemblyInfo
+    public partial class ToolAssemblyInfo
     {
-        [DataMember]
-        public long Id { get; set; }
-        [DataMember]
-        public string Title { get; set; }
-        [DataMember]
-        public string Description { get; set; }
-        [DataMember]
-        public long ImageId { get; set; }
-        [DataMember]
-        public bool? IsActive { get; set; }
-        [DataMember]
-        public int Sequence { get; set; }
-        [DataMember]
-        public bool IsCollapsed { get; set; }
-        [DataMember]
-        public string CreatedBy { get; set; }
-        [DataMember]
-        public DateTime DateCreated { get; set; }
-        [DataMember]
-        public string ModifiedBy { get; set; }
-        [DataMember]
-        public DateTime DateModified { get; set; }
-        [DataMember]
-        public IToolAssemblyItems ToolAssemblyItems { get; set; }
-        [DataMember]
-        public Dictionary<AppMessageType, List<string>> WarningsAndErrors { get; set; }
-        [DataMember]
-        private List<short> _brands { get; set; }
-        public List<Brand> Brands
-        {
-            get
-            {
-                return _brands?.Select(b => (Brand)b).ToList();
-            }
-            set
-            {
-                _brands = value?.Select(b => (short)b).ToList();
-            }
-        }
-        [DataMember]
-        public List<ModelComplexity> ModelComplexities { get; set; }
-        [DataMember]
-        public IFeedAndSpeedCalculationInfo FeedAndSpeedCalculationInfo { get; set; }
-        [DataMember]
-        public Dictionary<long, IConnectableItemsGroupInformation> MachineConnectableItemsInfo { get; set; }
-        [DataMember]
-        public Dictionary<long, IConnectableItemsGroupInformation> WorkpieceConnectableItemsInfo { get; set; }
-        [DataMember]
-        public bool? IsShared { get; set; }
-        [DataMember]
-        public ILockInfo LockInfo { get; set; }
-        [DataMember]
-        public bool? IsOwnedByCurrentUser { get; set; }
-        [DataMember]
-        public string CompatibilityVersion { get; set; }
-        [DataMember]
-        private short _targetLibraryType { get; set; }
-        public ToolLibraryType TargetLibraryType
-        {
-            get { return (ToolLibraryType) _targetLibraryType; }
-            set { _targetLibraryType = (short) value; }
-        }
-        [DataMember]
-        public bool IsLastAssemblyInstanceOfCustomTool { get; set; }
     }
 }

@@ -15,7 +15,7 @@ namespace MiviNor.DataContracts
     [KnownType(typeof(FeedAndSpeed.FeedAndSpeedCalculationInfo))]
     [KnownType(typeof(ConnectableItemsGroupInformation))]
     [KnownType(typeof(LockInfo))]
-    public class ToolAssemblyInfo : IToolAssemblyInfo
+    public partial class ToolAssemblyInfo : IToolAssemblyInfo
     {
         [DataMember]
         private List<short> _brands;
@@ -115,5 +115,23 @@ namespace MiviNor.DataContracts
 
         [DataMember]
         public bool IsRestricted { get; set; }
+        [DataMember] public long GlobalId { get; set; }
+        [DataMember] public Units UnitSystem { get; set; }
+        [DataMember] public string RankingEngineUsed { get; set; }
+        [DataMember] public short ToolBrand { get; set; }
+        [DataMember] public CloudMcCatalog CloudMcCatalogGenerated { get; set; }
+        [DataMember] public short CatalogImageId { get; set; }
+        [DataMember] public string CatalogShortDescription { get; set; }
+        [DataMember] public string CatalogLongDescription { get; set; }
+        [DataMember] public short ToolPartNumberType { get; set; }
+        [DataMember] public short PublicationState { get; set; }
+        [DataMember] public int ECatalogPublicationSequenceNo { get; set; }
+        [DataMember] public long RuleFeatureId { get; set; }
+        [DataMember] public string TaperDescription { get; set; }
+        [DataMember] public string ExternalId { get; set; }
+        [DataMember] public List<string> Notes { get; set; }
+        [DataMember] public List<ItemClassification> Classifications { get; set; }
+        [DataMember] public List<IToolAssemblyItemInfo> ToolAssemblyItemInfos { get; set; }
+        [DataMember] public List<ToolAssemblyAttribute> ToolAssemblyAttributes { get; set; }
     }
 }

@@ -21,6 +21,12 @@ namespace MiviNor.DataContracts
         [DataMember]
         public Dictionary<long, IToolExtensionInfo> ToolExtensionInfos { get; set; }
 
+        [DataMember]
+        public Dictionary<long, decimal> ToolItemToExtensionValue { get; set; }
+
+        [DataMember]
+        public Units Unit { get; set; }
+
         #endregion
     }
 }

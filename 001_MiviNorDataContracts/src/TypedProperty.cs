@@ -11,7 +11,7 @@ namespace MiviNor.DataContracts
     /// properties convert on each get and set.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class TypedProperty : ITypedProperty
+    public partial class TypedProperty : ITypedProperty
     {
         [DataMember]
         public string Callout { get; set; }

@@ -1,4 +1,5 @@
 using MiviNor.Enumerations.User;
+using MiviNor.DataContractsInterface;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -6,9 +7,9 @@ using System.Runtime.Serialization;
 namespace MiviNor.DataContracts
 {
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class UpdateUserPreferences
+    public partial class UpdateUserPreferences
     {
-        [DataMember] public QueryContextFields QueryContext { get; private set; }
+        [DataMember] public IQueryContextFields QueryContext { get; private set; }
 
         /// <summary>
         /// Keys go on the wire as short. The getter builds a new dictionary on each call, so edits

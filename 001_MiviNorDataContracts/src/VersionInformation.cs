@@ -6,7 +6,7 @@ namespace MiviNor.DataContracts
     /// Does not derive from DatabaseObject, so it carries no ObjectId.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
-    public class VersionInformation : MiviNor.DataContractsInterface.IVersionInformation
+    public partial class VersionInformation : MiviNor.DataContractsInterface.IVersionInformation
     {
         [DataMember]
         public string ServerVersion { get; set; }

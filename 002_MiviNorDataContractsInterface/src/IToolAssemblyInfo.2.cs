@@ -5,7 +5,7 @@ using MiviNor.Enumerations.User;
 
 namespace MiviNor.DataContractsInterface
 {
-    public interface IToolAssemblyInfo : IActivityInfo, IStatusInfo, ICollaborationStatus
+    public partial interface IToolAssemblyInfo
     {
         /// <summary>
         ///     Unique object ID in MiviNor's master database.
@@ -13,17 +13,9 @@ namespace MiviNor.DataContractsInterface
         long Id { get; }
 
         /// <summary>
-        ///  The title of the assembly, as assigned by the user.
-        /// </summary>
-        string Title { get; set; }
-
-        /// <summary>
         /// Description about the tool assembly.
         /// </summary>
         string Description { get; set; }
-
-        long ImageId { get; }
-        int Sequence { get; }
         bool IsCollapsed { get; set; }
 
         /// <summary>

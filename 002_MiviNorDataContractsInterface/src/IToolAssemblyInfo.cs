@@ -5,11 +5,11 @@ using MiviNor.Enumerations.Enum;
 
 namespace MiviNor.DataContractsInterface
 {
-    public interface IToolAssemblyInfo: IStatusInfo, IActivityInfo, ICollaborationStatus
+    public partial interface IToolAssemblyInfo: IStatusInfo, IActivityInfo, ICollaborationStatus
     {
         long GlobalId { get; }
-        int ImageId { get; }
-        short Sequence { get; }
+        long ImageId { get; }
+        int Sequence { get; }
         Units UnitSystem { get; }
         string RankingEngineUsed { get; }
         string Title { get; }

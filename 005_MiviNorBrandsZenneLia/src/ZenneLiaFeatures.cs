@@ -1,6 +1,6 @@
 using MiviNor.Brands.Remote;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.Brands.ZenneLia
 {

@@ -2,6 +2,7 @@ namespace MiviNor.Common
 {
     using System;
     using System.Collections.Concurrent;
+    using MiviNor.Common.Core;
     using MiviNor.Interface;
     /// <summary>
     /// Process-wide cache that creates at most one object per requested type, except when two

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Config;
+using MiviNor.Common.DrateDex;
 namespace MiviNor.Common
 {
     /// <summary>
@@ -13,7 +14,7 @@ namespace MiviNor.Common
         /// </summary>
         public static string ToDisplayName(this Brand brand)
         {
-            return EnumDescription.Description(brand);
+            return MiviNor.Enumerations.Enum.EnumDescription.Description(brand);
         } // ToDisplayName
         public static PublisherId GetPublisherId(this Brand brand)
         {

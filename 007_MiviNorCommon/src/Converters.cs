@@ -9,6 +9,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.User;
+using MiviNor.Common.Core;
 
 #endregion
 
@@ -311,9 +312,9 @@ namespace MiviNor.Common
     public static bool IsMultiValuedOperator(string operatorName)
     {
       return 
-       operatorName.EqualsIgnoreCase("Between") ||
-       operatorName.EqualsIgnoreCase(FilterSelectType.In.ToString()) ||
-       operatorName.EqualsIgnoreCase(FilterSelectType.NotIn.ToString());
+       operatorName.EqualsIgnoreCaseOpt("Between") ||
+       operatorName.EqualsIgnoreCaseOpt(FilterSelectType.In.ToString()) ||
+       operatorName.EqualsIgnoreCaseOpt(FilterSelectType.NotIn.ToString());
     }
 
     public static PublisherId GetPublisherOfDatabase(DatabaseId databaseId)
@@ -328,7 +329,7 @@ namespace MiviNor.Common
       // The database enum name must start with exactly one PublisherId name, ignoring case. No
       // match, or more than one, throws, so a new publisher name that is a prefix of another's
       // database names breaks this lookup.
-      List<PublisherId> pubIds = ((PublisherId[])Enum.GetValues(typeof(PublisherId))).Where(p => dbName.StartsWithIgnoreCase(p.ToString())).ToList();
+      List<PublisherId> pubIds = ((PublisherId[])Enum.GetValues(typeof(PublisherId))).Where(p => dbName.StartsWithIgnoreCaseOpt(p.ToString())).ToList();
 
       if (pubIds.Count != 1)
       {

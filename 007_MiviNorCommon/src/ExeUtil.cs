@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common
 {

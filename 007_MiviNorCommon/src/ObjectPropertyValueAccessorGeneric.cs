@@ -5,6 +5,7 @@ using System.Linq;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common {
 	/// <summary>
@@ -34,7 +35,7 @@ namespace MiviNor.Common {
 			else { // if it's id+propertyId-unique even for multi-values...
 				// ToDictionary throws here if one object has two values for the same property, so
 				// this path expects at most one value per object and property.
-				if (multiValuedPropertiesOpt == null || !multiValuedPropertiesOpt.Any()) _valuesByObjectProperty = values.ToDictionary(v => new ObjectPropertyKey(v.ObjectId, v.PropertyId, null, null), v => v);
+				if (multiValuedPropertiesOpt == null || !multiValuedPropertiesOpt.Any()) _valuesByObjectProperty = values.ToDictionary(v => new ObjectPropertyKey(v.ObjectId, v.PropertyId), v => v);
 					// if some properties will have multiple values to be compressed in order...
 				else {
 					// NOTE: *not* using ToDictionary() here, because it will crash on duplicates when constructing
@@ -50,7 +51,7 @@ namespace MiviNor.Common {
 					// A the indices 0,1 and then 0 again, which overwrites the first A.
 					foreach (var value in values) {
 						// ReSharper disable once PossibleNullReferenceException
-						if (!multiValuedPropertiesOpt.Contains(value.PropertyId)) _valuesByObjectProperty[new ObjectPropertyKey(value.ObjectId, value.PropertyId, null, null)] = value;
+						if (!multiValuedPropertiesOpt.Contains(value.PropertyId)) _valuesByObjectProperty[new ObjectPropertyKey(value.ObjectId, value.PropertyId)] = value;
 						else {
 							// A change of object or property starts a new run, which restarts the
 							// index at 0.
@@ -66,7 +67,7 @@ namespace MiviNor.Common {
 			}
 		}
 		public bool TryGet(long objectId, PropId propertyId, out T valueOut) {
-			return _valuesByObjectProperty.TryGetValue(new ObjectPropertyKey(objectId, propertyId, null, null), out valueOut);
+			return _valuesByObjectProperty.TryGetValue(new ObjectPropertyKey(objectId, propertyId), out valueOut);
 		}
 		public bool TryGet(long objectId, PropId propertyId, int? sequence, out T valueOut) {
 			return _valuesByObjectProperty.TryGetValue(new ObjectPropertyKey(objectId, propertyId, sequence, null), out valueOut);

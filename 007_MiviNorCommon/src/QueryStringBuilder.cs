@@ -13,6 +13,7 @@ using MiviNor.Enumerations.ReportMcud;
 using MiviNor.Enumerations.Rul;
 using MiviNor.Enumerations.Shop;
 using MiviNor.Enumerations.User;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common
 {
@@ -88,7 +89,7 @@ namespace MiviNor.Common
             {
                 parameterValue = UriValue(value.ToString());
             }
-            else if (type.IsNumericType())
+            else if (CommonUtil.IsNumericType(type))
             {
                 // Numbers are not quoted and always use '.' as the decimal separator, whatever the
                 // client's culture. For example, 1.5 is sent as 1.5, never 1,5.
@@ -1139,7 +1140,7 @@ namespace MiviNor.Common
             // LanguageId.None maps to the invariant culture, whose name is empty, so the value
             // sent is ''. Any other id must describe a culture name the runtime recognizes, or the
             // CultureInfo constructor throws.
-            var culture = (languageId == LanguageId.None) ? System.Globalization.CultureInfo.InvariantCulture : new System.Globalization.CultureInfo(languageId.Description());
+            var culture = (languageId == LanguageId.None) ? System.Globalization.CultureInfo.InvariantCulture : new System.Globalization.CultureInfo(MiviNor.Enumerations.Oav.EnumDescription.Description(languageId));
             return Add(ArgumentNames.CultureName, culture.ToString());
         }
 
@@ -1262,7 +1263,7 @@ namespace MiviNor.Common
         {
             // Formatted first with the sortable "s" pattern. AddIfSet then tests the formatted
             // string, not the original DateTime?.
-            return AddIfSet(ArgumentNames.RequestedDeliveryDateUtc, requestedDeliveryDateUtc.DateTimeAsString("s"));
+            return AddIfSet(ArgumentNames.RequestedDeliveryDateUtc, CommonUtil.DateTimeAsString(requestedDeliveryDateUtc, "s"));
         }
 
         public QueryStringBuilder AddAccountId(string accountId)

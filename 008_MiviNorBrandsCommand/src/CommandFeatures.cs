@@ -1,7 +1,7 @@
 namespace MiviNor.Brands.Command
 {
     using Remote;
-    using Client.LocalizableResources;
+    using Common.ClientLocalizableResources;
 
     /// <summary>
     /// Overrides only these four members; every other feature keeps its DefaultFeatures value.

@@ -18,9 +18,9 @@ namespace MiviNor.Brands.Melvirix
         /// The two column headings are deliberately crossed: the order column shows the EDP label
         /// and the catalog column shows the order label.
         /// </summary>
-        public override string OrderNumberColumnHeader => Client.LocalizableResources.Resource.EDPNumber;
+        public override string OrderNumberColumnHeader => Common.ClientLocalizableResources.Resource.EDPNumber;
 
-        public override string CatalogNumberColumnHeader => Client.LocalizableResources.Resource.OrderNumber;
+        public override string CatalogNumberColumnHeader => Common.ClientLocalizableResources.Resource.OrderNumber;
 
         public override bool AllowUnitToggle => true;
 

@@ -30,27 +30,27 @@ namespace MiviNor.Brands.Alviria
             get { return false; }
         }
 
-        public override Constants.Units UnitOverride
+        public override Enumerations.Constants.Units UnitOverride
         {
             // Units are fixed to metric for this brand.
-            get { return Constants.Units.Metric; }
+            get { return Enumerations.Constants.Units.Metric; }
         }
 
         public override string CatalogNumberColumnHeader
         {
-            get { return Client.LocalizableResources.Resource.CatalogNumber; }
+            get { return Common.ClientLocalizableResources.Resource.CatalogNumber; }
         }
 
         public override string OrderNumberColumnHeader
         {
             // The order number column is captioned as material ID.
-            get { return Client.LocalizableResources.Resource.MaterialId; }
+            get { return Common.ClientLocalizableResources.Resource.MaterialId; }
         }
 
         public override string GradeColumnHeader
         {
             // The grade column is captioned as coating.
-            get { return Client.LocalizableResources.Resource.Coating; }
+            get { return Common.ClientLocalizableResources.Resource.Coating; }
         }
 
         public override bool DisplayANSIQuickSearch

@@ -851,12 +851,1506 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string MachineEfficiencyLabel {
+            get {
+                return ResourceManager.GetString("MachineEfficiencyLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineMaxPowerLabel {
+            get {
+                return ResourceManager.GetString("MachineMaxPowerLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineMaxSpeedLabel {
+            get {
+                return ResourceManager.GetString("MachineMaxSpeedLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineMaxTorqueLabel {
+            get {
+                return ResourceManager.GetString("MachineMaxTorqueLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineTurretMaxPowerLabel {
+            get {
+                return ResourceManager.GetString("MachineTurretMaxPowerLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineTurretMaxSpeedLabel {
+            get {
+                return ResourceManager.GetString("MachineTurretMaxSpeedLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineTurretMaxTorqueLabel {
+            get {
+                return ResourceManager.GetString("MachineTurretMaxTorqueLabel", resourceCulture);
+            }
+        }
+        
+        public static string MachineTurretSpindleMaxSpeedLabel {
+            get {
+                return ResourceManager.GetString("MachineTurretSpindleMaxSpeedLabel", resourceCulture);
+            }
+        }
+        
+        public static string MatrixInstallationPathEmpty {
+            get {
+                return ResourceManager.GetString("MatrixInstallationPathEmpty", resourceCulture);
+            }
+        }
+        
+        public static string MaximumPower {
+            get {
+                return ResourceManager.GetString("MaximumPower", resourceCulture);
+            }
+        }
+        
+        public static string MaximumTorque {
+            get {
+                return ResourceManager.GetString("MaximumTorque", resourceCulture);
+            }
+        }
+        
+        public static string MergeCarts {
+            get {
+                return ResourceManager.GetString("MergeCarts", resourceCulture);
+            }
+        }
+        
+        public static string Message {
+            get {
+                return ResourceManager.GetString("Message", resourceCulture);
+            }
+        }
+        
+        public static string Model {
+            get {
+                return ResourceManager.GetString("Model", resourceCulture);
+            }
+        }
+        
+        public static string ModularDrillTool {
+            get {
+                return ResourceManager.GetString("ModularDrillTool", resourceCulture);
+            }
+        }
+        
+        public static string MultiObsoleteToolConnection {
+            get {
+                return ResourceManager.GetString("MultiObsoleteToolConnection", resourceCulture);
+            }
+        }
+        
+        public static string MyAccount {
+            get {
+                return ResourceManager.GetString("MyAccount", resourceCulture);
+            }
+        }
+        
+        public static string MyMachines {
+            get {
+                return ResourceManager.GetString("MyMachines", resourceCulture);
+            }
+        }
+        
+        public static string MyToolsLibraryCaption {
+            get {
+                return ResourceManager.GetString("MyToolsLibraryCaption", resourceCulture);
+            }
+        }
+        
+        public static string MyWorkholdingDetailCaption {
+            get {
+                return ResourceManager.GetString("MyWorkholdingDetailCaption", resourceCulture);
+            }
+        }
+        
+        public static string MyWorkholdingsCaption {
+            get {
+                return ResourceManager.GetString("MyWorkholdingsCaption", resourceCulture);
+            }
+        }
+        
+        public static string MyWorkshop {
+            get {
+                return ResourceManager.GetString("MyWorkshop", resourceCulture);
+            }
+        }
+        
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+        
+        public static string NetPrice {
+            get {
+                return ResourceManager.GetString("NetPrice", resourceCulture);
+            }
+        }
+        
+        public static string New {
+            get {
+                return ResourceManager.GetString("New", resourceCulture);
+            }
+        }
+        
+        public static string NewCartCaption {
+            get {
+                return ResourceManager.GetString("NewCartCaption", resourceCulture);
+            }
+        }
+        
+        public static string NewContactEmailAddress {
+            get {
+                return ResourceManager.GetString("NewContactEmailAddress", resourceCulture);
+            }
+        }
+        
+        public static string NewFolder {
+            get {
+                return ResourceManager.GetString("NewFolder", resourceCulture);
+            }
+        }
+        
+        public static string NewJob {
+            get {
+                return ResourceManager.GetString("NewJob", resourceCulture);
+            }
+        }
+        
+        public static string NewMachine {
+            get {
+                return ResourceManager.GetString("NewMachine", resourceCulture);
+            }
+        }
+        
+        public static string NewPublisherRequest {
+            get {
+                return ResourceManager.GetString("NewPublisherRequest", resourceCulture);
+            }
+        }
+        
+        public static string NewSoftwareRequest {
+            get {
+                return ResourceManager.GetString("NewSoftwareRequest", resourceCulture);
+            }
+        }
+        
+        public static string NewToolTooltip {
+            get {
+                return ResourceManager.GetString("NewToolTooltip", resourceCulture);
+            }
+        }
+        
+        public static string NewUserRegistrationSuccessMessage {
+            get {
+                return ResourceManager.GetString("NewUserRegistrationSuccessMessage", resourceCulture);
+            }
+        }
+        
+        public static string NewVersionAvailable {
+            get {
+                return ResourceManager.GetString("NewVersionAvailable", resourceCulture);
+            }
+        }
+        
+        public static string NewVersionAvailableForNonAdminUsers {
+            get {
+                return ResourceManager.GetString("NewVersionAvailableForNonAdminUsers", resourceCulture);
+            }
+        }
+        
+        public static string NewVersionRequired {
+            get {
+                return ResourceManager.GetString("NewVersionRequired", resourceCulture);
+            }
+        }
+        
+        public static string Next {
+            get {
+                return ResourceManager.GetString("Next", resourceCulture);
+            }
+        }
+        
+        public static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
+            }
+        }
+        
+        public static string NoDownloads {
+            get {
+                return ResourceManager.GetString("NoDownloads", resourceCulture);
+            }
+        }
+        
+        public static string NoFeedsAndSpeedData {
+            get {
+                return ResourceManager.GetString("NoFeedsAndSpeedData", resourceCulture);
+            }
+        }
+        
+        public static string NoFeedsData {
+            get {
+                return ResourceManager.GetString("NoFeedsData", resourceCulture);
+            }
+        }
+        
+        public static string NoFirstChoiceFilterText {
+            get {
+                return ResourceManager.GetString("NoFirstChoiceFilterText", resourceCulture);
+            }
+        }
+        
+        public static string NoInventoryConfigured {
+            get {
+                return ResourceManager.GetString("NoInventoryConfigured", resourceCulture);
+            }
+        }
+        
+        public static string NoMaterialData {
+            get {
+                return ResourceManager.GetString("NoMaterialData", resourceCulture);
+            }
+        }
+        
+        public static string None {
+            get {
+                return ResourceManager.GetString("None", resourceCulture);
+            }
+        }
+        
+        public static string NoPreference {
+            get {
+                return ResourceManager.GetString("NoPreference", resourceCulture);
+            }
+        }
+        
+        public static string NoQuantityInformation {
+            get {
+                return ResourceManager.GetString("NoQuantityInformation", resourceCulture);
+            }
+        }
+        
+        public static string NoResults {
+            get {
+                return ResourceManager.GetString("NoResults", resourceCulture);
+            }
+        }
+        
+        public static string NoSpeedsData {
+            get {
+                return ResourceManager.GetString("NoSpeedsData", resourceCulture);
+            }
+        }
+        
+        public static string NotAuthorized {
+            get {
+                return ResourceManager.GetString("NotAuthorized", resourceCulture);
+            }
+        }
+        
+        public static string NotAvailable {
+            get {
+                return ResourceManager.GetString("NotAvailable", resourceCulture);
+            }
+        }
+        
+        public static string NotAvailableOnTablet {
+            get {
+                return ResourceManager.GetString("NotAvailableOnTablet", resourceCulture);
+            }
+        }
+        
+        public static string NotConnected {
+            get {
+                return ResourceManager.GetString("NotConnected", resourceCulture);
+            }
+        }
+        
+        public static string NotConnectedWithErrorMessage {
+            get {
+                return ResourceManager.GetString("NotConnectedWithErrorMessage", resourceCulture);
+            }
+        }
+        
+        public static string NotCurrentUserFolder {
+            get {
+                return ResourceManager.GetString("NotCurrentUserFolder", resourceCulture);
+            }
+        }
+        
+        public static string NotCurrentUserJob {
+            get {
+                return ResourceManager.GetString("NotCurrentUserJob", resourceCulture);
+            }
+        }
+        
+        public static string NotCurrentUserOrder {
+            get {
+                return ResourceManager.GetString("NotCurrentUserOrder", resourceCulture);
+            }
+        }
+        
+        public static string NotCurrentUsers {
+            get {
+                return ResourceManager.GetString("NotCurrentUsers", resourceCulture);
+            }
+        }
+        
+        public static string Notes {
+            get {
+                return ResourceManager.GetString("Notes", resourceCulture);
+            }
+        }
+        
+        public static string Notifications {
+            get {
+                return ResourceManager.GetString("Notifications", resourceCulture);
+            }
+        }
+        
+        public static string NotifyOfAvailableNotification {
+            get {
+                return ResourceManager.GetString("NotifyOfAvailableNotification", resourceCulture);
+            }
+        }
+        
+        public static string NotNewStatusFilter {
+            get {
+                return ResourceManager.GetString("NotNewStatusFilter", resourceCulture);
+            }
+        }
+        
+        public static string NotVarifiedAccountToolTipDalnovel {
+            get {
+                return ResourceManager.GetString("NotVarifiedAccountToolTipDalnovel", resourceCulture);
+            }
+        }
+        
+        public static string NotVarifiedAccountToolTipJALDETIA {
+            get {
+                return ResourceManager.GetString("NotVarifiedAccountToolTipJALDETIA", resourceCulture);
+            }
+        }
+        
+        public static string NullSession {
+            get {
+                return ResourceManager.GetString("NullSession", resourceCulture);
+            }
+        }
+        
+        public static string ObjectFileSaveDialogFilter {
+            get {
+                return ResourceManager.GetString("ObjectFileSaveDialogFilter", resourceCulture);
+            }
+        }
+        
+        public static string ObsoleteResultFor {
+            get {
+                return ResourceManager.GetString("ObsoleteResultFor", resourceCulture);
+            }
+        }
+        
+        public static string ObsoleteResultsFor {
+            get {
+                return ResourceManager.GetString("ObsoleteResultsFor", resourceCulture);
+            }
+        }
+        
+        public static string ObsoleteToolNoReplacement {
+            get {
+                return ResourceManager.GetString("ObsoleteToolNoReplacement", resourceCulture);
+            }
+        }
+        
+        public static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        public static string OnlyAssemblyRowsCanExport {
+            get {
+                return ResourceManager.GetString("OnlyAssemblyRowsCanExport", resourceCulture);
+            }
+        }
+        
+        public static string Open {
+            get {
+                return ResourceManager.GetString("Open", resourceCulture);
+            }
+        }
+        
+        public static string OpenCarts {
+            get {
+                return ResourceManager.GetString("OpenCarts", resourceCulture);
+            }
+        }
+        
+        public static string OpeningCatalogue {
+            get {
+                return ResourceManager.GetString("OpeningCatalogue", resourceCulture);
+            }
+        }
+        
+        public static string OperationResultMessages {
+            get {
+                return ResourceManager.GetString("OperationResultMessages", resourceCulture);
+            }
+        }
+        
+        public static string Or {
+            get {
+                return ResourceManager.GetString("Or", resourceCulture);
+            }
+        }
+        
+        public static string OrderAlreadyLocked {
+            get {
+                return ResourceManager.GetString("OrderAlreadyLocked", resourceCulture);
+            }
+        }
+        
+        public static string OrderAlreadyLockedShowUserName {
+            get {
+                return ResourceManager.GetString("OrderAlreadyLockedShowUserName", resourceCulture);
+            }
+        }
+        
+        public static string OrderCartExported {
+            get {
+                return ResourceManager.GetString("OrderCartExported", resourceCulture);
+            }
+        }
+        
+        public static string OrderCartTransferred {
+            get {
+                return ResourceManager.GetString("OrderCartTransferred", resourceCulture);
+            }
+        }
+        
+        public static string OrderedOn {
+            get {
+                return ResourceManager.GetString("OrderedOn", resourceCulture);
+            }
+        }
+        
+        public static string OrderExportedCart {
+            get {
+                return ResourceManager.GetString("OrderExportedCart", resourceCulture);
+            }
+        }
+        
+        public static string OrderNotShared {
+            get {
+                return ResourceManager.GetString("OrderNotShared", resourceCulture);
+            }
+        }
+        
+        public static string OrderNumber {
+            get {
+                return ResourceManager.GetString("OrderNumber", resourceCulture);
+            }
+        }
+        
+        public static string OrderOpened {
+            get {
+                return ResourceManager.GetString("OrderOpened", resourceCulture);
+            }
+        }
+        
+        public static string OrderQuoteCreated {
+            get {
+                return ResourceManager.GetString("OrderQuoteCreated", resourceCulture);
+            }
+        }
+        
+        public static string OrderQuoteRequested {
+            get {
+                return ResourceManager.GetString("OrderQuoteRequested", resourceCulture);
+            }
+        }
+        
+        public static string OrderSentSuccessful {
+            get {
+                return ResourceManager.GetString("OrderSentSuccessful", resourceCulture);
+            }
+        }
+        
+        public static string OrderSubmitted {
+            get {
+                return ResourceManager.GetString("OrderSubmitted", resourceCulture);
+            }
+        }
+        
+        public static string OrderTransferredCart {
+            get {
+                return ResourceManager.GetString("OrderTransferredCart", resourceCulture);
+            }
+        }
+        
+        public static string Origin {
+            get {
+                return ResourceManager.GetString("Origin", resourceCulture);
+            }
+        }
+        
+        public static string Originated {
+            get {
+                return ResourceManager.GetString("Originated", resourceCulture);
+            }
+        }
+        
+        public static string OtherCartsCaption {
+            get {
+                return ResourceManager.GetString("OtherCartsCaption", resourceCulture);
+            }
+        }
+        
+        public static string OtherInventory {
+            get {
+                return ResourceManager.GetString("OtherInventory", resourceCulture);
+            }
+        }
+        
+        public static string OtherItemsDoNotSupportGA {
+            get {
+                return ResourceManager.GetString("OtherItemsDoNotSupportGA", resourceCulture);
+            }
+        }
+        
+        public static string OtherJobsCaption {
+            get {
+                return ResourceManager.GetString("OtherJobsCaption", resourceCulture);
+            }
+        }
+        
+        public static string OutOfMinMaxRangeFeedsAndSpeedsValue {
+            get {
+                return ResourceManager.GetString("OutOfMinMaxRangeFeedsAndSpeedsValue", resourceCulture);
+            }
+        }
+        
+        public static string OutOfRangeFeedsAndSpeedsParameters {
+            get {
+                return ResourceManager.GetString("OutOfRangeFeedsAndSpeedsParameters", resourceCulture);
+            }
+        }
+        
+        public static string PACreateBusinessAccount {
+            get {
+                return ResourceManager.GetString("PACreateBusinessAccount", resourceCulture);
+            }
+        }
+        
+        public static string PartNumber {
+            get {
+                return ResourceManager.GetString("PartNumber", resourceCulture);
+            }
+        }
+        
+        public static string Password {
+            get {
+                return ResourceManager.GetString("Password", resourceCulture);
+            }
+        }
+        
+        public static string PasswordCannotBeEmpty {
+            get {
+                return ResourceManager.GetString("PasswordCannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        public static string PasswordChangeSuccessful {
+            get {
+                return ResourceManager.GetString("PasswordChangeSuccessful", resourceCulture);
+            }
+        }
+        
+        public static string PasswordResetSuccessful {
+            get {
+                return ResourceManager.GetString("PasswordResetSuccessful", resourceCulture);
+            }
+        }
+        
+        public static string PasswordsDonotMatch {
+            get {
+                return ResourceManager.GetString("PasswordsDonotMatch", resourceCulture);
+            }
+        }
+        
+        public static string PatentsPending {
+            get {
+                return ResourceManager.GetString("PatentsPending", resourceCulture);
+            }
+        }
+        
+        public static string PcsToMcsFooterNote {
+            get {
+                return ResourceManager.GetString("PcsToMcsFooterNote", resourceCulture);
+            }
+        }
+        
+        public static string PcsToMcsNote {
+            get {
+                return ResourceManager.GetString("PcsToMcsNote", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to SOLTETOR™ Account.
         /// </summary>
         public static string PELRITOSoltetorAccount {
             get {
                 return ResourceManager.GetString("PELRITOSoltetorAccount", resourceCulture);
+            }
+        }
+        
+        public static string Pending {
+            get {
+                return ResourceManager.GetString("Pending", resourceCulture);
+            }
+        }
+        
+        public static string PilotDrill {
+            get {
+                return ResourceManager.GetString("PilotDrill", resourceCulture);
+            }
+        }
+        
+        public static string PlacedOrders {
+            get {
+                return ResourceManager.GetString("PlacedOrders", resourceCulture);
+            }
+        }
+        
+        public static string PleaseEnterFeatureParameters {
+            get {
+                return ResourceManager.GetString("PleaseEnterFeatureParameters", resourceCulture);
+            }
+        }
+        
+        public static string PleaseEnterQuoteEmailMessage {
+            get {
+                return ResourceManager.GetString("PleaseEnterQuoteEmailMessage", resourceCulture);
+            }
+        }
+        
+        public static string PleaseLogin {
+            get {
+                return ResourceManager.GetString("PleaseLogin", resourceCulture);
+            }
+        }
+        
+        public static string PleaseSelectInitialBrand {
+            get {
+                return ResourceManager.GetString("PleaseSelectInitialBrand", resourceCulture);
+            }
+        }
+        
+        public static string PleaseWait {
+            get {
+                return ResourceManager.GetString("PleaseWait", resourceCulture);
+            }
+        }
+        
+        public static string PlungeFeed {
+            get {
+                return ResourceManager.GetString("PlungeFeed", resourceCulture);
+            }
+        }
+        
+        public static string PostalOrZipCode {
+            get {
+                return ResourceManager.GetString("PostalOrZipCode", resourceCulture);
+            }
+        }
+        
+        public static string PowerOrTorque {
+            get {
+                return ResourceManager.GetString("PowerOrTorque", resourceCulture);
+            }
+        }
+        
+        public static string PreDrill {
+            get {
+                return ResourceManager.GetString("PreDrill", resourceCulture);
+            }
+        }
+        
+        public static string PressContinueToRelogin {
+            get {
+                return ResourceManager.GetString("PressContinueToRelogin", resourceCulture);
+            }
+        }
+        
+        public static string Previous {
+            get {
+                return ResourceManager.GetString("Previous", resourceCulture);
+            }
+        }
+        
+        public static string PriceAndAvailability {
+            get {
+                return ResourceManager.GetString("PriceAndAvailability", resourceCulture);
+            }
+        }
+        
+        public static string ProceedToCheckout {
+            get {
+                return ResourceManager.GetString("ProceedToCheckout", resourceCulture);
+            }
+        }
+        
+        public static string ProductFamily {
+            get {
+                return ResourceManager.GetString("ProductFamily", resourceCulture);
+            }
+        }
+        
+        public static string ProductItemNoDetails {
+            get {
+                return ResourceManager.GetString("ProductItemNoDetails", resourceCulture);
+            }
+        }
+        
+        public static string ProductObsolete {
+            get {
+                return ResourceManager.GetString("ProductObsolete", resourceCulture);
+            }
+        }
+        
+        public static string ProfileOrTurnFeed {
+            get {
+                return ResourceManager.GetString("ProfileOrTurnFeed", resourceCulture);
+            }
+        }
+        
+        public static string ProjectionLength {
+            get {
+                return ResourceManager.GetString("ProjectionLength", resourceCulture);
+            }
+        }
+        
+        public static string PropertyValueIsInvalid {
+            get {
+                return ResourceManager.GetString("PropertyValueIsInvalid", resourceCulture);
+            }
+        }
+        
+        public static string ProxyAuthenticationRequired {
+            get {
+                return ResourceManager.GetString("ProxyAuthenticationRequired", resourceCulture);
+            }
+        }
+        
+        public static string ProxyAuthRequired {
+            get {
+                return ResourceManager.GetString("ProxyAuthRequired", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseFromDalnovelCenterInfo {
+            get {
+                return ResourceManager.GetString("PurchaseFromDalnovelCenterInfo", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseFromDalnovelDistributorAccountInfo {
+            get {
+                return ResourceManager.GetString("PurchaseFromDalnovelDistributorAccountInfo", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseFromIxrivikSoltetorAccountInfo {
+            get {
+                return ResourceManager.GetString("PurchaseFromIxrivikSoltetorAccountInfo", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseFromKMTDistributorAccountInfo {
+            get {
+                return ResourceManager.GetString("PurchaseFromKMTDistributorAccountInfo", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseOrderCannotBeEmpty {
+            get {
+                return ResourceManager.GetString("PurchaseOrderCannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        public static string PurchaseOrderNumber {
+            get {
+                return ResourceManager.GetString("PurchaseOrderNumber", resourceCulture);
+            }
+        }
+        
+        public static string PurchasingAccountCaption {
+            get {
+                return ResourceManager.GetString("PurchasingAccountCaption", resourceCulture);
+            }
+        }
+        
+        public static string Quantity {
+            get {
+                return ResourceManager.GetString("Quantity", resourceCulture);
+            }
+        }
+        
+        public static string QuickSearch {
+            get {
+                return ResourceManager.GetString("QuickSearch", resourceCulture);
+            }
+        }
+        
+        public static string QuickSearchPrompt {
+            get {
+                return ResourceManager.GetString("QuickSearchPrompt", resourceCulture);
+            }
+        }
+        
+        public static string QuickSearchText {
+            get {
+                return ResourceManager.GetString("QuickSearchText", resourceCulture);
+            }
+        }
+        
+        public static string RadialWidthOfCut {
+            get {
+                return ResourceManager.GetString("RadialWidthOfCut", resourceCulture);
+            }
+        }
+        
+        public static string Range {
+            get {
+                return ResourceManager.GetString("Range", resourceCulture);
+            }
+        }
+        
+        public static string Rank {
+            get {
+                return ResourceManager.GetString("Rank", resourceCulture);
+            }
+        }
+        
+        public static string RankingProperties {
+            get {
+                return ResourceManager.GetString("RankingProperties", resourceCulture);
+            }
+        }
+        
+        public static string ReadMessages {
+            get {
+                return ResourceManager.GetString("ReadMessages", resourceCulture);
+            }
+        }
+        
+        public static string RecentBrands {
+            get {
+                return ResourceManager.GetString("RecentBrands", resourceCulture);
+            }
+        }
+        
+        public static string Refresh {
+            get {
+                return ResourceManager.GetString("Refresh", resourceCulture);
+            }
+        }
+        
+        public static string RefreshingList {
+            get {
+                return ResourceManager.GetString("RefreshingList", resourceCulture);
+            }
+        }
+        
+        public static string RelatedMachineSide {
+            get {
+                return ResourceManager.GetString("RelatedMachineSide", resourceCulture);
+            }
+        }
+        
+        public static string RelatedWorkpieceSide {
+            get {
+                return ResourceManager.GetString("RelatedWorkpieceSide", resourceCulture);
+            }
+        }
+        
+        public static string Rename {
+            get {
+                return ResourceManager.GetString("Rename", resourceCulture);
+            }
+        }
+        
+        public static string ReplacementBreadcrumb {
+            get {
+                return ResourceManager.GetString("ReplacementBreadcrumb", resourceCulture);
+            }
+        }
+        
+        public static string Report3dModelProblemKmtWid {
+            get {
+                return ResourceManager.GetString("Report3dModelProblemKmtWid", resourceCulture);
+            }
+        }
+        
+        public static string ReportProblem {
+            get {
+                return ResourceManager.GetString("ReportProblem", resourceCulture);
+            }
+        }
+        
+        public static string Request3dModel {
+            get {
+                return ResourceManager.GetString("Request3dModel", resourceCulture);
+            }
+        }
+        
+        public static string RequestCustomSolution {
+            get {
+                return ResourceManager.GetString("RequestCustomSolution", resourceCulture);
+            }
+        }
+        
+        public static string RequestCustomSolutionCaption {
+            get {
+                return ResourceManager.GetString("RequestCustomSolutionCaption", resourceCulture);
+            }
+        }
+        
+        public static string RequestCustomTool {
+            get {
+                return ResourceManager.GetString("RequestCustomTool", resourceCulture);
+            }
+        }
+        
+        public static string RequestedQuote {
+            get {
+                return ResourceManager.GetString("RequestedQuote", resourceCulture);
+            }
+        }
+        
+        public static string RequestForQuotebyEmail {
+            get {
+                return ResourceManager.GetString("RequestForQuotebyEmail", resourceCulture);
+            }
+        }
+        
+        public static string RequestingQuote {
+            get {
+                return ResourceManager.GetString("RequestingQuote", resourceCulture);
+            }
+        }
+        
+        public static string RequestNewPublisher {
+            get {
+                return ResourceManager.GetString("RequestNewPublisher", resourceCulture);
+            }
+        }
+        
+        public static string RequestNewSoftware {
+            get {
+                return ResourceManager.GetString("RequestNewSoftware", resourceCulture);
+            }
+        }
+        
+        public static string RequestNewSoftwareEmailBody {
+            get {
+                return ResourceManager.GetString("RequestNewSoftwareEmailBody", resourceCulture);
+            }
+        }
+        
+        public static string RequestPublisherEmailBody {
+            get {
+                return ResourceManager.GetString("RequestPublisherEmailBody", resourceCulture);
+            }
+        }
+        
+        public static string Requests {
+            get {
+                return ResourceManager.GetString("Requests", resourceCulture);
+            }
+        }
+        
+        public static string Result {
+            get {
+                return ResourceManager.GetString("Result", resourceCulture);
+            }
+        }
+        
+        public static string ResultDisplayDialogCaption {
+            get {
+                return ResourceManager.GetString("ResultDisplayDialogCaption", resourceCulture);
+            }
+        }
+        
+        public static string ResultFor {
+            get {
+                return ResourceManager.GetString("ResultFor", resourceCulture);
+            }
+        }
+        
+        public static string ResultsFor {
+            get {
+                return ResourceManager.GetString("ResultsFor", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToAccountSelection {
+            get {
+                return ResourceManager.GetString("ReturnToAccountSelection", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToCartManager {
+            get {
+                return ResourceManager.GetString("ReturnToCartManager", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToFeatureList {
+            get {
+                return ResourceManager.GetString("ReturnToFeatureList", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToJob {
+            get {
+                return ResourceManager.GetString("ReturnToJob", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToMyTools {
+            get {
+                return ResourceManager.GetString("ReturnToMyTools", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToMyWorkholdings {
+            get {
+                return ResourceManager.GetString("ReturnToMyWorkholdings", resourceCulture);
+            }
+        }
+        
+        public static string ReturnToShoppingCart {
+            get {
+                return ResourceManager.GetString("ReturnToShoppingCart", resourceCulture);
+            }
+        }
+        
+        public static string ReviewingTheOrder {
+            get {
+                return ResourceManager.GetString("ReviewingTheOrder", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOrder {
+            get {
+                return ResourceManager.GetString("ReviewOrder", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOurTermsAndPolicy1 {
+            get {
+                return ResourceManager.GetString("ReviewOurTermsAndPolicy1", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOurTermsAndPolicy2 {
+            get {
+                return ResourceManager.GetString("ReviewOurTermsAndPolicy2", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOurTermsAndPolicy3 {
+            get {
+                return ResourceManager.GetString("ReviewOurTermsAndPolicy3", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOurTermsAndPolicy4 {
+            get {
+                return ResourceManager.GetString("ReviewOurTermsAndPolicy4", resourceCulture);
+            }
+        }
+        
+        public static string ReviewOurTermsAndPolicy5 {
+            get {
+                return ResourceManager.GetString("ReviewOurTermsAndPolicy5", resourceCulture);
+            }
+        }
+        
+        public static string ReviewShopingCart {
+            get {
+                return ResourceManager.GetString("ReviewShopingCart", resourceCulture);
+            }
+        }
+        
+        public static string RightView3dType {
+            get {
+                return ResourceManager.GetString("RightView3dType", resourceCulture);
+            }
+        }
+        
+        public static string SaleOffice {
+            get {
+                return ResourceManager.GetString("SaleOffice", resourceCulture);
+            }
+        }
+        
+        public static string SaleOrganization {
+            get {
+                return ResourceManager.GetString("SaleOrganization", resourceCulture);
+            }
+        }
+        
+        public static string SalesOrgNumber {
+            get {
+                return ResourceManager.GetString("SalesOrgNumber", resourceCulture);
+            }
+        }
+        
+        public static string Save {
+            get {
+                return ResourceManager.GetString("Save", resourceCulture);
+            }
+        }
+        
+        public static string SavingAccounts {
+            get {
+                return ResourceManager.GetString("SavingAccounts", resourceCulture);
+            }
+        }
+        
+        public static string SavingInventories {
+            get {
+                return ResourceManager.GetString("SavingInventories", resourceCulture);
+            }
+        }
+        
+        public static string SavingMachine {
+            get {
+                return ResourceManager.GetString("SavingMachine", resourceCulture);
+            }
+        }
+        
+        public static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
+        
+        public static string SearchByIndustry {
+            get {
+                return ResourceManager.GetString("SearchByIndustry", resourceCulture);
+            }
+        }
+        
+        public static string SearchByProductFamily {
+            get {
+                return ResourceManager.GetString("SearchByProductFamily", resourceCulture);
+            }
+        }
+        
+        public static string SearchingResults {
+            get {
+                return ResourceManager.GetString("SearchingResults", resourceCulture);
+            }
+        }
+        
+        public static string SearchTools {
+            get {
+                return ResourceManager.GetString("SearchTools", resourceCulture);
+            }
+        }
+        
+        public static string SearchWelcomeDescription {
+            get {
+                return ResourceManager.GetString("SearchWelcomeDescription", resourceCulture);
+            }
+        }
+        
+        public static string SearchWelcomeTitle {
+            get {
+                return ResourceManager.GetString("SearchWelcomeTitle", resourceCulture);
+            }
+        }
+        
+        public static string SearchWithTheToolAdvisor {
+            get {
+                return ResourceManager.GetString("SearchWithTheToolAdvisor", resourceCulture);
+            }
+        }
+        
+        public static string SelectAll {
+            get {
+                return ResourceManager.GetString("SelectAll", resourceCulture);
+            }
+        }
+        
+        public static string SelectAssociatedDalnovelCenterID {
+            get {
+                return ResourceManager.GetString("SelectAssociatedDalnovelCenterID", resourceCulture);
+            }
+        }
+        
+        public static string SelectAssociatedSoltetorID {
+            get {
+                return ResourceManager.GetString("SelectAssociatedSoltetorID", resourceCulture);
+            }
+        }
+        
+        public static string SelectComponentSoutionJob {
+            get {
+                return ResourceManager.GetString("SelectComponentSoutionJob", resourceCulture);
+            }
+        }
+        
+        public static string SelectedAssemblies {
+            get {
+                return ResourceManager.GetString("SelectedAssemblies", resourceCulture);
+            }
+        }
+        
+        public static string SelectedAssembliesWithoutSpace {
+            get {
+                return ResourceManager.GetString("SelectedAssembliesWithoutSpace", resourceCulture);
+            }
+        }
+        
+        public static string SelectFileToImport {
+            get {
+                return ResourceManager.GetString("SelectFileToImport", resourceCulture);
+            }
+        }
+        
+        public static string SelectMachiningGroupStrategy {
+            get {
+                return ResourceManager.GetString("SelectMachiningGroupStrategy", resourceCulture);
+            }
+        }
+        
+        public static string SelectMachiningStrategy {
+            get {
+                return ResourceManager.GetString("SelectMachiningStrategy", resourceCulture);
+            }
+        }
+        
+        public static string SelectMatrixInstallPath {
+            get {
+                return ResourceManager.GetString("SelectMatrixInstallPath", resourceCulture);
+            }
+        }
+        
+        public static string SelectPurchasingAccount {
+            get {
+                return ResourceManager.GetString("SelectPurchasingAccount", resourceCulture);
+            }
+        }
+        
+        public static string SelectReportProblemSubject {
+            get {
+                return ResourceManager.GetString("SelectReportProblemSubject", resourceCulture);
+            }
+        }
+        
+        public static string SelectSoldToShipTo {
+            get {
+                return ResourceManager.GetString("SelectSoldToShipTo", resourceCulture);
+            }
+        }
+        
+        public static string SelectYourCheckoutMethod {
+            get {
+                return ResourceManager.GetString("SelectYourCheckoutMethod", resourceCulture);
+            }
+        }
+        
+        public static string Send {
+            get {
+                return ResourceManager.GetString("Send", resourceCulture);
+            }
+        }
+        
+        public static string SendAssemblyTo {
+            get {
+                return ResourceManager.GetString("SendAssemblyTo", resourceCulture);
+            }
+        }
+        
+        public static string SendCartTo {
+            get {
+                return ResourceManager.GetString("SendCartTo", resourceCulture);
+            }
+        }
+        
+        public static string SendCopyTo {
+            get {
+                return ResourceManager.GetString("SendCopyTo", resourceCulture);
+            }
+        }
+        
+        public static string SendingInvite {
+            get {
+                return ResourceManager.GetString("SendingInvite", resourceCulture);
+            }
+        }
+        
+        public static string SendingTheProblem {
+            get {
+                return ResourceManager.GetString("SendingTheProblem", resourceCulture);
+            }
+        }
+        
+        public static string SendJobToDescription {
+            get {
+                return ResourceManager.GetString("SendJobToDescription", resourceCulture);
+            }
+        }
+        
+        public static string SendMachineTo {
+            get {
+                return ResourceManager.GetString("SendMachineTo", resourceCulture);
+            }
+        }
+        
+        public static string SendQuoteFile {
+            get {
+                return ResourceManager.GetString("SendQuoteFile", resourceCulture);
+            }
+        }
+        
+        public static string SendShopingCart {
+            get {
+                return ResourceManager.GetString("SendShopingCart", resourceCulture);
+            }
+        }
+        
+        public static string SendTo {
+            get {
+                return ResourceManager.GetString("SendTo", resourceCulture);
+            }
+        }
+        
+        public static string SendToMultipleRecipientsNotAllowedError {
+            get {
+                return ResourceManager.GetString("SendToMultipleRecipientsNotAllowedError", resourceCulture);
+            }
+        }
+        
+        public static string ServerConnectionError {
+            get {
+                return ResourceManager.GetString("ServerConnectionError", resourceCulture);
+            }
+        }
+        
+        public static string SessionExpiredOrEnded {
+            get {
+                return ResourceManager.GetString("SessionExpiredOrEnded", resourceCulture);
+            }
+        }
+        
+        public static string Shared {
+            get {
+                return ResourceManager.GetString("Shared", resourceCulture);
+            }
+        }
+        
+        public static string ShareWithYourWorkGroup {
+            get {
+                return ResourceManager.GetString("ShareWithYourWorkGroup", resourceCulture);
+            }
+        }
+        
+        public static string SharingOrder {
+            get {
+                return ResourceManager.GetString("SharingOrder", resourceCulture);
+            }
+        }
+        
+        public static string ShimAddedWarning {
+            get {
+                return ResourceManager.GetString("ShimAddedWarning", resourceCulture);
+            }
+        }
+        
+        public static string ShippingOptions {
+            get {
+                return ResourceManager.GetString("ShippingOptions", resourceCulture);
+            }
+        }
+        
+        public static string ShipTo {
+            get {
+                return ResourceManager.GetString("ShipTo", resourceCulture);
+            }
+        }
+        
+        public static string ShipToAddress {
+            get {
+                return ResourceManager.GetString("ShipToAddress", resourceCulture);
+            }
+        }
+        
+        public static string ShipToAddressCannotBeEmpty {
+            get {
+                return ResourceManager.GetString("ShipToAddressCannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        public static string ShoppingCart {
+            get {
+                return ResourceManager.GetString("ShoppingCart", resourceCulture);
+            }
+        }
+        
+        public static string ShoppingCartManagementTitle {
+            get {
+                return ResourceManager.GetString("ShoppingCartManagementTitle", resourceCulture);
+            }
+        }
+        
+        public static string ShoppingOrders {
+            get {
+                return ResourceManager.GetString("ShoppingOrders", resourceCulture);
+            }
+        }
+        
+        public static string ShowAvailability {
+            get {
+                return ResourceManager.GetString("ShowAvailability", resourceCulture);
+            }
+        }
+        
+        public static string SignIn {
+            get {
+                return ResourceManager.GetString("SignIn", resourceCulture);
+            }
+        }
+        
+        public static string SmartSearchMandatoryFilterWarning {
+            get {
+                return ResourceManager.GetString("SmartSearchMandatoryFilterWarning", resourceCulture);
+            }
+        }
+        
+        public static string SoldToAccountCannotBeEmpty {
+            get {
+                return ResourceManager.GetString("SoldToAccountCannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        public static string SoldToName {
+            get {
+                return ResourceManager.GetString("SoldToName", resourceCulture);
             }
         }
         
@@ -2114,6 +3608,768 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string Matrix {
             get {
                 return ResourceManager.GetString("Matrix", resourceCulture);
+            }
+        }
+        
+        public static string SomeFailedToAddItemToInventory {
+            get {
+                return ResourceManager.GetString("SomeFailedToAddItemToInventory", resourceCulture);
+            }
+        }
+        
+        public static string SpecialCharNotAllowed {
+            get {
+                return ResourceManager.GetString("SpecialCharNotAllowed", resourceCulture);
+            }
+        }
+        
+        public static string SpecificInvalidEmailAddress {
+            get {
+                return ResourceManager.GetString("SpecificInvalidEmailAddress", resourceCulture);
+            }
+        }
+        
+        public static string SpeedAtMaxPower {
+            get {
+                return ResourceManager.GetString("SpeedAtMaxPower", resourceCulture);
+            }
+        }
+        
+        public static string SpeedDataMissing {
+            get {
+                return ResourceManager.GetString("SpeedDataMissing", resourceCulture);
+            }
+        }
+        
+        public static string Spindle {
+            get {
+                return ResourceManager.GetString("Spindle", resourceCulture);
+            }
+        }
+        
+        public static string SpindleSpeed {
+            get {
+                return ResourceManager.GetString("SpindleSpeed", resourceCulture);
+            }
+        }
+        
+        public static string SplitCarts {
+            get {
+                return ResourceManager.GetString("SplitCarts", resourceCulture);
+            }
+        }
+        
+        public static string SpotDrill {
+            get {
+                return ResourceManager.GetString("SpotDrill", resourceCulture);
+            }
+        }
+        
+        public static string SpotFace {
+            get {
+                return ResourceManager.GetString("SpotFace", resourceCulture);
+            }
+        }
+        
+        public static string Standards {
+            get {
+                return ResourceManager.GetString("Standards", resourceCulture);
+            }
+        }
+        
+        public static string StartANewOrder {
+            get {
+                return ResourceManager.GetString("StartANewOrder", resourceCulture);
+            }
+        }
+        
+        public static string StartingFeeds {
+            get {
+                return ResourceManager.GetString("StartingFeeds", resourceCulture);
+            }
+        }
+        
+        public static string StartingNewOrder {
+            get {
+                return ResourceManager.GetString("StartingNewOrder", resourceCulture);
+            }
+        }
+        
+        public static string State {
+            get {
+                return ResourceManager.GetString("State", resourceCulture);
+            }
+        }
+        
+        public static string Status {
+            get {
+                return ResourceManager.GetString("Status", resourceCulture);
+            }
+        }
+        
+        public static string SubGroup {
+            get {
+                return ResourceManager.GetString("SubGroup", resourceCulture);
+            }
+        }
+        
+        public static string SubmittedOrder {
+            get {
+                return ResourceManager.GetString("SubmittedOrder", resourceCulture);
+            }
+        }
+        
+        public static string SubmitTheOrder {
+            get {
+                return ResourceManager.GetString("SubmitTheOrder", resourceCulture);
+            }
+        }
+        
+        public static string SubmittingTheOrder {
+            get {
+                return ResourceManager.GetString("SubmittingTheOrder", resourceCulture);
+            }
+        }
+        
+        public static string SubscriptionEndDateUnknown {
+            get {
+                return ResourceManager.GetString("SubscriptionEndDateUnknown", resourceCulture);
+            }
+        }
+        
+        public static string Suggestions {
+            get {
+                return ResourceManager.GetString("Suggestions", resourceCulture);
+            }
+        }
+        
+        public static string SupportMessage {
+            get {
+                return ResourceManager.GetString("SupportMessage", resourceCulture);
+            }
+        }
+        
+        public static string SwitchTo {
+            get {
+                return ResourceManager.GetString("SwitchTo", resourceCulture);
+            }
+        }
+        
+        public static string SyncFromToolBoss {
+            get {
+                return ResourceManager.GetString("SyncFromToolBoss", resourceCulture);
+            }
+        }
+        
+        public static string SyncFromToolBossMessage {
+            get {
+                return ResourceManager.GetString("SyncFromToolBossMessage", resourceCulture);
+            }
+        }
+        
+        public static string TapAndHoldToDisplayCellDescription {
+            get {
+                return ResourceManager.GetString("TapAndHoldToDisplayCellDescription", resourceCulture);
+            }
+        }
+        
+        public static string TechnicalInformation {
+            get {
+                return ResourceManager.GetString("TechnicalInformation", resourceCulture);
+            }
+        }
+        
+        public static string TemplateJobLeaveWarning {
+            get {
+                return ResourceManager.GetString("TemplateJobLeaveWarning", resourceCulture);
+            }
+        }
+        
+        public static string ThreadTapDesigner {
+            get {
+                return ResourceManager.GetString("ThreadTapDesigner", resourceCulture);
+            }
+        }
+        
+        public static string ThreadTapDesignerDescription {
+            get {
+                return ResourceManager.GetString("ThreadTapDesignerDescription", resourceCulture);
+            }
+        }
+        
+        public static string TilesView {
+            get {
+                return ResourceManager.GetString("TilesView", resourceCulture);
+            }
+        }
+        
+        public static string ToolAdvisor {
+            get {
+                return ResourceManager.GetString("ToolAdvisor", resourceCulture);
+            }
+        }
+        
+        public static string ToolAdvisorWelcomeDescription {
+            get {
+                return ResourceManager.GetString("ToolAdvisorWelcomeDescription", resourceCulture);
+            }
+        }
+        
+        public static string ToolAlreadyLocked {
+            get {
+                return ResourceManager.GetString("ToolAlreadyLocked", resourceCulture);
+            }
+        }
+        
+        public static string ToolAlreadyLockedShowUserName {
+            get {
+                return ResourceManager.GetString("ToolAlreadyLockedShowUserName", resourceCulture);
+            }
+        }
+        
+        public static string ToolAssembly {
+            get {
+                return ResourceManager.GetString("ToolAssembly", resourceCulture);
+            }
+        }
+        
+        public static string ToolAssemblyDetailCaption {
+            get {
+                return ResourceManager.GetString("ToolAssemblyDetailCaption", resourceCulture);
+            }
+        }
+        
+        public static string ToolAssemblyUnavailable {
+            get {
+                return ResourceManager.GetString("ToolAssemblyUnavailable", resourceCulture);
+            }
+        }
+        
+        public static string ToolBOSS {
+            get {
+                return ResourceManager.GetString("ToolBOSS", resourceCulture);
+            }
+        }
+        
+        public static string ToolItemObsolete {
+            get {
+                return ResourceManager.GetString("ToolItemObsolete", resourceCulture);
+            }
+        }
+        
+        public static string ToolItemsByRank {
+            get {
+                return ResourceManager.GetString("ToolItemsByRank", resourceCulture);
+            }
+        }
+        
+        public static string ToolItemUnavailable {
+            get {
+                return ResourceManager.GetString("ToolItemUnavailable", resourceCulture);
+            }
+        }
+        
+        public static string ToolList {
+            get {
+                return ResourceManager.GetString("ToolList", resourceCulture);
+            }
+        }
+        
+        public static string ToolManufacturer {
+            get {
+                return ResourceManager.GetString("ToolManufacturer", resourceCulture);
+            }
+        }
+        
+        public static string ToolManufacturerWelcomePageDescription {
+            get {
+                return ResourceManager.GetString("ToolManufacturerWelcomePageDescription", resourceCulture);
+            }
+        }
+        
+        public static string ToolNotShared {
+            get {
+                return ResourceManager.GetString("ToolNotShared", resourceCulture);
+            }
+        }
+        
+        public static string ToolOpenNewVersionNeeded {
+            get {
+                return ResourceManager.GetString("ToolOpenNewVersionNeeded", resourceCulture);
+            }
+        }
+        
+        public static string ToolOpenNewVersionNeededDevelopment {
+            get {
+                return ResourceManager.GetString("ToolOpenNewVersionNeededDevelopment", resourceCulture);
+            }
+        }
+        
+        public static string Tools {
+            get {
+                return ResourceManager.GetString("Tools", resourceCulture);
+            }
+        }
+        
+        public static string ToolSelectorBuild {
+            get {
+                return ResourceManager.GetString("ToolSelectorBuild", resourceCulture);
+            }
+        }
+        
+        public static string ToolSelectorVersion {
+            get {
+                return ResourceManager.GetString("ToolSelectorVersion", resourceCulture);
+            }
+        }
+        
+        public static string ToolTipBack {
+            get {
+                return ResourceManager.GetString("ToolTipBack", resourceCulture);
+            }
+        }
+        
+        public static string TopView3dType {
+            get {
+                return ResourceManager.GetString("TopView3dType", resourceCulture);
+            }
+        }
+        
+        public static string TotalPrice {
+            get {
+                return ResourceManager.GetString("TotalPrice", resourceCulture);
+            }
+        }
+        
+        public static string TotalQuantity {
+            get {
+                return ResourceManager.GetString("TotalQuantity", resourceCulture);
+            }
+        }
+        
+        public static string Transfer {
+            get {
+                return ResourceManager.GetString("Transfer", resourceCulture);
+            }
+        }
+        
+        public static string TryDifferentWords {
+            get {
+                return ResourceManager.GetString("TryDifferentWords", resourceCulture);
+            }
+        }
+        
+        public static string TurningAvoidCombinations {
+            get {
+                return ResourceManager.GetString("TurningAvoidCombinations", resourceCulture);
+            }
+        }
+        
+        public static string TurningTool {
+            get {
+                return ResourceManager.GetString("TurningTool", resourceCulture);
+            }
+        }
+        
+        public static string TurretToolSpindle {
+            get {
+                return ResourceManager.GetString("TurretToolSpindle", resourceCulture);
+            }
+        }
+        
+        public static string UnableToConnectToAnyOfTheseServers {
+            get {
+                return ResourceManager.GetString("UnableToConnectToAnyOfTheseServers", resourceCulture);
+            }
+        }
+        
+        public static string UnableToConnectWithinSecsToAnyOfTheseServers {
+            get {
+                return ResourceManager.GetString("UnableToConnectWithinSecsToAnyOfTheseServers", resourceCulture);
+            }
+        }
+        
+        public static string UnableToEstablishServerConnection {
+            get {
+                return ResourceManager.GetString("UnableToEstablishServerConnection", resourceCulture);
+            }
+        }
+        
+        public static string UnableToEstablishServerConnectionNameResolutionFail {
+            get {
+                return ResourceManager.GetString("UnableToEstablishServerConnectionNameResolutionFail", resourceCulture);
+            }
+        }
+        
+        public static string UnableToEstablishServerConnectionNoNetwork {
+            get {
+                return ResourceManager.GetString("UnableToEstablishServerConnectionNoNetwork", resourceCulture);
+            }
+        }
+        
+        public static string UnableToEstablishServerConnectionNotFound {
+            get {
+                return ResourceManager.GetString("UnableToEstablishServerConnectionNotFound", resourceCulture);
+            }
+        }
+        
+        public static string UnableToEstablishServerConnectionTimeout {
+            get {
+                return ResourceManager.GetString("UnableToEstablishServerConnectionTimeout", resourceCulture);
+            }
+        }
+        
+        public static string UnableToRetrieveRankingInputParameters {
+            get {
+                return ResourceManager.GetString("UnableToRetrieveRankingInputParameters", resourceCulture);
+            }
+        }
+        
+        public static string UnitInch {
+            get {
+                return ResourceManager.GetString("UnitInch", resourceCulture);
+            }
+        }
+        
+        public static string UnitMetric {
+            get {
+                return ResourceManager.GetString("UnitMetric", resourceCulture);
+            }
+        }
+        
+        public static string Unknown {
+            get {
+                return ResourceManager.GetString("Unknown", resourceCulture);
+            }
+        }
+        
+        public static string UnknownError {
+            get {
+                return ResourceManager.GetString("UnknownError", resourceCulture);
+            }
+        }
+        
+        public static string UnknownMachineGroup {
+            get {
+                return ResourceManager.GetString("UnknownMachineGroup", resourceCulture);
+            }
+        }
+        
+        public static string UnknownWorkpieceGroup {
+            get {
+                return ResourceManager.GetString("UnknownWorkpieceGroup", resourceCulture);
+            }
+        }
+        
+        public static string UnreadMessages {
+            get {
+                return ResourceManager.GetString("UnreadMessages", resourceCulture);
+            }
+        }
+        
+        public static string UnShareNotAllowed {
+            get {
+                return ResourceManager.GetString("UnShareNotAllowed", resourceCulture);
+            }
+        }
+        
+        public static string UnsharingOrder {
+            get {
+                return ResourceManager.GetString("UnsharingOrder", resourceCulture);
+            }
+        }
+        
+        public static string UpdatePAndA {
+            get {
+                return ResourceManager.GetString("UpdatePAndA", resourceCulture);
+            }
+        }
+        
+        public static string UpdateRequired {
+            get {
+                return ResourceManager.GetString("UpdateRequired", resourceCulture);
+            }
+        }
+        
+        public static string UpdatingItem {
+            get {
+                return ResourceManager.GetString("UpdatingItem", resourceCulture);
+            }
+        }
+        
+        public static string UpdatingPAndA {
+            get {
+                return ResourceManager.GetString("UpdatingPAndA", resourceCulture);
+            }
+        }
+        
+        public static string UpdatingQuantity {
+            get {
+                return ResourceManager.GetString("UpdatingQuantity", resourceCulture);
+            }
+        }
+        
+        public static string UpdatingQuantityAndPricing {
+            get {
+                return ResourceManager.GetString("UpdatingQuantityAndPricing", resourceCulture);
+            }
+        }
+        
+        public static string UploadProfilePhoto {
+            get {
+                return ResourceManager.GetString("UploadProfilePhoto", resourceCulture);
+            }
+        }
+        
+        public static string UseAsMyDefaultAccount {
+            get {
+                return ResourceManager.GetString("UseAsMyDefaultAccount", resourceCulture);
+            }
+        }
+        
+        public static string Used {
+            get {
+                return ResourceManager.GetString("Used", resourceCulture);
+            }
+        }
+        
+        public static string UserAccount {
+            get {
+                return ResourceManager.GetString("UserAccount", resourceCulture);
+            }
+        }
+        
+        public static string UserAlreadyMemberOfWorkgroup {
+            get {
+                return ResourceManager.GetString("UserAlreadyMemberOfWorkgroup", resourceCulture);
+            }
+        }
+        
+        public static string UserContactsExceedLimitMessage {
+            get {
+                return ResourceManager.GetString("UserContactsExceedLimitMessage", resourceCulture);
+            }
+        }
+        
+        public static string UserID {
+            get {
+                return ResourceManager.GetString("UserID", resourceCulture);
+            }
+        }
+        
+        public static string UserIDcannotBeEmpty {
+            get {
+                return ResourceManager.GetString("UserIDcannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        public static string UserInfoValidationSuccessMessage {
+            get {
+                return ResourceManager.GetString("UserInfoValidationSuccessMessage", resourceCulture);
+            }
+        }
+        
+        public static string UserInviteSentMessage {
+            get {
+                return ResourceManager.GetString("UserInviteSentMessage", resourceCulture);
+            }
+        }
+        
+        public static string UserInviteSentTitle {
+            get {
+                return ResourceManager.GetString("UserInviteSentTitle", resourceCulture);
+            }
+        }
+        
+        public static string UserName {
+            get {
+                return ResourceManager.GetString("UserName", resourceCulture);
+            }
+        }
+        
+        public static string UserNotFound {
+            get {
+                return ResourceManager.GetString("UserNotFound", resourceCulture);
+            }
+        }
+        
+        public static string UserNotFoundErrorMsg {
+            get {
+                return ResourceManager.GetString("UserNotFoundErrorMsg", resourceCulture);
+            }
+        }
+        
+        public static string UserNotFoundToResetPassword {
+            get {
+                return ResourceManager.GetString("UserNotFoundToResetPassword", resourceCulture);
+            }
+        }
+        
+        public static string UserNotInWorkgroup {
+            get {
+                return ResourceManager.GetString("UserNotInWorkgroup", resourceCulture);
+            }
+        }
+        
+        public static string UserNotRegistered {
+            get {
+                return ResourceManager.GetString("UserNotRegistered", resourceCulture);
+            }
+        }
+        
+        public static string Users {
+            get {
+                return ResourceManager.GetString("Users", resourceCulture);
+            }
+        }
+        
+        public static string UsingMaximumSpindleSpeed {
+            get {
+                return ResourceManager.GetString("UsingMaximumSpindleSpeed", resourceCulture);
+            }
+        }
+        
+        public static string Validate {
+            get {
+                return ResourceManager.GetString("Validate", resourceCulture);
+            }
+        }
+        
+        public static string ValidatingInventory {
+            get {
+                return ResourceManager.GetString("ValidatingInventory", resourceCulture);
+            }
+        }
+        
+        public static string ValidatingPurchasingAccount {
+            get {
+                return ResourceManager.GetString("ValidatingPurchasingAccount", resourceCulture);
+            }
+        }
+        
+        public static string VersionHasExpired {
+            get {
+                return ResourceManager.GetString("VersionHasExpired", resourceCulture);
+            }
+        }
+        
+        public static string VersionWillExpireInXDays {
+            get {
+                return ResourceManager.GetString("VersionWillExpireInXDays", resourceCulture);
+            }
+        }
+        
+        public static string VersionWillExpireToday {
+            get {
+                return ResourceManager.GetString("VersionWillExpireToday", resourceCulture);
+            }
+        }
+        
+        public static string ViewAlternateChoices {
+            get {
+                return ResourceManager.GetString("ViewAlternateChoices", resourceCulture);
+            }
+        }
+        
+        public static string Viewer3D {
+            get {
+                return ResourceManager.GetString("Viewer3D", resourceCulture);
+            }
+        }
+        
+        public static string ViewWithColon {
+            get {
+                return ResourceManager.GetString("ViewWithColon", resourceCulture);
+            }
+        }
+        
+        public static string VoucherCode {
+            get {
+                return ResourceManager.GetString("VoucherCode", resourceCulture);
+            }
+        }
+        
+        public static string WaitMessageFor3DViewer {
+            get {
+                return ResourceManager.GetString("WaitMessageFor3DViewer", resourceCulture);
+            }
+        }
+        
+        public static string WaitMessageWhileRankingTheSelection {
+            get {
+                return ResourceManager.GetString("WaitMessageWhileRankingTheSelection", resourceCulture);
+            }
+        }
+        
+        public static string Warning {
+            get {
+                return ResourceManager.GetString("Warning", resourceCulture);
+            }
+        }
+        
+        public static string WeakPassword {
+            get {
+                return ResourceManager.GetString("WeakPassword", resourceCulture);
+            }
+        }
+        
+        public static string WebAppAvailable {
+            get {
+                return ResourceManager.GetString("WebAppAvailable", resourceCulture);
+            }
+        }
+        
+        public static string Welcome {
+            get {
+                return ResourceManager.GetString("Welcome", resourceCulture);
+            }
+        }
+        
+        public static string WhereToFindCustmerAccountInfo {
+            get {
+                return ResourceManager.GetString("WhereToFindCustmerAccountInfo", resourceCulture);
+            }
+        }
+        
+        public static string WithYourWorkGroup {
+            get {
+                return ResourceManager.GetString("WithYourWorkGroup", resourceCulture);
+            }
+        }
+        
+        public static string Workgroup {
+            get {
+                return ResourceManager.GetString("Workgroup", resourceCulture);
+            }
+        }
+        
+        public static string WorkholdingList {
+            get {
+                return ResourceManager.GetString("WorkholdingList", resourceCulture);
+            }
+        }
+        
+        public static string WorkpieceDiameterD {
+            get {
+                return ResourceManager.GetString("WorkpieceDiameterD", resourceCulture);
+            }
+        }
+        
+        public static string WorkpieceMaterials {
+            get {
+                return ResourceManager.GetString("WorkpieceMaterials", resourceCulture);
+            }
+        }
+        
+        public static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+        
+        public static string ZipCode {
+            get {
+                return ResourceManager.GetString("ZipCode", resourceCulture);
             }
         }
     }

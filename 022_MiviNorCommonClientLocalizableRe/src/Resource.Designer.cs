@@ -1,5 +1,592 @@
 namespace MiviNor.Common.ClientLocalizableResources {
+    using System;
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public partial class Resource {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resource() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("MiviNor.Common.ClientLocalizableResources.Resource", typeof(Resource).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        public static string AboutMessage {
+            get {
+                return ResourceManager.GetString("AboutMessage", resourceCulture);
+            }
+        }
+        
+        public static string AboutToolSelector {
+            get {
+                return ResourceManager.GetString("AboutToolSelector", resourceCulture);
+            }
+        }
+        
+        public static string AboutToolSelectorMenuTitle {
+            get {
+                return ResourceManager.GetString("AboutToolSelectorMenuTitle", resourceCulture);
+            }
+        }
+        
+        public static string AboutWarning {
+            get {
+                return ResourceManager.GetString("AboutWarning", resourceCulture);
+            }
+        }
+        
+        public static string Accept {
+            get {
+                return ResourceManager.GetString("Accept", resourceCulture);
+            }
+        }
+        
+        public static string AccountNotAuthorized {
+            get {
+                return ResourceManager.GetString("AccountNotAuthorized", resourceCulture);
+            }
+        }
+        
+        public static string AccountSelection {
+            get {
+                return ResourceManager.GetString("AccountSelection", resourceCulture);
+            }
+        }
+        
+        public static string AddAdditionalItem {
+            get {
+                return ResourceManager.GetString("AddAdditionalItem", resourceCulture);
+            }
+        }
+        
+        public static string AddAdditionalItems {
+            get {
+                return ResourceManager.GetString("AddAdditionalItems", resourceCulture);
+            }
+        }
+        
+        public static string AddAssemblyToCurrentJob {
+            get {
+                return ResourceManager.GetString("AddAssemblyToCurrentJob", resourceCulture);
+            }
+        }
+        
+        public static string AddContact {
+            get {
+                return ResourceManager.GetString("AddContact", resourceCulture);
+            }
+        }
+        
+        public static string AddedItemsToInventory {
+            get {
+                return ResourceManager.GetString("AddedItemsToInventory", resourceCulture);
+            }
+        }
+        
+        public static string AddedItemToCart {
+            get {
+                return ResourceManager.GetString("AddedItemToCart", resourceCulture);
+            }
+        }
+        
+        public static string AddedTo {
+            get {
+                return ResourceManager.GetString("AddedTo", resourceCulture);
+            }
+        }
+        
+        public static string AddedToCurrentJobMessage {
+            get {
+                return ResourceManager.GetString("AddedToCurrentJobMessage", resourceCulture);
+            }
+        }
+        
+        public static string AddedToNewJobMessage {
+            get {
+                return ResourceManager.GetString("AddedToNewJobMessage", resourceCulture);
+            }
+        }
+        
+        public static string AddedToOtherJobMessage {
+            get {
+                return ResourceManager.GetString("AddedToOtherJobMessage", resourceCulture);
+            }
+        }
+        
+        public static string AddingInventoryItem {
+            get {
+                return ResourceManager.GetString("AddingInventoryItem", resourceCulture);
+            }
+        }
+        
+        public static string AddingItemsToInventory {
+            get {
+                return ResourceManager.GetString("AddingItemsToInventory", resourceCulture);
+            }
+        }
+        
+        public static string AddingItemsToJob {
+            get {
+                return ResourceManager.GetString("AddingItemsToJob", resourceCulture);
+            }
+        }
+        
+        public static string AddingItemsToLibrary {
+            get {
+                return ResourceManager.GetString("AddingItemsToLibrary", resourceCulture);
+            }
+        }
+        
+        public static string AddingItemToAssembly {
+            get {
+                return ResourceManager.GetString("AddingItemToAssembly", resourceCulture);
+            }
+        }
+        
+        public static string AddingItemToCart {
+            get {
+                return ResourceManager.GetString("AddingItemToCart", resourceCulture);
+            }
+        }
+        
+        public static string AddInventoryItem {
+            get {
+                return ResourceManager.GetString("AddInventoryItem", resourceCulture);
+            }
+        }
+        
+        public static string AddItemToCart {
+            get {
+                return ResourceManager.GetString("AddItemToCart", resourceCulture);
+            }
+        }
+        
+        public static string AddItemToOtherOrdersCaption {
+            get {
+                return ResourceManager.GetString("AddItemToOtherOrdersCaption", resourceCulture);
+            }
+        }
+        
+        public static string AddItemToOtherOrderUserMessage {
+            get {
+                return ResourceManager.GetString("AddItemToOtherOrderUserMessage", resourceCulture);
+            }
+        }
+        
+        public static string AdditionalDocuments {
+            get {
+                return ResourceManager.GetString("AdditionalDocuments", resourceCulture);
+            }
+        }
+        
+        public static string AdditionalItems {
+            get {
+                return ResourceManager.GetString("AdditionalItems", resourceCulture);
+            }
+        }
+        
+        public static string AddNewContact {
+            get {
+                return ResourceManager.GetString("AddNewContact", resourceCulture);
+            }
+        }
+        
+        public static string AddNewInventorySystem {
+            get {
+                return ResourceManager.GetString("AddNewInventorySystem", resourceCulture);
+            }
+        }
+        
+        public static string AddNewMachine {
+            get {
+                return ResourceManager.GetString("AddNewMachine", resourceCulture);
+            }
+        }
+        
+        public static string AddNewPurchasingAccount {
+            get {
+                return ResourceManager.GetString("AddNewPurchasingAccount", resourceCulture);
+            }
+        }
+        
+        public static string AddOrderItem {
+            get {
+                return ResourceManager.GetString("AddOrderItem", resourceCulture);
+            }
+        }
+        
+        public static string Address {
+            get {
+                return ResourceManager.GetString("Address", resourceCulture);
+            }
+        }
+        
+        public static string AddSelectedToolsToJob {
+            get {
+                return ResourceManager.GetString("AddSelectedToolsToJob", resourceCulture);
+            }
+        }
+        
+        public static string AddSpindle {
+            get {
+                return ResourceManager.GetString("AddSpindle", resourceCulture);
+            }
+        }
+        
+        public static string AddTemplateJobToUsersJobWarning {
+            get {
+                return ResourceManager.GetString("AddTemplateJobToUsersJobWarning", resourceCulture);
+            }
+        }
+        
+        public static string AddTo {
+            get {
+                return ResourceManager.GetString("AddTo", resourceCulture);
+            }
+        }
+        
+        public static string AddToInventory {
+            get {
+                return ResourceManager.GetString("AddToInventory", resourceCulture);
+            }
+        }
+        
+        public static string AddToToolAssembly {
+            get {
+                return ResourceManager.GetString("AddToToolAssembly", resourceCulture);
+            }
+        }
+        
+        public static string Advanced {
+            get {
+                return ResourceManager.GetString("Advanced", resourceCulture);
+            }
+        }
+        
+        public static string AllAssembliesCopyFailed {
+            get {
+                return ResourceManager.GetString("AllAssembliesCopyFailed", resourceCulture);
+            }
+        }
+        
+        public static string AllFailedToAddItemToInventory {
+            get {
+                return ResourceManager.GetString("AllFailedToAddItemToInventory", resourceCulture);
+            }
+        }
+        
+        public static string AlternateChoice {
+            get {
+                return ResourceManager.GetString("AlternateChoice", resourceCulture);
+            }
+        }
+        
+        public static string Application {
+            get {
+                return ResourceManager.GetString("Application", resourceCulture);
+            }
+        }
+        
+        public static string ApplicationCopyrightMessage {
+            get {
+                return ResourceManager.GetString("ApplicationCopyrightMessage", resourceCulture);
+            }
+        }
+        
+        public static string ApplyFilter {
+            get {
+                return ResourceManager.GetString("ApplyFilter", resourceCulture);
+            }
+        }
+        
+        public static string AreYouSureComponentDelete {
+            get {
+                return ResourceManager.GetString("AreYouSureComponentDelete", resourceCulture);
+            }
+        }
+        
+        public static string AreYouSureContactDelete {
+            get {
+                return ResourceManager.GetString("AreYouSureContactDelete", resourceCulture);
+            }
+        }
+        
+        public static string AreYouSureDeleteInventoryItems {
+            get {
+                return ResourceManager.GetString("AreYouSureDeleteInventoryItems", resourceCulture);
+            }
+        }
+        
+        public static string AreYouSureDeleteInventorySystemConfiguration {
+            get {
+                return ResourceManager.GetString("AreYouSureDeleteInventorySystemConfiguration", resourceCulture);
+            }
+        }
+        
+        public static string AreYouSureOfDeletePurchasingAccount {
+            get {
+                return ResourceManager.GetString("AreYouSureOfDeletePurchasingAccount", resourceCulture);
+            }
+        }
+        
+        public static string Assemblies {
+            get {
+                return ResourceManager.GetString("Assemblies", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyCopiedSuccessful {
+            get {
+                return ResourceManager.GetString("AssemblyCopiedSuccessful", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyCopyFailed {
+            get {
+                return ResourceManager.GetString("AssemblyCopyFailed", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyIncomplete {
+            get {
+                return ResourceManager.GetString("AssemblyIncomplete", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyName {
+            get {
+                return ResourceManager.GetString("AssemblyName", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyRemoved {
+            get {
+                return ResourceManager.GetString("AssemblyRemoved", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyRestrictedFromExport {
+            get {
+                return ResourceManager.GetString("AssemblyRestrictedFromExport", resourceCulture);
+            }
+        }
+        
+        public static string AsteriskRemark {
+            get {
+                return ResourceManager.GetString("AsteriskRemark", resourceCulture);
+            }
+        }
+        
+        public static string Author {
+            get {
+                return ResourceManager.GetString("Author", resourceCulture);
+            }
+        }
+        
+        public static string AvailabilityHeader {
+            get {
+                return ResourceManager.GetString("AvailabilityHeader", resourceCulture);
+            }
+        }
+        
+        public static string Available {
+            get {
+                return ResourceManager.GetString("Available", resourceCulture);
+            }
+        }
+        
+        public static string AvailableOn {
+            get {
+                return ResourceManager.GetString("AvailableOn", resourceCulture);
+            }
+        }
+        
+        public static string AxialDepthOfCut {
+            get {
+                return ResourceManager.GetString("AxialDepthOfCut", resourceCulture);
+            }
+        }
+        
+        public static string BackView3dType {
+            get {
+                return ResourceManager.GetString("BackView3dType", resourceCulture);
+            }
+        }
+        
+        public static string BestFitToolTip {
+            get {
+                return ResourceManager.GetString("BestFitToolTip", resourceCulture);
+            }
+        }
+        
+        public static string BestSequence {
+            get {
+                return ResourceManager.GetString("BestSequence", resourceCulture);
+            }
+        }
+        
+        public static string BlockedByProxyErrorFormat {
+            get {
+                return ResourceManager.GetString("BlockedByProxyErrorFormat", resourceCulture);
+            }
+        }
+        
+        public static string BottomView3dType {
+            get {
+                return ResourceManager.GetString("BottomView3dType", resourceCulture);
+            }
+        }
+        
+        public static string Brand {
+            get {
+                return ResourceManager.GetString("Brand", resourceCulture);
+            }
+        }
+        
+        public static string BrandedTechnicalTutorialVideos {
+            get {
+                return ResourceManager.GetString("BrandedTechnicalTutorialVideos", resourceCulture);
+            }
+        }
+        
+        public static string CalculatedValues {
+            get {
+                return ResourceManager.GetString("CalculatedValues", resourceCulture);
+            }
+        }
+        
+        public static string CalculatingFilters {
+            get {
+                return ResourceManager.GetString("CalculatingFilters", resourceCulture);
+            }
+        }
+        
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        public static string CancelCurrentAssembly {
+            get {
+                return ResourceManager.GetString("CancelCurrentAssembly", resourceCulture);
+            }
+        }
+        
+        public static string CannotAddMoreItemsToShoppingCart {
+            get {
+                return ResourceManager.GetString("CannotAddMoreItemsToShoppingCart", resourceCulture);
+            }
+        }
+        
+        public static string CannotConnectToServer {
+            get {
+                return ResourceManager.GetString("CannotConnectToServer", resourceCulture);
+            }
+        }
+        
+        public static string CannotOpenSession {
+            get {
+                return ResourceManager.GetString("CannotOpenSession", resourceCulture);
+            }
+        }
+        
+        public static string CaplTechnicalTutorialVideos {
+            get {
+                return ResourceManager.GetString("CaplTechnicalTutorialVideos", resourceCulture);
+            }
+        }
+        
+        public static string CarrierAccountNumber {
+            get {
+                return ResourceManager.GetString("CarrierAccountNumber", resourceCulture);
+            }
+        }
+        
+        public static string CarrierShippingOptions {
+            get {
+                return ResourceManager.GetString("CarrierShippingOptions", resourceCulture);
+            }
+        }
+        
+        public static string Cart {
+            get {
+                return ResourceManager.GetString("Cart", resourceCulture);
+            }
+        }
+        
+        public static string CartNotFound {
+            get {
+                return ResourceManager.GetString("CartNotFound", resourceCulture);
+            }
+        }
+        
+        public static string CartQuotes {
+            get {
+                return ResourceManager.GetString("CartQuotes", resourceCulture);
+            }
+        }
+        
+        public static string CatalogNotLoadedWarning {
+            get {
+                return ResourceManager.GetString("CatalogNotLoadedWarning", resourceCulture);
+            }
+        }
+        
+        public static string CatalogNumber {
+            get {
+                return ResourceManager.GetString("CatalogNumber", resourceCulture);
+            }
+        }
+        
+        public static string ChangeEmailAddress {
+            get {
+                return ResourceManager.GetString("ChangeEmailAddress", resourceCulture);
+            }
+        }
+        
+        public static string ChangePassword {
+            get {
+                return ResourceManager.GetString("ChangePassword", resourceCulture);
+            }
+        }
+        
+        public static string ChatWithLiveAgent {
+            get {
+                return ResourceManager.GetString("ChatWithLiveAgent", resourceCulture);
+            }
+        }
+        
+        public static string CheckAvailability {
+            get {
+                return ResourceManager.GetString("CheckAvailability", resourceCulture);
+            }
+        }
         
         public static string CheckAvailabilityNotSupportedAsNotPresentInCatalog {
             get {
@@ -724,6 +1311,24 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string CutType {
             get {
                 return ResourceManager.GetString("CutType", resourceCulture);
+            }
+        }
+        
+        public static string DALNOVELCenterID {
+            get {
+                return ResourceManager.GetString("DALNOVELCenterID", resourceCulture);
+            }
+        }
+        
+        public static string DalnovelCenterUserName {
+            get {
+                return ResourceManager.GetString("DalnovelCenterUserName", resourceCulture);
+            }
+        }
+        
+        public static string DalnovelCustomerAccount {
+            get {
+                return ResourceManager.GetString("DalnovelCustomerAccount", resourceCulture);
             }
         }
         

@@ -10,6 +10,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Data;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
+using Constants = MiviNor.Enumerations.Constants;
 
 namespace MiviNor.API
 {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using MiviNor.Brands.Remote;
 using MiviNor.Brands.Valvilia.Resources;
 using MiviNor.Client.BrandInterface;
-using MiviNor.Client.BrandInterface.Resources;
 using MiviNor.Client.ServicesInterface.Branding;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;

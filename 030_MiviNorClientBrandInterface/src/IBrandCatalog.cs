@@ -1,7 +1,13 @@
 using Enum = MiviNor.Enumerations.Enum;
-using Item = MiviNor.DataContracts.Item;
-using Unit = MiviNor.Enumerations.Enum.Unit;
-using Region = MiviNor.Enumerations.Enum.Region;
+using MiviNor.Client.Serializable.Api;
+using MiviNor.Client.ServicesInterface.Branding;
+using MiviNor.Client.ServicesInterface.Remote;
+using MiviNor.Client.ServicesInterface.Settings;
+using MiviNor.Common.DrateDex.Property;
+using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.MachiningFeature;
+using MiviNor.Enumerations.Data;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -9,7 +15,14 @@ namespace MiviNor.Client.BrandInterface
 {
     public partial interface IBrandCatalog
     {
+        Enum.Brand PluginBrand { get; }
         IBrandImageResources ImageResources { get; }
+        IBrandCatalogFeatures Features { get; }
+
+        void Initialize(IMiviNorClient mcClient, IApplicationSettings currentSettings);
+        void InitializeBrandPluginSettings(IBrandSettings brandPluginSettings);
+        string GetBrandPluginSettingValue(BrandSettingType settingType);
+        bool IsBrandPluginKeyExist(BrandSettingType settingKey);
 
         #region members that encapsulate CloudCatalog
 
@@ -25,6 +38,13 @@ namespace MiviNor.Client.BrandInterface
         bool IsNewToolObjectsIdsLoaded { get; }
         bool IsPreferredToolObjectsIdsLoaded { get; }
         IList<long> NewToolObjectIds { get; }
+        IPreferredItems PreferredToolObjectIds { get; }
+        ClientIToolProductTree ProductTree { get; }
+        ConcurrentDictionary<long, ClientToolProductTreeNode> ProductTreeNodesDictionary { get; }
+        ClientIndustrySolutionTree IndustrySolutionTree { get; }
+        PropertyCache PropertyCache { get; }
+        IList<IMaterialDescription> MaterialDescriptions { get; }
+        IMachiningFeatureNode FeatureTreeData { get; }
         string EULA { get; }
 
         void LoadToolTree();

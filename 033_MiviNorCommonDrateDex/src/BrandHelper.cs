@@ -11,7 +11,7 @@ namespace MiviNor.Common.DrateDex
         /// </summary>
         public static string ToDisplayName(this Brand brand)
         {
-            return (EnumDescription.Description(brand));
+            return (MiviNor.Enumerations.Enum.EnumDescription.Description(brand));
 
         }
 

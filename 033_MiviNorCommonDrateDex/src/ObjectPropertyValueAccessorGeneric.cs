@@ -53,6 +53,44 @@ namespace MiviNor.Common.DrateDex
         /// </summary>
         public IEnumerable<PropId> PropertyIds => _propertyIds ?? (_propertyIds = Values.DenullOpt().Select(o => o.PropertyId).Distinct());
 
+        /// <summary>
+        /// Indexes the values. Language-sequence values are keyed by their own sequence and language;
+        /// a value of a multi-valued property takes the next index of its run of adjacent values for
+        /// the same object and property; any other value is keyed without sequence or language, and
+        /// a duplicate key there throws.
+        /// </summary>
+        protected ObjectPropertyValueAccessorGeneric(List<T> valuesOpt, HashSet<PropId> multiValuedPropertiesOpt)
+        {
+            Values = valuesOpt;
+            _valuesByObjectProperty = new Dictionary<ObjectPropertyKey, T>();
+            var isLanguageSequence = typeof(T) == typeof(IObjectPropertyLanguageSequenceValue);
+            var currentObjectId = -1L;
+            var currentPropId = (PropId)(-1);
+            var currentSequenceIndex = 0;
+            foreach (var value in valuesOpt ?? new List<T>())
+            {
+                if (isLanguageSequence)
+                {
+                    var v = (IObjectPropertyLanguageSequenceValue)value;
+                    _valuesByObjectProperty.Add(new ObjectPropertyKey(v.ObjectId, v.PropertyId, v.Sequence, v.LanguageId), value);
+                }
+                else if (multiValuedPropertiesOpt == null || !multiValuedPropertiesOpt.Contains(value.PropertyId))
+                {
+                    _valuesByObjectProperty.Add(new ObjectPropertyKey(value.ObjectId, value.PropertyId), value);
+                }
+                else
+                {
+                    if (currentObjectId != value.ObjectId || currentPropId != value.PropertyId)
+                    {
+                        currentSequenceIndex = 0;
+                        currentObjectId = value.ObjectId;
+                        currentPropId = value.PropertyId;
+                    }
+                    _valuesByObjectProperty[new ObjectPropertyKey(value.ObjectId, value.PropertyId, currentSequenceIndex++, null)] = value;
+                }
+            }
+        }
+
         #endregion
         #region Type extended property value accessors    
 

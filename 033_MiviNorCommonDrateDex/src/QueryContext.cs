@@ -37,7 +37,7 @@ namespace MiviNor.Common.DrateDex
         /// Unlike PublisherId this is rebuilt on each read, duplicate publishers are removed, and
         /// an empty brand list gives a one-item list holding default(PublisherId).
         /// </summary>
-        public List<PublisherId> PublisherIds => Brands.Select(b => b.GetPublisherOfBrand()).Distinct().DefaultIfEmpty().ToList();
+        public List<PublisherId> PublisherIds => Brands.Select(b => Converters.GetPublisherOfBrand(b)).Distinct().DefaultIfEmpty().ToList();
 
         /// <summary>
         /// Gets a value indicating whether the queried target of the request.
@@ -210,6 +210,19 @@ namespace MiviNor.Common.DrateDex
         {
         }
 
+        /// <summary>
+        /// Copies the given context and replaces each part whose argument is not null.
+        /// </summary>
+        public QueryContext(IQueryContextFields queryContextFields, IEnumerable<Brand> brands = null, SearchBasis? searchBasis = null, LanguageId? languageId = null, Units? units = null, Boolean? useStagingDatabase = null)
+            : this(queryContextFields)
+        {
+            Brands = brands?.ToList() ?? Brands;
+            SearchBasis = searchBasis ?? SearchBasis;
+            LanguageId = languageId ?? LanguageId;
+            Unit = units ?? Unit;
+            UseStagingDatabase = useStagingDatabase ?? UseStagingDatabase;
+        }
+
         #endregion Constructors
 
         #region Cosntructor Helpers
@@ -220,6 +233,14 @@ namespace MiviNor.Common.DrateDex
         public override string ToString()
         {
             return ToQueryString();
+        }
+
+        /// <summary>
+        /// A key made of every field, so contexts with equal fields give equal keys.
+        /// </summary>
+        public static string ToKeyString(IEnumerable<Brand> brands, LanguageId languageId, Units unit, Boolean useStagingDatabase, SearchBasis searchBasis)
+        {
+            return string.Join("|", string.Join(",", brands ?? Enumerable.Empty<Brand>()), languageId, unit, useStagingDatabase, searchBasis);
         }
 
         /// <summary>
@@ -268,7 +289,7 @@ namespace MiviNor.Common.DrateDex
                 return defaultIfNullOrEmpty;
             }
 
-            return brands.First().GetPublisherOfBrand();
+            return Converters.GetPublisherOfBrand(brands.First());
         }
 
         /// <summary>

@@ -16,11 +16,12 @@ using MiviNor.Enumerations.ReportMcud;
 using MiviNor.Enumerations.Rul;
 using MiviNor.Enumerations.Shop;
 using MiviNor.Enumerations.User;
-using MiviNor.Mobile.CommonPCL;
 using MiviNor.Enumerations.Config;
 
 namespace MiviNor.Common.DrateDex
 {
+   using ArgumentNames = MiviNor.Common.Core.ArgumentNames;
+
    /// <summary>
    /// Build a fully escaped query string using a verbose-style DSL.
    /// It is important to always Add() parameters in the same relative order as the service command contract's method.
@@ -107,7 +108,7 @@ namespace MiviNor.Common.DrateDex
             // so the service can tell where the text starts and ends.
             valueString = UriValue(value.ToString());
          }
-         else if (type.IsNumericType())
+         else if (CommonUtil.IsNumericType(type))
          {
             // Numbers use the invariant culture, so the decimal separator is always '.'. For
             // example, 2.5m is written as "2.5" even on a client whose culture writes "2,5".
@@ -1902,7 +1903,7 @@ namespace MiviNor.Common.DrateDex
          // culture name makes this throw.
          var cultureName = languageId == LanguageId.Invalid
             ? CultureInfo.InvariantCulture
-            : (new CultureInfo(languageId.Description()));
+            : (new CultureInfo(MiviNor.Enumerations.Oav.EnumDescription.Description(languageId)));
          // CultureInfo.ToString() gives the culture name, which is then sent as a quoted string.
          return AddClientCultureName(cultureName.ToString());
       }
@@ -1914,9 +1915,8 @@ namespace MiviNor.Common.DrateDex
 
       public QueryStringBuilder AddClientTimeZoneInfo()
       {
-         // Uses the local time zone of the machine the builder runs on, in the short serialized
-         // form produced by the extension.
-         return AddClientTimeZoneInfo(TimeZoneInfo.Local.ToSerializedShortString());
+         // Uses the local time zone of the machine the builder runs on, in its serialized form.
+         return AddClientTimeZoneInfo(TimeZoneInfo.Local.ToSerializedString());
       }
 
       public QueryStringBuilder AddClientTimeZoneInfo(string clientTimeZone)
@@ -2038,7 +2038,7 @@ namespace MiviNor.Common.DrateDex
          // The date is first turned into a string using the "s" sortable pattern
          // (yyyy-MM-ddTHH:mm:ss). AddIfSet then leaves out the field if that string is null or
          // empty.
-         return AddIfSet(ArgumentNames.RequestedDeliveryDateUtc, requestedDeliveryDateUtc.DateTimeAsString("s"));
+         return AddIfSet(ArgumentNames.RequestedDeliveryDateUtc, CommonUtil.DateTimeAsString(requestedDeliveryDateUtc, "s"));
       }
 
       public QueryStringBuilder AddAccountId(string accountId)

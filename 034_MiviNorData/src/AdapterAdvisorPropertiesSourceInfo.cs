@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using MiviNor.Common;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Enumerations;
+using Enum = MiviNor.Enumerations.Enum;
 using MiviNor.Interface.ApplicationData;
 
 namespace MiviNor.Data

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using MiviNor.Common;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Enumerations;
+using Enum = MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 

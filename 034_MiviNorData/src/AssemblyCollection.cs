@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using MiviNor.Interface;
-using LocalizedResources=Localizations.Resources.Resources.LocalizedResources;
 namespace MiviNor.Data
 {
     public class AssemblyCollection : List<IToolAssembly>, IAssemblyCollection

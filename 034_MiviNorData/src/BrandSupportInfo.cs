@@ -1,4 +1,5 @@
 using MiviNor.Enumerations;
+using Enum = MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 
 namespace MiviNor.Data

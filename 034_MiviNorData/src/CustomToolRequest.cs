@@ -4,6 +4,7 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.DataContractsInterface.CustomSolution;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations;
+using Enum = MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using MiviNor.Common.Core.Helpers;
+using MiviNor.Common.Helpers;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 
@@ -36,7 +37,7 @@ namespace MiviNor.Data
 
             // Results are rounded to 5 decimal places so a repeated back-and-forth conversion
             // stays stable.
-            return toUnits == Units.Metric ?  Math.Round(multiplicator.ConvertFromIncToMm(), 5) : Math.Round(multiplicator.ConvertFromMmToInc(),5);
+            return toUnits == Units.Metric ?  Math.Round(UnitsHelper.ConvertFromIncToMm(multiplicator), 5) : Math.Round(UnitsHelper.ConvertFromMmToInc(multiplicator),5);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Helpers;
+using MiviNor.Common.Helpers;
 using MiviNor.DataContractsInterface.Filters;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
@@ -287,7 +288,7 @@ namespace MiviNor.Data
                                         toolCount = abstractProperty.ToolItemCount;
                                     }
 
-                                    return new SelectableObject<IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(
+                                    return (ISelectableObject<IObjectDisplayInfo<decimal>>)new SelectableObject<IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(
                                                 clonedProperty, null, toolItemCount, toolCount,
                                                 GetDecimalDisplayFormat(abstractProperty.NumericValue.GetValueOrDefault(),
                                                     unitBaseFilter.Units)),

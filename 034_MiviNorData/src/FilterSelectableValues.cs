@@ -36,6 +36,15 @@ namespace MiviNor.Data
 
         protected virtual object SelectedFilterValues => SelectedValues;
 
+        protected FilterSelectableValues(string name, PropId id, IList<ISelectableObject<T>> selectableValues, Units units, FilterSelectType selectType,
+            bool valuesInformationIsPartial, bool isHidden, IList<string> operators, bool isSelected, int? imageId = null, string toolTip = null)
+            : base(name, isHidden, operators, id, units, isSelected, imageId, toolTip)
+        {
+            SelectableValues = selectableValues as BindingList<ISelectableObject<T>> ?? new BindingList<ISelectableObject<T>>(selectableValues ?? new List<ISelectableObject<T>>());
+            SelectType = selectType;
+            ValuesInformationIsPartial = valuesInformationIsPartial;
+        }
+
         #region ISelectableValuesProvider
         public BindingList<ISelectableObject<T>> SelectableValues { get; protected set; }
 

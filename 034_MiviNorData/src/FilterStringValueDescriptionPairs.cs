@@ -92,7 +92,7 @@ namespace MiviNor.Data
                                              (cvi.NumericValue.HasValue && cvi.NumericValue == abstractProperty.NumericValue) ||
                                              (cvi.StringValue != null && (cvi.StringValue == stringValue ||
                                                                           cvi.StringValue == string.Format("{0}{1}{2}", stringValue, "⁞", description))));
-                            return new SelectableObject<IObjectDisplayInfo<T>>(
+                            return (ISelectableObject<IObjectDisplayInfo<T>>)new SelectableObject<IObjectDisplayInfo<T>>(
                                 new ObjectDisplayInfo<T>((T)(typeof(T) == typeof(decimal) ? (object)abstractProperty.NumericValue.Value : stringValue),
                                 description, i,
                                 SupportsToolCounts ? abstractProperty.DistinctToolItemCount : (int?)null), isSelected);

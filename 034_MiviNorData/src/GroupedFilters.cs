@@ -83,7 +83,7 @@ namespace MiviNor.Data
                                             filterInformation.IsActive,
                                             filterInformation.Persist,
                                             filterInformation.IsHidden,
-                                            filterInformation.SingleValueMatchesAll)).ToList())).ToList());
+                                            filterInformation.SingleValueMatchesAll)).ToList<IFilterInformation<IFilterBase>>())).ToList());
             }
         }
 
@@ -143,7 +143,7 @@ namespace MiviNor.Data
                         filterInformation.IsHidden,
                         filterInformation.SingleValueMatchesAll)).Where(filter =>
                             filter != null && (!copyOnlyActiveFilters || filter.IsActive || filter.Persist || filter.IsHidden)).
-                            ToList())).
+                            ToList<IFilterInformation<IFilterBase>>())).
                             ToList();
         }
 

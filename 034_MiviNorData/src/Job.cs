@@ -1,11 +1,9 @@
-using MiviNor.Common.Message;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
-using MiviNor.Interface.DataProviders;
 using MiviNor.Interface.NcMachine;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using MiviNor.Interface;
 using MiviNor.Data.NcMachine;
-using Core;
 
 namespace MiviNor.Data
 {

@@ -1,6 +1,7 @@
 namespace MiviNor.Data
 {
     using MiviNor.Enumerations;
+    using Enum = MiviNor.Enumerations.Enum;
     using MiviNor.Interface;
 
     /// <summary>

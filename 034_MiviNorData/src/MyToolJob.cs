@@ -3,8 +3,6 @@ using System.Linq;
 using MiviNor.Data;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
-using MiviNor.DrateDex.Helpers;
-using Localizations.Resources.Resources;
 
 
 namespace MiviNor.Data

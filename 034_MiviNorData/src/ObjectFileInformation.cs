@@ -2,6 +2,7 @@ namespace MiviNor.Data
 {
     using MiviNor.DataContractsInterface;
     using MiviNor.Enumerations;
+    using Enum = MiviNor.Enumerations.Enum;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Interface;
 

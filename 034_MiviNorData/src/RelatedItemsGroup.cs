@@ -3,6 +3,7 @@ namespace MiviNor.Data
     using System.Collections.Generic;
 
     using MiviNor.Enumerations;
+    using Enum = MiviNor.Enumerations.Enum;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Enumerations.Pub;
     using MiviNor.Interface;

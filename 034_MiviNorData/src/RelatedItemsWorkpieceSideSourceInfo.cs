@@ -3,6 +3,7 @@ namespace MiviNor.Data
     using System.Collections.Generic;
 
     using MiviNor.Enumerations;
+    using Enum = MiviNor.Enumerations.Enum;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Enumerations.Pub;
     using MiviNor.Interface;
@@ -59,7 +60,7 @@ namespace MiviNor.Data
         /// <param name="itemGroup">
         /// The item group.
         /// </param>
-        /// <param name="imageTypeToNameDicionary">
+        /// <param name="imageTypeToNameDictionary">
         /// Dictionary containing it value pair between NodeImageType and Path.
         /// </param>
         /// <param name="nameEnglish">
@@ -68,8 +69,8 @@ namespace MiviNor.Data
         /// <param name="secondaryName">
         /// This node's secondary name. As entered by a user or provided with default library.
         /// </param>
-        public RelatedItemsWorkpieceSideSourceInfo(long nodeId, Enum.Brand brand, long nodeChildrenCount, string name, string imageName, string artworkImageName, IEnumerable<IToolItemInfoExtended> toolItemsList, IGroupedFilters filterList, long toolAssemblyItemId, short toolAssemblyItemPort, AssemblyItemGroup itemGroup = default(AssemblyItemGroup), Dictionary<NodeImageType, IList<string>> imageTypeToNameDicionary = null, string nameEnglish = null, string secondaryName = null)
-            : base(nodeId, brand, nodeChildrenCount, name, imageName, artworkImageName, toolItemsList, filterList, itemGroup, imageTypeToNameDicionary, toolAssemblyItemId, toolAssemblyItemPort, nameEnglish, secondaryName)
+        public RelatedItemsWorkpieceSideSourceInfo(long nodeId, Enum.Brand brand, long nodeChildrenCount, string name, string imageName, string artworkImageName, IEnumerable<IToolItemInfoExtended> toolItemsList, IGroupedFilters filterList, long toolAssemblyItemId, short toolAssemblyItemPort, AssemblyItemGroup itemGroup = default(AssemblyItemGroup), Dictionary<NodeImageType, IList<string>> imageTypeToNameDictionary = null, string nameEnglish = null, string secondaryName = null)
+            : base(nodeId, brand, nodeChildrenCount, name, imageName, artworkImageName, toolItemsList, filterList, itemGroup, imageTypeToNameDictionary, toolAssemblyItemId, toolAssemblyItemPort, nameEnglish, secondaryName)
         {
         }
     }

@@ -11,7 +11,6 @@ using MiviNor.DataContractsInterface;
 using MiviNor.Interface.ApplicationData;
 
 using System.Security;
-using MiviNor.Core;
 using MiviNor.Data.DataHistory;
 
 namespace MiviNor.Data

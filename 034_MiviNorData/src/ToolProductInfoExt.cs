@@ -1,6 +1,5 @@
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContractsInterface.Product;
 using MiviNor.DataContractsInterface.ToolLibrary;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;

@@ -1,4 +1,3 @@
-using MiviNor.Enumerations.Exceptions;
 
 namespace MiviNor.Interface
 {

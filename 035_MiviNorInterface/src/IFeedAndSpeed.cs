@@ -468,7 +468,7 @@ namespace MiviNor.Interface
 
         void ResetModel();
 
-        void SetDefaultParameters(DataContractsInterface.IFeedAndSpeedDefaults defaults);
+        void SetDefaultParameters(IFeedAndSpeedDefaults defaults);
 
         /// <summary>
         /// Reapplies input saved earlier instead of the computed defaults.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiviNor.DataContractsInterface.Constants;
 using MiviNor.DataContractsInterface.Filters;
 using MiviNor.Interface.ApplicationData;
 

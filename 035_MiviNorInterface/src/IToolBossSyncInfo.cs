@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiviNor.DataContractsInterface.InventoryServices;
-using MiviNor.DataContractsInterface.ToolBossInventory;
 
 namespace MiviNor.Interface
 {

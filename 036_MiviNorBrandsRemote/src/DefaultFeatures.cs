@@ -61,5 +61,6 @@ namespace MiviNor.Brands.Remote
         public virtual bool ShowMajorMatGroupOnly => false;
         public virtual bool UsePublisherFileNameForDownloads => false;
         public virtual bool ShowGradeColumnInArtworkGrid => true;
+        public virtual bool CanHyperlinkCatalogNumber => false;
     }
 }

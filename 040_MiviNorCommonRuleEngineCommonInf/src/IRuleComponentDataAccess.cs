@@ -3,6 +3,8 @@ using MiviNor.DataContractsInterface.RuleEngine;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Common.DrateDex;
+using Constants = MiviNor.Enumerations.Constants;
+using Feature = MiviNor.Enumerations.Feature;
 
 namespace MiviNor.Common.RuleEngineCommonInfrastructure
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Common.DrateDex;
+using Constants = MiviNor.Enumerations.Constants;
 
 namespace MiviNor.Common.RuleEngineCommonInfrastructure
 {

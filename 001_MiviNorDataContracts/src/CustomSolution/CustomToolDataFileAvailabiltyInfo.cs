@@ -1,5 +1,3 @@
-using MiviNor.DataContracts.Job;
-using MiviNor.DataContractsInterface.Job;
 using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts.CustomSolution
@@ -9,7 +7,7 @@ namespace MiviNor.DataContracts.CustomSolution
     /// callers combine them and handle null or empty parts.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.CustomSolution")]
-    public class CustomToolDataFileAvailabiltyInfo : DataContractsInterface.CustomSolution.ICustomToolDataFileAvailabiltyInfo
+    public partial class CustomToolDataFileAvailabiltyInfo : DataContractsInterface.CustomSolution.ICustomToolDataFileAvailabiltyInfo
     {
         [DataMember]
         public DataContractsInterface.CustomSolution.ProductDataAvailabilityStatus ProductDataStatus { get; set; }

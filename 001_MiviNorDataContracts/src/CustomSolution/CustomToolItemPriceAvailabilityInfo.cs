@@ -1,6 +1,4 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface.eCommerce;
-using MiviNor.DataContractsInterface.Job;
 using System;
 using System.Runtime.Serialization;
 

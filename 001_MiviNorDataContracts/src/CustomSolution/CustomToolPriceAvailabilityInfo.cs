@@ -1,6 +1,5 @@
 using MiviNor.DataContracts.eCommerce;
 using MiviNor.DataContractsInterface.CustomSolution;
-using MiviNor.DataContracts.Job;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using MiviNor.Enumerations.User;
@@ -16,7 +15,7 @@ namespace MiviNor.DataContracts.CustomSolution
     [KnownType(typeof(ShippingAddress))]
     [KnownType(typeof(CarrierInfo))]
     [KnownType(typeof(CustomToolItemPriceAvailabilityInfo))]
-    public class CustomToolPriceAvailabilityInfo : ICustomToolPriceAvailabilityInfo
+    public partial class CustomToolPriceAvailabilityInfo : ICustomToolPriceAvailabilityInfo
     {
         /// <summary>
         /// The enum is sent as this short field. The field name is the wire member name, so

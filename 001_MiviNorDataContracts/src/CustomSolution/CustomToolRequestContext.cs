@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.Enumerations.User;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -6,7 +5,7 @@ using System.Runtime.Serialization;
 namespace MiviNor.DataContracts.CustomSolution
 {
     [DataContract(Namespace = "MiviNor.DataContracts.CustomSolution")]
-    public class CustomToolRequestContext
+    public partial class CustomToolRequestContext
     {
         /// <summary>
         /// The enum properties below are stored in these short fields, and only the fields go on

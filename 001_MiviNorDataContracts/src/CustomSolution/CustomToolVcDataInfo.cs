@@ -1,5 +1,3 @@
-using MiviNor.DataContracts.Job;
-using MiviNor.DataContractsInterface.Job;
 using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts.CustomSolution
@@ -9,7 +7,7 @@ namespace MiviNor.DataContracts.CustomSolution
     /// text.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.CustomSolution")]
-    public class CustomToolVcDataInfo : DataContractsInterface.CustomSolution.ICustomToolVcDataInfo
+    public partial class CustomToolVcDataInfo : DataContractsInterface.CustomSolution.ICustomToolVcDataInfo
     {
         [DataMember]
         public string ToolParameterName { get; set; }

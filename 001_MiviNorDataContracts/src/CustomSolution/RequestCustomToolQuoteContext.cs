@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts.CustomSolution

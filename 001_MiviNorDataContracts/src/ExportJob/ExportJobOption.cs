@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts.ExportJob
 	[DataContract (Namespace = "MiviNor.DataContracts.ExportJob")]
 	[KnownType(typeof(FileTypeOption))]
 	[KnownType(typeof(EnumValueOption))]
-	public class ExportJobOption : IExportJobOption
+	public partial class ExportJobOption : IExportJobOption
 	{
 		/// <summary>
 		/// The group enum is stored and serialized through this Int16 field; GroupType itself is

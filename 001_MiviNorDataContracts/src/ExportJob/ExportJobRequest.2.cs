@@ -7,72 +7,11 @@ using MiviNor.DataContractsInterface.ExportJob;
 
 namespace MiviNor.DataContracts.ExportJob
 {
-  /// <summary>
-  /// The contract namespace differs from the other export types and is part of the wire format.
-  /// </summary>
-  [DataContract(Namespace = "MiviNor.DataContracts")]
   [KnownType(typeof(QueryContextFields))]
-  [KnownType(typeof(FileType))]
 
-  public class ExportJobRequest : IExportJobRequest
+  public partial class ExportJobRequest : IExportJobRequest
   {
-    #region Public Properties
 
-    /// <summary>
-    /// Set only by the job-id constructor, and it stays 0 when the tool-assembly constructor is
-    /// used.
-    /// </summary>
-    [DataMember]
-    public long JobId { get; private set; }
-
-    /// <summary>
-    /// Set only by the tool-assembly constructor, and it stays null when the job-id constructor is
-    /// used.
-    /// </summary>
-    [DataMember]
-    public List<long> ToolAssemblyIds { get; private set; }
-
-    [DataMember]
-    public long ExportJobSettingsId { get; private set; }
-
-    /// <summary>
-    /// Null means this export is not requested. The bool members below switch outputs that have no
-    /// file type.
-    /// </summary>
-    [DataMember]
-    public FileType? AntiCollisionModel3D { get; private set; }
-
-    [DataMember]
-    public bool AntiCollisionProfile2D { get; private set; }
-
-    [DataMember]
-    public FileType? RenderedModel3D { get; private set; }
-
-    [DataMember]
-    public bool RenderedModelImage3D { get; private set; }
-
-    [DataMember]
-    public FileType? EngineeringDrawing { get; private set; }
-
-    [DataMember]
-    public FileType? AntiCollisionModelIndividual3D { get; private set; }
-
-    [DataMember]
-    public FileType? RenderedModelIndividual3D { get; private set; }
-
-    [DataMember]
-    public bool DrawingIndividual { get; private set; }
-
-    [DataMember]
-    public bool ProductImageIndividual { get; private set; }
-
-    [DataMember]
-    public bool DoSaveAs { get; private set; }
-
-    [DataMember]
-    public IQueryContextFields QueryContext { get; private set; }
-
-    #endregion Public Properties
 
     #region Constructors
 
@@ -106,7 +45,7 @@ namespace MiviNor.DataContracts.ExportJob
       DrawingIndividual = drawingIndividual;
       ProductImageIndividual = productImageIndividual;
       DoSaveAs = doSaveAs;
-      QueryContext = queryContext;
+      QueryContext = queryContext as QueryContextFields ?? new QueryContextFields(queryContext);
     }
 
     /// <summary>
@@ -140,7 +79,7 @@ namespace MiviNor.DataContracts.ExportJob
       DrawingIndividual = drawingIndividual;
       ProductImageIndividual = productImageIndividual;
       DoSaveAs = doSaveAs;
-      QueryContext = queryContext;
+      QueryContext = queryContext as QueryContextFields ?? new QueryContextFields(queryContext);
     }
 
     #endregion Constructors

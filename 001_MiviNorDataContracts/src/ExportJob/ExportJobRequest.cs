@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Shop;
@@ -15,7 +14,7 @@ namespace MiviNor.DataContracts.ExportJob
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts")]
     [KnownType(typeof(FileType))]
-    public class ExportJobRequest
+    public partial class ExportJobRequest
     {
         [DataMember]
         public long JobId { get; private set; }

@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.ExportJob;
 using System;

@@ -8,14 +8,8 @@ using MiviNor.DataContractsInterface.Models;
 
 namespace MiviNor.DataContracts.ExportJob
 {
-  /// <summary>
-  /// The serializer does not run the constructor, so lists missing from the payload deserialize as
-  /// null even though new instances start empty.
-  /// </summary>
-  [Serializable]
-  [DataContract(Namespace = "MiviNor.DataContracts.ExportJob")]
   [KnownType(typeof(ToolAssemblyModelMissingComponent))]
-  public class ExportJobWarnings : IExportJobWarnings
+  public partial class ExportJobWarnings
   {
     #region Public Properties
 

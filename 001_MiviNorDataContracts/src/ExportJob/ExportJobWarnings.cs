@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts.ExportJob
     [Serializable]
     [DataContract(Namespace = "MiviNor.DataContracts.ExportJob")]
     [KnownType(typeof(ToolAssemblyWarnings))]
-    public class ExportJobWarnings : IExportJobWarnings
+    public partial class ExportJobWarnings : IExportJobWarnings
     {
         [DataMember]
         public int? ExceededLimitOfToolAssemblies { get; set; }

@@ -1,6 +1,5 @@
 using MiviNor.DataContractsInterface.ExportJob;
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContracts.Job;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,3 +1,4 @@
+using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Pub;
@@ -11,7 +12,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// </summary>
     [KnownType(typeof(MaterialDescription))]
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInput : IFeedAndSpeedCalculationInput
+    public partial class FeedAndSpeedCalculationInput : IFeedAndSpeedCalculationInput
     {
         #region Conversion constants
         /// <summary>

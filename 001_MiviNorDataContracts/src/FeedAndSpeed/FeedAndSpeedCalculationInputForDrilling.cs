@@ -9,7 +9,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// override.
     /// </summary>
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInputForDrilling : FeedAndSpeedCalculationInput, IFeedAndSpeedCalculationInputForDrilling
+    public partial class FeedAndSpeedCalculationInputForDrilling : FeedAndSpeedCalculationInput, IFeedAndSpeedCalculationInputForDrilling
     {
         #region Data members
         [DataMember]

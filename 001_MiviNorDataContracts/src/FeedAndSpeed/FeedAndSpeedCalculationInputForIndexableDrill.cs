@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// FeedAndSpeedCalculationInputForDrilling.
     /// </summary>
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInputForIndexableDrill : FeedAndSpeedCalculationInputForDrilling,
+    public partial class FeedAndSpeedCalculationInputForIndexableDrill : FeedAndSpeedCalculationInputForDrilling,
             IFeedAndSpeedCalculationInputForIndexableDrill
     {
         #region Data members

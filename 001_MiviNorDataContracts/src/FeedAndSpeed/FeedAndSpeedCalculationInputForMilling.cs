@@ -9,7 +9,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// this conversion.
     /// </summary>
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInputForMilling : FeedAndSpeedCalculationInput,
+    public partial class FeedAndSpeedCalculationInputForMilling : FeedAndSpeedCalculationInput,
             IFeedAndSpeedCalculationInputForMilling
     {
         #region Data members

@@ -8,7 +8,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// Adds no members, so it is serialized and converted exactly like its milling base.
     /// </summary>
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInputForSolidEndMilling : FeedAndSpeedCalculationInputForMilling,
+    public partial class FeedAndSpeedCalculationInputForSolidEndMilling : FeedAndSpeedCalculationInputForMilling,
             IFeedAndSpeedCalculationInputForSolidEndMilling
     {
     }

@@ -9,7 +9,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     /// before AxialDepthOfCut is scaled here.
     /// </summary>
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedCalculationInputForTurning : FeedAndSpeedCalculationInputForTurningBase, IFeedAndSpeedCalculationInputForTurning
+    public partial class FeedAndSpeedCalculationInputForTurning : FeedAndSpeedCalculationInputForTurningBase, IFeedAndSpeedCalculationInputForTurning
     {
         #region Data members
         [DataMember]

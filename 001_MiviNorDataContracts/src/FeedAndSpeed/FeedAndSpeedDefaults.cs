@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;
 using System.Runtime.Serialization;
 
@@ -14,7 +15,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
     [KnownType(typeof(ObjectPropertyValueWithPropertyLangSpecInfo))]
     [KnownType(typeof(GenericFeedAndSpeedDefaults))]
     [DataContract(Namespace = Namespaces.FeedAndSpeedDataContractsNamespace)]
-    public class FeedAndSpeedDefaults : IFeedAndSpeedDefaults
+    public partial class FeedAndSpeedDefaults : IFeedAndSpeedDefaults
     {
         [DataMember]
         public MachiningStyle DefaultCuttingSpeedMachiningStyle { get; set; }

@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using MiviNor.Common.Infrastructure.TypeExtensions;
-using MiviNor.Common.Infrastructure.Utilities;
 using MiviNor.Enumerations.Constants;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Enum;

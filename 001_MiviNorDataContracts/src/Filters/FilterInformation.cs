@@ -12,7 +12,7 @@ namespace MiviNor.DataContracts.Filters
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.Filters")]
     [KnownType(typeof(UnitsBasedFilter))]
-    public class FilterInformation : IFilterInformation<IUnitsBasedFilter>
+    public partial class FilterInformation : IFilterInformation<IUnitsBasedFilter>
     {
         [DataMember]
         public FilterSelectType SelectType { get; set; }

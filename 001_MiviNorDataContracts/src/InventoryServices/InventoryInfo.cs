@@ -33,5 +33,10 @@ namespace MiviNor.DataContracts.InventoryServices
         /// </summary>
         [DataMember]
         public bool? DisplayItemsInWorkshop { get; set; }
+        [DataMember] public string InventoryName { get; set; }
+        [DataMember] public bool? IsValid { get; set; }
+        [DataMember] public int? Priority { get; set; }
+        [DataMember] public bool IsDeletable { get; set; }
+        [DataMember] public System.DateTime ModifiedUtc { get; set; }
     }
 }

@@ -14,5 +14,17 @@ namespace MiviNor.DataContracts.InventoryServices
         public string DatabaseId { get; set; }
         [DataMember]
         public string OrderNumber { get; set; }
+        [DataMember] public string Grade { get; set; }
+        [DataMember] public string CatalogNumber { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public int? Quantity { get; set; }
+        [DataMember] public string InventoryName { get; set; }
+        [DataMember] public bool IsInCatalog { get; set; }
+        [DataMember] public Enumerations.Constants.ToolStatus Status { get; set; }
+        [DataMember] public long ParentNodeId { get; set; }
+        [DataMember] public string ImageName { get; set; }
+        [DataMember] public Enumerations.User.ToolLibraryType TargetLibraryType { get; set; }
+        [DataMember] public int InventoryItemId { get; set; }
+        [DataMember] public string InventoryPartId { get; set; }
     }
 }

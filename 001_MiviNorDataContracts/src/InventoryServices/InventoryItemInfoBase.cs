@@ -7,7 +7,7 @@ using MiviNor.Enumerations.User;
 namespace MiviNor.DataContracts.InventoryServices
 {
     [DataContract(Namespace = "MiviNor.DataContracts.InventoryServices")]
-    public class InventoryItemInfoBase : IInventoryItemInfoBase
+    public partial class InventoryItemInfoBase : IInventoryItemInfoBase
     {
         [DataMember]
         public string ItemNumber { get; set; }

@@ -27,5 +27,7 @@ namespace MiviNor.DataContracts.InventoryServices
         public string Name { get; set; }
         [DataMember]
         public bool IsEnabled { get; set; }
+        [DataMember] public bool IsReadOnly { get; set; }
+        [DataMember] public bool IsAvailabilityOnly { get; set; }
     }
 }

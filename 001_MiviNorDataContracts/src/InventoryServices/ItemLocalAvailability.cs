@@ -11,7 +11,7 @@ namespace MiviNor.DataContracts.InventoryServices
     [DataContract(Namespace = "MiviNor.DataContracts.InventoryServices")]
     [KnownType(typeof(InventoryItemInfoBase))]
     [KnownType(typeof(LocalAvailability))]
-    public class ItemLocalAvailability : IItemLocalAvailability
+    public partial class ItemLocalAvailability : IItemLocalAvailability
     {
         [DataMember]
         public IInventoryItemInfoBase Item { get; set; }

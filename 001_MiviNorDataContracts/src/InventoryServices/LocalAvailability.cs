@@ -33,5 +33,6 @@ namespace MiviNor.DataContracts.InventoryServices
             Location = location;
             DaysSupply = daysSupply;
         }
+        [DataMember] public int? Quantity { get; set; }
     }
 }

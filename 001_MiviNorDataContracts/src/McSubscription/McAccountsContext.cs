@@ -1,4 +1,3 @@
-using MiviNor.DataContractsInterface.Application;
 using System.Runtime.Serialization;
 using Constants = MiviNor.Enumerations.Constants;
 using Enums = MiviNor.Enumerations.Enum;

@@ -4,6 +4,7 @@ using MiviNor.DataContractsInterface.User;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Subscr;
 using MiviNor.Enumerations.User;
+using CurrencyType = MiviNor.Enumerations.Subscr.CurrencyType;
 using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts.McSubscription

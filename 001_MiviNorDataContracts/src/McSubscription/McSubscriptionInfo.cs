@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts.McSubscription
     /// </summary>
     [KnownType(typeof(McProductSubscriptionInfo))]
     [DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
-    public class McSubscriptionInfo : ZalveRoSubscriptionInfo
+    public partial class McSubscriptionInfo : ZalveRoSubscriptionInfo
     {
         [DataMember]
         public bool ReadOnly { get; set; }

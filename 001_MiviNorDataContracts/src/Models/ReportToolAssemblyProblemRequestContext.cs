@@ -15,7 +15,7 @@ namespace MiviNor.DataContracts.Models
     [KnownType(typeof(UserInfo))]
     [KnownType(typeof(ToolAssemblyModelMissingComponent))]
     [DataContract(Namespace = Namespaces.SharedDCNamespace)]
-    public class ReportToolAssemblyProblemRequestContext
+    public partial class ReportToolAssemblyProblemRequestContext
     {
         #region Data members
         [DataMember]

@@ -9,7 +9,7 @@ namespace MiviNor.DataContracts.NcMachine
     /// machine.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.NcMachine")]
-    public class SendUserNcMachineResult : ISendUserNcMachineResult
+    public partial class SendUserNcMachineResult : ISendUserNcMachineResult
     {
         [DataMember]
         public UserNcMachineSendResult NcMachineSendResult { get; set; }

@@ -10,7 +10,7 @@ namespace MiviNor.DataContracts.NcMachine
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.NcMachine")]
     [KnownType(typeof(UserNcMachPropGroupInstData))]
-    public class UserNcMachineData : UserNcMachine, IUserNcMachineData
+    public partial class UserNcMachineData : UserNcMachine, IUserNcMachineData
     {
         [DataMember]
         public List<IUserNcMachPropGroupInstData> NcMachinePropertyGroupInstData { get; set; }

@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.Enumerations.Shop;
 using System.Runtime.Serialization;
 

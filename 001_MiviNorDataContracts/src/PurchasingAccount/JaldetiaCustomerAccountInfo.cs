@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface.PurchasingAccount;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using MiviNor.DataContracts.Job;
 
 namespace MiviNor.DataContracts.PurchasingAccount
 {

@@ -1,4 +1,3 @@
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface.PurchasingAccount;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Shop;

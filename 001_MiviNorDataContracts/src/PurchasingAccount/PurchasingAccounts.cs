@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using MiviNor.DataContracts.Job;
 using MiviNor.DataContractsInterface.PurchasingAccount;
 using MiviNor.Enumerations.Shop;
 
@@ -13,7 +12,7 @@ namespace MiviNor.DataContracts.PurchasingAccount
     [DataContract(Namespace = "MiviNor.DataContracts.PurchasingAccount")]
     [KnownType(typeof(JaldetiaUserAccountInfo))]
     [KnownType(typeof(JaldetiaCustomerAccountInfo))]
-    public class PurchasingAccounts : IPurchasingAccounts
+    public partial class PurchasingAccounts : IPurchasingAccounts
     {
         [DataMember]
         public List<IJaldetiaUserAccountInfo> JaldetiaUserAccounts { get; set; }

@@ -23,5 +23,7 @@ namespace MiviNor.DataContracts.QuickSearch
         /// Nullable, so "not known" stays apart from false.
         /// </summary>
         [DataMember] public bool? HasReplacement { get; set; }
+        [DataMember] public string CustomerPartNumber { get; set; }
+        [DataMember] public string ImageName { get; set; }
     }
 }

@@ -3,9 +3,7 @@ using System.Runtime.Serialization;
 
 namespace MiviNor.DataContracts.RuleEngine
 {
-    /// <inheritdoc />
-    [DataContract (Namespace = "MiviNor.DataContracts.RuleEngine")]
-    public class RuleEvaluationResultAdaptiveItem : RuleEvaluationResultToolItem, IRuleEvaluationResultAdaptiveItem
+    public partial class RuleEvaluationResultAdaptiveItem
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="RuleEvaluationResultAdaptiveItem"/> class.

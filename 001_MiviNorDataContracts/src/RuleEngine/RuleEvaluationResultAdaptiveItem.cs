@@ -8,7 +8,7 @@ namespace MiviNor.DataContracts.RuleEngine
     /// receiver tell adaptive items from other tool items.
     /// </summary>
     [DataContract(Namespace = "MiviNor.DataContracts.RuleEngine")]
-    public class RuleEvaluationResultAdaptiveItem : RuleEvaluationResultToolItem, IRuleEvaluationResultAdaptiveItem
+    public partial class RuleEvaluationResultAdaptiveItem : RuleEvaluationResultToolItem, IRuleEvaluationResultAdaptiveItem
     {
     }
 }

@@ -21,7 +21,7 @@ namespace MiviNor.DataContracts.ToolLibrary
     [KnownType(typeof(ToolLibraryItemInfo))]
     [KnownType(typeof(InventoryInfo))]
     [KnownType(typeof(FolderInfo))]
-    public class ToolLibraryInfo : IToolLibraryInfo
+    public partial class ToolLibraryInfo : IToolLibraryInfo
     {
         /// <summary>
         /// See description of <see cref="IToolLibraryInfo.Tools"/>.

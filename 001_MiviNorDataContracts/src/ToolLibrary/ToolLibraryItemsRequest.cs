@@ -7,7 +7,7 @@ namespace MiviNor.DataContracts.ToolLibrary
     using System.Runtime.Serialization;
 
     [DataContract(Namespace = "MiviNor.DataContracts.ToolLibrary")]
-    public class ToolLibraryItemsRequest
+    public partial class ToolLibraryItemsRequest
     {
         [DataMember]
         public QueryContextFields QueryContext { get; set; }

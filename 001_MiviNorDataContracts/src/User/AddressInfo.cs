@@ -42,5 +42,6 @@ namespace MiviNor.DataContracts.User
         [DataMember] public string Zip { get; set; }
         [DataMember] public string PhoneNumber { get; set; }
         [DataMember] public string FaxNumber { get; set; }
+        [DataMember] public string CompanyType { get; set; }
     }
 }

@@ -12,5 +12,8 @@ namespace MiviNor.DataContracts.User
     {
         [DataMember] public short Id { get; set; }
         [DataMember] public string Name { get; set; }
+        [DataMember] public string Code { get; set; }
+        [DataMember] public bool IsCountryInEU { get; set; }
+        [DataMember] public bool IsAdditionalInfoRequiredForVatValidation { get; set; }
     }
 }

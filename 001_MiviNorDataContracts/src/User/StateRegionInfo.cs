@@ -13,5 +13,6 @@ namespace MiviNor.DataContracts.User
         [DataMember] public short Id { get; set; }
         [DataMember] public string Name { get; set; }
         [DataMember] public short CountryId { get; set; }
+        [DataMember] public string Code { get; set; }
     }
 }

@@ -51,5 +51,10 @@ namespace MiviNor.DataContracts.User
         /// Null while the account has not been validated.
         /// </summary>
         [DataMember] public DateTime? ValidatedOnUtc { get; set; }
+        [DataMember] public int ImageId { get; set; }
+        [DataMember] public IReferralSourceInfo ReferralSource { get; set; }
+        [DataMember] public DateTime? GdprConsentOnUtc { get; set; }
+        [DataMember] public bool OptInToEmailMarketing { get; set; }
+        [DataMember] public int? OrganizationId { get; set; }
     }
 }

@@ -19,5 +19,6 @@ namespace MiviNor.DataContracts.User
         [DataMember] public List<IIndustryInfo> Industries { get; set; }
         [DataMember] public List<ICountryInfo> Countries { get; set; }
         [DataMember] public List<IStateRegionInfo> States { get; set; }
+        [DataMember] public List<IReferralSourceInfo> ReferralSources { get; set; }
     }
 }

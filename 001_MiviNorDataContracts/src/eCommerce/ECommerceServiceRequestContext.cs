@@ -16,7 +16,7 @@ namespace MiviNor.DataContracts.eCommerce
     [KnownType(typeof(CustomerSearchFieldValue))]
     [KnownType(typeof(JaldetiaUserAccountInfo))]
     [KnownType(typeof(JaldetiaCustomerAccountInfo))]
-    public class ECommerceServiceRequestContext
+    public partial class ECommerceServiceRequestContext
     {
         #region Data Members
         [DataMember]

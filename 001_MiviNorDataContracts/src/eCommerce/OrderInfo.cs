@@ -30,7 +30,7 @@ namespace MiviNor.DataContracts.eCommerce
     [KnownType(typeof(SubOrderInfo))]
     [KnownType(typeof(ShippingDetailsInfo))]
     [KnownType(typeof(McCartPaymentInfo))]
-    public class OrderInfo : OrderInfoBase, IOrderInfo
+    public partial class OrderInfo : OrderInfoBase, IOrderInfo
     {
         #region Data Members
         [DataMember]

@@ -22,7 +22,7 @@ namespace MiviNor.DataContracts.eCommerce
     [DataContract(Namespace = MiviNorDataContractUtility.DCNS + ".eCommerce")]
     [KnownType(typeof (PurchasingAccountInfo))]
     [KnownType(typeof(OrderItemOriginInfo))]
-    public class OrderInfoBase : IOrderInfoBase
+    public partial class OrderInfoBase : IOrderInfoBase
     {
         #region Data Members
         [DataMember]

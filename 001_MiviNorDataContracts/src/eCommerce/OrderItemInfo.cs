@@ -307,5 +307,8 @@ namespace MiviNor.DataContracts.eCommerce
         /// </value>
         [DataMember]
         public Dictionary<OrderItemMessageLevel, List<OrderItemMessage>> Messages { get; set; }
+        [DataMember] public string OrderItemImageName { get; set; }
+        [DataMember] public Enumerations.Enum.Brand Brand { get; set; }
+        [DataMember] public string OtherBrandDescription { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace MiviNor.DataContracts.eCommerce
     /// </summary>
     [DataContract(Namespace = MiviNorDataContractUtility.DCNS)]
     [KnownType(typeof(UserInfo))]
-    public class SendQuoteRequestContext
+    public partial class SendQuoteRequestContext
     {
         #region Data Members
         [DataMember]

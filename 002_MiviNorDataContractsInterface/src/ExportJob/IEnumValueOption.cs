@@ -5,7 +5,7 @@ namespace MiviNor.DataContractsInterface.ExportJob
     /// <summary>
     /// One selectable value of an enum-typed export option.
     /// </summary>
-    public interface IEnumValueOption
+    public interface IEnumValueOption : System.ICloneable
     {
         ExportJobOptionEnumValueDefinition Value { get; }
         string Name { get; }

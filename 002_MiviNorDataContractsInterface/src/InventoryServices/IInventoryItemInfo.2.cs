@@ -7,7 +7,7 @@ namespace MiviNor.DataContractsInterface.InventoryServices
     /// <summary>
     /// This interface specifies the functionality of inventory item information.
     /// </summary>
-    public interface IInventoryItemInfo : IInventoryItemInfoBase
+    public partial interface IInventoryItemInfo : IInventoryItemInfoBase
     {
         /// <summary>
         /// Gets the grade of the inventory item.

@@ -1,6 +1,6 @@
 namespace MiviNor.DataContractsInterface.InventoryServices
 {
-    public interface IInventoryItemInfo
+    public partial interface IInventoryItemInfo
     {
         /// <summary>
         /// Order results use this object as a dictionary key.

@@ -1,5 +1,6 @@
 using MiviNor.Enumerations.Subscr;
 using MiviNor.Enumerations.User;
+using CurrencyType = MiviNor.Enumerations.Subscr.CurrencyType;
 using System;
 
 namespace MiviNor.DataContractsInterface.McSubscription

@@ -11,6 +11,6 @@ namespace MiviNor.DataContractsInterface.eCommerce
         long ObjectId { get; }
         Brand Brand { get; }
         string OrderNumber { get; }
-        List<IGlobalAvailability> GlobalAvailabilities { get; }
+        IEnumerable<IGlobalAvailability> GlobalAvailabilities { get; }
     }
 }

@@ -24,5 +24,16 @@ namespace MiviNor.Enumerations.Config
 		DesktopClient = 10,
 		RuleBuilderClient = 11,
 		Test = 99,
+		Unknown = Undefined,
+		QueryServer = 100,
+		ClientApp = 101,
+		QueueServer = 102,
+		PairImport = 103,
+		SysavelImport = 104,
+		Housekeeper = 105,
+		Server = 106,
+		RentaFen = 107,
+		Unspecified = Undefined,
+		Manufacturing = 108,
 	}
 }

@@ -333,5 +333,10 @@ namespace MiviNor.Enumerations.Config
 		DormerPrametFileStaging = 322,
 		DormerPrametTempCache = 323,
 		MiviNorRuleFile = 324,
+		Digitization_IncomingData = 325,
+		Digitization_MasterData = 326,
+		CommonModel = 327,
+		CommonModelWA = 328,
+		BigKaiser = 329,
 	}
 }

@@ -18,5 +18,11 @@ namespace MiviNor.Enumerations.Config
 		QA = 4,
 		Stage = 5,
 		Production = 6,
+		Live = 7,
+		Test = 8,
+		DemoOn = 9,
+		DecoOn = 10,
+		NotApplicable = 11,
+		Unknown = Undefined,
 	}
 }

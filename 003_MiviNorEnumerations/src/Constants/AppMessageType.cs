@@ -7,5 +7,6 @@ namespace MiviNor.Enumerations.Constants
     {
         Warning = 0,
         Error = 1,
+        Normal = 2,
     }
 }

@@ -9,5 +9,12 @@ namespace MiviNor.Enumerations.Constants
 		PlaceOrder = 1,
 		PlaceQuote = 2,
 		SendShoppingCart = 3,
+		Pelrito = 4,
+		SelfPickup = 5,
+		ShipProducts = 6,
+		Customer = 7,
+		None = Undefined,
+		SubmitOrder = 8,
+		RequestQuote = 9,
 	}
 }

@@ -9,5 +9,6 @@ namespace MiviNor.Enumerations.Constants
 		Development = 1,
 		Build = 2,
 		Stage = 3,
+		Undefined = None,
 	}
 }

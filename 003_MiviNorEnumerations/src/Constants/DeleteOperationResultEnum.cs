@@ -7,5 +7,8 @@ namespace MiviNor.Enumerations.Constants
     {
         Success = 0,
         Failed = 1,
+        OK = 2,
+        DeletionFailed = 3,
+        DeleteOperationSucceeded = 4,
     }
 }

@@ -7,5 +7,6 @@ namespace MiviNor.Enumerations.Constants
     {
         All = 0,
         Editable = 1,
+        RotationOnly = 2,
     }
 }

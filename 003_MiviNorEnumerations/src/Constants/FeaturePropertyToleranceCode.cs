@@ -8,5 +8,9 @@ namespace MiviNor.Enumerations.Constants
 		CodeLrng = 0,
 		CodeUrng = 1,
 		CodeTol = 2,
+		Upper = 3,
+		Lower = 4,
+		LowerLimit = 5,
+		UpperLimit = 6,
 	}
 }

@@ -10,5 +10,12 @@ namespace MiviNor.Enumerations.Constants
 		PreConditionRuleFeature = 2,
 		GenericFeature = 3,
 		McGenericFeature = 4,
+		NonCuttingFeature = 5,
+		MainClassificationArea = 6,
+		Standard = 7,
+		ElrenorSpecial = 8,
+		Generic = 9,
+		PreConditionRule = 10,
+		MachiningFeature = 11,
 	}
 }

@@ -8,5 +8,15 @@ namespace MiviNor.Enumerations.Constants
 		Light = 1,
 		General = 2,
 		Heavy = 3,
+		Moderate = 4,
+		High = 5,
+		Low = 6,
+		LightDuty = 7,
+		NormalDuty = 8,
+		HeavyDuty = 9,
+		Medium = 10,
+		LightCut = 11,
+		GeneralPurpose = 12,
+		HeavyCut = 13,
 	}
 }

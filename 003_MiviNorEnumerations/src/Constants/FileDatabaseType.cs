@@ -9,5 +9,6 @@ namespace MiviNor.Enumerations.Constants
 		Rule = 1,
 		CustomTool = 2,
 		FileUpdate = 3,
+		Main = 4,
 	}
 }

@@ -8,5 +8,10 @@ namespace MiviNor.Enumerations.Constants
 		AssemblyItemOnly = 0,
 		ReplacingAssemblyItemOnly = 1,
 		ClientOnly = 2,
+		MatchLongestPath = 3,
+		DescendantNodesCheck = 4,
+		Refine = 5,
+		MergeWithCommonParent = 6,
+		MergedFilters = 7,
 	}
 }

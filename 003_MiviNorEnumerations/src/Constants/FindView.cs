@@ -10,5 +10,15 @@ namespace MiviNor.Enumerations.Constants
         Rank = 2,
         Origin = 3,
         Item = 4,
+        Tile = 5,
+        List = 6,
+        HierarchyView = 7,
+        RankView = 8,
+        Grid = 9,
+        LongCardDescriptor = 10,
+        SeeResults = 11,
+        ChangeEntry = 12,
+        Search = 13,
+        Smart = 14,
     }
 }

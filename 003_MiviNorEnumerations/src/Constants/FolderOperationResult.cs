@@ -12,5 +12,7 @@ namespace MiviNor.Enumerations.Constants
 		FailedToDeleteSomeJobs = 4,
 		FailedToDeleteSomeTools = 5,
         Failure = 6,
+        FailedToDeleteSomeOfTheJobs = 7,
+        FailedToDeleteSomeOfTheTools = 8,
 	}
 }

@@ -8,6 +8,8 @@ namespace MiviNor.Enumerations.Constants
 		Default = 0,
 		Gen1 = 1,
         Gen2 = 2,
-        Both = 3
+        Both = 3,
+		None = 4,
+		DefaultViewsOnly = 5,
 	}
 }

@@ -9,5 +9,11 @@ namespace MiviNor.Enumerations.Constants
 		ToolAdvisor = 1,
 		Sequence = 2,
 		ExportPartners = 3,
+		AdvisorFile = 4,
+		DefaultGroup = 5,
+		WizardSequence = 6,
+		ExportPartner = 7,
+		Small = 8,
+		Unknown = 9,
 	}
 }

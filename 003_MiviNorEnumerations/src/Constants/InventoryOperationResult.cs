@@ -10,5 +10,11 @@ namespace MiviNor.Enumerations.Constants
 		ItemAdded = 2,
 		ItemUpdated = 3,
 		ItemReactivated = 4,
+		Success = 5,
+		NotCurrentUserInventoryItem = 6,
+		ToolAlreadyExistInInventory = 7,
+		ToolNotExistInInventory = 8,
+		Failed = 9,
+		None = Undefined,
 	}
 }

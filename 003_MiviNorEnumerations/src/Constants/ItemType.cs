@@ -9,5 +9,12 @@ namespace MiviNor.Enumerations.Constants
 		RelatedWorkpieceSide = 1,
 		RelatedMachineSide = 2,
 		RelatedInsertAbove = 3,
+		None = 4,
+		MachineSide = 5,
+		WorkpieceSide = 6,
+		ManufacturerTool = 7,
+		MachineConnectableTool = 8,
+		WorkpieceConnectableTool = 9,
+		Other = 10,
 	}
 }

@@ -14,5 +14,12 @@ namespace MiviNor.Enumerations.Constants
 		TargetUserNotActive = 6,
 		FailedToCreateJob = 7,
         Failure = 8,
+		FailedToSendJob = 9,
+		UserNotFoundError = 10,
+		Confirmed = 11,
+		EmailNotAssociated = 12,
+		UserNotRegistered = 13,
+		NotCurrentUsersJob = 14,
+		JobNotShared = 15,
 	}
 }

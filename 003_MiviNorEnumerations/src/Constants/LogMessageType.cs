@@ -9,5 +9,13 @@ namespace MiviNor.Enumerations.Constants
         Info = 1,
         Warning = 2,
         Error = 3,
+        USER_INPUT_ERROR = 4,
+        ERROR = Error,
+        FatalError = 5,
+        Debug = 6,
+        UserError = 7,
+        Exception = 8,
+        ErrorMustInvestigate = 9,
+        TraceMessage = 10,
     }
 }

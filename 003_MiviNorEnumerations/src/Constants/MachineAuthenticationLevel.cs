@@ -9,5 +9,6 @@ namespace MiviNor.Enumerations.Constants
         IsAuthenticatedNewMachine = 1,
         IsAuthenticatedRecognizedMachine = 2,
         IsAuthenticated = 3,
+        Unauthenticated = 4,
     }
 }

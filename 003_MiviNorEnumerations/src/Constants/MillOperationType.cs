@@ -8,5 +8,15 @@ namespace MiviNor.Enumerations.Constants
         Undefined = 0,
         Slotting = 1,
         SideMilling = 2,
+        Slot = 3,
+        Side = 4,
+        Unknown = Undefined,
+        SIDE = 5,
+        SLOT = 6,
+        General = 7,
+        Shoulder = 8,
+        Full = 9,
+        SlotMilling = 10,
+        Milling = 11,
     }
 }

@@ -14,5 +14,18 @@ namespace MiviNor.Enumerations.Constants
 		GoToMyTools = 6,
         GoToMyWorkholdings = 7,
         GoToMyInventory = 8,
+		AddToInventory = 9,
+		Default = 10,
+		NavigateJobTools = 11,
+		NavigateJobWorkholdings = 12,
+		NavigateMyTools = 13,
+		NavigateMyWorkholdings = 14,
+		Custom = 15,
+		JobOpenRequest = 16,
+		JobOpenTools = 17,
+		MachineOpen = 18,
+		OrderGoToCart = 19,
+		GoToTutorials = 20,
+		OpenCustomTool = 21,
     }
 }

@@ -6,5 +6,7 @@ namespace MiviNor.Enumerations.Constants
     public enum OrderInfoRequests
     {
         UpdatePricing = 0,
+        Pricing = 1,
+        RESPONSE_PRICEANDAVAILABILITY = 2,
     }
 }

@@ -12,5 +12,8 @@ namespace MiviNor.Enumerations.Constants
 		AssemblyRemoved = 4,
 		JobRemoved = 5,
 		NotCurrentUsers = 6,
+		Obsolete = 7,
+		ToolItemUnavailable = 8,
+		ItemUnknownInCatalog = 9,
 	}
 }

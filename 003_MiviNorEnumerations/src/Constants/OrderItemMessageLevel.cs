@@ -8,5 +8,7 @@ namespace MiviNor.Enumerations.Constants
 		Item = 0,
 		ItemParent = 1,
 		ItemGrandparent = 2,
+		Assembly = 3,
+		FreeformAssembly = 4,
 	}
 }

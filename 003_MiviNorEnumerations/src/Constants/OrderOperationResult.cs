@@ -14,5 +14,10 @@ namespace MiviNor.Enumerations.Constants
 		FailedToCreateOrder = 6,
 		SuccessWithErrors = 7,
         Failure = 8,
+        FailUnknownException = 9,
+        EmailNotAssociated = 10,
+        UserNotRegistered = 11,
+        NotCurrentUsersOrder = 12,
+        OrderNotShared = 13,
     }
 }

@@ -12,5 +12,9 @@ namespace MiviNor.Enumerations.Constants
         None = 0,
         WorkpieceMaterial = 1,
         UsesRoundedValues = 2,
+        Dimensional = 3,
+        Unknown = None,
+        WorkpieceMaterialControl = 4,
+        WorkpieceMaterialFilter = 5,
     }
 }

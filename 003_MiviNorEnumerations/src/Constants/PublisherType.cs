@@ -8,5 +8,6 @@ namespace MiviNor.Enumerations.Constants
         Undefined = 0,
         Tool = 1,
         Machine = 2,
+        MC = 3,
     }
 }

@@ -15,5 +15,9 @@ namespace MiviNor.Enumerations.Constants
         LeftNotRightIs = 1,
         LeftIsRightNot = 2, 
         LeftIsRightIs = 3,
+        Both = 4,
+        LowInc = 5,
+        HighInc = 6,
+        Neither = 7,
     }
 }

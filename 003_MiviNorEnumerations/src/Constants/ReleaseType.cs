@@ -4,5 +4,6 @@ namespace MiviNor.Enumerations.Constants
     {
         Default = 0,
         Beta = 1,
+        Production = 2,
     }
 }

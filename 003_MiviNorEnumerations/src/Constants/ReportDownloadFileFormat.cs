@@ -10,6 +10,8 @@ namespace MiviNor.Enumerations.Constants
         /// The value is implicit 0, so it is the default format.
         /// </summary>
         xlsx,
-        pdf
+        pdf,
+        Pdf = pdf,
+        Excel = 2,
     }
 }

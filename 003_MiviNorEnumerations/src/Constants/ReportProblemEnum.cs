@@ -8,5 +8,8 @@ namespace MiviNor.Enumerations.Constants
         Undefined                  = 0,
         ReportProblem              = 1,
         RequestModel               = 2,
+        MiviNorBugOrTechnicalProblem = 3,
+        Request3dModel = 4,
+        NotSelected = Undefined,
     }
 }

@@ -8,5 +8,9 @@ namespace MiviNor.Enumerations.Constants
         Undefined = 0,
         Success = 1,
         Failed = 2,
+        Error = 3,
+        OK = 4,
+        Info = 5,
+        Successful = 6,
     }
 }

@@ -12,5 +12,10 @@ namespace MiviNor.Enumerations.Constants
         RuleGeometricalConstraint = 4,
         RuleMaterialConstraint = 5,
         RuleRankingData = 6,
+        GeometricConstraint = 7,
+        Operation = 8,
+        Rule = 9,
+        Sequence = 10,
+        GeomConstraint = 11,
     }
 }

@@ -8,5 +8,7 @@ namespace MiviNor.Enumerations.Constants
         Undefined = 0,
         Geometrical = 1,
         Material = 2,
+        Geometry = 3,
+        Query = 4,
     }
 }

@@ -12,5 +12,7 @@ namespace MiviNor.Enumerations.Constants
         SequenceGroupName           = 3,
         OperationName               = 4,
         OperationDescription        = 5,
+        Title = 6,
+        None = Undefined,
     }
 }

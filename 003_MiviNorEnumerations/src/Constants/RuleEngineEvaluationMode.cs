@@ -31,5 +31,10 @@ namespace MiviNor.Enumerations.Constants
         TestSuiteWithRanking                            = 0x800,
         RuleEngineGen1                                  = 0x1000,
         TestFreeFormAccuracy                            = 0x2000,
+        EvaluateRulesOnly = 8193,
+        Normal = 8194,
+        Both = 8195,
+        OperationRuleComponentEvaluation = 8196,
+        FilterEvaluation = 8197,
     }
 }

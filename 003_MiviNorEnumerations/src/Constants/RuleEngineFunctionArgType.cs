@@ -13,5 +13,6 @@ namespace MiviNor.Enumerations.Constants
         IntegerArg = 2,
         VoidArg = 3,
         Undefined = 4,
+        Other = 5,
     }
 }

@@ -9,5 +9,6 @@ namespace MiviNor.Enumerations.Constants
         MacroLike           = 1,
         Normal              = 2,
         ToolItemIdRequired  = 3,
+        Standard_OneArgOneReturnValue = 4,
     }
 }

@@ -26,5 +26,11 @@ namespace MiviNor.Enumerations.Constants
         RankingPropertyAgeUserWeight       = 13,
         RankingAlgo                        = 14,
         ClientName                         = 15,
+        Material = 16,
+        FilterOutInsertIdsWithMinimumNumberOfOperationsMatched = 17,
+        AllowInsertWithMatchCountZeroShowUp = 18,
+        OperationScoreWeightInPercentage = 19,
+        GradeFreqProrateWeightInPercentage = 20,
+        GradeMinPercentageForGradeSignificance = 21,
     }
 }

@@ -10,5 +10,10 @@ namespace MiviNor.Enumerations.Constants
         NewJob          = 2,
         ExistingJob     = 3,
         OtherJobs       = 4,
+        CurrentJob = 5,
+        MyToolsLibrary = 6,
+        MyWorkholdingsLibrary = 7,
+        OtherJob = 8,
+        TargetJob = 9,
     }
 }

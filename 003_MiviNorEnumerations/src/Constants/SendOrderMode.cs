@@ -7,5 +7,6 @@ namespace MiviNor.Enumerations.Constants
     {
         Transfer = 0x1,
         SendCopy = 0x2,
+        McmTab = 3,
     }
 }

@@ -7,5 +7,11 @@ namespace MiviNor.Enumerations.Constants
     {
         Open            = 0,
         Closed          = 1,
+        Active = 2,
+        LoggedOff = 3,
+        UserBanned = 4,
+        Logged_Out = 5,
+        Expired = 6,
+        SignedIn = 7,
     }
 }

@@ -14,5 +14,16 @@ namespace MiviNor.Enumerations.Constants
         Edit                = 0x0004,
         Review              = 0x0008,
         Confirm             = 0x0010,
+        Full = 17,
+        CommitCart = 18,
+        RequestQuote = 19,
+        ShoppingCart = 20,
+        OpenOrder = 21,
+        ReviewOrder = 22,
+        ConfirmOrder = 23,
+        Cart = 24,
+        Confirmation = 25,
+        Shopping = 26,
+        Editing = 27,
     }
 }

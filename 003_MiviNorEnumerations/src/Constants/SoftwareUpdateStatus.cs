@@ -9,5 +9,10 @@ namespace MiviNor.Enumerations.Constants
         Available   = 1,
         RequiredSoon = 2,
         RequiredNow = 3,
+        NotAvailable = 4,
+        NewVersionMandatory = 5,
+        UpToDate = 6,
+        RollBack = 7,
+        NearExpire = 8,
     }
 }

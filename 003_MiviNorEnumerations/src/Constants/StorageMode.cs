@@ -8,5 +8,7 @@ namespace MiviNor.Enumerations.Constants
         Undefined      = 0,
         Database = 1,
         Filesystem = 2,
+        Permanent = 3,
+        Private = 4,
     }
 }

@@ -12,5 +12,13 @@ namespace MiviNor.Enumerations.Constants
         Tolerances                      = 4,
         SpareParts                      = 5,
         OperatingConditionsGuidelines   = 6,
+        Flag = 7,
+        Generic = 8,
+        Insert = 9,
+        Holder = 10,
+        Assembly = 11,
+        Attachment = 12,
+        Manual = 13,
+        Brochure = 14,
     }
 }

@@ -8,5 +8,8 @@ namespace MiviNor.Enumerations.Constants
         Undefined   = 0,
         Connected   = 1,
         FreeForm    = 2,
+        Normal = 3,
+        Primary = 4,
+        AutoConnect = 5,
     }
 }

@@ -9,5 +9,7 @@ namespace MiviNor.Enumerations.Constants
         CustomTool = 1,
         ToolBoss = 2,
         Workgroup = 3,
+        Assembly = 4,
+        ToolCatalogue = 5,
     }
 }

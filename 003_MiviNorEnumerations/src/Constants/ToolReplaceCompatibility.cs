@@ -8,5 +8,6 @@ namespace MiviNor.Enumerations.Constants
         Undefined = 0,
         Connectable = 1,
         NotConnectable = 2,
+        None = Undefined,
     }
 }

@@ -11,5 +11,8 @@ namespace MiviNor.Enumerations.Constants
         Active = 1,
         Obsolete = 2,
         Unavailable = 3,
+        InLibrary = 4,
+        ACTIVE = Active,
+        Inactive = 5,
     }
 }

@@ -10,5 +10,8 @@ namespace MiviNor.Enumerations.Constants
         BulkInsert = 2,
         BasedOnSize = 3,
         Test        = 4,
+        SynchronousFirstToComplete = 5,
+        CheckInByNameAndHash = 6,
+        PrivateNonMobileImage = 7,
     }
 }

@@ -10,5 +10,7 @@ namespace MiviNor.Enumerations.Constants
         PasswordWasEntered  = 2,
         TempPasswordWasEntered  = 3,
         Impersonated        = 4,
+        Basic = 5,
+        None = 6,
     }
 }

@@ -12,5 +12,9 @@ namespace MiviNor.Enumerations.Constants
         NotAuthorized                           = 4,
         UserNcMachineNotFound                   = 5,
         FailedToSendEmail                       = 6,
+        Error = 7,
+        OK = 8,
+        UserNotRegistered = 9,
+        NcMachineNotShared = 10,
     }
 }

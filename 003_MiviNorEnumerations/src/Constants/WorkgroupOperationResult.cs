@@ -24,6 +24,10 @@ public enum WorkgroupOperationResult
         SharedObjectOwnedBySomebodyElseLockedByUser       = 12,
         SharedObjectOwnedAndLockedByUser                  = 13,
         InviterNotInWorkgroup              = 14,
+        RequestSucceeded = 15,
+        UserNotRegistered = 16,
+        UserAlreadyMemberOfCurrentWorkgroup = 17,
+        FailedSendInviteMailNotification = 18,
     }
 
 }

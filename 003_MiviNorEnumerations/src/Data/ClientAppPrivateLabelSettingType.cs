@@ -23,6 +23,14 @@ namespace MiviNor.Enumerations.Data
         EndUserLicenseAgreementUrl = 12,
         WebClientActiveBrands = 13,
         WebAppSignInUrl = 14,
+        CAPLCloudSupportTutorialVideoWeb = 15,
+        InActiveBrands = InactiveBrands,
+        ComingSoonBrands = 16,
+        VideoLibraryUrl = 17,
+        UpdateNotesWebPage = 18,
+        UserSubscriptionManageUrl = 19,
+        LandingPageUrl = 20,
+        IsAppAutoUpdateEnabled = 21,
     }
 
     #endregion Auto Enum from DB Generator

@@ -16,6 +16,13 @@ namespace MiviNor.Enumerations.Data
         MiviNorSupport = 5,
         MiviNorAccounts = 6,
         RichWebClient = 7,
+        Unknown = Undefined,
+        QueryServer = 8,
+        ClientApp = 9,
+        QueueServer = 10,
+        PairImport = 11,
+        SysavelImport = 12,
+        Housekeeper = 13,
     }
 
     #endregion Auto Enum from DB Generator

@@ -15,6 +15,9 @@ namespace MiviNor.Enumerations.Doc
         OwnerAndWorkgroup = 4,
         Owner = 5,
         ServerInternal = 6,
+        Public = 7,
+        ReadOnlyToOtherUsers = 8,
+        PublicUpload = 9,
     }
 
     #endregion Auto Enum from DB Generator

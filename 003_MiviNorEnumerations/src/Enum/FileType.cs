@@ -25,6 +25,19 @@ namespace MiviNor.Enumerations.Enum
         XML = 16,
         MCVF = 17,
         GLTF = 18,
+        undefined = Undefined,
+        NotDefined = Undefined,
+        None = Undefined,
+        Unknown = Undefined,
+        SvgProfile = 19,
+        Step = 20,
+        Stl = STL,
+        NONE = Undefined,
+        Pdf = PDF,
+        Dxf = DXF,
+        Dwg = DWG,
+        Svg = SVG,
+        Gdml = GDML,
     }
 
     #endregion Auto Enum from DB Generator

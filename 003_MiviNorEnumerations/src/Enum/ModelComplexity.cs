@@ -12,6 +12,10 @@ namespace MiviNor.Enumerations.Enum
         LWT = 1,
         GTM = 2,
         TDM = 3,
+        HighResolution = 4,
+        High = 5,
+        Low = 6,
+        DetailedModel = 7,
     }
 
     #endregion Auto Enum from DB Generator

@@ -16,6 +16,19 @@ namespace MiviNor.Enumerations.Mcd
         Rank = 5,
         UserId = 6,
         Name = 7,
+        TaskPerformed = 8,
+        AppSource = 9,
+        SelectedAsset = 10,
+        OperationType = 11,
+        MaterialTypePrimary = 12,
+        ProductGroup = 13,
+        ProductSubType = 14,
+        ClientApp = 15,
+        AppVersion = 16,
+        Enterprise = 17,
+        ActivityParameters4 = 18,
+        ToolSelectionSequence = 19,
+        Sef = 20,
     }
 
     #endregion Auto Enum from DB Generator

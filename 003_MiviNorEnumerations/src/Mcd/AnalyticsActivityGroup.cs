@@ -18,6 +18,7 @@ namespace MiviNor.Enumerations.Mcd
         CartManagement = 7,
         CustomTool = 8,
         RssFeed = 10,
+        Browse = 11,
     }
 
     #endregion Auto Enum from DB Generator

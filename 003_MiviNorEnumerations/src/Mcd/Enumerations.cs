@@ -182,6 +182,95 @@ namespace MiviNor.Enumerations.Mcd
 		, PrivacyPolicyLink = 170
         , ValidateUserInfo = 171
         , DownloadModelItem = 172
+          , GLOBAL = 173
+          , LaunchMyToolAssemblies = 174
+          , MyWorkholdingsToolView = 175
+          , FeedsAndSpeeds = 176
+          , ExportJob = 177
+          , CustomTool = 178
+          , SoldTo = 179
+          , ConfigureTool = 180
+          , Job = 181
+          , ClosingApplication = 182
+          , PerformQuickSearch = 183
+          , Search = 184
+          , IndustrySolution = 185
+          , CatalogSearch = 186
+          , ToolAdvisorSearch = 187
+          , CloseJob = 188
+          , TaskMenuBar = 189
+          , CaplCloudSupportTutorialWebsite = 190
+          , ApplicationExitWarningMcClosed = 191
+          , AccountCreated = 192
+          , NotifyUser = 193
+          , PendingUserInfoValidationSuccess = 194
+          , SelectUserProfile = 195
+          , EnterpriseUser = 196
+          , SignOut = 197
+          , CustomToolWorkbench = 198
+          , Open = 199
+          , ToolsLibrary = 200
+          , WorkholdingLibrary = 201
+          , ShowAllAssemblyRows = 202
+          , HideAllAssemblyRows = 203
+          , ReplaceNonSharpenableCutter = 204
+          , ToolConfiguratorSidebar = 205
+          , ToolAssemblySummaryPageViewed = 206
+          , WorkholdingAssemblySummaryPageViewed = 207
+          , FileDownloadFromAssemblyView = 208
+          , NotApplicable = 209
+          , FileDownloadFromDocumentsActivityView = 210
+          , ViewIndustryTemplateJob = 211
+          , IndustrySolutionPage = 212
+          , My_Inventory_Error_Exported = 213
+          , My_Inventory_Error_Logs = 214
+          , InventoryManagement = 215
+          , ImportInventoryItemsDialog = 216
+          , DownloadInventoryTemplate = 217
+          , ManageInventory = 218
+          , FindToolItemsByRank = 219
+          , RankingToolItemSelected = 220
+          , AccountSelectionCompleted = 221
+          , AccountSelectionPage = 222
+          , AssociateOrderToLorledexDetailClicked = 223
+          , Checkout = 224
+          , AddNewPurchasingAccount = 225
+          , SelfPickUpChosen = 226
+          , CheckoutMethodPage = 227
+          , ShippingChosen = 228
+          , Start = 229
+          , Cart = 230
+          , PlaceOrder = 231
+          , Order_Search = 232
+          , ReviewOrder = 233
+          , ST_CatalogSearchListPageViewModel = 234
+          , MM_CS_NewBrandRequest = 235
+          , NT_CustomToolRequest = 236
+          , PurchasingAccounts = 237
+          , KMTDistributorAccountAdded = 238
+          , DALNOVELDistributorAccountAdded = 239
+          , KMTSoltetorAccountAdded = 240
+          , DALNOVELCenterAccountAdded = 241
+          , ReplaceToolItem = 242
+          , MiviNorCatalog = 243
+          , EditProjectLengthToolTypeAll = 244
+          , EditProjectLengthToolTypeMilling = 245
+          , JobFinishingScreen = 246
+          , JobFinishWithRequestNewSoftware = 247
+          , MachiningSequencePage = 248
+          , AddSequenceToJobButton = 249
+          , Quicksearch = 250
+          , replacedHighlighted = 251
+          , replacementFinder = 252
+          , SmartSearch = 253
+          , SmartSearchAvailable = 254
+          , View = 255
+          , UserInventoryPage = 256
+          , ToolFiltersApplied = 257
+          , FiltersScreen = 258
+          , FilterSwitchingUnitsSI = 259
+          , FilterSwitchingUnitsUS = 260
+          , Manual_New = 261
 
     }
 
@@ -331,6 +420,13 @@ namespace MiviNor.Enumerations.Oav
         , Dutch = 18
         , Swedish = 19
         , Finnish =20
+          , None = Undefined
+          , InvariantCulture = 22
+          , enUS = 23
+          , UsEnglish = 24
+          , Invalid = 25
+          , en_us = 26
+          , Unassigned = 27
     }
 
 
@@ -393,6 +489,15 @@ namespace MiviNor.Enumerations.Oav
         , Decimal = 53
         , String = 63
         , DateTime = 64
+          , Int = 65
+          , Double = 66
+          , Illustration = 67
+          , Scaled = 68
+          , Thickness = 69
+          , Integer = 70
+          , NumberBasic = 71
+          , NumberComplex = 72
+          , NumberComplexInterval = 73
     }
     #endregion
 
@@ -425,6 +530,8 @@ namespace MiviNor.Enumerations.Pub
         , Stylus = 12
         , Transmitter = 13
         , Jaw = 14
+          , MillMaster = 15
+          , None = Undefined
     }
 
 
@@ -439,6 +546,13 @@ namespace MiviNor.Enumerations.Pub
         , Through = 2
         , Dry = 3
         , MQL = 4
+          , None = Undefined
+          , NoCoolant = 5
+          , AirBlast = 6
+          , Coolant = 7
+          , DryCoolant = 8
+          , WetCoolant = 9
+          , Wet = 10
     }
 
 
@@ -461,6 +575,10 @@ namespace MiviNor.Enumerations.Pub
         , Interrupted = 10
         , VaryingCut = 11
         , Default = 12
+          , None = Undefined
+          , Default_General = 13
+          , Unknown = Undefined
+          , Medium = 14
     }
 
 
@@ -501,6 +619,10 @@ namespace MiviNor.Enumerations.Pub
         , IDPlunging = 12
         , FacePlunging = 13
         , ProfileOrTurning = 14
+          , NoValue = Undefined
+          , Default = 15
+          , Unknown = Undefined
+          , Grooving = 16
     }
 
 
@@ -527,6 +649,15 @@ namespace MiviNor.Enumerations.Pub
         , IndexableTurnGrooving = 14
         , IndexableTurnProfiling = 15
         , IndexableTurnThreading = 16
+          , None = Undefined
+          , ThreadMilling = 17
+          , DrillingDia = 18
+          , ReamingDia = 19
+          , MillingSq = 20
+          , LatheGroove = 21
+          , LatheThreading = 22
+          , LatheLongitudinal = 23
+          , LatheThinling = 24
     }
 
 
@@ -596,6 +727,12 @@ namespace MiviNor.Enumerations.Pub
         , Small = 2
         , Regular = 3
         , Large = 4
+          , Medium = 5
+          , Unit16x16 = 6
+          , SMALLQUESTION = 7
+          , OptimalSize = 8
+          , Original = 9
+          , Thumbnail = 10
     }
 
 
@@ -612,6 +749,11 @@ namespace MiviNor.Enumerations.Pub
         , CIP = 4
         , CRP = 5
         , UndefinedCS = 6
+          , CoordinateSystemDefault = 7
+          , CoordinateSystemComment = 8
+          , CoordinateSystemCommentAppended = 9
+          , DrillReferencePoint = 10
+          , CoordinateSystemCommentAndFileSlug = 11
     }
 
 
@@ -651,6 +793,44 @@ namespace MiviNor.Enumerations.Pub
         , IndexableThreadMilling =14
         , Cartridge = 15
         , Probing = 16
+          , NotSet = Undefined
+          , EndMill = 17
+          , Drill = 18
+          , Thread = 19
+          , Grooving = 20
+          , GroovingTool = 21
+          , HighFeedMill = 22
+          , ThreadMill = 23
+          , IndexableThreadMill = 24
+          , BoringTool = 25
+          , Inserts = 26
+          , Tooling = 27
+          , SolidHolders = 28
+          , IndexableEndMill = 29
+          , IndexableSpotDrill = 30
+          , IndexableTurning = 31
+          , IndexableThreading = 32
+          , IndexableDrillTap = 33
+          , Tap3Flute = 34
+          , SolidThreadMill = 35
+          , SolidThreading = 36
+          , SolidGrooving = 37
+          , RotatingBoringTool = 38
+          , DRM = 39
+          , ID = 40
+          , EM = 41
+          , IM = 42
+          , TU = 43
+          , IT = 44
+          , TH = 45
+          , GR = 46
+          , Milling = 47
+          , IndexableMilling = 48
+          , Turning = 49
+          , None = Undefined
+          , RadialThreading = 50
+          , ModularSolidDrill = 51
+          , SolidCarbideEndMill = 52
     }
 
 
@@ -675,6 +855,21 @@ namespace MiviNor.Enumerations.Pub
         , KSCMIndexableMilling = 12
         , SEFASIndexableDrilling = 13
         , IndexableSlottingCutters = 14
+          , NA = 15
+          , Threading = 16
+          , Grooving = 17
+          , TurningToolReGroove = 18
+          , Sefas = 19
+          , IndexableDrills = 20
+          , IndexableDrillTwoInsert = 21
+          , IndexableDrillThreeInsert = 22
+          , HSK = 23
+          , Other_BVLTool = 24
+          , Lathe_Threading = 25
+          , Spezial = 26
+          , IndexableThreadMillHelix = 27
+          , TDEE = 28
+          , GrooveTurning = 29
     }
     #endregion
 }
@@ -715,6 +910,12 @@ namespace MiviNor.Enumerations.ReportMcud
         , ServerGeneral = 5
         , ServerTest = 6
         , ClientTaskResult = 7
+          , McudCore = 8
+          , InventoryLibrary = 9
+          , MiviNor = 10
+          , MiviNorClient = 11
+          , Image = 12
+          , OldDownloadClient = 13
     }
 
 
@@ -759,6 +960,11 @@ namespace MiviNor.Enumerations.Rul
         , Test = 1
         , Development = 2
         , Production = 3
+          , Search = 4
+          , Custom = 5
+          , Recommended = 6
+          , ToolingConsideration = 7
+          , Prohibited = 8
     }
     #endregion
 
@@ -797,6 +1003,18 @@ namespace MiviNor.Enumerations.Shop
         , ExportPackageFormat = 11
         , EngineeringDrawingBmg = 12
         , MachineDocuments = 13
+          , PackageFormat = 14
+          , GcodeNonmachine = 15
+          , SimulationJobNonmachine = 16
+          , GcodeSingle = 17
+          , SimulationJobSingle = 18
+          , GcodeMultiple = 19
+          , SimulationJobMultiple = 20
+          , JobReport = 21
+          , JobChart = 22
+          , JobChartDocument = 23
+          , ShopLayoutImage = 24
+          , ToolImages = 25
     }
 
 
@@ -815,6 +1033,10 @@ namespace MiviNor.Enumerations.Shop
         , PDF = 14
         , MiviNor = 100
         , GTC = 101
+          , SingleToolFile = 102
+          , MultiToolFile = 103
+          , None = Undefined
+          , Auto2020MconnectCsv = 104
     }
 
 
@@ -826,6 +1048,10 @@ namespace MiviNor.Enumerations.Shop
         , ToolItem = 2
         , OutputFormat = 3
         , Machine = 4
+          , ExportPackageFormat = 5
+          , General = 6
+          , Gcode = 7
+          , Document = 8
     }
 
 
@@ -867,6 +1093,13 @@ namespace MiviNor.Enumerations.Shop
         , MyWorkholdings = 3
         , Catalog = 4
         , Inventory = 5
+          , CyberShopTool = 6
+          , ToolsLibrary = 7
+          , WorkholdingsLibrary = 8
+          , Search = 9
+          , InventorySystem = 10
+          , Manual = 11
+          , Unknown = Undefined
     }
 
 
@@ -905,6 +1138,10 @@ namespace MiviNor.Enumerations.Shop
         , MiscItem = 4
         , CustomTool = 5
         , Product = 6
+          , MarketPlace = 7
+          , Misc = 8
+          , CatalogItem = 9
+          , Tool = 10
     }
 
 
@@ -926,6 +1163,15 @@ namespace MiviNor.Enumerations.Shop
         , CartSent = 10
         , CstToolDataUploaded = 11
         , CartTransferred = 12
+          , Opened = 13
+          , Submitted = 14
+          , QuoteCreated = 15
+          , CartExported = 16
+          , Cart = 17
+          , ShoppingCart = 18
+          , ShoppingCartMiscItemsOnly = 19
+          , CART = 20
+          , Active = 21
     }
 
 
@@ -941,6 +1187,27 @@ namespace MiviNor.Enumerations.Shop
         , SoltetorCustomer = 3
         , DalnovelCenterCustomer = 4
         , GenericDistributor = 5
+          , JaldetiaCustomerAccount = 6
+          , CymenexFallsCustomerAccount = 7
+          , Customer = 8
+          , RegionalCustomer = 9
+          , Soltetor = 10
+          , DalnovelCenter = 11
+          , SoltetorAccount = 12
+          , DalnovelCenterAccount = 13
+          , KMTCustomerAccount = 14
+          , DalnovelCustomerAccount = 15
+          , JALDETIA_CUSTOMER = 16
+          , JALDETIA_USER = 17
+          , JALDETIA_CUSTOMER_CREDIT_CARD = 18
+          , JALDETIA_CUSTOMER_PO = 19
+          , Distributor = 20
+          , RalteVia = 21
+          , JaldetiaCutter = 22
+          , JaldetiaDrill = 23
+          , DalnovelConnect = 24
+          , JaldetiaCustomer = 25
+          , JaldetiaCustomerDemo = 26
     }
 
 
@@ -999,6 +1266,15 @@ namespace MiviNor.Enumerations.Shop
         , ExportToolListAssembly = 3
         , ExportWorkholdingListAssembly = 4
         , ExportToolAssembly = 5
+          , ToolsLibrary = 6
+          , WorkholdingsLibrary = 7
+          , ToolAssemblySummary = 8
+          , WorkholdingAssemblySummary = 9
+          , LibraryEdit = 10
+          , QuoteJob = 11
+          , MachiningJob = 12
+          , CurrentToolsInventory = 13
+          , EditToolAssembly = 14
     }
     #endregion
 }
@@ -1144,6 +1420,7 @@ namespace MiviNor.Enumerations.Subscr
         , CountryPromotionMC = 6
         , JALDETIA = 7
         , AccountsWebSite = 8
+          , McTrial = 9
     }
 
 

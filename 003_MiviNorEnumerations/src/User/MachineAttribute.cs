@@ -21,5 +21,11 @@ namespace MiviNor.Enumerations.User
 		WindowsProductIdNonWmi = 11,
 		OperatingSystem = 12,
 		BrowserUserAgentHeader = 13,
+		MachineName = 14,
+		PhysicalMemory = 15,
+		VideoController = 16,
+		NetworkAdapterId1NonWmi = 17,
+		NetworkAdapterId2NonWmi = 18,
+		OsInstallNonWmi = 19,
 	}
 }

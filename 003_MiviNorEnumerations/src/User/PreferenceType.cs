@@ -12,5 +12,10 @@ namespace MiviNor.Enumerations.User
 		RankingMRRWeight = 3,
 		FilterUnit = 4,
 		LastUsedExportJobSettingsId = 5,
+		FilterUnitPreference = 6,
+		BaseUnitPreference = 7,
+		RankingWeightOfMaterialRemovalRate = 8,
+		RankingWeightOfListPrice = 9,
+		PreferredExportJobSettingsId = 10,
 	}
 }

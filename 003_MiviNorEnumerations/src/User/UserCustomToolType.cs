@@ -18,5 +18,6 @@ namespace MiviNor.Enumerations.User
 		CSTNGROOVE = 8,
 		CSTNTHREAD = 9,
 		CSMODINS = 10,
+		Sendmill = 11,
 	}
 }

@@ -15,5 +15,12 @@ namespace MiviNor.Enumerations.User
 		UnregisteredPermanentTest = 5,
 		RegisteredPermanentTest = 6,
 		UnregisteredPermanentSearchBot = 7,
+		RegisteredAutomatedTest = 8,
+		RegisteredTest = 9,
+		UnregisteredAutomatedTest = 10,
+		UnregisteredTest = 11,
+		Guest = 12,
+		UndefinedUserType = 13,
+		MachineShop = 14,
 	}
 }

@@ -11,5 +11,10 @@ namespace MiviNor.Enumerations.User
 		Active = 1,
 		Pending = 2,
 		Inactive = 3,
+		None = Undefined,
+		Invited = 4,
+		Confirmed = 5,
+		Accepted = 6,
+		Owner = 7,
 	}
 }

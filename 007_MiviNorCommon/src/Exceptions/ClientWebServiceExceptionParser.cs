@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common.Exceptions
 {

@@ -29,6 +29,9 @@ namespace MiviNor.Common.Exceptions
         [DataMember]
         public string Reason { get; set; }
 
+        [DataMember]
+        public string ReasonDetails { get; set; }
+
         /// <summary>
         /// Captures type name, message, stack trace and, for ArgumentException, ParamName as plain
         /// strings so they cross the service boundary.

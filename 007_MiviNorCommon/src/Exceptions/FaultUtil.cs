@@ -1,5 +1,6 @@
 namespace MiviNor.Common.Exceptions
 {
+    using MiviNor.Common.Core;
     using Enumerations.Constants;
     using Interface;
     using System;
@@ -118,7 +119,7 @@ namespace MiviNor.Common.Exceptions
         ) {
             // The detail element name must match the type name, ignoring case, before
             // deserializing.
-            if(!faultDetailDictionaryReader.Name.EqualsIgnoreCase(typeof(ParseAsType).Name)) {
+            if(!faultDetailDictionaryReader.Name.EqualsIgnoreCaseOpt(typeof(ParseAsType).Name)) {
                 newFaultException = null;
                 return false;
             }

@@ -3,6 +3,7 @@ namespace MiviNor.Common.Exceptions
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
+    using MiviNor.Common.Core;
     using Enumerations.Constants;
     using Enumerations.User;
 

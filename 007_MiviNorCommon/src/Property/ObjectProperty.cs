@@ -3,6 +3,7 @@ using MiviNor;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common.Property
 {
@@ -57,7 +58,7 @@ namespace MiviNor.Common.Property
         {
             // Binding is by name, ignoring case, so a typed property for any other column is
             // rejected.
-            if (optTypedProperty != null && !_initedColName.EqualsIgnoreCase(optTypedProperty.ColumnName))
+            if (optTypedProperty != null && !_initedColName.EqualsIgnoreCaseOpt(optTypedProperty.ColumnName))
             {
                 throw new ArgumentOutOfRangeException("optTypedProperty.ColumnName",
                     "Provided optTypedProperty.ColumnName (" + optTypedProperty.ColumnName.ToLowerInvariant()

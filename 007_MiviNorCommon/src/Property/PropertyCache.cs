@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common.Property
 {

@@ -3,6 +3,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
 using System;
 using System.Text;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common.Property
 {
@@ -62,6 +63,11 @@ namespace MiviNor.Common.Property
                     LanguageId = CommonParseUtil.NullableEnumFromString<LanguageId>(parts[2], nameof(LanguageId));
                 }
             }
+        }
+
+        public void OverrideLanguageId(LanguageId languageId)
+        {
+            this.LanguageId = languageId;
         }
 
         public override string ToString()

@@ -4,6 +4,7 @@ using System.Linq;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
+using MiviNor.Common.Core;
 
 namespace MiviNor.Common.Property
 {

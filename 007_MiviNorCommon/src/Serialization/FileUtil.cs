@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
+using MiviNor.Common.Core;
 using MiviNor.Common.Exceptions;
 using MiviNor.Enumerations.Constants;
 
@@ -223,8 +224,8 @@ namespace MiviNor.Common.Serialization {
         /// </summary>
         public static bool IsZipExt(string fileExtIncludingDot) {
             // The extension must include the dot, e.g. ".zip"; a null argument is handed straight
-            // to EqualsIgnoreCase.
-            return __zipExts.Any(ze => fileExtIncludingDot.EqualsIgnoreCase(ze));
+            // to EqualsIgnoreCaseOpt.
+            return __zipExts.Any(ze => fileExtIncludingDot.EqualsIgnoreCaseOpt(ze));
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using MiviNor.Brands.Remote;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 
 namespace VeldaNex
 {

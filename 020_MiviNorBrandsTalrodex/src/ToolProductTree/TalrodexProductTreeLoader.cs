@@ -12,7 +12,7 @@ namespace MiviNor.Brands.Talrodex.ToolProductTree
         /// Adds server nodes whose ObjectId is not a key in parentNodesCache to the client's
         /// NonTreeNodes list.
         /// </summary>
-        protected override void AddNonChildNodes(IToolProductTree serverTree, ClientIToolProductTree clientTree, Dictionary<long, List<long>> parentNodesCache)
+        protected override void AddNonChildNodes(IToolProductTree serverTree, ClientIToolProductTree clientTree, ClientCacheID clientCacheId, Dictionary<long, List<long>> parentNodesCache, Dictionary<long, List<long>> childNodesCache)
         {
             // "Root Node" is skipped by exact, case-sensitive name match. ToList copies the
             // filtered nodes before the loop starts adding to the client tree.

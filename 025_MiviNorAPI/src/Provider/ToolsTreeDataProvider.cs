@@ -26,6 +26,7 @@ using MiviNor.Interface.ApplicationData;
 using MiviNor.Interface.ProductTree;
 using ExtensionMethods = MiviNor.Client.Serializable.Api.ExtensionMethods;
 using Enum = MiviNor.Enumerations.Enum;
+using Constants = MiviNor.Enumerations.Constants;
 
 namespace MiviNor.API.Provider
 {

@@ -1,5 +1,4 @@
 using MiviNor.Brands.Remote.Resources;
-using MiviNor.Client.ServicesInterface.Resources;
 using MiviNor.Enumerations.Enum;
 using System.Reflection;
 

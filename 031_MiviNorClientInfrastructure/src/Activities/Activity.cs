@@ -1,4 +1,3 @@
-using MiviNor.Shared;
 
 namespace MiviNor.Client.Infrastructure.Activities
 {

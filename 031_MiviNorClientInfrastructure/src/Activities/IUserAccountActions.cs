@@ -3,14 +3,12 @@ using System.Linq;
 
 namespace MiviNor.Client.Infrastructure.Activities
 {
-  using MiviNor.Client.Services.IOServices;
   using MiviNor.DataContractsInterface.McSubscription;
   using MiviNor.DataContractsInterface.User;
   using MiviNor.Enumerations.Constants;
   using MiviNor.Enumerations.Enum;
   using MiviNor.Interface;
   using MiviNor.Interface.Analytics;
-  using MiviNor.Interface.Message;
   using MiviNor.Interface.PurchasingAccount;
 
   /// <summary>

@@ -2,11 +2,9 @@ namespace MiviNor.Client.Infrastructure.AppSettings
 {
     using System;
     using MiviNor.Common.Core;
-    using MiviNor.Data.DataContracts;
     using MiviNor.Enumerations.Enum;
     using MiviNor.Enumerations.User;
     using MiviNor.Interface;
-    using MiviNor.Services.Utility;
 
     /// <summary>
     /// Key/value settings stored in BrandSettings.config under the user base directory.

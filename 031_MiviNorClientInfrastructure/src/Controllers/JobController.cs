@@ -1,6 +1,7 @@
 #region Imports
 
 using MiviNor.Client.ImageResources;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Managers;
@@ -23,16 +24,12 @@ using MiviNor.Interface;
 using MiviNor.Interface.eCommerce;
 using MiviNor.Interface.NcMachine;
 using MiviNor.Interface.Provider;
-using MiviNor.Sound;
-using MiviNor.UIServices;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Windows;
-using MiviNor.LoggerTraceAdapter;
-using MiviNor.Enumerations.NcMachine;
 
 #endregion
 

@@ -6,8 +6,6 @@ using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.Client.Infrastructure.View_Models.MyShop;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
-using MiviNor.Interface.Navigation;
-using MiviNor.Client.Infrastructure.Managers.MyShop;
 
 namespace MiviNor.Client.Infrastructure.Controllers
 {

@@ -44,19 +44,14 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Common.DrateDex.Exceptions;
 using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Enumerations.Mcd;
-using MiviNor.Client.Entities.DataViewModels.Order;
 using MiviNor.Client.Infrastructure.View_Models.DataViewModels;
 using MiviNor.Enumerations.Enum;
 using MiviNor.DataContracts;
-using MiviNor.DataContracts.Application;
-using MiviNor.Client.Entities.DataViewModels.Job;
 using MiviNor.Client.Infrastructure.View_Interfaces.Order;
 using MiviNor.Client.Infrastructure.View_Models.DataViewModels.Job;
 using MiviNor.Client.Infrastructure.ViewModels.Filters;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.API;
-using MiviNor.API.Interface;
-using MiviNor.DataContracts.Mcd;
 using MiviNor.Client.Infrastructure.Controllers.Helpers;
 
 namespace MiviNor.Client.Infrastructure.Controllers

@@ -1,6 +1,7 @@
 #region
 
 using System;
+using ToolItem = MiviNor.Data.ToolItem;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -9,9 +10,7 @@ using System.Linq;
 using System.Xml.Linq;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Analytics;
-using MiviNor.Client.Infrastructure.ApiManagers;
 using MiviNor.Client.Infrastructure.Data;
-using MiviNor.Client.Infrastructure.Extensions;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models.IndustrySolution;

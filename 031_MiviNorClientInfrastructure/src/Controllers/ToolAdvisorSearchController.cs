@@ -1,5 +1,4 @@
 using System;
-using MiviNor.Client.Infrastructure.Context;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models.Machine;
 using MiviNor.Client.Infrastructure.ViewModels;

@@ -1,4 +1,5 @@
 using System;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Windows;
 using System.Windows.Controls;
 using MiviNor.Client.Infrastructure.Factories;

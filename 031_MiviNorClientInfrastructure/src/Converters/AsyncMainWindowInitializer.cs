@@ -1,4 +1,5 @@
 using System;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.ServiceModel;
 using System.Threading;
 using System.Windows;

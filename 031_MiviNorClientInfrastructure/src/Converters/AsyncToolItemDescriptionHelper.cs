@@ -1,4 +1,6 @@
 using System;
+using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Concurrent;
 using System.Windows;
 using System.Windows.Controls;

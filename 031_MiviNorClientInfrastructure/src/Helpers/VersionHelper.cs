@@ -1,4 +1,6 @@
 using MiviNor.Client.Infrastructure.Controllers;
+using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Helpers;

@@ -16,7 +16,6 @@ using MiviNor.Client.Infrastructure.ViewModels.Workpieces;
 using MiviNor.Enumerations.Enum;
 using System.ComponentModel.Composition.Hosting;
 using MiviNor.Interface;
-using MiviNor.Common.LanguageRelated;
 
 namespace MiviNor.Client.Infrastructure.Material
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
-using Localizations;
 using MiviNor.Enumerations.Enum;
 
 namespace MiviNor.Client.Infrastructure.Menu

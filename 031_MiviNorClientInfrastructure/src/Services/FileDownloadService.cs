@@ -8,7 +8,6 @@ using MiviNor.Common.Core;
 using MiviNor.Common.Core.Serialization;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Enumerations.ReportSellafen;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.Services

@@ -1,5 +1,4 @@
 using MiviNor.Interface;
-using MiviNor.SerializableData;
 
 namespace MiviNor.Client.Infrastructure.Services
 {

@@ -1,4 +1,5 @@
 using System;
+using Constants = MiviNor.Enumerations.Constants;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;

@@ -1,4 +1,5 @@
 using System;
+using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;

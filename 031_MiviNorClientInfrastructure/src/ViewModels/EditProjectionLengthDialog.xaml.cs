@@ -7,25 +7,19 @@ using System.Windows;
 using System.Windows.Controls;
 using MiviNor.Client.Infrastructure;
 using MiviNor.Client.Infrastructure.Analytics;
-using MiviNor.Client.Infrastructure.Core;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.Messages;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Interface;
 using MiviNor.Enumerations.Constants;
-using WelnoVan.Properties;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface.ApiManagers;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Client.Infrastructure.Controls;
 using MiviNor.Data;
 using MiviNor.Enumerations.Mcd;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using TextBox = System.Windows.Controls.TextBox;
-using MiviNor.Interface.Managers;
-using MiviNor.Interface.Licenses;
 using WelnoVan.Views;
 
 

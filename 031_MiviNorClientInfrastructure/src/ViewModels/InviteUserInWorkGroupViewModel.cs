@@ -16,14 +16,10 @@ using MiviNor.Common.Core.Helpers;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations;
-using MiviNor.Enumerations.BusinessLogic;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Enumerations.SearchOption;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
-using MiviNor.Interface.Factory;
 using MiviNor.Interface.Provider;
-using DataContracts;
 
 namespace MiviNor.Client.Infrastructure.ViewModels
 {

@@ -4,7 +4,6 @@ using MiviNor.Client.ServicesInterface;
 using MiviNor.Common.Core;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Data;
-using MiviNor.Enumerations.Diagnostics;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.ViewModels
@@ -13,7 +12,6 @@ namespace MiviNor.Client.Infrastructure.ViewModels
     using Common.ClientLocalizableResources;
     using Commands;
     using DataContractsInterface;
-    using Enumerations.Diagnostics;
     using Managers;
     using Services;
     using System;

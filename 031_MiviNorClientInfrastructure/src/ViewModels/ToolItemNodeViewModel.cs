@@ -34,7 +34,6 @@ using MiviNor.Enumerations.Mcd;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
 using MiviNor.Interface.ApplicationData;
-using MiviNor.Interface.Data;
 using MiviNor.Interface.ProductTree;
 using MiviNor.Interface.Provider;
 

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Helpers;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.Plumbing;
 using MiviNor.Client.Infrastructure.View_Models.Availability;
 using MiviNor.Common;
 using MiviNor.Common.Helpers;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Enumerations.ECommerceCore;
 using MiviNor.Enumerations.Enum;
 
 namespace MiviNor.Client.Infrastructure.View_Models

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using MiviNor.Client.Common.Infrastructure.Util.Localizing;
 using MiviNor.Client.Infrastructure.Views;
 using MiviNor.Client.ServicesInterface.Types;
 using MiviNor.DataContractsInterface;

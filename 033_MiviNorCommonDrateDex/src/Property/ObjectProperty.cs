@@ -3,7 +3,6 @@ using System.ServiceModel;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
-using MiviNor.ServiceInterface;
 using static MiviNor.Common.Core.ExtensionMethods;
 
 namespace MiviNor.Common.DrateDex.Property
@@ -31,7 +30,7 @@ namespace MiviNor.Common.DrateDex.Property
         {
             // A bound attribute must carry the same column name, ignoring case, so a fixed
             // property can never be rebound to a different attribute.
-            if (optTypedProperty != null && !EqualsIgnoreCaseOpt(this._initedColName, optTypedProperty.ColumnName))
+            if (optTypedProperty != null && !this._initedColName.EqualsIgnoreCaseOpt(optTypedProperty.ColumnName))
             {
                 throw new ArgumentOutOfRangeException("optTypedProperty.ColumnName", "Provided optTypedProperty.ColumnName (" + optTypedProperty.ColumnName.ToLowerInvariant() + ") does not match the property column name (" + this._initedColName + ")");
             }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
-using MiviNor.ServiceInterface;
 using Tuple = System.Tuple;
 
 namespace MiviNor.Common.DrateDex.Property

@@ -1,7 +1,6 @@
 using MiviNor.Common.Core;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
-using MiviNor.ServiceInterface;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -145,7 +144,7 @@ namespace MiviNor.Common.DrateDex.Property
             lock (_cacheLock)
             {
                 // Unknown ids give a new UnknownTypedProperty instead of null or an exception.
-                return _propsByIdMap.GetValueOrDefault<PropId, ITypedProperty>((PropId)propertyId, new UnknownTypedProperty());
+                return ((IDictionary<PropId, ITypedProperty>)_propsByIdMap).GetValueOrDefault((PropId)propertyId, new UnknownTypedProperty());
             }
         }
 

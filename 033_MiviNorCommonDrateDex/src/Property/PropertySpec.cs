@@ -89,11 +89,11 @@ namespace MiviNor.Common.DrateDex.Property
                     }
                 }
 
-                // The language must be given by name; numeric or Undefined values are rejected.
+                // The language is given by name or by number, as ToStringTriplet writes it.
                 if (specArray.Length > 2)
                 {
                     LanguageId = CommonParseUtil
-                            .NullableEnumFromString<LanguageId>(specArray[2], "LanguageId", allowUndefined: false, numOk: false);
+                            .NullableEnumFromString<LanguageId>(specArray[2], "LanguageId");
                 }
             }
         }

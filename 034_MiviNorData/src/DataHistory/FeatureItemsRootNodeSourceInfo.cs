@@ -1,7 +1,6 @@
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.Interface;
-using MiviNor.Localizations;
 
 namespace MiviNor.Data.DataHistory
 {

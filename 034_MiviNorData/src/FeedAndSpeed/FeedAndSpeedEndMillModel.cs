@@ -1,8 +1,6 @@
-using MiviNor.Common.Constants;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Common.DrateDex.Property;
 using MiviNor.DataContracts.FeedAndSpeed;
-using MiviNor.DataContracts.Units;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MiviNor.Data.Property;
+using MiviNor.Common.DrateDex.Property;
 using MiviNor.DataContracts.FeedAndSpeed;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;
@@ -62,5 +62,35 @@ namespace MiviNor.Data.FeedAndSpeed
 
             return new GenericFeedAndSpeedDataModel(_toolAssembly, unit, this);
         }
+
+        /// <summary>
+        /// Column names of the light, general and heavy entries; any other recommendation gives the
+        /// empty string.
+        /// </summary>
+        private static string EntryByRecommendation(FeedsAndSpeedsRecommendation recommendation, string light, string general, string heavy)
+        {
+            switch (recommendation)
+            {
+                case FeedsAndSpeedsRecommendation.Light: return light;
+                case FeedsAndSpeedsRecommendation.General: return general;
+                case FeedsAndSpeedsRecommendation.Heavy: return heavy;
+                default: return string.Empty;
+            }
+        }
+
+        public string GetSpeedEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation) =>
+            EntryByRecommendation(recommendation, FixedProperties.CuttingSpeedLight, FixedProperties.CuttingSpeedGeneral, FixedProperties.CuttingSpeedHeavy);
+
+        public string GetFeedEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation) =>
+            EntryByRecommendation(recommendation, FixedProperties.FeedRateMin, FixedProperties.FeedRateDefault, FixedProperties.FeedRateMax);
+
+        public string GetFeedPerRevolutionEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation) =>
+            EntryByRecommendation(recommendation, FixedProperties.AdvanceLight, FixedProperties.AdvanceGeneral, FixedProperties.AdvanceHeavy);
+
+        public string GetFeedPerToothEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation) =>
+            EntryByRecommendation(recommendation, FixedProperties.FeedPerToothLight, FixedProperties.FeedPerToothGeneral, FixedProperties.FeedPerToothHeavy);
+
+        public string GetIndexableDrillFeedEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation) =>
+            GetFeedPerRevolutionEntryByRecommendation(recommendation);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.ClientLocalizableResources.AddToolAssemblyErrors;
 using MiviNor.Interface;
 using MiviNor.Interface.NcMachine;
 using Resource = MiviNor.Common.ClientLocalizableResources.Resource;

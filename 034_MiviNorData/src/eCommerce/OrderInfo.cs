@@ -1,3 +1,4 @@
+using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.DataContractsInterface.McSubscription;
 using System;
@@ -11,6 +12,42 @@ namespace MiviNor.Data.eCommerce
     public partial class OrderInfo : OrderInfoBase, IOrderInfo
     {
         #region Constructors
+        /// <summary>
+        /// The purchasing account of the base is the Jaldetia user account, or the Jaldetia
+        /// customer account when there is no user account.
+        /// </summary>
+        public OrderInfo(long orderId, string title, List<IOrderItemOriginInfo> origins, string compatibilityVersion, string payeeOrderId,
+            string purchaseOrderNo, string description, IRecipientInfo recipientInfo, IShippingAddress shippingAddress, ICarrierInfo carrierInfo,
+            DateTime? expiryDate, IEnumerable<IOrderItemInfo> orderItems, decimal total, decimal subtotal, decimal taxes, decimal shippingCosts,
+            string currency, string paymentTerms, DateTime dateCreated, DateTime dateModified, OrderStatus status, DateTime? dateSubmitted,
+            DateTime? requestedDeliveryDate, List<Enumerations.Enum.Brand> brands, ISalesRepInfo salesRepInfo, string endCustPurchaseOrderNo,
+            string carrierAccount, string voucherCode, string confirmationEmail, IRequestedQuoteInfo requestedQuoteInfo,
+            ITransferredCartInfo transferredCartInfo, string customerContact, IJaldetiaUserAccountInfo jaldetiaUserAccountInfo,
+            IJaldetiaCustomerAccountInfo jaldetiaCustomerAccountInfo, string ownedBy, string createdBy, string modifiedBy, string submittedBy,
+            bool? isShared, ILockInfo lockInfo, bool? isOwnedByCurrentUser) :
+            base(orderId, title, origins, compatibilityVersion, payeeOrderId, purchaseOrderNo, description, expiryDate, dateCreated, status,
+                dateSubmitted, brands, endCustPurchaseOrderNo, carrierAccount, voucherCode, confirmationEmail, customerContact,
+                (IPurchasingAccountInfo)jaldetiaUserAccountInfo ?? jaldetiaCustomerAccountInfo, dateModified, ownedBy, createdBy, modifiedBy,
+                submittedBy, isShared, lockInfo, isOwnedByCurrentUser)
+        {
+            RecipientInfo = recipientInfo;
+            ShippingAddress = shippingAddress;
+            CarrierInfo = carrierInfo;
+            OrderItems = orderItems;
+            Total = total;
+            Subtotal = subtotal;
+            Taxes = taxes;
+            ShippingCosts = shippingCosts;
+            Currency = currency;
+            PaymentTerms = paymentTerms;
+            RequestedDeliveryDate = requestedDeliveryDate;
+            SalesRepInfo = salesRepInfo;
+            RequestedQuoteInfo = requestedQuoteInfo;
+            TransferredCartInfo = transferredCartInfo;
+            JaldetiaUserAccountInfo = jaldetiaUserAccountInfo;
+            JaldetiaCustomerAccountInfo = jaldetiaCustomerAccountInfo;
+        }
+
         /// <summary>
         /// Copy constructor: takes every field from another order info, keeping its status.
         /// </summary>

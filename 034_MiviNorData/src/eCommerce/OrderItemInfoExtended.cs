@@ -149,7 +149,7 @@ namespace MiviNor.Data.eCommerce
         /// null. The price object and the messages dictionary are shared by reference with the
         /// source, not cloned.
         /// </summary>
-        public static OrderItemInfoExtended CreateOrderItemInfoExtended(
+        public static IOrderItemInfoExtended CreateOrderItemInfoExtended(
             DataContractsInterface.eCommerce.IOrderItemInfo orderItemInfo,
             IOrder ownerOrder, 
             Brand brand,

@@ -1,4 +1,3 @@
-using MiviNor.Data.Utils;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;

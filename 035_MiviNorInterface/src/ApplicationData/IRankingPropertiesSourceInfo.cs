@@ -2,7 +2,6 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Interface.ProductTree;
 using System.Collections.Generic;
 using MiviNor.DataContractsInterface.MachiningFeature;
-using MiviNor.Utils;
 
 namespace MiviNor.Interface.ApplicationData
 {

@@ -1,6 +1,5 @@
 using MiviNor.DataContractsInterface.IndustrySolution;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Utils;
 using System.ComponentModel;
 
 namespace MiviNor.Interface.IndustrySolution

@@ -1,6 +1,5 @@
 using MiviNor.DataContractsInterface.IndustrySolution;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Utils;
 
 namespace MiviNor.Interface.IndustrySolution
 {

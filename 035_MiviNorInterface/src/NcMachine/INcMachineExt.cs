@@ -1,4 +1,3 @@
-using MiviNor.Utils;
 using System.ComponentModel;
 
 namespace MiviNor.Interface.NcMachine

@@ -3,7 +3,6 @@ using MiviNor.Client.ServicesInterface.Branding;
 using MiviNor.Client.ServicesInterface.ClientAppIdentity;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.ThreadSafeCollections;
-using MiviNor.Common.Infrastructure;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.User;

@@ -20,17 +20,14 @@ namespace MiviNor.Client.Services.Remote
     using MiviNor.DataContractsInterface;
     using MiviNor.DataContractsInterface.McSubscription;
     using MiviNor.DataContractsInterface.User;
-    using MiviNor.Core.ExceptionManagement;
     using MiviNor.Enumerations.Config;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Enumerations.Doc;
     using MiviNor.Enumerations.User;
-    using Core;
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Common.DrateDex;
     using MiviNor.Common.DrateDex.Exceptions;
-    using Core.ExceptionManagement;
 
     /// <summary>
     /// concrete fat client services implementation of IBaseService service interface

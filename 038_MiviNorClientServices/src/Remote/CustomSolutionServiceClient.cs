@@ -158,7 +158,7 @@ namespace MiviNor.Client.Services.Remote
         public long GetCustomToolParentNodeId(IApplicationSettings applicationSettings, long objectId=0)
 	    {
 	        var queryContext = new QueryContext(applicationSettings.CurrentQueryContext);
-	        return WebAccessor.Get<long>(ServiceName, "GetCustomToolParentNodeId", new QueryStringBuilder(queryContext).AddObjectId(objectId).ToString(), timeout: 20000);
+	        return WebAccessor.Get<long>(ServiceName, "GetCustomToolParentNodeId", new QueryStringBuilder(queryContext).AddObjectId(objectId).ToString(), timeoutMillis: 20000);
 
 	    }
 	}

@@ -353,7 +353,7 @@ namespace MiviNor.Client.Services.Remote
             // argument string is posted first and the request is rebuilt to refer to the stored
             // arguments by the returned id. Without this, long object lists would produce a query
             // string the GET request cannot carry.
-            if (args.Length > WebAccessor.MaxGetQueryStringLength)  // if args is too big we do a post first.
+            if (args.Length > Remote.WebAccessor.MaxGetQueryStringLength)  // if args is too big we do a post first.
             {
                 var id = PostArgs(args);
                 // The rebuilt query uses the unmodified current query context, not the

@@ -1,6 +1,5 @@
 using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.Client.ServicesInterface.Remote;
-using MiviNor.Client.ServicesInterface.eCommerce;
 using MiviNor.Client.Services.Remote;
 using MiviNor.Common.Core.Exceptions;
 using MiviNor.Common.DrateDex.Exceptions;
@@ -8,9 +7,7 @@ using MiviNor.Common.RuleEngineCommonInfrastructure;
 using MiviNor.Data.eCommerce;
 using MiviNor.DataContracts.eCommerce;
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContractsInterface.DataProcessing;
 using MiviNor.DataContractsInterface.eCommerce;
-using MiviNor.DataContractsInterface.Errors;
 using MiviNor.DataContractsInterface.PurchasingAccount;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;

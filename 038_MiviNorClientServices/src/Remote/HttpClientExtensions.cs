@@ -1,3 +1,4 @@
+using System.Net;
 using System.Net.Http;
 
 // ReSharper disable once CheckNamespace

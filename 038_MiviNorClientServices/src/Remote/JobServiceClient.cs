@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using MiviNor.DataContracts;
 using MiviNor.DataContractsInterface;
-using MiviNor.Client.ServicesInterface.Models.DataContracts;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Exceptions;
 using MiviNor.Common.Core.ThreadSafeCollections;

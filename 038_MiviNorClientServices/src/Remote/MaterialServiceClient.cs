@@ -3,7 +3,6 @@ namespace MiviNor.Client.Services.Remote
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Common.Core.ThreadSafeCollections;
-    using MiviNor.Common.Core.DynamicTypes;
     using MiviNor.Common.DrateDex;
     using MiviNor.Common.DrateDex.Property;
     using MiviNor.DataContracts;

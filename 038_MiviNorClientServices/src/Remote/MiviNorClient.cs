@@ -13,39 +13,20 @@ namespace MiviNor.Client.Services.Remote
     using MiviNor.Client.Services.RemoteWrapper;
     using MiviNor.Client.Services.Types;
     using MiviNor.Client.Services.Utility;
-    using MiviNor.Common.AdminServices.Data;
-    using MiviNor.Common.AdminServices.Reports;
-    using MiviNor.Common.ECommerceServices.Data;
-    using MiviNor.Common.JobServices.Data;
-    using MiviNor.Common.JobServices.Jobs;
     using MiviNor.Common.DrateDex;
     using MiviNor.Common.DrateDex.Exceptions;
     using MiviNor.Common.DrateDex.Property;
-    using MiviNor.Common.DrateDex.Settings;
-    using MiviNor.Common.PublisherServices.Data;
-    using MiviNor.Common.ToolServices.Data;
-    using MiviNor.Common.ToolServices.Data.RuleEngine;
-    using MiviNor.Common.Workgroup;
-    using MiviNor.Common.WorkgroupServices.Data;
     using MiviNor.Client.ServicesInterface;
     using MiviNor.Client.ServicesInterface.ClientRemote;
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.RemoteWrapper;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Client.ServicesInterface.Types;
-    using MiviNor.Common.AdminServices.Assets;
     using MiviNor.DataContractsInterface;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Enumerations.Enum;
     using MiviNor.Enumerations.Oav;
-    using MiviNor.Interface.Material;
-    using MiviNor.Interface.Folder;
     using MiviNor.Interface.ProductTree;
-    using MiviNor.Interface.Tooling;
-    using MiviNor.Interface.Tooling.Assembly;
-    using MiviNor.Interface.Tooling.Product;
-    using MiviNor.Interface.Tooling.RuleEngine;
-    using MiviNor.Data.DataContracts.ModelsForMtConnect;
 
  
     public class MiviNorClient : IDisposable, IMiviNorClient

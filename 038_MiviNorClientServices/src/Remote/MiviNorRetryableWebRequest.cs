@@ -25,11 +25,11 @@ namespace MiviNor.Client.Services.Remote
 			OnPreSendHttpWebRequestCb onPreSendHttpWebRequestCb = null,
 			OnPreSendWebClientRequestCb onPreSendWebClientRequestCb = null,
 			int? timeoutMillisOpt = null,
-			Encoding encodingOpt = null,
+			Encoding defaultEncodingOpt = null,
 			int retryCountOpt = 0,
 			int secondsBetweenRetriesOpt = 10)
 			: base(remoteExceptionHandler, acceptGzipEncoding, onPreSendHttpWebRequestCb, onPreSendWebClientRequestCb, timeoutMillisOpt,
-			encodingOpt)
+			defaultEncodingOpt)
 		{
 			// Limits keep the total wait bounded: at most 10 retries of 100 seconds each, and 100
 			// × 1000 ms fits in an int.

@@ -2,7 +2,6 @@ namespace MiviNor.Client.Services.Remote
 {
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
-    using MiviNor.Common.Core.DynamicTypes;
     using MiviNor.Common.DrateDex;
     using MiviNor.Enumerations.Config;
     using System;

@@ -15,13 +15,8 @@ using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Config;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Enumerations.File;
-using MiviNor.Enumerations.Machine;
 using MiviNor.Enumerations.Oav;
-using MiviNor.Enumerations.Oav.ChatterBoxx;
-using MiviNor.Enumerations.Task;
 using MiviNor.Enumerations.User;
-using MiviNor.Localizations;
 using MiviNor.Mobile.CommonPCL;
 
 namespace MiviNor.Client.Services.Remote

@@ -262,7 +262,7 @@ namespace MiviNor.Client.Services.Remote
 			try
 			{
 				// The unit goes both into the query context and into the posted dictionary.
-				var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { toolItemInfo.Brand }, unit: unit)).AddToolItemId(toolItemInfo.Id).AddExtensionLength(extension);
+				var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { toolItemInfo.Brand }, units: unit)).AddToolItemId(toolItemInfo.Id).AddExtensionLength(extension);
 				// The builder above is never passed to Post; the query string argument is null, so
 				// the item id, extension and unit reach the server only in the posted body.
 				return WebAccessor.Post<ToolExtensionInfoDictionary, Boolean>(ServiceName, "SetToolItemExtensionLengthDelta", null, new ToolExtensionInfoDictionary { ToolItemToExtensionValue = new Dictionary<Int64, Decimal> { { toolItemInfo.Id, extension } }, Unit = unit }, result);
@@ -277,7 +277,7 @@ namespace MiviNor.Client.Services.Remote
 		{
 			try
 			{
-				var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { toolItemInfo.Brand }, unit: unit)).AddToolItemIds(new List<long> { toolItemInfo.Id });
+				var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { toolItemInfo.Brand }, units: unit)).AddToolItemIds(new List<long> { toolItemInfo.Id });
 				var result = WebAccessor.Get<ToolExtensionInfoDictionary>(ServiceName, "GetToolItemExtensionLengthDelta", builder.ToString());
 				// Only the first entry is read; First throws on an empty dictionary, and that
 				// exception is wrapped like any other failure.
@@ -295,7 +295,7 @@ namespace MiviNor.Client.Services.Remote
         {
             try
             {
-                var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, toolAssembly.Info.Brands, unit: unit)).AddToolAssemblyId(toolAssembly.Info.Id);
+                var builder = new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, toolAssembly.Info.Brands, units: unit)).AddToolAssemblyId(toolAssembly.Info.Id);
                 var result = WebAccessor.Get<ToolExtensionInfoDictionary>(ServiceName, "GetToolItemsExtensionLengthInfos", builder.ToString());
                 // The cast only widens each value to IToolExtensionInfo; keys and entries are
                 // copied unchanged into a new dictionary.

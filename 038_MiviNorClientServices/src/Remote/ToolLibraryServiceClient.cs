@@ -7,7 +7,6 @@ using MiviNor.DataContracts;
 using MiviNor.DataContracts.Filters;
 using MiviNor.DataContracts.ToolLibrary;
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContractsInterface.Filter;
 using MiviNor.DataContractsInterface.ToolLibrary;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;

@@ -5,7 +5,6 @@ using MiviNor.Common.DrateDex;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Oav;
-using MiviNor.Enumerations.Tool;
 using System;
 using System.IO;
 

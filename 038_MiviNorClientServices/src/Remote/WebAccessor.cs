@@ -1,4 +1,3 @@
-using Machining.Client.Services.Remote;
 using MiviNor.Client.Services.Utility;
 using MiviNor.Client.ServicesInterface.Remote;
 using MiviNor.Common.Core.Serialization;
@@ -12,9 +11,7 @@ using System.Xml.XPath;
 using System.IO;
 using System.Net;
 using System.ServiceModel;
-using MiviNor.Client.Services.Application;
 using System.Windows;
-using MiviNor.Common.Core.Http;
 
 namespace MiviNor.Client.Services.Remote
 {
@@ -115,7 +112,6 @@ namespace MiviNor.Client.Services.Remote
 				uri,
 				cacheContextOpt,
 				xmlMethodElementOpt,
-				acceptEncodingOpt: null,
 				acceptHeaderOpt: acceptHeaderOpt,
 				onCachableResult: onCachableResult,
 				responseInspectorOpt: responseInspectorOpt
@@ -141,14 +137,14 @@ namespace MiviNor.Client.Services.Remote
 
 			ICachedHttpGetContext cacheContext = null;
 			string xmlMethodElement = null;
-			string acceptEncodingOpt = null;
+			FileInfo fileInfoOpt = null;
 			string acceptHeaderOpt = null;
 			OnCachableResult<byte[]> onCachableResult = AsCachableResult(onResult);
 			Action<IWebResponse> responseInspectorOpt = null;
 
 			return mcwr.DownloadCachableResponse<byte[]> (
 				uri,  cacheContext,  xmlMethodElement,
-				acceptEncodingOpt,  acceptHeaderOpt,
+				fileInfoOpt,  acceptHeaderOpt,
 				onCachableResult,  responseInspectorOpt);
 		}
 
@@ -227,7 +223,7 @@ namespace MiviNor.Client.Services.Remote
 				new Uri (uri),
 				cacheContextOpt: null,
 				xmlMethodElementOpt: xmlMethodElement,
-				downloadFileInfoOpt: new FileInfo(saveAsLocalPathName),
+				fileInfoOpt: new FileInfo(saveAsLocalPathName),
 				onCachableResult: onCachableResult,
 				acceptHeaderOpt: null,
 				responseInspectorOpt: null);
@@ -249,7 +245,7 @@ namespace MiviNor.Client.Services.Remote
 				retryCountOpt: retryCountOpt ?? DefaultRetryCount,
 				secondsBetweenRetriesOpt: secondsBetweenRetriesOpt ?? DefaultSecondsBetweenRetries);
 
-			return mcwr.Delete<bool>(new Uri (uri));
+			return mcwr.Delete<bool>(new Uri (uri), null);
 		}
 
 		/// <summary>
@@ -383,7 +379,6 @@ namespace MiviNor.Client.Services.Remote
 				uri,
 				cacheContextOpt: null,
 				xmlMethodElementOpt: null,
-				acceptEncodingOpt: null,
 				acceptHeaderOpt: acceptHeaderOpt,
 				onCachableResult: AsCachableResult(onResult),
 				responseInspectorOpt: null
@@ -431,8 +426,8 @@ namespace MiviNor.Client.Services.Remote
 				secondsBetweenRetriesOpt: secondsBetweenRetriesOpt ?? DefaultSecondsBetweenRetries);
 
 			return mcwr.PostOrPut<T> (dataMemoryStream, postOrPut, new Uri(uriBase), webMethod,
-				parmsOpt: queryStringOpt,
-				contentType: "application/xml", responseMeansSessionEnded: true, downloadFileInfoOpt:  responseFileInfo);
+				queryParmsOpt: queryStringOpt,
+				contentTypeOpt: "application/xml", responseFileInfo: responseFileInfo);
 		}
 
 		/// <summary>

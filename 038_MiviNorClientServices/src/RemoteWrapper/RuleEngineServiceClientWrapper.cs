@@ -5,16 +5,12 @@ namespace MiviNor.Client.Services.RemoteWrapper
   using System.Collections.Generic;
   using System.Linq;
 
-  using Core = MiviNor.Core;
 
   using DataContractInterface = MiviNor.DataContractsInterface;
   using DataContracts = MiviNor.DataContracts;
   using ApplicationSettingsInterface = MiviNor.Client.ServicesInterface.Settings;
   using RemoteInterface = MiviNor.Client.ServicesInterface.RemoteWrapper;
-  using DataEntityInterface = MiviNor.DataEntityInterface;
-  using MachineLearningModels = MiviNor.DataContractsInterface.MachineLearningModels;
 
-  using SerializableData = MiviNor.SerializableData;
   using Constants = MiviNor.Enumerations.Constants;
   using Enumerations = MiviNor.Enumerations;
   using RuleEngineInterface = MiviNor.Interface;
@@ -25,7 +21,6 @@ namespace MiviNor.Client.Services.RemoteWrapper
   using MiviNor.Client.ServicesInterface.Settings;
   using MiviNor.Common.Core;
   using MiviNor.DataContractsInterface.RuleEngine;
-  using MiviNorInterface;
   using MiviNor.Data;
   using MiviNor.Client.Services.Utility;
   using MiviNor.DataContractsInterface.MachiningFeature;

@@ -14,7 +14,6 @@ namespace MiviNor.Client.Services.RemoteWrapper
     using Common.DrateDex.Property;
     using DataContracts;
     using DataContracts.Filters;
-    using DataContracts.Properties;
     using Enumerations.Constants;
     using Enumerations.Pub;
     using Enumerations.ReportMcud;

@@ -7,7 +7,6 @@ using MiviNor.Client.Serializable.Api;
 using MiviNor.DataContractsInterface.Filters;
 using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.Interface;
-using MiviNor.Interface.Filter;
 
 namespace MiviNor.Client.Services.Tasks
 {

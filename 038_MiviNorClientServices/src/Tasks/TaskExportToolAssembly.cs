@@ -41,8 +41,8 @@ namespace MiviNor.Client.Services.Tasks
             var result = Execute(() => {
                 var exportedJob = GetExportAssembliesStream(toolAssemblyIds, toolLibraryType, exportOptions, filePath);
 
-                var isGtmModelsRequested = IsGtmModelsRequested(exportOptions);
-                var isLwmModelsRequested = IsLwmModelsRequested(exportOptions);
+                var isGtmModelsRequested = Converters.IsGtmModelRequested(exportOptions);
+                var isLwmModelsRequested = Converters.IsLwmModelRequested(exportOptions);
 
                 // For the Auto2020MconnectCsv format no warnings are requested and an empty
                 // ExportJobWarnings is returned, so the result still carries non-null warning

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.Client.ServicesInterface.Settings;
-using MiviNor.Interface.Performance;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 
 namespace MiviNor.Client.Services.Tasks

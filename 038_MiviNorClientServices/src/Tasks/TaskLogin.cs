@@ -1,7 +1,6 @@
 using System;
 
 using MiviNor.Common.Core.Exceptions;
-using MiviNor.Common.Core.Utils;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface;
 using MiviNor.Client.ServicesInterface.Settings;

@@ -18,7 +18,6 @@ using MiviNor.Interface.ApplicationData;
 
 
 
-using MiviNor.Interface.ServiceClient;
 using MiviNor.Common.Core.Serialization;
 using System;
 using System.Threading;

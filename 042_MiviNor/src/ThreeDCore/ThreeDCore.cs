@@ -452,7 +452,7 @@ namespace MiviNor.ThreeDCore
             max = Vector3.Subtract(max, middle);
             // The half-extent is tilted the same way as the default view, so the fit matches the
             // initial camera.
-            max = Vector3.Transform(max, CreateInitialRotationMatrix());
+            max = Vector3.TransformPosition(max, CreateInitialRotationMatrix());
             
             // If the farthest vertex lies within the elliptical X/Y half-extents (with a 10%
             // margin), the larger half-extent is used as the width. Otherwise the diagonal of the

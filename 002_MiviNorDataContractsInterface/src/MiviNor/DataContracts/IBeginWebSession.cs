@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Enumerations.Log;
 using MiviNor.Enumerations.Oav;
 using MiviNor.Enumerations.User;
 

@@ -16,22 +16,9 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
 using System.Web;
-using System.Web.Services.Protocols;
 using System.Xml.Linq;
 
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContractsInterface.Collections;
-using MiviNor.DataContractsInterface.DataContracts;
-using MiviNor.DataContractsInterface.DataContracts.Menu;
-using MiviNor.DataContractsInterface.DataContracts.Search;
-using MiviNor.DataContractsInterface.DataContracts.Security;
-using MiviNor.DataContractsInterface.DataContracts.TypedDataAccess;
-using MiviNor.DataContractsInterface.DataContracts.Web;
-using MiviNor.DataContractsInterface.DataContracts.WebServices;
-using MiviNor.DataContractsInterface.Exceptions;
-using MiviNor.DataContractsInterface.IO;
-using MiviNor.DataContractsInterface.OfferSimulation;
-using MiviNor.DataContractsInterface.Validators;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;
@@ -39,14 +26,8 @@ using MiviNor.Enumerations.Oav;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
-using MiviNor.MiviNorInterface.webservice;
-using MiviNor.Mobile.CommonPCL.Data;
-using MiviNor.Mobile.CommonPCL.Localization;
-using MiviNor.MiviNorInterface.Interfaces;
-using MiviNor.Common.Core.Api;
 using MiviNor.Common.Core.Exceptions;
-using MiviNor.Common.Core.ExtensionMethods;
-using MiviNor.Common.Core.Geometry;
+using MiviNor.Common.Core.Logging;
 using MiviNor.Common.Core.Serialization;
 
 #endregion Using
@@ -413,7 +394,7 @@ namespace MiviNor.Common.Core
             {
                 LanguageId match = languageIds.FirstOrDefault(
                     languageId1 =>
-                    string.Equals(EnumDescription.Description(languageId1), currentCultureInfo.Name, StringComparison.OrdinalIgnoreCase));
+                    string.Equals(MiviNor.Enumerations.Oav.EnumDescription.Description(languageId1), currentCultureInfo.Name, StringComparison.OrdinalIgnoreCase));
                 if (match != default(LanguageId))
                 {
                     languageId = match;

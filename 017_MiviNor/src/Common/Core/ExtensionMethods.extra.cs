@@ -12,17 +12,12 @@ using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using MiviNor.Common.Core.Exceptions;
-using MiviNor.Common.Core.Http.Interface;
 using MiviNor.Common.Core.Serialization;
-using MiviNor.DataContractsInterface.Common;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Enumerations.Config;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Enumerations.Machining;
 using MiviNor.Enumerations.User;
-using MiviNorInterface.Data;
-using MiviNorInterface.Data.ShopFloor;
 // ReSharper disable InconsistentNaming
 
 namespace MiviNor.Common.Core {
@@ -225,6 +220,14 @@ namespace MiviNor.Common.Core {
 
 		public static bool IsNullOrEmpty(this string s) {
 			return string.IsNullOrEmpty(s);
+		}
+
+		public static bool IsNull<T>(this T value) where T : class {
+			return value == null;
+		}
+
+		public static ArgumentOutOfRangeException ArgumentOutOfRange<T>(this T value, string message) {
+			return new ArgumentOutOfRangeException(typeof(T).Name, value, message);
 		}
 
 		public static bool IsNullOrWhitespace(this string s) {
@@ -451,6 +454,18 @@ namespace MiviNor.Common.Core {
 				TValue result;
 				return dictionary.TryGetValue(key, out result) ? result : defaultValue;
 			}
+
+		/// <summary>
+		/// Same as the IDictionary overload; a Dictionary receiver binds here instead of being
+		/// ambiguous with the framework's IReadOnlyDictionary GetValueOrDefault.
+		/// </summary>
+		public static TValue GetValueOrDefault<TKey, TValue>(
+			this Dictionary<TKey, TValue> dictionary,
+			TKey key,
+			TValue defaultValue = default(TValue)) {
+			TValue result;
+			return dictionary.TryGetValue(key, out result) ? result : defaultValue;
+		}
 
 		public static TValue GetValueOrDefault<TKey, TValue>(
 				this IDictionary<TKey, TValue> dictionary,
@@ -748,6 +763,13 @@ namespace MiviNor.Common.Core {
 
 		public static string ToStringInvariantOpt(this decimal? d) {
 			return d.HasValue ? d.Value.ToStringInvariant() : null;
+		}
+
+		/// <summary>
+		/// A string has no culture-dependent form, so it is returned as is.
+		/// </summary>
+		public static string ToStringInvariant(this string s) {
+			return s;
 		}
 
 		public static string ToStringInvariant(this decimal d) {
@@ -1324,7 +1346,7 @@ namespace MiviNor.Common.Core {
 			}
 		}
 
-		public static List<List<long>> SplitIds(this IEnumerable<long> source, int size) {
+		public static List<List<long>> SplitIds(this IEnumerable<long> source, int size = 500) {
 			return source.Chunkify(size).ToList().Select(chunk => chunk.ToList()).ToList();
 		}
 

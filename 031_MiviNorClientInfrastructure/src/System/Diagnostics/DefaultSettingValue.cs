@@ -2,12 +2,12 @@ using System;
 
 namespace System.Diagnostics
 {
-    public class DefaultSettingValue : Attribute
+    public class DefaultSettingValueAttribute : Attribute
     {
         /// <summary>
         /// The default string is discarded, and the settings indexer never uses it.
         /// </summary>
-        public DefaultSettingValue(string str)
+        public DefaultSettingValueAttribute(string str)
         {
         }
     }

@@ -5,7 +5,7 @@ namespace System.Diagnostics
     /// <summary>
     /// Marker only; nothing here reads it or changes where settings are kept.
     /// </summary>
-    public class UserScopedSetting : Attribute
+    public class UserScopedSettingAttribute : Attribute
     {
     }
 }

@@ -1,7 +1,4 @@
 using System.Runtime.Serialization;
-using MiviNor.SerializableData;
-using MiviNor.SerializableData.EditableArtworkSetup;
-using MiviNor.SerializableData.RuleEngineData.EditableRuleSet;
 
 namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 {

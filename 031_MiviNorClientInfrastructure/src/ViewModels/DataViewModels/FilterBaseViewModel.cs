@@ -1,4 +1,5 @@
 using System;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;

@@ -1,13 +1,11 @@
 using MiviNor.Common.Core;
 using MiviNor.Data;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Localizations;
 using MiviNor.Interface;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using MiviNor.Client.Infrastructure.Interfaces;
 
 namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 {

@@ -2,8 +2,6 @@ using MiviNor.Client.Infrastructure.Commands;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using MiviNor.Client.Infrastructure.Data.Export;
-using MiviNor.Client.Infrastructure.Interface;
 using MiviNor.Data.Export;
 using MiviNor.DataContractsInterface.ExportJob;
 using MiviNor.Enumerations.Enum;

@@ -12,7 +12,7 @@ using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Interfaces.Job;
 using MiviNor.Client.Infrastructure.View_Models.Message;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common;
 using MiviNor.Common.Helpers;
 using MiviNor.Data;

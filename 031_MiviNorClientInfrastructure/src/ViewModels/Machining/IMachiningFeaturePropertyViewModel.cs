@@ -1,4 +1,3 @@
-using MiviNor.Client.Common.Infrastructure.Util.Localizing;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using System.ComponentModel;

@@ -10,7 +10,6 @@ using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;
-using MiviNor.Client.Infrastructure.Models;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models.Availability;
@@ -30,20 +29,14 @@ using MiviNor.Interface.ProductTree;
 using System.Threading.Tasks;
 using System.Threading;
 using MiviNor.Client.Infrastructure.Controllers;
-using MiviNor.Client.Infrastructure.Colors;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Client.Infrastructure.Size;
 using System.ComponentModel.Composition.Hosting;
-using MiviNor.Client.Infrastructure.Export;
 using MiviNor.Client.Infrastructure.Controllers.Export;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Product;
 using MiviNor.Interface.ApiManagers;
 using MiviNor.Interface.Provider;
 using MiviNor.Client.Infrastructure.View_Models.Tooling;
-using MiviNor.Interface.Search.Filters;
-using MiviNor.SerializableData;
-using MiviNor.Client.Infrastructure.Setup;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 {

@@ -16,7 +16,6 @@ using MiviNor.Enumerations.Shop;
 using MiviNor.Interface;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.DrateDex;
-using MiviNor.Common.DrateDex.Helpers;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 {

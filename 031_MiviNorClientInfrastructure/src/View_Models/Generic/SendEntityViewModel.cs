@@ -1,7 +1,6 @@
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Data;
-using MiviNor.Client.Infrastructure.JobData;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models.Message;
 using MiviNor.Client.Infrastructure.ViewModels;
@@ -13,8 +12,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Helpers;
-using MiviNor.Common.Core.SerializableSettings.Email;
-using MiviNor.Common.Settings;
 using MiviNor.Data;
 using Enumeration = MiviNor.Enumerations;
 using Resources = MiviNor.Common.ClientLocalizableResources.Resource;

@@ -2,7 +2,6 @@ using System;
 using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Controllers;
-using MiviNor.Client.Infrastructure.Core;
 using MiviNor.Client.Infrastructure.Factories;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;

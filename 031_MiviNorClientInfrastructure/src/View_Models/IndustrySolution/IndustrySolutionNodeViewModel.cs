@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Controllers;
-using MiviNor.Client.Infrastructure.Infrastructure.Extensions;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Interface;

@@ -16,7 +16,6 @@ using MiviNor.Enumerations.Mcd;
 using MiviNor.Interface;
 using MiviNor.Interface.IndustrySolution;
 using MiviNor.Interface.Provider;
-using MiviNor.Interface.View_Models.Core.Session;
 using MiviNor.Common.ClientLocalizableResources;
 using System;
 using System.Collections.Generic;

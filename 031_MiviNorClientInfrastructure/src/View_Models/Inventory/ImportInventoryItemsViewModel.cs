@@ -12,7 +12,6 @@ using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Common.Core;
-using MiviNor.Common.Core.Extensions;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.DataContractsInterface.InventoryServices;

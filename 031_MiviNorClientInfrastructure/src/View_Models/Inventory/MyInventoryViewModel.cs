@@ -1,4 +1,5 @@
 using System;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -24,7 +25,6 @@ using MiviNor.Common.Core;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Data;
 using MiviNor.Data.ProductTree;
-using MiviNor.Data.Provider;
 using MiviNor.DataContracts.InventoryServices;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.InventoryServices;

@@ -18,8 +18,6 @@ using MiviNor.Common;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Data.NcMachine;
 using MiviNor.DataContractsInterface;
-using MiviNor.DataContractsInterface.Core;
-using MiviNor.DataContractsInterface.LeanJob.JobSetUp;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.DataContractsInterface.NcMachine;
 using MiviNor.Enumerations.Constants;

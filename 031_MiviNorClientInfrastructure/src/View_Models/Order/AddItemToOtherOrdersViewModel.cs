@@ -1,5 +1,4 @@
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.Enums;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Common.Core;

@@ -1,5 +1,4 @@
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,11 +8,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Analytics;
-using MiviNor.Client.Infrastructure.Authentication;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Data;
-using MiviNor.Client.Infrastructure.Inventory;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Interfaces.Order;

@@ -1,4 +1,3 @@
-using MiviNor.Client.Common.Infrastructure.Util.Localizing;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.DataContractsInterface.eCommerce;

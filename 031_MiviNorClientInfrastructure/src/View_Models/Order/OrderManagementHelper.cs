@@ -13,7 +13,6 @@ using MiviNor.DataContracts.eCommerce;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.InventoryServices;
 using MiviNor.DataContractsInterface.eCommerce;
-using MiviNor.Interface.eCommerce.Transaction;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.View_Models.Message;

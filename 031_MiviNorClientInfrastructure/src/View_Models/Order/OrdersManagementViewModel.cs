@@ -8,7 +8,6 @@ using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
-using MiviNor.Interface.Server;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Order
 {

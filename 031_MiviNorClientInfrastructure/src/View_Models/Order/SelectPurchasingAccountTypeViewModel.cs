@@ -10,8 +10,6 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
     using Commands;
     using Common.ClientLocalizableResources;
     using Common.Core;
-    using Common.Core.ExportMarketingModels;
-    using Common.Core.ExportTrackingInfo;
     using Common.Core.ThreadSafeCollections;
     using DataContractsInterface.eCommerce;
     using Controllers;
@@ -19,8 +17,6 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
     using Interface.eCommerce;
     using Interface.PurchasingAccount;
     using Managers;
-    using Models;
-    using Modularity;
     using Services;
     using Activities;
     using Enumerations;
@@ -28,13 +24,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
     using Enumerations.Shop;
     using View_Models.User;
     using ViewModels;
-    using Data.eCommerce;
-    using Data.PurchasingAccount;
+    using global::MiviNor.Data.eCommerce;
+    using global::MiviNor.Data.PurchasingAccount;
     using global::MiviNor.DataContractsInterface.PurchasingAccount;
-    using Keys;
     using Interface.Provider;
-    using Enums;
-    using global::MiviNor.Interface.Login;
 
     /// <summary>
     /// Lets the user pick, type as a guest, or add a purchasing account, then logs in with it and

@@ -1,7 +1,5 @@
 using MiviNor.Client.Infrastructure.ViewModels.Generic;
-using MiviNor.DataContractsInterface.ToolManagement;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Interface.Search;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Search
 {

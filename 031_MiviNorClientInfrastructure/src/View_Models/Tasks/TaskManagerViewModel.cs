@@ -1,6 +1,5 @@
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.Operations;
 using MiviNor.Client.Services.Tasks;
 using MiviNor.Common.Core.ThreadSafeCollections;
 using MiviNor.Interface;

@@ -6,16 +6,12 @@ using System.Linq.Expressions;
 using System.Threading;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.EnumExtensions;
-using MiviNor.Client.Infrastructure.EventPublisher;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.ViewModels.User;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
 using MiviNor.Data;
-using MiviNor.DataContractsInterface.CustomerServices;
 using MiviNor.DataContractsInterface.InventoryServices;
-using MiviNor.DataContractsInterface.ManufacturingProcessSettings;
 using MiviNor.Interface;
 namespace MiviNor.Client.Infrastructure.View_Models.User
 {

@@ -288,7 +288,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
 
             // Speed bounds come from the light and heavy columns, with the general speed as the
             // model default.
-            Speed.UpdateDefaultInformation(Unit, lightMachiningSpeed, heavyMachiningSpeed, generalSpeed, speedMeasuringUnit, useSmallValue: true);
+            Speed.UpdateDefaultInformation(Unit, lightMachiningSpeed, heavyMachiningSpeed, generalSpeed, speedMeasuringUnit);
 
             // Defaults are applied after the ranges are updated, and Info is set only once that
             // has run.
@@ -321,7 +321,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
             var minFeed = GetDecimalValueByPropertyColumnName(minFeedColumnName, properties);
             var maxFeed = GetDecimalValueByPropertyColumnName(maxFeedColumnName, properties);
             var modelDefaultFeed = GetDecimalValueByPropertyColumnName(feedColumnName, properties);
-            Feed.UpdateDefaultInformation(Unit, minFeed, maxFeed, modelDefaultFeed, feedMeasuringUnit, useSmallValue: true);
+            Feed.UpdateDefaultInformation(Unit, minFeed, maxFeed, modelDefaultFeed, feedMeasuringUnit);
         }
 
         /// <summary>

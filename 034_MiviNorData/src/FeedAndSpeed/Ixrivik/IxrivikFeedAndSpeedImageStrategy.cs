@@ -1,7 +1,6 @@
 using System;
 using MiviNor.Common.DrateDex.Property;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
-using MiviNor.DataContractsInterface.FeedAndSpeed.Indexable;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
 

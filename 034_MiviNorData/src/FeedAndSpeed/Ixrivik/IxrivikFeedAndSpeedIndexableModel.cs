@@ -1,12 +1,10 @@
 using System.Linq;
 using MiviNor.Common.DrateDex.Property;
-using MiviNor.DataContractsInterface.FeedAndSpeed.Indexable;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
-using MiviNor.Core.Extensions;
 
 namespace MiviNor.Data.FeedAndSpeed.Ixrivik
 {

@@ -377,7 +377,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
         /// Sets the default parameters.
         /// </summary>
         /// <param name="defaults">The defaults.</param>
-        public override void SetDefaultParameters(MiviNor.DataContractsInterface.IFeedAndSpeedDefaults defaults)
+        public override void SetDefaultParameters(MiviNor.DataContractsInterface.FeedAndSpeed.IFeedAndSpeedDefaults defaults)
         {
         }
 

@@ -141,7 +141,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
         /// Sets the default parameters.
         /// </summary>
         /// <param name="defaults">The defaults.</param>
-        public override void SetDefaultParameters(MiviNor.DataContractsInterface.IFeedAndSpeedDefaults defaults)
+        public override void SetDefaultParameters(MiviNor.DataContractsInterface.FeedAndSpeed.IFeedAndSpeedDefaults defaults)
         {
             if (defaults == null ||
                 defaults.ObjectPropertyValues == null)

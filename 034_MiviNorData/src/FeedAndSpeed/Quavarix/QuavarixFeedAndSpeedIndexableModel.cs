@@ -1,4 +1,3 @@
-using FeedAndSpeedInterface.Objects;
 using MiviNor.Common.DrateDex.Property;
 using MiviNor.DataContracts.FeedAndSpeed;
 using MiviNor.DataContractsInterface.FeedAndSpeed;

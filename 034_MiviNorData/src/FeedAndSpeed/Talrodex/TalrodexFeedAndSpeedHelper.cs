@@ -4,7 +4,6 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
-using MiviNor.Interface.ToolAssemblyClean.Core;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Common.DrateDex.Property;
 

@@ -6,7 +6,6 @@ using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
-using MiviNor.Interface.ToolAssemblyClean.Core;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

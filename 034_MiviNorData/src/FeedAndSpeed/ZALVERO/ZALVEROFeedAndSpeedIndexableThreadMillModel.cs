@@ -274,7 +274,7 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
         /// <param name="defaults">
         ///     The defaults.
         /// </param>
-        public override void SetDefaultParameters(IDataContracts.IFeedAndSpeedDefaults defaults)
+        public override void SetDefaultParameters(IDataContracts.FeedAndSpeed.IFeedAndSpeedDefaults defaults)
         {
             if (defaults == null || defaults.ObjectPropertyValues == null)
             {

@@ -114,10 +114,10 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
             // AdvanceDefault feeds the general level here, while UpdateInputParametersDefaults
             // reads AdvanceGeneral for the general style.
             Feed.UpdateDefaultInformation(Unit,
-                                          valueLight: advanceLightValue,
-                                          valueHeavy: advanceHeavyValue,
-                                          valueGeneral: advanceDefaultValue,
-                                          unitAndCallout: unitAdvance);
+                                          advanceLightValue,
+                                          advanceHeavyValue,
+                                          advanceDefaultValue,
+                                          unitAdvance);
 
             var unitSpeed = GetPropertyUnitAndCallout(FixedProperties.CuttingSpeedGeneral, infoProps);
             var speedValue = GetDecimalValueByPropertyColumnName(FixedProperties.CuttingSpeedGeneral, infoProps);
@@ -125,10 +125,10 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
             var speedHeavyValue = GetDecimalValueByPropertyColumnName(FixedProperties.CuttingSpeedHeavy, infoProps);
 
             Speed.UpdateDefaultInformation(Unit,
-                                           valueLight: speedLightValue,
-                                           valueHeavy: speedHeavyValue,
-                                           valueGeneral: speedValue,
-                                           unitAndCallout: unitSpeed);
+                                           speedLightValue,
+                                           speedHeavyValue,
+                                           speedValue,
+                                           unitSpeed);
             // Must run after both ranges hold the catalogue levels, because the chosen defaults
             // are read from the same properties.
             UpdateInputParametersDefaults(information);

@@ -23,6 +23,7 @@ namespace MiviNor.Common.Core.Exceptions
 			NoSoldTosReturned,
 			ECommerceProviderUnavailable,
 			NoShipTosReturned,
+			PunchoutSessionHasExpired,
 		}
 
 		public Reason ServerReason { get; private set; }

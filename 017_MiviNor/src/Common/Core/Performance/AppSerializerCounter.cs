@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using MiviNor.Common.Core.Helpers;
-using MiviNor.Common.Core.Services;
-using MiviNor.Common.Core.Threads;
-using MiviNor.Common.Core.Wcf;
-using MiviNor.Common.Core.Xml;
 
 #region using
 

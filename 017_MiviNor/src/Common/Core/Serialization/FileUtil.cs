@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using MiviNor.Common.Core.Exceptions;
-using MiviNor.Common.Core.Logging.Model;
 using MiviNor.Enumerations.Constants;
 
 namespace MiviNor.Common.Core.Serialization

@@ -5,7 +5,7 @@ using MiviNor.Brands.Remote.PropertiesLoader;
 using MiviNor.Brands.Remote.ToolProductTree;
 using MiviNor.Brands.Eldatix.Resources;
 using MiviNor.Client.BrandInterface;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.ServicesInterface.Branding;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;

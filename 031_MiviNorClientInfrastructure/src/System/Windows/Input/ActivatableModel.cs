@@ -47,6 +47,19 @@ namespace System.Windows.Input
             
         }
 
+        /// <summary>
+        /// The mobile views route the command through their own command-to-action maps, so the
+        /// command itself is always enabled and does nothing.
+        /// </summary>
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public void Execute(object parameter)
+        {
+        }
+
         protected virtual void OnCanExecuteChanged()
         {
             EventHandler handler = CanExecuteChanged;

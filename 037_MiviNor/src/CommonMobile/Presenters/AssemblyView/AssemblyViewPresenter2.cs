@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Logger = Bootstrapper.Logger;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.Client.Infrastructure.View_Models;
 using System.Collections.ObjectModel;

@@ -164,7 +164,7 @@ namespace MiviNor.CommonMobile.Presenters.ECommerce
 
             // Published last, so listeners see a model whose menu, buttons and DAL model are
             // already set.
-            this.EventAggregator.Hub.Publish(new NewScreenModelCalculationCompleteEvent(this, this));
+            EventAggregator.Hub.Publish(new NewScreenModelCalculationCompleteEvent(this, this));
         }
 
         protected override void DalPropertyChanged(object o, System.ComponentModel.PropertyChangedEventArgs args)

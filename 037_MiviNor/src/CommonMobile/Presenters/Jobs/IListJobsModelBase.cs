@@ -6,7 +6,7 @@ using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.Menu;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MiviNor.MobilePresenters.Models.UiModelsBase.ModelBase;
+using static MiviNor.MobilePresenters.Models.UiModelsBase.ModelBase;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs
 {

@@ -24,30 +24,6 @@ using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.MyTools
 {
-    public interface IAddToolToMobileViewModel : IAsyncEnabledViewModel
-    {
-        string WindowTitle { get; }
-
-        string MessageForUser { get; }
-
-        bool IsItemsSourceEmpty { get; }
-
-        string OkButtonTitle { get; }
-
-        ICommand OkButtonCommand { get; set; }
-
-        bool OkButtonEnabled { get; set; }
-
-        string CancelButtonTitle { get; }
-
-        ICommand CancelButtonCommand { get; set; }
-
-        bool CancelButtonEnabled { get; }
-
-        SpreadSheetModel SpreadSheet { get; set; }
-        SpreadSheetRow SelectedJob { get; set; }
-    }
-
     public class AddToolToMobileViewModel : ModelBase, IAddToolToMobileViewModel, IModelWithDalViewModel
     {
         private static readonly string CanExecuteConfirmPropertyName = "CanExecuteConfirm";

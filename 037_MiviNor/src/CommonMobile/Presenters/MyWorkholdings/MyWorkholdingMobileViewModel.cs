@@ -4,7 +4,7 @@ namespace MiviNor.CommonMobile.Presenters.MyWorkholdings
   using System.Threading.Tasks;
   using MiviNor.Client.Infrastructure;
   using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
-  using MiviNor.Client.Infrastructure.Logger;
+  using static MiviNor.CommonMobile.Logger;
   using MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.SpreadsheetTemplates;
   using MiviNor.MobilePresenters.Helpers;
   using MiviNor.CommonMobile.Helpers;

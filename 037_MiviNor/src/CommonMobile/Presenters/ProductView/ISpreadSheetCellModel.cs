@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using MiviNor.MobilePresenters.Models.UiModelsBase.ModelBase;
+using static MiviNor.MobilePresenters.Models.UiModelsBase.ModelBase;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView
 {

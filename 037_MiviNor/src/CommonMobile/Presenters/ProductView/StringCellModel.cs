@@ -1,3 +1,4 @@
+using System.Windows;
 using Telerik.Windows.Controls;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView

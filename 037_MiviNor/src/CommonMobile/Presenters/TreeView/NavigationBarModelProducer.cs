@@ -6,7 +6,6 @@ using MiviNor.Common.DrateDex;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using System;
-using Logger = MiviNor.Common.DrateDex.Logger;
 
 namespace MiviNor.CommonMobile.Presenters.TreeView
 {

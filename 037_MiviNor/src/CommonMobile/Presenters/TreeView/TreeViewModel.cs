@@ -15,11 +15,6 @@ using MiviNor.Client.Infrastructure.ViewModels;
 
 namespace MiviNor.CommonMobile.Presenters.TreeView
 {
-    public interface ITreeViewItems
-    {
-        IList<ISingleTreeItemModel> Items { get; }
-    }
-
     public class TreeViewModel : ModelBase, ITreeViewCalculatedModel, IModel, ITaskPanelToolAssemblyButtonProvider, IClosingAwareModel, ITreeViewItems
     {
         private List<SingleTreeItemModel> _items;        

@@ -27,7 +27,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
     using MiviNor.Interface.ApplicationData;
     using MiviNor.Interface.ProductTree;
     using MiviNor.Interface.Provider;
-    using MiviNor.Logger;
+    using static MiviNor.CommonMobile.Logger;
     using MiviNor.MobilePresenters;
     using MiviNor.MobilePresenters.Presenters.TreeView.Models;
     using System;

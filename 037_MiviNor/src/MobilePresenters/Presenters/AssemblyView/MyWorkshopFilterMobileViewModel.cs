@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Helpers;

@@ -10,7 +10,7 @@ using System.Windows;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.Jobs;

@@ -16,7 +16,6 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.ViewModels.Job;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.DalExtensions;
-using MiviNor.CommonMobile.EventAggregator;
 using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;

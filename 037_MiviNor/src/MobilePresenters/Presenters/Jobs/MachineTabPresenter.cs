@@ -11,7 +11,6 @@ using MiviNor.Client.Infrastructure.View_Models.Job;
 using MiviNor.Common;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Events;
-using MiviNor.CommonMobile.EventAggregator;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;

@@ -12,7 +12,7 @@ namespace MiviNor.Brands.Quavarix.ToolProductTree
         /// Nodes with no entry in parentNodesCache, other than the one named "Root Node", are kept
         /// as non-tree nodes so they still reach the client.
         /// </summary>
-        protected override void AddNonChildNodes(IToolProductTree serverTree, ClientIToolProductTree clientTree, Dictionary<long, List<long>> parentNodesCache)
+        protected override void AddNonChildNodes(IToolProductTree serverTree, ClientIToolProductTree clientTree, ClientCacheID clientCacheId, Dictionary<long, List<long>> parentNodesCache, Dictionary<long, List<long>> childNodesCache)
         {
             foreach (IToolProductTreeNode nonTreeNode in serverTree.Nodes
                 .Where(nonTreeNode => !parentNodesCache.ContainsKey(nonTreeNode.ObjectId) && nonTreeNode.NodeName != "Root Node").ToList())

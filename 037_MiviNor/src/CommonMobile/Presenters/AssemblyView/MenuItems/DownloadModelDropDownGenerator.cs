@@ -7,7 +7,7 @@ using MiviNor.Client.Infrastructure.Converters;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.CommonMobile.Helpers;
-using Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems
 {

@@ -10,7 +10,6 @@ using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.MobilePresenters.Models;
-using Logger = MiviNor.Log4NetExtension.Logger;
 
 namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.WPFControls.Converters;
@@ -474,7 +475,7 @@ namespace MiviNor.MobilePresenters.Components.Spreadsheet.Filter
 
 			foreach (var cellModel in spreadSheetCellModels)
 			{
-				var elements = ((StringCellModel)cellModel).Value.ToList();
+				var elements = ((IEnumerable<string>)((StringCellModel)cellModel).Value).ToList();
 				// A cell with several elements adds one entry per element plus one extra pass for
 				// their sorted, joined combination. For example, ["B","A"] gives entries "B" and
 				// "A" plus one for the joined "A","B"; a single element needs no combined entry.
@@ -515,7 +516,7 @@ namespace MiviNor.MobilePresenters.Components.Spreadsheet.Filter
 			// keys or hidden-row cells would miss their entries.
 			foreach (var cellModel in _spreadSheet.AllRowsIncludingHidden.Select(x => x.Columns[_columnNumber]))
 			{
-				var elements = ((StringCellModel)cellModel).Value.ToList();
+				var elements = ((IEnumerable<string>)((StringCellModel)cellModel).Value).ToList();
 				var iterations = elements.Count > 1 ? elements.Count + 1 : 1;
 				for (int i = 0; i < iterations; i++)
 				{

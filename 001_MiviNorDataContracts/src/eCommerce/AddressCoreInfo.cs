@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace MiviNor.DataContracts.eCommerce
+{
+    [DataContract(Namespace = "MiviNor.DataContracts.eCommerce")]
+    public class AddressCoreInfo
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+using MiviNor.DataContractsInterface.eCommerce;
+
+namespace MiviNor.DataContracts.eCommerce
+{
+    [DataContract(Namespace = "MiviNor.DataContracts.eCommerce")]
+    public class SubOrderInfo : ISubOrderInfo
+    {
+    }
+}

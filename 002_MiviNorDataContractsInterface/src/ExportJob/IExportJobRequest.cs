@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.ExportJob
+{
+    public interface IExportJobRequest
+    {
+    }
+}

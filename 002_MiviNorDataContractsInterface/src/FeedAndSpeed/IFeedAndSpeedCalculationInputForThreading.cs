@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.FeedAndSpeed
+{
+    public interface IFeedAndSpeedCalculationInputForThreading : IFeedAndSpeedCalculationInputForTurningBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface
+{
+    public interface IToolExtensionInfoDictionary
+    {
+    }
+}

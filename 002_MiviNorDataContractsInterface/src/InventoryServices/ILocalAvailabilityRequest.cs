@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.InventoryServices
+{
+    public interface ILocalAvailabilityRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.MachiningFeature
+{
+    public interface IMachiningFeatureLeafNode : IMachiningFeatureNode
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.McSubscription.Shipping
+{
+    public interface ZalveRoShippingOptionInfo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.McSubscription
+{
+    public interface ZalveRoCartPaymentInfo
+    {
+    }
+}

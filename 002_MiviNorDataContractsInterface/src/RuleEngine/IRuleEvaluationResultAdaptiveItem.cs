@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.RuleEngine
+{
+    public interface IRuleEvaluationResultAdaptiveItem : IRuleEvaluationResultToolItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.ToolLibrary
+{
+    public interface IToolLibraryItemsRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.DataContractsInterface.eCommerce
+{
+    public interface ISubOrderInfo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Enumerations.Config
+{
+    public enum CompatibilityPropertyListName
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Enumerations.Constants
+{
+    public enum DimensionName
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Enumerations.Crm
+{
+    public enum ToolRegistrationApplication
+    {
+    }
+}

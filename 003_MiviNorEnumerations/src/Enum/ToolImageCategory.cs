@@ -1,0 +1,6 @@
+namespace MiviNor.Enumerations.Enum
+{
+    public enum ToolImageCategory
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace System.Windows
+{
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+}

@@ -1,0 +1,11 @@
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Common.ClientLocalizableResources;
+
+namespace MiviNor.Client.Infrastructure.ViewModels
+{
+    /// <summary>Shown in place of a page's content when loading it failed.</summary>
+    public class ExceptionMessageViewModel : NotifyObject
+    {
+        public string Message { get; set; } = Resource.UnknownError;
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Windows.Media;
+using MiviNor.Client.ImageResources;
+using MiviNor.Enumerations.Shop;
+using MiviNor.Interface;
+
+namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
+{
+    /// <summary>A tool assembly row of an assembly list, at its place in the list.</summary>
+    public class AssemblyViewModel : ParentViewModel
+    {
+        private readonly IContext _context;
+
+        public AssemblyViewModel(IToolAssembly toolAssembly, IContext context, ItemOriginType targetType, int index)
+            : base(targetType)
+        {
+            ToolAssembly = toolAssembly;
+            _context = context;
+            Index = index;
+            Name = toolAssembly.Info.Title;
+        }
+
+        public IToolAssembly ToolAssembly { get; }
+
+        public int Index { get; }
+
+        public int ParentFolderId => ToolAssembly.Info.ParentFolderId;
+
+        public override string CreatedBy => ToolAssembly.Info.CreatedBy;
+
+        public override string ModifiedBy => ToolAssembly.Info.ModifiedBy;
+
+        public override DateTime? ModifiedDate => ToolAssembly.Info.DateModified;
+
+        /// <summary>
+        /// True when another user, or the same user in another session, holds the lock.
+        /// </summary>
+        public bool? IsLocked
+        {
+            get
+            {
+                var lockInfo = ToolAssembly.Info.LockInfo;
+                if (lockInfo == null || lockInfo.LockedBy == null)
+                    return false;
+
+                var sessionUser = _context.GetUser();
+                return !(sessionUser != null && lockInfo.LockedBy.UserId == sessionUser.Info.Id && lockInfo.IsLockedByCurrentSession == true);
+            }
+        }
+
+        public ImageSource LockImageUri => StaticImageResource.PadLockIcon;
+    }
+}

@@ -1,0 +1,88 @@
+using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.ServicesInterface.Settings;
+using MiviNor.Interface;
+using MiviNor.Interface.Provider;
+
+namespace MiviNor.Client.Infrastructure.View_Models.Core
+{
+    /// <summary>
+    /// View model of an activity page; reaches the session, user, job and services through the
+    /// context it was built with.
+    /// </summary>
+    public abstract class ActivityViewModel : AsyncEnabledViewModel, IViewEnterOrLeave
+    {
+        private readonly IContext _context;
+
+        protected ActivityViewModel(IContext context)
+        {
+            _context = context;
+        }
+
+        /// <summary>Called when the page becomes active; obj carries the data passed in.</summary>
+        public virtual void Enter(object obj)
+        {
+        }
+
+        /// <summary>Called when the page is left.</summary>
+        public virtual void Leave()
+        {
+        }
+
+        public T Get<T>()
+        {
+            return _context.Get<T>();
+        }
+
+        public T GetExportedService<T>() where T : class
+        {
+            return _context.GetExportedService<T>();
+        }
+
+        public T GetProvider<T>() where T : IDataServiceProvider
+        {
+            return _context.GetProvider<T>();
+        }
+
+        public ISession GetSession()
+        {
+            return _context.GetSession();
+        }
+
+        public IUser GetUser()
+        {
+            return _context.GetUser();
+        }
+
+        public IJob GetCurrentJob()
+        {
+            return _context.GetCurrentJob();
+        }
+
+        public IToolAssembly GetCurrentAssembly()
+        {
+            return _context.GetCurrentAssembly();
+        }
+
+        public IApplicationContext GetApplicationContext()
+        {
+            return (IApplicationContext)_context;
+        }
+
+        public IApplicationConfiguration GetApplicationConfiguration()
+        {
+            return GetApplicationContext().GetApplicationConfiguration();
+        }
+
+        public IApplicationSettings GetApplicationSettings()
+        {
+            return GetApplicationContext().GetApplicationSettings();
+        }
+
+        public IDispatcherContext GetDispatcherContext()
+        {
+            return _context.Get<IDispatcherContext>();
+        }
+    }
+}

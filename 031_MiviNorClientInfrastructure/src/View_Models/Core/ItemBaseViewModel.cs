@@ -1,0 +1,41 @@
+using System;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Interface;
+
+namespace MiviNor.Client.Infrastructure.View_Models.Core
+{
+    /// <summary>A row of the job tree: a folder or a job, with the folder that holds it.</summary>
+    public abstract class ItemBaseViewModel : NotifyObject
+    {
+        protected ItemBaseViewModel(IContext context, FolderViewModel parent)
+        {
+            Context = context;
+            ParentFolder = parent;
+        }
+
+        protected IContext Context { get; }
+
+        /// <summary>Null for a row at the root.</summary>
+        public FolderViewModel ParentFolder { get; set; }
+
+        public abstract string Title { get; }
+
+        public virtual string CreatedBy => null;
+
+        public virtual string LastModifiedBy => null;
+
+        public virtual DateTime CreatedDate => default(DateTime);
+
+        public virtual DateTime ModifiedDate => default(DateTime);
+
+        public virtual Uri ImageUri => null;
+
+        public virtual bool IsCurrent => false;
+
+        public virtual bool IsShared => false;
+
+        public virtual bool? IsLocked => null;
+
+        public virtual string LockedByUserName => null;
+    }
+}

@@ -1,0 +1,109 @@
+namespace MiviNor.Common.DrateDex.Property
+{
+    /// <summary>
+    /// Properties the code names directly. Each field starts unbound with its column name (the
+    /// field name) and is bound by PropertyCache.RefreshAllFixedProperties once the catalogue loads.
+    /// </summary>
+    public static class FixedProperties
+    {
+        public static readonly ObjectProperty AdvanceDefault = new ObjectProperty("AdvanceDefault");
+        public static readonly ObjectProperty AdvanceGeneral = new ObjectProperty("AdvanceGeneral");
+        public static readonly ObjectProperty AdvanceHeavy = new ObjectProperty("AdvanceHeavy");
+        public static readonly ObjectProperty AdvanceLight = new ObjectProperty("AdvanceLight");
+        public static readonly ObjectProperty ApTan = new ObjectProperty("ApTan");
+        public static readonly ObjectProperty ApplicationForFeedSpeed = new ObjectProperty("ApplicationForFeedSpeed");
+        public static readonly ObjectProperty Applications = new ObjectProperty("Applications");
+        public static readonly ObjectProperty AvgChipThickness = new ObjectProperty("AvgChipThickness");
+        public static readonly ObjectProperty AxialDocDefault = new ObjectProperty("AxialDocDefault");
+        public static readonly ObjectProperty AxialDocMax = new ObjectProperty("AxialDocMax");
+        public static readonly ObjectProperty AxialDocMin = new ObjectProperty("AxialDocMin");
+        public static readonly ObjectProperty AxialDocSideDefault = new ObjectProperty("AxialDocSideDefault");
+        public static readonly ObjectProperty AxialDocSideMax = new ObjectProperty("AxialDocSideMax");
+        public static readonly ObjectProperty AxialDocSlotDefault = new ObjectProperty("AxialDocSlotDefault");
+        public static readonly ObjectProperty AxialDocSlotMax = new ObjectProperty("AxialDocSlotMax");
+        public static readonly ObjectProperty CLASS = new ObjectProperty("CLASS");
+        public static readonly ObjectProperty Coolant = new ObjectProperty("Coolant");
+        public static readonly ObjectProperty CornerRadius_M = new ObjectProperty("CornerRadius_M");
+        public static readonly ObjectProperty CutTypeForFeedSpeed = new ObjectProperty("CutTypeForFeedSpeed");
+        public static readonly ObjectProperty CuttingCondition = new ObjectProperty("CuttingCondition");
+        public static readonly ObjectProperty CuttingDiameter = new ObjectProperty("CuttingDiameter");
+        public static readonly ObjectProperty CuttingEdgeAngle = new ObjectProperty("CuttingEdgeAngle");
+        public static readonly ObjectProperty CuttingLength = new ObjectProperty("CuttingLength");
+        public static readonly ObjectProperty CuttingSpeedDefault = new ObjectProperty("CuttingSpeedDefault");
+        public static readonly ObjectProperty CuttingSpeedGeneral = new ObjectProperty("CuttingSpeedGeneral");
+        public static readonly ObjectProperty CuttingSpeedHeavy = new ObjectProperty("CuttingSpeedHeavy");
+        public static readonly ObjectProperty CuttingSpeedLight = new ObjectProperty("CuttingSpeedLight");
+        public static readonly ObjectProperty CuttingWidthDefault = new ObjectProperty("CuttingWidthDefault");
+        public static readonly ObjectProperty CuttingWidthMax = new ObjectProperty("CuttingWidthMax");
+        public static readonly ObjectProperty CuttingWidthMin = new ObjectProperty("CuttingWidthMin");
+        public static readonly ObjectProperty FeedPerTooth = new ObjectProperty("FeedPerTooth");
+        public static readonly ObjectProperty FeedPerToothGeneral = new ObjectProperty("FeedPerToothGeneral");
+        public static readonly ObjectProperty FeedPerToothHeavy = new ObjectProperty("FeedPerToothHeavy");
+        public static readonly ObjectProperty FeedPerToothLight = new ObjectProperty("FeedPerToothLight");
+        public static readonly ObjectProperty FeedRateDefault = new ObjectProperty("FeedRateDefault");
+        public static readonly ObjectProperty FeedRateMax = new ObjectProperty("FeedRateMax");
+        public static readonly ObjectProperty FeedRateMin = new ObjectProperty("FeedRateMin");
+        public static readonly ObjectProperty HardnessForFeedSpeed = new ObjectProperty("HardnessForFeedSpeed");
+        public static readonly ObjectProperty INS_REG_R_EPSILON_I = new ObjectProperty("INS_REG_R_EPSILON_I");
+        public static readonly ObjectProperty INS_REG_R_EPSILON_M = new ObjectProperty("INS_REG_R_EPSILON_M");
+        public static readonly ObjectProperty InsertShape = new ObjectProperty("InsertShape");
+        public static readonly ObjectProperty MAS_CTLG_ANSI_UNPUNCT = new ObjectProperty("MAS_CTLG_ANSI_UNPUNCT");
+        public static readonly ObjectProperty MAS_CTLG_METR_METR = new ObjectProperty("MAS_CTLG_METR_METR");
+        public static readonly ObjectProperty MAS_GRADE_KENN_ANSI = new ObjectProperty("MAS_GRADE_KENN_ANSI");
+        public static readonly ObjectProperty MAS_SAP_MM_NUM = new ObjectProperty("MAS_SAP_MM_NUM");
+        public static readonly ObjectProperty MIL_DOC_1_I = new ObjectProperty("MIL_DOC_1_I");
+        public static readonly ObjectProperty MIL_DOC_1_M = new ObjectProperty("MIL_DOC_1_M");
+        public static readonly ObjectProperty MIL_EFF_CUT_DIA_I = new ObjectProperty("MIL_EFF_CUT_DIA_I");
+        public static readonly ObjectProperty MIL_EFF_CUT_DIA_M = new ObjectProperty("MIL_EFF_CUT_DIA_M");
+        public static readonly ObjectProperty MIL_KAPPA_R_ISO = new ObjectProperty("MIL_KAPPA_R_ISO");
+        public static readonly ObjectProperty MIL_MAX_CUT_DIA_I = new ObjectProperty("MIL_MAX_CUT_DIA_I");
+        public static readonly ObjectProperty MIL_MAX_CUT_DIA_M = new ObjectProperty("MIL_MAX_CUT_DIA_M");
+        public static readonly ObjectProperty MIL_PRF_RADIUS_I = new ObjectProperty("MIL_PRF_RADIUS_I");
+        public static readonly ObjectProperty MIL_PRF_RADIUS_M = new ObjectProperty("MIL_PRF_RADIUS_M");
+        public static readonly ObjectProperty MIL_R_EPSILON_I = new ObjectProperty("MIL_R_EPSILON_I");
+        public static readonly ObjectProperty MIL_R_EPSILON_M = new ObjectProperty("MIL_R_EPSILON_M");
+        public static readonly ObjectProperty MRRDefault = new ObjectProperty("MRRDefault");
+        public static readonly ObjectProperty MachiningTimeDefault = new ObjectProperty("MachiningTimeDefault");
+        public static readonly ObjectProperty MaterialSubGroupForFeedSpeed = new ObjectProperty("MaterialSubGroupForFeedSpeed");
+        public static readonly ObjectProperty MaxChipThickness = new ObjectProperty("MaxChipThickness");
+        public static readonly ObjectProperty MaxCuttingDiameter = new ObjectProperty("MaxCuttingDiameter");
+        public static readonly ObjectProperty NoOfEffectiveCuttingEdge = new ObjectProperty("NoOfEffectiveCuttingEdge");
+        public static readonly ObjectProperty NoOfFlutes = new ObjectProperty("NoOfFlutes");
+        public static readonly ObjectProperty Object_Type = new ObjectProperty("Object_Type");
+        public static readonly ObjectProperty PenetrationRateDefault = new ObjectProperty("PenetrationRateDefault");
+        public static readonly ObjectProperty PeripheralFeedDefault = new ObjectProperty("PeripheralFeedDefault");
+        public static readonly ObjectProperty PlungeFeed = new ObjectProperty("PlungeFeed");
+        public static readonly ObjectProperty PlungeMaxFeed = new ObjectProperty("PlungeMaxFeed");
+        public static readonly ObjectProperty PlungeMinFeed = new ObjectProperty("PlungeMinFeed");
+        public static readonly ObjectProperty PowerAtMotor = new ObjectProperty("PowerAtMotor");
+        public static readonly ObjectProperty PowerAtTool = new ObjectProperty("PowerAtTool");
+        public static readonly ObjectProperty PowerKc = new ObjectProperty("PowerKc");
+        public static readonly ObjectProperty ProductDescription = new ObjectProperty("ProductDescription");
+        public static readonly ObjectProperty ProfilingFeed = new ObjectProperty("ProfilingFeed");
+        public static readonly ObjectProperty ProfilingMaxFeed = new ObjectProperty("ProfilingMaxFeed");
+        public static readonly ObjectProperty ProfilingMinFeed = new ObjectProperty("ProfilingMinFeed");
+        public static readonly ObjectProperty RadialDocDefault = new ObjectProperty("RadialDocDefault");
+        public static readonly ObjectProperty RadialDocMax = new ObjectProperty("RadialDocMax");
+        public static readonly ObjectProperty RadialDocMin = new ObjectProperty("RadialDocMin");
+        public static readonly ObjectProperty RadialDocSideDefault = new ObjectProperty("RadialDocSideDefault");
+        public static readonly ObjectProperty RadialDocSideMax = new ObjectProperty("RadialDocSideMax");
+        public static readonly ObjectProperty RadialDocSlotDefault = new ObjectProperty("RadialDocSlotDefault");
+        public static readonly ObjectProperty RadialDocSlotMax = new ObjectProperty("RadialDocSlotMax");
+        public static readonly ObjectProperty RadialDocTwoPoint = new ObjectProperty("RadialDocTwoPoint");
+        public static readonly ObjectProperty Rx_M = new ObjectProperty("Rx_M");
+        public static readonly ObjectProperty ScallopHeight = new ObjectProperty("ScallopHeight");
+        public static readonly ObjectProperty SpindleSpeedDefault = new ObjectProperty("SpindleSpeedDefault");
+        public static readonly ObjectProperty Subtype = new ObjectProperty("Subtype");
+        public static readonly ObjectProperty TAP_APPLICATION = new ObjectProperty("TAP_APPLICATION");
+        public static readonly ObjectProperty ThreadTypeForFeedSpeed = new ObjectProperty("ThreadTypeForFeedSpeed");
+        public static readonly ObjectProperty ToolCenterFeedDefault = new ObjectProperty("ToolCenterFeedDefault");
+        public static readonly ObjectProperty TorqueAtMotor = new ObjectProperty("TorqueAtMotor");
+        public static readonly ObjectProperty TorqueAtTool = new ObjectProperty("TorqueAtTool");
+        public static readonly ObjectProperty TurningDocDefault = new ObjectProperty("TurningDocDefault");
+        public static readonly ObjectProperty TurningDocMax = new ObjectProperty("TurningDocMax");
+        public static readonly ObjectProperty TurningDocMin = new ObjectProperty("TurningDocMin");
+        public static readonly ObjectProperty TurningSurfaceFinish = new ObjectProperty("TurningSurfaceFinish");
+        public static readonly ObjectProperty WorkingDiameter = new ObjectProperty("WorkingDiameter");
+        public static readonly ObjectProperty WorkpieceMaterial = new ObjectProperty("WorkpieceMaterial");
+    }
+}

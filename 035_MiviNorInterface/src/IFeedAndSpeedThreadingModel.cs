@@ -1,0 +1,9 @@
+namespace MiviNor.Interface
+{
+    /// <summary>
+    /// Feed and speed model for threading, built on the turning base.
+    /// </summary>
+    public interface IFeedAndSpeedThreadingModel : IFeedAndSpeedTurningModelBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MiviNor.Interface.IndustrySolution
+{
+    /// <summary>
+    /// Leaf of the industry solution tree.
+    /// </summary>
+    public interface IIndustrySolutionLeafNodeSourceInfo : IIndustrySolutionNodeSourceInfo
+    {
+    }
+}

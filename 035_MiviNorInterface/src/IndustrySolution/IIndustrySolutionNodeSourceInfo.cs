@@ -1,0 +1,9 @@
+namespace MiviNor.Interface.IndustrySolution
+{
+    /// <summary>
+    /// Node of the industry solution tree.
+    /// </summary>
+    public interface IIndustrySolutionNodeSourceInfo : IIndustrySolutionSourceInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MiviNor.Interface.IndustrySolution
+{
+    /// <summary>
+    /// Root node of the industry solution tree.
+    /// </summary>
+    public interface IIndustrySolutionRootNodeSourceInfo : IIndustrySolutionNodeSourceInfo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Client.ServicesInterface.Remote
+{
+    public interface IReportServiceClient : IServiceClient
+    {
+    }
+}

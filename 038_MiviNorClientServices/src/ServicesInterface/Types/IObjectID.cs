@@ -1,0 +1,8 @@
+
+namespace MiviNor.Client.ServicesInterface.Types
+{
+    public interface IObjectID
+    {
+        long DbKey { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Client.ServicesInterface.Types
+{
+    public interface IPropertyID
+    {
+    }
+}
