@@ -12,7 +12,7 @@ namespace MiviNor.API
       internal GuestUserExt(IUserInfo info, IJobManager jobManager, 
          IOrderManager orderManager, 
          IToolAssemblyManager toolAssemblyManager, IDataProvider dataProvider, IUserPreferences preferences)
-         : base(info, jobManager, toolAssemblyManager, dataProvider, preferences, new GuestUserManager(), orderManager)
+         : base(info, jobManager, toolAssemblyManager, dataProvider, preferences, new GuestUserManager(), orderManager, null)
       {
          HasAccessToJobs = false;
          IsGuest = true;

@@ -54,7 +54,7 @@ namespace MiviNor.API
          IJobsInformation jobsInformationInfo = _jobClient.GetJobsByUser(user, CurrentSettings);
 
          var jobInfoS = jobsInformationInfo.JobInfos
-            .Select(jobInfo => new JobInfo(jobInfo, user)).ToList()
+            .Select(jobInfo => new JobInfo(jobInfo, user, false)).ToList()
             .Select(jobInfoExtended => (IJob)new JobExt(jobInfoExtended, _toolAssemblyManager, _featureManager))
             .ToList();
 
@@ -171,7 +171,7 @@ namespace MiviNor.API
       
       private IJob GetJobFromJobInfo(IUser user, IJobInfo jobInfo)
       {
-         IJobInfoExtended jobInfoExtended = new JobInfo(jobInfo, user);
+         IJobInfoExtended jobInfoExtended = new JobInfo(jobInfo, user, false);
          return new JobExt(jobInfoExtended, _toolAssemblyManager, _featureManager);
       }
 

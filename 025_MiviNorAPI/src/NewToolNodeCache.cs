@@ -76,12 +76,12 @@ namespace MiviNor.API
 
       private NodeState LoadNodeState(Brand brand, DateTime? lastModifiedUtc)
       {
-         // Both timestamps go by ref, so the service can hand back new LastModifiedUtc and
-         // ExpiresUtc values with the ids.
+         // lastModifiedUtc goes by ref and expiresUtc comes back out, so the service can hand
+         // back new LastModifiedUtc and ExpiresUtc values with the ids.
          DateTime? expiresUtc = default(DateTime?);
          try
          {
-            var result = _client.GetNewToolObjectIds(_applicationSettings, brand, ref lastModifiedUtc, ref expiresUtc);
+            var result = _client.GetNewToolObjectIds(_applicationSettings, brand, ref lastModifiedUtc, out expiresUtc);
 
             return new NodeState(result.DenullOpt(), lastModifiedUtc, expiresUtc);
          }

@@ -7,7 +7,6 @@ using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface.PurchasingAccount;
-using MiviNor.Common.Infrastructure;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.DataContractsInterface.InventoryServices;
 using MiviNor.Enumerations.Shop;

@@ -18,7 +18,6 @@ using MiviNor.Enumerations.Enum;
 using MiviNor.Client.Services.Proxy;
 using MiviNor.API.Provider;
 using MiviNor.Common.DrateDex;
-using MiviNor.Common.DrateDex.BaseClasses;
 using MiviNor.Data;
 using MiviNor.Client.ServicesInterface.RemoteWrapper;
 using MiviNor.Client.ServicesInterface.Settings;
@@ -33,6 +32,7 @@ using MiviNor.DataContractsInterface.McSubscription;
 using MiviNor.DataContractsInterface.User;
 using MiviNor.Enumerations.Config;
 using UserInfo = MiviNor.Data.UserInfo;
+using VersionInformation = MiviNor.Data.VersionInformation;
 
 namespace MiviNor.API
 {
@@ -272,8 +272,8 @@ namespace MiviNor.API
                 new DataProviderClassFactory(_toolSelectionClient, MiviNorClient, CurrentSettings));
             var userPreferences = new UserPreferences(userInfoComplete.UserPreferences.BaseUnit,
                 userInfoComplete.UserPreferences.FilterUnit,
-                CurrentSettings.CurrentQueryContext.Brands, userInfoComplete.UserPreferences.RankingWeightOfListPrice,
-                userInfoComplete.UserPreferences.RankingWeightOfMaterialRemovalRate,
+                CurrentSettings.CurrentQueryContext.Brands, userInfoComplete.UserPreferences.RankingWeightOfMaterialRemovalRate,
+                userInfoComplete.UserPreferences.RankingWeightOfListPrice,
                 userInfoComplete.UserPreferences.PreferredExportJobSettingsId);
             IUserManager userManager = new UserManager(_toolSelectionClient, CurrentSettings);
 
@@ -327,7 +327,7 @@ namespace MiviNor.API
                     userPreferences.BaseUnit == Units.UndefinedUnits ? defaultUnit : userPreferences.BaseUnit,
                     userPreferences.FilterUnit == Units.UndefinedUnits ? defaultUnit : userPreferences.FilterUnit,
                     CurrentSettings.CurrentQueryContext.Brands,
-                    userPreferences.RankingWeightOfListPrice, userPreferences.RankingWeightOfMaterialRemovalRate,
+                    userPreferences.RankingWeightOfMaterialRemovalRate, userPreferences.RankingWeightOfListPrice,
                     userPreferences.PreferredExportJobSettingsId);
                 // The result of the update call is ignored; the normalised preferences are
                 // returned even if the server write fails.
@@ -481,6 +481,11 @@ namespace MiviNor.API
         public ZalveRoUserSubscriptionInfo GetUserSubscriptionInfo()
         {
             return _baseClient.GetUserSubscriptionInfo();
+        }
+
+        public void UpdateAnalyticsSettings()
+        {
+            AnalyticsSettings = _baseClient.GetAnalyticsSettings(_privateLabel.ToString());
         }
 
         public IUserPreferences UpdateUserPreferences(IUser user, IUserPreferences userPreferences)

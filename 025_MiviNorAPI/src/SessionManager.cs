@@ -60,8 +60,8 @@ namespace MiviNor.API
                 return;
             }
 
-            // The result of Close is not checked, so a failed close is not reported to the caller.
-            bool isSessionClosed = openSession.Close(true);
+            // Close returns nothing, so a failed close is not reported to the caller.
+            openSession.Close(true);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MiviNor.API.InternalUtilities;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface.ApiManagers;

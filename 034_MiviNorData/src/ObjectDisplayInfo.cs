@@ -8,15 +8,13 @@ namespace MiviNor.Data
     /// </summary>
     public class ObjectDisplayInfo<T> : IObjectDisplayInfo<T>
     {
-        private readonly string _displayTextFormat;
-
         public ObjectDisplayInfo(T value, string description, int imageId = 0, int? count = null, string displayTextFormat = null)
         {
             Value = value;
             Description = description;
             ImageId = imageId;
             Count = count;
-            _displayTextFormat = displayTextFormat;
+            DisplayFormat = displayTextFormat;
         }
 
         public T Value { get; private set; }
@@ -27,7 +25,12 @@ namespace MiviNor.Data
 
         public int? Count { get; private set; }
 
-        public string DisplayText => _displayTextFormat != null ? string.Format(_displayTextFormat, Value) : Description;
+        /// <summary>
+        /// Format the value is shown with; null when the description is shown instead.
+        /// </summary>
+        public string DisplayFormat { get; private set; }
+
+        public string DisplayText => DisplayFormat != null ? string.Format(DisplayFormat, Value) : Description;
 
         public string Details { get; set; }
 

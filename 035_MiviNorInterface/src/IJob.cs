@@ -87,7 +87,7 @@ namespace MiviNor.Interface
         /// <param name="toolAssemblyInfoExtended"></param>
         /// <param name="markAsTemp"></param>
         /// <returns>The new fully populated assembly.</returns>
-        IToolAssembly AddToolAssembly(IToolAssemblyInfoExtended toolAssemblyInfoExtended, bool markAsTemp);
+        IToolAssembly AddToolAssembly(IToolAssemblyInfoExtended toolAssemblyInfoExtended, bool markAsTemp = false);
 
         /// <summary>
         /// Adds a temporary copy of a tool assembly to the job.

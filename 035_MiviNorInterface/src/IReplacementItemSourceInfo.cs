@@ -7,7 +7,7 @@ namespace MiviNor.Interface
     /// <summary>
     /// Encapsulates parameters for a replacement item query.
     /// </summary>
-    public interface IReplacementItemSourceInfo
+    public interface IReplacementItemSourceInfo : IHistoryPage
     {
         /// <summary>
         /// Gets or sets the assembly tool item to be replaced.

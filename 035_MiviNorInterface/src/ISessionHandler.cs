@@ -20,7 +20,7 @@ namespace MiviNor.Interface
         /// With no user passed, a session is created without an authenticated user.
         /// </summary>
         ISessionInfo CreateSessionInfo(IAuthenticatedUser authenticatedUser = null);
-        ISessionInfo AuthenticateAndEstablish(ICredentials credentials, IAuthenticatedUser user);
+        ISessionInfo AuthenticateAndEstablish(ICredentials credentials = null, IAuthenticatedUser user = null);
         void ShutDown();
         IUser UpdateUser(IUser user, IUserInfo userInfo);
         void GetUserInformation(IUser user);

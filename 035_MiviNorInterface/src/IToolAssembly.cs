@@ -208,7 +208,7 @@ namespace MiviNor.Interface
         /// Tells the current tools source list that we want to search a tool for the specified feature
         /// </summary>
         /// <param name="feature">The feature that will be searched</param>
-        void StartToolAdvisorSearch(IFeature feature);
+        void StartToolAdvisorSearch(IFeature feature = null);
         void StartQuickSearch();
 
         /// <summary>

@@ -1,5 +1,6 @@
 using MiviNor.Client.Serializable.Api;
 using MiviNor.DataContracts;
+using ObjectIdPair = MiviNor.Client.Serializable.Api.ObjectIdPair;
 using MiviNor.Enumerations.Constants;
 using ProtoBuf;
 using ProtoBuf.Meta;

@@ -31,6 +31,8 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
 
         public static readonly string FeatureClass = "FeatureClass";
 
+        public const char Comma = ',';
+
         /// <summary>
         /// Suffixes appended to a callout to form tolerance parameter names, e.g. callout "D1"
         /// gives "D1_Lrng" and "D1_Urng".

@@ -79,6 +79,8 @@ namespace Android.App
 		protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public Intent Intent { get; set; }
+		LoaderManager _loaderManager;
+		public LoaderManager LoaderManager => _loaderManager ?? (_loaderManager = new LoaderManager());
 		public Application Application => StandInDevice.Application;
 		public virtual Window Window => _window ?? (_window = new Window(this));
 		public IWindowManager WindowManager => WindowManagerImpl.Instance;
@@ -361,8 +363,6 @@ namespace Android.App
 		}
 	}
 
-	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
-
 	/// <summary>
 	/// A dialog with a title, a message or list, a custom view and up to three buttons
 	/// (android:id/button1..3). Pressing a button runs its handler and dismisses the dialog, unless
@@ -412,7 +412,7 @@ namespace Android.App
 		{
 			base.OnCreate(savedInstanceState);
 			if (Window.ContentParent.ChildCount > 0) return;
-			var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+			var root = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Vertical };
 			if (TitleText != null) root.AddView(new TextView(Context) { Id = Android.Resource.Id.Title, Text = TitleText });
 			if (_message != null) root.AddView(_messageView = new TextView(Context) { Id = Android.Resource.Id.Message, Text = _message });
 			if (Items != null || ItemsAdapter != null)
@@ -430,7 +430,7 @@ namespace Android.App
 			var custom = new FrameLayout(Context) { Id = Android.Resource.Id.Custom };
 			if (_view != null) custom.AddView(_view);
 			root.AddView(custom);
-			var bar = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
+			var bar = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Horizontal };
 			foreach (var which in new[] { DialogInterface.ButtonNeutral, DialogInterface.ButtonNegative, DialogInterface.ButtonPositive })
 			{
 				var id = which == DialogInterface.ButtonPositive ? Android.Resource.Id.Button1 : which == DialogInterface.ButtonNegative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3;
@@ -655,7 +655,7 @@ namespace Android.Support.V4.App
 		public Bundle Arguments { get => _arguments; set => _arguments = value; }
 		public string Tag { get; internal set; }
 		public int Id { get; internal set; }
-		public View View { get; internal set; }
+		public global::Android.Views.View View { get; internal set; }
 		public bool IsAdded => Manager != null && !IsRemoving;
 		public bool IsDetached { get; internal set; }
 		public bool IsRemoving { get; internal set; }
@@ -683,8 +683,8 @@ namespace Android.Support.V4.App
 		public virtual void OnAttach(Context context) { }
 		[Obsolete] public virtual void OnAttach(Android.App.Activity activity) { }
 		public virtual void OnCreate(Bundle savedInstanceState) { }
-		public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-		public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
+		public virtual global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
+		public virtual void OnViewCreated(global::Android.Views.View view, Bundle savedInstanceState) { }
 		public virtual void OnActivityCreated(Bundle savedInstanceState) { }
 		public virtual void OnViewStateRestored(Bundle savedInstanceState) { }
 		public virtual void OnStart() { }

@@ -296,6 +296,8 @@ namespace Android.Content
 		public int Which { get; }
 	}
 
+	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+
 	public static class DialogInterface
 	{
 		public const int ButtonPositive = -1;
@@ -448,6 +450,7 @@ namespace Android.Content.Res
 			if (_frameworkDone) return;
 			_frameworkDone = true;
 			RegisterFramework(typeof(Android.Resource), "android:");
+			Android.Resource.Layout.Init();
 		}
 
 		static void RegisterFramework(Type t, string prefix)

@@ -80,6 +80,22 @@ namespace Java.Lang
 		public void Dispose() { }
 	}
 
+	public class IllegalStateException : Throwable
+	{
+		public IllegalStateException() { }
+		public IllegalStateException(string message) : base(message) { }
+	}
+
+	public sealed class Class : Object
+	{
+		readonly Type _type;
+		Class(Type t) { _type = t; }
+		public static Class FromType(Type type) => new Class(type);
+		public string Name => _type.FullName;
+		public string SimpleName => _type.Name;
+		public bool IsInstance(object o) => _type.IsInstanceOfType(o);
+	}
+
 	public class IllegalArgumentException : Throwable
 	{
 		public IllegalArgumentException() { }
@@ -214,6 +230,29 @@ namespace Java.Util
 
 namespace Java.Text
 {
+	/// <summary>Java's String.format for the forms resource strings use: %s %d %f, %1$s, %%, %n.</summary>
+	public static class JavaFormat
+	{
+		public static string Format(string format, params object[] args)
+		{
+			int next = 0;
+			return System.Text.RegularExpressions.Regex.Replace(format, @"%(?:(\d+)\$)?([-#+ 0,(]*)(\d+)?(?:\.(\d+))?([sSdfn%])", m =>
+			{
+				var conv = m.Groups[5].Value;
+				if (conv == "%") return "%";
+				if (conv == "n") return "\n";
+				var i = m.Groups[1].Success ? int.Parse(m.Groups[1].Value) - 1 : next++;
+				var a = i < args.Length ? args[i] : null;
+				string r;
+				if (conv == "f") r = Convert.ToDouble(a?.ToString(), CultureInfo.InvariantCulture).ToString("F" + (m.Groups[4].Success ? m.Groups[4].Value : "6"), CultureInfo.CurrentCulture);
+				else r = a?.ToString() ?? "null";
+				if (conv == "S") r = r.ToUpperInvariant();
+				if (m.Groups[3].Success) { var w = int.Parse(m.Groups[3].Value); r = m.Groups[2].Value.Contains("-") ? r.PadRight(w) : r.PadLeft(w); }
+				return r;
+			});
+		}
+	}
+
 	public class NumberFormat : Java.Lang.Object
 	{
 		/// <summary>The format of the current culture; decimal numbers use a DecimalFormat.</summary>

@@ -81,5 +81,81 @@ namespace MiviNor.Tests
             Assert.Equal(3, raised.Count(n => n == NavigationPointer.PointerPropertyName));
         }
 
+        private class FakeToolItemManager : MiviNor.Interface.ApiManagers.IToolItemManager
+        {
+            public IToolItem Tree;
+            public IList<IMiscItem> Misc = new List<IMiscItem>();
+            public IList<IMiscItem> GetToolAssemblyMiscItems(IToolAssembly toolAssembly) => Misc;
+            public IToolItem GetToolAssemblyToolTree(IToolAssembly toolAssembly) => Tree;
+            public IMiscItem AddMiscItem(MiviNor.DataContractsInterface.IMiscItemInfo miscItemInfo) => throw new NotSupportedException();
+            public void DeleteMiscItem(MiviNor.DataContractsInterface.IMiscItemInfo miscItemInfo) => throw new NotSupportedException();
+            public long ReplaceMiscItem(long toolAssemblyId, long objectIdOld, long objectIdNew, MiviNor.Enumerations.Enum.Brand brand) => throw new NotSupportedException();
+            public IList<long> AddToolItemToToolTree(IToolItemInfoExtended info, IGroupedFilters filters, Units units, long connectTo, ToolItemConnectionMode mode, short port = 0) => throw new NotSupportedException();
+            public long InsertToolItem(IToolItemInfoExtended info, IGroupedFilters filters, long ms, long wps, short port, Units units, ToolItemConnectionMode mode) => throw new NotSupportedException();
+            public long SwapToolItem(IToolItemInfoExtended info, IGroupedFilters filters, long swapOut, short port, Units units, ToolItemConnectionMode mode) => throw new NotSupportedException();
+            public void DeleteToolItemFromToolTree(IToolItemInfoExtended info, ToolItemConnectionMode mode) => throw new NotSupportedException();
+            public bool UpdateMiscItem(MiviNor.DataContractsInterface.IMiscItemInfo miscItemInfo) => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public void StartBuildingNewOpensAFreshHistoryAtTheRootNode()
+        {
+            var assembly = new ToolAssembly(new ToolAssemblyInfoExtended(), new FakeToolItemManager());
+            assembly.StartBuildingNew(MiviNor.Enumerations.Enum.Brand.Ixrivik, 42, true);
+
+            var root = Assert.IsType<TreeItemsRootNodeSourceInfo>(assembly.Pointer);
+            Assert.Equal(42, root.NodeId);
+            Assert.True(root.CanEditFilters);
+            Assert.Same(root, Assert.Single(assembly.CurrentNavigationHistory.Book));
+        }
+
+        [Fact]
+        public void ReplacingItemsAreFoundAnywhereBelowTheRoot()
+        {
+            var leaf = new ToolItem(new ReplacingToolItemInfo(new MiviNor.Data.ToolItemInfo(3)), null, null);
+            var root = new ToolItem(new ToolItem(new MiviNor.Data.ToolItemInfo(1)), new List<IToolItem> { new ToolItem(new MiviNor.Data.ToolItemInfo(2)), leaf });
+            var assembly = new ToolAssembly(new ToolAssemblyInfoExtended(), new FakeToolItemManager { Tree = root });
+
+            Assert.True(assembly.HasReplacingToolItem(root));
+            Assert.True(assembly.HasOnlyOneItemToReplace);
+            Assert.False(assembly.HasReplacingToolItem(root.WorkpieceSideToolItemNeighbors[0]));
+        }
+
+        [Fact]
+        public void ReplacingAMiscItemTheAssemblyDoesNotHaveThrows()
+        {
+            var assembly = new ToolAssembly(new ToolAssemblyInfoExtended(), new FakeToolItemManager());
+            Assert.Throws<InvalidOperationException>(() => assembly.ReplaceMiscItem(5, 6));
+        }
+
+        [Fact]
+        public void AssemblyInfoUpdateIgnoresNullAndACopyKeepsItsOwner()
+        {
+            var job = new TempJob(null, null, null);
+            var info = new ToolAssemblyInfoExtended(new ToolAssemblyInfo { Id = 7, Title = "T" }, null, job);
+            info.UpdateAssemblyInfo(null);
+            var copy = new ToolAssemblyInfoExtended(info, 9);
+
+            Assert.Equal("T", copy.Title);
+            Assert.Equal(9, copy.Id);
+            Assert.Same(job, copy.JobOwner);
+        }
+
+        [Fact]
+        public void UnitChangeSelectsTheNearestValueInTheOtherUnits()
+        {
+            FilterStringDecimalValueUnitDependent<string> Filter(Units units, params string[] values) =>
+                new FilterStringDecimalValueUnitDependent<string>("D", (PropId)1, values.Select(v =>
+                    (ISelectableObject<IObjectDisplayInfo<string>>)new SelectableObject<IObjectDisplayInfo<string>>(new ObjectDisplayInfo<string>(v, v))).ToList(),
+                    FilterSelectType.Multi, false, false, true, units);
+            var inch = Filter(Units.Inch, "0.25", "0.5");
+            inch.SelectableValues[1].IsSelected = true;
+            var metric = Filter(Units.Metric, "6", "12", "13");
+
+            metric.UpdateFilterUnitChange(Units.Metric, inch);
+
+            Assert.Equal(new[] { "13" }, metric.SelectedSelectableValues.Select(v => v.ObjectData.Value));
+        }
+
     }
 }

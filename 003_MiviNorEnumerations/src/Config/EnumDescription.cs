@@ -8,13 +8,13 @@ namespace MiviNor.Enumerations.Config
     /// type. The compiler picks the overload from the argument's static type, so passing a value as
     /// int or object will not reach these methods.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Any value without a case, including an integer cast to ApplicationType that names no
         /// member, falls through and returns "Unknown". No exception is thrown.
         /// </summary>
-        public static string Description(ApplicationType enumeration)
+        public static string Description(this ApplicationType enumeration)
         {
             // The default holds for any value the switch does not match, so "Unknown" never comes
             // from a named case.
@@ -70,7 +70,7 @@ namespace MiviNor.Enumerations.Config
         /// Returns a label for a copy job's state. Some labels are full sentences rather than short
         /// names, so callers should not assume a fixed width or single-word text.
         /// </summary>
-        public static string Description(DatabasePushJobState enumeration)
+        public static string Description(this DatabasePushJobState enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -117,7 +117,7 @@ namespace MiviNor.Enumerations.Config
         /// Returns a label for a deployment stage. Each label matches its member name, and values
         /// without a case return "Unknown".
         /// </summary>
-        public static string Description(Platform enumeration)
+        public static string Description(this Platform enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -156,7 +156,7 @@ namespace MiviNor.Enumerations.Config
         /// such as MiviNorAccountsMvc, MiviNorAssembly, MiviNorAspState and UnitTestFile, return
         /// descriptive text instead, so the label is not a stable key for lookups.
         /// </summary>
-        public static string Description(DatabaseId enumeration)
+        public static string Description(this DatabaseId enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -1139,7 +1139,7 @@ namespace MiviNor.Enumerations.Config
         /// example Draviria shows as "Moldino" and QuaroFen as "5th Axis", so use the enum value,
         /// not this text, to identify a publisher.
         /// </summary>
-        public static string Description(PublisherId enumeration)
+        public static string Description(this PublisherId enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -1353,7 +1353,7 @@ namespace MiviNor.Enumerations.Config
         /// Returns a label for a database type. Several labels expand the member name, for example
         /// PubCache shows as "Publisher Cache".
         /// </summary>
-        public static string Description(DatabaseType enumeration)
+        public static string Description(this DatabaseType enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -1420,7 +1420,7 @@ namespace MiviNor.Enumerations.Config
         /// Returns a label for a copy job type. Only the two push directions listed have labels,
         /// and any other value returns "Unknown".
         /// </summary>
-        public static string Description(DatabasePushJobType enumeration)
+        public static string Description(this DatabasePushJobType enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)
@@ -1442,7 +1442,7 @@ namespace MiviNor.Enumerations.Config
         /// Returns a label for a web server mode. Development and DevelopmentMsvs are separate
         /// values with different labels.
         /// </summary>
-        public static string Description(WebServerMode enumeration)
+        public static string Description(this WebServerMode enumeration)
         {
             string strReturn = "Unknown";
             switch (enumeration)

@@ -53,5 +53,9 @@ namespace MiviNor.Enumerations.Constants
         MsSide = Machine,
         WpsSide = Workpiece,
         Invalid = Unknown,
+        WorkpieceSideMachineNeighbor = 25,
+        OtherModuleWorkpieceNeighbor = 26,
+        MachineSideItem = 27,
+        OtherModuleMachineNeighbor = 28,
     }
 }

@@ -13,5 +13,6 @@ namespace MiviNor.Enumerations.Constants
 		Refine = 5,
 		MergeWithCommonParent = 6,
 		MergedFilters = 7,
+		ViewAuto = 8,
 	}
 }

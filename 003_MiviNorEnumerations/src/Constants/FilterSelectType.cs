@@ -28,5 +28,6 @@ namespace MiviNor.Enumerations.Constants
 		NoneOrOne = 20,
 		Checkboxes = 21,
 		MultipleSelection = 22,
+		Equals = 23,
 	}
 }

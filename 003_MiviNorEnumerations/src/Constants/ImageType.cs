@@ -25,5 +25,6 @@ namespace MiviNor.Enumerations.Constants
         Connection = 17,
         Simple = 18,
         OSDrawing = 19,
+        Product = 20,
     }
 }

@@ -16,5 +16,8 @@ namespace MiviNor.Enumerations.Constants
 		MachineConnectableTool = 8,
 		WorkpieceConnectableTool = 9,
 		Other = 10,
+		Terminal = 11,
+		ModuleTerminal = 12,
+		Module = 13,
 	}
 }

@@ -78,5 +78,9 @@ namespace MiviNor.Enumerations.Constants
         SimpleBig = 65,
         Simple = 66,
         OSDrawing = 67,
+        cad = 68,
+        large = 69,
+        medium = 70,
+        raw = 71,
     }
 }

@@ -9,5 +9,8 @@ namespace MiviNor.Enumerations.Constants
         Connectable = 1,
         NotConnectable = 2,
         None = Undefined,
+        Compatible = 3,
+        NotCompatible = 4,
+        Unknown = Undefined,
     }
 }

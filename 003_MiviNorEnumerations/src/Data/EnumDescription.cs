@@ -7,13 +7,13 @@ namespace MiviNor.Enumerations.Data
 	/// "Unknown" and no compile error. Undefined is a listed member and returns "Undefined", which
 	/// is different from "Unknown".
 	/// </summary>
-	public class EnumDescription
+	public static class EnumDescription
 	{
 		/// <summary>
 		/// For shipping service levels the text is the member name itself, so renaming a member
 		/// without editing its string leaves the old name on screen.
 		/// </summary>
-		public static string Description(ShippingType enumeration)
+		public static string Description(this ShippingType enumeration)
 		{
 			// Fallback for any value the switch does not match; every overload below uses the same
 			// pattern.
@@ -46,7 +46,7 @@ namespace MiviNor.Enumerations.Data
 		/// For carriers the text is the member name as written, for example Ups gives "Ups" rather
 		/// than an all-capitals form.
 		/// </summary>
-		public static string Description(ShippingCarrier enumeration)
+		public static string Description(this ShippingCarrier enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -72,7 +72,7 @@ namespace MiviNor.Enumerations.Data
 		/// so Solriria gives "Solriria Publisher". Code that wants the bare vendor name has to strip that
 		/// suffix or use the member name.
 		/// </summary>
-		public static string Description(Vendor enumeration)
+		public static string Description(this Vendor enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -126,7 +126,7 @@ namespace MiviNor.Enumerations.Data
 		/// <summary>
 		/// For unit groups the text is the member name, with no spacing added between its words.
 		/// </summary>
-		public static string Description(UnitGroup enumeration)
+		public static string Description(this UnitGroup enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -151,7 +151,7 @@ namespace MiviNor.Enumerations.Data
 		/// For units the text is the display symbol, not the member name: Mm gives "mm" and
 		/// NOverMmSq gives "N/mm²". HB, HRC and Psi keep their member spelling.
 		/// </summary>
-		public static string Description(Unit enumeration)
+		public static string Description(this Unit enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -198,7 +198,7 @@ namespace MiviNor.Enumerations.Data
 		/// RichWebClient end in "Web Server" without "App". Code that matches on these suffixes has
 		/// to allow for all three forms.
 		/// </summary>
-		public static string Description(ProcessInstanceType enumeration)
+		public static string Description(this ProcessInstanceType enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -238,7 +238,7 @@ namespace MiviNor.Enumerations.Data
 		/// described in terms of the tool assembly page, so the member name and the text do not use
 		/// the same words.
 		/// </summary>
-		public static string Description(BrandSettingType enumeration)
+		public static string Description(this BrandSettingType enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			
@@ -500,7 +500,7 @@ namespace MiviNor.Enumerations.Data
 		/// Settings for white-label client apps. As with brand settings, some texts describe the
 		/// value format, for example a CSV of Brand values or a CSV of VirtualPathNames.
 		/// </summary>
-		public static string Description(ClientAppPrivateLabelSettingType enumeration)
+		public static string Description(this ClientAppPrivateLabelSettingType enumeration)
 		{
 			string result = "Unknown";
 			switch (enumeration)			

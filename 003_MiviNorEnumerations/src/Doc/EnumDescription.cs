@@ -3,13 +3,13 @@ namespace MiviNor.Enumerations.Doc
     /// <summary>
     /// Gives readable text for document access levels and document actions.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Returns a full sentence about who may reach a document, for display only. Values not
         /// listed, including integers cast to the enum that match no member, read "Unknown".
         /// </summary>
-        public static string Description(Access enumeration)
+        public static string Description(this Access enumeration)
         {
             string retVal = "Unknown";
 
@@ -63,7 +63,7 @@ namespace MiviNor.Enumerations.Doc
         /// plain Download; the other actions return their own names. Any action without a case
         /// reads "Unknown".
         /// </summary>
-        public static string Description(DocumentAction enumeration)
+        public static string Description(this DocumentAction enumeration)
         {
             string retVal = "Unknown";
 

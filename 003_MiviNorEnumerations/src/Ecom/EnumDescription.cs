@@ -3,14 +3,14 @@ namespace MiviNor.Enumerations.Ecom
     /// <summary>
     /// Class to return the string description of Enums
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// This class shares the name EnumDescription with the one in MiviNor.Enumerations.Pub, so
         /// a file importing both namespaces must qualify the name. Values without a case return
         /// "Unknown". Each label equals its member name, and ExactValue keeps no space.
         /// </summary>
-        public static string Description(PriceAdjustmentValueType enumeration)
+        public static string Description(this PriceAdjustmentValueType enumeration)
         {
             var description = "Unknown";
             switch (enumeration)
@@ -40,7 +40,7 @@ namespace MiviNor.Enumerations.Ecom
         /// "Discount applied to suborder subtotal", so the label differs from ToString() for every
         /// listed member except Undefined.
         /// </summary>
-        public static string Description(PriceAdjustmentType enumeration)
+        public static string Description(this PriceAdjustmentType enumeration)
         {
             var description = "Unknown";
             switch (enumeration)

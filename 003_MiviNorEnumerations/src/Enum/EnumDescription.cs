@@ -6,13 +6,13 @@ namespace MiviNor.Enumerations.Enum
     /// ambiguous across the overloads. The strings are literals, so every caller gets the same
     /// English text.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Returns the display name for a tool brand. The method never returns null, because every
         /// path ends with either a case string or "Unknown".
         /// </summary>
-        public static string Description(Brand enumeration)
+        public static string Description(this Brand enumeration)
         {
             // "Unknown" is the fallback for any value no case matches. That covers an integer cast
             // into Brand that has no member and a member added to the enum without a case here.
@@ -245,7 +245,7 @@ namespace MiviNor.Enumerations.Enum
         /// Returns a readable name for a CAD or drawing file format. Like the brand lookup, a value
         /// with no case reads "Unknown", so a new FileType member needs its own case here.
         /// </summary>
-        public static string Description(FileType enumeration)
+        public static string Description(this FileType enumeration)
         {
             string enumDescription = "Unknown";
 
@@ -312,7 +312,7 @@ namespace MiviNor.Enumerations.Enum
         /// Returns the label for a model detail level. Only Undefined, LWT, GTM and TDM have text;
         /// any other value reads "Unknown".
         /// </summary>
-        public static string Description(ModelComplexity enumeration)
+        public static string Description(this ModelComplexity enumeration)
         {
             string enumDescription = "Unknown";
 
@@ -337,7 +337,7 @@ namespace MiviNor.Enumerations.Enum
         /// <summary>
         /// Returns the label for a 2D or 3D model kind. Only the three members below are handled.
         /// </summary>
-        public static string Description(ModelDimension enumeration)
+        public static string Description(this ModelDimension enumeration)
         {
             string enumDescription = "Unknown";
 

@@ -1,13 +1,13 @@
 namespace MiviNor.Enumerations.Feature
 {
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Maps a feature usage log type to the label stored or shown for it. The label is the
         /// member name spelled out, so renaming a member without touching its case here leaves the
         /// old text in place.
         /// </summary>
-        public static string Description(FeatureUsageLogType enumeration)
+        public static string Description(this FeatureUsageLogType enumeration)
         {
             // Any value without a case below, including integers cast to the enum that match no
             // member, falls through the switch and returns this text rather than throwing.
@@ -41,7 +41,7 @@ namespace MiviNor.Enumerations.Feature
         /// Maps a ranking criterion to its display label. Labels are not unique, and some are
         /// symbols rather than words, so the result cannot be parsed back into a RankingProperty.
         /// </summary>
-        public static string Description(RankingProperty enumeration)
+        public static string Description(this RankingProperty enumeration)
         {
             // Members added to RankingProperty without a case here read "Unknown" and raise no
             // compile error, so each new member needs its own case.

@@ -5,7 +5,7 @@ namespace MiviNor.Enumerations.Iso
     /// simply call the Description method as shown in this example:
     /// EnumDescription.Description(colleagueId.Status)
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         #region ImageType Descriptions
 
@@ -13,7 +13,7 @@ namespace MiviNor.Enumerations.Iso
         /// Only Main and Detail get labels. Any other value, including a cast integer, returns
         /// "Unknown".
         /// </summary>
-        public static string Description(ImageType enumeration)
+        public static string Description(this ImageType enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)

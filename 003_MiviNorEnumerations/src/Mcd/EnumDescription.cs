@@ -5,7 +5,7 @@ namespace MiviNor.Enumerations.Mcd
     /// simply call the Description method as shown in this example:
     /// EnumDescription.Description(colleagueId.Status)
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         #region DocumentReferenceType Descriptions
 
@@ -17,7 +17,7 @@ namespace MiviNor.Enumerations.Mcd
         /// class name. This overload gives a readable phrase for ClientIconByExt instead of the
         /// member name.
         /// </summary>
-        public static string Description(DocumentReferenceType enumeration)
+        public static string Description(this DocumentReferenceType enumeration)
         {
             // A value keeps this default unless one of the cases below matches it exactly. An
             // integer cast to the enumeration that names no listed member returns "Unknown" rather
@@ -42,7 +42,7 @@ namespace MiviNor.Enumerations.Mcd
         /// Every label here equals its member name, so renaming a member without editing its string
         /// leaves the old text in any output built from these labels.
         /// </summary>
-        public static string Description(AnalyticsActivityCustomDimension enumeration)
+        public static string Description(this AnalyticsActivityCustomDimension enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -67,7 +67,7 @@ namespace MiviNor.Enumerations.Mcd
         /// Labels equal the member names. The event categories without a case here get "Unknown"
         /// instead of a label.
         /// </summary>
-        public static string Description(AnalyticsActivityEventCategory enumeration)
+        public static string Description(this AnalyticsActivityEventCategory enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -91,7 +91,7 @@ namespace MiviNor.Enumerations.Mcd
         /// Labels equal the member names. A new event action needs its own case, or it reports as
         /// "Unknown".
         /// </summary>
-        public static string Description(AnalyticsActivityEventAction enumeration)
+        public static string Description(this AnalyticsActivityEventAction enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -113,7 +113,7 @@ namespace MiviNor.Enumerations.Mcd
         /// Only PageView and EventTracking have labels besides Undefined. Any other activity type
         /// returns "Unknown".
         /// </summary>
-        public static string Description(AnalyticsActivityType enumeration)
+        public static string Description(this AnalyticsActivityType enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -135,7 +135,7 @@ namespace MiviNor.Enumerations.Mcd
         /// these labels back or groups by them must therefore use the exact strings below, not the
         /// member names.
         /// </summary>
-        public static string Description(AnalyticsActivityName enumeration)
+        public static string Description(this AnalyticsActivityName enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -338,7 +338,7 @@ namespace MiviNor.Enumerations.Mcd
         /// <summary>
         /// Each file kind has a label equal to its member name. Other values give "Unknown".
         /// </summary>
-        public static string Description(TransactionAssetType enumeration)
+        public static string Description(this TransactionAssetType enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -361,7 +361,7 @@ namespace MiviNor.Enumerations.Mcd
         /// This enumeration has no Undefined member listed here. "Other" is the only general label,
         /// and any value not named below still returns "Unknown", not "Other".
         /// </summary>
-        public static string Description(TransactionLogType enumeration)
+        public static string Description(this TransactionLogType enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -386,7 +386,7 @@ namespace MiviNor.Enumerations.Mcd
         /// Groups get labels equal to their member names. A group missing from this switch reports
         /// as "Unknown".
         /// </summary>
-        public static string Description(AnalyticsActivityGroup enumeration)
+        public static string Description(this AnalyticsActivityGroup enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)
@@ -414,7 +414,7 @@ namespace MiviNor.Enumerations.Mcd
         /// instead, so text built from them is not a member name and cannot be parsed back into the
         /// enumeration.
         /// </summary>
-        public static string Description(TransactionType enumeration)
+        public static string Description(this TransactionType enumeration)
         {
             var enValue = "Unknown";
             switch(enumeration)

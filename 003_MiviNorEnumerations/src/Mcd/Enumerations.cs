@@ -498,6 +498,7 @@ namespace MiviNor.Enumerations.Oav
           , NumberBasic = 71
           , NumberComplex = 72
           , NumberComplexInterval = 73
+          , Boolean = 74
     }
     #endregion
 

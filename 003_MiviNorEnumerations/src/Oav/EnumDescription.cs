@@ -5,9 +5,9 @@ namespace MiviNor.Enumerations.Oav
     /// below, including an integer cast to the enum that names no member, yields "Unknown". The
     /// overload used depends on the argument's declared enum type.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
-        public static string Description(LanguageId enumeration)
+        public static string Description(this LanguageId enumeration)
         {
             // The "Unknown" default is separate from the "Undefined" label. A caller can tell a
             // value explicitly marked Undefined from one this switch does not list.
@@ -88,7 +88,7 @@ namespace MiviNor.Enumerations.Oav
         /// Two labels here insert a space ("Short Description", "Tool Tips"), so they differ from
         /// the member names. Enum.Parse on these results will not round-trip.
         /// </summary>
-        public static string Description(PropertyAttribute enumeration)
+        public static string Description(this PropertyAttribute enumeration)
         {
             var description = @"Unknown";
             switch (enumeration)
@@ -115,7 +115,7 @@ namespace MiviNor.Enumerations.Oav
         /// PropertyType has no Undefined case here. Any member not listed falls through to
         /// "Unknown" rather than "Undefined".
         /// </summary>
-        public static string Description(PropertyType enumeration)
+        public static string Description(this PropertyType enumeration)
         {
             var description = @"Unknown";
             switch (enumeration)
@@ -142,7 +142,7 @@ namespace MiviNor.Enumerations.Oav
         /// Every label here is identical to its member name, so the result can be parsed back to
         /// the same PropertyGroup.
         /// </summary>
-        public static string Description(PropertyGroup enumeration)
+        public static string Description(this PropertyGroup enumeration)
         {
             var description = @"Unknown";
             switch (enumeration)
@@ -184,7 +184,7 @@ namespace MiviNor.Enumerations.Oav
         /// PropertySubGroup uses None, where the other enums use Undefined, for its empty choice,
         /// and returns "None" for it.
         /// </summary>
-        public static string Description(PropertySubGroup enumeration)
+        public static string Description(this PropertySubGroup enumeration)
         {
             var description = @"Unknown";
             switch (enumeration)

@@ -9,7 +9,7 @@ namespace MiviNor.Enumerations.Pub
     /// <summary>
     /// Class to return the string description of Enums
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         #region  more public methods
 
@@ -18,7 +18,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(ModelInfoType enumeration)
+        public static string Description(this ModelInfoType enumeration)
         {
             // The fallback is set before the switch and there is no default case. Any value
             // without a case below comes back as "Unknown" and never throws, including an integer
@@ -64,7 +64,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(FeedSpeedClass enumeration)
+        public static string Description(this FeedSpeedClass enumeration)
         {
             // As above, any value with no case, such as a number with no member, returns
             // "Unknown".
@@ -136,7 +136,7 @@ namespace MiviNor.Enumerations.Pub
         /// this is the same text that enumeration.ToString() gives. They differ only for a number
         /// with no member: ToString() returns the digits, while this method returns "Unknown".
         /// </summary>
-        public static string Description(FeedSpeedColumn enumeration)
+        public static string Description(this FeedSpeedColumn enumeration)
         {
             // With no default case, a column added to the enum without a matching case here falls
             // through to this value.
@@ -301,7 +301,7 @@ namespace MiviNor.Enumerations.Pub
         /// Return codes map to sentences rather than member names. These texts are for display and
         /// never match ToString() for a listed code.
         /// </summary>
-        public static string Description(FeedAndSpeedComputationReturnCode enumeration)
+        public static string Description(this FeedAndSpeedComputationReturnCode enumeration)
         {
             // There is no Undefined case in this method, so every code without a case, including a
             // number with no member, returns "Unknown".
@@ -344,7 +344,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(FeedSpeedApplicationType enumeration)
+        public static string Description(this FeedSpeedApplicationType enumeration)
         {
             // Values with no case return "Unknown", as in the other methods.
             var description = "Unknown";
@@ -408,7 +408,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(Coolant enumeration)
+        public static string Description(this Coolant enumeration)
         {
             // Values with no case, such as a number with no member, return "Unknown".
             var description = "Unknown";
@@ -440,7 +440,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(CuttingCondition enumeration)
+        public static string Description(this CuttingCondition enumeration)
         {
             // Values with no case return "Unknown".
             var description = "Unknown";
@@ -499,7 +499,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(OperationRankingAlgorithm enumeration)
+        public static string Description(this OperationRankingAlgorithm enumeration)
         {
             // Each label here equals its member name. Values with no case return "Unknown".
             var description = "Unknown";
@@ -527,7 +527,7 @@ namespace MiviNor.Enumerations.Pub
         /// </summary>
         /// <param name="enumeration"> enumeration </param>
         /// <returns> Returns the Description of an Enum </returns>
-        public static string Description(ProductGroup enumeration)
+        public static string Description(this ProductGroup enumeration)
         {
             // Values with no case return "Unknown".
             var description = "Unknown";
@@ -596,7 +596,7 @@ namespace MiviNor.Enumerations.Pub
         /// The labels "Insert" and "Cartridge" match ProductGroup labels word for word, so the text
         /// does not show which enum produced it. Values with no case return "Unknown".
         /// </summary>
-        public static string Description(AssemblyItemGroup enumeration)
+        public static string Description(this AssemblyItemGroup enumeration)
         {
             var description = "Unknown";
             switch (enumeration)
@@ -656,7 +656,7 @@ namespace MiviNor.Enumerations.Pub
         /// those letters and gain a spaced suffix, e.g. KCMSIndexableMilling gives "KCMS Indexable
         /// Milling".
         /// </summary>
-        public static string Description(ProductSubGroup enumeration)
+        public static string Description(this ProductSubGroup enumeration)
         {
             var description = "Unknown";
             switch (enumeration)
@@ -718,7 +718,7 @@ namespace MiviNor.Enumerations.Pub
         /// <summary>
         /// Each label here equals its member name. Values with no case return "Unknown".
         /// </summary>
-        public static string Description(ImageSize enumeration)
+        public static string Description(this ImageSize enumeration)
         {
             var description = "Unknown";
             switch (enumeration)

@@ -5,14 +5,14 @@ namespace MiviNor.Enumerations.PubCache
     /// <summary>
     /// Provides the missing description method for enums in .Net (.Net Standard).
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Gets the description of the <see cref="ResultMechanism"/>. Displays "Unknown" if no description is provided.
         /// </summary>
         /// <param name="enumeration">The <see cref="ResultMechanism"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ResultMechanism enumeration)
+        public static string Description(this ResultMechanism enumeration)
         {
             // Values not matched below, including integer casts outside the declared members,
             // return "Unknown".

@@ -8,7 +8,7 @@ namespace MiviNor.Enumerations.ReportMcud
     /// Follows the same pattern as the shop EnumDescription but covers report enums. The two
     /// classes share a name but live in different namespaces, so both compile side by side.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         #region Constructors
 

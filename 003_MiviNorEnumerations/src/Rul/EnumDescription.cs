@@ -5,14 +5,14 @@ namespace MiviNor.Enumerations.Rul
     /// <summary>
     /// Provides the missing description method for enums in .Net (.Net Standard).
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         /// <summary>
         /// Gets the description of the <see cref="RuleChangeLogType"/>. Displays "Unknown" if no description is provided.
         /// </summary>
         /// <param name="enumeration">The <see cref="RuleChangeLogType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(RuleChangeLogType enumeration)
+        public static string Description(this RuleChangeLogType enumeration)
         {
             // Values other than Undefined, New and Updated fall through to "Unknown", because the
             // switch has no default branch.
@@ -36,7 +36,7 @@ namespace MiviNor.Enumerations.Rul
         /// </summary>
         /// <param name="enumeration">The <see cref="RuleType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(RuleType enumeration)
+        public static string Description(this RuleType enumeration)
         {
             // The texts equal the member names. A rule type added without a case shows as
             // "Unknown".

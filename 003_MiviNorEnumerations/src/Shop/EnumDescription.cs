@@ -13,7 +13,7 @@ namespace MiviNor.Enumerations.Shop
     /// must be cast to the right enum first. The class holds no state, so every call returns the
     /// same text for the same value.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
         #region Constructors
 

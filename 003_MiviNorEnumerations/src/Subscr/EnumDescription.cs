@@ -6,14 +6,14 @@ namespace MiviNor.Enumerations.Subscr
     /// <summary>
     /// Provides the missing description method for enums in .Net (.Net Standard).
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {        
         /// <summary>
         /// Gets the description of the <see cref="Status"/>. Displays "Unknown" if no description is provided.
         /// </summary>
         /// <param name="enumeration">The <see cref="Status"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(Status enumeration)
+        public static string Description(this Status enumeration)
         {
             // "Unknown" is the fallback for any value with no case below, such as an integer cast
             // to Status that names no declared member. The switch has no default branch, so this
@@ -43,7 +43,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ActivityItem"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ActivityItem enumeration)
+        public static string Description(this ActivityItem enumeration)
         {
             // Same fallback rule as for Status. Anything not matched below, including out-of-range
             // casts, yields "Unknown".
@@ -72,7 +72,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ProviderKeyMode"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ProviderKeyMode enumeration)
+        public static string Description(this ProviderKeyMode enumeration)
         {
             // Values outside Undefined, Live and Test fall through to "Unknown".
             string result = "Unknown";
@@ -95,7 +95,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ProviderKeyType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ProviderKeyType enumeration)
+        public static string Description(this ProviderKeyType enumeration)
         {
             // Values outside Undefined, Secret and Publishable fall through to "Unknown".
             string result = "Unknown";
@@ -118,7 +118,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="InvoiceStatusType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(InvoiceStatusType enumeration)
+        public static string Description(this InvoiceStatusType enumeration)
         {
             // Several texts here are spaced for display and differ from the member names. Callers
             // that parse the result back to the enum cannot rely on Enum.Parse for them.
@@ -166,7 +166,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="PaymentSourceType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(PaymentSourceType enumeration)
+        public static string Description(this PaymentSourceType enumeration)
         {
             // Values outside the four listed sources fall through to "Unknown".
             string result = "Unknown";
@@ -193,7 +193,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="PaymentFrequencyType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(PaymentFrequencyType enumeration)
+        public static string Description(this PaymentFrequencyType enumeration)
         {
             // The cases are not in period order, so the declaration order of the members says
             // nothing about the text order.
@@ -223,7 +223,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ActivityEvent"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ActivityEvent enumeration)
+        public static string Description(this ActivityEvent enumeration)
         {
             // Most texts equal the member name. The expiration and renewal messages further down
             // are sentences instead, so they read differently from the rest in any listing.
@@ -326,7 +326,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ActivityRoute"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ActivityRoute enumeration)
+        public static string Description(this ActivityRoute enumeration)
         {
             // The route texts are user-facing phrases that carry the product name, not the member
             // names.
@@ -350,7 +350,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ActivityDetail"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ActivityDetail enumeration)
+        public static string Description(this ActivityDetail enumeration)
         {
             // Only Undefined has a text. Every other ActivityDetail value, declared or not, comes
             // back as "Unknown".
@@ -368,7 +368,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="DiscountType"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(DiscountType enumeration)
+        public static string Description(this DiscountType enumeration)
         {
             // Display texts differ from the member names. Example: CamDataPartner reads "CAM Data
             // Consumer", and PreferredCountry reads "Country at preferred region".
@@ -404,7 +404,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="ProductId"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(ProductId enumeration)
+        public static string Description(this ProductId enumeration)
         {
             // Each product text is a readable title. Values not listed here, including any added
             // to ProductId later, show as "Unknown".
@@ -448,7 +448,7 @@ namespace MiviNor.Enumerations.Subscr
         /// </summary>
         /// <param name="enumeration">The <see cref="Provider"/> provided when the method is called to run.</param>
         /// <returns>The string value of the description.</returns>
-        public static string Description(Provider enumeration)
+        public static string Description(this Provider enumeration)
         {
             // Provider holds payment, tax, shipping and inventory services together. Any provider
             // without a case here shows as "Unknown".

@@ -5,7 +5,7 @@ namespace MiviNor.Enumerations.User
     /// <summary>
     /// Contains static functions that translate enumeration values into user-friendly descriptions.
     /// </summary>
-    public class EnumDescription
+    public static class EnumDescription
     {
 
         /// <summary>

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using MiviNor.Client.ServicesInterface.RemoteWrapper;
-using MiviNor.Client.ServicesInterface.Encryption;
 using MiviNor.Client.ServicesInterface.Settings;
-using MiviNor.Client.ServicesInterface.SessionHandler;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 
@@ -59,10 +57,10 @@ namespace MiviNor.API.ModelVisualization
                         temp = _cache.GetCachedFileLastModifiedUtc(filename);
                     }
 
-                    // serverModifiedDate is filled by reference with the server's modification
-                    // time when it provides one.
+                    // serverModifiedDate is filled with the server's modification time when it
+                    // provides one.
                     var modelStream = _toolAssemblyClient.DownloadAssemblyAsMesh(assembly, zipped, assembly.ToolAssemblyVisualization.TriangulationCoefficient,
-                        false, ref serverModifiedDate, complexity, supportsSelectedItemsView, temp, _applicationSettings);
+                        false, out serverModifiedDate, complexity, supportsSelectedItemsView, temp, _applicationSettings);
                     // A null or empty stream means nothing new was returned, so any cached file is
                     // kept as it is.
                     if (modelStream != null && modelStream.Length > 0)

@@ -1,7 +1,6 @@
 namespace MiviNor.API.Provider
 {
     using System.Collections.Generic;
-    using MiviNor.API.ServicesInterfaceExtensions.Extensions;
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Common.Core;

@@ -4,7 +4,6 @@ namespace MiviNor.API.Provider
     using System.Linq;
 
     using MiviNor.Common.Core;
-    using MiviNor.Common.CoreExtensions;
     using MiviNor.Enumerations.Enum;
     using MiviNor.Interface.ApiManagers;
     using MiviNor.Interface.Provider;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MiviNor.Data;
+using MiviNor.Data.DataHistory;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.DataContractsInterface.RuleEngine;

@@ -12,6 +12,7 @@ namespace MiviNor.API.Provider
     using MiviNor.Common.Core;
     using MiviNor.Common.RuleEngineCommonInfrastructure;
     using MiviNor.Data;
+    using MiviNor.Data.DataHistory;
     using MiviNor.DataContractsInterface;
     using MiviNor.DataContractsInterface.MachiningFeature;
     using MiviNor.DataContractsInterface.RuleEngine;

@@ -4,6 +4,7 @@ namespace MiviNor.API.Provider
 
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
+    using MiviNor.DataContractsInterface;
     using MiviNor.DataContractsInterface.FolderOrganization;
     using MiviNor.Enumerations.Shop;
     using MiviNor.Interface.Provider;

@@ -6,18 +6,13 @@ using MiviNor.Client.ServicesInterface.Remote;
 using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.Data;
 using MiviNor.Data.IndustrySolution;
-using MiviNor.Data.ToolSelectorData;
 using MiviNor.Interface;
-using MiviNor.Interface.Description;
 using MiviNor.Interface.IndustrySolution;
 using MiviNor.Interface.Provider;
-using MiviNor.Serializable.SDKFramework;
-using MiviNor.Serializable.SDKFramework.Description;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Serializable.SDKFramework.IndustrySolution;
 using MiviNor.Client.Serializable.Api;
 
 namespace MiviNor.API.Provider
@@ -180,7 +175,7 @@ namespace MiviNor.API.Provider
             var jobs = _industrySolutionServiceClient.ListTemplateJobs(nodeId, AppSettings);
             // Each service job is wrapped as a JobInfo and then a JobExt, keeping the service
             // order.
-            var retVal = jobs.Select(j => new JobInfo(j, null, true)).Select(job => (IJob)new JobExt(job)).ToList();
+            var retVal = jobs.Select(j => new JobInfo(j, null, true)).Select(job => (IJob)new JobExt(job, null, null)).ToList();
             return retVal;
         }
 

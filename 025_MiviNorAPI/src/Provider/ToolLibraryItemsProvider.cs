@@ -5,11 +5,9 @@ namespace MiviNor.API.Provider
     using System.Linq;
     using System.Threading.Tasks;
 
-    using MiviNor.API.ServicesInterfaceExtensions.Extensions;
     using MiviNor.Client.ServicesInterface.Remote;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Common.Core;
-    using MiviNor.Common.CoreExtensions;
     using MiviNor.DataContractsInterface.ToolLibrary;
     using MiviNor.Enumerations.Enum;
     using MiviNor.Interface.ApiManagers;

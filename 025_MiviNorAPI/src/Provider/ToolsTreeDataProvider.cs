@@ -24,7 +24,6 @@ using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.Interface.ProductTree;
-using ExtensionMethods = MiviNor.Client.Serializable.Api.ExtensionMethods;
 using Enum = MiviNor.Enumerations.Enum;
 using Constants = MiviNor.Enumerations.Constants;
 
@@ -873,7 +872,7 @@ namespace MiviNor.API.Provider
                                                 rootInfo.MsToolItemId,
                                                 rootInfo.ToolItemConnectionMode,
                                                 rootInfo.OverrideWpsPortNumberOrder),
-                                                machineSideNeighborItem);
+                                                machineSideNeighborItem, null);
 
 
             }
@@ -905,7 +904,7 @@ namespace MiviNor.API.Provider
 
         public void ChangeBrands(IList<Enum.Brand> brands)
         {
-            _toolClient.Initialize(_applicationSettings, forceInitialization: true, shouldPromptIfUnsaved: false);
+            _toolClient.Initialize(_applicationSettings);
         }
 
         public bool AssemblyHasOpenWorkpieceSidePorts(long assemblyId)

@@ -9,7 +9,7 @@ namespace MiviNor.API.Provider
     using MiviNor.Client.ServicesInterface.RemoteWrapper;
     using MiviNor.Client.ServicesInterface.Settings;
     using MiviNor.Common.Core;
-    using MiviNor.Common.CoreExtensions;
+    using MiviNor.DataContractsInterface;
     using MiviNor.DataContractsInterface.User;
     using MiviNor.Enumerations.Constants;
     using MiviNor.Interface.Provider;

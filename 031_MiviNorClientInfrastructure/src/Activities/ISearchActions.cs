@@ -20,7 +20,7 @@ namespace MiviNor.Client.Infrastructure.Activities
     /// Activate tool advisor
     /// </summary>
     /// <param name="feature">Selected feature, null if none selected</param>
-    void StartToolAdvisor(IFeature feature);
+    void StartToolAdvisor(IFeature feature = null);
 
     /// <summary>
     /// Update filters using scoreboard data

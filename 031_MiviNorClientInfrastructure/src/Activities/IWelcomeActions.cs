@@ -10,7 +10,7 @@ namespace MiviNor.Client.Infrastructure.Activities
         /// <summary>
         /// With doNotHandleLeave true, the Leave step of the current view is not run.
         /// </summary>
-        void ShowWelcomePage(bool doNotHandleLeave);
+        void ShowWelcomePage(bool doNotHandleLeave = false);
 
         void EnableSessionDependents(bool isEnabled);
 

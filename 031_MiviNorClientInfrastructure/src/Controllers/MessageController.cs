@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Client.Infrastructure.Helpers;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using MiviNor.Client.Infrastructure.Activities;

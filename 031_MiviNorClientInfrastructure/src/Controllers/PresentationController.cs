@@ -3,6 +3,8 @@
 #endif
 
 using System;
+using MiviNor.Common.Serialization;
+using MiviNor.Client.Infrastructure.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

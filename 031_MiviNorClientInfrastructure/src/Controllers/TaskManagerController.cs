@@ -15,7 +15,7 @@ using MiviNor.Client.Services.Tasks;
 using MiviNor.Common;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.ThreadSafeCollections;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface;

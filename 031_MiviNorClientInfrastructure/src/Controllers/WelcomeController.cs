@@ -10,7 +10,7 @@ using MiviNor.Common.Core;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Data;
 using MiviNor.Interface;
-using IDispatcherContext = MiviNor.Client.Infrastructure.Managers.IDispatcherContext;
+using IDispatcherContext = MiviNor.Client.Infrastructure.Controllers.IDispatcherContext;
 
 namespace MiviNor.Client.Infrastructure.Controllers
 {

@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Common.Helpers;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Reflection;

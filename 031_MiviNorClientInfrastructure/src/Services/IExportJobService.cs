@@ -47,8 +47,8 @@ namespace MiviNor.Client.Infrastructure.Services
         IApplicationSettings applicationSettings,
         Action<IExportedJobData> onBackgroundTaskCompleteHandler,
         IExportOptions exportOptions,
-        Action completedHandler,
-        Action<Exception> exceptionHandler);
+        Action completedHandler = null,
+        Action<Exception> exceptionHandler = null);
 
     /// <summary>
     /// Gets the export job warnings.

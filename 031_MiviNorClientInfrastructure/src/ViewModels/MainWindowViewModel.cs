@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Client.Infrastructure.Helpers;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using MiviNor.Common.Helpers;
 using System.Waf.Applications;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Activities;

@@ -17,7 +17,11 @@ namespace MiviNor.Common.DrateDex.Property
             Undefined,
             DoubleReal,
             LongInteger,
-            CharString
+            CharString,
+            DateTime,
+            String = CharString,
+            Int = LongInteger,
+            Double = DoubleReal
         }
 
         private Type _type = Type.Undefined;

@@ -79,7 +79,7 @@ namespace MiviNor.Data.eCommerce
 
             // The null check is on PurchasingAccountInfo, not on the chosen account object. With
             // no purchasing account, PurchasingAccountInfoExt is null.
-            this.PurchasingAccountInfoExt = orderInfo.PurchasingAccountInfo != null ? purchingAccountInfoInterface.CreatePurchasingAccountInfoExt() : null;
+            this.PurchasingAccountInfoExt = orderInfo.PurchasingAccountInfo != null ? Data.PurchasingAccount.PurchasingAccountInfoExt.CreatePurchasingAccountInfoExt(purchingAccountInfoInterface) : null;
         }
 
 
@@ -90,7 +90,7 @@ namespace MiviNor.Data.eCommerce
         public OrderInfoExtended(IOrderInfoBase orderInfo, IUser owner) : base(orderInfo)
         {
             Owner = owner;
-            this.PurchasingAccountInfoExt = orderInfo.PurchasingAccountInfo != null ? orderInfo.PurchasingAccountInfo.CreatePurchasingAccountInfoExt() : null;
+            this.PurchasingAccountInfoExt = orderInfo.PurchasingAccountInfo != null ? Data.PurchasingAccount.PurchasingAccountInfoExt.CreatePurchasingAccountInfoExt(orderInfo.PurchasingAccountInfo) : null;
         }
 
         /// <summary>

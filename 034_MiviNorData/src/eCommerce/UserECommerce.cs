@@ -1,3 +1,4 @@
+using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;

@@ -66,6 +66,12 @@ using System.Security.Authentication;
 using MiviNor.Client.UI.Views.Windows.Windows.Materials;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Constants;
+using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
+using ISession = MiviNor.Interface.ISession;
+using IMessageBox = MiviNor.Client.Infrastructure.View.IMessageBox;
+using Activity = MiviNor.Client.Infrastructure.Activities.Activity;
+using EnumDescription = MiviNor.Enumerations.Oav.EnumDescription;
+using LocalFilePathHandler = MiviNor.Common.LocalFilePathHandler;
 
 namespace MiviNor.CommonMobile
 {

@@ -86,10 +86,13 @@ using MiviNor.MobilePresenters.Presenters.ToolAdvisor;
 using MiviNor.MobilePresenters.Presenters.User.MessagingCenter;
 using MiviNor._Partials;
 using TinyIoC;
+using MiviNor._Stubs;
+using MiviNor.Client.Infrastructure.Helpers;
 using IFeatureSourceInfo = MiviNor.Interface.IFeatureSourceInfo;
 using TaskMenuBarController = MiviNor.Client.Infrastructure.Controllers.TaskMenuBarControllers.TaskMenuBarController;
 using TaskHelper = MiviNor.CommonMobile.Helpers.TaskHelper;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
+using IMessageBox = MiviNor.CommonMobile.Interfaces.IMessageBox;
 using CustomToolsMobile = MiviNor.MobilePresenters.Presenters.CustomTools;
 
 namespace MiviNor.CommonMobile

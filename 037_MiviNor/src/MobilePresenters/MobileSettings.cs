@@ -1,3 +1,4 @@
+using System.Configuration;
 namespace MiviNor.MobilePresenters
 {
     /// <summary>

@@ -10,6 +10,7 @@ using System.Windows.Media;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Common;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.Client.Services.ClientAppIdentity
 {

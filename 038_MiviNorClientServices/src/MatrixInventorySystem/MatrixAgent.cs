@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using MiviNor.Common.Core;
+using ExeUtil = MiviNor.Common.ExeUtil;
 using MiviNor.Data;
 using MiviNor.Interface;
 

@@ -8,6 +8,8 @@ using MiviNor.Enumerations;
 using MiviNor.Data;
 using MiviNor.DataContracts;
 using MiviNor.DataContracts.MachiningFeature;
+using MachiningFeatureEnumValueProperty = MiviNor.Data.MachiningFeatureEnumValueProperty;
+using MachiningNumericDefaultValue = MiviNor.DataContracts.MachiningNumericDefaultValue;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Interface;

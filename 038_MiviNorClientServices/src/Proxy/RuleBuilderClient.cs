@@ -334,7 +334,7 @@ namespace MiviNor.Client.Services.Proxy
                 bool deleteInvalidCacheFile = false;
                 // The flag is always false, so only IsCacheFileValid decides. Files older than the
                 // last change to the serialization format count as invalid.
-                if (ClientTreeSerializationExtensions.IsCacheFileValid(treeCacheFilePath, ClientFeatureTree.LastFileSerializationFormatChangeUtc) && !deleteInvalidCacheFile)
+                if (ClientTreeSerializationExtensions.IsCacheFileValid<ClientFeatureTree>(treeCacheFilePath, ClientFeatureTree.LastFileSerializationFormatChangeUtc) && !deleteInvalidCacheFile)
                 {
                     clientTreeToRet = ClientTreeSerializationExtensions.Deserialize<ClientFeatureTree>(treeCacheFilePath);
                 }
@@ -361,7 +361,7 @@ namespace MiviNor.Client.Services.Proxy
             {
                 // Logged here, then rethrown with the original stack, so Initialize leaves
                 // _initialized false.
-                Logger.Current.Log(LogMessageType.Error, ContextId.RuleEngine, exception: ex);
+                Logger.Current.Log(LogMessageType.Error, context: "RuleEngine", ex: ex);
                 throw;
             }
 

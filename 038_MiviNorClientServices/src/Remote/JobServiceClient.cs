@@ -651,7 +651,7 @@ namespace MiviNor.Client.Services.Remote
             // The dictionary is flattened into two comma-joined strings, names in one and values
             // in the other, in matching order. For example, {"D":"10","L":"50"} gives "D,L" and
             // "10,50". A name or value that itself contains a comma would blur the split.
-            featureParameterToValue.ConvertTableToPairOfStrings(',', out paramName, out paramValue);
+            RuleEngineUtil.ConvertTableToPairOfStrings(featureParameterToValue, ',', out paramName, out paramValue);
 
             var queryString = new QueryStringBuilder(applicationSettings.CurrentQueryContext)
                 .AddJobId(jobId)
@@ -693,7 +693,7 @@ namespace MiviNor.Client.Services.Remote
                 // convert the featureParameterToValue into pairs of , seperated strings to avoid
                 // doing more complex service calls over a dictionary
                 string paramName, paramValue;
-                featureParameterToValue.ConvertTableToPairOfStrings(',', out paramName, out paramValue);
+                RuleEngineUtil.ConvertTableToPairOfStrings(featureParameterToValue, ',', out paramName, out paramValue);
                 queryString.AddFeatureParameters(paramName)
                     .AddFeatureValues(paramValue);
             }
@@ -755,7 +755,7 @@ namespace MiviNor.Client.Services.Remote
             // result is what gets flattened. Keys sent can therefore differ from the ones passed
             // in.
             var rankingInputParameters = RuleEngineServiceClient.SetUpRankingInputParameters(rankingInputParameterToValue);
-            rankingInputParameters.ConvertTableToPairOfStrings(',', out paramName, out paramValue);
+            RuleEngineUtil.ConvertTableToPairOfStrings(rankingInputParameters, ',', out paramName, out paramValue);
 
             // The unit system travels in the derived query context, with the other new context
             // arguments null, rather than as its own query parameter.
@@ -789,7 +789,7 @@ namespace MiviNor.Client.Services.Remote
                 // convert the featureParameterToValue into pairs of , seperated strings to avoid more complex
                 // doing service calls over a dictionary
                 string paramName, paramValue;
-                feature.Parameters.ConvertTableToPairOfStrings(',', out paramName, out paramValue);
+                RuleEngineUtil.ConvertTableToPairOfStrings(feature.Parameters, ',', out paramName, out paramValue);
 
                 jfiList.Add(new JobFeatureInfo
                 {

@@ -445,7 +445,7 @@ namespace MiviNor.Client.Services.Remote
         {
             // actualUrl is set before the request so the caller can report which URL was tried.
             actualUrl = this.ActiveUriBaseName.ToString().TrimEnd( '/' ) + "/Base.Svc/Version";
-            var qsb = new QueryStringBuilder(queryContext:null).AddDisableRequestLog( disableRequestLog );
+            var qsb = new QueryStringBuilder(context:null).AddDisableRequestLog( disableRequestLog );
 
             return this.WebAccessor.Get<string>( actualUrl,
                                                  timeoutMillis:              timeoutMillisOpt,
@@ -459,7 +459,7 @@ namespace MiviNor.Client.Services.Remote
 
         public ITypedProperty GetPropByColNameElseNull( string propColName )
         {
-            return this.PropCache.GetPropByColNameElseNull( propColName:propColName );
+            return this.PropCache.GetPropByColNameElseNull( colName:propColName );
         }
 
         public PropId GetPropIdByColNameElseUndefined( string propColName )
@@ -529,22 +529,22 @@ namespace MiviNor.Client.Services.Remote
         /// </summary>
         public IEnumerable<long> GetObjIdsWhere( PropId propertyId, string value )
         {
-            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ), caseSensitive:false );
+            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ) );
         }
 
         public IEnumerable<long> GetObjIdsWhere( PropId propertyId, decimal value )
         {
-            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ), caseSensitive:false );
+            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ) );
         }
 
         public IEnumerable<long> GetObjIdsWhere( PropId propertyId, long value )
         {
-            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ), caseSensitive:false );
+            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ) );
         }
 
         public IEnumerable<long> GetObjIdsWhere( PropId propertyId, int value )
         {
-            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ), caseSensitive:false );
+            return this.DataServiceClient.GetObjIdsFreeForm( this.CurrentSettings, this.WhereTerm( propertyId: propertyId, op:"=", value: value ) );
         }
 
         public IList<IObjectPropertyValue> GetAllValuesForObj( long objectId, OnResult<IList<IObjectPropertyValue>> cb = null )

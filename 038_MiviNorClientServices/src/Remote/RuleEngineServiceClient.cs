@@ -1036,7 +1036,7 @@ namespace MiviNor.Client.Services.Remote
             (
                 new QueryStringBuilder(new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null))
                 .AddCutterObjectId(cutterObjectId)
-                .AddInsertObjectIdCsv(insertObjectIds.ToCsvOpt(returnNull: ReturnNullCsv.Yes, delim: ","))
+                .AddInsertObjectIdCsv(insertObjectIds.ToCsvOpt(returnNullCsv: MiviNor.Common.ReturnNullCsv.WhenNullOrEmpty, joinSeparator: ","))
             );
             return WebAccessor.Get<ISmartSearchData>(
                 ServiceName, "GetSmartSearchPropertyGroups", queryString.ToString(),
@@ -1111,7 +1111,7 @@ namespace MiviNor.Client.Services.Remote
 			            maxNbOfRowsForRankingInfo);
 
                 // Just return the download stream
-                return this.WebAccessor.DownloadData(uri, timeoutMillis: MaxHttpTimeoutMillis);
+                return this.WebAccessor.DownloadData(uri, timeoutMillisOpt: MaxHttpTimeoutMillis);
             }
             catch (Exception ex)
             {
@@ -1680,7 +1680,7 @@ namespace MiviNor.Client.Services.Remote
                     localAbsolutePathName,
                     publisherId,
                     docInputFileName,
-                    access: access, ruleArea: useRuleArea, fetchableByName: fetchableByName)?.DocumentId ?? 0;
+                    access: access, toRuleArea: useRuleArea, fetchableByName: fetchableByName)?.DocumentId ?? 0;
             }
             catch (Exception ex)
             {

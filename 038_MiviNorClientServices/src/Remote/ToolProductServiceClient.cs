@@ -151,7 +151,7 @@ namespace MiviNor.Client.Services.Remote
             // With no language set, the invariant culture is used. Otherwise the culture name
             // comes from the language's Description, and a description that is not a valid culture
             // name makes CultureInfo throw, which is then wrapped below.
-            var languageStr = (queryContext.LanguageId != default(LanguageId) ? new CultureInfo(queryContext.LanguageId.Description()) : CultureInfo.InvariantCulture).ToString();
+            var languageStr = (queryContext.LanguageId != default(LanguageId) ? new CultureInfo(MiviNor.Enumerations.Oav.EnumDescription.Description(queryContext.LanguageId)) : CultureInfo.InvariantCulture).ToString();
 
             var nodeIdLng = nodeId.DbKey;
             // Only the numeric id of each branded id is sent, because the brand is already fixed
@@ -160,15 +160,15 @@ namespace MiviNor.Client.Services.Remote
             var addlPropsStr = optAdditionalProperties?.ToString();
 
             var context = new DataContracts.ListNodeCalloutValuesForChildrenContext(
-               queryContext: queryContext, 
-               langCode: languageStr, 
-               nodeId: nodeIdLng, 
+               queryContextFields: queryContext, 
+               cultureName: languageStr, 
+               withinNodeId: nodeIdLng, 
                toolItemIds: toolItemIdsLngs, 
-               clientQuery: queryString, 
-               addlProps: addlPropsStr,
+               queryString: queryString, 
+               additionalPropIds: addlPropsStr,
                includeInActiveCstSupport: includeInActiveCstSupport,
-               msObjectId: optMsObjectId,
-               clientFilter: clientFilter,
+               optionalMsObjectId: optMsObjectId,
+               filterContext: clientFilter,
                assemblyConnectionContext: assemblyConnectionContext);
 
             var stopwatch = new Stopwatch();

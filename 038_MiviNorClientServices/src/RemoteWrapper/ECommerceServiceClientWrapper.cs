@@ -11,6 +11,7 @@ using MiviNor.Common.Core.Serialization;
 using MiviNor.Data;
 using MiviNor.Data.eCommerce;
 using MiviNor.DataContracts.eCommerce;
+using CustomerSearchFieldValue = MiviNor.DataContracts.eCommerce.CustomerSearchFieldValue;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
@@ -138,7 +139,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             // On a hit only the cached value remains, and success means it is not null.
             return operationResult ??
                    new DataOperationResult<IOrderPriceInformation>(priceAndAvailabilityInformation != null,
-                       priceAndAvailabilityInformation);
+                       priceAndAvailabilityInformation, null);
         }
 
         /// <summary>

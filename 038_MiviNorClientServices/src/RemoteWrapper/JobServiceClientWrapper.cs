@@ -14,7 +14,6 @@ using MiviNor.Common.DrateDex;
 using MiviNor.Data;
 using MiviNor.DataContracts;
 using MiviNor.DataContracts.Filters;
-using MiviNor.DataContracts.ServicesError;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Pub;

@@ -33,6 +33,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
     using Utility;
     using FilterMergeMode = Enumerations.Constants.FilterMergeMode;
     using Brand = Enumerations.Enum.Brand;
+    using ToolItemInfo = MiviNor.Data.ToolItemInfo;
     using DataContractsInterface;
     using DataContractsInterface.Filters;
     using DataContractsInterface.QuickSearch;
@@ -150,7 +151,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 },
                 replacementItemSourceInfo.FilterMergeMode,
             replacementItemSourceInfo.ReplacingAssemblyToolItemId,
-                replacementItemSourceInfo.AssemblyItemGroup, limitQueryStringToSeeThroughs: true, useInheritance: true,
+                replacementItemSourceInfo.AssemblyItemGroup, limitQueryStringToSeeThroughs: true,
                 assemblyToolItemPort: replacementItemSourceInfo.AssemblyToolItemPort);
             return _miviNorClient.ToolProductServiceClient.FindToolReplacements(getReplacementItemsContext);
         }
@@ -175,8 +176,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     QuickSearchString = filter == null ? "" : filter.QuickSearchString
                 },
                 filterMergeMode,
-                toolItemPort: toolItemPort, replacingAssemblyToolItemId: replacingAssemblyToolItemIdOpt,
-                useInheritance: true, assemblyItemGroup: assemblyItemGroupOpt,
+                assemblyToolItemPort: toolItemPort, replacingAssemblyToolItemIdOpt: replacingAssemblyToolItemIdOpt,
+                assemblyItemGroupOpt: assemblyItemGroupOpt,
                 limitQueryStringToSeeThroughs: true);
 
             var nodeSourceInfo = toolNodeSourceInfo as IItemsSourceInfo;
@@ -192,7 +193,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                         // The ids of insert items are collected for ranking, with duplicates
                         // removed across groups.
                         nodeSourceInfo.InsertObjectIds =
-                            result.ConnectableItems.Where(kvp => kvp.Key.GroupId == (int)ItemGroup.Inserts)
+                            result.ConnectableItems.Where(kvp => kvp.Key.GroupId == (int)AssemblyItemGroup.Insert)
                                 .Select(kvp => kvp.Value)
                                 .SelectMany(info => info.Items)
                                 .Select(itm => itm.ObjectId).Distinct().ToList();
@@ -228,33 +229,10 @@ namespace MiviNor.Client.Services.RemoteWrapper
                         nodeSourceInfo.RelatedItemsGroupInfo.Brand == toolItemGroup.Key.Brand &&
                         nodeSourceInfo.RelatedItemsGroupInfo.PortNumber == toolItemGroup.Key.PortNumber)
                     {
-                        // Each sub item becomes a ToolItemInfo flagged for update processing, with
-                        // quantity 1 and port 0, linked to the related assembly item.
+                        // Each sub item becomes a ToolItemInfo under its group node, with
+                        // quantity 1 and port 0.
                         var t = toolItemGroup.Value.Tools.OfType<ItemGroup>().SelectMany(tool => tool.SubItems.Select(subitem =>
-                            new ToolItemInfo(toolItemObjectId: subitem.ID,
-                                nodePropId: tool.ID,
-                                toolAssembly: null,
-                                cstPropValue: null,
-                                toolItemPropValue: null,
-                                msSideUnitPropValue: null,
-                                toolItemSide: toolItemSide,
-                                quantity: 1,
-                                parentAssemblyToolItemId: nodeSourceInfo.RelatedItemsGroupInfo.RelatedAssemblyItemId,
-                                toolItemPort: 0,
-                                isActive: true,
-                                toolProductInfo: null,
-                                toolExtensionInfo: null,
-                                brand: Brand.None,
-                                toolStatus: ToolStatus.Active,
-                                isSeeThrough: false,
-                                isUsable: false,
-                                assemblyItemGroup: AssemblyItemGroup.None,
-                                isInherited: false,
-                                isSpacer: false,
-                                supplierInventoryItemId: null,
-                                isForUpdateProcessing: true,
-                                isJobSystemToolItem: false,
-                                propertyValues: null)));
+                            new ToolItemInfo(subitem.ID, tool.ID, toolItemSide, null, null, brand: Brand.None)));
                         nodeSourceInfo.UpdateToolItemList(t.Cast<IToolItemInfoExtended>().ToList());
                     }
                 }
@@ -338,7 +316,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 filter = new QueryString(QueryString.AllString);
 
             // A null service result becomes an empty read-only list.
-            return ListTreeNodeCounts(applicationSettings, nodeId, filter) ?? new List<IToolProductTreeNodeCount>().AsReadOnly();
+            return ListTreeNodeCounts(applicationSettings, nodeId, filter, true) ?? new List<IToolProductTreeNodeCount>().AsReadOnly();
         }
 
         public IQuickSearchResult QuickSearch(string searchString, IApplicationSettings applicationSettings)
@@ -453,7 +431,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     MsPort = msPort
                 };
             var param = new GetGroupedFiltersInformationContext(qc, nodeId, toolItems, assemblyConnectionContext, ignoreCache: ignoreCache,
-                filterGroupStates: fgs, toggleActiveBasedOnTheNodeProperties: false, requestAllFilterValuesAndCounts: true,
+                resetFromAssemblyToolItemId: null, groupStates: fgs, toggleActiveBasedOnTheNodeProperties: false, requestAllFilterValuesAndCounts: true,
                 quickSearchString: lastFiltersUsed.QuickSearchString);
             return GetFilterValuesAndCounts(param, onResult);
         }
@@ -642,17 +620,17 @@ namespace MiviNor.Client.Services.RemoteWrapper
             if (!optMsObjectId.HasValue && !isValidationRequired &&
                 item is not Item && (filters == null || !filters.SelectedFilters.AnyOpt(p => !p.SupportsCaching))
                 && node != null &&
-                node.TryGetCalloutValueTable(cacheId, ref nodeCalloutValues))
+                node.TryGetCalloutValueTable(cacheId, out nodeCalloutValues))
             {
-                var calloutValuesLocal = (NodeCallOutChildrenProperties)nodeCalloutValues;
+                var cachedCalloutValues = (NodeCallOutChildrenProperties)nodeCalloutValues;
 
                 // Customer part numbers and inventory are refetched even on a cache hit, so the
                 // cached table always carries current mutable values.
                 var nodeMutableValuesInCache = GetNodeMutableValuesForChildren(brand, units, new ObjectID(node.ID, node),
                     queryString, applicationSettings);
-                calloutValuesLocal.CustomerPartNumbers = nodeMutableValuesInCache?.CustomerPartNumbers;
-                calloutValuesLocal.ProductsInInventory = nodeMutableValuesInCache?.ProductsInInventory;
-                return calloutValuesLocal;
+                cachedCalloutValues.CustomerPartNumbers = nodeMutableValuesInCache?.CustomerPartNumbers;
+                cachedCalloutValues.ProductsInInventory = nodeMutableValuesInCache?.ProductsInInventory;
+                return cachedCalloutValues;
             }
 
             Dictionary<ItemBase, Dictionary<PropId, string>>
@@ -768,8 +746,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     if (subItemApIdList.Count > 0)
                     {
                         var call = ListNodeCalloutValuesForChildren(applicationSettings, brand, units,
-                            new ObjectID(item.ID, null), filter: null, properties: propertySpecList,
-                            nodes: subItemApIdList, optMsObjectId: optMsObjectId, includeInActiveCstSupport: includeInActiveCstSupport,
+                            new ObjectID(item.ID, null), queryString: null, optAdditionalProperties: propertySpecList,
+                            optToolItemIds: subItemApIdList, optMsObjectId: optMsObjectId, includeInActiveCstSupport: includeInActiveCstSupport,
                             assemblyConnectionContext: assemblyConnectionContext);
                         productBrandsLocal = call.ProductBrands;
                         productPropertyValues = call.ProductImagePropertyValues;
@@ -1016,14 +994,14 @@ namespace MiviNor.Client.Services.RemoteWrapper
                         {
                             var terminalGroup = new ItemGroup(child.NodeName, child.ID, child.ImageTypeToId, child.NodeNameEnglish,
                                 child.SecondaryNodeName);
-                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand);
+                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand, null);
                             if (!child.TryGetChildCount(cacheId, out long count))
                             {
                                 // The counts for all children of the current node are fetched at
                                 // most once per call, and only when a terminal child misses the
                                 // cache; later terminal children read from the same result.
                                 if (nodeCounts == null)
-                                    nodeCounts = ListTreeNodeCounts(applicationSettings, new ObjectID(item.ID, null), filterQueryString);
+                                    nodeCounts = ListTreeNodeCounts(applicationSettings, new ObjectID(item.ID, null), filterQueryString, true);
 
                                 var counts = nodeCounts.Where(p => p.ObjectId == child.ID).Select(p => p.ToolItemCount);
                                 if (counts.Any())
@@ -1053,7 +1031,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                                 if (grandChild == null)
                                     continue;
 
-                                var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand);
+                                var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand, null);
                                 if (grandChild.IsTerminalNode)
                                 {
                                     // The result of TryGetChildCount is ignored here;
@@ -1096,7 +1074,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
                             var customLayoutCategory = new CustomLayoutCategory(child.NodeName, child.ID, child.ImageTypeToId,
                                 child.NodeNameEnglish, child.SecondaryNodeName, logicalChildren, child.LogicalLevel);
-                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand);
+                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand, null);
                             // The non-short-circuit '|' always runs TryGetChildCount, so
                             // SubItemsCount is assigned from the cache even when
                             // hasNonCachingFilters forces a refresh; with '||' the out argument
@@ -1121,7 +1099,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                         {
                             var itemCategory = new ItemCategory(child.NodeName, child.ID, child.ImageTypeToId, child.NodeNameEnglish,
                                 child.SecondaryNodeName);
-                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand);
+                            var cacheId = new ClientCacheID(filterQueryString, applicationSettings.CurrentQueryContext, brand, null);
                             // Same non-short-circuit '|' as for custom layout categories: the
                             // cache lookup always runs, and non-caching filters still force a
                             // refill of the counts for the whole level.
@@ -1178,10 +1156,10 @@ namespace MiviNor.Client.Services.RemoteWrapper
             if (filter == null)
                 filter = new QueryString(QueryString.AllString);
 
-            ClientCacheID cacheId = new ClientCacheID(filter, applicationSettings.CurrentQueryContext, brand);
+            ClientCacheID cacheId = new ClientCacheID(filter, applicationSettings.CurrentQueryContext, brand, null);
             // The child ids are cached per filter, query context and brand. A cache miss calls the
             // service and stores the result, and an empty list is cached as well.
-            if (!node.TryGetChildIds(cacheId, ref childIds))
+            if (!node.TryGetChildIds(cacheId, out childIds))
             {
                 childIds = FindToolItems(applicationSettings, node, filter).Cast<ObjectID>().Select(oId => oId.DbKey).ToList();
                 node.SetCacheChildIds(cacheId, childIds);
@@ -1216,7 +1194,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             if (applicationSettings == null)
                 applicationSettings = _clientState.ApplicationSettings;
 
-            ClientCacheID cacheID = new ClientCacheID(filter, applicationSettings.CurrentQueryContext, brand);
+            ClientCacheID cacheID = new ClientCacheID(filter, applicationSettings.CurrentQueryContext, brand, null);
             ConcurrentDictionary<long, ClientToolProductTreeNode> nodeDictionary = _clientState.BrandCatalogsManager.GetProductTreeNodesDictionary(brand);
             // Every node below this one is seeded with a count of 0 before the real counts arrive,
             // so nodes the service does not return read as empty instead of missing from the

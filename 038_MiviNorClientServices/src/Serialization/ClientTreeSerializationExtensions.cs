@@ -46,7 +46,7 @@ namespace MiviNor.Client.Services.Serialization
             return tree;
         }
 
-        public static bool IsCacheFileValid<T>(string treeCacheFilePath, DateTime lastFileSerializationFormatChangeUtc) where T : ClientTree
+        public static bool IsCacheFileValid<T>(this string treeCacheFilePath, DateTime lastFileSerializationFormatChangeUtc) where T : ClientTree
         {
             bool result = false;
 

@@ -90,7 +90,7 @@ namespace MiviNor.Client.Services.Tasks
 
                     // The session is begun on the tool client first; both rule clients are built
                     // from ToolClient.Session, so they must be created after this call.
-                    ToolClient.BeginWebSession(ruleDatabaseSourceOverride, ClientAppPrivateLabel.ToolBuilder, LanguageId.Unassigned);
+                    ToolClient.BeginWebSession(ruleDatabaseSourceOverride, ClientAppPrivateLabel.ToolBuilder, MiviNor.Enumerations.Config.ApplicationType.RuleBuilderClient, LanguageId.Unassigned);
                     miviNorClient.BaseServiceClient.AuthenticateSession(ClientAppPrivateLabel.ToolBuilder, null, null);
 
                     RuleClient = new RuleBuilderClient(AppSettings, ToolClient.Session);

@@ -47,18 +47,18 @@ namespace MiviNor.Client.Services.Types
                 PropertyValue.Type type = PropertyValue.Type.String;
                 switch (_typedProperty.PropertyType)
                 {
-                    case PropertyType.Integer:
-                    case PropertyType.Boolean:
+                    case MiviNor.Enumerations.Oav.PropertyType.Integer:
+                    case MiviNor.Enumerations.Oav.PropertyType.Boolean:
                     {
                         type = PropertyValue.Type.Int;
                         break;
                     }
-                    case PropertyType.Decimal:
+                    case MiviNor.Enumerations.Oav.PropertyType.Decimal:
                     {
                         type = PropertyValue.Type.Double;
                         break;
                     }
-                    case PropertyType.DateTime:
+                    case MiviNor.Enumerations.Oav.PropertyType.DateTime:
                     {
                         type = PropertyValue.Type.DateTime;
                         break;

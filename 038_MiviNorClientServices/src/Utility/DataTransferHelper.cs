@@ -4,6 +4,7 @@ using System.Linq;
 using MiviNor.Common.DrateDex.Property;
 using MiviNor.Data;
 using MiviNor.DataContracts;
+using MachiningNumericDefaultValue = MiviNor.DataContracts.MachiningNumericDefaultValue;
 using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Interface;
@@ -16,7 +17,7 @@ namespace MiviNor.Client.Services.Utility
         /// Keeps only properties whose cache entry is a TypedProperty. Any exception ends the loop
         /// and returns what was collected so far, without reporting an error.
         /// </summary>
-        public static List<IObjectPropertyValue> ToExtendedPropertyList(IEnumerable<IObjectPropertyValue> properties, PropertyCache propertyCache)
+        public static List<IObjectPropertyValue> ToExtendedPropertyList(this IEnumerable<IObjectPropertyValue> properties, PropertyCache propertyCache)
         {
             List<IObjectPropertyValue> extendedPropertyList = new List<IObjectPropertyValue>();
 
@@ -41,7 +42,7 @@ namespace MiviNor.Client.Services.Utility
             return extendedPropertyList;
         }
 
-        public static IEnumerable<IMachiningFeatureMetaEnumProperty> CreateAdvancedMachiningProperties(IEnumerable<IMachiningFeaturePropertyGroupOfProperties> groups)
+        public static IEnumerable<IMachiningFeatureMetaEnumProperty> CreateAdvancedMachiningProperties(this IEnumerable<IMachiningFeaturePropertyGroupOfProperties> groups)
         {
             IList<IMachiningFeatureMetaEnumProperty> advMachiningProperties = new List<IMachiningFeatureMetaEnumProperty>();
 
@@ -101,7 +102,7 @@ namespace MiviNor.Client.Services.Utility
         /// Optional numeric properties end up with a non-null default: a missing default object is
         /// created and a null value becomes 0. Mandatory ones are left untouched.
         /// </summary>
-        public static void UpdatePropertiesDefaults(IEnumerable<IMachiningFeatureProperty> properties)
+        public static void UpdatePropertiesDefaults(this IEnumerable<IMachiningFeatureProperty> properties)
         {
             foreach (var property in properties)
             {

@@ -12,6 +12,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Pub;
 
 using Diag = System.Diagnostics;
+using Constants = MiviNor.Enumerations.Constants;
 
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;

@@ -222,6 +222,10 @@ namespace MiviNor.Common.Core {
 			return string.IsNullOrEmpty(s);
 		}
 
+		public static bool IsCompatibleUnitsSystem(this Units inputUnits, Units desiredUnits) {
+			return Converters.IsCompatibleUnitsSystem(inputUnits, desiredUnits);
+		}
+
 		public static bool IsNull<T>(this T value) where T : class {
 			return value == null;
 		}

@@ -56,7 +56,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
             if (session.Info.User.CurrentJob == null)
             {
                 IJobInfoExtended jobInfo = new JobInfo();
-                session.Info.User.CurrentJob = session.Info.User.AddJob(jobInfo);
+                session.Info.User.CurrentJob = session.Info.User.AddJob(jobInfo, false);
             }
 
             if (rootSourceInfo == null)

@@ -22,7 +22,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
         {
         }
 
-        public override IList<IHistoryPage> PopulateHistoryForToolItem(IBrandedNodeId nodeId, IToolItem toolItem, bool skipIfTheOnlyChild = true)
+        public override IList<IHistoryPage> PopulateHistoryForToolItem(IBrandedNodeId nodeId, IToolItem toolItem, bool skipIfTheOnlyChild = true, IToolSourceInfoAdditionalInfo toolSourceInfoAdditionalInfo = null, bool getSecondaryRootNode = false)
         {
             IList<IHistoryPage> returnedList = new List<IHistoryPage>();
             var nodeIdHierarchyList = ToolProductClient.GetParentHierarchyFlatList(nodeId, skipIfTheOnlyChild);
@@ -52,7 +52,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
                                 currentUserPreference = Units.Metric;
                                 break;
                         }
-                        var unitPreference = new UserPreferences(currentUserPreference, Units.Nothing, user.Preferences.Brands);
+                        var unitPreference = new UserPreferences(currentUserPreference, Units.Nothing, user.Preferences.Brands, -1d, -1d, -1L);
                         if (currentUserPreference != Units.Nothing)
                             session.UpdateUserPreferences(user, unitPreference);
                     }
@@ -81,7 +81,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
             }
             else
             {
-                returnedList = base.PopulateHistoryForToolItem(nodeId, toolItem, skipIfTheOnlyChild);
+                returnedList = base.PopulateHistoryForToolItem(nodeId, toolItem, skipIfTheOnlyChild, toolSourceInfoAdditionalInfo, getSecondaryRootNode);
             }
             return returnedList;
         }

@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Common.Helpers;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MiviNor.Interface;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
-using MiviNor.Client.Infrastructure.ViewModels.Base;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
 using MiviNor.Enumerations.Pub;
@@ -117,7 +116,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         {
         }
 
-        public void RecalculatePartialAllFeedsSpeeds(object obj, RoutedEventArgs args)
+        public void RecalculatePartialAllFeedsSpeeds(object obj = null, RoutedEventArgs args = null)
         {
             // Feed and speed must both be copied before either recalculation, because the model
             // recalculates from its own range objects.

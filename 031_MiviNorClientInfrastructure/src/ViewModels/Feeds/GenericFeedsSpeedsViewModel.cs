@@ -689,7 +689,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         /// <summary>
         /// Used by dimensional inputs: sync user input, then partial recalculation.
         /// </summary>
-        public void RecalculatePartialAllFeedsSpeeds(object o, RoutedEventArgs args)
+        public void RecalculatePartialAllFeedsSpeeds(object o = null, RoutedEventArgs args = null)
         {
             UpdateModelInfoBasedOnUserInput();
             ModelInfo!.RecalculatePartialFeedsSpeeds();

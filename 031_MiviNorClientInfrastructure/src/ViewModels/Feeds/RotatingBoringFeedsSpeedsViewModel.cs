@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using MiviNor.Client.Infrastructure.ViewModels.Base;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;

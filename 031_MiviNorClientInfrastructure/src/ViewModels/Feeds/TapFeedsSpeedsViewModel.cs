@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Resources;
 using System.Windows;
-using MiviNor.Client.Infrastructure.ViewModels.Base;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
 using MiviNor.Enumerations.Pub;

@@ -4,7 +4,6 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.ViewModels.Base;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.Interface;

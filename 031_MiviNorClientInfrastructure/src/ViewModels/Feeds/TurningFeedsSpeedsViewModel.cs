@@ -1,6 +1,5 @@
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core.Helpers;
-using MiviNor.Common.ViewModels.Feeds;
 using MiviNor.Interface;
 using System.ComponentModel;
 using System.Windows;

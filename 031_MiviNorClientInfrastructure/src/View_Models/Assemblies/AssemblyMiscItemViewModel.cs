@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Common.Helpers;
 using System.Linq.Expressions;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Analytics;

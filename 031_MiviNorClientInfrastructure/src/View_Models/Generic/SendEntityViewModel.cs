@@ -1,4 +1,5 @@
 using MiviNor.Client.Infrastructure.Commands;
+using MiviNor.Common.Helpers;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.View;

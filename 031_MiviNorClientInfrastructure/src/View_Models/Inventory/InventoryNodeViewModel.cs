@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Common.Helpers;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core.Helpers;

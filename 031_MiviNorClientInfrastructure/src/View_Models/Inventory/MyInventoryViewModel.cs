@@ -1,4 +1,5 @@
 using System;
+using MiviNor.Common.Helpers;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

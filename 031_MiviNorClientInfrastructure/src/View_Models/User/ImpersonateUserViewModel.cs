@@ -1,4 +1,5 @@
 using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Common.Helpers;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;

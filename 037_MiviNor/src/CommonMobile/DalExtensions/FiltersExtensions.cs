@@ -12,6 +12,7 @@ using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.WPFControls.Converters;
+using MiviNor.Common.Helpers;
 
 namespace MiviNor.CommonMobile.DalExtensions
 {

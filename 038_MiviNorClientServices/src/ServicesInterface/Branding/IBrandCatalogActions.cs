@@ -15,6 +15,8 @@ namespace MiviNor.Client.ServicesInterface.Branding
         string GetBrandPluginSettingValue(Brand brand, BrandSettingType settingType);
         ClientIToolProductTree GetClientToolProductTree(Brand brand);
         string GetEULA(Brand brand);
+        IList<string> GetEULAs(IList<Brand> brandList);
+        IList<string> GetRssFeedsUrls(IList<Brand> brandList);
         IMachiningFeatureNode GetFeatureTreeData(Brand brand);
         ClientIndustrySolutionTree GetIndustrySolutionTree(Brand brand);
         IList<IMaterialDescription> GetMaterialDescriptions(Brand brand);

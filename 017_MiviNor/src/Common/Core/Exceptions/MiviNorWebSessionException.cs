@@ -18,6 +18,10 @@ namespace MiviNor.Common.Core.Exceptions
 			SessionEnded,
 			SessionExpired,
 			InvalidState,
+			WebMethodDepreciated,
+			WrongVersion,
+			ATTEMPT_TO_END_INVALID_SESSION,
+			END_SESSION_BEFORE_LOCAL_SESSION_EXISTED,
 		}
 
 		public enum SuggestedAction

@@ -25,6 +25,7 @@ using MiviNor.Client.Infrastructure.ViewModels.AssemblyEditViewModels;
 using static CatalogGradeOrderTableViewEntry;
 using MiviNor.Client.Infrastructure.ViewModels.AssemblyViewModels;
 using MiviNor.CommonMobile.Presenters.Component;
+using MiviNor.CommonMobile.Presenters.AssemblyView;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView
 {

@@ -37,6 +37,7 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.MobilePresenters.Presenters.AssemblyView;
 using MiviNor.ThreeDCore;
 using Color = MiviNor.CommonMobile.Models.Color;
+using ToolAssemblyVisualization = MiviNor.Data.ModelViewer.ToolAssemblyVisualization;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView
 {

@@ -33,6 +33,8 @@ using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.CommonMobile.Shared;
 using MiviNor.CommonMobile.SharedMethods;
+using FilterGroup = MiviNor.DataContracts.Filters.FilterGroup;
+using FilterInformation = MiviNor.Data.FilterInformation;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs
 {

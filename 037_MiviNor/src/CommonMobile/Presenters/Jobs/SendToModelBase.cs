@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Waf.Applications;
 using MiviNor._Stubs;
+using MiviNor.Client.Infrastructure.Commands;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs
 {

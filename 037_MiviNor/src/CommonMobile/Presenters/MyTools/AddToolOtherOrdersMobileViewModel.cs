@@ -14,6 +14,8 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core.Helpers;
 using MiviNor._Stubs;
+using MiviNor.Common.Helpers;
+using TaskHelper = MiviNor.CommonMobile.Helpers.TaskHelper;
 
 namespace MiviNor.CommonMobile.Presenters.MyTools
 {

@@ -21,6 +21,7 @@ using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.Localizations.SharedLocalizableResources;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
+using MiviNor._Stubs;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using Task = System.Threading.Tasks.Task;
 

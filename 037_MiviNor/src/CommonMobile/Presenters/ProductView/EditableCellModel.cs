@@ -3,6 +3,7 @@ using MiviNor.CommonMobile.Helpers;
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using MiviNor.Common.Helpers;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView
 {

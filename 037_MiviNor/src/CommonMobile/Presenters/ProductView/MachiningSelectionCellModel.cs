@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.CommonMobile.Helpers;
+using MiviNor.Common.Helpers;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView
 {

@@ -381,7 +381,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
 
             // The checkbox column is removed when the user can neither use e-commerce nor add
             // items.
-            if (!radTreeView.GetClientBrandingInfo().CanAccessECommerce && !toolItemArtworkViewModel.IsAddItemToVisible)
+            if (!KeyValueListToRadTreeListViewSourceHelper.GetClientBrandingInfo(radTreeView).CanAccessECommerce && !toolItemArtworkViewModel.IsAddItemToVisible)
             {
                 var checkboxColumn = radTreeView.Columns["MultiSelectCheckBoxColumn"];
                 radTreeView.Columns.Remove(checkboxColumn);

@@ -24,6 +24,7 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Presenters.ProductView;
+using MiviNor._Stubs;
 using ApiItemBase = MiviNor.Client.Serializable.Api.ItemBase;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView

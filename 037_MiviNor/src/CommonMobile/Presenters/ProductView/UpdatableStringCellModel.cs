@@ -5,6 +5,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.Common.Core.Helpers;
+using MiviNor.Common.Helpers;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView
 {

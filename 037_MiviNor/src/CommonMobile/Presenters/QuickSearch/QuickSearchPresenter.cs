@@ -18,6 +18,9 @@ using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.CommonMobile.Tasks;
 using MiviNor.Enumerations.Enum;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
+using MiviNor._Stubs;
+using MiviNor.Common.Helpers;
+using TaskHelper = MiviNor.CommonMobile.Helpers.TaskHelper;
 
 namespace MiviNor.CommonMobile.Presenters.QuickSearch
 {

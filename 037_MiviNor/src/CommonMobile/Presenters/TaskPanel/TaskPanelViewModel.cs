@@ -42,6 +42,8 @@ using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Events;
 using MiviNor.MobilePresenters.Presenters.ECommerce;
 using MiviNor.MobilePresenters.Presenters.IndustrySolutions;
+using MachiningNumericDefaultValue = MiviNor.Data.MachiningNumericDefaultValue;
+using MachiningFeaturePropertyGroupOfProperties = MiviNor.Data.MachiningFeaturePropertyGroupOfProperties;
 
 namespace MiviNor.CommonMobile.Presenters.TaskPanel
 {

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using MiviNor.Client.Infrastructure.ViewModels.Machining;
 using MiviNor.Common.Core.Helpers;
 using MiviNor.DataContractsInterface.MachiningFeature;
+using MiviNor.Common.Helpers;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 {

@@ -27,6 +27,8 @@ using MiviNor.LocalizableResources;
 using MiviNor.MobilePresenters.Models;
 using MiviNor.MobilePresenters.Presenters.ToolAdvisor.FeaturePageModels.FeaturePageProperties;
 using MiviNor.MobilePresenters.Services;
+using MiviNor.Common.Helpers;
+using TaskHelper = MiviNor.CommonMobile.Helpers.TaskHelper;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 {

@@ -26,6 +26,9 @@ using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.MobilePresenters.Presenters.ToolAdvisor;
 using Telerik.Windows.Controls;
+using MiviNor._Stubs;
+using MiviNor.Common.Helpers;
+using TaskHelper = MiviNor.CommonMobile.Helpers.TaskHelper;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources.Resource;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor

@@ -13,6 +13,7 @@ using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.Interface.IndustrySolution;
 using MiviNor.Interface.NcMachine;
+using MiviNor.Data.DataHistory;
 
 namespace MiviNor.CommonMobile.Presenters.TreeView
 {

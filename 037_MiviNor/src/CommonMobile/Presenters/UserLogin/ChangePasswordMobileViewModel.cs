@@ -2,6 +2,7 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using System.ComponentModel;
+using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.UserLogin
 {

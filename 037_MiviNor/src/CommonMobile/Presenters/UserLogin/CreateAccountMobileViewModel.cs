@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.UserLogin
 {

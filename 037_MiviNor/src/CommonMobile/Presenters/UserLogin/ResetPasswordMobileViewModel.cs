@@ -6,6 +6,7 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using System.ComponentModel;
 using System.Threading.Tasks;
+using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.UserLogin
 {

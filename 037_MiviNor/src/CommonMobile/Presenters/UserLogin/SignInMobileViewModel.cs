@@ -5,6 +5,7 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using System;
 using System.ComponentModel;
+using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.UserLogin
 {

@@ -10,6 +10,8 @@ using MiviNor.Data;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models;
+using MiviNor.Common.Helpers;
+using IMessageBox = MiviNor.Client.Infrastructure.View.IMessageBox;
 
 namespace MiviNor.CommonMobile.Presenters.UserLogin
 {
@@ -118,7 +120,7 @@ namespace MiviNor.CommonMobile.Presenters.UserLogin
                         {
                             // Waits for the success box to be dismissed before the task reports
                             // true.
-                            _workflowAggregator.ApplicationContext.GetExportedService<IMessageBox>().Show(Resource.PasswordResetSuccessful, Resource.ForgotPassword).Wait();
+                            _workflowAggregator.ApplicationContext.GetExportedService<IMessageBox>().Show(Resource.PasswordResetSuccessful, Resource.ForgotPassword, System.Windows.MessageBoxButton.OK).Wait();
                             return true;
                         }
 

@@ -13,6 +13,7 @@ using MiviNor.CommonMobile.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
+using MiviNor._Stubs;
 
 namespace MiviNor.MobilePresenters.Presenters.AssemblyView
 {

@@ -8,6 +8,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Helpers;
 using MiviNor.MobilePresenters.Models;
+using MiviNor.Client.Infrastructure.View_Models.My_Workshop;
 
 namespace MiviNor.MobilePresenters.Presenters.AssemblyView
 {

@@ -15,6 +15,7 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
+using MiviNor._Stubs;
 
 namespace MiviNor.MobilePresenters.Presenters.ECommerce
 {

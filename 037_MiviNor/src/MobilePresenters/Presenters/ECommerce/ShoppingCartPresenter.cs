@@ -36,6 +36,7 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.MobilePresenters.Views.eCommerce;
 using TinyIoC;
 using MiviNor.MobilePresenters.Helpers;
+using MiviNor._Stubs;
 
 namespace MiviNor.MobilePresenters.Presenters.ECommerce
 {

@@ -17,6 +17,7 @@ using MiviNor.Interface;
 using MiviNor.Interface.IndustrySolution;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using System.ComponentModel;
+using MiviNor.CommonMobile.Models;
 
 namespace MiviNor.MobilePresenters.Presenters.IndustrySolutions
 {

@@ -19,6 +19,7 @@ using System.Linq;
 using Telerik.Windows.Controls;
 using System.Windows;
 using MiviNor.Client.UI.Helpers;
+using MiviNor._Stubs;
 
 namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
 {

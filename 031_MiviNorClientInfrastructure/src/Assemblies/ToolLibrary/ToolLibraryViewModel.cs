@@ -1,0 +1,6 @@
+namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
+{
+    public class ToolLibraryViewModel
+    {
+    }
+}

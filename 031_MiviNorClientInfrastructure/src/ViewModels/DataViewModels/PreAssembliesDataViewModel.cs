@@ -1,0 +1,6 @@
+namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
+{
+    public class PreAssembliesDataViewModel
+    {
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Media;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.Material;
+using MiviNor.Client.Infrastructure.View_Models.Feeds;
+using MiviNor.Client.Infrastructure.View_Models.Machining;
+using MiviNor.Client.Infrastructure.View_Models.Message;
+using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Interface;
+
+namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
+{
+    /// <summary>
+    /// Base of the feeds-and-speeds screens. It wraps the assembly's data model as ModelInfo,
+    /// follows its changes and, once data is ready, fills the results and flags the inputs whose
+    /// value lies outside their range. Unit changes, resets and saves go to the model.
+    /// </summary>
+    public abstract class FeedsSpeedsViewModel<T> : NotifyObject, IFeedsSpeedsViewModel<T>, IFeedsAndSpeedsForRangeControl,
+        IFeedsAndSpeedsWithMobileProperties, IDisposable where T : class, IFeedsAndSpeedsDataModel
+    {
+        private readonly List<string> _outOfRangeMessages = new List<string>();
+
+        protected FeedsSpeedsViewModel(IToolAssembly assembly)
+        {
+            ToolAssembly = assembly;
+            ModelInfo = (T)assembly.FeedsAndSpeedsDataModel;
+            ResultContainer = new FeedsSpeedsResultsViewModel();
+            ModelInfo.PropertyChanged += OnModelInfoPropertyChanged;
+        }
+
+        public T ModelInfo { get; }
+
+        public IToolAssembly ToolAssembly { get; }
+
+        public object ResultContainer { get; set; }
+
+        /// <summary>
+        /// Created by the machine selection once it is available; null until then.
+        /// </summary>
+        public MachineOptionsSelectionViewModel MachineOptionViewModel { get; protected set; }
+
+        /// <summary>
+        /// Cleared while a slider is dragged, so the dragged values are not sent to the model.
+        /// </summary>
+        public bool CanRefresh { get; set; } = true;
+
+        /// <summary>
+        /// Step of the range controls: the places that inputs are rounded to for the unit.
+        /// </summary>
+        public decimal Precision => Unit == Units.Inch ? 0.001m : 0.01m;
+
+        /// <summary>
+        /// The model converts its ranges to the new unit; the data is then loaded again in that unit.
+        /// </summary>
+        public Units Unit
+        {
+            get => ModelInfo.Unit;
+            set
+            {
+                if (ModelInfo.Unit == value)
+                {
+                    return;
+                }
+
+                ModelInfo.Unit = value;
+                RaisePropertyChanged(() => Unit);
+                RaisePropertyChanged(() => UnitCaption);
+                RequestResetDefaults();
+            }
+        }
+
+        /// <summary>
+        /// Length unit caption for the current Unit.
+        /// </summary>
+        public string UnitCaption => Enumerations.Data.EnumDescription.Description(Unit == Units.Inch ? Enumerations.Data.Unit.In : Enumerations.Data.Unit.Mm);
+
+        public bool IsDataReady => ModelInfo.DataReady;
+
+        public bool IsManualCalculationMode => ModelInfo.IsManualCalculationMode;
+
+        public bool IsDryMachiningAvailable => ModelInfo.IsDryMachiningAvailable;
+
+        public List<ISelectableObject<IMaterialInfo>> Materials => WorkpieceMaterialHelper.CreateMaterialInfos(ModelInfo.Materials);
+
+        public Brand FeedSpeedBrand => ModelInfo.Material?.Info?.Brand ?? default(Brand);
+
+        public virtual Uri ApAeImage => null;
+
+        public virtual bool DisplayAe2PtFootnote => false;
+
+        public virtual bool DisplayApTanFootnote => false;
+
+        public string Ae2PtFootNoteString => ModelInfo.AeTwoPointText;
+
+        public string ApTanFootNoteString => ModelInfo.ApTanText;
+
+        /// <summary>
+        /// The footnotes take the colours of the ae and ap indicator markers.
+        /// </summary>
+        public SolidColorBrush Ae2PtFootNoteColor { get; } = new SolidColorBrush(Color.FromRgb(0x02, 0x86, 0xfa));
+
+        public SolidColorBrush ApTanFootNoteColor { get; } = new SolidColorBrush(Color.FromRgb(0x5f, 0x4b, 0x8b));
+
+        /// <summary>
+        /// One line for each input found out of range by the last check; null when all are in range.
+        /// </summary>
+        public RequestResultMessageViewModel Message => _outOfRangeMessages.Any()
+            ? new RequestResultMessageViewModel(RequestResultMessageType.Info, string.Join("\n", _outOfRangeMessages))
+            : null;
+
+        public void RequestResetDefaults()
+        {
+            ModelInfo.ResetToDefaults();
+        }
+
+        public void SaveData()
+        {
+            ModelInfo.SaveData();
+        }
+
+        public void OnFeedsAndSpeedsCloseDialog()
+        {
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            ModelInfo.PropertyChanged -= OnModelInfoPropertyChanged;
+        }
+
+        /// <summary>
+        /// Clears the flags and messages of the previous check; overrides then check their ranges.
+        /// </summary>
+        protected virtual void CheckAndHighlightOutOfRangeParameters()
+        {
+            _outOfRangeMessages.Clear();
+            foreach (var result in ModelInfo.FeedResults)
+            {
+                result.IsFlagged = false;
+            }
+        }
+
+        /// <summary>
+        /// A value outside Minimum..Maximum flags the result rows named like the range and adds a
+        /// warning naming the caption, or the range title when no caption is given.
+        /// </summary>
+        protected void CheckFeedAndSpeedRange(IFeedAndSpeedRange range, string caption = null)
+        {
+            if (range.Value >= range.Minimum && range.Value <= range.Maximum)
+            {
+                return;
+            }
+
+            foreach (var result in ModelInfo.FeedResults.Where(r => r.Name == range.Title))
+            {
+                result.IsFlagged = true;
+            }
+
+            _outOfRangeMessages.Add(string.Format(Resource.OutOfRangeFeedsAndSpeedsParameters, caption ?? range.Title));
+        }
+
+        protected virtual void RefreshModelInput()
+        {
+            RaisePropertyChanged(() => Unit);
+            RaisePropertyChanged(() => UnitCaption);
+            RaisePropertyChanged(() => IsManualCalculationMode);
+        }
+
+        /// <summary>
+        /// When the model's data becomes ready, its results are shown and the inputs checked.
+        /// </summary>
+        protected virtual void HandleModelInfoPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "Unit")
+            {
+                RaisePropertyChanged(() => Unit);
+                RaisePropertyChanged(() => UnitCaption);
+            }
+
+            if (e.PropertyName != "DataReady")
+            {
+                return;
+            }
+
+            var results = ResultContainer as FeedsSpeedsResultsViewModel;
+            if (ModelInfo.DataReady)
+            {
+                CheckAndHighlightOutOfRangeParameters();
+                if (results != null)
+                {
+                    results.FeedResults = ModelInfo.FeedResults;
+                    results.UpdateHasErrors();
+                }
+                RaisePropertyChanged(() => Message);
+                RaisePropertyChanged(() => Materials);
+            }
+
+            if (results != null)
+            {
+                results.IsDataReady = ModelInfo.DataReady;
+            }
+            RaisePropertyChanged(() => IsDataReady);
+        }
+
+        private void OnModelInfoPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            HandleModelInfoPropertyChanged(sender, e);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Client.Infrastructure.ViewModels.Machining
+{
+    public class MachiningFeatureCustomToolSequenceViewModel : MachiningFeatureSequenceViewModel
+    {
+    }
+}

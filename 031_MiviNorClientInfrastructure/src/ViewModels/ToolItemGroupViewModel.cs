@@ -1,0 +1,6 @@
+namespace MiviNor.Client.Infrastructure.ViewModels
+{
+    public class ToolItemGroupViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiviNor.Client.Infrastructure.View_Models.Machine
+{
+    public class MachineTurretViewModel : MachineComponentViewModel
+    {
+    }
+}

@@ -1,0 +1,25 @@
+namespace MiviNor.Client.Infrastructure.View_Models.Message
+{
+    using Managers;
+
+    /// <summary>
+    /// An address the send went to that has no user; the view offers to invite it.
+    /// </summary>
+    public class UserNotFoundInfoViewModel : NotifyObject
+    {
+        private bool _isInvited;
+
+        public UserNotFoundInfoViewModel(string emailAddress)
+        {
+            EmailAddress = emailAddress;
+        }
+
+        public string EmailAddress { get; }
+
+        public bool IsInvited
+        {
+            get { return _isInvited; }
+            set { SetProperty(ref _isInvited, value, () => IsInvited); }
+        }
+    }
+}

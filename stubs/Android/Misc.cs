@@ -1,0 +1,492 @@
+// Stand-in of Xamarin.Android (Mono.Android and the Android Support library) for running the app on
+// this machine: Android.Net, Android.Webkit, Android.Database, Android.Provider, Android.Media,
+// loaders, FileProvider, the framework's Android.Resource ids and Android.Manifest.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.Content;
+using Android.Database;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace Android
+{
+	/// <summary>Ids of the framework's own resources; views of the framework layouts are built in code.</summary>
+	public sealed class Resource
+	{
+		public sealed class Attribute
+		{
+			public const int StateEnabled = 16842910, StatePressed = 16842919, StateSelected = 16842913, StateChecked = 16842912,
+				StateActivated = 16843518, StateFocused = 16842908, BorderlessButtonStyle = 16843563, SelectableItemBackground = 16843534,
+				TextColorPrimary = 16842806, ActionBarSize = 16843499;
+		}
+		public sealed class Id
+		{
+			public const int Content = 16908290, Text1 = 16908308, Text2 = 16908309, Icon = 16908294, Icon1 = 16908295, Icon2 = 16908296,
+				Checkbox = 16908289, Button1 = 16908313, Button2 = 16908314, Button3 = 16908315, Custom = 16908331, Title = 16908310,
+				Message = 16908299, List = 16908298, Empty = 16908292, Home = 16908332, Summary = 16908304;
+		}
+		public sealed class Layout
+		{
+			public const int SimpleListItem1 = 17367043, SimpleListItem2 = 17367044, SimpleSpinnerItem = 17367048, SimpleSpinnerDropDownItem = 17367049,
+				SimpleDropDownItem1Line = 17367050, SimpleListItemChecked = 17367045, SimpleListItemSingleChoice = 17367055;
+
+			static Layout()
+			{
+				TextView Text(Context c, ViewGroup p) => new TextView(c) { Id = Id.Text1 };
+				foreach (var id in new[] { SimpleListItem1, SimpleSpinnerItem, SimpleSpinnerDropDownItem, SimpleDropDownItem1Line })
+					Android.Content.Res.ResourceRegistry.RegisterBuiltinLayout(id, Text);
+				Android.Content.Res.ResourceRegistry.RegisterBuiltinLayout(SimpleListItemChecked, (c, p) => new CheckedTextView(c) { Id = Id.Text1 });
+				Android.Content.Res.ResourceRegistry.RegisterBuiltinLayout(SimpleListItemSingleChoice, (c, p) => new CheckedTextView(c) { Id = Id.Text1 });
+				Android.Content.Res.ResourceRegistry.RegisterBuiltinLayout(SimpleListItem2, (c, p) =>
+				{
+					var l = new TwoLineListItem(c);
+					l.AddView(new TextView(c) { Id = Id.Text1 });
+					l.AddView(new TextView(c) { Id = Id.Text2 });
+					return l;
+				});
+			}
+			internal static void Init() { }
+		}
+		public sealed class Integer
+		{
+			public const int ConfigShortAnimTime = 17694720, ConfigMediumAnimTime = 17694721, ConfigLongAnimTime = 17694722;
+		}
+		public sealed class Style
+		{
+			public const int ThemeHoloLightDialog = 16973935, ThemeHoloLightDialogNoActionBar = 16973937, ThemeHoloLightNoActionBar = 16973934, ThemeDialog = 16973835;
+		}
+		public sealed class Color
+		{
+			public const int Transparent = 17170445, White = 17170443, Black = 17170444;
+		}
+		public sealed class String
+		{
+			public const int Ok = 17039370, Cancel = 17039360, Yes = 17039379, No = 17039369;
+		}
+	}
+
+	internal sealed class TwoLineListItem : LinearLayout
+	{
+		public TwoLineListItem(Context c) : base(c) { Orientation = Orientation.Vertical; }
+	}
+
+	public static class Manifest
+	{
+		public static class Permission
+		{
+			public const string ReadContacts = "android.permission.READ_CONTACTS";
+			public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
+			public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+			public const string Camera = "android.permission.CAMERA";
+			public const string Internet = "android.permission.INTERNET";
+		}
+	}
+}
+
+namespace Android.Net
+{
+	public abstract class Uri : Java.Lang.Object, IParcelable
+	{
+		sealed class Parsed : Uri
+		{
+			readonly string _s;
+			public Parsed(string s) { _s = s; }
+			public override string ToString() => _s;
+		}
+
+		public static Uri Parse(string uriString) => new Parsed(uriString);
+		public static Uri FromFile(Java.IO.File file) => new Parsed("file://" + file.AbsolutePath);
+		public static Uri Empty { get; } = new Parsed("");
+
+		System.Uri Net => System.Uri.TryCreate(ToString(), UriKind.Absolute, out var u) ? u : null;
+		public string Scheme { get { var s = ToString(); var i = s.IndexOf(':'); return i > 0 ? s.Substring(0, i) : null; } }
+		public string Path => Net?.IsFile == true ? Net.LocalPath : Net?.AbsolutePath;
+		public string Host => Net?.Host;
+		public int Port => Net?.Port ?? -1;
+		public string Query => Net?.Query.TrimStart('?');
+		public string LastPathSegment => Net?.Segments.LastOrDefault()?.Trim('/');
+		public IList<string> PathSegments => Net?.Segments.Select(s => s.Trim('/')).Where(s => s.Length > 0).ToList() ?? new List<string>();
+		public string GetQueryParameter(string key)
+		{
+			foreach (var part in (Query ?? "").Split('&'))
+			{
+				var kv = part.Split(new[] { '=' }, 2);
+				if (System.Uri.UnescapeDataString(kv[0]) == key) return kv.Length > 1 ? System.Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
+			}
+			return null;
+		}
+		public override bool Equals(object obj) => obj is Uri u && u.ToString() == ToString();
+		public override int GetHashCode() => ToString().GetHashCode();
+	}
+}
+
+namespace Android.Net.Http
+{
+	public class SslCertificate : Java.Lang.Object
+	{
+		public string IssuedTo { get; set; }
+		public string IssuedBy { get; set; }
+	}
+
+	public class SslError : Java.Lang.Object
+	{
+		public const int SslUntrusted = 3, SslExpired = 1, SslIdmismatch = 2, SslNotyetvalid = 0, SslDateInvalid = 4, SslInvalid = 5;
+		public SslError(int error, SslCertificate certificate, string url) { PrimaryError = error; Certificate = certificate; Url = url; }
+		public int PrimaryError { get; }
+		public SslCertificate Certificate { get; }
+		public string Url { get; }
+		public bool HasError(int error) => PrimaryError == error;
+	}
+}
+
+namespace Android.Webkit
+{
+	public enum MixedContentHandling { AlwaysAllow = 0, NeverAllow = 1, CompatibilityMode = 2 }
+
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class JavascriptInterfaceAttribute : Attribute { }
+
+	public interface IValueCallback : IJavaObject { void OnReceiveValue(Java.Lang.Object value); }
+
+	public interface IWebResourceRequest : IJavaObject
+	{
+		Android.Net.Uri Url { get; }
+		string Method { get; }
+		bool IsForMainFrame { get; }
+		IDictionary<string, string> RequestHeaders { get; }
+	}
+
+	public class WebResourceResponse : Java.Lang.Object
+	{
+		public WebResourceResponse(string mimeType, string encoding, Stream data) { MimeType = mimeType; Encoding = encoding; Data = data; }
+		public string MimeType { get; set; }
+		public string Encoding { get; set; }
+		public Stream Data { get; set; }
+	}
+
+	public class SslErrorHandler : Handler
+	{
+		public bool? Proceeded { get; private set; }
+		public virtual void Proceed() => Proceeded = true;
+		public virtual void Cancel() => Proceeded = false;
+	}
+
+	public class WebSettings : Java.Lang.Object
+	{
+		public bool JavaScriptEnabled { get; set; }
+		public bool BuiltInZoomControls { get; set; }
+		public bool DisplayZoomControls { get; set; } = true;
+		public bool DomStorageEnabled { get; set; }
+		public bool LoadWithOverviewMode { get; set; }
+		public bool UseWideViewPort { get; set; }
+		public bool AllowFileAccess { get; set; } = true;
+		public MixedContentHandling MixedContentMode { get; set; } = MixedContentHandling.NeverAllow;
+		public string UserAgentString { get; set; } = "StandIn WebView";
+		public string DefaultTextEncodingName { get; set; } = "UTF-8";
+	}
+
+	public class WebViewClient : Java.Lang.Object
+	{
+		public WebViewClient() { }
+		protected WebViewClient(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
+		public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => ShouldOverrideUrlLoading(view, request.Url?.ToString());
+		public virtual WebResourceResponse ShouldInterceptRequest(WebView view, string url) => null;
+		public virtual WebResourceResponse ShouldInterceptRequest(WebView view, IWebResourceRequest request) => ShouldInterceptRequest(view, request.Url?.ToString());
+		public virtual void OnPageStarted(WebView view, string url, Bitmap favicon) { }
+		public virtual void OnPageFinished(WebView view, string url) { }
+		public virtual void OnReceivedError(WebView view, ClientError errorCode, string description, string failingUrl) { }
+		public virtual void OnReceivedSslError(WebView view, SslErrorHandler handler, Android.Net.Http.SslError error) => handler.Cancel();
+	}
+
+	public enum ClientError { Unknown = -1, HostLookup = -2, Connect = -6, Timeout = -8, FileNotFound = -14 }
+
+	public class WebChromeClient : Java.Lang.Object { }
+
+	/// <summary>
+	/// A browser view without an engine: it records what it is asked to load and runs the
+	/// client's start/finish callbacks; page content is not fetched or rendered.
+	/// </summary>
+	public class WebView : AbsoluteLayout
+	{
+		WebViewClient _client;
+		readonly Dictionary<string, Java.Lang.Object> _js = new Dictionary<string, Java.Lang.Object>();
+		public WebView(Context context) : base(context) { }
+		public WebView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+		public WebView(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+		protected WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+		public WebSettings Settings { get; } = new WebSettings();
+		public string Url { get; private set; }
+		public string LoadedData { get; private set; }
+		public byte[] PostedData { get; private set; }
+		public List<string> Loaded { get; } = new List<string>();
+		public int Progress => 100;
+		public string Title { get; private set; }
+
+		public void SetWebViewClient(WebViewClient client) => _client = client;
+		public void SetWebChromeClient(WebChromeClient client) { }
+		public void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) => _js[interfaceName] = obj;
+		public Java.Lang.Object GetJavascriptInterface(string name) => _js.TryGetValue(name, out var o) ? o : null;
+
+		public void LoadUrl(string url)
+		{
+			if (url.StartsWith("javascript:")) { Loaded.Add(url); return; }
+			if (_client != null && _client.ShouldOverrideUrlLoading(this, url)) return;
+			Navigate(url, null);
+		}
+		public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => LoadUrl(url);
+		public void PostUrl(string url, byte[] postData) { PostedData = postData; Navigate(url, null); }
+		public void LoadData(string data, string mimeType, string encoding) => Navigate("data:" + mimeType, data);
+		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Navigate(baseUrl ?? "about:blank", data);
+
+		void Navigate(string url, string data)
+		{
+			Url = url;
+			LoadedData = data;
+			Loaded.Add(url);
+			_client?.OnPageStarted(this, url, null);
+			StandInDevice.Post(() => _client?.OnPageFinished(this, url));
+		}
+
+		/// <summary>No script engine here: the callback gets null, as for a script without a result.</summary>
+		public void EvaluateJavascript(string script, IValueCallback resultCallback)
+		{
+			Loaded.Add("javascript:" + script);
+			StandInDevice.Post(() => resultCallback?.OnReceiveValue(null));
+		}
+		public void StopLoading() { }
+		public void Reload() { if (Url != null) Navigate(Url, LoadedData); }
+		public bool CanGoBack() => Loaded.Count(u => !u.StartsWith("javascript:")) > 1;
+		public void GoBack() { }
+		public void ClearCache(bool includeDiskFiles) { }
+		public void ClearHistory() { }
+		public void Destroy() { }
+		public void OnPause() { }
+		public void OnResume() { }
+		public static void SetWebContentsDebuggingEnabled(bool enabled) { }
+	}
+
+	public class MimeTypeMap : Java.Lang.Object
+	{
+		static readonly Dictionary<string, string> _map = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+		{
+			["pdf"] = "application/pdf", ["png"] = "image/png", ["jpg"] = "image/jpeg", ["jpeg"] = "image/jpeg", ["gif"] = "image/gif",
+			["txt"] = "text/plain", ["html"] = "text/html", ["htm"] = "text/html", ["xml"] = "text/xml", ["csv"] = "text/csv",
+			["zip"] = "application/zip", ["xls"] = "application/vnd.ms-excel", ["xlsx"] = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet",
+			["doc"] = "application/msword", ["docx"] = "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
+			["json"] = "application/json", ["stp"] = "application/step", ["step"] = "application/step", ["dxf"] = "image/vnd.dxf",
+		};
+		public static MimeTypeMap Singleton { get; } = new MimeTypeMap();
+		public string GetMimeTypeFromExtension(string extension) => extension != null && _map.TryGetValue(extension, out var m) ? m : null;
+		public string GetExtensionFromMimeType(string mimeType) => _map.FirstOrDefault(kv => kv.Value == mimeType).Key;
+		public bool HasExtension(string extension) => extension != null && _map.ContainsKey(extension);
+		public static string GetFileExtensionFromUrl(string url) => System.IO.Path.GetExtension(url ?? "").TrimStart('.');
+	}
+}
+
+namespace Android.Widget
+{
+	public class AbsoluteLayout : ViewGroup
+	{
+		public AbsoluteLayout(Context context) : base(context) { }
+		public AbsoluteLayout(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+		protected AbsoluteLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+	}
+}
+
+namespace Android.Database
+{
+	public abstract class DataSetObserver : Java.Lang.Object
+	{
+		protected DataSetObserver() { }
+		protected DataSetObserver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		public virtual void OnChanged() { }
+		public virtual void OnInvalidated() { }
+	}
+
+	public interface ICursor : IJavaObject
+	{
+		int Count { get; }
+		int Position { get; }
+		bool IsAfterLast { get; }
+		bool MoveToFirst();
+		bool MoveToNext();
+		bool MoveToPosition(int position);
+		int GetColumnIndex(string columnName);
+		string GetString(int columnIndex);
+		int GetInt(int columnIndex);
+		long GetLong(int columnIndex);
+		void Close();
+	}
+
+	/// <summary>A cursor over rows held in memory.</summary>
+	public sealed class ListCursor : Java.Lang.Object, ICursor
+	{
+		readonly string[] _columns;
+		readonly List<object[]> _rows;
+		public ListCursor(string[] columns, List<object[]> rows) { _columns = columns; _rows = rows; }
+		public int Count => _rows.Count;
+		public int Position { get; private set; } = -1;
+		public bool IsAfterLast => Position >= _rows.Count;
+		public bool MoveToFirst() { Position = 0; return _rows.Count > 0; }
+		public bool MoveToNext() { if (Position < _rows.Count) Position++; return Position < _rows.Count; }
+		public bool MoveToPosition(int position) { Position = position; return position >= 0 && position < _rows.Count; }
+		public int GetColumnIndex(string columnName) => Array.IndexOf(_columns, columnName);
+		public string GetString(int columnIndex) => _rows[Position][columnIndex]?.ToString();
+		public int GetInt(int columnIndex) => Convert.ToInt32(_rows[Position][columnIndex]);
+		public long GetLong(int columnIndex) => Convert.ToInt64(_rows[Position][columnIndex]);
+		public void Close() { }
+	}
+}
+
+namespace Android.Content
+{
+	public class Loader : Java.Lang.Object
+	{
+		public Loader(Context context) { Context = context; }
+		public Context Context { get; }
+		public int Id { get; internal set; }
+		internal virtual Java.Lang.Object LoadInBackground() => null;
+	}
+
+	/// <summary>Queries the content resolver (this machine has no contacts or media providers: no rows).</summary>
+	public class CursorLoader : Loader
+	{
+		readonly Android.Net.Uri _uri;
+		readonly string[] _projection;
+		readonly string _selection, _sortOrder;
+		readonly string[] _selectionArgs;
+		public CursorLoader(Context context, Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) : base(context)
+		{ _uri = uri; _projection = projection; _selection = selection; _selectionArgs = selectionArgs; _sortOrder = sortOrder; }
+		internal override Java.Lang.Object LoadInBackground() => (Java.Lang.Object)Context.ContentResolver.Query(_uri, _projection, _selection, _selectionArgs, _sortOrder);
+	}
+}
+
+namespace Android.App
+{
+	public class LoaderManager : Java.Lang.Object
+	{
+		public interface ILoaderCallbacks : IJavaObject
+		{
+			Loader OnCreateLoader(int id, Bundle args);
+			void OnLoadFinished(Loader loader, Java.Lang.Object data);
+			void OnLoaderReset(Loader loader);
+		}
+		readonly Dictionary<int, Loader> _loaders = new Dictionary<int, Loader>();
+
+		/// <summary>Creates the loader and delivers its result on the UI queue.</summary>
+		public Loader InitLoader(int id, Bundle args, ILoaderCallbacks callback)
+		{
+			if (!_loaders.TryGetValue(id, out var loader))
+			{
+				loader = callback.OnCreateLoader(id, args);
+				loader.Id = id;
+				_loaders[id] = loader;
+			}
+			StandInDevice.Post(() => callback.OnLoadFinished(loader, loader.LoadInBackground()));
+			return loader;
+		}
+		public void DestroyLoader(int id) => _loaders.Remove(id);
+	}
+
+}
+
+namespace Android.Provider
+{
+	public static class MediaStore
+	{
+		public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+		public const string ExtraOutput = "output";
+		public static class Images { public static class Media { public static Android.Net.Uri ExternalContentUri => Android.Net.Uri.Parse("content://media/external/images/media"); public const string InterfaceConstsData = "_data"; } }
+	}
+
+	public static class ContactsContract
+	{
+		public static class CommonDataKinds
+		{
+			public static class Email
+			{
+				public static Android.Net.Uri ContentUri => Android.Net.Uri.Parse("content://com.android.contacts/data/emails");
+				public static class InterfaceConsts
+				{
+					public const string Data1 = "data1";
+					public const string Data4 = "data4";
+				}
+			}
+		}
+	}
+}
+
+namespace Android.Media
+{
+	public enum Orientation { Undefined = 0, Normal = 1, FlipHorizontal = 2, Rotate180 = 3, FlipVertical = 4, Transpose = 5, Rotate90 = 6, Transverse = 7, Rotate270 = 8 }
+
+	/// <summary>Reads the EXIF orientation tag of a JPEG file.</summary>
+	public class ExifInterface : Java.Lang.Object
+	{
+		public const string TagOrientation = "Orientation";
+		readonly string _path;
+		public ExifInterface(string filename) { _path = filename; }
+
+		public int GetAttributeInt(string tag, int defaultValue)
+		{
+			if (tag != TagOrientation || !File.Exists(_path)) return defaultValue;
+			var b = File.ReadAllBytes(_path);
+			for (int i = 2; i + 4 < b.Length && b[i] == 0xff; )
+			{
+				int marker = b[i + 1], len = b[i + 2] << 8 | b[i + 3];
+				if (marker == 0xe1 && len > 14 && b[i + 4] == 'E' && b[i + 5] == 'x')
+				{
+					int t = i + 10;
+					bool le = b[t] == 'I';
+					int U16(int o) => le ? b[o] | b[o + 1] << 8 : b[o] << 8 | b[o + 1];
+					int U32(int o) => le ? U16(o) | U16(o + 2) << 16 : U16(o) << 16 | U16(o + 2);
+					int ifd = t + U32(t + 4);
+					int n = U16(ifd);
+					for (int e = 0; e < n; e++)
+					{
+						int entry = ifd + 2 + e * 12;
+						if (U16(entry) == 0x0112) return U16(entry + 8);
+					}
+					return defaultValue;
+				}
+				i += 2 + len;
+			}
+			return defaultValue;
+		}
+	}
+}
+
+namespace Android.Support.V4.Content
+{
+	public class FileProvider : Java.Lang.Object
+	{
+		/// <summary>A content URI naming the file (the file path is kept in it).</summary>
+		public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file) => Android.Net.Uri.Parse("content://" + authority + "/" + System.Uri.EscapeUriString(file.AbsolutePath.TrimStart('/')));
+	}
+}
+
+namespace Android.Nfc
+{
+	public sealed class NfcAdapter : Java.Lang.Object
+	{
+		/// <summary>This machine has no NFC.</summary>
+		public static NfcAdapter GetDefaultAdapter(Context context) => null;
+	}
+}
+
+namespace Android.Renderscripts
+{
+	public class RenderScript : Java.Lang.Object { }
+}
+
+namespace Android.App.Admin
+{
+	public class DevicePolicyManager : Java.Lang.Object { }
+}

@@ -1,0 +1,55 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// reads catalogue.xml (brands' product tree nodes and items, materials) for the handlers to answer from.
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using MiviNor.Enumerations.Enum;
+
+namespace MiviNorServer
+{
+    /// <summary>One node, item or material: its id, its parent node (0 for a root node or a material), brand, name and other values.</summary>
+    public class CatalogueEntry
+    {
+        public long Id;
+        public long ParentId;
+        public Brand Brand;
+        public string Name;
+        public Dictionary<string, string> Values;
+    }
+
+    public class Catalogue
+    {
+        public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
+        public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
+        public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+
+        public static Catalogue Load(string path)
+        {
+            var catalogue = new Catalogue();
+            var root = XDocument.Load(path).Root;
+            foreach (var brand in root.Elements("brand"))
+            {
+                var brandValue = System.Enum.Parse<Brand>((string)brand.Attribute("name"));
+                foreach (var element in brand.Descendants().Where(e => e.Name == "node" || e.Name == "item"))
+                {
+                    var entry = Entry(element, brandValue);
+                    entry.ParentId = element.Parent.Name == "node" ? (long)element.Parent.Attribute("id") : 0;
+                    (element.Name == "node" ? catalogue.Nodes : catalogue.Items).Add(entry);
+                }
+            }
+            catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            return catalogue;
+        }
+
+        private static CatalogueEntry Entry(XElement element, Brand brand)
+        {
+            return new CatalogueEntry
+            {
+                Id = (long)element.Attribute("id"),
+                Brand = brand,
+                Name = (string)element.Attribute("name") ?? (string)element.Attribute("description"),
+                Values = element.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value)
+            };
+        }
+    }
+}

@@ -1,0 +1,141 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// what the client has sent (sessions, machines, users, their sign-in tokens and preferences), kept in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+using MiviNor.Common.Core.Exceptions;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.User;
+
+namespace MiviNorServer
+{
+    public class Session
+    {
+        public string Token;
+        public DateTime StartedUtc;
+        public DateTime? EndedUtc;
+        public BeginWebSession Begun;
+        public UserAccount User;
+    }
+
+    public class UserAccount
+    {
+        public UserInfo Info;
+        public UserPreferences Preferences = new UserPreferences();
+        /// <summary>User token -> KeepMeSignedInOnThisMachine given when it was issued.</summary>
+        public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
+        /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
+        public bool Subscribed;
+        private byte[] _salt;
+        private byte[] _passwordHash;
+
+        public void SetPassword(string password)
+        {
+            _salt = RandomNumberGenerator.GetBytes(16);
+            _passwordHash = Hash(password, _salt);
+        }
+
+        public bool PasswordMatches(string password)
+        {
+            return _passwordHash != null && password != null && CryptographicOperations.FixedTimeEquals(_passwordHash, Hash(password, _salt));
+        }
+
+        private static byte[] Hash(string password, byte[] salt)
+        {
+            return Rfc2898DeriveBytes.Pbkdf2(password, salt, 10000, HashAlgorithmName.SHA256, 32);
+        }
+    }
+
+    /// <summary>Handlers lock this object while they read or change it.</summary>
+    public class ServerState
+    {
+        public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
+        public List<UserAccount> Users { get; } = new List<UserAccount>();
+        public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+
+        public static string NewToken()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>The caller's session, or the session fault the client reacts to (begin a new session).</summary>
+        public Session RequireSession(Call call)
+        {
+            Session session;
+            if (string.IsNullOrEmpty(call.SessionToken))
+                throw SessionFault(MiviNorWebSessionException.Reason.InvalidState, "No web session was begun.");
+            if (!Sessions.TryGetValue(call.SessionToken, out session))
+                throw SessionFault(MiviNorWebSessionException.Reason.SessionExpired, "The web session has expired.");
+            if (session.EndedUtc != null)
+                throw SessionFault(MiviNorWebSessionException.Reason.SessionEnded, "The web session has ended.");
+            return session;
+        }
+
+        /// <summary>The user signed in on the caller's session; a fault when none is.</summary>
+        public UserAccount RequireUser(Call call)
+        {
+            var session = RequireSession(call);
+            if (session.User == null)
+                throw NotAuthorized(MiviNor.Enumerations.Constants.UserOperationResult.UserNotAuthorized, call, "No user is signed in on this session.");
+            return session.User;
+        }
+
+        public static ServiceFault SessionFault(MiviNorWebSessionException.Reason reason, string message)
+        {
+            return new ServiceFault(HttpStatusCode.Unauthorized,
+                new MiviNorWebSessionException(message, reason, MiviNorWebSessionException.SuggestedAction.BeginNewSession), message);
+        }
+
+        public static ServiceFault NotAuthorized(MiviNor.Enumerations.Constants.UserOperationResult result, Call call, string reason)
+        {
+            return new ServiceFault(HttpStatusCode.Forbidden,
+                new MiviNorAuthorizationException(result, call.Service, call.WebMethod, reason), reason);
+        }
+
+        public UserAccount FindByEmail(string emailAddress)
+        {
+            return Users.FirstOrDefault(u => string.Equals(u.Info.EmailAddress, emailAddress?.Trim(), StringComparison.OrdinalIgnoreCase));
+        }
+
+        public UserAccount FindByToken(string userToken)
+        {
+            return Users.FirstOrDefault(u => u.Tokens.ContainsKey(userToken));
+        }
+
+        public UserAccount AddUser(UserInfo info)
+        {
+            var account = new UserAccount { Info = info };
+            info.Id = Users.Count == 0 ? 1 : Users.Max(u => u.Info.Id) + 1;
+            Users.Add(account);
+            return account;
+        }
+
+        /// <summary>
+        /// Test-only: the one way a subscription is ever granted. It is a C# call on a stand-in that a
+        /// test hosts in its own process; no web method reaches it.
+        /// </summary>
+        public void GrantSubscription(string emailAddress)
+        {
+            lock (this)
+            {
+                FindByEmail(emailAddress).Subscribed = true;
+            }
+        }
+
+        /// <summary>A deep copy through the contract's own serializer, so replies never share state.</summary>
+        public static T Copy<T>(T value)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, value);
+                ms.Position = 0;
+                return (T)serializer.ReadObject(ms);
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// the HTTP listener on 127.0.0.1 that hands every request to the router.
+using System;
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace MiviNorServer
+{
+    /// <summary>
+    /// Serves "http://127.0.0.1:PORT/{any base path}/{Service}.svc/{WebMethod}?{query}". The client's
+    /// base URI (e.g. http://127.0.0.1:8731/WebServices) is free: only the segment ending in ".svc" and
+    /// what follows it choose the handler.
+    /// </summary>
+    public class StandInServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public ServerState State { get; } = new ServerState();
+        public Catalogue Catalogue { get; }
+        public Router Router { get; } = new Router();
+        public string BaseUri { get; }
+
+        public StandInServer(int port, string catalogueFileOpt = null)
+        {
+            BaseUri = "http://127.0.0.1:" + port + "/";
+            _listener.Prefixes.Add(BaseUri);
+            Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
+            BaseService.Register(Router, State);
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            Task.Run(AcceptLoop);
+        }
+
+        private async Task AcceptLoop()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await _listener.GetContextAsync();
+                }
+                catch (Exception) when (!_listener.IsListening)
+                {
+                    return;
+                }
+                _ = Task.Run(() => Router.Handle(context));
+            }
+        }
+
+        public void Dispose()
+        {
+            if (_listener.IsListening)
+                _listener.Stop();
+            _listener.Close();
+        }
+    }
+}

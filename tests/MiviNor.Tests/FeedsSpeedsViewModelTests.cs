@@ -1,0 +1,89 @@
+using System.Reflection;
+using MiviNor.Client.Infrastructure.View_Models.Feeds;
+using MiviNor.Client.Infrastructure.ViewModels.Feeds;
+using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.Data;
+using MiviNor.Data.FeedAndSpeed;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.FeedAndSpeed;
+using MiviNor.DataContractsInterface.FeedAndSpeed;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Interface;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    public class FeedsSpeedsViewModelTests
+    {
+        /// <summary>
+        /// Answers every interface call from one shared table by member name; other interface
+        /// results are fakes too, anything else its default.
+        /// </summary>
+        public class Fake : DispatchProxy
+        {
+            public Dictionary<string, object> Values;
+
+            public static T Create<T>(Dictionary<string, object> values) => (T)Create(typeof(T), values);
+
+            private static object Create(Type type, Dictionary<string, object> values)
+            {
+                var fake = (Fake)DispatchProxy.Create(type, typeof(Fake));
+                fake.Values = values;
+                return fake;
+            }
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                var name = method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name;
+                if (Values.TryGetValue(name, out var value)) return value;
+                if (method.ReturnType.IsInterface) return Create(method.ReturnType, Values);
+                return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+            }
+        }
+
+        private static (ReamerFeedsSpeedsViewModel, FeedAndSpeedReamerModel, Dictionary<string, object>) CreateReamer()
+        {
+            var values = new Dictionary<string, object>();
+            var model = new FeedAndSpeedReamerModel(Fake.Create<IToolAssembly>(values), Units.Metric, Fake.Create<IFeedAndSpeedHelper>(values));
+            values["FeedsAndSpeedsDataModel"] = model;
+            return (new ReamerFeedsSpeedsViewModel(Fake.Create<IToolAssembly>(values)), model, values);
+        }
+
+        [Fact]
+        public void SpeedOutsideItsRangeIsFlaggedUntilItIsBackInside()
+        {
+            var (vm, model, _) = CreateReamer();
+            model.Speed.UpdateDefaultInformation(Units.Metric, 100m, 300m, 200m, null);
+            model.Speed.Title = "Cutting speed";
+            model.FeedResults.Add(new FeedsAndSpeedsProperty("CuttingSpeed", new ObjectPropertyValueExtended { Caption = "Cutting speed" }, Units.Metric));
+            var results = (FeedsSpeedsResultsViewModel)vm.ResultContainer;
+
+            model.Speed.Value = 350m;
+            model.DataReady = true;
+            Assert.True(results.HasErrors);
+            Assert.Equal(string.Format(Resource.OutOfRangeFeedsAndSpeedsParameters, "Cutting speed"), vm.Message.Message);
+
+            model.Speed.Value = 250m;
+            model.DataReady = true;
+            Assert.False(results.HasErrors);
+            Assert.Null(vm.Message);
+        }
+
+        [Fact]
+        public void NewSpeedRecalculatesAndShowsTheNewResults()
+        {
+            var (vm, _, values) = CreateReamer();
+            var spindleSpeed = new ObjectPropertyValueExtended(new TypedProperty { ColumnName = "SpindleSpeedDefault" }) { NumericValue = 1234m };
+            values["GetFeedsAndSpeedsForAssembly"] = new List<IFeedAndSpeedInfo>
+            {
+                new FeedAndSpeedInfo { ObjectPropertyValues = new List<DataContractsInterface.IObjectPropertyValue> { spindleSpeed } }
+            };
+            var results = (FeedsSpeedsResultsViewModel)vm.ResultContainer;
+
+            vm.Speed = new FeedAndSpeedRange(Units.Metric) { Value = 150m };
+
+            Assert.True(SpinWait.SpinUntil(() => results.IsDataReady, 5000));
+            Assert.Contains(results.FeedResults, r => r.NumericValue == 1234m);
+        }
+    }
+}
