@@ -1622,6 +1622,18 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string ProductName {
+            get {
+                return ResourceManager.GetString("ProductName", resourceCulture);
+            }
+        }
+        
+        public static string ProductNotOfSameBrand {
+            get {
+                return ResourceManager.GetString("ProductNotOfSameBrand", resourceCulture);
+            }
+        }
+        
         public static string ProductObsolete {
             get {
                 return ResourceManager.GetString("ProductObsolete", resourceCulture);
@@ -2210,6 +2222,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string SendJobTo {
+            get {
+                return ResourceManager.GetString("SendJobTo", resourceCulture);
+            }
+        }
+        
         public static string SendJobToDescription {
             get {
                 return ResourceManager.GetString("SendJobToDescription", resourceCulture);
@@ -2309,6 +2327,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string ShoppingCart {
             get {
                 return ResourceManager.GetString("ShoppingCart", resourceCulture);
+            }
+        }
+        
+        public static string ShoppingCartContainsItemsFromAnotherBrand {
+            get {
+                return ResourceManager.GetString("ShoppingCartContainsItemsFromAnotherBrand", resourceCulture);
             }
         }
         
@@ -3950,6 +3974,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string Transfer {
             get {
                 return ResourceManager.GetString("Transfer", resourceCulture);
+            }
+        }
+        
+        public static string TransferOrdersToMultipleUsersError {
+            get {
+                return ResourceManager.GetString("TransferOrdersToMultipleUsersError", resourceCulture);
             }
         }
         

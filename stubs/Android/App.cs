@@ -1029,6 +1029,7 @@ namespace Android.Support.V4.App
 		internal string BackStackName;
 		bool _committed;
 
+		public const int TransitNone = 0, TransitFragmentOpen = 4097, TransitFragmentClose = 8194, TransitFragmentFade = 4099;
 		internal FragmentTransaction(FragmentManager manager) { _manager = manager; }
 		internal IEnumerable<Fragment> Adds => Ops.Where(o => o.kind == FragmentManager.Op.Add).Select(o => o.fragment);
 

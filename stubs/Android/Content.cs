@@ -181,6 +181,11 @@ namespace Android.Content
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent AddCategory(string category) { Categories.Add(category); return this; }
 		public Intent SetClass(Context packageContext, Type type) { ComponentType = type; return this; }
+		public string Package { get; set; }
+		public Intent SetPackage(string packageName) { Package = packageName; return this; }
+		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
+		public ComponentName ExplicitComponent { get; private set; }
+		public Intent SetComponent(ComponentName component) { ExplicitComponent = component; ComponentType = null; foreach (var asm in AppDomain.CurrentDomain.GetAssemblies()) { ComponentType = asm.GetType(component.ClassName, false); if (ComponentType != null) break; } return this; }
 
 		public Intent PutExtra(string name, string value) { _extras.PutString(name, value); return this; }
 		public Intent PutExtra(string name, string[] value) { _extras.PutStringArray(name, value); return this; }
@@ -201,7 +206,6 @@ namespace Android.Content
 		public Bundle GetBundleExtra(string name) => _extras.GetBundle(name);
 
 		public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
-		public static Intent CreateChooser(Intent target, Java.Lang.ICharSequence title) => CreateChooser(target, title?.ToString());
 
 		public override string ToString() => $"Intent {{ act={Action} dat={Data} typ={Type} cmp={ComponentType?.FullName} }}";
 	}

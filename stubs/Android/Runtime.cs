@@ -96,6 +96,49 @@ namespace Android.Runtime
 		}
 	}
 
+	/// <summary>A java.util.ArrayList seen as a .NET list.</summary>
+	public class JavaList<T> : Java.Lang.Object, IList<T>
+	{
+		readonly List<T> _items = new List<T>();
+		public JavaList() { }
+		public JavaList(IEnumerable<T> items) { _items.AddRange(items); }
+		public T this[int index] { get => _items[index]; set => _items[index] = value; }
+		public int Count => _items.Count;
+		public bool IsReadOnly => false;
+		public void Add(T item) => _items.Add(item);
+		public void Clear() => _items.Clear();
+		public bool Contains(T item) => _items.Contains(item);
+		public void CopyTo(T[] array, int arrayIndex) => _items.CopyTo(array, arrayIndex);
+		public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _items.GetEnumerator();
+		public int IndexOf(T item) => _items.IndexOf(item);
+		public void Insert(int index, T item) => _items.Insert(index, item);
+		public bool Remove(T item) => _items.Remove(item);
+		public void RemoveAt(int index) => _items.RemoveAt(index);
+	}
+
+	/// <summary>A java.util.HashMap seen as a .NET dictionary.</summary>
+	public class JavaDictionary<K, V> : Java.Lang.Object, IDictionary<K, V>
+	{
+		readonly Dictionary<K, V> _map = new Dictionary<K, V>();
+		public V this[K key] { get => _map[key]; set => _map[key] = value; }
+		public ICollection<K> Keys => _map.Keys;
+		public ICollection<V> Values => _map.Values;
+		public int Count => _map.Count;
+		public bool IsReadOnly => false;
+		public void Add(K key, V value) => _map.Add(key, value);
+		public void Add(KeyValuePair<K, V> item) => _map.Add(item.Key, item.Value);
+		public void Clear() => _map.Clear();
+		public bool Contains(KeyValuePair<K, V> item) => ((IDictionary<K, V>)_map).Contains(item);
+		public bool ContainsKey(K key) => _map.ContainsKey(key);
+		public void CopyTo(KeyValuePair<K, V>[] array, int arrayIndex) => ((IDictionary<K, V>)_map).CopyTo(array, arrayIndex);
+		public IEnumerator<KeyValuePair<K, V>> GetEnumerator() => _map.GetEnumerator();
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _map.GetEnumerator();
+		public bool Remove(K key) => _map.Remove(key);
+		public bool Remove(KeyValuePair<K, V> item) => ((IDictionary<K, V>)_map).Remove(item);
+		public bool TryGetValue(K key, out V value) => _map.TryGetValue(key, out value);
+	}
+
 	/// <summary>The handle table: a handle names a managed object (a peer, string or array).</summary>
 	public static class JNIEnv
 	{

@@ -26,7 +26,7 @@ namespace Android.Views
 	{
 		NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, CenterHorizontal = 1, Center = 17,
 		FillVertical = 112, FillHorizontal = 7, Fill = 119, Start = 8388611, End = 8388613, ClipVertical = 128, ClipHorizontal = 8,
-		AxisSpecified = 1, HorizontalGravityMask = 8388615, VerticalGravityMask = 112, RelativeLayoutDirection = 8388608,
+		AxisSpecified = 1, HorizontalGravityMask = 7, RelativeHorizontalGravityMask = 8388615, VerticalGravityMask = 112, RelativeLayoutDirection = 8388608,
 	}
 
 	public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, HoverMove = 7, Scroll = 8, HoverEnter = 9, HoverExit = 10, Mask = 255, PointerIndexMask = 65280, Pointer1Down = 5, Pointer2Down = 261 }
@@ -73,6 +73,12 @@ namespace Android.Views
 	}
 
 	public enum WindowFeatures { NoTitle = 1, Progress = 2, ActionBar = 8, ActionBarOverlay = 9, ContentTransitions = 12 }
+
+	public static class Gravity
+	{
+		public static bool IsVertical(GravityFlags gravity) => gravity > 0 && (gravity & GravityFlags.VerticalGravityMask) != 0;
+		public static bool IsHorizontal(GravityFlags gravity) => gravity > 0 && (gravity & GravityFlags.RelativeHorizontalGravityMask) != 0;
+	}
 
 	public static class MeasureSpec
 	{
@@ -198,6 +204,9 @@ namespace Android.Views
 		public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener l) => _global.Remove(l);
 		public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener l) => _global.Remove(l);
 		public void AddOnPreDrawListener(IOnPreDrawListener l) => _preDraw.Add(l);
+		readonly List<IOnScrollChangedListener> _scroll = new List<IOnScrollChangedListener>();
+		public void AddOnScrollChangedListener(IOnScrollChangedListener l) => _scroll.Add(l);
+		public void RemoveOnScrollChangedListener(IOnScrollChangedListener l) => _scroll.Remove(l);
 		public void RemoveOnPreDrawListener(IOnPreDrawListener l) => _preDraw.Remove(l);
 
 		internal void DispatchOnGlobalLayout()
@@ -207,7 +216,11 @@ namespace Android.Views
 			foreach (var l in _preDraw.ToList()) l.OnPreDraw();
 			PreDraw?.Invoke(this, new PreDrawEventArgs(true));
 		}
-		internal void DispatchOnScrollChanged() => ScrollChanged?.Invoke(this, EventArgs.Empty);
+		internal void DispatchOnScrollChanged()
+		{
+			foreach (var l in _scroll.ToList()) l.OnScrollChanged();
+			ScrollChanged?.Invoke(this, EventArgs.Empty);
+		}
 
 		public class PreDrawEventArgs : EventArgs
 		{
@@ -758,6 +771,8 @@ namespace Android.Views
 		public bool VerticalScrollBarEnabled { get; set; }
 		public bool HorizontalScrollBarEnabled { get; set; }
 		public bool ScrollbarFadingEnabled { get; set; }
+		public bool HorizontalFadingEdgeEnabled { get; set; }
+		public bool VerticalFadingEdgeEnabled { get; set; }
 		public bool DrawingCacheEnabled { get; set; }
 		public bool WillNotDraw { get; private set; }
 		public void SetWillNotDraw(bool willNotDraw) => WillNotDraw = willNotDraw;
@@ -781,7 +796,7 @@ namespace Android.Views
 		public virtual bool CanScrollVertically(int direction) => false;
 		public virtual bool CanScrollHorizontally(int direction) => false;
 
-		public ViewGroup.LayoutParams LayoutParameters
+		public virtual ViewGroup.LayoutParams LayoutParameters
 		{
 			get => _layoutParams;
 			set { _layoutParams = value; RequestLayout(); }
@@ -1000,10 +1015,13 @@ namespace Android.Views
 
 		public virtual void RequestLayout() { if (Parent is View p) p.RequestLayout(); }
 		public virtual void Invalidate() { }
-		public void Invalidate(Rect dirty) => Invalidate();
+		public virtual void Invalidate(Rect dirty) => Invalidate();
+		public virtual void Invalidate(int l, int t, int r, int b) => Invalidate();
 		public void PostInvalidate() => StandInDevice.Post(Invalidate);
 		public void PostInvalidateOnAnimation() => StandInDevice.Post(Invalidate);
 		public void ForceLayout() { }
+		public bool IsLayoutRequested { get; internal set; }
+		public void SetFadingEdgeLength(int length) { }
 		public void BringToFront() { if (Parent is ViewGroup g) { g.RemoveView(this); g.AddView(this); } }
 
 		public bool Post(Action action) { StandInDevice.Post(action); return true; }
@@ -1328,7 +1346,7 @@ namespace Android.Views
 		}
 		public void RemoveViewInLayout(View view) => RemoveView(view);
 		public virtual void RemoveViewAt(int index) => RemoveView(_children[index]);
-		public void RemoveViews(int start, int count) { foreach (var v in _children.Skip(start).Take(count).ToList()) RemoveView(v); }
+		public virtual void RemoveViews(int start, int count) { foreach (var v in _children.Skip(start).Take(count).ToList()) RemoveView(v); }
 		public virtual void RemoveAllViews() { foreach (var v in _children.ToList()) RemoveView(v); }
 		public void RemoveAllViewsInLayout() => RemoveAllViews();
 		public void UpdateViewLayout(View view, LayoutParams @params) => view.LayoutParameters = @params;
@@ -1479,6 +1497,15 @@ namespace Android.Widget
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
 		protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams;
+	}
+}
+
+namespace Android.Views.Autofill
+{
+	public sealed class AutofillManager : Java.Lang.Object
+	{
+		public bool IsEnabled => false;
+		public void Cancel() { }
 	}
 }
 

@@ -559,6 +559,7 @@ namespace Android.Widget
 		public Switch(Context context) : base(context) { }
 		public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
 		public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+		public Switch(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr) { }
 		protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public string TextOn { get; set; }
 		public string TextOff { get; set; }
@@ -600,7 +601,7 @@ namespace Android.Widget
 		public virtual void SetImageURI(Android.Net.Uri uri) => SetImageDrawable(new BitmapDrawable { ResourceName = uri?.ToString() });
 		public void SetScaleType(ScaleType scaleType) => ScaleTypeValue = scaleType;
 		public ScaleType ScaleTypeValue { get; private set; } = ScaleType.FitCenter;
-		public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
+		public virtual void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
 		public bool AdjustViewBounds { get; private set; }
 		public void SetColorFilter(Color color) => ColorFilterColor = color;
 		public void SetColorFilter(ColorFilter cf) { }

@@ -83,7 +83,7 @@ namespace MiviNor.Client.Infrastructure.Managers
             RaisePropertyChanged(propName);
         }
 
-        protected virtual bool SetProperty<T>(ref T field, T value, string propName)
+        protected virtual bool SetProperty<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] string propName = null)
         {
             // Uses object Equals, so value types are boxed. The return value reports whether a
             // change happened.

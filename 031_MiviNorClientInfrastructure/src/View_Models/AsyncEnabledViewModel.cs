@@ -37,7 +37,7 @@ namespace MiviNor.Client.Infrastructure.View_Models
         public string WaitMessage
         {
             get { return _waitMessage; }
-            protected set { SetProperty(ref _waitMessage, value, nameof(WaitMessage)); }
+            set { SetProperty(ref _waitMessage, value, nameof(WaitMessage)); }
         }
 
         /// <summary>The last background operation started.</summary>

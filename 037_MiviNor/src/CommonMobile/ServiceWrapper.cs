@@ -1,5 +1,4 @@
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.MobilePresenters.DalOverrides;
 using MiviNor.Mobile.CommonPCL;
 using MiviNor.Mobile.CommonPCL.Interfaces;
 using APIProvider = MiviNor.API.Provider;

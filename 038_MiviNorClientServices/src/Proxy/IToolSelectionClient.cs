@@ -28,6 +28,8 @@ namespace MiviNor.Client.Services.Proxy
         long GetRootNodeId(Brand brand, bool getSecondaryRootNodeId = false);
         long GetRootNodeId(AssemblyToolItemSide assemblyToolItemSide, Brand brand);
         List<ITaskInformation> GetUserTasks();
+        System.IO.Stream DownloadJobReport(long jobId, IApplicationSettings currentSettings, ClientAppPrivateLabel privateLabel, ServicesInterface.Types.IJobReportRequest request);
+        System.IO.Stream GenerateToolAssembliesReport(IApplicationSettings currentSettings, ClientAppPrivateLabel privateLabel, List<long> toolAssemblyIds, ServicesInterface.Types.IJobReportRequest request);
         IVersionInformation GetWebServiceVersion();
         void Initialize(IApplicationSettings currentSettings, bool waitUntilComplete = false, bool skipInitforTest = false);
         void LoadBrandCatalogs(IList<Brand> brands, bool waitUntilAllBrandsLoaded = false);

@@ -103,6 +103,16 @@ namespace MiviNor.Client.Services.Tasks
             });
         }
 
+        /// <summary>
+        /// Makes this a finished task restored from its saved record.
+        /// </summary>
+        protected void SetRestored(IDownloadFileInfo downloadedFileInfo)
+        {
+            DownloadedFileInfo = downloadedFileInfo;
+            IsDeserialized = true;
+            IsCompleted = true;
+        }
+
         protected void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

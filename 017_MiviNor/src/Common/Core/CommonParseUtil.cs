@@ -9,7 +9,7 @@ namespace MiviNor.Common.Core
     /// <summary>
     /// Static helpers; every method takes its inputs as arguments and keeps no state.
     /// </summary>
-    public class CommonParseUtil
+    public static class CommonParseUtil
     {
         /// <summary>
         ///     This function exist because we cannot constrain the underlying type in
@@ -18,26 +18,38 @@ namespace MiviNor.Common.Core
         ///     <see cref="NullableEnumFromString{T}" />.
         ///     Returns null if input is a blank string or can't be parsed,
         ///     otherwise returns specified enumerated value.
-        ///     If throwIfNullOrEmpty is true, this function will return specified
+        ///     If exceptionIfNameEmpty is true, this function will return specified
         ///     enumerated value or throw an exception; it will never return null.
+        ///     If exceptionOnFailedConversion is false, an unrecognized value gives
+        ///     defaultIfEmptyOrNull instead of throwing.
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="enumString"></param>
-        /// <param name="throwIfNullOrEmpty"></param>
+        /// <param name="exceptionIfNameEmpty"></param>
         /// <param name="defaultIfEmptyOrNull"></param>
         /// <param name="enumValueMustBeDefined"></param>
         /// <param name="argNameForThrow"></param>
+        /// <param name="exceptionOnFailedConversion"></param>
         /// <returns></returns>
-        public static T EnumFromString<T>(string enumString, string argNameForThrow = null
+        public static T EnumFromString<T>(this string enumString, string argNameForThrow = null
             , T defaultIfEmptyOrNull = default(T)
             , bool enumValueMustBeDefined = false
-            , bool throwIfNullOrEmpty = false)
+            , bool exceptionIfNameEmpty = false
+            , bool exceptionOnFailedConversion = true)
             where T : struct, IComparable
         {
             // Passes enumValueMustBeDefined through as the integer-only check, so a defined-name
             // check never happens here.
-            T? valueOut = NullableEnumFromString<T>(enumString, argNameForThrow, enumValueMustBeDefined
-                , throwIfNullOrEmpty);
+            T? valueOut;
+            try
+            {
+                valueOut = NullableEnumFromString<T>(enumString, argNameForThrow, enumValueMustBeDefined
+                    , exceptionIfNameEmpty);
+            }
+            catch (ArgumentOutOfRangeException) when (!exceptionOnFailedConversion)
+            {
+                valueOut = null;
+            }
             return valueOut ?? defaultIfEmptyOrNull;
         }
 

@@ -31,6 +31,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
             ModelInfo = (T)assembly.FeedsAndSpeedsDataModel;
             ResultContainer = new FeedsSpeedsResultsViewModel();
             ModelInfo.PropertyChanged += OnModelInfoPropertyChanged;
+            MachineOptionViewModel = new MachineOptionsSelectionViewModel(assembly.Info?.JobOwner?.Info?.Owner?.GetMachines(), null, null,
+                ModelInfo.MachineId, ModelInfo.MachineComponentId);
+            MachineOptionViewModel.PropertyChanged += OnMachineOptionPropertyChanged;
         }
 
         public T ModelInfo { get; }
@@ -40,7 +43,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         public object ResultContainer { get; set; }
 
         /// <summary>
-        /// Created by the machine selection once it is available; null until then.
+        /// The machine and spindle the feeds and speeds are calculated for.
         /// </summary>
         public MachineOptionsSelectionViewModel MachineOptionViewModel { get; protected set; }
 
@@ -131,6 +134,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         public void Dispose()
         {
             ModelInfo.PropertyChanged -= OnModelInfoPropertyChanged;
+            MachineOptionViewModel.PropertyChanged -= OnMachineOptionPropertyChanged;
         }
 
         /// <summary>
@@ -205,6 +209,19 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
                 results.IsDataReady = ModelInfo.DataReady;
             }
             RaisePropertyChanged(() => IsDataReady);
+        }
+
+        /// <summary>
+        /// The chosen spindle goes to the model; None gives ids 0.
+        /// </summary>
+        private void OnMachineOptionPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(MachineOptionsSelectionViewModel.SelectedComponent))
+            {
+                return;
+            }
+            ModelInfo.MachineId = MachineOptionViewModel.SelectedMachineId;
+            ModelInfo.MachineComponentId = MachineOptionViewModel.SelectedComponentId;
         }
 
         private void OnModelInfoPropertyChanged(object sender, PropertyChangedEventArgs e)

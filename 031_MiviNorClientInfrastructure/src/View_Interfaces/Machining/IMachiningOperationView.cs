@@ -1,6 +1,11 @@
+using System.Waf.Applications;
+
 namespace MiviNor.Client.Infrastructure.View_Interfaces.Machining
 {
-    public interface IMachiningOperationView : System.Waf.Applications.IView
+    /// <summary>
+    /// View showing the results of one machining operation.
+    /// </summary>
+    public interface IMachiningOperationView : IView
     {
     }
 }

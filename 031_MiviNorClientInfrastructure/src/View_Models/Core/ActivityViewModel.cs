@@ -40,9 +40,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
             return _context.GetExportedService<T>();
         }
 
-        public T GetProvider<T>() where T : IDataServiceProvider
+        public T GetProvider<T>(MiviNor.Enumerations.Enum.Brand brand = default(MiviNor.Enumerations.Enum.Brand)) where T : IDataServiceProvider
         {
-            return _context.GetProvider<T>();
+            return _context.GetProvider<T>(brand);
         }
 
         public ISession GetSession()

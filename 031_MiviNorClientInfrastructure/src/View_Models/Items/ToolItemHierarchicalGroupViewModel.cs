@@ -24,6 +24,14 @@ namespace MiviNor.Client.Infrastructure.View_Models.Items
         /// </summary>
         public IHierarchicalTreeItemsNodeSourceInfo HierarchicalTreeItemsNodeSourceInfo => ToolsSourceInfo as IHierarchicalTreeItemsNodeSourceInfo;
 
+        /// <summary>
+        /// Holder of the root nodes; it has no data of its own.
+        /// </summary>
+        public ToolItemHierarchicalGroupViewModel(IContext context)
+            : base(context)
+        {
+        }
+
         public ToolItemHierarchicalGroupViewModel(IContext context, IToolsSourceInfo toolsSourceInfo, bool showChildCount,
             IToolAssembly toolAssembly, bool isNewItem, System.Action<long, long> actionForParent = null, ToolItemHierarchicalGroupViewModel parent = null)
             : base(context, toolsSourceInfo, showChildCount, toolAssembly, isNewItem, actionForParent)

@@ -66,11 +66,14 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                 var imageUri = string.IsNullOrEmpty(orderItem.OrderItemImageName) || imageCacheService == null
                     ? null
                     : imageCacheService.FindSynchronous(orderItem.OrderItemImageName, ImageType.Thumbnail, orderItem.Brand);
-                ImageName = imageUri != null ? imageUri.ToString() : orderItem.OrderItemImageName;
+                ImageName = imageUri;
             }
         }
 
         public IOrderItemInfoExtended OrderItem { get; private set; }
+
+        /// <summary>The cached thumbnail of the item; null on group nodes.</summary>
+        public new Uri ImageName { get; private set; }
 
         public long? OrderItemId { get; private set; }
 
@@ -115,6 +118,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                     return;
 
                 OrderItem.Quantity = value;
+                IsQuantityDirty = true;
                 RaisePropertyChanged(nameof(Quantity));
                 RaisePropertyChanged(nameof(TotalQuantity));
                 (OnItemQuantityUpdated ?? _quantityModified)?.Invoke(OrderItem.OrderItemId, value, PartOrderNumber, new List<long> { OrderItem.OrderItemId });
@@ -139,6 +143,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                 (_quantityModified ?? OnItemQuantityUpdated)?.Invoke(OrderItem.OrderItemId, value, PartOrderNumber, ids);
             }
         }
+
+        /// <summary>Set when Quantity changed locally and has not been sent to the order yet.</summary>
+        internal bool IsQuantityDirty { get; set; }
 
         public bool IsTotalQuantityVisible
         {

@@ -1,4 +1,3 @@
-using MiviNor.Enumerations.WebService;
 using System;
 
 namespace MiviNor.CommonMobile.DalExtensions

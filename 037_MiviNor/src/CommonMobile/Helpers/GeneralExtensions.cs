@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using MiviNor.Common.Core;
-using MiviNor.Common.Utilities;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Client.Services;
@@ -13,6 +13,14 @@ namespace MiviNor.CommonMobile.Helpers
 {
     public static class GeneralExtensions
     {
+        /// <summary>
+        /// Wraps an already computed value in a finished task.
+        /// </summary>
+        public static Task<T> FromResult<T>(this T result)
+        {
+            return Task.FromResult(result);
+        }
+
         /// <summary>
         /// Tries the desktop resource mapping first, then http or https URIs as they are, otherwise
         /// the local path.

@@ -6,7 +6,6 @@ using MiviNor.Common.Core;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface;
-using MiviNor.MobilePresenters.Interfaces.Materials;
 using MiviNor.Common.ClientLocalizableResources;
 using System.Threading.Tasks;
 

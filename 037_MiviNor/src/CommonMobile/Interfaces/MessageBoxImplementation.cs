@@ -55,7 +55,7 @@ namespace MiviNor.CommonMobile.Interfaces
         {
             if (result == MessageBoxResult.Yes) return System.Windows.MessageBoxResult.Yes;
             if (result == MessageBoxResult.No) return System.Windows.MessageBoxResult.No;
-            if (result == MessageBoxResult.Ok) return System.Windows.MessageBoxResult.OK;
+            if (result == MessageBoxResult.OK) return System.Windows.MessageBoxResult.OK;
             if (result == MessageBoxResult.Cancel) return System.Windows.MessageBoxResult.Cancel;
             return System.Windows.MessageBoxResult.None;
         }

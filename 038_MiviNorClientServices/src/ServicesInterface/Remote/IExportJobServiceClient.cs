@@ -14,6 +14,7 @@ namespace MiviNor.Client.ServicesInterface.Remote
         Stream ExportJobAssemblies(List<long> toolAssemblyIds, ToolLibraryType toolLibraryType, IExportOptions exportOptions, string filePath, IApplicationSettings applicationSettings);
         Stream ExportLibraryToolAssemblies(List<long> toolAssemblyIds, ToolLibraryType toolLibraryType, IExportOptions exportOptions, string filePath, IApplicationSettings applicationSettings);
         Stream ExportToolAssembly(long toolAssemblyId, IExportOptions exportOptions, string filePath, IApplicationSettings applicationSettings);
+        IExportJobWarnings GetExportJobWarnings(long jobId, bool gtmModelsRequested, bool lwmModelsRequested, IApplicationSettings applicationSettings, OnResult<IExportJobWarnings> cb = null);
         IExportJobWarnings GetExportJobAssembliesWarnings(List<long> toolAssemblyIds, bool gtmModelsRequested, bool lwmModelsRequested, IApplicationSettings applicationSettings, OnResult<IExportJobWarnings> cb = null);
         IExportJobWarnings GetExportLibraryAssembliesWarnings(List<long> toolAssemblyIds, bool gtmModelsRequested, bool lwmModelsRequested, IApplicationSettings applicationSettings, OnResult<IExportJobWarnings> cb = null);
         IExportJobWarnings GetExportToolAssemblyWarnings(long toolAssemblyId, bool gtmModelsRequested, bool lwmModelsRequested, IApplicationSettings applicationSettings, OnResult<IExportJobWarnings> cb = null);

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.View_Models;
-using MiviNor.CommonMobile.Models.Sync;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView
 {

@@ -58,16 +58,16 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
             {
 				// Group rows always show as expanded when expand/collapse is on; they have no
 				// collapsed state here.
-				return new FirstCellModel(assemblyMiscToolsGroupRow.Text, ShowExpandCollapse ? DropDownState.Expanded : DropDownState.DropDownHidden, deepLevel) { Image = GetImageForFirstColumn(assemblyNodeRow) };
+				return new FirstCellModel(assemblyMiscToolsGroupRow.Text, ShowExpandCollapse ? DropDownState.Expanded : DropDownState.Hidden, deepLevel) { Image = GetImageForFirstColumn(assemblyNodeRow) };
             }
 
             if (assemblyNodeRow != null)
             {
 				// Nodes with children start expanded, leaf nodes report Collapsed; both become
-				// DropDownHidden when expand/collapse is off.
+				// Hidden when expand/collapse is off.
 				var dropdownState = ShowExpandCollapse ? assemblyNodeRow.Items.Count > 0
 						? DropDownState.Expanded
-						: DropDownState.Collapsed : DropDownState.DropDownHidden;
+						: DropDownState.Collapsed : DropDownState.Hidden;
                 
 				// Only misc items that are writable, not from the publisher catalog, and allowed
 				// by AllowEditableFirst get an editable catalog number.

@@ -24,7 +24,6 @@ using MiviNor.MobilePresenters.Models;
 using MiviNor.Client.Infrastructure.ViewModels.AssemblyEditViewModels;
 using static CatalogGradeOrderTableViewEntry;
 using MiviNor.Client.Infrastructure.ViewModels.AssemblyViewModels;
-using MiviNor.CommonMobile.Presenters.Component;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView

@@ -69,6 +69,21 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
         public BindingList<CatalogGradeOrderTableViewEntry> AssemblyViewEntriesAsTableView { get; internal set; }
         public NavigationBarModel NavigationBarModel { get; internal set; }
 
+        /// <summary>
+        /// Gives a notification-screen error a Retry button that reloads the current page; any
+        /// other error model, or one that already has a retry, is returned unchanged.
+        /// </summary>
+        internal object AddRetryToExceptionModel(object exceptionModel, NavigationBarModel navigationBarModel)
+        {
+            var notificationScreen = exceptionModel as NotificationScreenViewModel;
+            if (notificationScreen != null && notificationScreen.TryAgain == null && navigationBarModel?.RefreshCurrentPage != null)
+            {
+                notificationScreen.TryAgainCaption = "Retry";
+                notificationScreen.TryAgain = navigationBarModel.RefreshCurrentPage;
+            }
+            return exceptionModel;
+        }
+
         public string Notes
         {
             get { return DalModel.Description; }

@@ -55,7 +55,7 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
             {
                 // Nodes with children start with an expanded arrow; nodes without children get no
                 // expander.
-                var dropDownState = (assemblyNode.Items.Count > 0) ? DropDownState.Expanded : DropDownState.WithoutExpander;
+                var dropDownState = (assemblyNode.Items.Count > 0) ? DropDownState.Expanded : DropDownState.Hidden;
 
                 // Only AssemblyViewModel rows show a sequence number and bold text; other assembly
                 // nodes get null text.

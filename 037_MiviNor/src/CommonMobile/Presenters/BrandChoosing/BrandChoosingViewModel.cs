@@ -6,7 +6,6 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Presenters.General;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
@@ -107,7 +106,7 @@ namespace MiviNor.CommonMobile.Presenters.BrandChoosing
             _prompt = Resource.PleaseSelectInitialBrand;
             // Only the Windows-start caller gets the welcome title; every other caller is asked to
             // choose a manufacturer.
-            _title = caller == BrandChoiceCaller.OnWindowsStart ? Resource.Welcome : Resource.ChooseYourManufacturer;
+            _title = caller == BrandChoiceCaller.SplashScreen ? Resource.Welcome : Resource.ChooseYourManufacturer;
 
             _brandChosenTaskCompletionSource = new TaskCompletionSource<Brand>();
             BrandChosenTask = _brandChosenTaskCompletionSource.Task;

@@ -7,7 +7,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.Enumerations.Enum;
 using System.Waf.Applications;
-using MiviNor.CommonMobile.Presenters.General;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Infrastructure.AppSettings;

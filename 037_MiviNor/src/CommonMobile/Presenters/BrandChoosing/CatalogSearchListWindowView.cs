@@ -3,7 +3,6 @@ using System.Linq;
 using MiviNor.CommonMobile.Bootstrapper;
 using System.Waf.Applications;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Presenters.General;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Common.Core;
 using MiviNor.Client.Infrastructure.View_Interfaces.Catalogs;

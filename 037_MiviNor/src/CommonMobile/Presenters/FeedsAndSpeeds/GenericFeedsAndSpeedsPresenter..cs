@@ -2,9 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Models.AssemblyView;
-using MiviNor.CommonMobile.Presenters.BaseClasses;
-using MiviNor.CommonMobile.Presenters.TopPanel;
 using MiviNor.Interface;
 using MiviNor.CommonMobile.Interfaces;
 

@@ -2,20 +2,9 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Models.AssemblyView;
-using MiviNor.CommonMobile.Models.AssemblyView.ToolAssemblyPieces;
-using MiviNor.CommonMobile.Presenters.BaseClasses;
-using MiviNor.CommonMobile.Presenters.TopPanel;
-using MiviNor.Enumerations.CloudMessageType;
 using MiviNor.Enumerations.Enum;
-using MiviNor.Enumerations.LocalEnum;
-using MiviNor.Enumerations.WeakEnum;
-using MiviNor.Interface.ToolAssemblyPieces.Holder;
-using MiviNor.Interface.ToolAssemblyPieces.Insert;
-using MiviNor.Interface.Plugins;
 using MiviNor.Interface;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Models.FeedsSpeeds;
 
 namespace MiviNor.CommonMobile.Presenters.FeedsAndSpeeds
 {

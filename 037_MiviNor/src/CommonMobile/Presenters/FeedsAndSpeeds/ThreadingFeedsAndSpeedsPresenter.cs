@@ -6,7 +6,6 @@ using MiviNor.CommonMobile.Interfaces;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MiviNor.MobilePresenters.Presenters.Feeds;
 
 namespace MiviNor.CommonMobile.Presenters.FeedsAndSpeeds
 {

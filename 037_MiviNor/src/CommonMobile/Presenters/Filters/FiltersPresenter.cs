@@ -17,6 +17,7 @@ using MiviNor.Common.Core;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface.Filters;
 using MiviNor.Enumerations.Constants;
+using Constants = MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Mcd;
 using MiviNor.Enumerations.User;
@@ -122,7 +123,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters
             var model = _container.Resolve<Model>();
             // Any stored unit other than US falls back to SI, so the model only ever starts in one
             // of these two systems.
-            var currentUnitPreferences = _user.Preferences.FilterUnit == Constants.Units.US ? Constants.Units.US : Constants.Units.SI;
+            var currentUnitPreferences = _user.Preferences.FilterUnit == Constants.Units.US ? Constants.Units.US : Constants.Units.Metric;
             model.Initialize(toolAssembly, groupedFilters, currentUnitPreferences);
             model.AllowUnitToggle = true;
 
@@ -288,11 +289,11 @@ namespace MiviNor.CommonMobile.Presenters.Filters
                         FilterUnit = units
                     };
 
-                    ((User)user).Preferences = writablePreferences;
+                    ((Data.User)user).Preferences = writablePreferences;
                     SwitchUnitTask = Task.Factory.StartNew(() => _session.UpdateUserPreferences(user, writablePreferences));
 
                     AppAnalyticsSession.Instance.AnalyticsManager.TrackEvent
-                        (units == Constants.Units.SI
+                        (units == Constants.Units.Metric
                         ? AnalyticsActivityName.FilterSwitchingUnitsSI
                         : AnalyticsActivityName.FilterSwitchingUnitsUS
                           , AnalyticsActivityName.FiltersScreen, FilterSelectionViewModel.CurrentToolsSourceInfo.NameEnglish);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Presenters.Menu;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using static MiviNor.MobilePresenters.Models.UiModelsBase.ModelBase;

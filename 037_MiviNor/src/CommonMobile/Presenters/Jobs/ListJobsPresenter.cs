@@ -349,8 +349,8 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
 
                                 return new FirstCellModel(itemBaseViewModel.Title,
                                     hasChildren
-                                        ? DropDownState.Down
-                                        : DropDownState.None, parameters.DeepLevel)
+                                        ? DropDownState.Collapsed
+                                        : DropDownState.Hidden, parameters.DeepLevel)
                                 {
                                     Image =
                                         itemBaseViewModel.ImageUri.UriToMobileImagePath(),

@@ -18,7 +18,6 @@ using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.ToolAdvisor;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.DataContractsInterface.MachiningFeature;
-using MiviNor.MobilePresenters.Presenters.ToolAdvisor.FeaturePageModels.FeaturePageProperties;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Client.Infrastructure.View_Models.Milling;
 using MiviNor.Client.Infrastructure.Managers;

@@ -15,7 +15,6 @@ using MiviNor.Client.Infrastructure.View_Models.Machine;
 using MiviNor.Client.Infrastructure.View_Models.MyShop;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.ResourceFileFramework;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.MobilePresenters.Presenters.Inventory;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DataContracts.DALModels;
 using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;

@@ -16,7 +16,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using MiviNor.CommonMobile.Presenters.Properties.Entities;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

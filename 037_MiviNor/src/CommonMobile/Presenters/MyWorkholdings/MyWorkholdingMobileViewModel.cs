@@ -14,7 +14,6 @@ namespace MiviNor.CommonMobile.Presenters.MyWorkholdings
   using MiviNor.CommonMobile.Presenters.Jobs;
   using MiviNor.CommonMobile.Presenters.MyTools;
   using MiviNor.CommonMobile.Presenters.TaskPanel;
-  using MiviNor.Mobile.CommonPCL.Views.MyWorkholdings;
   using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
   public class MyWorkholdingMobileViewModel : ToolLibraryMobileViewModel

@@ -49,6 +49,8 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
 
         public string Tooltip { get; set; }
 
+        public bool AccountForMultiplicationFactor { get; set; }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="T:MiviNor.CommonMobile.Presenters.ProductView.ImageCellModel" /> class.
         /// </summary>

@@ -15,7 +15,6 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems;
 using MiviNor.CommonMobile.Presenters.Filters;
-using MiviNor.CommonMobile.Presenters.HomeView;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.Enumerations.Constants;

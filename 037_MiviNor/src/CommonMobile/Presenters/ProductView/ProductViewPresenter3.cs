@@ -17,7 +17,6 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.Filters;
 using MiviNor.CommonMobile.Presenters.TreeView;
-using MiviNor.CommonMobile.Presenters.Workbench;
 using MiviNor.CommonMobile.Tasks;
 using MiviNor.MobilePresenters.Branding;
 using MiviNor.MobilePresenters.Components.Spreadsheet;
@@ -515,7 +514,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
                     ((rowType == RowType.CompositeProductRowParent) ||
                     !(column is GridViewSelectColumn || column.CellTemplate?.TemplateName == "ArtworkViewEmptyHeaderColumnDataTemplate")))
                 {
-                    var dropDownState = rowType == RowType.CompositeProductRowParent ? DropDownState.Open : DropDownState.Hidden;
+                    var dropDownState = rowType == RowType.CompositeProductRowParent ? DropDownState.Collapsed : DropDownState.Hidden;
 
                     model = new FirstCellModel(GetStringValue(toolItemRow, column)?.ToString() ?? "", dropDownState, 0);
                 }

@@ -1,7 +1,6 @@
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonPCL;
 using System.Collections.Generic;
 using System.Linq;
 using Logger = MiviNor.Client.Infrastructure.Logger;

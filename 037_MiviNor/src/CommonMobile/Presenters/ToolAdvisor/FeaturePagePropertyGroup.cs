@@ -6,7 +6,6 @@ using MiviNor.Client.Infrastructure.ViewModels.Machining;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
 using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.MobilePresenters.Models;
-using MiviNor.MobilePresenters.Presenters.ToolAdvisor.FeaturePageModels.FeaturePageProperties;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 {

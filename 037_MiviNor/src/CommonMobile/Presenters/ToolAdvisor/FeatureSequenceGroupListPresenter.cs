@@ -5,16 +5,12 @@ using MiviNor.Client.Infrastructure;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.ViewModels.Core;
 using MiviNor.Client.Infrastructure.ViewModels.Machining;
-using MiviNor.CommonMobile.BrandMobile;
-using MiviNor.CommonMobile.Environment;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.TreeView;
-using MiviNor.CommonMobile.Presenters.User.HistoryPage;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MvvmCross.ViewModels;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 {

@@ -6,7 +6,6 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;
-using MiviNor.CommonMobile.Presenters.Common;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

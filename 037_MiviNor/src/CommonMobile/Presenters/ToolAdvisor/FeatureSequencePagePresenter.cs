@@ -15,7 +15,6 @@ using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using MiviNor.CommonMobile.Presenters.Search;
 using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.CommonMobile.Presenters.User;

@@ -1,6 +1,4 @@
 using MiviNor.CommonMobile.Presenters.TreeView;
-using MiviNor.CommonMobile.Presenters.User.HistoryPage;
-using MvvmCross.ViewModels;
 using MiviNor.Interface;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor

@@ -4,7 +4,6 @@ using System.Linq;
 using MiviNor.Client.Infrastructure.ViewModels.Machining;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Localization;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.CommonMobile.Tasks;

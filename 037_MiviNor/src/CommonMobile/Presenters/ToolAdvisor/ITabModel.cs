@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using MiviNor.Recommender.Sequences;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 
 namespace MiviNor.CommonMobile.Presenters.ToolAdvisor

@@ -5,7 +5,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.Jobs;
-using MiviNor.CommonMobile.Presenters.NcMachine;
 using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Data;

@@ -11,6 +11,7 @@ using MiviNor.Data;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
 using MiviNor.MobilePresenters.Models;
+using UiModelsBase = MiviNor.MobilePresenters.Models.UiModelsBase;
 
 namespace MiviNor.CommonMobile.Presenters.TreeView
 {

@@ -32,6 +32,12 @@ namespace MiviNor.CommonMobile.Presenters.UserLogin
                 nameof(CreateAccountViewModel.RetypedPassword)
             };
 
+	    public void Initialize(CreateAccountViewModel dalViewModel)
+	    {
+	        DalViewModel = dalViewModel;
+	        SubscribeToDalModelPropertyChanged(DalViewModel);
+	    }
+
 	    private ICommand _closeCommand;
 	    public ICommand CloseCommand => 
             _closeCommand ?? (_closeCommand = new SimpleCommand(x => Close()));

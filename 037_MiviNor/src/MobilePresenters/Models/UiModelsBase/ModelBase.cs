@@ -23,6 +23,11 @@ namespace MiviNor.MobilePresenters.Models.UiModelsBase
         /// </summary>
         protected Action _unsubscribePropertyChanged = () => { };
 
+        /// <summary>
+        /// Detaches handlers that others added for this model; run by Close.
+        /// </summary>
+        public Action UnsubscribeAction = () => { };
+
         public virtual string LoadingMessage
         {
             get { return _loadingMessage; }
@@ -53,12 +58,17 @@ namespace MiviNor.MobilePresenters.Models.UiModelsBase
 
         public TextResourceIndexer TextResource => _textResource ?? (_textResource = new TextResourceIndexer());
 
-        protected void SubscribeToDalModelPropertyChanged(INotifyPropertyChanged dalModel)
+        /// <summary>
+        /// Returns the action that detaches this one subscription; Close detaches it as well.
+        /// </summary>
+        protected Action SubscribeToDalModelPropertyChanged(INotifyPropertyChanged dalModel)
         {
-            _unsubscribePropertyChanged += this.SetPropertyChangedHandler(
+            Action unsubscribe = this.SetPropertyChangedHandler(
                 e => dalModel.PropertyChanged += e,
                 e => dalModel.PropertyChanged -= e,
                 (host, sender, args) => host.DalPropertyChanged(sender, args));
+            _unsubscribePropertyChanged += unsubscribe;
+            return unsubscribe;
         }
 
         protected virtual void DalPropertyChanged(object sender, PropertyChangedEventArgs args)
@@ -72,8 +82,10 @@ namespace MiviNor.MobilePresenters.Models.UiModelsBase
 
         public virtual Task Close()
         {
-            _unsubscribePropertyChanged();
+            _unsubscribePropertyChanged?.Invoke();
             _unsubscribePropertyChanged = () => { };
+            UnsubscribeAction?.Invoke();
+            UnsubscribeAction = () => { };
             return TaskHelper.CompletedTask;
         }
 

@@ -9,7 +9,6 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.Jobs;
-using MiviNor.CommonMobile.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

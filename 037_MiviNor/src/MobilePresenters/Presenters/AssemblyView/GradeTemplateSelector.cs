@@ -7,7 +7,6 @@ using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.UI.Converters;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.Jobs;
-using MiviNor.CommonMobile.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.MobilePresenters.Presenters.AssemblyView

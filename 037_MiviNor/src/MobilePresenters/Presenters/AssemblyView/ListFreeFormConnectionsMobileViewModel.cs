@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
-using MiviNor.CommonMobile.Presenters.AssemblyViewDialog.Settings;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.Data;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

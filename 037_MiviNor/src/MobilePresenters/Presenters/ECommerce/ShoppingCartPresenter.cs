@@ -16,7 +16,6 @@ using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.CommonMobile.Presenters.User;
-using MiviNor.CommonMobile.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
 using MiviNor.Client.Infrastructure;
@@ -30,10 +29,8 @@ using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using MiviNor.Interface.eCommerce;
-using MiviNor.MobilePresenters.DalOverrides;
 using MiviNor.MobilePresenters.Models;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MiviNor.MobilePresenters.Views.eCommerce;
 using TinyIoC;
 using MiviNor.MobilePresenters.Helpers;
 using MiviNor._Stubs;
@@ -866,7 +863,7 @@ namespace MiviNor.MobilePresenters.Presenters.ECommerce
 									// tappable and re-prices only that line.
 									AccessoryType = node.IsOrderItemQuantityChanged || node.TotalQuantity == 0
 										? CellAccessoryType.Image
-										: CellAccessoryType.Hidden,
+										: CellAccessoryType.None,
 									AccessoryImage = node.IsOrderItemQuantityChanged
 										? Consts.GetDesktopIconPath("refresh.png")
 										: Consts.GetDesktopIconPath("warningred.png"),
@@ -1045,7 +1042,7 @@ namespace MiviNor.MobilePresenters.Presenters.ECommerce
 										 });
 									 })
 							{
-								AccessoryType = node.IsOrderItemQuantityChanged || node.TotalQuantity == 0 ? CellAccessoryType.Image : CellAccessoryType.Hidden,
+								AccessoryType = node.IsOrderItemQuantityChanged || node.TotalQuantity == 0 ? CellAccessoryType.Image : CellAccessoryType.None,
 								AccessoryImage = node.IsOrderItemQuantityChanged ? Consts.GetDesktopIconPath("refresh.png") : Consts.GetDesktopIconPath("warningred.png"),
 								AccessoryImageCommand = node.IsOrderItemQuantityChanged ? () => node.UpdatePriceAndAvailabilityCommand.Execute(node) : (Action)null,
 								AccessoryImageTooltip = node.QuantityErrorToolTip

@@ -14,7 +14,6 @@ using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Events;
 using MiviNor.Interface;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using SpreadSheetCellModel = MiviNor.CommonMobile.Presenters.ProductView.SpreadSheetCellModel;
 using MiviNor.CommonMobile.DalExtensions;
 using MiviNor.DataContractsInterface;
 using MiviNor.Client.Infrastructure.Managers;

@@ -9,7 +9,6 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.Client.Infrastructure.View_Models.Inventory;
 using MiviNor.Client.Infrastructure.ViewModels;
-using MiviNor.CommonMobile.Enumerations;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;

@@ -571,7 +571,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
 
             // A drop-down arrow is shown only when a feature or assembly node has children; zero
             // children gives no drop-down.
-            var model = new FirstCellModel((kvm.Name ?? ""), (feature?.Items.Count > 0 || assemblyNode?.Items.Count > 0) ? DropDownState.Closed : DropDownState.NoDropDown, p.DeepLevel);
+            var model = new FirstCellModel((kvm.Name ?? ""), (feature?.Items.Count > 0 || assemblyNode?.Items.Count > 0) ? DropDownState.Collapsed : DropDownState.Hidden, p.DeepLevel);
             // Image source order: the feature's image id, then the assembly node's image, then the
             // row's image name for the current brand.
             model.Image = feature?.ImageId != null ? AsyncAdvisorImageConverterHelper.GetImagePath(feature.ImageId.GetValueOrDefault()).UriToMobileImagePath() : assemblyNode?.ItemImage != null ? assemblyNode.ItemImage.UriToMobileImagePath() : kvm.ImageName.GetImagePath(_workflowAggregator.CurrentBrand);

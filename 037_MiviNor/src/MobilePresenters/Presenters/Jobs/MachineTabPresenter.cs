@@ -20,8 +20,6 @@ using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.Interface;
 using MiviNor.Interface.NcMachine;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MiviNor.Plugin;
-using MiviNor.Serializable.Data;
 
 namespace MiviNor.MobilePresenters.Presenters.Jobs
 {

@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Interface;
 using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.Data;
-using MiviNor.DataContractsInterface.Exceptions;
-using MiviNor.DataContractsInterface.ShopAnalysis;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface.ApplicationData;
-using MiviNor.MobileMachiningPresenters.Models.Filters.ComboBox;
 using MiviNor.MobilePresenters.Models;
 
 namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters

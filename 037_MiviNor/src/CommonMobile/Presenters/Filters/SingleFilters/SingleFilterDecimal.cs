@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
-using MiviNor.Core.Common.Model.GenericModels;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;
-using MiviNor.Common.Core.Localization;
 using MiviNor.CommonMobile.Presenters.Filters.ActiveFilters;
 using MiviNor.Data;
 using MiviNor.Common.ClientLocalizableResources;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using MiviNor._Stubs;
-using MiviNor.CommonMobile.Extensions;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.ViewModels;
-using MiviNor.CommonMobile.Financial;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems;
@@ -14,19 +13,14 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Models;
 using CountryMappings = MiviNor.Client.Infrastructure.CountryMappings;
 using Resource = MiviNor.Common.ClientLocalizableResources.Resource;
-using MiviNor.CommonMobile.Presenters.AssemblyView.CellTemplateSelectors;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Utility;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
-using MiviNor.Client.Models.Shared;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.ClientModels;
-using MiviNor.DataContractsInterface.Assemblies;
 using MiviNor.MobilePresenters.Components.Spreadsheet;
 using MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.SpreadsheetTemplates;
 using MiviNor.MobilePresenters.Helpers;
-using MiviNor.MobilePresenters.ViewModels.Assemblies;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
 {

@@ -5,25 +5,17 @@ using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
-using MiviNor.CommonMobile.Presenters.AssemblyView.CellTemplateSelectors;
 using MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems;
-using MiviNor.CommonMobile.Presenters.General.Messages;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using Presenters.Common.Mobile.TaskActionCommands;
 using MiviNor.Client.Infrastructure.Utility;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
-using MiviNor.Client.Models.Shared;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.ClientLocalizableResources.Extensions;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.DataContractsInterface.Assemblies;
 using MiviNor.Interface;
-using MiviNor.MiviNorCommon;
 using MiviNor.MobilePresenters.Components.Spreadsheet;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.SpreadsheetTemplates;
 using MiviNor.MobilePresenters.Helpers;
-using MiviNor.ViewModels.Tools;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
 {

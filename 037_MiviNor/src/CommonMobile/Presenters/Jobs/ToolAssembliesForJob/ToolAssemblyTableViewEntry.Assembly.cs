@@ -1,10 +1,7 @@
 using System;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.ClientModels;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems;
-using MiviNor.MobilePresenters.Components.Shared.TableView;
-using MiviNor.MobilePresenters.ViewModels.Assemblies;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 

@@ -1,7 +1,4 @@
 using System;
-using MiviNor.Common.ClientModels;
-using MiviNor.MobilePresenters.Components.Shared.TableView;
-using MiviNor.MobilePresenters.ViewModels.Assemblies;
 
 namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
 {

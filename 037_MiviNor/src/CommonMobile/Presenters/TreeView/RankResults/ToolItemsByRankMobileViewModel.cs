@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.View_Models.Items;
-using MiviNor.ClientCommon.LocalSerializable.Types;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;

@@ -1,5 +1,4 @@
 using System;
-using MiviNor.MobilePresenters.Presenters.User.MessagingCenter.Tabs.Interfaces;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.Client.Infrastructure.View_Models.User;

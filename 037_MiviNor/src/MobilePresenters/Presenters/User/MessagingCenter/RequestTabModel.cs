@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using MiviNor.MobilePresenters.Presenters.User.MessagingCenter.Tabs.Interfaces;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.Client.Infrastructure.View_Models.User;
 using MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.CellModels;

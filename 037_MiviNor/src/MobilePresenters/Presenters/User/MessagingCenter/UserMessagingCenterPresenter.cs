@@ -3,8 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using MiviNor.MobilePresenters.Presenters.User.MessagingCenter.Tabs;
-using MiviNor.MobilePresenters.Presenters.User.MessagingCenter.Tabs.Interfaces;
 using MiviNor.Interface;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Helpers;
