@@ -29,7 +29,6 @@ namespace Android.App
 		public ScreenOrientation ScreenOrientation { get; set; }
 		public ConfigChanges ConfigurationChanges { get; set; }
 		public SoftInput WindowSoftInputMode { get; set; }
-		public LaunchMode LaunchMode { get; set; }
 		public string TaskAffinity { get; set; }
 	}
 
@@ -45,8 +44,6 @@ namespace Android.App
 		public bool AllowBackup { get; set; }
 	}
 
-	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
-
 	public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
 	public enum FragmentTransit { None = 0, EnterMask = 4096, ExitMask = 8192, FragmentOpen = 4097, FragmentClose = 8194, FragmentFade = 4099 }
@@ -59,11 +56,8 @@ namespace Android.App
 		public virtual void OnCreate() { }
 		public virtual void OnTerminate() { }
 		public virtual void OnLowMemory() { }
-		public virtual void OnTrimMemory(TrimMemory level) { }
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 	}
-
-	public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
 
 	public class Activity : ContextThemeWrapper
 	{
@@ -85,6 +79,7 @@ namespace Android.App
 		public virtual Window Window => _window ?? (_window = new Window(this));
 		public IWindowManager WindowManager => WindowManagerImpl.Instance;
 		public override LayoutInflater LayoutInflater => Window.LayoutInflater;
+		internal override LayoutInflater OwnInflater() => Window.LayoutInflater;
 		public bool IsFinishing { get; private set; }
 		public bool IsDestroyed => _stage == Stage.Destroyed;
 		public bool IsChangingConfigurations => false;
@@ -239,7 +234,6 @@ namespace Android.App
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 		public virtual void OnWindowFocusChanged(bool hasFocus) { }
 		public virtual void OnLowMemory() { }
-		public virtual void OnTrimMemory(TrimMemory level) { }
 		public virtual void OnUserInteraction() { }
 		public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) { if (keyCode == Keycode.Back) { OnBackPressed(); return true; } return false; }
 		public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
@@ -611,7 +605,6 @@ namespace Android.App
 		public int LargeMemoryClass => MemoryClass;
 	}
 
-	public class Service : ContextWrapper { }
 }
 
 namespace Android.Support.V4.App

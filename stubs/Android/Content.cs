@@ -50,13 +50,15 @@ namespace Android.Content
 			return new Java.IO.File(p);
 		}
 
+		LayoutInflater _inflater;
+		internal virtual LayoutInflater OwnInflater() => _inflater ?? (_inflater = LayoutInflater.Create(this));
 		public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
 
 		public virtual Java.Lang.Object GetSystemService(string name)
 		{
 			switch (name)
 			{
-				case LayoutInflaterService: return LayoutInflater.From(this);
+				case LayoutInflaterService: return OwnInflater();
 				case WindowService: return Android.Views.WindowManagerImpl.Instance;
 			}
 			lock (_services)
@@ -325,7 +327,7 @@ namespace Android.Content.PM
 	}
 
 	[Flags]
-	public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64 }
+	public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64, MatchDefaultOnly = 65536 }
 
 	public class PackageInfo : Java.Lang.Object
 	{
@@ -433,6 +435,7 @@ namespace Android.Content.Res
 		{
 			foreach (var nested in resourceClass.GetNestedTypes())
 			{
+				if (nested.Name == "Styleable") continue;
 				var kind = nested.Name.ToLowerInvariant();
 				foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static))
 					if (f.FieldType == typeof(int)) Register(kind, f.Name, (int)f.GetValue(null));

@@ -145,6 +145,7 @@ namespace Android.Graphics
 		public void MoveTo(float x, float y) => _ops.Add(('M', x, y));
 		public void LineTo(float x, float y) => _ops.Add(('L', x, y));
 		public void RLineTo(float dx, float dy) => _ops.Add(('l', dx, dy));
+		public void RMoveTo(float dx, float dy) => _ops.Add(('m', dx, dy));
 		public void QuadTo(float x1, float y1, float x2, float y2) { _ops.Add(('Q', x1, y1)); _ops.Add(('q', x2, y2)); }
 		public void Close() => _ops.Add(('Z', 0, 0));
 		public void Reset() => _ops.Clear();
@@ -218,8 +219,6 @@ namespace Android.Graphics
 		public Cap StrokeCap { get; set; }
 		public Join StrokeJoin { get; set; }
 		public Align TextAlign { get; set; }
-		public PathEffect PathEffect { get; private set; }
-		public PathEffect SetPathEffect(PathEffect effect) => PathEffect = effect;
 		public ColorFilter ColorFilter { get; private set; }
 		public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
 		public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
@@ -231,15 +230,7 @@ namespace Android.Graphics
 		public float Descent() => TextSize * 0.25f;
 	}
 
-	public class PathEffect : Java.Lang.Object { }
-	public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { } }
 	public class ColorFilter : Java.Lang.Object { }
-	public class PorterDuffColorFilter : ColorFilter
-	{
-		public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { Color = color; Mode = mode; }
-		public Color Color { get; }
-		public PorterDuff.Mode Mode { get; }
-	}
 	public class PorterDuff : Java.Lang.Object
 	{
 		public enum Mode { Clear = 0, Src = 1, Dst = 2, SrcOver = 3, DstOver = 4, SrcIn = 5, DstIn = 6, SrcOut = 7, DstOut = 8, SrcAtop = 9, DstAtop = 10, Xor = 11, Darken = 16, Lighten = 17, Multiply = 13, Screen = 14, Add = 12, Overlay = 15 }
@@ -454,6 +445,7 @@ namespace Android.Graphics.Drawables
 		public virtual void SetAlpha(int alpha) => Alpha = alpha;
 		public virtual int Opacity => -3;
 		public ICallback Callback { get; set; }
+		public void SetCallback(ICallback cb) => Callback = cb;
 		public int[] GetState() => _state;
 		int[] _state = new int[0];
 		public virtual bool SetState(int[] stateSet) { _state = stateSet; return OnStateChange(stateSet); }
@@ -573,9 +565,6 @@ namespace Android.Graphics.Drawables
 		public void ResetTransition() => ShownLayer = 0;
 	}
 
-	public class ShapeDrawable : Drawable { }
-	public class InsetDrawable : Drawable { public InsetDrawable(Drawable drawable, int inset) { } }
-	public class AnimationDrawable : Drawable { public void Start() { } public void Stop() { } public bool IsRunning => false; }
 }
 
 namespace Android.Animation
@@ -638,14 +627,6 @@ namespace Android.Animation
 			End();
 		}
 		internal virtual void ApplyEnd() { }
-	}
-
-	public class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
-	{
-		public virtual void OnAnimationStart(Animator animation) { }
-		public virtual void OnAnimationEnd(Animator animation) { }
-		public virtual void OnAnimationCancel(Animator animation) { }
-		public virtual void OnAnimationRepeat(Animator animation) { }
 	}
 
 	public class ValueAnimator : Animator
@@ -732,9 +713,4 @@ namespace Android.Animation
 		internal override void ApplyEnd() { foreach (var c in _children) c.ApplyEnd(); }
 	}
 
-	public class LayoutTransition : Java.Lang.Object
-	{
-		public void EnableTransitionType(int transitionType) { }
-		public void SetDuration(long duration) { }
-	}
 }

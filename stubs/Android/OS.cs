@@ -129,12 +129,6 @@ namespace Android.OS
 
 	public sealed class PersistableBundle : BaseBundle { }
 
-	public static class SystemClock
-	{
-		public static long UptimeMillis() => System.Environment.TickCount64;
-		public static long ElapsedRealtime() => System.Environment.TickCount64;
-	}
-
 	public static class Debug
 	{
 		/// <summary>Memory figures of this process, in kB as Android gives them.</summary>
@@ -161,7 +155,6 @@ namespace Android.OS
 		public static long NativeHeapAllocatedSize => System.Diagnostics.Process.GetCurrentProcess().PrivateMemorySize64;
 	}
 
-	public class AsyncTask : Java.Lang.Object { }
 }
 
 namespace Android.Util
@@ -186,10 +179,7 @@ namespace Android.Util
 		public static int Error(string tag, string msg) => Write('E', tag, msg);
 		public static int Error(string tag, string format, params object[] args) => Write('E', tag, F(format, args));
 		public static int Error(string tag, Java.Lang.Throwable tr, string msg) => Write('E', tag, msg + System.Environment.NewLine + tr);
-		public static bool IsLoggable(string tag, LogPriority level) => true;
 	}
-
-	public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
 
 	/// <summary>The attributes of one layout XML element.</summary>
 	public interface IAttributeSet : IJavaObject

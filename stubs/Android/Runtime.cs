@@ -382,6 +382,11 @@ namespace Java.Interop
 
 	public interface IJavaPeerable : IDisposable { }
 
+	public static class JavaObjectExtensions
+	{
+		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => Android.Runtime.Extensions.JavaCast<TResult>(instance);
+	}
+
 	public struct JniObjectReference
 	{
 		public JniObjectReference(IntPtr handle) { Handle = handle; }

@@ -30,7 +30,6 @@ namespace Android.Text
 	[Flags]
 	public enum SpanTypes { InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveExclusive = 33, ExclusiveInclusive = 34, Paragraph = 51, Composing = 256 }
 
-	public enum TextDirection { }
 
 	public interface ISpanned : ICharSequence
 	{
@@ -201,20 +200,6 @@ namespace Android.Text
 		public static string HtmlEncode(string s) => System.Net.WebUtility.HtmlEncode(s);
 	}
 
-	public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
-
-	public static class Html
-	{
-		/// <summary>Plain text of the HTML (tags dropped, entities decoded, &lt;br&gt; and &lt;p&gt; as line breaks).</summary>
-		public static ISpanned FromHtml(string source)
-		{
-			var s = System.Text.RegularExpressions.Regex.Replace(source ?? "", "<br\\s*/?>|</p>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-			s = System.Text.RegularExpressions.Regex.Replace(s, "<[^>]*>", "");
-			return new SpannedString(System.Net.WebUtility.HtmlDecode(s));
-		}
-		public static ISpanned FromHtml(string source, FromHtmlOptions flags) => FromHtml(source);
-		public static string ToHtml(ISpanned text) => System.Net.WebUtility.HtmlEncode(text.ToString());
-	}
 }
 
 namespace Android.Text.Style
@@ -240,18 +225,6 @@ namespace Android.Text.Style
 		public override void UpdateDrawState(TextPaint tp) => tp.Color = ForegroundColor;
 	}
 
-	public class BackgroundColorSpan : CharacterStyle
-	{
-		public BackgroundColorSpan(Color color) { BackgroundColor = color; }
-		public Color BackgroundColor { get; }
-	}
-
-	public class RelativeSizeSpan : CharacterStyle
-	{
-		public RelativeSizeSpan(float proportion) { SizeChange = proportion; }
-		public float SizeChange { get; }
-	}
-
 	/// <summary>A tappable piece of text; the host taps it with OnClick(view).</summary>
 	public abstract class ClickableSpan : CharacterStyle
 	{
@@ -273,7 +246,6 @@ namespace Android.Text.Method
 {
 	public interface IMovementMethod : IJavaObject { }
 	public interface IKeyListener : IJavaObject { InputTypes InputType { get; } }
-	public interface ITransformationMethod : IJavaObject { }
 
 	public class BaseMovementMethod : Java.Lang.Object, IMovementMethod { }
 	public class ScrollingMovementMethod : BaseMovementMethod
@@ -301,15 +273,6 @@ namespace Android.Text.Method
 		}
 	}
 
-	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
-	{
-		public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod();
-	}
-
-	public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod
-	{
-		public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod();
-	}
 }
 
 namespace Android.Text.Util

@@ -305,10 +305,7 @@ namespace Android.Views
 		public void GetRealSize(Point outSize) => GetSize(outSize);
 		public int Width { get { var m = new DisplayMetrics(); GetMetrics(m); return m.WidthPixels; } }
 		public int Height { get { var m = new DisplayMetrics(); GetMetrics(m); return m.HeightPixels; } }
-		public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
 	}
-
-	public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
 
 	/// <summary>Views added straight to the window manager (popups) are kept here.</summary>
 	internal sealed class WindowManagerImpl : Java.Lang.Object, IWindowManager
@@ -357,14 +354,15 @@ namespace Android.Views
 			_decor = new DecorViewImpl(context, this);
 			_content = new FrameLayout(context) { Id = Android.Resource.Id.Content };
 			_decor.AddView(_content);
-			LayoutInflater = LayoutInflater.From(context);
 		}
 
 		public Context Context => _context;
 		public View DecorView => _decor;
 		internal FrameLayout ContentParent => _content;
 		public View PeekDecorView() => _decor;
-		public LayoutInflater LayoutInflater { get; }
+		LayoutInflater _inflater;
+		/// <summary>An activity's own window has its own inflater; a dialog's window uses its context's.</summary>
+		public LayoutInflater LayoutInflater => _inflater ?? (_inflater = _context is Android.App.Activity a && a.Window == this ? new PhoneLayoutInflater(_context) : LayoutInflater.From(_context));
 		public View CurrentFocus { get; internal set; }
 		public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 		public IWindowManager WindowManager => WindowManagerImpl.Instance;
@@ -432,7 +430,8 @@ namespace Android.Views
 		public IFactory Factory { get; set; }
 		public IFactory2 Factory2 { get; set; }
 
-		public static LayoutInflater From(Context context) => new PhoneLayoutInflater(context);
+		public static LayoutInflater From(Context context) => (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
+		internal static LayoutInflater Create(Context context) => new PhoneLayoutInflater(context);
 		public static LayoutInflater FromContext(Context context) => From(context);
 
 		public virtual LayoutInflater CloneInContext(Context newContext) => new PhoneLayoutInflater(this, newContext);
@@ -1143,10 +1142,6 @@ namespace Android.Views
 		public void UnscheduleDrawable(Drawable who, Java.Lang.IRunnable what) { }
 
 		// --- misc ------------------------------------------------------------------------------
-		public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
-		public Android.Views.Animations.Animation Animation { get; private set; }
-		public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; animation.RunOn(this); }
-		public void ClearAnimation() => Animation = null;
 		public bool PerformHapticFeedback(FeedbackConstants feedbackConstant) => true;
 		public void PlaySoundEffect(SoundEffects soundConstant) { }
 		public void SetOnCreateContextMenuListener(Java.Lang.Object l) { }
@@ -1232,26 +1227,6 @@ namespace Android.Views
 	public enum FeedbackConstants { LongPress = 0, VirtualKey = 1, KeyboardTap = 3, ContextClick = 6 }
 	public enum SoundEffects { Click = 0 }
 
-	public class ViewPropertyAnimator : Java.Lang.Object
-	{
-		readonly View _v;
-		Action _end;
-		internal ViewPropertyAnimator(View v) { _v = v; StandInDevice.Post(() => _end?.Invoke()); }
-		public ViewPropertyAnimator Alpha(float value) { _v.Alpha = value; return this; }
-		public ViewPropertyAnimator TranslationX(float value) { _v.TranslationX = value; return this; }
-		public ViewPropertyAnimator TranslationY(float value) { _v.TranslationY = value; return this; }
-		public ViewPropertyAnimator ScaleX(float value) { _v.ScaleX = value; return this; }
-		public ViewPropertyAnimator ScaleY(float value) { _v.ScaleY = value; return this; }
-		public ViewPropertyAnimator Rotation(float value) { _v.Rotation = value; return this; }
-		public ViewPropertyAnimator SetDuration(long duration) => this;
-		public ViewPropertyAnimator SetStartDelay(long delay) => this;
-		public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) => this;
-		public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { _end = () => listener?.OnAnimationEnd(null); return this; }
-		public ViewPropertyAnimator WithEndAction(Action action) { _end = action; return this; }
-		public void Start() { }
-		public void Cancel() => _end = null;
-	}
-
 	public abstract class ViewGroup : View, IViewParent
 	{
 		public class LayoutParams : Java.Lang.Object
@@ -1313,7 +1288,6 @@ namespace Android.Views
 		public bool ClipChildren { get; set; } = true;
 		public bool ClipToPadding { get; set; } = true;
 		public bool MotionEventSplittingEnabled { get; set; }
-		public Android.Animation.LayoutTransition LayoutTransition { get; set; }
 		public void SetClipChildren(bool clip) => ClipChildren = clip;
 		public void SetClipToPadding(bool clip) => ClipToPadding = clip;
 		public void SetAddStatesFromChildren(bool addsStates) { }
@@ -1519,18 +1493,6 @@ namespace Android.Views.InputMethods
 	[Flags]
 	public enum ShowFlags { Implicit = 1, Forced = 2 }
 
-	[Flags]
-	public enum ShowSoftInputFlags { None = 0, Implicit = 1, Forced = 2 }
-
-	public class EditorInfo : Java.Lang.Object
-	{
-		public Android.Text.InputTypes InputType;
-		public ImeFlags ImeOptions;
-	}
-
-	[Flags]
-	public enum ImeFlags { Null = 0, NoExtractUi = 268435456, NoFullscreen = 33554432, NoEnterAction = 1073741824 }
-
 	/// <summary>The soft keyboard: whether it is shown, and for which view.</summary>
 	public class InputMethodManager : Java.Lang.Object
 	{
@@ -1538,7 +1500,6 @@ namespace Android.Views.InputMethods
 		public View ShownFor { get; private set; }
 		public bool IsActive => true;
 		public bool ShowSoftInput(View view, ShowFlags flags) { ShownFor = view; return true; }
-		public bool ShowSoftInput(View view, ShowSoftInputFlags flags) { ShownFor = view; return true; }
 		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { var was = ShownFor != null; ShownFor = null; return was; }
 		public bool HideSoftInputFromWindow(IBinder windowToken, int flags) => HideSoftInputFromWindow(windowToken, (HideSoftInputFlags)flags);
 		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { if (ShownFor == null) ShownFor = StandInDevice.CurrentActivity?.CurrentFocus; else ShownFor = null; }
@@ -1552,66 +1513,8 @@ namespace Android.Views.Animations
 {
 	using Android.Animation;
 
-	public class Animation : Java.Lang.Object
-	{
-		public interface IAnimationListener : IJavaObject
-		{
-			void OnAnimationStart(Animation animation);
-			void OnAnimationEnd(Animation animation);
-			void OnAnimationRepeat(Animation animation);
-		}
-		public long Duration { get; set; }
-		public long StartOffset { get; set; }
-		public bool FillAfter { get; set; }
-		public bool FillBefore { get; set; }
-		public int RepeatCount { get; set; }
-		public RepeatMode RepeatMode { get; set; }
-		public IInterpolator Interpolator { get; set; }
-		public event EventHandler<AnimationStartEventArgs> AnimationStart;
-		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-		public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
-		IAnimationListener _listener;
-		public void SetAnimationListener(IAnimationListener listener) => _listener = listener;
-		public void Cancel() { }
-		public void Reset() { }
-
-		/// <summary>No frames on this machine: the animation starts and ends on the UI queue.</summary>
-		internal void RunOn(View v)
-		{
-			_listener?.OnAnimationStart(this);
-			AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
-			StandInDevice.Post(() =>
-			{
-				_listener?.OnAnimationEnd(this);
-				AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
-			}, Duration);
-		}
-
-		public class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-		public class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-		public class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-	}
-
-	public enum RepeatMode { Restart = 1, Reverse = 2 }
-	public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
-
-	public class AlphaAnimation : Animation { public AlphaAnimation(float fromAlpha, float toAlpha) { } }
-	public class TranslateAnimation : Animation
-	{
-		public TranslateAnimation(float fromXDelta, float toXDelta, float fromYDelta, float toYDelta) { }
-		public TranslateAnimation(Dimension fromXType, float fromXValue, Dimension toXType, float toXValue, Dimension fromYType, float fromYValue, Dimension toYType, float toYValue) { }
-	}
-	public class ScaleAnimation : Animation { public ScaleAnimation(float fromX, float toX, float fromY, float toY) { } }
-	public class RotateAnimation : Animation { public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) { } }
-	public class AnimationSet : Animation
-	{
-		public AnimationSet(bool shareInterpolator) { }
-		public void AddAnimation(Animation a) { }
-	}
-
 	public interface IInterpolator : ITimeInterpolator { }
 	public class BaseInterpolator : Java.Lang.Object, IInterpolator { public virtual float GetInterpolation(float input) => input; }
-	public class LinearInterpolator : BaseInterpolator { }
 	public class DecelerateInterpolator : BaseInterpolator
 	{
 		readonly float _f = 1f;
@@ -1625,13 +1528,5 @@ namespace Android.Views.Animations
 		public AccelerateInterpolator() { }
 		public AccelerateInterpolator(float factor) { _f = factor; }
 		public override float GetInterpolation(float input) => (float)Math.Pow(input, 2 * _f);
-	}
-	public class AccelerateDecelerateInterpolator : BaseInterpolator
-	{
-		public override float GetInterpolation(float input) => (float)(Math.Cos((input + 1) * Math.PI) / 2.0) + 0.5f;
-	}
-	public static class AnimationUtils
-	{
-		public static Animation LoadAnimation(Context context, int id) => new Animation();
 	}
 }

@@ -102,7 +102,7 @@ namespace Android.Widget
 		public override string ToString() => Instance?.ToString();
 	}
 
-	public class ArrayAdapter : BaseAdapter, IFilterable
+	public class ArrayAdapter : BaseAdapter
 	{
 		readonly Context _context;
 		readonly int _resource;
@@ -124,7 +124,6 @@ namespace Android.Widget
 		public void SetDropDownViewResource(int resource) => _dropDownResource = resource;
 		public void Add(Java.Lang.Object item) { Objects.Add(item); NotifyDataSetChanged(); }
 		public void Clear() { Objects.Clear(); NotifyDataSetChanged(); }
-		public Filter Filter => null;
 
 		public override View GetView(int position, View convertView, ViewGroup parent) => ViewFor(position, convertView, parent, _resource);
 		public override View GetDropDownView(int position, View convertView, ViewGroup parent) => ViewFor(position, convertView, parent, _dropDownResource);
@@ -150,9 +149,6 @@ namespace Android.Widget
 		public void Remove(T item) { Objects.Remove(item); NotifyDataSetChanged(); }
 		public int GetPosition(T item) => Objects.IndexOf(item);
 	}
-
-	public interface IFilterable : IJavaObject { Filter Filter { get; } }
-	public abstract class Filter : Java.Lang.Object { }
 
 	public interface IExpandableListAdapter : IJavaObject
 	{
@@ -316,7 +312,6 @@ namespace Android.Widget
 		public bool TextIsSelectable { get; private set; }
 		public void SetTextIsSelectable(bool selectable) => TextIsSelectable = selectable;
 		public IKeyListener KeyListener { get; set; }
-		public ITransformationMethod TransformationMethod { get; set; }
 		public int CompoundDrawablePadding { get; set; }
 		public TextPaint Paint { get; } = new TextPaint();
 		public PaintFlags PaintFlags { get => Paint.Flags; set => Paint.Flags = value; }
@@ -663,17 +658,7 @@ namespace Android.Widget
 		public void IncrementProgressBy(int diff) => Progress += diff;
 	}
 
-	public abstract class AbsSeekBar : ProgressBar
-	{
-		protected AbsSeekBar(Context context) : base(context) { }
-		protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected AbsSeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public Drawable Thumb { get; set; }
-		public int ThumbOffset { get; set; }
-		public int KeyProgressIncrement { get; set; } = 1;
-	}
-
-	public class SeekBar : AbsSeekBar
+	public class SeekBar : ProgressBar
 	{
 		public interface IOnSeekBarChangeListener : IJavaObject
 		{
@@ -715,12 +700,6 @@ namespace Android.Widget
 		}
 	}
 
-	public class RatingBar : AbsSeekBar
-	{
-		public RatingBar(Context context) : base(context) { }
-		public float Rating { get; set; }
-	}
-
 	public class LinearLayout : ViewGroup
 	{
 		public new class LayoutParams : MarginLayoutParams
@@ -751,7 +730,6 @@ namespace Android.Widget
 		public float WeightSum { get; set; } = -1;
 		public bool BaselineAligned { get; set; } = true;
 		public Drawable DividerDrawable { get; set; }
-		public ShowDividers ShowDividers { get; set; }
 		public void SetGravity(GravityFlags gravity) => Gravity = gravity;
 		public void SetHorizontalGravity(GravityFlags gravity) => Gravity = gravity;
 		public void SetVerticalGravity(GravityFlags gravity) => Gravity = gravity;
@@ -833,9 +811,6 @@ namespace Android.Widget
 			if (a.Android("weightSum") != null) WeightSum = a.GetAttributeFloatValue(XmlAttributeSet.AndroidNs, "weightSum", -1);
 		}
 	}
-
-	[Flags]
-	public enum ShowDividers { None = 0, Beginning = 1, Middle = 2, End = 4 }
 
 	public class RelativeLayout : ViewGroup
 	{
@@ -1252,7 +1227,6 @@ namespace Android.Widget
 		public int ColumnWidth { get; set; }
 		public int HorizontalSpacing { get; set; }
 		public int VerticalSpacing { get; set; }
-		public StretchMode StretchMode { get; set; }
 		public void SetNumColumns(int numColumns) => NumColumns = numColumns;
 		public void SetColumnWidth(int columnWidth) => ColumnWidth = columnWidth;
 		public void SetHorizontalSpacing(int s) => HorizontalSpacing = s;
@@ -1260,8 +1234,6 @@ namespace Android.Widget
 		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) => ListView.LinearMeasure(this, widthMeasureSpec, heightMeasureSpec);
 		protected override void OnLayout(bool changed, int l, int t, int r, int b) => ListView.LinearLayoutChildren(this);
 	}
-
-	public enum StretchMode { NoStretch = 0, StretchSpacing = 1, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
 
 	/// <summary>Group rows and, under each expanded group, its child rows.</summary>
 	public class ExpandableListView : ListView
@@ -1653,19 +1625,6 @@ namespace Android.Support.V7.Widget
 			public virtual bool AutoMeasureEnabled { get; set; }
 		}
 
-		public class LinearLayoutManager : LayoutManager
-		{
-			public const int Horizontal = 0, Vertical = 1;
-			public LinearLayoutManager(Context context) { }
-			public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; }
-			public int Orientation { get; set; } = Vertical;
-			public override LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(Orientation == Vertical ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
-			public override bool CanScrollVertically() => Orientation == Vertical;
-			public override bool CanScrollHorizontally() => Orientation == Horizontal;
-			public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : NoPosition;
-			public int FindLastVisibleItemPosition() => ItemCount - 1;
-		}
-
 		public abstract class ItemDecoration : Java.Lang.Object
 		{
 			protected ItemDecoration() { }
@@ -1674,9 +1633,6 @@ namespace Android.Support.V7.Widget
 			public virtual void OnDrawOver(Canvas c, RecyclerView parent, State state) { }
 			public virtual void GetItemOffsets(Rect outRect, Android.Views.View view, RecyclerView parent, State state) { }
 		}
-
-		public abstract class ItemAnimator : Java.Lang.Object { }
-		public class DefaultItemAnimator : ItemAnimator { }
 
 		public abstract class OnScrollListener : Java.Lang.Object
 		{
@@ -1742,8 +1698,6 @@ namespace Android.Support.V7.Widget
 		public virtual void SetLayoutManager(LayoutManager layout) { _layout = layout; if (layout != null) layout.RecyclerView = this; Populate(); }
 		public bool HasFixedSize { get; private set; }
 		public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
-		public ItemAnimator GetItemAnimator() => null;
-		public void SetItemAnimator(ItemAnimator animator) { }
 		public bool NestedScrollingEnabled { get; set; } = true;
 		public void AddItemDecoration(ItemDecoration decor) { _decorations.Add(decor); Invalidate(); }
 		public void AddItemDecoration(ItemDecoration decor, int index) { _decorations.Insert(index < 0 ? _decorations.Count : index, decor); Invalidate(); }

@@ -17,5 +17,6 @@ namespace MiviNor.Enumerations.Constants
         Exception = 8,
         ErrorMustInvestigate = 9,
         TraceMessage = 10,
+        ExceptionError = 11,
     }
 }

@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace MiviNor.Client.Infrastructure.AppSettings
 {
     /// <summary>

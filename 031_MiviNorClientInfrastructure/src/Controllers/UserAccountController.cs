@@ -1332,7 +1332,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
             }
             catch (AggregateException ex)
             {
-                var wex = ex.GetInnermostOrThis() as WebException;
+                var wex = MiviNor.Common.Core.Exceptions.ExceptionExtensions.GetInnermostOrThis(ex) as WebException;
                 if (wex != null)
                 {
                     if (!UserSettingsConfiguration.Instance.DisableProxyAuthentication)
@@ -1774,7 +1774,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
         {
             var webServiceParser = new ClientWebServiceExceptionParser(exception);
 
-            var cloudWebSessionExceptionReason = webServiceParser.MiviNorWebSessionExceptionReason;
+            var cloudWebSessionExceptionReason = webServiceParser.FirstMiviNorWebSessionExceptionReason;
             if (cloudWebSessionExceptionReason.HasValue)
             {
                 return true;

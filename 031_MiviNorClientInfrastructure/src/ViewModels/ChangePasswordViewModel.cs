@@ -1,5 +1,4 @@
 using System;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Waf.Applications;

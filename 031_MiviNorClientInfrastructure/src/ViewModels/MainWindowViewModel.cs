@@ -396,7 +396,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             }
         }
 
-        public User.ClientAppPrivateLabel AppPrivateLabel
+        public MiviNor.Enumerations.User.ClientAppPrivateLabel AppPrivateLabel
         {
             get
             {

@@ -480,10 +480,10 @@ namespace MiviNor.Data.FeedAndSpeed
             // positive value; otherwise the stored value is null and the result entry gets no
             // data.
             _scallopHeightPropertyValue = feedAndSpeedInfo
-                .FirstOrDefault(p => (int)p.PropertyId == (int)PropertyIds.ScallopHeight && p.NumericValue > 0);
+                .FirstOrDefault(p => (int)p.PropertyId == (int)FixedProperties.ScallopHeight && p.NumericValue > 0);
 
             _workingDiameterPropertyValue = feedAndSpeedInfo
-                .FirstOrDefault(p => (int)p.PropertyId == (int)PropertyIds.WorkingDiameter && p.NumericValue > 0);
+                .FirstOrDefault(p => (int)p.PropertyId == (int)FixedProperties.WorkingDiameter && p.NumericValue > 0);
 
             // The tool's default machining style selects which light, general or heavy value
             // becomes the default and which result entry is shown as the recommendation.

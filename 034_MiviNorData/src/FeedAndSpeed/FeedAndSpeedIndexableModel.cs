@@ -432,8 +432,8 @@ namespace MiviNor.Data.FeedAndSpeed
 
 			// Only a positive value is kept. Otherwise the field becomes null and the matching
 			// result row is given no data.
-			_scallopHeightPropertyValue = infoList.FirstOrDefault(p => p.PropertyId == MiviNorProperties.ScallopHeight && p.NumericValue > 0);
-			_workingDiameterPropertyValue = infoList.FirstOrDefault(p => p.PropertyId == MiviNorProperties.WorkingDiameter && p.NumericValue > 0);
+			_scallopHeightPropertyValue = infoList.FirstOrDefault(p => p.PropertyId == FixedProperties.ScallopHeight && p.NumericValue > 0);
+			_workingDiameterPropertyValue = infoList.FirstOrDefault(p => p.PropertyId == FixedProperties.WorkingDiameter && p.NumericValue > 0);
 
 			var defaults = GetDefaults();
 

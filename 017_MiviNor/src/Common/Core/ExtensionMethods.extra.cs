@@ -244,6 +244,14 @@ namespace MiviNor.Common.Core {
 			return s.IsNullOrEmpty() || s.IsNullOrWhitespace();
 		}
 
+		public static bool IsNotNullOrWhiteSpace(this string s) {
+			return !string.IsNullOrWhiteSpace(s);
+		}
+
+		public static bool IsValidEmail(this string s) {
+			return MiviNor.Common.Helpers.ValidationsHandler.IsValidEmail(s);
+		}
+
 		public static string GetLast(this string source, int numberOfChars) {
 			return numberOfChars >= source.Length
 				? source

@@ -7,6 +7,7 @@ namespace MiviNor.Data.FeedAndSpeed.Quavarix
     using DataContracts.FeedAndSpeed;
     using Enumerations;
     using Enumerations.Constants;
+    using Constants = Enumerations.Constants;
     using Interface;
 
     /// <summary>

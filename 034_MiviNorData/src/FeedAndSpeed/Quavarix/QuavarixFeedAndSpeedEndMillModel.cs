@@ -11,6 +11,7 @@ namespace MiviNor.Data.FeedAndSpeed.Quavarix
     using DataContractsInterface.FeedAndSpeed;
     using Enumerations;
     using Enumerations.Constants;
+    using Constants = Enumerations.Constants;
     using Interface;
 
     /// <summary>

@@ -13,6 +13,7 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
     using DataContractsInterface.FeedAndSpeed;
     using Enumerations;
     using Enumerations.Constants;
+    using Constants = Enumerations.Constants;
     using Enumerations.Pub;
     using Interface;
     using ArgumentNames = Common.Core.ArgumentNames;

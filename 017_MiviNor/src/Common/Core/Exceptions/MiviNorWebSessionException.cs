@@ -22,6 +22,7 @@ namespace MiviNor.Common.Core.Exceptions
 			WrongVersion,
 			ATTEMPT_TO_END_INVALID_SESSION,
 			END_SESSION_BEFORE_LOCAL_SESSION_EXISTED,
+			SessionTokenNameMissing,
 		}
 
 		public enum SuggestedAction
@@ -29,6 +30,7 @@ namespace MiviNor.Common.Core.Exceptions
 			Undefined = 0,
 			BeginNewSession,
 			Logoff,
+			Abort,
 		}
 
 		public Reason ServerReason { get; private set; }

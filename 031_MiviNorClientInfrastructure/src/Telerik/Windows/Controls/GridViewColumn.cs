@@ -5,7 +5,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// A grid column as data: its name, its cell template and a tag; nothing is drawn.
     /// </summary>
-    public class GridViewColumn
+    public partial class GridViewColumn
     {
         public string UniqueName { get; set; }
 

@@ -1,6 +1,0 @@
-namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
-{
-    public class ToolLibraryViewModel
-    {
-    }
-}

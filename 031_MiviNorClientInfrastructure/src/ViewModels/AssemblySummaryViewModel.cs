@@ -1,6 +1,0 @@
-namespace MiviNor.Client.Infrastructure.ViewModels
-{
-    public class AssemblySummaryViewModel
-    {
-    }
-}
