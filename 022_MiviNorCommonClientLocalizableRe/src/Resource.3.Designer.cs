@@ -4,6 +4,42 @@ namespace MiviNor.Common.ClientLocalizableResources {
         /// <summary>
         ///   Looks up a localized string similar to Impersonate.
         /// </summary>
+        public static string AddItemsToShoppingCartPart1 {
+            get {
+                return ResourceManager.GetString("AddItemsToShoppingCartPart1", resourceCulture);
+            }
+        }
+        
+        public static string AddItemsToShoppingCartPart2 {
+            get {
+                return ResourceManager.GetString("AddItemsToShoppingCartPart2", resourceCulture);
+            }
+        }
+        
+        public static string AddItemsToShoppingCartPart3 {
+            get {
+                return ResourceManager.GetString("AddItemsToShoppingCartPart3", resourceCulture);
+            }
+        }
+        
+        public static string AlreadyRegistered {
+            get {
+                return ResourceManager.GetString("AlreadyRegistered", resourceCulture);
+            }
+        }
+        
+        public static string BoringDiameter {
+            get {
+                return ResourceManager.GetString("BoringDiameter", resourceCulture);
+            }
+        }
+        
+        public static string CalculatingFeedsAndSpeeds {
+            get {
+                return ResourceManager.GetString("CalculatingFeedsAndSpeeds", resourceCulture);
+            }
+        }
+        
         public static string Impersonate {
             get {
                 return ResourceManager.GetString("Impersonate", resourceCulture);
@@ -1445,6 +1481,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string OutputFormat {
+            get {
+                return ResourceManager.GetString("OutputFormat", resourceCulture);
+            }
+        }
+        
         public static string PACreateBusinessAccount {
             get {
                 return ResourceManager.GetString("PACreateBusinessAccount", resourceCulture);
@@ -1694,6 +1736,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string PurchaseOrder {
+            get {
+                return ResourceManager.GetString("PurchaseOrder", resourceCulture);
+            }
+        }
+        
         public static string PurchaseOrderCannotBeEmpty {
             get {
                 return ResourceManager.GetString("PurchaseOrderCannotBeEmpty", resourceCulture);
@@ -1772,6 +1820,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string Recommendation {
+            get {
+                return ResourceManager.GetString("Recommendation", resourceCulture);
+            }
+        }
+        
         public static string Refresh {
             get {
                 return ResourceManager.GetString("Refresh", resourceCulture);
@@ -1799,6 +1853,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string Rename {
             get {
                 return ResourceManager.GetString("Rename", resourceCulture);
+            }
+        }
+        
+        public static string ReorderingAssemblies {
+            get {
+                return ResourceManager.GetString("ReorderingAssemblies", resourceCulture);
             }
         }
         
@@ -1955,6 +2015,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string ReturnToShoppingCart {
             get {
                 return ResourceManager.GetString("ReturnToShoppingCart", resourceCulture);
+            }
+        }
+        
+        public static string RetypeEmail {
+            get {
+                return ResourceManager.GetString("RetypeEmail", resourceCulture);
             }
         }
         
@@ -2186,6 +2252,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string SelectYourMachine {
+            get {
+                return ResourceManager.GetString("SelectYourMachine", resourceCulture);
+            }
+        }
+        
         public static string Send {
             get {
                 return ResourceManager.GetString("Send", resourceCulture);
@@ -2354,9 +2426,27 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string SideMilling {
+            get {
+                return ResourceManager.GetString("SideMilling", resourceCulture);
+            }
+        }
+        
         public static string SignIn {
             get {
                 return ResourceManager.GetString("SignIn", resourceCulture);
+            }
+        }
+        
+        public static string SignUpForAnAccount {
+            get {
+                return ResourceManager.GetString("SignUpForAnAccount", resourceCulture);
+            }
+        }
+        
+        public static string Slotting {
+            get {
+                return ResourceManager.GetString("Slotting", resourceCulture);
             }
         }
         
@@ -3695,6 +3785,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string Standard {
+            get {
+                return ResourceManager.GetString("Standard", resourceCulture);
+            }
+        }
+        
         public static string Standards {
             get {
                 return ResourceManager.GetString("Standards", resourceCulture);
@@ -3851,6 +3947,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string ToolAssembliesHeader {
+            get {
+                return ResourceManager.GetString("ToolAssembliesHeader", resourceCulture);
+            }
+        }
+        
         public static string ToolAssembly {
             get {
                 return ResourceManager.GetString("ToolAssembly", resourceCulture);
@@ -3884,6 +3986,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string ToolItemsByRank {
             get {
                 return ResourceManager.GetString("ToolItemsByRank", resourceCulture);
+            }
+        }
+        
+        public static string ToolItemsIndividual {
+            get {
+                return ResourceManager.GetString("ToolItemsIndividual", resourceCulture);
             }
         }
         
@@ -3998,6 +4106,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string TurningTool {
             get {
                 return ResourceManager.GetString("TurningTool", resourceCulture);
+            }
+        }
+        
+        public static string TurretSpindle {
+            get {
+                return ResourceManager.GetString("TurretSpindle", resourceCulture);
             }
         }
         
@@ -4394,6 +4508,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string Yes {
             get {
                 return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+        
+        public static string YourEmail {
+            get {
+                return ResourceManager.GetString("YourEmail", resourceCulture);
             }
         }
         

@@ -5,7 +5,7 @@ namespace MiviNor.UI.Droid {
 	
 	public partial class Resource {
 		
-		public class Color {
+		public partial class Color {
 			
 			public const int abc_background_cache_hint_selector_material_dark = 2130968583;
 			
@@ -327,7 +327,7 @@ namespace MiviNor.UI.Droid {
 			}
 		}
 		
-		public class Dimension {
+		public partial class Dimension {
 			
 			public const int abc_action_bar_content_inset_material = 2131034112;
 			

@@ -7,7 +7,7 @@ namespace MiviNor.Interface
     /// </summary>
     public interface IToolAssemblyVisualization
     {
-        ICameraModel Camera { get; set; }
+        ModelViewer.ICameraModel Camera { get; set; }
         /// <summary>
         /// Controls the triangulation detail of the rendered model.
         /// </summary>

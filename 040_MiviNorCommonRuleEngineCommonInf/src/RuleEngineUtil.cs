@@ -17,7 +17,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
     /// <summary>
     /// Utility methods related to the RuleEngine.
     /// </summary>
-    public class RuleEngineUtil
+    public static class RuleEngineUtil
     {
         #region Constants
 
@@ -105,7 +105,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
         /// <param name="callout"></param>
         /// <param name="lowTol"></param>
         /// <param name="highTol"></param>
-        public static void OverwriteToleranceLimitsInFeatureParameterData(Dictionary<string, string> featureParameterData, string callout, decimal? lowTol, decimal? highTol)
+        public static void OverwriteToleranceLimitsInFeatureParameterData(this Dictionary<string, string> featureParameterData, string callout, decimal? lowTol, decimal? highTol)
         {
             // Each limit is written independently; a null limit leaves any existing entry for it
             // untouched.

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
@@ -29,6 +28,8 @@ namespace MiviNor.Tests
     /// </summary>
     public class ServiceClientTests
     {
+        private static readonly QueryContextWrapper Settings = new QueryContextWrapper(new QueryContext(new List<Brand> { Brand.Alviria }));
+
         private static (MiviNorClient client, Task<string> requestUrl) Serve(HttpStatusCode status, string body)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -50,8 +51,7 @@ namespace MiviNor.Tests
                 listener.Stop();
                 return context.Request.Url.PathAndQuery;
             });
-            var settings = new QueryContextWrapper(new QueryContext(new List<Brand> { Brand.Alviria }));
-            return (new MiviNorClient(settings, new List<Uri> { new Uri($"http://127.0.0.1:{port}/api") }), requestUrl);
+            return (new MiviNorClient(Settings, new List<Uri> { new Uri($"http://127.0.0.1:{port}/api") }), requestUrl);
         }
 
         private static string[] InnerMessages(ClientWebServiceException ex) =>
@@ -66,7 +66,7 @@ namespace MiviNor.Tests
                     new TaskInformation { TaskId = 5, TaskStatus = McTaskStatus.Cancelled, TaskMessage = "job 12" });
             var (client, requestUrl) = Serve(HttpStatusCode.OK, reply.ToString());
 
-            var task = new UserReportServiceClient(client).UpdateTask(client.CurrentSettings, 5, true, false);
+            var task = new UserReportServiceClient(client).UpdateTask(Settings, 5, true, false);
 
             Assert.Equal(McTaskStatus.Cancelled, task.TaskStatus);
             Assert.Equal("job 12", task.TaskMessage);
@@ -79,7 +79,7 @@ namespace MiviNor.Tests
         {
             var (client, _) = Serve(HttpStatusCode.InternalServerError, "Database is down");
 
-            var ex = Assert.Throws<ClientWebServiceException>(() => new UserReportServiceClient(client).UpdateTask(client.CurrentSettings, 5, true, false));
+            var ex = Assert.Throws<ClientWebServiceException>(() => new UserReportServiceClient(client).UpdateTask(Settings, 5, true, false));
 
             Assert.Contains(InnerMessages(ex), m => m.Contains("Database is down"));
         }
@@ -89,18 +89,18 @@ namespace MiviNor.Tests
         {
             var info = new ExceptionInformation(new MiviNorWebSessionException("Session expired",
                 MiviNorWebSessionException.Reason.SessionExpired, MiviNorWebSessionException.SuggestedAction.BeginNewSession), null);
-            var fault = MessageFault.CreateFault(FaultCode.CreateSenderFaultCode("Session", ""), new FaultReason("Session expired"),
-                new MiviNorFault("Report.svc", "Please sign in again", null, new List<IExceptionInformation> { info }),
-                new DataContractSerializer(typeof(MiviNorFault)));
-            var body = new StringWriter();
-            using (var writer = XmlWriter.Create(body))
-            using (var message = Message.CreateMessage(MessageVersion.None, fault, "fault"))
-                message.WriteMessage(writer);
-            var (client, _) = Serve(HttpStatusCode.InternalServerError, body.ToString());
+            var detail = new StringWriter();
+            using (var writer = XmlWriter.Create(detail, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                new DataContractSerializer(typeof(MiviNorFault)).WriteObject(writer,
+                    new MiviNorFault("Report.svc", "Please sign in again", null, new List<IExceptionInformation> { info }));
+            // A fault as a WCF web service without SOAP envelope writes it.
+            var body = "<Fault xmlns=\"http://schemas.microsoft.com/ws/2005/05/envelope/none\"><Code><Value>Sender</Value></Code>"
+                       + "<Reason><Text xml:lang=\"en-US\">Session expired</Text></Reason><Detail>" + detail + "</Detail></Fault>";
+            var (client, _) = Serve(HttpStatusCode.InternalServerError, body);
             var sessionEnded = false;
             client.WebAccessor.OnSessionEndedOrExpired = () => sessionEnded = true;
 
-            var ex = Assert.Throws<ClientWebServiceException>(() => new UserReportServiceClient(client).UpdateTask(client.CurrentSettings, 5, true, false));
+            var ex = Assert.Throws<ClientWebServiceException>(() => new UserReportServiceClient(client).UpdateTask(Settings, 5, true, false));
 
             var faultEx = ((AggregateException)ex.InnerException).InnerExceptions.OfType<FaultException<IMiviNorFault>>().Single();
             Assert.Equal("Please sign in again", faultEx.Detail.EndUserMessage);

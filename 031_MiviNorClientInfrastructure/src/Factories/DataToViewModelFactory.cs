@@ -21,13 +21,13 @@ using MiviNor.DataContractsInterface.Filters;
 
 namespace MiviNor.Client.Infrastructure.Factories
 {
-	public class DataToViewModelFactory
+	public static class DataToViewModelFactory
 	{
 		/// <summary>
 		/// Returns a lazy LINQ sequence, not a list: each enumeration builds fresh view models and
 		/// asks the provider again whether each node is new.
 		/// </summary>
-		public static object CreateToolItemGroupViewModels(IList<IToolsSourceInfo> toolsSourceInfoList, IContext context, Action<long, long> actionForParent = default(Action<long, long>))
+		public static IEnumerable<ToolItemGroupViewModel> CreateToolItemGroupViewModels(this IList<IToolsSourceInfo> toolsSourceInfoList, IContext context, Action<long, long> actionForParent = default(Action<long, long>))
 		{
 			var toolTreeViewModels = toolsSourceInfoList.Select(toolsSourceInfoRaw =>
 				new ToolItemGroupViewModel(context, toolsSourceInfoRaw, true,
@@ -39,7 +39,7 @@ namespace MiviNor.Client.Infrastructure.Factories
 
 		}
 
-		public static List<ToolItemHierarchicalGroupViewModel> CreateToolItemHierarchicalGroupViewModels(IList<IToolsSourceInfo> toolsSourceInfoList, IContext context, Action<long, long> actionForParent = default(Action<long, long>))
+		public static List<ToolItemHierarchicalGroupViewModel> CreateToolItemHierarchicalGroupViewModels(this IList<IToolsSourceInfo> toolsSourceInfoList, IContext context, Action<long, long> actionForParent = default(Action<long, long>))
 		{
 			// Any non-hierarchical entry rejects the whole input with an empty list. An empty
 			// input passes this check and ends at the null check below.

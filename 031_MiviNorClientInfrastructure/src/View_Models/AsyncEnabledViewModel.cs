@@ -14,6 +14,7 @@ namespace MiviNor.Client.Infrastructure.View_Models
     {
         private bool _isBusy;
         private string _waitMessage;
+        private TaskScheduler _taskScheduler;
 
         protected CancellationTokenSource _cancellationTokenSource;
 
@@ -38,6 +39,13 @@ namespace MiviNor.Client.Infrastructure.View_Models
         {
             get { return _waitMessage; }
             set { SetProperty(ref _waitMessage, value, nameof(WaitMessage)); }
+        }
+
+        /// <summary>Scheduler the view model starts its background work on; the default pool unless one is set.</summary>
+        protected TaskScheduler TaskScheduler
+        {
+            get { return _taskScheduler ?? (_taskScheduler = TaskScheduler.Default); }
+            set { _taskScheduler = value; }
         }
 
         /// <summary>The last background operation started.</summary>

@@ -1,4 +1,5 @@
 using MiviNor.Common.DrateDex.Property;
+using MiviNor.DataContractsInterface;
 using MiviNor.DataContractsInterface.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Pub;

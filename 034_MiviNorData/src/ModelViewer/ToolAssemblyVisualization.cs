@@ -1,5 +1,6 @@
 using MiviNor.Interface;
 using MiviNor.Interface.ModelViewer;
+using ICameraModel = MiviNor.Interface.ModelViewer.ICameraModel;
 
 namespace MiviNor.Data.ModelViewer
 {

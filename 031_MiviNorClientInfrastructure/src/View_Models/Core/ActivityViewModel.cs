@@ -11,7 +11,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
     /// View model of an activity page; reaches the session, user, job and services through the
     /// context it was built with.
     /// </summary>
-    public abstract class ActivityViewModel : AsyncEnabledViewModel, IViewEnterOrLeave
+    public abstract class ActivityViewModel : AsyncEnabledViewModel, IViewEnterOrLeave, IContext
     {
         private readonly IContext _context;
 
@@ -78,6 +78,31 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         public IApplicationSettings GetApplicationSettings()
         {
             return GetApplicationContext().GetApplicationSettings();
+        }
+
+        public IUserECommerce GetUserECommerce()
+        {
+            return _context.GetUserECommerce();
+        }
+
+        public void Set<T>(T service)
+        {
+            _context.Set(service);
+        }
+
+        public IOrder GetCurrentOrder()
+        {
+            return _context.GetCurrentOrder();
+        }
+
+        public IUserPreferences GetUserPreferences()
+        {
+            return _context.GetUserPreferences();
+        }
+
+        public bool IsCurrentJobTempOrNullOrInactive()
+        {
+            return _context.IsCurrentJobTempOrNullOrInactive();
         }
 
         public IDispatcherContext GetDispatcherContext()

@@ -10,7 +10,7 @@ using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
-using MiviNor.Client.Infrastructure.View_Models.Messages;
+using MiviNor.Client.Infrastructure.View_Models.Message;
 using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
 using MiviNor.Common.Core;
 using MiviNor.Data;

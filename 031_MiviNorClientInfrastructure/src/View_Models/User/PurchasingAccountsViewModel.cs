@@ -20,6 +20,8 @@ using MiviNor.Interface.PurchasingAccount;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Windows.Media;
+using KMTCustomerAccountViewModel = MiviNor.Client.Infrastructure.View_Models.User.PELRITOCustomerAccountViewModel;
+using KMTSoltetorAccountViewModel = MiviNor.Client.Infrastructure.View_Models.User.PELRITOSoltetorAccountViewModel;
 
 namespace MiviNor.Client.Infrastructure.View_Models.User
 {

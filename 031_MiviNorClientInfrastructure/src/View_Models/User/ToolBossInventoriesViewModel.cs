@@ -8,6 +8,7 @@ using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.ViewModels.User;
+using MiviNor.Client.Infrastructure.View_Models.ToolSelection;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
 using MiviNor.Data;

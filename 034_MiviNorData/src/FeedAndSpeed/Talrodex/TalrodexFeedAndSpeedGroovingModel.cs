@@ -58,13 +58,26 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
         public FeedSpeedApplicationType ApplicationType
         {
             // Grooving reports no application type or cutting condition; both are always Unknown
-            // here.
+            // here, and the setters and lookup tables throw NotSupportedException.
             get { return FeedSpeedApplicationType.Unknown; }
+            set { throw new NotSupportedException(); }
         }
 
         public CuttingCondition CuttingCondition
         {
             get { return CuttingCondition.Unknown; }
+            set { throw new NotSupportedException(); }
+        }
+
+        public Dictionary<FeedSpeedApplicationType, string> Applications
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public Dictionary<CuttingCondition, string> CuttingConditions
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
         }
 
         /// <summary>
