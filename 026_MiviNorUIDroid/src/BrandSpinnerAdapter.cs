@@ -1,6 +1,6 @@
 using Android.Views;
 using Android.Widget;
-using MiviNor.CommonMobile.Presenters.TaskPanel.UserMenuPresenter;
+using static MiviNor.CommonMobile.Presenters.TaskPanel.UserMenuPresenter;
 using MiviNor.UI.Droid.Infrastructure;
 using System.Collections.Generic;
 

@@ -3,7 +3,7 @@ using Android.Content;
 using System;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.UI;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid
 {

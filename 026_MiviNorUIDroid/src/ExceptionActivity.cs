@@ -2,7 +2,7 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.UI.Droid.Infrastructure;
 using System;
 using MiviNor.Common.ClientLocalizableResources;

@@ -5,7 +5,7 @@ using System.IO;
 using IOC;
 using IOC.TinyMessages;
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using Android.Graphics;
 using Android.Support.V4.Content;
 using Android.Views;

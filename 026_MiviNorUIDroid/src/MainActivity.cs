@@ -15,7 +15,7 @@ using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.ServiceWrapper;
+using static MiviNor.CommonMobile.ServiceWrapper;
 using MiviNor.Enumerations.ServerResourcesAccess;
 using Android.Support.V4.App;
 using Android.Runtime;
@@ -37,7 +37,7 @@ using Task = System.Threading.Tasks.Task;
 using MvvmCross.Base;
 using Debug = System.Diagnostics.Debug;
 using MiviNor.CommonMobile.Annotations;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using Object = Java.Lang.Object;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Models;
@@ -47,7 +47,7 @@ using MiviNor.UI.Droid.FinalScreens.AssemblyView;
 using MiviNor.UI.Droid.FinalScreens.ECommerce;
 using MiviNor.UI.Droid.FinalScreens.NavigationBar;
 using MiviNor.UI.Droid.FinalScreens.StartScreen;
-using MiviNor.UI.Droid.Infrastructure.ViewHelper;
+using static MiviNor.UI.Droid.Infrastructure.ViewHelper;
 using Math = System.Math;
 
 namespace MiviNor.UI.Droid

@@ -1,5 +1,5 @@
 using static Android.OS.Debug;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid
 {

@@ -203,7 +203,7 @@ namespace MiviNor.Data
         /// <summary>
         /// A saved job goes to the front of the loaded list (newest first); a temp job stays out of it.
         /// </summary>
-        public IJob AddJob(IJobInfoExtended jobInfoExtended, bool markJobAsTemp)
+        public IJob AddJob(IJobInfoExtended jobInfoExtended, bool markJobAsTemp = false)
         {
             var job = _jobManager.AddJobToUser(this, jobInfoExtended, markJobAsTemp);
             if (job != null && !markJobAsTemp && _jobsInformation != null)
@@ -367,7 +367,7 @@ namespace MiviNor.Data
         }
 
         public List<ISendJobResult> CreateAndSendJob(List<string> emailAddresses, string userMessage, List<long> toolAssemblyIds, List<long> toolItemIds,
-            List<IToolItemInfoExtended> toolItems, IGroupedFilters groupedFilters, Units filterUnit)
+            List<IToolItemInfoExtended> toolItems, IGroupedFilters groupedFilters, Units filterUnit = Units.Undefined)
         {
             return _jobManager.CreateAndSendJob(emailAddresses, userMessage, toolAssemblyIds, toolItemIds, toolItems, groupedFilters, filterUnit);
         }

@@ -103,7 +103,7 @@ namespace MiviNor.Interface
         /// <summary>
         /// When markJobAsTemp is true, the job is temporary and left out of Jobs.
         /// </summary>
-        IJob AddJob(IJobInfoExtended jobInfoExtended, bool markJobAsTemp);
+        IJob AddJob(IJobInfoExtended jobInfoExtended, bool markJobAsTemp = false);
         /// <summary>
         /// Bulk deletes return one result per job.
         /// </summary>
@@ -212,7 +212,7 @@ namespace MiviNor.Interface
         /// <summary>
         /// This overload also sends filters and their unit; the other sends items only.
         /// </summary>
-        List<ISendJobResult> CreateAndSendJob(List<string> emailAddresses, string userMessage, List<long> toolAssemblyIds, List<long> toolItemIds, List<IToolItemInfoExtended> toolItems, IGroupedFilters groupedFilters, Units filterUnit);
+        List<ISendJobResult> CreateAndSendJob(List<string> emailAddresses, string userMessage, List<long> toolAssemblyIds, List<long> toolItemIds, List<IToolItemInfoExtended> toolItems, IGroupedFilters groupedFilters, Units filterUnit = Units.Undefined);
         List<ISendJobResult> CreateAndSendJob(List<string> emailAddresses, string userMessage, List<long> toolAssemblyIds, List<long> toolItemIds, List<IToolItemInfoExtended> toolItemInfos);
         /// <summary>
         /// Expands or collapses all folders at once.

@@ -5,6 +5,8 @@ using MiviNor.DataContracts;
 using MiviNor.DataContracts.FeedAndSpeed;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
+using MiviNor.Interface.NcMachine;
+using MiviNor.Common.Core;
 using Xunit;
 
 namespace MiviNor.Tests
@@ -139,6 +141,66 @@ namespace MiviNor.Tests
             Assert.Equal("T", copy.Title);
             Assert.Equal(9, copy.Id);
             Assert.Same(job, copy.JobOwner);
+        }
+
+        public class Fake<T> : System.Reflection.DispatchProxy
+        {
+            public Func<System.Reflection.MethodInfo, object[], object> Handler;
+            protected override object Invoke(System.Reflection.MethodInfo method, object[] args) => Handler(method, args);
+
+            public static T Of(Func<System.Reflection.MethodInfo, object[], object> handler)
+            {
+                var proxy = Create<T, Fake<T>>();
+                ((Fake<T>)(object)proxy).Handler = handler;
+                return proxy;
+            }
+        }
+
+        [Fact]
+        public void DeletingTheCurrentJobDropsItAndClearsCurrentJobOnlyWhenTheServerAgrees()
+        {
+            User user = null;
+            IJob NewJob(long id) => new Job(new MiviNor.Data.JobInfo(new MiviNor.DataContracts.JobInfo { Id = id }, user, false), null, null);
+            var outcome = CollaborationOperationResult.JobAlreadyLocked;
+            var jobManager = Fake<MiviNor.Interface.ApiManagers.IJobManager>.Of((m, a) => m.Name == "GetUsersJobs"
+                ? new JobsInformationExtended(new List<IJob> { NewJob(1), NewJob(2) }, null)
+                : new MiviNor.DataContracts.CollaborationServiceResult { CollaborationOperationResult = outcome });
+            user = new User(null, jobManager, null, null, null, null, null, null, 0, null, null);
+            var changes = new List<PropertyChangedExtEventArgs>();
+            user.PropertyChanged += (s, e) => changes.Add(e as PropertyChangedExtEventArgs);
+            var first = user.Jobs[0];
+            user.CurrentJob = first;
+
+            user.DeleteJob(first.Info);
+            Assert.False(user.IsPurgedJob(first.Info));
+            Assert.Same(first, user.CurrentJob);
+
+            outcome = CollaborationOperationResult.Success;
+            user.DeleteJob(first.Info);
+            Assert.True(user.IsPurgedJob(first.Info));
+            Assert.Null(user.CurrentJob);
+            Assert.Same(first, changes.Last().OldValue);
+        }
+
+        [Fact]
+        public void MachineEditsKeepTheLoadedListWithoutLoadingAgain()
+        {
+            var loads = 0;
+            var machines = Fake<MiviNor.Interface.Provider.IMachinesDataProvider>.Of((m, a) => { loads++; return new List<INcMachine> { new NcMachine(1, 1) }; });
+            var user = new User(null, null, null, Fake<MiviNor.Interface.Provider.IDataProvider>.Of((m, a) => machines), null, null, null, null, 0, null, null);
+
+            user.AddNcMachine(new NcMachine(2, 2));
+            user.DeleteNcMachine(new NcMachine(1, 1));
+
+            Assert.Equal(2, Assert.Single(user.GetMachines()).Id);
+            Assert.Equal(1, loads);
+        }
+
+        [Fact]
+        public void EnumFromStringGivesTheDefaultForAnUnknownNameOnlyWhenAsked()
+        {
+            Assert.Equal(Units.Metric, "Meters".EnumFromString(null, Units.Metric, exceptionOnFailedConversion: false));
+            Assert.Throws<ArgumentOutOfRangeException>(() => "Meters".EnumFromString(null, Units.Metric));
         }
 
         [Fact]

@@ -5,8 +5,8 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Views;
 using Android.Support.V4.App;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Bootstrapper;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Bootstrapper;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.FinalScreens
 {

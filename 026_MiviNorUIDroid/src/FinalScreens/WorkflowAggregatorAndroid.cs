@@ -17,11 +17,11 @@ using Android.Views.InputMethods;
 using Android.Widget;
 
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.EventAggregator;
+using static MiviNor.CommonMobile.EventAggregator;
 using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.About;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
@@ -39,15 +39,15 @@ using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.CommonMobile.Presenters.QuickSearch;
 using MiviNor.CommonMobile.Presenters.StartScreen;
 using MiviNor.CommonMobile.Presenters.TaskPanel;
-using MiviNor.CommonMobile.Presenters.ToolAdvisor.FeaturePagePresenter;
-using MiviNor.CommonMobile.Presenters.ToolAdvisor.FeatureSequencePagePresenter;
+using static MiviNor.CommonMobile.Presenters.ToolAdvisor.FeaturePagePresenter;
+using static MiviNor.CommonMobile.Presenters.ToolAdvisor.FeatureSequencePagePresenter;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.CommonMobile.Presenters.TreeView.RankResults;
 using MiviNor.CommonMobile.Presenters.User;
-using MiviNor.CommonMobile.Presenters.User.InventorySystemPresenter;
-using MiviNor.CommonMobile.Presenters.User.PurchasingAccountsPresenter;
-using MiviNor.CommonMobile.Presenters.User.UserSettingsPresenter;
-using MiviNor.CommonMobile.Presenters.User.WorkgroupPresenter;
+using static MiviNor.CommonMobile.Presenters.User.InventorySystemPresenter;
+using static MiviNor.CommonMobile.Presenters.User.PurchasingAccountsPresenter;
+using static MiviNor.CommonMobile.Presenters.User.UserSettingsPresenter;
+using static MiviNor.CommonMobile.Presenters.User.WorkgroupPresenter;
 using MiviNor.CommonMobile.Presenters.UserLogin;
 using MiviNor.UI.Droid.FinalScreens.AssemblyView;
 using MiviNor.UI.Droid.FinalScreens.CustomTools;
@@ -1115,7 +1115,7 @@ namespace MiviNor.UI.Droid.FinalScreens
             mainActivity.AddFlags(ActivityFlags.SingleTop);
             mainActivity.AddFlags(ActivityFlags.ClearTask);
             
-            PendingIntent pendingIntent = PendingIntent.GetActivity(MainApplication.Instance.BaseContext, 0, mainActivity, mainActivity.Flags);
+            PendingIntent pendingIntent = PendingIntent.GetActivity(MainApplication.Instance.BaseContext, 0, mainActivity, PendingIntentFlags.CancelCurrent);
             AlarmManager alarmManager = (AlarmManager)MainApplication.Instance.BaseContext.GetSystemService(Context.AlarmService);
             // Uses the RTC wall-clock alarm, which does not wake the device, so the restart can be
             // deferred while the device sleeps.

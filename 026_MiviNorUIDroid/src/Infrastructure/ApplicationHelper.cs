@@ -8,7 +8,7 @@ using Android.Widget;
 using Java.IO;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using RentaFen;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 

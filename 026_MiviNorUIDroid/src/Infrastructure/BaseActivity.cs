@@ -2,7 +2,7 @@ using System;
 using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.App;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -11,6 +11,7 @@ using Android.Graphics;
 using Android.Media;
 using Android.Net;
 using Android.OS;
+using Android.Provider;
 using Java.IO;
 using Bitmap = Android.Graphics.Bitmap;
 using Environment = Android.OS.Environment;

@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.MobilePresenters.Models;
 using MiviNor.UI.Droid.FinalScreens;

@@ -1,5 +1,4 @@
 using System;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -20,13 +20,11 @@ using MiviNor.Client.Infrastructure.AppSettings;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Interfaces.Catalogs;
-using MiviNor.Client.Infrastructure.View_Interfaces.User;
 using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.ViewModels.User;
 using MiviNor.Client.Infrastructure.View_Models.Search;
-using MiviNor.Client.Infrastructure.View_Models.Settings;
 using MiviNor.Client.Infrastructure.View_Models.Subscription;
 using MiviNor.Client.Services.Remote;
 using MiviNor.Client.Services.Types;
@@ -1135,7 +1133,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
         /// When connected, sign-in and analytics setup run in parallel, and Parallel.Invoke waits
         /// for both. Without a saved user, the wait is hidden and the sign-in dialog opens.
         /// </summary>
-        public Task<bool> ConnectAndSignInAsync(bool reinit)
+        public Task<bool> ConnectAndSignInAsync(bool reinit = false)
         {
             return ConnectAndSignInTask = Task.Factory.StartNew(() => 
             {

@@ -1,5 +1,4 @@
 using MiviNor.Client.Infrastructure.Controllers;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common;
 using MiviNor.Common.Core;

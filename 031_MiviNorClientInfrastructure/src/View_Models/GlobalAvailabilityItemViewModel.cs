@@ -4,6 +4,7 @@ using MiviNor.Client.Infrastructure.Helpers;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Availability;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.Common.Helpers;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;

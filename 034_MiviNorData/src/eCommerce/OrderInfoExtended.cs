@@ -100,7 +100,7 @@ namespace MiviNor.Data.eCommerce
         /// references and zero amounts.
         /// </summary>
         public static OrderInfoExtended CreateOrderInfoExtended(string purchaseOrderNo, string description,
-            string payeeOrderId, IUser user, string customerContact, IPurchasingAccountInfoExt purchasingAccountInfoExt)
+            string payeeOrderId, IUser user, string customerContact, IPurchasingAccountInfoExt purchasingAccountInfoExt = null)
         {
             OrderInfoBuilder builder = new OrderInfoBuilder();
 

@@ -6,6 +6,7 @@ using System.Windows;
 using Android.Content;
 using Android.Text;
 using Android.Views;
+using Android.Views.InputMethods;
 using Android.Widget;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.Enumerations.Constants;

@@ -11,7 +11,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Presenters;
 using MiviNor.UI.Droid.Infrastructure.NonFragments;
 using MvvmCross.Binding.Binders;
@@ -21,6 +21,7 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
 using MiviNor.UI.Droid.Infrastructure.Extensions;
 using MiviNor.UI.Shared;
+using Environment = System.Environment;
 
 namespace MiviNor.UI.Droid.FinalScreens.CustomTools
 {

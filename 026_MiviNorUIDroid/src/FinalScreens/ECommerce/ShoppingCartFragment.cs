@@ -10,7 +10,7 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.Bootstrapper;
+using static MiviNor.CommonMobile.Bootstrapper;
 using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;

@@ -21,7 +21,7 @@ using MiviNor.UI.Droid.Infrastructure;
 using Math = System.Math;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
 using MvvmCross.Binding.BindingContext;
 using MiviNor.Interface;

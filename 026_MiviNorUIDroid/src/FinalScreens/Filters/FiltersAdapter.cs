@@ -11,7 +11,7 @@ using Java.Lang;
 using MiviNor.Client.Infrastructure.Converters;
 using MiviNor.Client.Infrastructure.Resources;
 using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.Enumerations;
 using MiviNor.Interface;
 using MiviNor.MobilePresenters.Presenters.Filters;

@@ -16,7 +16,7 @@ using Android.Views;
 using Android.Widget;
 using MiviNor.Client.Infrastructure.View_Models.Job;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.Enumerations.Jobs;
 using MiviNor.UI.Droid.Extensions;

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Android.App;
+using Android.Content;
 using Android.Views;
 using Android.Widget;
 using MiviNor.Common;

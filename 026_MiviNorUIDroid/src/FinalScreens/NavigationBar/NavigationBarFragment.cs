@@ -9,7 +9,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using MiviNor.CommonMobile.EventAggregator;
+using static MiviNor.CommonMobile.EventAggregator;
 using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.Material;

@@ -11,7 +11,7 @@ using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using MiviNor.Client.Infrastructure.Logger;
+using static MiviNor.Client.Infrastructure.Logger;
 using MiviNor.Client.Infrastructure.View_Models.License_Agreement;
 using MiviNor.Client.Infrastructure.View_Interfaces.Catalogs;
 using MiviNor.Client.Infrastructure.View_Models;

@@ -6,7 +6,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.FinalScreens.UserAgreement;
 using MiviNor.UI.Droid.Infrastructure;

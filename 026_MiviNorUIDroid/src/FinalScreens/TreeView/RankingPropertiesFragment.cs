@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Presenters.TreeView.RankResults;
-using MiviNor.CommonMobile.Presenters.ToolAdvisor.FeaturePagePresenter;
+using static MiviNor.CommonMobile.Presenters.ToolAdvisor.FeaturePagePresenter;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

@@ -11,7 +11,7 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using MiviNor.MobilePresenters.Branding;
 using MiviNor.UI.Droid.Infrastructure;

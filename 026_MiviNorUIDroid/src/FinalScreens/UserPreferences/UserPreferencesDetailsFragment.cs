@@ -19,7 +19,7 @@ using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
-using MiviNor.CommonMobile.Presenters.User.UserSettingsPresenter;
+using static MiviNor.CommonMobile.Presenters.User.UserSettingsPresenter;
 using MiviNor._Stubs;
 using FileMode = System.IO.FileMode;
 using Bitmap = Android.Graphics.Bitmap;

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using Android.Views;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure.Bindings
 {

@@ -1,6 +1,6 @@
 using Android.Views;
 using Android.Widget;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MvvmCross.Logging;
 using System;
 using System.Diagnostics;

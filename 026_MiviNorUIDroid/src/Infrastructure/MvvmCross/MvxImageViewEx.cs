@@ -8,13 +8,14 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.Util;
+using Android.Views;
 using Android.Widget;
 
 using FFImageLoading;
 using FFImageLoading.Views;
 using FFImageLoading.Work;
 
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.UI.Droid;
 
 namespace MiviNor.UI.Droid.Infrastructure.MvvmCross

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.Views;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.Core;

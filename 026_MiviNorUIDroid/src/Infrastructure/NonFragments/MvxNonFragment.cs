@@ -2,7 +2,7 @@ using Android.Content;
 using Android.Views;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Common.Core;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;

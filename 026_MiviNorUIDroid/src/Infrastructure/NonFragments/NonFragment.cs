@@ -2,7 +2,7 @@ using System;
 using Android.Views;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure.NonFragments
 {

@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using  MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.CellModels;

@@ -15,7 +15,7 @@ using MiviNor.AndroidViews;
 using MiviNor.Common;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Interfaces;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Models.UiModelsBase.Extensions;
 using MiviNor.UI.Droid.Extensions;

@@ -6,7 +6,7 @@ using Android.Graphics.Drawables;
 using Android.Support.V7.Widget;
 using MiviNor.AndroidViews;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.CommonMobile.Logger;
+using static MiviNor.CommonMobile.Logger;
 using Color = Android.Graphics.Color;
 using Rectangle = System.Drawing.Rectangle;
 

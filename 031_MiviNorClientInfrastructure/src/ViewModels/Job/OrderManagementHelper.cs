@@ -11,6 +11,7 @@ using MiviNor.Client.Infrastructure.View_Models.Message;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Serializable.Api;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.Data;
 using MiviNor.Data.eCommerce;
 using MiviNor.DataContractsInterface;

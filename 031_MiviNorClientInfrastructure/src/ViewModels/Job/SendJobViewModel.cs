@@ -14,6 +14,7 @@ using MiviNor.Client.Infrastructure.View_Interfaces.Job;
 using MiviNor.Client.Infrastructure.View_Models.Message;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.Common.Helpers;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface;

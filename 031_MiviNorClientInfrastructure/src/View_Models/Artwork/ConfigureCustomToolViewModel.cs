@@ -1,5 +1,4 @@
 using MiviNor.Client.Infrastructure.Activities;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
