@@ -67,5 +67,11 @@ namespace MiviNor.DataContracts {
 		/// </summary>
 		[DataMember]
 		public bool CreateFreeSubscriptionIfNotAlreadySubscribed { get; set; }
+
+		[DataMember]
+		public System.Collections.Generic.List<Enumerations.Enum.Brand> SessionBrands { get; set; }
+
+		[DataMember]
+		public string CurrentClientBuildVersion { get; set; }
 	}
 }

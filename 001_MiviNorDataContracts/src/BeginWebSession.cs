@@ -74,5 +74,6 @@ namespace MiviNor.DataContracts {
 		public DatabaseSourceOverride RuleDatabaseSourceOverride { get; set; }
 		[DataMember] public string ClientPrivateLabelCode { get; set; }
 		[DataMember] public bool? EnableSubscriptionsForTestOverride { get; set; }
+		[DataMember] public Enumerations.Config.ApplicationType ApplicationType { get; set; }
 	}
 }

@@ -15,5 +15,13 @@ namespace MiviNor.DataContracts.InventoryServices
         public int UserInventoryId { get; set; }
         [DataMember]
         public List<IInventoryItemInfo> Items { get; set; }
+        [DataMember]
+        public InventorySystemInfo InventorySystemInfo { get; set; }
+        [DataMember]
+        public List<ToolProductInfo> ProductInfos { get; set; }
+        [DataMember]
+        public List<long> ObjectIds { get; set; }
+        [DataMember]
+        public QueryContextFields QueryContext { get; set; }
     }
 }

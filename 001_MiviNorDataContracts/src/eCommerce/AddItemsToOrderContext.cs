@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
+using MiviNor.DataContracts.InventoryServices;
+using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Shop;
 
 namespace MiviNor.DataContracts.eCommerce
@@ -39,13 +41,28 @@ namespace MiviNor.DataContracts.eCommerce
     ///   List of SparePart Object Ids
     /// </summary>
     [DataMember]
-    public List<long> SparePartObjectIds { get; set; }
+    public Dictionary<Brand, List<long>> SparePartObjectIds { get; set; }
 
     /// <summary>
     ///   List of Product Object Ids
     /// </summary>
     [DataMember]
-    public List<long> ProductObjectIds { get; set; }
+    public Dictionary<Brand, List<long>> ProductObjectIds { get; set; }
+
+    [DataMember]
+    public List<AddItemByIdContext> ToolItems { get; set; }
+
+    [DataMember]
+    public List<AddItemByIdContext> MiscItems { get; set; }
+
+    [DataMember]
+    public List<AddItemByIdContext> SpareParts { get; set; }
+
+    [DataMember]
+    public List<AddItemByIdContext> Products { get; set; }
+
+    [DataMember]
+    public List<InventoryItemInfo> InventoryItems { get; set; }
 
     /// <summary>
     ///   Common query context fields

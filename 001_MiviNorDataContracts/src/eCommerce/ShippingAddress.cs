@@ -6,6 +6,29 @@ namespace MiviNor.DataContracts.eCommerce
     [DataContract(Namespace = "MiviNor.DataContracts.eCommerce")]
     public class ShippingAddress : IShippingAddress
     {
+        public ShippingAddress()
+        {
+        }
+
+        public ShippingAddress(string shippingAddressId, string houseNo, string street, string street2, string city, string state,
+            string zipCode, string country, string phoneNumber, string faxNumber, string email, string stateCode, string countryCode, string name)
+        {
+            ShippingAddressId = shippingAddressId;
+            HouseNo = houseNo;
+            Street = street;
+            Street2 = street2;
+            City = city;
+            State = state;
+            ZipCode = zipCode;
+            Country = country;
+            PhoneNumber = phoneNumber;
+            FaxNumber = faxNumber;
+            Email = email;
+            StateCode = stateCode;
+            CountryCode = countryCode;
+            Name = name;
+        }
+
         #region PROPERTIES
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
                 pointer => pointer.StartEditingJobToolAssemblies(Job));
             __jobFeatureListItemViewModel = CreateTab("JobFeaturesTabButton", Resource.Features,
                 pointer => pointer.StartEditingJobFeatures(Job));
-            __workholdingListViewModel = CreateTab("JobWorkholdingTabButton", Resource.Workholding,
+            __workholdingListViewModel = CreateTab("JobWorkholdingTabButton", Resource.WorkholdingList,
                 pointer => pointer.StartEditingJobWorkholdingAssemblies(Job));
             MenuBarItems = new List<MenuBarItemViewModel>
             {

@@ -1,6 +1,14 @@
 using System.Collections.Generic;
+using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.View_Models.Items;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Common.Core;
+using MiviNor.DataContractsInterface;
+using MiviNor.Data.ProductTree;
 using MiviNor.Interface;
+using MiviNor.Interface.Provider;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Machining
 {
@@ -13,6 +21,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
         protected string _operationName;
         private bool _isSelected;
         private string _customerPartNumber;
+        private ShowGlobalAvailabilityViewModel _showGlobalAvailability;
+        private PreferredItemViewModel _preferredToolInfo;
+        private SimpleCommand _detailsToolCommand;
 
         public ResultItemViewModel(ResultItemViewModel parent, IRuleEvalutionToolInfo dataObject,
             MachiningOperationViewModel parentOperation, int? itemIndex)
@@ -69,6 +80,58 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
         {
             get { return _isSelected; }
             set { SetProperty(ref _isSelected, value, nameof(IsSelected)); }
+        }
+    
+        /// <summary>
+        /// Only top-level rows (assemblies) take a selection.
+        /// </summary>
+        public virtual bool IsSelectable => Level == 0;
+
+        /// <summary>Set by the owner of the row when the tool has a status to show.</summary>
+        public virtual bool IsStatusVisible { get; set; }
+
+        /// <summary>Text the status column filters on.</summary>
+        public string StatusFilter { get; set; }
+
+        public bool IsMyToolsAvailable => DataObject.IsInMyTools;
+
+        public string MyToolsFilter => DataObject.MyToolsFilter;
+
+        /// <summary>
+        /// Details are shown through the product tree, so they need the node the tool hangs under.
+        /// </summary>
+        public bool IsDetailsCommandAvailable => DataObject.DetailsId > 0;
+
+        public SimpleCommand DetailsToolCommand => _detailsToolCommand ?? (_detailsToolCommand = new SimpleCommand(ShowDetails, p => IsDetailsCommandAvailable));
+
+        /// <summary>Availability of the evaluated tool in the selected brand; built on first read.</summary>
+        public ShowGlobalAvailabilityViewModel ShowGlobalAvailability => _showGlobalAvailability ?? (_showGlobalAvailability =
+            new ShowGlobalAvailabilityViewModel(DataObject.ObjectId, OrderNumber, CatalogNumber, ClientBranding.Instance.SelectedBrand.Brand,
+                ClientBranding.Instance.SelectedBrand.CanShowPreferredTools));
+
+        /// <summary>Where the tool is preferred; asked of the brand's provider on first read.</summary>
+        public PreferredItemViewModel PreferredToolInfo
+        {
+            get
+            {
+                if (_preferredToolInfo == null)
+                {
+                    var brand = ClientBranding.Instance.SelectedBrand.Brand;
+                    List<IPreferredItemLocation> locations = null;
+                    var provider = ApplicationObjectsProvider.Instance.Get<IApplicationContext>().GetProvider<IToolItemsProvider>(brand);
+                    var isPreferred = ClientBranding.Instance.SelectedBrand.CanShowPreferredTools && provider.IsToolItemPreferred(brand, DataObject.ObjectId, ref locations);
+                    _preferredToolInfo = new PreferredItemViewModel(isPreferred, locations);
+                }
+
+                return _preferredToolInfo;
+            }
+        }
+
+        private void ShowDetails(object obj)
+        {
+            var brand = ClientBranding.Instance.SelectedBrand.Brand;
+            ApplicationObjectsProvider.Instance.Get<IActivity>().SearchActions.DisplayToolItemDetails(
+                new BrandedNodeId(DataObject.ObjectId, brand), new BrandedNodeId(DataObject.DetailsId, brand));
         }
     }
 }

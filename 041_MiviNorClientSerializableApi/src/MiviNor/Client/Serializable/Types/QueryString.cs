@@ -11,6 +11,8 @@ namespace MiviNor.Client.Serializable.Types
     /// </summary>
     public class QueryString
     {
+        public const string AllString = "All";
+
         /// <summary>
         /// WhereClause is settable after construction, and GetHashCode reads it, so changing it
         /// while the object is used as a key strands the entry in its hash bucket.
