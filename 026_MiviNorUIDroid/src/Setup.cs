@@ -10,7 +10,6 @@ using MiviNor.Mobile.CommonPCL;
 using MiviNor.UI.Droid.FinalScreens;
 using MiviNor.UI.Droid.Infrastructure;
 using TinyIoC;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 
 namespace MiviNor.UI.Droid
 {

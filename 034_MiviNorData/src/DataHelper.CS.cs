@@ -531,7 +531,7 @@ namespace MiviNor.Data
             }
             return installerDirectory;
         }
-        public static string GetAuthenticationExceptionMessages(AuthenticationException authenticationException)
+        public static string GetAuthenticationExceptionMessages(this AuthenticationException authenticationException)
         {
             var messageError = Resource.UnknownError;
             if (authenticationException == null)

@@ -105,7 +105,8 @@ namespace MvvmCross.Binding.BindingContext
         void Apply();
     }
 
-    public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource> where TOwningTarget : class, IMvxBindingContextOwner
+    /// <summary>Disposing the set applies it.</summary>
+    public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource> : IDisposable where TOwningTarget : class, IMvxBindingContextOwner
     {
         readonly TOwningTarget _owner;
         readonly List<IMvxApplicable> _pending = new List<IMvxApplicable>();
@@ -129,6 +130,8 @@ namespace MvvmCross.Binding.BindingContext
             _pending.Clear();
             foreach (var d in pending) d.Apply();
         }
+
+        public void Dispose() => Apply();
     }
 
     public class MvxFluentBindingDescription<TTarget, TSource> : IMvxApplicable where TTarget : class
@@ -163,6 +166,13 @@ namespace MvvmCross.Binding.BindingContext
         }
 
         public MvxFluentBindingDescription<TTarget, TSource> To(Expression<Func<TSource, object>> sourceProperty)
+        {
+            _description.Source = new MvxPathSourceStepDescription { SourcePropertyPath = MemberPath(sourceProperty) };
+            return this;
+        }
+
+        /// <summary>Binds to a path of a source typed otherwise than the set's (the data context is the same).</summary>
+        public MvxFluentBindingDescription<TTarget, TSource> To<TOtherSource>(Expression<Func<TOtherSource, object>> sourceProperty)
         {
             _description.Source = new MvxPathSourceStepDescription { SourcePropertyPath = MemberPath(sourceProperty) };
             return this;

@@ -124,7 +124,7 @@ namespace MvvmCross.Binding.Bindings.Target
                 _subscription = null;
                 var target = Target;
                 if (target != null && _property.CanWrite && _property.GetCustomAttribute<MvxSetToNullAfterBindingAttribute>() != null)
-                    _property.SetValue(target, null.MakeSafeValue(_property.PropertyType));
+                    _property.SetValue(target, ((object)null).MakeSafeValue(_property.PropertyType));
             }
             base.Dispose(isDisposing);
         }

@@ -4,7 +4,7 @@ using Android.Widget;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {
-	public class ButtonHelper
+	public static class ButtonHelper
 	{
 		/// <summary>
 		/// Alpha for disabled views. Enabled views get full opacity.
@@ -15,7 +15,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 		/// For a group, only its first direct ImageView and TextView children plus the given ids
 		/// are dimmed. A plain view dims itself.
 		/// </summary>
-		public static void SetViewEnabled(View view, bool enabled, IEnumerable<int> viewsToSetAlpha = null)
+		public static void SetViewEnabled(this View view, bool enabled, IEnumerable<int> viewsToSetAlpha = null)
 		{
 			if(view == null)
 				return;

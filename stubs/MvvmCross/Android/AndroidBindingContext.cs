@@ -14,13 +14,11 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Bindings;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.Context;
+using MvvmCross.Platforms.Android.Binding.Views;
 
 namespace MvvmCross.Platforms.Android.Binding.BindingContext
 {
-    public interface IMvxLayoutInflaterHolder
-    {
-        LayoutInflater LayoutInflater { get; }
-    }
+    using Context = global::Android.Content.Context;
 
     public interface IMvxAndroidBindingContext : IMvxBindingContext
     {
@@ -96,6 +94,8 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
 
 namespace MvvmCross.Platforms.Android.Binding.Context
 {
+    using Context = global::Android.Content.Context;
+
     /// <summary>Layout factory used by BindingInflate: creates views whose tag the plain inflater cannot
     /// resolve (e.g. "MvxListView", "Mvx.MvxSpinner", custom views from the view assemblies) and records
     /// the MvxBind text of each view.</summary>
@@ -135,7 +135,7 @@ namespace MvvmCross.Platforms.Android.Binding.Context
 
 namespace MvvmCross.Platforms.Android.Views
 {
-    public class MvxSimpleLayoutInflaterHolder : MvvmCross.Platforms.Android.Binding.BindingContext.IMvxLayoutInflaterHolder
+    public class MvxSimpleLayoutInflaterHolder : IMvxLayoutInflaterHolder
     {
         public MvxSimpleLayoutInflaterHolder(LayoutInflater layoutInflater) { LayoutInflater = layoutInflater; }
         public LayoutInflater LayoutInflater { get; }

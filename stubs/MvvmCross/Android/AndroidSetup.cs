@@ -1,5 +1,6 @@
 // Stands in for MvvmCross (MvvmCross 6) Android setup and views (MvvmCross.Platforms.Android,
 // MvvmCross.Platforms.Android.Core, MvvmCross.Platforms.Android.Views, MvvmCross.Droid.Support.V4)
+// and the fragment presentation attribute (MvvmCross.Platforms.Android.Presenters.Attributes),
 // on top of the Android stand-in: MvxAndroidSetup (application context, view assemblies, Android
 // target bindings), MvxAndroidSetupSingleton (runs the registered setup once: the primary part on the
 // caller, the rest on a worker thread, then tells the monitor on the UI thread), and the bound
@@ -27,6 +28,13 @@ namespace MvvmCross.Platforms.Android
     {
         Context ApplicationContext { get; }
     }
+}
+
+namespace MvvmCross.Platforms.Android.Presenters.Attributes
+{
+    /// <summary>Marks a fragment shown by a view presenter; this stand-in has no presenter, the app shows its fragments itself.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class MvxFragmentPresentationAttribute : Attribute { }
 }
 
 namespace MvvmCross.Platforms.Android.Core

@@ -22,6 +22,13 @@ using MvvmCross.WeakSubscription;
 
 namespace MvvmCross.Platforms.Android.Binding.Views
 {
+    using Context = global::Android.Content.Context;
+
+    public interface IMvxLayoutInflaterHolder
+    {
+        LayoutInflater LayoutInflater { get; }
+    }
+
     public interface IMvxAdapter : IListAdapter, ISpinnerAdapter
     {
         IEnumerable ItemsSource { get; set; }

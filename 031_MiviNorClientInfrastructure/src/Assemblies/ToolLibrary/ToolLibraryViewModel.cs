@@ -1,15 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
 using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Client.Infrastructure.Commands;
+using MiviNor.Client.Infrastructure.Data;
+using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.DataContractsInterface;
+using MiviNor.Enumerations.Mcd;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
+using MiviNor.Interface.Provider;
 
 namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
 {
+    /// <summary>
+    /// A library of the user (tools or workholdings): its assemblies, kept in folders, and the
+    /// single items of the library. IsToolsView tells which of the two is shown.
+    /// </summary>
     public abstract class ToolLibraryViewModel : AssemblyListBaseViewModel
     {
-        protected ToolLibraryViewModel(IContext context, IActivity activity, ToolLibraryType toolLibraryType, long selectedAssemblyId, bool isToolView, bool showCheckBoxAtChildren)
+        /// <summary>Set by LockTool: true when the lock was taken, or none was needed.</summary>
+        protected bool _isSuccessful;
+
+        private readonly long _selectedAssemblyId;
+        private bool _isToolsView;
+        private ObservableCollection<ToolLibraryItemViewModel> _myItems;
+        private ObservableCollection<AssemblyNodeViewModel> _assembliesFolderCollection;
+        private AssemblyNodeViewModel _selectedAssemblyItem;
+        private ToolLibraryItemViewModel _selectedItem;
+        private SimpleCommand _newFolderCommand;
+        private SimpleCommand _createAssemblyCloneCommand;
+
+        protected ToolLibraryViewModel(IContext context, IActivity activity, ToolLibraryType toolLibraryType, long selectedAssemblyId,
+            bool isToolView, bool showCheckBoxAtChildren)
             : base(context, activity, toolLibraryType, showCheckBoxAtChildren)
         {
+            _selectedAssemblyId = selectedAssemblyId;
+            _isToolsView = isToolView;
+            SelectedItemsInItemsView = new ObservableCollection<AssemblyNodeViewModel>();
+        }
+
+        public bool IsToolsView
+        {
+            get => _isToolsView;
+            set => SetProperty(ref _isToolsView, value, () => IsToolsView);
+        }
+
+        public ObservableCollection<ToolLibraryItemViewModel> MyItems
+        {
+            get => _myItems;
+            private set => SetProperty(ref _myItems, value, () => MyItems);
+        }
+
+        /// <summary>Folders with their assemblies, then the assemblies outside any folder.</summary>
+        public ObservableCollection<AssemblyNodeViewModel> AssembliesFolderCollection
+        {
+            get => _assembliesFolderCollection;
+            private set => SetProperty(ref _assembliesFolderCollection, value, () => AssembliesFolderCollection);
+        }
+
+        public ObservableCollection<AssemblyNodeViewModel> SelectedItemsInItemsView { get; }
+
+        /// <summary>The row picked in the assemblies view; it becomes the only selected one.</summary>
+        public AssemblyNodeViewModel SelectedAssemblyItem
+        {
+            get => _selectedAssemblyItem;
+            set
+            {
+                if (SetProperty(ref _selectedAssemblyItem, value, () => SelectedAssemblyItem))
+                {
+                    SelectedItems.Clear();
+                    if (value != null)
+                    {
+                        SelectedItems.Add(value);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The row picked in the items view; it becomes the only selected one there.</summary>
+        public ToolLibraryItemViewModel SelectedItem
+        {
+            get => _selectedItem;
+            set
+            {
+                if (SetProperty(ref _selectedItem, value, () => SelectedItem))
+                {
+                    SelectedItemsInItemsView.Clear();
+                    if (value != null)
+                    {
+                        SelectedItemsInItemsView.Add(value);
+                    }
+                }
+            }
+        }
+
+        public KeyValueModel SelectedNode => IsToolsView ? (KeyValueModel)SelectedAssemblyItem : SelectedItem;
+
+        public bool IsSharedColumnVisible => GetUser().WorkgroupId != null;
+
+        public override bool IsItemsSourceEmpty => !IsBusy && (IsToolsView ? !_assembliesCollection.AnyOpt() : !MyItems.AnyOpt());
+
+        public SimpleCommand NewFolderCommand => _newFolderCommand ?? (_newFolderCommand = new SimpleCommand(CreateNewFolder, p => IsToolsView));
+
+        /// <summary>Starts building a new assembly for this library.</summary>
+        public SimpleCommand CreateAssemblyCloneCommand => _createAssemblyCloneCommand ?? (_createAssemblyCloneCommand = new SimpleCommand(CreateNewAssembly, p => IsToolsView));
+
+        protected bool IsWorkholdingLibrary => _toolLibraryType == ToolLibraryType.MyWorkholdings;
+
+        protected override IList<AssemblyNodeViewModel> SelectedNodes => IsToolsView ? SelectedItems : SelectedItemsInItemsView;
+
+        /// <summary>
+        /// Runs action once the assembly is locked for this user. Only a shared assembly of a user
+        /// in a workgroup needs the lock; when another user holds it the error is shown and false
+        /// is returned without running action.
+        /// </summary>
+        protected bool LockTool(IToolAssembly assembly, Func<bool> action)
+        {
+            if (GetUser().WorkgroupId != null && assembly.Info.IsShared == true)
+            {
+                var result = GetProvider<IWorkgroupDataProvider>().LockTool(assembly.Info.Id);
+                if (result.CollaborationOperationResult != CollaborationOperationResult.Successful)
+                {
+                    _isSuccessful = false;
+                    _activity.AssemblyActions.ShowWorkgroupResultError(result);
+                    return false;
+                }
+            }
+
+            _isSuccessful = true;
+            return action();
+        }
+
+        /// <summary>
+        /// After a failed operation on a locked assembly the lock is given back.
+        /// </summary>
+        protected void HandleException(IToolAssembly assembly)
+        {
+            if (_isSuccessful && GetUser().WorkgroupId != null && assembly.Info.IsShared == true)
+            {
+                GetProvider<IWorkgroupDataProvider>().UnLockTool(assembly.Info.Id);
+            }
+        }
+
+        /// <summary>
+        /// Reads the library in the background and rebuilds the folders, the assemblies and the
+        /// items. The assembly the view was opened with stays selected.
+        /// </summary>
+        protected void LoadToolLibraryAssembliesAsyc(bool showWaitMessage, string waitMessage)
+        {
+            _cancellationTokenSource = new CancellationTokenSource();
+            ExecuteAsync(_cancellationTokenSource.Token,
+                () =>
+                {
+                    var libraryInfo = IsWorkholdingLibrary ? GetUser().MyWorkholdingsInfo : GetUser().MyToolsInfo;
+                    return new
+                    {
+                        libraryInfo.FolderInfos,
+                        Assemblies = FetchToolItemsCore(libraryInfo.ToolAssemblies),
+                        Items = (libraryInfo.ToolItems ?? new List<IToolProductInfoExt>()).Select(i => new ToolLibraryItemViewModel(_context, i, ItemOriginType)).ToList()
+                    };
+                },
+                (tok, library) => GetDispatcherContext().Invoke(() =>
+                {
+                    _assembliesCollection = new ObservableCollection<AssemblyViewModel>(library.Assemblies);
+                    foreach (var assembly in library.Assemblies)
+                    {
+                        assembly.OnRowExpandStateChanged += AssemblyRowExpandStateChangedHandler;
+                    }
+
+                    var folders = (library.FolderInfos ?? new List<IFolderInfo>()).ToDictionary(f => f.FolderId, f => new AssemblyFolderViewModel(_context, f, ItemOriginType));
+                    var roots = new ObservableCollection<AssemblyNodeViewModel>();
+                    foreach (var folder in folders.Values)
+                    {
+                        if (folders.TryGetValue(folder.FolderInfo.ParentFolderId, out var parent))
+                        {
+                            parent.AddChild(folder);
+                        }
+                        else
+                        {
+                            roots.Add(folder);
+                        }
+                    }
+
+                    foreach (var assembly in library.Assemblies)
+                    {
+                        if (folders.TryGetValue(assembly.ParentFolderId, out var folder))
+                        {
+                            folder.AddChild(assembly);
+                        }
+                        else
+                        {
+                            roots.Add(assembly);
+                        }
+                    }
+
+                    MyItems = new ObservableCollection<ToolLibraryItemViewModel>(library.Items);
+                    AssembliesFolderCollection = roots;
+                    SelectedItemsInItemsView.Clear();
+                    SelectedAssemblyItem = library.Assemblies.FirstOrDefault(a => a.ToolAssembly.Info.Id == _selectedAssemblyId);
+                    RefreshColumnsHeaders();
+                    RaisePropertyChanged(() => AssembliesCollection);
+                    RaisePropertyChanged(() => IsItemsSourceEmpty);
+                }),
+                showWaitMessage ? waitMessage : null);
+        }
+
+        private void CreateNewFolder(object obj)
+        {
+            var location = IsWorkholdingLibrary ? FolderLocationType.MyWorkholdings : FolderLocationType.MyTools;
+            ExecuteAsync(() => GetProvider<IFolderDataProvider>().CreateFolder(location, Resource.NewFolder, 0),
+                () => GetDispatcherContext().BeginInvoke(() => LoadToolLibraryAssembliesAsyc(true, Resource.RefreshingList)));
+        }
+
+        private void CreateNewAssembly(object obj)
+        {
+            _cancellationTokenSource = new CancellationTokenSource();
+            ExecuteAsync(_cancellationTokenSource.Token,
+                () =>
+                {
+                    var job = GetUser().AddMyToolJobToUser();
+                    GetUser().CurrentJob = job;
+                    var assembly = job.AddTempToolAssembly();
+                    job.CurrentToolAssembly = assembly;
+                    return assembly;
+                },
+                (tok, assembly) => GetDispatcherContext().BeginInvoke(() => assembly.StartBuildingNew(ClientBranding.Instance.SelectedBrand.Brand)),
+                Resource.LoadingData);
         }
     }
 }

@@ -49,7 +49,16 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
 
         public List<MenuBarItemViewModel> MenuBarItems { get; }
 
-        public IJob Job => GetCurrentJob();
+        private IJob _job;
+
+        /// <summary>
+        /// The current job unless a job was set.
+        /// </summary>
+        public IJob Job
+        {
+            get { return _job ?? GetCurrentJob(); }
+            set { _job = value; }
+        }
 
         public NotifyObject CurrentViewModel
         {

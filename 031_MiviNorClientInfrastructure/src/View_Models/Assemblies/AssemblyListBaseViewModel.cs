@@ -19,6 +19,8 @@ using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.Views;
 using MiviNor.Data;
+using MiviNor.Data.ProductTree;
+using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Mcd;
@@ -79,6 +81,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 		private ICommand _moveAssemblyDownCommand;
 		private SimpleCommand _sendCopyToCommand;
 		private SimpleCommand _checkAvailabilityCommand;
+		private SimpleCommand _detailsToolCommand;
+		private SimpleCommand _addItemToCartCommand;
+		private SimpleCommand _editAssemblyCommand;
+		private SimpleCommand _applyDefaultActionCommand;
 
 		#endregion
 
@@ -222,6 +228,59 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 
 		public ICommand ExportAssemblyCommand => _exportAssemblyCommand ?? (_exportAssemblyCommand = new SimpleCommand(ExportAssemblies, CanExportAssembly));
 
+		public SimpleCommand DetailsToolCommand => _detailsToolCommand ?? (_detailsToolCommand = new SimpleCommand(OnDetailsTool, CanDetailsTool));
+
+		public SimpleCommand AddItemToCartCommand => _addItemToCartCommand ?? (_addItemToCartCommand = new SimpleCommand(InitAddItemToCartMenuItems, CanAddItemToCart));
+
+		public SimpleCommand EditAssemblyCommand => _editAssemblyCommand ?? (_editAssemblyCommand = new SimpleCommand(EditAssembly, CanEditAssembly));
+
+		/// <summary>
+		/// Double click on a row: opens the selected assembly, or else shows the details of the
+		/// selected item.
+		/// </summary>
+		public SimpleCommand ApplyDefaultActionCommand => _applyDefaultActionCommand ?? (_applyDefaultActionCommand = new SimpleCommand(
+			p =>
+			{
+				if (CanEditAssembly(p))
+				{
+					EditAssembly(p);
+				}
+				else if (CanDetailsTool(p))
+				{
+					OnDetailsTool(p);
+				}
+			},
+			p => CanEditAssembly(p) || CanDetailsTool(p)));
+
+		/// <summary>
+		/// A model can be downloaded for one selected row; an assembly row needs a model of its own.
+		/// </summary>
+		public bool CanDownloadModel => SelectedNodes.Count == 1 &&
+			(!(SelectedNodes[0] is AssemblyViewModel assemblyRow) || assemblyRow.ToolAssembly.IsAnyModelAvailable);
+
+		public void Download3DAssembly(FileMenuItem fileMenuItem)
+		{
+			var assembly = SelectedAssembly;
+			if (assembly != null)
+			{
+				_fileDownloadViewModel.Download3DAssembly(assembly, fileMenuItem);
+			}
+		}
+
+		public void DownloadItemFile(FileMenuItem fileMenuItem)
+		{
+			var node = SelectedNodes.FirstOrDefault();
+			if (node == null)
+			{
+				return;
+			}
+
+			var requester = ItemOriginType == ItemOriginType.Job ? DocumentRequester.ClientAppJob
+				: ItemOriginType == ItemOriginType.WorkholdingsLibrary ? DocumentRequester.ClientAppMyWorkholdings : DocumentRequester.ClientAppMyTools;
+			long objectId = (node as AssemblyToolItemViewModel)?.ToolItem.Info.ObjectId ?? (node as ToolLibraryItemViewModel)?.ObjectId ?? 0;
+			_fileDownloadViewModel.DownloadItemFile(node.Name, fileMenuItem, requester, node.Brand ?? ClientBranding.Instance.DefaultBrand, objectId);
+		}
+
 		public IToolAssembly SelectedAssembly
 		{
 			get
@@ -353,6 +412,81 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 			{
 				_copyToolToViewModel.ToolCopiedEvent += HandleToolCopiedEvent;
 			}
+		}
+
+		/// <summary>
+		/// Rows the item commands work on; the library's items view keeps its own selection.
+		/// </summary>
+		protected virtual IList<AssemblyNodeViewModel> SelectedNodes => SelectedItems;
+
+		protected virtual bool CanDetailsTool(object obj)
+		{
+			return SelectedNodes.Count == 1 && (SelectedNodes[0] is AssemblyToolItemViewModel || SelectedNodes[0] is ToolLibraryItemViewModel);
+		}
+
+		protected virtual void OnDetailsTool(object obj)
+		{
+			switch (SelectedNodes.FirstOrDefault())
+			{
+				case AssemblyToolItemViewModel toolVm:
+					var info = toolVm.ToolItem.Info;
+					ShowToolDetails(new BrandedNodeId(info.ObjectId, info.Brand), new BrandedNodeId(info.ParentNodeId, info.Brand), info.IsCustomTool, toolVm.ToolItem);
+					break;
+
+				case ToolLibraryItemViewModel itemVm:
+					var product = itemVm.ToolProductInfoExt;
+					ShowToolDetails(new BrandedNodeId(itemVm.ObjectId, product.Brand), new BrandedNodeId(product.ParentNodeId, product.Brand), product.IsCustomTool == true);
+					break;
+			}
+		}
+
+		protected virtual bool CanAddItemToCart(object obj)
+		{
+			return SelectedNodes.Any(x => x.IsShoppingCartVisible || x is AssemblyViewModel);
+		}
+
+		/// <summary>
+		/// Fills MenuItems with the orders the selected rows can be added to.
+		/// </summary>
+		protected void InitAddItemToCartMenuItems(object obj)
+		{
+			_addItemToOrderViewModel.ItemOriginType = ItemOriginType;
+			_addItemToOrderViewModel.ItemsToAdd = SelectedNodes.ToList();
+			_menuItems = _addItemToOrderViewModel.MenuItems;
+			RaisePropertyChanged(() => MenuItems);
+		}
+
+		protected virtual bool CanEditAssembly(object obj)
+		{
+			return SelectedAssembly != null && !SelectedAssembly.Info.IsRestricted;
+		}
+
+		/// <summary>
+		/// Makes the selected assembly the current one of its job and opens it for editing.
+		/// </summary>
+		protected virtual void EditAssembly(object obj)
+		{
+			var assembly = SelectedAssembly;
+			if (assembly == null)
+			{
+				return;
+			}
+
+			_cancellationTokenSource = new CancellationTokenSource();
+			ExecuteAsync(_cancellationTokenSource.Token,
+				() =>
+				{
+					var job = assembly.Info.JobOwner;
+					if (GetCurrentJob() != job)
+					{
+						GetUser().CurrentJob = job;
+					}
+
+					job.CurrentToolAssembly = assembly;
+					return true;
+				},
+				(tok, result) => GetDispatcherContext().BeginInvoke(() => _activity.AssemblyActions.EditToolAssemblyManually(assembly)),
+				Resource.LoadingData);
 		}
 
 		protected virtual bool AreAllAssemblyRowsExpanded()

@@ -24,6 +24,7 @@ namespace MiviNor.Common.Core.Exceptions
 			ECommerceProviderUnavailable,
 			NoShipTosReturned,
 			PunchoutSessionHasExpired,
+			InvalidUser,
 			ECommerceOperationFailure,
 		}
 

@@ -1,4 +1,4 @@
-namespace MiviNor.Client.Infrastructure.ViewModels
+namespace MiviNor.Client.Infrastructure.View_Models.Message
 {
     /// <summary>
     /// A notification with a titled message and one link the user can open.
