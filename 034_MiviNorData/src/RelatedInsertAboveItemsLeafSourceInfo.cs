@@ -28,10 +28,10 @@ namespace MiviNor.Data
                                                     bool isCustomToolNode = false,
                                                     string nameEnglish = null,
                                                     string secondaryName = null,
-                                                    IRelatedItemsGroup relatedItemsGroup = null)
+                                                    IRelatedItemsGroup relatedItemGroupPropertiesOwner = null)
             : base(nodeId, brand, nodeName, imageName, artworkImageName, toolItemsList, toolItemSide, filterList, fromToolItemId, fromToolItemPort, imageTypeToNameDictionary, isCustomToolNode, nameEnglish, secondaryName)
         {
-            this.RelatedItemsGroup = relatedItemsGroup;
+            this.RelatedItemsGroup = relatedItemGroupPropertiesOwner;
         }
 
         public IRelatedItemsGroup RelatedItemsGroup { get; }

@@ -54,6 +54,8 @@ namespace MiviNor.Data
 
         public string MaterialNumber { get; private set; }
 
+        public string OrderNumber => MaterialNumber;
+
         public string CatalogNumber { get; private set; }
 
         public string Grade { get; private set; }

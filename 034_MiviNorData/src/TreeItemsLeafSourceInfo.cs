@@ -95,7 +95,7 @@ namespace MiviNor.Data
         /// </summary>
         public TreeItemsLeafSourceInfo(long nodeId, Brand brand, string nodeName, string imageName, string artworkImageName, IEnumerable<IToolItemInfoExtended> toolItemsList, AssemblyToolItemSide toolItemSide,
                 IGroupedFilters filterList, long? fromToolItemId = null, short? fromToolItemPort = null, Dictionary<NodeImageType, IList<string>> imageTypeToNameDictionary = null,
-                bool isCustomToolNode = false, string nameEnglish = null, string secondaryName = null)
+                bool isCustomToolNode = false, string nameEnglish = null, string secondaryName = null, bool isForCustomTool = false)
         {
             FromToolItemId = fromToolItemId;
             FromToolItemPort = fromToolItemPort;
@@ -111,6 +111,7 @@ namespace MiviNor.Data
             ImageTypeToNameDictionary = imageTypeToNameDictionary;
             Brand = brand;
             IsCustomToolNode = isCustomToolNode; ;
+            IsForCustomToolSearch = isForCustomTool;
         }
 
         /// <summary>

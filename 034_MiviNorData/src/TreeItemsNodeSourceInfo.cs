@@ -53,17 +53,17 @@ namespace MiviNor.Data
         /// Short constructor with only an id, a brand and an origin. Name, image, filters and child
         /// count stay at their defaults, so ToString returns null.
         /// </summary>
-        public TreeItemsNodeSourceInfo(long nodeId, Brand brand, long? fromToolItemId = null, short? fromPort = null, AssemblyToolItemSide toolItemSide = AssemblyToolItemSide.None)
+        public TreeItemsNodeSourceInfo(long nodeId, Brand brand, long? fromToolItemId = null, short? fromPort = null, AssemblyToolItemSide itemSide = AssemblyToolItemSide.None)
         {
             FromToolItemId = fromToolItemId;
             FromToolItemPort = fromPort;
             NodeId = nodeId;
             Brand = brand;
-            ToolItemSide = toolItemSide;
+            ToolItemSide = itemSide;
         }
 
         public TreeItemsNodeSourceInfo(long nodeId, Brand brand, long nodeChildrenCount, string name, string imageName, IGroupedFilters filterList,
-            long? fromToolItemId = null, short? fromToolItemPort = null, string nameEnglish = null, string secondaryName = null, AssemblyToolItemSide toolItemSide = AssemblyToolItemSide.None)
+            long? fromToolItemId = null, short? fromToolItemPort = null, string nameEnglish = null, string secondaryName = null, AssemblyToolItemSide itemSide = AssemblyToolItemSide.None)
         {
             FromToolItemId = fromToolItemId;
             FromToolItemPort = fromToolItemPort;
@@ -75,7 +75,7 @@ namespace MiviNor.Data
             NodeChildrenCount = nodeChildrenCount;
             NodeId = nodeId;
             Brand = brand;
-            ToolItemSide = toolItemSide;
+            ToolItemSide = itemSide;
         }
 
         /// <summary>

@@ -19,9 +19,9 @@ namespace MiviNor.Data
         /// no display name is given.
         /// </summary>
         public TreeItemsRootNodeSourceInfo(Brand brand, long? fromToolItemId = null, long rootNodeId = 0, bool canEditFilters = false,
-                string displayName = null , AssemblyToolItemSide toolItemSide = AssemblyToolItemSide.None) :
+                string displayName = null , AssemblyToolItemSide itemSide = AssemblyToolItemSide.None) :
             base(rootNodeId, brand, 0, displayName ?? LocalizedResources.Get(LocalizedResources.Tags.SearchTools), null, null,
-                fromToolItemId: fromToolItemId, toolItemSide: toolItemSide)
+                fromToolItemId: fromToolItemId, itemSide: itemSide)
         {
             CanEditFilters = canEditFilters;
         }

@@ -11,7 +11,7 @@ namespace MiviNor.Client.Services.Serialization
         /// Rebuilds the id lookup from RootNode downward, then adds NonTreeNodes. A non-tree node
         /// with the same id as a tree node replaces it.
         /// </summary>
-        public static void GenerateIdToNodeMap(ClientIToolProductTree clientIToolProductTree)
+        public static void GenerateIdToNodeMap(this ClientIToolProductTree clientIToolProductTree)
         {
             clientIToolProductTree.NodeIdToTreeNode = new Dictionary<long, ClientToolProductTreeNode>();
 
@@ -25,7 +25,7 @@ namespace MiviNor.Client.Services.Serialization
             }
         }
 
-        public static ClientIToolProductTree DeserializeBasicTree(string treeCacheFilePath)
+        public static ClientIToolProductTree DeserializeBasicTree(this string treeCacheFilePath)
         {
             var clientTree = ClientTreeSerializationExtensions.Deserialize<ClientIToolProductTree>(treeCacheFilePath);
 

@@ -1331,6 +1331,18 @@ namespace MiviNor.Common.Core {
 			return CommonUtil.UnregisteredUserTypes.Contains(userType);
 		}
 
+		public static bool IsActive(this ToolStatus toolStatus) {
+			return toolStatus == ToolStatus.Active;
+		}
+
+		public static bool IsObsolete(this ToolStatus toolStatus) {
+			return toolStatus == ToolStatus.Obsolete;
+		}
+
+		public static bool IsUnavailable(this ToolStatus toolStatus) {
+			return toolStatus == ToolStatus.Unavailable;
+		}
+
 		#endregion // Enumeration extensions
 
 		#region Chunks, nulls and conversions

@@ -4,7 +4,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
-using Android.Util;
+using DisplayMetrics = Android.Util.DisplayMetrics;
 using Android.Views;
 using static MiviNor.CommonMobile.Logger;
 using MiviNor.MobilePresenters.Models.UiModelsBase;

@@ -10,8 +10,11 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.Common.Core;
 using MiviNor.DataContractsInterface;
-using MiviNor.Enumerations.Mcd;
+using MiviNor.DataContractsInterface.FolderOrganization;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Shop;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
 using MiviNor.Interface.Provider;
@@ -214,7 +217,7 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
         private void CreateNewFolder(object obj)
         {
             var location = IsWorkholdingLibrary ? FolderLocationType.MyWorkholdings : FolderLocationType.MyTools;
-            ExecuteAsync(() => GetProvider<IFolderDataProvider>().CreateFolder(location, Resource.NewFolder, 0),
+            ExecuteAsync(() => { GetProvider<IFolderDataProvider>().CreateFolder(location, Resource.NewFolder, 0); },
                 () => GetDispatcherContext().BeginInvoke(() => LoadToolLibraryAssembliesAsyc(true, Resource.RefreshingList)));
         }
 

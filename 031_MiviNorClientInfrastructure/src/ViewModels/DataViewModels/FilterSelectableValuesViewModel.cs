@@ -16,7 +16,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 	/// Values are loaded lazily. LoadItems sets ShouldGetSelectableValues, and the next read of
 	/// SelectableValues fetches the values if they need updating.
 	/// </summary>
-	public class FilterSelectableValuesViewModel<T> : FilterBaseViewModel, ISelectableValuesProvider<T>, ISelectableValues where T : IObjectInfo
+	public class FilterSelectableValuesViewModel<T> : FilterBaseViewModel, ISelectableValuesProvider<T>, ISelectableValues where T : IObjectDisplayInfo
 	{
 		public bool ShowCheckBoxTruly { get { return _showCheckBox; } }
 

@@ -19,6 +19,7 @@ using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.Views;
 using MiviNor.Data;
+using MiviNor.DataContractsInterface;
 using MiviNor.Data.ProductTree;
 using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.Enumerations.Constants;
@@ -35,10 +36,8 @@ using MiviNor.Common.ClientLocalizableResources;
 using System.ComponentModel.Composition.Hosting;
 using MiviNor.Client.Infrastructure.Controllers.Export;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.View_Models.Product;
 using MiviNor.Interface.ApiManagers;
 using MiviNor.Interface.Provider;
-using MiviNor.Client.Infrastructure.View_Models.Tooling;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 {
@@ -275,8 +274,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 				return;
 			}
 
-			var requester = ItemOriginType == ItemOriginType.Job ? DocumentRequester.ClientAppJob
-				: ItemOriginType == ItemOriginType.WorkholdingsLibrary ? DocumentRequester.ClientAppMyWorkholdings : DocumentRequester.ClientAppMyTools;
+			var requester = ItemOriginType == ItemOriginType.Job ? Enumerations.ReportMcud.DocumentRequester.ClientAppJob
+				: ItemOriginType == ItemOriginType.WorkholdingsLibrary ? Enumerations.ReportMcud.DocumentRequester.ClientAppMyWorkholdings : Enumerations.ReportMcud.DocumentRequester.ClientAppMyTools;
 			long objectId = (node as AssemblyToolItemViewModel)?.ToolItem.Info.ObjectId ?? (node as ToolLibraryItemViewModel)?.ObjectId ?? 0;
 			_fileDownloadViewModel.DownloadItemFile(node.Name, fileMenuItem, requester, node.Brand ?? ClientBranding.Instance.DefaultBrand, objectId);
 		}

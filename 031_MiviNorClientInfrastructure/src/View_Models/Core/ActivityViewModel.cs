@@ -1,8 +1,11 @@
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.ServicesInterface.Settings;
+using MiviNor.DataContractsInterface.User;
 using MiviNor.Interface;
+using MiviNor.Interface.eCommerce;
 using MiviNor.Interface.Provider;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Core
@@ -21,7 +24,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         }
 
         /// <summary>Called when the page becomes active; obj carries the data passed in.</summary>
-        public virtual void Enter(object obj)
+        public virtual void Enter(object obj = null)
         {
         }
 
@@ -103,6 +106,23 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         public bool IsCurrentJobTempOrNullOrInactive()
         {
             return _context.IsCurrentJobTempOrNullOrInactive();
+        }
+
+        /// <summary>
+        /// Shows viewModel in a popup window; a modal one blocks the rest of the application until
+        /// it is closed.
+        /// </summary>
+        protected void ShowDialog(object viewModel, bool isModal = true)
+        {
+            var popupService = Get<IWindowPopupService>();
+            if (isModal)
+            {
+                popupService.ShowDialog(viewModel);
+            }
+            else
+            {
+                popupService.ShowNonModalDialog(viewModel);
+            }
         }
 
         public IDispatcherContext GetDispatcherContext()

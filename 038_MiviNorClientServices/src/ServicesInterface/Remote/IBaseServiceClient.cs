@@ -11,6 +11,7 @@ namespace MiviNor.Client.ServicesInterface.Remote
         MiviNor.DataContracts.BeginWebSessionResponse BeginWebSession(BeginWebSession beginWebSessionContract, OnResult<BeginWebSessionResponse> cb = null);
         IClientMcOrganizationProductInfo CreateSubscription(int productPricingId, OnResult<IClientMcOrganizationProductInfo> cb = null);
         bool EndSession(OnResult<bool> cb = null);
+        IAnalyticsSettings GetAnalyticsSettings(string clientAppPrivateLabel, OnResult<IAnalyticsSettings> onResult = null);
         IMiviNorUser GetMiviNorUser(OnResult<IMiviNorUser> cb = null);
         ServerStatus GetServerStatus(OnResult<ServerStatus> cb = null);
         ZalveRoUserSubscriptionInfo GetUserSubscriptionInfo(OnResult<ZalveRoUserSubscriptionInfo> cb = null);

@@ -7,8 +7,10 @@ namespace MiviNor.CommonMobile.Presenters.BrandChoosing
     /// </summary>
     public enum BrandChoiceCaller
     {
+        Launch,
         SplashScreen,
-        MainScreen
+        MainScreen,
+        IgnoreModelChanges
     }
 
     /// <summary>

@@ -1,0 +1,11 @@
+using System.Waf.Applications;
+
+namespace WelnoVan.Views
+{
+    /// <summary>
+    /// Footer shown under an activity page.
+    /// </summary>
+    public interface IActivityFooterView : IView
+    {
+    }
+}
