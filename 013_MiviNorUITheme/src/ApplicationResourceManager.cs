@@ -1,6 +1,7 @@
 namespace MiviNor.UITheme
 {
     using MiviNor.Common;
+    using MiviNor.Common.Core;
     using System;
     using System.Windows;
 

@@ -22,6 +22,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string AllStarFilterText {
+            get {
+                return ResourceManager.GetString("AllStarFilterText", resourceCulture);
+            }
+        }
+        
         public static string AlreadyRegistered {
             get {
                 return ResourceManager.GetString("AlreadyRegistered", resourceCulture);
@@ -1121,6 +1127,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
             }
         }
         
+        public static string NoAllStarFilterText {
+            get {
+                return ResourceManager.GetString("NoAllStarFilterText", resourceCulture);
+            }
+        }
+        
         public static string NoDownloads {
             get {
                 return ResourceManager.GetString("NoDownloads", resourceCulture);
@@ -1565,6 +1577,12 @@ namespace MiviNor.Common.ClientLocalizableResources {
         public static string PilotDrill {
             get {
                 return ResourceManager.GetString("PilotDrill", resourceCulture);
+            }
+        }
+        
+        public static string PlaceQuote {
+            get {
+                return ResourceManager.GetString("PlaceQuote", resourceCulture);
             }
         }
         

@@ -373,5 +373,10 @@ namespace MiviNor.API
         {
             return _toolLibraryServiceClient.CreateAndSendJob(emailAddresses, userMessage, toolAssemblyIds, toolItemIds, toolItemInfos, _applicationSettings);
         }
+
+        // The web services have no tool-package operation to call.
+        public IAssemblyCollection GetToolPackagesToolAssemblies(IToolPackage toolPackage) => throw new NotSupportedException();
+        public IToolAssembly AddToolAssemblyToToolPackage(IToolAssemblyInfoExtended toolAssemblyInfoExtended) => throw new NotSupportedException();
+        public void DeleteToolAssemblyFromToolPackage(IToolAssemblyInfoExtended toolAssemblyInfoExtended) => throw new NotSupportedException();
     }
 }

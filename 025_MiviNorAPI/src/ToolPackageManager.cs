@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using MiviNor.Client.Services.Proxy;
+using MiviNor.DataContractsInterface;
 using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
@@ -21,5 +24,10 @@ namespace MiviNor.API
             _toolSelectionClient = toolSelectionClient;
             _applicationSettings = applicationSettings;
         }
+
+        // The web services have no tool-package operation to call.
+        public IList<IToolPackage> GetUsersToolPackages(IUser user) => throw new NotSupportedException();
+        public IToolPackage AddToolPackageToUser(IToolPackageInfo toolPackageInfo) => throw new NotSupportedException();
+        public void DeleteToolPackageFromUser(IToolPackageInfo toolPackageInfo) => throw new NotSupportedException();
     }
 }

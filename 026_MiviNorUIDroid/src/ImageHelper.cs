@@ -21,7 +21,7 @@ using Color = System.Drawing.Color;
 
 namespace MiviNor.UI.Droid
 {
-    public class ImageHelper
+    public static class ImageHelper
     {
         private static Android.Content.Context _androidContext;
         /// <summary>
@@ -86,7 +86,7 @@ namespace MiviNor.UI.Droid
         /// icon path, or a remote or service-relative address. Bundled icons are set directly.
         /// Everything else is handed to the view's URL loader, with placeholder and error images.
         /// </summary>
-        public static void SetUrlDrawable(ImageViewEx imageView, string path, Size? imageSize = null, bool useCenteredPlaceholder = false,
+        public static void SetUrlDrawable(this ImageViewEx imageView, string path, Size? imageSize = null, bool useCenteredPlaceholder = false,
             bool usePlaceholderAtAll = true)
         {
 

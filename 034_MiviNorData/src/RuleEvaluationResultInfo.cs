@@ -10,7 +10,10 @@ using MiviNor.DataContracts;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface.ApplicationData;
 
+using System.Linq;
 using System.Security;
+using MiviNor.Common.Core;
+using P = MiviNor.Enumerations.Constants.Constants.InvariantPropertyConstants;
 using MiviNor.Data.DataHistory;
 
 namespace MiviNor.Data
@@ -98,6 +101,64 @@ namespace MiviNor.Data
                 Properties.Add(propertyName, CreateResultItem(propertyName, prop, isVisible, value));
             }
         }
+
+        /// <summary>
+        /// Stores each value under its property name (the first value of a name wins) and fills the
+        /// typed properties from the values named by the invariant property names.
+        /// </summary>
+        protected void SetToolInformation(IEnumerable<IObjectPropertyValue> values, IList<long> myToolsObjectIds)
+        {
+            foreach (var value in values.DenullOpt())
+            {
+                var prop = value as IObjectPropertyValueExtended;
+                var name = prop?.PropertyName ?? value.PropertyId.ToString();
+                if (!Properties.ContainsKey(name))
+                {
+                    SetPropertyInfo(name, prop, true, (object)value.StringValue ?? (object)value.NumericValue ?? value.DateValue);
+                }
+            }
+
+            bool metric = Unit == Units.Metric;
+            ToolName = Text(P.ToolName);
+            CatalogNumber = Text(P.CatalogNumber);
+            Grade = Text(P.Grade);
+            OrderNumber = Text(P.OrderNumber);
+            BackEndDescription = Text(P.BackEndDescription);
+            ConnectionType = Text(P.ConnectionType);
+            CuttingDiameter = Number(P.CuttingDiameter);
+            NumberOfFlute = (int?)Number(P.NumberOfFlute);
+            FeedRate = Number(Constants.PropertyConstants.FeedRate);
+            PenetrationRate = Number(P.PenetrationRateDefault);
+            MaterialRemovalRate = Number(P.MaterialRemovalRate) ?? Number(Constants.PropertyConstants.MaterialRemovalRate);
+            PowerAtTool = Number(P.PowerAtTool);
+            TorqueAtTool = Number(P.TorqueAtTool);
+            ToolCuttingEdgeAngle = Number(P.ToolCuttingEdgeAngle);
+            SpindleSpeed = Number(P.SpindleSpeed);
+            FeedPerTooth = Number(P.FeedPerTooth);
+            CuttingSpeed = Number(P.CuttingSpeed);
+            TurningSurfaceFinish = Number(P.TurningSurfaceFinish);
+            FeedPerRevolution = Number(P.FeedPerRevolution);
+            AxialDepthOfCut = Number(P.AxialDepthOfCut);
+            RadialWidthOfCut = Number(P.RadialWidthOfCut);
+            CuttingCondition = EnumValue<CuttingCondition>(P.CuttingCondition);
+            Application = EnumValue<FeedSpeedApplicationType>(P.Application);
+            ItemLength = Number(P.ItemLength) ?? Number(metric ? P.ItemLength_M : P.ItemLength_I);
+            ItemWeight = Number(P.ItemWeight) ?? Number(metric ? P.ItemWeight_M : P.ItemWeight_I);
+            GageLength = Number(P.GageLength);
+            TotalWeight = Number(P.TotalWeight);
+            AdapterFrontEndDynamicStiffness = Number(P.AdapterFrontEndDynamicStiffness);
+            AdapterFrontEndStaticStiffness = Number(P.AdapterFrontEndStaticStiffness);
+            AdapterFrontEndTorque = Number(P.AdapterFrontEndTorque);
+            AdapterFrontEndRunOut = Number(P.AdapterFrontEndRunOut);
+            IsInMyTools = myToolsObjectIds != null && myToolsObjectIds.Contains(ObjectId);
+            MyToolsFilter = IsInMyTools ? Constants.MyToolsInternalFilterValue : string.Empty;
+        }
+
+        protected string Text(string name) => Properties.TryGetValue(name, out var prop) ? prop.Value?.ToString() : null;
+
+        private decimal? Number(string name) => Properties.TryGetValue(name, out var prop) && prop.Value is decimal number ? number : (decimal?)null;
+
+        protected T EnumValue<T>(string name) where T : struct => Enum.TryParse(Text(name), true, out T value) ? value : default(T);
 
         /// <summary>
         /// Same null rule as SetPropertyInfo: a missing prop gives the name as caption and an empty

@@ -179,17 +179,17 @@ namespace MiviNor.Data
         /// <summary>
         /// Lightweight item with no owner or description, quantity 1 and Id 0.
         /// </summary>
-        public ToolItemInfo(long objectId, long parentNodeId, AssemblyToolItemSide side, string imageName,
-            string name, short msPortNumber = default(short), bool closeMsPort = false,
-            bool isBestFit = false, Brand brand = Brand.MSToolHolding)
+        public ToolItemInfo(long objectId, long parentNodeId, AssemblyToolItemSide side, string imageName = null,
+            string name = null, short relatedToolItemPort = default(short), bool closeMsPort = false,
+            bool isBestFitItem = false, Brand brand = Brand.MSToolHolding)
             : this(
                 objectId, parentNodeId, null, name, imageName, null, side, 1, DateTime.Now, DateTime.Now, null, null,
-                default(long), msPortNumber)
+                default(long), relatedToolItemPort)
         {
             // CloseMsPort, IsBestFit and brand are not passed to the chained call, so they are set
             // here. Without this Brand would stay MSToolHolding.
             CloseMsPort = closeMsPort;
-            IsBestFit = isBestFit;
+            IsBestFit = isBestFitItem;
             Brand = brand;
         }
 

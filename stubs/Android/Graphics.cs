@@ -221,6 +221,8 @@ namespace Android.Graphics
 		public Align TextAlign { get; set; }
 		public ColorFilter ColorFilter { get; private set; }
 		public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
+		public Shader Shader { get; private set; }
+		public Shader SetShader(Shader shader) => Shader = shader;
 		public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
 		public void SetShadowLayer(float radius, float dx, float dy, Color shadowColor) { }
 		/// <summary>Text width estimated from the text size (no fonts on this machine).</summary>
@@ -496,6 +498,16 @@ namespace Android.Graphics.Drawables
 	}
 
 	public class Shader : Java.Lang.Object { public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 } }
+
+	public class LinearGradient : Shader
+	{
+		public LinearGradient(float x0, float y0, float x1, float y1, int[] colors, float[] positions, TileMode tile)
+		{
+			X0 = x0; Y0 = y0; X1 = x1; Y1 = y1; Colors = colors; Positions = positions; Tile = tile;
+		}
+		public float X0 { get; } public float Y0 { get; } public float X1 { get; } public float Y1 { get; }
+		public int[] Colors { get; } public float[] Positions { get; } public TileMode Tile { get; }
+	}
 
 	public class GradientDrawable : Drawable
 	{

@@ -8,6 +8,11 @@ using Android.Runtime;
 
 namespace Android.OS
 {
+	public static class SystemClock
+	{
+		public static long UptimeMillis() => System.Environment.TickCount64;
+	}
+
 	public enum BuildVersionCodes
 	{
 		Base = 1, IceCreamSandwich = 14, JellyBean = 16, JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19,

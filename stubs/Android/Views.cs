@@ -767,6 +767,7 @@ namespace Android.Views
 		public void SetLayerType(LayerType layerType, Paint paint) => LayerType = layerType;
 		public OverScrollMode OverScrollMode { get; set; }
 		public ScrollbarStyles ScrollBarStyle { get; set; }
+		public int ScrollBarSize { get; set; } = 4;
 		public bool VerticalScrollBarEnabled { get; set; }
 		public bool HorizontalScrollBarEnabled { get; set; }
 		public bool ScrollbarFadingEnabled { get; set; }
@@ -1028,6 +1029,7 @@ namespace Android.Views
 		public bool PostDelayed(Action action, long delayMillis) { StandInDevice.Post(action, delayMillis); return true; }
 		public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { StandInDevice.Post(action.Run, delayMillis); return true; }
 		public bool RemoveCallbacks(Action action) { StandInDevice.RemoveCallbacks(action); return true; }
+		public bool RemoveCallbacks(Java.Lang.IRunnable action) { StandInDevice.RemoveCallbacks(action.Run); return true; }
 		public void PostOnAnimation(Action action) => StandInDevice.Post(action);
 
 		// --- measure / layout / draw -----------------------------------------------------------

@@ -229,6 +229,8 @@ namespace Android.Widget
 		public ICharSequence TextFormatted { get => _text; set => SetText(value, BufferType.Normal); }
 		public IEditable EditableText => _text as IEditable;
 		public int Length() => _text.Length();
+		/// <summary>No text layout here: the text is taken as one line of equal-width characters across the view.</summary>
+		public int GetOffsetForPosition(float x, float y) => Width <= 0 ? -1 : Math.Max(0, Math.Min(_text.Length(), (int)(x / Width * _text.Length())));
 		public void SetText(string text, BufferType type) => SetText(new SpannableStringBuilder(text ?? ""), type);
 		public void SetText(ICharSequence text, BufferType type) => ReplaceText(text ?? new SpannableStringBuilder(""), true);
 		public void SetText(int resid) => Text = Context.GetString(resid);
@@ -891,7 +893,6 @@ namespace Android.Widget
 		public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public bool FillViewport { get; set; }
-		public int ScrollBarSize { get; set; } = 4;
 		public bool SmoothScrollingEnabled { get; set; } = true;
 		public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
 		public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
@@ -1621,6 +1622,11 @@ namespace Android.Support.V7.Widget
 			public virtual void ScrollToPosition(int position) { }
 			public int ChildCount => RecyclerView?.ChildCount ?? 0;
 			public Android.Views.View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
+			public virtual Android.Views.View FindViewByPosition(int position)
+			{
+				for (int i = 0; i < ChildCount; i++) { var c = GetChildAt(i); if (RecyclerView.GetChildAdapterPosition(c) == position) return c; }
+				return null;
+			}
 			public int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
 			public virtual bool AutoMeasureEnabled { get; set; }
 		}

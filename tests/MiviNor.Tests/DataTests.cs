@@ -3,6 +3,9 @@ using MiviNor.Data.FeedAndSpeed;
 using MiviNor.Data.NcMachine;
 using MiviNor.DataContracts;
 using MiviNor.DataContracts.FeedAndSpeed;
+using MiviNor.DataContracts.RuleEngine;
+using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.RuleEngine;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using MiviNor.Interface.NcMachine;
@@ -217,6 +220,28 @@ namespace MiviNor.Tests
             metric.UpdateFilterUnitChange(Units.Metric, inch);
 
             Assert.Equal(new[] { "13" }, metric.SelectedSelectableValues.Select(v => v.ObjectData.Value));
+        }
+
+        [Fact]
+        public void RuleResultAssemblyKeepsMiscItemsApartAndReadsValuesByPropertyName()
+        {
+            IObjectPropertyValue Value(long objectId, string name, decimal? number = null, string text = null) =>
+                new ObjectPropertyValueExtended(new TypedProperty { Name = name }, new ObjectPropertyValue { ObjectId = objectId, NumericValue = number, StringValue = text });
+            var cutter = new RuleEvaluationResultToolItem { ObjectPropertyValues = new List<IObjectPropertyValue> { Value(11, "CatalogNumber", text: "C-1"), Value(11, "CuttingDiameter", 12m) } };
+            var shim = new RuleEvaluationResultMiscItem { ObjectPropertyValues = new List<IObjectPropertyValue> { Value(99, "CatalogNumber", text: "S-1") } };
+            var assembly = new RuleEvaluationResultToolAssembly
+            {
+                ResultToolItems = new List<IRuleEvaluationResultToolItem> { cutter, shim },
+                ResultRankingInformation = new RankingResultRecord { RankingScore = 0.8m, CalculatedPropertyValues = new List<IObjectPropertyValue> { Value(0, "FeedrateDefault", 300m) } }
+            };
+
+            var result = new RuleEvaluationResultToolAssemblyExt(assembly, Units.Metric, 2, new List<long> { 11 });
+
+            Assert.Equal(11, Assert.Single(result.ResultToolItems).ObjectId);
+            Assert.Same(shim, Assert.Single(result.MiscItems));
+            Assert.Equal(("C-1", 12m, 300m, 0.8m), (result.CatalogNumber, result.CuttingDiameter, result.FeedRate, result.Ranking));
+            Assert.True(result.IsInMyTools);
+            Assert.Null(result.Group);
         }
 
     }

@@ -549,7 +549,7 @@ namespace MiviNor.API.Provider
 
             var unitsFilter = _toolProductClient.GetFilterValuesAndCounts(
                 _applicationSettings,
-                new GroupedFilters(toolsSourceInfo.FilterList, suppressResetFilters: false, filterUnit: selectedFilterUnit),
+                new GroupedFilters(toolsSourceInfo.FilterList, copyOnlyActiveOrPersistentFilters: false, compatibleUnit: selectedFilterUnit),
                 selectedFilterUnit,
                 fromNode,
                 toolAssemblyId,

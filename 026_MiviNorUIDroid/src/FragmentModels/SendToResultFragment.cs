@@ -15,7 +15,6 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MiviNor.UI.Droid.Views;
-using RentaFen;
 using MiviNor._Stubs;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
@@ -51,7 +50,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 			// attach.
 			InitBindingContext(Activity.LayoutInflater);
 
-			var dialogView = AndroidBindingContext.BindingInflate(RentaFen.Resource.Layout.view_fragment_send_to_result, null);
+			var dialogView = AndroidBindingContext.BindingInflate(Resource.Layout.view_fragment_send_to_result, null);
 			builder.SetView(dialogView)
 				.SetNegativeButton(ClientLocalizableResources.Resource.Close, (s, e) =>
 				                   {
@@ -71,7 +70,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 
 			InitBindingContext(inflater);
 
-			return AndroidBindingContext.BindingInflate(RentaFen.Resource.Layout.view_fragment_send_to_result, container, false);
+			return AndroidBindingContext.BindingInflate(Resource.Layout.view_fragment_send_to_result, container, false);
 		}
 
 		public override void OnInitialViewSetup()
@@ -168,7 +167,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _successList ?? (_successList = this.FindViewById<ListView>(RentaFen.Resource.Id.lv_suceeded));
+				return _successList ?? (_successList = this.FindViewById<ListView>(Resource.Id.lv_suceeded));
 			}
 		}
 
@@ -176,7 +175,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _inviteCaptionLayout ?? (_inviteCaptionLayout = this.FindViewById<LinearLayout>(RentaFen.Resource.Id.ly_UserNotFound));
+				return _inviteCaptionLayout ?? (_inviteCaptionLayout = this.FindViewById<LinearLayout>(Resource.Id.ly_UserNotFound));
 			}
 		}
 
@@ -184,7 +183,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _inviteCaption ?? (_inviteCaption = this.FindViewById<TextView>(RentaFen.Resource.Id.tv_UserNotFound));
+				return _inviteCaption ?? (_inviteCaption = this.FindViewById<TextView>(Resource.Id.tv_UserNotFound));
 			}
 		}
 
@@ -192,7 +191,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _inviteList ?? (_inviteList = this.FindViewById<ListView>(RentaFen.Resource.Id.lv_userNotFound));
+				return _inviteList ?? (_inviteList = this.FindViewById<ListView>(Resource.Id.lv_userNotFound));
 			}
 		}
 
@@ -200,7 +199,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _errorsCaptionLayout ?? (_errorsCaptionLayout = this.FindViewById<LinearLayout>(RentaFen.Resource.Id.ly_ErrorsOccured));
+				return _errorsCaptionLayout ?? (_errorsCaptionLayout = this.FindViewById<LinearLayout>(Resource.Id.ly_ErrorsOccured));
 			}
 		}
 
@@ -208,7 +207,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _errorsCaption ?? (_errorsCaption = this.FindViewById<TextView>(RentaFen.Resource.Id.tv_ErrorsOccured));
+				return _errorsCaption ?? (_errorsCaption = this.FindViewById<TextView>(Resource.Id.tv_ErrorsOccured));
 			}
 		}
 
@@ -216,7 +215,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		{
 			get
 			{
-				return _errorsList ?? (_errorsList = this.FindViewById<ListView>(RentaFen.Resource.Id.lv_failed));
+				return _errorsList ?? (_errorsList = this.FindViewById<ListView>(Resource.Id.lv_failed));
 			}
 		}
 		#endregion

@@ -9,7 +9,6 @@ using Java.IO;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile;
 using static MiviNor.CommonMobile.Logger;
-using RentaFen;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.UI.Droid.Infrastructure
@@ -22,8 +21,8 @@ namespace MiviNor.UI.Droid.Infrastructure
 	{
 		public static View CreateExceptionMessageView(ExceptionMessageViewModel model, LayoutInflater inflater, ViewGroup root, bool attachToRoot)
 		{
-			var res = inflater.Inflate(RentaFen.Resource.Layout.view_message_exception, root, attachToRoot);
-			var text = res.FindViewById<TextView>(RentaFen.Resource.Id.tv_ErrorMessage);
+			var res = inflater.Inflate(Resource.Layout.view_message_exception, root, attachToRoot);
+			var text = res.FindViewById<TextView>(Resource.Id.tv_ErrorMessage);
 			text.Text = ClientLocalizableResources.Resource.ErrorRetrievingData;
 
 			var msg = model.Message;
@@ -32,18 +31,18 @@ namespace MiviNor.UI.Droid.Infrastructure
 			// when the message differs, so the same text is not shown twice.
 			if(msg != ClientLocalizableResources.Resource.ErrorRetrievingData)
 			{
-				res.FindViewById<TextView>(RentaFen.Resource.Id.tv_ErrorDetails).Text = msg;
+				res.FindViewById<TextView>(Resource.Id.tv_ErrorDetails).Text = msg;
 			}
-			res.FindViewById(RentaFen.Resource.Id.view_SupportEmailArrow).Visibility = ViewStates.Gone;
+			res.FindViewById(Resource.Id.view_SupportEmailArrow).Visibility = ViewStates.Gone;
 
 			return res;
 		}
 
 		public static View CreateNotificationMessageView(NotificationMessageViewModel model, LayoutInflater inflater, ViewGroup root, bool attachToRoot)
 		{
-			var res = inflater.Inflate(RentaFen.Resource.Layout.view_notification_message, root, attachToRoot);
+			var res = inflater.Inflate(Resource.Layout.view_notification_message, root, attachToRoot);
 
-			res.FindViewById<TextView>(RentaFen.Resource.Id.tv_NotificationMessage).Text = model.Message;
+			res.FindViewById<TextView>(Resource.Id.tv_NotificationMessage).Text = model.Message;
 
 			var msg = model.SupportEmailAddress;
 			// The result is the email, then " or <website>" if enabled, then a blank line followed
@@ -53,7 +52,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 			if(model.IsLiveChatAvailable)
 				msg += $"{System.Environment.NewLine}{System.Environment.NewLine}{model.LiveChatText} {model.LiveChatUrl}";
 
-			var supportEmailText = res.FindViewById<TextView>(RentaFen.Resource.Id.tv_SupportEmail);
+			var supportEmailText = res.FindViewById<TextView>(Resource.Id.tv_SupportEmail);
 			// When there is no contact text at all, the field is hidden instead of being left
 			// blank.
 			if(string.IsNullOrEmpty(msg))
@@ -70,8 +69,8 @@ namespace MiviNor.UI.Droid.Infrastructure
 
 		public static View CreateNotificationScreenView(NotificationScreenViewModel model, LayoutInflater inflater, ViewGroup root, bool attachToRoot)
 		{
-			var res = inflater.Inflate(RentaFen.Resource.Layout.view_screen_notification_message, root, attachToRoot);
-			res.FindViewById<TextView>(RentaFen.Resource.Id.tv_NotificationMessage).Text = model.NotificationViewModel.Message;
+			var res = inflater.Inflate(Resource.Layout.view_screen_notification_message, root, attachToRoot);
+			res.FindViewById<TextView>(Resource.Id.tv_NotificationMessage).Text = model.NotificationViewModel.Message;
 			return res;
 		}
 

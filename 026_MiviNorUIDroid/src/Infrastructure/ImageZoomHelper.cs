@@ -3,7 +3,6 @@ using Android.Animation;
 using Android.Graphics;
 using Android.Views.Animations;
 using Android.Widget;
-using RentaFen;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -6,7 +6,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Log = MiviNor.CommonMobile.Logger.Log;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

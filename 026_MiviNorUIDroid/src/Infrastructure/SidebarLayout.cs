@@ -16,7 +16,7 @@ using MiviNor.Client.Infrastructure.View_Models.Workbench;
 using MiviNor.UI.Droid.FinalScreens.Filters;
 using MiviNor.UI.Droid.FinalScreens.ProductView;
 using MiviNor.UI.Droid.Infrastructure.NonFragments;
-using Log = MiviNor.CommonMobile.Logger.Log;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -24,7 +24,7 @@ namespace MiviNor.Client.Infrastructure.Activities
     /// <param name="redirectToHome">Redirect to homepage</param>
     /// <param name="newUser">New user account</param>
     /// <param name="errorMessage">Error message to display on sign in failure</param>
-    void SignIn(bool redirectToHome, IUser newUser = null, string errorMessage = null);
+    void SignIn(bool redirectToHome = false, IUser newUser = null, string errorMessage = null);
 
     /// <summary>
     /// Sign out

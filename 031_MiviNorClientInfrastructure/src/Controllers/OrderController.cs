@@ -321,7 +321,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                         else
                         {
                             customToolRequest.RecipientInfo = new RecipientInfo(new RecipientInfoBase(customerAccountInfoExt.SoldToName, customerAccountInfoExt.SoldTo, customerAccountInfoExt.SalesOrg, false));
-                            customToolRequest.ShippingAddress = new ShippingAddress(customerAccountInfoExt.ShipTo, customerAccountInfoExt.ShipToName);
+                            customToolRequest.ShippingAddress = new DataContracts.eCommerce.ShippingAddress { ShippingAddressId = customerAccountInfoExt.ShipTo, Name = customerAccountInfoExt.ShipToName };
                         }
 
                         customToolRequest.UserName = userName;

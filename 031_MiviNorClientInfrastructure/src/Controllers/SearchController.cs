@@ -66,7 +66,9 @@ namespace MiviNor.Client.Infrastructure.Controllers
             AdvisorSearch,
             QuickSearch,
             IndustrySolutionSearch,
-            CustomToolSearch
+            CustomToolSearch,
+            FixtureAndWorkholding,
+            ToolAdvisor = AdvisorSearch
         }
 
         private readonly IActivity _activity;
@@ -517,7 +519,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
             }
 
             // Brand changes restart a search only while a search list view is showing.
-            // CustomToolSearch and None fall through the switch and start nothing.
+            // CustomToolSearch, FixtureAndWorkholding and None fall through the switch and start nothing.
             if (PresentationController.ActiveViewModel is ISearchListViewModel)
             {
                 switch (_currentSearchType)
@@ -806,7 +808,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                 {
                     //Convert the toolItem to replacing item. This is a requirement for 
                     //the replace item sequence
-                    var replacingItem = new ToolItem(toolItem);
+                    var replacingItem = new ToolItem(toolItem, toolItem.WorkpieceSideToolItemNeighbors);
                     replacingItem.ConvertToReplacingItem();
 
 

@@ -695,7 +695,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
         /// Any open sign-in dialog is closed before it is replaced. With IsWebToolSelector the
         /// dialog is wired but never shown.
         /// </summary>
-        public virtual void SignIn(bool redirectToHome, IUser newUser = null, string errorMessage = null)
+        public virtual void SignIn(bool redirectToHome = false, IUser newUser = null, string errorMessage = null)
         {
             _dispatcherContext.Invoke(() =>
             {

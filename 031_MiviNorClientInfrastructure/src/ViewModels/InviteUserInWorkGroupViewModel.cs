@@ -1,5 +1,5 @@
 using System;
-using MiviNor.Common.Helpers;
+using ValidationsHandler = MiviNor.Common.Helpers.ValidationsHandler;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

@@ -9,7 +9,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
     /// A message shown in place of a page's content, with the symbol of its kind and the support
     /// link to offer with it.
     /// </summary>
-    public class NotificationMessageViewModel : NotifyObject
+    public class NotificationMessageViewModel : View.ViewModelBase
     {
         /// <summary>Which support link goes with the message.</summary>
         public enum SupportTypeToShow

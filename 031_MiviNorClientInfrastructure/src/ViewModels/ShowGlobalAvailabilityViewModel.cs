@@ -89,11 +89,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 // wording. Outside the filter role the text is empty.
                 if (_showPreferredStatus && _isForFilter)
                 {
-                    return _brand == Brand.IxmeTia ? FirstChoiceFilterText : AllStarFilterText;
+                    return _brand == Enumerations.Enum.Brand.IxmeTia ? FirstChoiceFilterText : AllStarFilterText;
                 }
                 else if (!_showPreferredStatus && _isForFilter)
                 {
-                    return _brand == Brand.IxmeTia ? NoFirstChoiceFilterText : NoAllStarFilterText;
+                    return _brand == Enumerations.Enum.Brand.IxmeTia ? NoFirstChoiceFilterText : NoAllStarFilterText;
                 }
                 else
                 {

@@ -3,6 +3,7 @@ using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Helpers;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Availability;
+using GlobalAvailabilityResultViewModel = MiviNor.Client.Infrastructure.View_Models.Availability.GlobalAvailabilityItemViewModel;
 using MiviNor.Common;
 using MiviNor.Common.Core;
 using MiviNor.Common.Helpers;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MiviNor.Client.UI.Properties;
 using Telerik.Windows.Controls;
 
 namespace MiviNor.Client.UI.Helpers

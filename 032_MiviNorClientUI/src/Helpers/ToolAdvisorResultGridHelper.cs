@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 
-using Resources = MiviNor.Client.LocalizableResources;
+using Resources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.Client.UI.Helpers
 {

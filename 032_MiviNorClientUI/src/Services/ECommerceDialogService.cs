@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Windows;
 using MiviNor.Client.Infrastructure.Services;
@@ -7,7 +8,7 @@ using MiviNor.Client.UI.Views.Order;
 using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Enum;
 using MiviNor.DataContractsInterface.User;
-using MiviNor.Client.UI.Controls;
+using MiviNor.Data;
 using MiviNor.Interface;
 using MiviNor.Interface.PurchasingAccount;
 
@@ -30,9 +31,9 @@ namespace MiviNor.Client.UI.Services
       return null;
     }
 
-    public IRecipientInfo SelectCustomer(IContext context, Brand brand, IPurchasingAccountInfoExt purchasingAccountInfo)
+    public IRecipientInfo SelectCustomer(IContext context, List<Brand> brands, IPurchasingAccountInfoExt purchasingAccountInfo)
     {
-      SoltetorSearchViewModel dlgVM = new SoltetorSearchViewModel(context, brand, purchasingAccountInfo);
+      SoltetorSearchViewModel dlgVM = new SoltetorSearchViewModel(context, brands, purchasingAccountInfo);
       SearchCustomers dlg = new SearchCustomers(dlgVM);
 
       bool? showDlg = dlg.ShowDialog();
@@ -49,18 +50,25 @@ namespace MiviNor.Client.UI.Services
       return null;
     }
 
-    public string GetMaterialNumber()
+    public IFreeFormToolItemInfo GetFreeFormToolItemInfo(Brand brand, bool showBrandSelection = true,
+      List<Brand> excludeBrandsFromSelection = null, bool showQuantity = false)
     {
-      AddOrderItemFreeformViewModel dlgVM = new AddOrderItemFreeformViewModel();
+      AddFreeformItemViewModel dlgVM = new AddFreeformItemViewModel(brand, showBrandSelection, excludeBrandsFromSelection, showQuantity);
       AddFreeformItemView dlg = new AddFreeformItemView(dlgVM);
 
       bool? showDlg = dlg.ShowDialog();
 
       if (showDlg.HasValue && showDlg.Value)
-        return dlgVM.MaterialNumber;
+        return new FreeFormToolItemInfo
+        {
+          MaterialNumber = dlgVM.MaterialNumber.Trim(),
+          Brand = dlgVM.SelectedBrand,
+          OtherBrandText = dlgVM.OtherBrandText?.Trim(),
+          Quantity = dlgVM.Quantity
+        };
 
-      // Cancelling gives an empty string here, while RequestQuoteEmail gives null.
-      return string.Empty;
+      // Cancelling gives null, as RequestQuoteEmail does.
+      return null;
     }
 
     public IPriceQuoteRequestInformation GetQuoteRequestInformation(IUserInfo userInfo, IDistributorService distributorService, string distributorWebsiteUrl, IDistributorAccountInfoExt distributorAccountInfoExt)

@@ -4,10 +4,11 @@ using System.IO;
 
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 
 using Microsoft.Win32;
 using System;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.Client.UI.Services
 {
@@ -25,10 +26,18 @@ namespace MiviNor.Client.UI.Services
     /// <param name="initialDirectory">Optional initial search directory. If no value is defined the dialog's default directory is used</param>
     public string GetFilePath(string defaultName, IEnumerable<string> extensions, string initialDirectory = null)
     {
+      return GetFilePath(defaultName, getDialogFilter(extensions), initialDirectory);
+    }
+
+    /// <summary>
+    /// Get the full path for a user selected file and path on the local machine, the dialog filtered by the given filter
+    /// </summary>
+    public string GetFilePath(string defaultName, string filter, string initialDirectory = null)
+    {
       //Initialize the save file dialog window
       var dialog = new SaveFileDialog
       {
-        Filter = getDialogFilter(extensions),
+        Filter = filter,
         FileName = defaultName,
       };
 
@@ -69,6 +78,20 @@ namespace MiviNor.Client.UI.Services
       
       //Return the newly selected folder path
       return folderDialog.SelectedPath;
+    }
+
+    /// <summary>
+    /// Get the full path of an image file the user picks; an empty string when cancelled
+    /// </summary>
+    public string GetUploadImageFilePath(string title)
+    {
+      var dialog = new OpenFileDialog
+      {
+        Title = title,
+        Filter = Resource.ImageFiles + "|*.png;*.jpg;*.jpeg;*.bmp;*.gif",
+      };
+
+      return dialog.ShowDialog() == true ? dialog.FileName : string.Empty;
     }
 
     /// <summary>

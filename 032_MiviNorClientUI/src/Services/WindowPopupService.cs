@@ -72,6 +72,11 @@ namespace MiviNor.Client.UI.Services
             }
         }
 
+        public bool IsDialogOpen(object viewModel)
+        {
+            return __currentOpenedWindows.ContainsKey(viewModel);
+        }
+
         private Window CreateWindow(object viewModel)
         {
             // With no DataTemplateEx registered for this type, dt is null and CreateWindowCore

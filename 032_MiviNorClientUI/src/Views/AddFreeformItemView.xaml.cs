@@ -15,7 +15,7 @@ namespace MiviNor.Client.UI.Views
             this.Owner = Application.Current.MainWindow;
         }
 
-        public AddFreeformItemView(AddOrderItemFreeformViewModel viewModel)
+        public AddFreeformItemView(AddFreeformItemViewModel viewModel)
             : this()
         {
             // Setting DialogResult only works when the window was opened with ShowDialog; the

@@ -2,7 +2,6 @@ using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.ViewModels;
 using System;
 using System.ComponentModel;
-using System.Waf.Applications.Services;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Effects;

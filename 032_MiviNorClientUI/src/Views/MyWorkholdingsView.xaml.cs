@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.Controls;
 using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.Client.UI.Helpers;
 

@@ -63,7 +63,6 @@ using MiviNor.Mobile.CommonPCL.Interfaces;
 using System.Security.Authentication;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Enumerations.Constants;
-using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;
 using ISession = MiviNor.Interface.ISession;
 using IMessageBox = MiviNor.Client.Infrastructure.View.IMessageBox;
 using Activity = MiviNor.Client.Infrastructure.Activities.Activity;
@@ -624,25 +623,25 @@ namespace MiviNor.CommonMobile
             // NB! This method will be executed on App loading before Settings will be loaded!
             // So, The first call to the Resource.[SomeResourceName] will set the invariant culture!
             // Following calls to the Resource.[SomeResourceName] will get the Invariant 'speaking' resources
-            LocalizedResources.Add(LocalizedResources.Tags.MyAccountHeader, Resource.MyAccount);
-            LocalizedResources.Add(LocalizedResources.Tags.SearchToolsHeader, Resource.SearchTools);
-            LocalizedResources.Add(LocalizedResources.Tags.ToolAdvisorHeader, Resource.ToolAdvisor);
-            LocalizedResources.Add(LocalizedResources.Tags.MachiningStrategyHeader, Resource.MachiningStrategy);
-            LocalizedResources.Add(LocalizedResources.Tags.EndMillToolControlText, Resource.EndMillTool);
-            LocalizedResources.Add(LocalizedResources.Tags.DrillToolControlText, Resource.DrillTool);
-            LocalizedResources.Add(LocalizedResources.Tags.IndexableMillToolControlText, Resource.IndexableMillTool);
-            LocalizedResources.Add(LocalizedResources.Tags.ModularDrillToolControlText, Resource.ModularDrillTool);
-            LocalizedResources.Add(LocalizedResources.Tags.TurningToolControlText, Resource.TurningTool);
-            LocalizedResources.Add(LocalizedResources.Tags.IndexableDrillToolControlText, Resource.IndexableDrillTool);
-            LocalizedResources.Add(LocalizedResources.Tags.QuickSearchHeader, Resource.QuickSearch);
-            LocalizedResources.Add(LocalizedResources.Tags.FeedsAndSpeedsHeader, Resource.FeedsAndSpeeds);
-            LocalizedResources.Add(LocalizedResources.Tags.FeaturesHeader, Resource.Features);
-            LocalizedResources.Add(LocalizedResources.Tags.ToolCombinationHeader, Resource.Tools);
-            LocalizedResources.Add(LocalizedResources.Tags.MyMachinesHeader, Resource.MyMachines);
-            LocalizedResources.Add(LocalizedResources.Tags.ValueOptimizedFeedsAndSpeeds, Resource.FnValueOptimized);
-            LocalizedResources.Add(LocalizedResources.Tags.TurningToolAvoidCombinations, Resource.TurningAvoidCombinations);
-            LocalizedResources.Add(LocalizedResources.Tags.FeedInsertOnly, Resource.FeedRecommendationTurningInsertOnly);
-            LocalizedResources.Add(LocalizedResources.Tags.ReplacementBreadcrumbTitle, Resource.ReplacementBreadcrumb);
+            LocalizedResources.Add(LocalizedResources.Tags.MyAccount, Resource.MyAccount);
+            LocalizedResources.Add(LocalizedResources.Tags.SearchTools, Resource.SearchTools);
+            LocalizedResources.Add(LocalizedResources.Tags.ToolAdvisor, Resource.ToolAdvisor);
+            LocalizedResources.Add(LocalizedResources.Tags.MachiningStrategy, Resource.MachiningStrategy);
+            LocalizedResources.Add(LocalizedResources.Tags.EndMillTool, Resource.EndMillTool);
+            LocalizedResources.Add(LocalizedResources.Tags.DrillTool, Resource.DrillTool);
+            LocalizedResources.Add(LocalizedResources.Tags.IndexableMillTool, Resource.IndexableMillTool);
+            LocalizedResources.Add(LocalizedResources.Tags.ModularDrillTool, Resource.ModularDrillTool);
+            LocalizedResources.Add(LocalizedResources.Tags.TurningTool, Resource.TurningTool);
+            LocalizedResources.Add(LocalizedResources.Tags.IndexableDrillTool, Resource.IndexableDrillTool);
+            LocalizedResources.Add(LocalizedResources.Tags.Search, Resource.QuickSearch);
+            LocalizedResources.Add(LocalizedResources.Tags.FeedsAndSpeeds, Resource.FeedsAndSpeeds);
+            LocalizedResources.Add(LocalizedResources.Tags.Features, Resource.Features);
+            LocalizedResources.Add(LocalizedResources.Tags.Tools, Resource.Tools);
+            LocalizedResources.Add(LocalizedResources.Tags.Machines, Resource.MyMachines);
+            LocalizedResources.Add(LocalizedResources.Tags.FnValueOptimized, Resource.FnValueOptimized);
+            LocalizedResources.Add(LocalizedResources.Tags.TurningAvoidCombinations, Resource.TurningAvoidCombinations);
+            LocalizedResources.Add(LocalizedResources.Tags.FeedRecommendationTurningInsertOnly, Resource.FeedRecommendationTurningInsertOnly);
+            LocalizedResources.Add(LocalizedResources.Tags.ReplacementBreadcrumb, Resource.ReplacementBreadcrumb);
         }
 
         /// <summary>

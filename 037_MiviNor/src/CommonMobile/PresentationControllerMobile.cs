@@ -331,7 +331,7 @@ namespace MiviNor.CommonMobile
             Func<INotifyPropertyChanged, object, bool> jobDetailsDisableFunction = (viewModel, param) =>
             {
                 var displayParams = param as JobDisplayParams;
-                if (displayParams != null && displayParams.JobDetailsPane == JobDetailsPane.JobInfo)
+                if (displayParams != null && displayParams.JobDetailsPane == JobDetailsPane.Information)
                     return true;
                 return false;
             };

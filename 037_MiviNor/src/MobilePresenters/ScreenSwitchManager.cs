@@ -115,7 +115,7 @@ namespace MiviNor.MobilePresenters
         /// <summary>
         /// Closes using the stored last arguments, without changing them.
         /// </summary>
-        public async Task CloseCurrentViewModel(IScreenArguments newPageArguments)
+        public async Task CloseCurrentViewModel(IScreenArguments newPageArguments = null)
         {
             await CloseCurrentViewModel(newPageArguments, _lastScreenArguments);
         }

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
 using MiviNor.Data;
 using MiviNor.Interface;
-using Common;
+using MiviNor.Common;
 
 namespace MiviNor.WPFControls.Converters
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Common;
+using MiviNor.Common;
 using MiviNor.Data;
 using MiviNor.Interface;
 

@@ -107,7 +107,7 @@ namespace MiviNor.WPFControls.Helpers
                 // e-commerce access and "add item to" are both off.
                 if (brandingInfo.CanAccessECommerce == false && viewModel.IsAddItemToVisible == false)
                 {
-                    GridViewColumn column = listView.Columns["MultiSelectCheckBoxColumn"];
+                    Telerik.Windows.Controls.GridViewColumn column = listView.Columns["MultiSelectCheckBoxColumn"];
                     listView.Columns.Remove(column);
                     listView.SelectionMode = SelectionMode.Single;
                 }

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Managers;
-using Resource = MiviNor.Client.LocalizableResources.Resource;
+using Resource = MiviNor.Common.ClientLocalizableResources.Resource;
 
 namespace MiviNor.WPFControls.Helpers
 {

@@ -12,7 +12,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.Client.Infrastructure.View_Models.Artwork;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Serializable;
 using MiviNor.Client.Serializable.Api;
 using MiviNor.Common;

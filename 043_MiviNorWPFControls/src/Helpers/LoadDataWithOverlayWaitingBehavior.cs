@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.View;
-using MiviNor.Client.LocalizableResources;
+using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common;
 
 namespace MiviNor.WPFControls.Helpers

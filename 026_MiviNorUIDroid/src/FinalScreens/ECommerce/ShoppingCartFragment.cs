@@ -107,7 +107,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
 
             // The layout is inflated here and kept as DialogView; OnCreateView then returns null
             // so the dialog's view is the only one.
-            var layout = AndroidBindingContext.BindingInflate(Models.Resource.Layout.ShoppingCart, null);
+            var layout = AndroidBindingContext.BindingInflate(Resource.Layout.ShoppingCart, null);
 
             builder.SetView(layout);
 
@@ -155,7 +155,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
 
             InitBindingContext(inflater);
 
-            return AndroidBindingContext.BindingInflate(Models.Resource.Layout.ShoppingCart, null);
+            return AndroidBindingContext.BindingInflate(Resource.Layout.ShoppingCart, null);
         }
 
         public override void OnResume()

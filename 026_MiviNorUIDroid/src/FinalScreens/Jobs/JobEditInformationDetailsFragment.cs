@@ -150,7 +150,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
 
             // The job image is set here and again after Apply; the second call runs after the
             // bindings have been attached.
-            this.ImageHelper.SetUrlDrawable(this.Image, model.ImagePath);
+            ImageHelper.SetUrlDrawable(this.Image, model.ImagePath);
 
             // DataContext must be set before CreateBindingSet and before the menu loop, which both
             // read it.
@@ -167,7 +167,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
             bindingSet.Bind().For(v => v.BindingDalSelectedMachine).To(m => m.DalModel.SelectedMachine);
             bindingSet.Apply();
 
-            this.ImageHelper.SetUrlDrawable(this.Image, model.ImagePath);
+            ImageHelper.SetUrlDrawable(this.Image, model.ImagePath);
 
             // find "Download to files" menu items and add a permission check prior to showing the file requester
             foreach (var m in this.DataContext.Menu)
@@ -378,7 +378,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
 
                 var url = value.Image == null ? string.Empty : value.Image.OriginalString;
                 // The image URL falls back to an empty string when the machine has no image.
-                this.ImageHelper.SetUrlDrawable(this.MachineImage, url, new Size(200, 500));
+                ImageHelper.SetUrlDrawable(this.MachineImage, url, new Size(200, 500));
 
                 foreach (var item in value.Informations)
                 {

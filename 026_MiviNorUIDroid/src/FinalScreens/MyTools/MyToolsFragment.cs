@@ -8,7 +8,7 @@ using MiviNor.CommonMobile.Presenters.MyTools;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.Infrastructure.SpreadSheetView;
+using static MiviNor.UI.Droid.Infrastructure.SpreadSheetView;
 using MiviNor.UI.Droid.Infrastructure.SpreadSheet;
 using MvvmCross.Binding.BindingContext;
 using LocalizableResource = MiviNor.Common.ClientLocalizableResources.Resource;

@@ -126,7 +126,7 @@ namespace MiviNor.UI.Droid.FinalScreens.QuickSearch
                 case Resource.Id.quickSearchItem:
                 {
                         var image = view.FindViewById<ImageViewEx>(Resource.Id.quickSearchItemImage);
-                        image.SetUrlDrawable(url: item.Image, asyncLoad: true);
+                        image.SetUrlDrawable(item.Image);
                         image.Visibility = item.IsImageVisible ? ViewStates.Visible : ViewStates.Gone;
 
                         var title = view.FindViewById<TextView>(Resource.Id.quickSearchItemTitleText);

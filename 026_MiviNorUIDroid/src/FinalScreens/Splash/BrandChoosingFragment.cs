@@ -25,7 +25,7 @@ using MvvmCross.Base;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.Views;
 using Toolbox;
-using Log = MiviNor.CommonMobile.Logger.Log;
+using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.FinalScreens.Splash
 {

@@ -17,7 +17,7 @@ namespace MiviNor._Stubs
         /// Receives and stores passed objects.
         /// </summary>
         /// <param name="obj"> Object send with the event (array, string, ...)</param>
-        void Enter(object obj);
+        void Enter(object obj = null);
         /// <summary>
         /// Called when navigating away; pairs with Enter.
         /// </summary>

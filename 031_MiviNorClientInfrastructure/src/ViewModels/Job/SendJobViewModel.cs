@@ -294,7 +294,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
             }
             else if (RequestSendOrders != null)
             {
-                RequestSendOrders(new Data.eCommerce.SendOrderRequest { EmailAddress = EmailAddressesList.SingleOrDefault(), EmailUserMessage = EmailMessage, OrderInfoList = OrderInfoExtendedList });
+                RequestSendOrders(new MiviNor.Data.eCommerce.SendOrderRequest { EmailAddress = EmailAddressesList.SingleOrDefault(), EmailUserMessage = EmailMessage, OrderInfoList = OrderInfoExtendedList });
             }
         }
 

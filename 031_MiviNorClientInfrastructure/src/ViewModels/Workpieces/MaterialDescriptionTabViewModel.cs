@@ -6,8 +6,6 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
     using DataContractsInterface;
     using Managers;
 
-    public delegate void MaterialDescriptionEventHandler(WorkpieceMaterialNodeViewModel description);
-
     public class MaterialDescriptionTabViewModel : WorkpieceMaterialOptionsTabViewModel
     {
         public event MaterialDescriptionEventHandler MaterialSelected = delegate { };

@@ -434,14 +434,4 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
         #endregion
 
     }
-
-    #region Event Handlers and args
-
-    /// <summary>
-    /// result says which target was used, whether the copy failed, and the job or assembly id when
-    /// known.
-    /// </summary>
-    public delegate void ToolCopiedEventHandler(object sender, CopiedToolResultInfo result);
-
-    #endregion //Event Handlers and args
 }

@@ -1,5 +1,5 @@
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Common.Helpers;
+using ValidationsHandler = MiviNor.Common.Helpers.ValidationsHandler;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.View;

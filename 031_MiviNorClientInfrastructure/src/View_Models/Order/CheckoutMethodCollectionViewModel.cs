@@ -10,6 +10,7 @@ using MiviNor.Common.Core;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 using static MiviNor.Common.ClientLocalizableResources.Resource;
+using CheckoutMethod = MiviNor.Enumerations.Constants.CheckoutMethod;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Order
 {
@@ -60,12 +61,12 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             // then Order.
             CheckoutMethods = new ObservableCollection<CheckoutMethodViewModel>
             {
-                new CheckoutMethodViewModel(_context, PlaceQuote, null, StaticImageResource.PlaceQuoteIcon, _checkoutMethodSelected, CheckoutMethod.Quote)
+                new CheckoutMethodViewModel(_context, PlaceQuote, null, StaticImageResource.PlaceQuoteIcon, _checkoutMethodSelected, CheckoutMethod.RequestQuote)
             };
 
             if (!_isInternal)
             {
-                CheckoutMethods.Add(new CheckoutMethodViewModel(_context, SubmitTheOrder, null, StaticImageResource.PlaceOrderIcon, _checkoutMethodSelected, CheckoutMethod.Order));
+                CheckoutMethods.Add(new CheckoutMethodViewModel(_context, SubmitTheOrder, null, StaticImageResource.PlaceOrderIcon, _checkoutMethodSelected, CheckoutMethod.SubmitOrder));
             }
         }
 

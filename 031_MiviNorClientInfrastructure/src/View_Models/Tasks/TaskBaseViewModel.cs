@@ -5,9 +5,6 @@ using System.ComponentModel;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Tasks
 {
-    public delegate void OnCancelDelegate(TaskBase taskToBeCancelled);
-    public delegate void OnRemoveDelegate(TaskBaseViewModel taskToBeRemoved);
-
     public abstract class TaskBaseViewModel : NotifyObject
     {
         private AsyncEnabledViewModel.TextResourceIndexer _textResource;

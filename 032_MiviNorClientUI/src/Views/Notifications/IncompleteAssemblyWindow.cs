@@ -2,7 +2,7 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.View_Interfaces;
-using MiviNor.Client.Infrastructure.View_Models.MDR;
+using System.Threading.Tasks;
 
 namespace MiviNor.Client.UI.Views.Notifications
 {
@@ -16,6 +16,11 @@ namespace MiviNor.Client.UI.Views.Notifications
             // The main window becomes the owner, so this notice stays in front of it and opens
             // relative to it.
             Owner = Application.Current.MainWindow;
+        }
+
+        Task<bool?> IIncompleteAssemblyView.ShowDialog()
+        {
+            return Task.FromResult(ShowDialog());
         }
 
         private void CloseCommandHandler(object sender, ExecutedRoutedEventArgs e)

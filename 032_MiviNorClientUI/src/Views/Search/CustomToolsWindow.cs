@@ -133,7 +133,7 @@ namespace MiviNor.Client.UI.Views.Search
                     else
                     {
                         // handle case where it does not work
-                        dataSource.ErrorMessage = LocalizableResources.Resource.ErrorWhileGettingVCData;
+                        dataSource.ErrorMessage = Common.ClientLocalizableResources.Resource.ErrorWhileGettingVCData;
                     }
                     CurrentBrowser.Visibility = System.Windows.Visibility.Hidden;
                     // Once the browser is disposed no more navigation events should reach this

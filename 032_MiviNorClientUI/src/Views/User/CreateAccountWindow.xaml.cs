@@ -9,6 +9,7 @@ namespace MiviNor.Client.UI.Views.User
     [PartCreationPolicy(System.ComponentModel.Composition.CreationPolicy.NonShared)]
     public partial class CreateAccountWindow : Window, ICreateAccountWindowView
     {
+        public bool IsModal { get; set; }
         
         public CreateAccountWindow()
         {

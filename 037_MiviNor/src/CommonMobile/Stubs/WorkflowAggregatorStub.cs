@@ -390,6 +390,54 @@ namespace MiviNor.CommonMobile.Stubs
 
         #endregion ShowMyTools
 
+        #region ShowMyWorkholdings
+
+        public MyWorkholdingMobileViewModel MyWorkholdingsViewModel { get; set; }
+
+        protected override void ShowMyWorkholdings(MyWorkholdingMobileViewModel mobileViewModel)
+        {
+            MyWorkholdingsViewModel = mobileViewModel;
+        }
+
+        #endregion ShowMyWorkholdings
+
+        #region CustomTools
+
+        public SelectSoldToShipToAccountMobileViewModel SelectSoldToShipToAccountViewModel { get; set; }
+
+        protected override void ShowSelectSoldToShipToAccount(SelectSoldToShipToAccountMobileViewModel viewModel)
+        {
+            SelectSoldToShipToAccountViewModel = viewModel;
+        }
+
+        public RequestCustomToolMobileViewModel RequestCustomToolViewModel { get; set; }
+
+        public override void ShowRequestCustomToolDialog(RequestCustomToolMobileViewModel requestCustomToolViewModel)
+        {
+            RequestCustomToolViewModel = requestCustomToolViewModel;
+        }
+
+        public CustomToolsViewModel CustomToolsViewModel { get; set; }
+
+        public override void ShowCustomToolsWebUi(CustomToolsViewModel customToolsViewModel)
+        {
+            CustomToolsViewModel = customToolsViewModel;
+        }
+
+        #endregion CustomTools
+
+        #region AdvancedMaterialDialog
+
+        public Client.Infrastructure.ViewModels.Workpieces.WorkpieceMaterialOptionsViewModel AdvancedMaterialViewModel { get; set; }
+
+        public override Task ShowAdvancedMaterialDialogAsync(Client.Infrastructure.ViewModels.Workpieces.WorkpieceMaterialOptionsViewModel model)
+        {
+            AdvancedMaterialViewModel = model;
+            return Task.CompletedTask;
+        }
+
+        #endregion AdvancedMaterialDialog
+
         #region ToolBossInventoriesDialog
 
         public override void ShowToolBossInventoriesPopup(ToolBossInventoriesViewModel viewModel)

@@ -11,7 +11,6 @@ using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
 using MiviNor.Common;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
-using MiviNor.Common.Logging;
 using MiviNor.Interface;
 using MiviNor.WPFControls.Helpers;
 using Telerik.Windows;

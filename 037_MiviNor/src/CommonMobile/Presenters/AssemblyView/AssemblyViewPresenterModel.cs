@@ -53,6 +53,16 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
 
         public event EventHandler<ShowDownloadMenuEventArgs> ShowDownloadMenu;
 
+        /// <summary>
+        /// Raised when the page is about to be left for the job it adds its assembly to.
+        /// </summary>
+        public event EventHandler BeforeClosed;
+
+        protected virtual void OnBeforeClosed()
+        {
+            BeforeClosed?.Invoke(this, EventArgs.Empty);
+        }
+
         protected virtual void OnShowDownloadMenu(object sender, ShowDownloadMenuEventArgs e)
         {
             var handler = ShowDownloadMenu;

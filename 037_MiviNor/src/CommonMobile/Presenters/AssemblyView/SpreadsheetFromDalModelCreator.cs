@@ -450,7 +450,7 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
                     //all start off true and then are toggled
                     childRow.IsVisible = false;
                     //by default all of the child rows of the children are expanded.  in this case they are not visible so set them up for not visible
-                    childRow.ChangeChildRowsVisibility(false, saveState: false);
+                    childRow.ChangeChildRowsVisibility(false, changeDropDownState: false);
                     childSpreadSheetRows.Add(childRow);
                 }
                 row.ChildRows = childSpreadSheetRows;

@@ -52,8 +52,8 @@ namespace MiviNor.CommonMobile.Presenters.CustomTools
                 }
             };
 
-            // No shared cell template selector is passed because each column sets its own.
-            var creator = new SpreadsheetFromDalModelCreator(cellTemplateSelector: null, columnDefinitions: columnDefinitions);
+            // No activity view model is passed; each column sets its own cell template selector.
+            var creator = new SpreadsheetFromDalModelCreator(activityViewModel: null, columnDefinitions: columnDefinitions);
             SpreadSheet = creator.CreateSpreadsheetFromListOfKeyValueModels(DalViewModel.AssemblyCustomToolDetails);
         }
     }

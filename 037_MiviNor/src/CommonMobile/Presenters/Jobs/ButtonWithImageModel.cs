@@ -43,7 +43,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
 
         #region Constructors
 
-        public ButtonWithImageModel(string image, string title, Func<Task> action)
+        public ButtonWithImageModel(string image, string title, Func<Task> action = null)
         {
             Action = action;
             Image = image;

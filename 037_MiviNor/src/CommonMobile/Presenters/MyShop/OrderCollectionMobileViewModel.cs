@@ -390,6 +390,8 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
 
         private static readonly string SelectedOrderPropertyName = "SelectedOrder";
 
+        private static readonly string IsBusyPropertyName = "IsBusy";
+
 
         private void UpdateSpreadSheet()
         {

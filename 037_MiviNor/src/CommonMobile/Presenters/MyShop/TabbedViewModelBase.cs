@@ -45,7 +45,7 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
             if (_childClosingTask != null)
             {
                 // Close finishes only when both the child and this model have closed.
-                return TaskHelper.WhenAll(_childClosingTask, base.Close());
+                return Task.WhenAll(_childClosingTask, base.Close());
             }
 
             return base.Close();

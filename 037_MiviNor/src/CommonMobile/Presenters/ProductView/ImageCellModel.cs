@@ -57,7 +57,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         /// <param name="imagePath">The image path.</param>
         /// <param name="click">The click.</param>
         /// <param name="enabled">if set to <c>true</c> sell is enabled to modify its value.</param>
-        public ImageCellModel(string imagePath, Action click = null, bool enabled = true)
+        public ImageCellModel(string imagePath = null, Action click = null, bool enabled = true)
             : this(imagePath ?? string.Empty, click != null ? () =>
             {
                 click();

@@ -15,7 +15,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         private readonly ImageCellModel[] _images;
         private bool? _anyCellHasClickHandlersOrTooltips;
 
-        public MultiImageCellModel(IEnumerable<ImageCellModel> images) : base(string.Empty)
+        public MultiImageCellModel(IEnumerable<ImageCellModel> images = null) : base(string.Empty)
         {
             // A null sequence becomes an empty array, so Count is 0 and enumeration yields nothing
             // instead of throwing. The input is copied once, so later changes to it are not seen.

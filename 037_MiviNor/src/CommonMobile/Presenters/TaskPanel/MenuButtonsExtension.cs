@@ -9,7 +9,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
 {
     public static class MenuButtonsExtension
     {
-        public static List<TaskPanelSubmenuItem> ShowMenuItems(this IEnumerable<MenuItemViewModel> submenu, IWorkflowAggregator workflowAggregator, bool onNewThread  = true)
+        public static List<TaskPanelSubmenuItem> ShowMenuItems(this IEnumerable<MenuItemViewModel> submenu, IWorkflowAggregator workflowAggregator = null, bool onNewThread  = true)
         {
             // Hidden items are skipped. Disabled items are still listed, but flagged as disabled.
             return submenu.Where(x => x.Visible).Select(x =>

@@ -445,7 +445,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                      }
                      });
 
-            var model = new FeatureSequencePagePresenter.Model
+            var model = new FeatureSequencePagePresenter.Model(null, null, null)
                         {
                             Description = "AAAasdf asdfkhasdlkf hasdlkf hasldkf",
                             Header = "Sequence 1@",

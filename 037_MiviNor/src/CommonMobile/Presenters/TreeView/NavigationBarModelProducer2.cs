@@ -153,10 +153,10 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
 				ShouldBeSelected = x.IsRootPage,
 				OnClick = () => TaskHelper.StartNewLongRunning(() =>
 				{
-					// Each crumb seeks back to its own page in a modal long-running task, and
+					// Each crumb seeks back to its own page in a long-running task, and
 					// failures are not rethrown.
 					navigationHistory.SeekToPage(x);
-				}, useModal:true, rethrow:false, continueOnCurrentThread:true)
+				})
 			}));
 			//Add back/forward logic to the navigation bar
 			if (useDalNavigation)
@@ -165,7 +165,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
 				// them.
 				if (_headerViewModel.CanBreadcrumbGoBack())
 				{
-					model.BackPressed = () => TaskHelper.StartNewLongRunning(() => navigationHistory.SeekToPreviousPage(), useModal: true, rethrow: false, continueOnCurrentThread: true);
+					model.BackPressed = () => TaskHelper.StartNewLongRunning(() => navigationHistory.SeekToPreviousPage());
 				}
 				else
 				{

@@ -50,7 +50,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                     {
                         _dalViewModel.SwitchToCommand.Execute(null);
 
-                    }, useModal:true,rethrow:false, continueOnCurrentThread:true);
+                    });
                 }));
 			}
 		}

@@ -34,7 +34,7 @@ namespace MiviNor.MobilePresenters.Models.UiModelsBase
             set { _loadingMessage = value; OnPropertyChanged(nameof(LoadingMessage)); }
         }
 
-        public Task LoadingTask
+        public virtual Task LoadingTask
         {
             get { return _loadingTask; }
             set { _loadingTask = value; OnPropertyChanged(nameof(LoadingTask)); }
@@ -71,8 +71,17 @@ namespace MiviNor.MobilePresenters.Models.UiModelsBase
             return unsubscribe;
         }
 
+        /// <summary>
+        /// When set, IsBusy follows the busy state of the data layer model this model subscribed to.
+        /// </summary>
+        protected bool HandleIsBusyFromDal { get; set; }
+
         protected virtual void DalPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
+            if (HandleIsBusyFromDal && args.PropertyName == nameof(IsBusy) && sender is MiviNor._Stubs.IAsyncEnabledViewModel dalViewModel)
+            {
+                IsBusy = dalViewModel.IsBusy;
+            }
         }
 
         protected static void CompleteIsBusyTask(TaskCompletionSource<bool> isBusyTaskCompletionSource)

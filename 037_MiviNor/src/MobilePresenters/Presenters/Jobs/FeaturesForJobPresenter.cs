@@ -78,7 +78,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
                 // The bar is built from the job and published before the spreadsheet exists, so a
                 // failure in CreateSpreadSheet still leaves the navigation updated.
                 var navigation = _navigationBarModelProducer.GenerateNavigation(dalModel);
-                Hub.PublishAsync(new UpdateNavigationBarEvent(model, navigation));
+                EventAggregator.Hub.PublishAsync(new UpdateNavigationBarEvent(model, navigation));
 
                 // When loading up initially (tell it to update ALL the rows and columns in the spreadsheet because it's never been populated yet)
                 model.SpreadSheet = model.CreateSpreadSheet(dalViewModel.Features ?? new ObservableCollection<JobFeatureViewModel>(), model);
@@ -228,7 +228,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
 
                         LoadingMessage = Resource.LoadingData;
                         LoadingTask = DalViewModel.ExecuteAsyncTask;
-                    }, returnToNormalCursorWhenTaskCompletes: true);
+                    });
 
                     return TaskHelper.CompletedTask;
                 })
@@ -243,7 +243,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
                     // The delete command is awaited on a long-running task first, and its async
                     // part is then kept in BackgroundAction so Close can wait for it.
                     await TaskHelper.StartNewLongRunning(() =>
-                        DalViewModel.DeleteCommand.Execute(null), returnToNormalCursorWhenTaskCompletes: true);
+                        DalViewModel.DeleteCommand.Execute(null));
 
                     // ExecuteAsyncTask may be null when the command did no async work; a completed
                     // task stands in so Close never waits on null.
@@ -271,7 +271,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
 							});
 						}
 						
-					}, returnToNormalCursorWhenTaskCompletes: true);
+					});
                     return TaskHelper.CompletedTask;
                 })
                 {
@@ -304,7 +304,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
                         LoadingMessage = DalViewModel.WaitMessage;
                         DalViewModel.ExecuteAsyncTask.Wait();
 
-                    }, returnToNormalCursorWhenTaskCompletes: true);
+                    });
 
 
                     return TaskHelper.CompletedTask;
@@ -578,7 +578,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
 
             // The cell text follows later renames of the row by listening to the row's property
             // changes.
-            model.SetPropertyChangedHandler(kvm, e => kvm.PropertyChanged += e, e => kvm.PropertyChanged -= e, (host, sender, e) =>
+            model.SetPropertyChangedHandler(e => kvm.PropertyChanged += e, e => kvm.PropertyChanged -= e, (host, sender, e) =>
             {
                 host.Text = ((KeyValueModel)sender).Name;
             });

@@ -83,7 +83,7 @@ namespace MiviNor.MobilePresenters.Presenters.Jobs
             var nav = _navigationBarModelProducer.GenerateNavigation(job);
             // The navigation update is published before Enter so the bar refers to this model when
             // the view model starts loading; it is not awaited.
-            Hub.PublishAsync(new UpdateNavigationBarEvent(model, nav));
+            CommonMobile.EventAggregator.Hub.PublishAsync(new UpdateNavigationBarEvent(model, nav));
             // Enter starts loading the machine; its results reach the model through the
             // PropertyChanged handler wired in the Model constructor.
             model.ViewModel.Enter(null);

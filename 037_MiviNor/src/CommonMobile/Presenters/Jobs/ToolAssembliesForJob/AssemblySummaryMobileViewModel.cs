@@ -77,6 +77,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
         private static readonly string AssembliesCollectionPropertyName = "AssembliesCollection";
         private static readonly string SelectedJobAssemblyItemPropertyName = "SelectedJobAssemblyItem";
         private static readonly string ShowPartLegendPropertyName = "ShowPartLegend";
+        private static readonly string ExecuteAsyncTaskPropertyName = "ExecuteAsyncTask";
 
         public bool ShowPartLegend => DalViewModel.ShowPartLegend;
 

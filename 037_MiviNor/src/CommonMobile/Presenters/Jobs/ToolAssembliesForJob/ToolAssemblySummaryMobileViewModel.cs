@@ -225,7 +225,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
                     CellTemplateSelector = new StringCellTemplateSelector("{0:d}")
                 });
 
-                columnDefinitions.Add(AssemblyViewPresenter2.CreateStatusCellColumnTemplateSelector(allowStatusChange: true));
+                columnDefinitions.Add(AssemblyViewPresenter2.CreateStatusCellColumnTemplateSelector(filterable: true));
 
                 return columnDefinitions;
         }

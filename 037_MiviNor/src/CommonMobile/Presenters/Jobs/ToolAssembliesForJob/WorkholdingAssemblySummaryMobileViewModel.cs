@@ -189,7 +189,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
                 });
 
                 // Status stays the last column, and its value can be changed from the cell.
-                columnDefinitions.Add(AssemblyViewPresenter2.CreateStatusCellColumnTemplateSelector(allowStatusChange: true));
+                columnDefinitions.Add(AssemblyViewPresenter2.CreateStatusCellColumnTemplateSelector(filterable: true));
 
                 return columnDefinitions;
         }

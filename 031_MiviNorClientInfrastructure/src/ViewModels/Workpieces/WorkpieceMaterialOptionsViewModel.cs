@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Waf.Applications;
+using MiviNor.Client.Infrastructure.Services;
+using MiviNor.DataContractsInterface;
+using MiviNor.Client.Infrastructure.Views.Workpiece;
+using MiviNor.Enumerations.Enum;
+
+namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
+{
+    /// <summary>
+    /// Dialog in which the user picks a workpiece material from the material groups. ShowOptions
+    /// shows it and returns once it has closed; OptionSelected then tells whether a material was
+    /// confirmed, and ActiveMaterial is the one picked.
+    /// </summary>
+    public class WorkpieceMaterialOptionsViewModel : ViewModel<IWorkpieceMaterialOptionsView>
+    {
+        private readonly IWorkpieceMaterialService _materialService;
+        private readonly Brand? _brand;
+        private readonly IEnumerable<string> _supportedMaterials;
+
+        public WorkpieceMaterialOptionsViewModel(IWorkpieceMaterialOptionsView view, IWorkpieceMaterialService materialService,
+            Brand? brand = null, IEnumerable<string> supportedMaterials = null) : base(view)
+        {
+            _materialService = materialService;
+            _brand = brand;
+            _supportedMaterials = supportedMaterials;
+            MaterialDescriptionTab = new MaterialDescriptionTabViewModel();
+            OkCommand = new DelegateCommand(Ok, () => ActiveMaterial != null);
+        }
+
+        public MaterialDescriptionTabViewModel MaterialDescriptionTab { get; }
+
+        public WorkpieceMaterialNodeViewModel ActiveMaterial => MaterialDescriptionTab.ActiveMaterial;
+
+        /// <summary>
+        /// Whether a major material group may be picked as well as its sub groups.
+        /// </summary>
+        public bool AllowMajorMaterialSelection { get; private set; }
+
+        public bool OptionSelected { get; private set; }
+
+        public DelegateCommand OkCommand { get; }
+
+        /// <summary>
+        /// Loads the material groups (only the supported ones when a list was given) and shows the
+        /// dialog until it is closed.
+        /// </summary>
+        public void ShowOptions(bool allowMajorMaterialSelection = false)
+        {
+            AllowMajorMaterialSelection = allowMajorMaterialSelection;
+            OptionSelected = false;
+            IEnumerable<IMaterialDescription> materials = _materialService.GetMaterialGroups(_brand) ?? new List<IMaterialDescription>();
+            if (_supportedMaterials != null)
+            {
+                // A supported group keeps its major group too, so it can be nested under it.
+                var supported = materials.Where(m => _supportedMaterials.Contains(m.MaterialGroup) || _supportedMaterials.Contains(m.MajorMaterialGroup)).ToList();
+                materials = materials.Where(m => supported.Contains(m) || supported.Any(s => s.MajorMaterialGroup == m.MaterialGroup)).ToList();
+            }
+            MaterialDescriptionTab.UpdateMaterialList(materials);
+            ViewCore.Show();
+        }
+
+        private void Ok()
+        {
+            OptionSelected = true;
+            ViewCore.Close();
+        }
+    }
+}

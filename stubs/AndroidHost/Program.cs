@@ -1,0 +1,161 @@
+// A stand-in for Android's part in running the app: it is the device's launcher and the person's screen.
+// It starts the app as a launcher does (Application.OnCreate, then the MainLauncher activity), runs the
+// UI thread's queue of the Xamarin.Android stand-in (stubs/Android) and reads what the person does from
+// standard input, one command a line; after each command it runs the queue until idle and prints the screen.
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using MiviNor.UI.Droid;
+
+namespace AndroidHost
+{
+	static class Program
+	{
+		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index>, check <id>, back, screen, wait [seconds], quit";
+
+		static int Main()
+		{
+			var resources = Environment.GetEnvironmentVariable("ANDROID_RESOURCES_DIR") ?? FindResources();
+			if (resources == null || !Directory.Exists(Path.Combine(resources, "layout")))
+			{
+				Console.Error.WriteLine("The app's resources (026_MiviNorUIDroid/Resources) were not found; set ANDROID_RESOURCES_DIR.");
+				return 2;
+			}
+			Environment.SetEnvironmentVariable("ANDROID_RESOURCES_DIR", resources);
+			ResourceRegistry.ResourceDirectory = resources;
+			Console.Error.WriteLine("server: " + (Environment.GetEnvironmentVariable("MIVINOR_SERVER_URI") ?? "(MIVINOR_SERVER_URI is not set)"));
+
+			StandInDevice.BecomeUiThread();
+			var app = new MainApplication();
+			Run(app.OnCreate);
+			var launcher = typeof(MainApplication).Assembly.GetTypes().FirstOrDefault(t =>
+				t.GetCustomAttributes(typeof(ActivityAttribute), false).OfType<ActivityAttribute>().Any(a => a.MainLauncher));
+			if (launcher == null)
+			{
+				Console.Error.WriteLine("The app has no MainLauncher activity.");
+				return 2;
+			}
+			var intent = new Intent(app, launcher) { Action = Intent.ActionMain }.AddCategory(Intent.CategoryLauncher).AddFlags(ActivityFlags.NewTask);
+			Run(() => app.StartActivity(intent));
+			Settle(5);
+			Screen.Print();
+
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				Console.WriteLine("> " + line);
+				var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+				var command = parts[0].ToLowerInvariant();
+				if (command == "quit") break;
+				if (command == "screen") { Screen.Print(); continue; }
+				if (command == "wait")
+				{
+					Settle(parts.Length > 1 && double.TryParse(parts[1], out var seconds) ? seconds : 2, whole: true);
+					Screen.Print();
+					continue;
+				}
+				Run(() => Do(command, parts));
+				Settle(5);
+				Screen.Print();
+			}
+			// Background threads of the app must not keep the process alive once the person is done.
+			Environment.Exit(0);
+			return 0;
+		}
+
+		/// <summary>Carries out one command of the person; wrong input gets a message, the app is not touched.</summary>
+		static void Do(string command, string[] parts)
+		{
+			if (command == "back") { StandInDevice.Back(); return; }
+			if (command != "tap" && command != "type" && command != "choose" && command != "check")
+			{
+				Console.WriteLine("unknown command '" + command + "'; " + Help);
+				return;
+			}
+			if (parts.Length < 2) { Console.WriteLine(command + " needs an id name; " + Help); return; }
+			var view = Screen.Find(parts[1]);
+			if (view == null) return;
+			if (!view.Enabled) { Console.WriteLine("'" + parts[1] + "' is disabled"); return; }
+			switch (command)
+			{
+				case "tap":
+					if (!view.PerformClick()) Console.WriteLine("'" + parts[1] + "' does nothing when tapped");
+					break;
+				case "type":
+					if (view is TextView text) text.Text = parts.Length > 2 ? parts[2] : "";
+					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a text field");
+					break;
+				case "check":
+					if (view is ICheckable) view.PerformClick();
+					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a check box or switch");
+					break;
+				case "choose":
+					if (parts.Length < 3 || !int.TryParse(parts[2], out var index)) { Console.WriteLine("choose needs an item index: choose <id> <index>"); return; }
+					Choose(parts[1], view, index);
+					break;
+			}
+		}
+
+		/// <summary>Picks an item of a spinner, or taps a row of a list (or of any view group) by its index.</summary>
+		static void Choose(string name, View view, int index)
+		{
+			var count = view is AdapterView a ? a.Count : view is ViewGroup g ? g.ChildCount : 0;
+			if (!(view is ViewGroup) || index < 0 || index >= count)
+			{
+				Console.WriteLine("'" + name + "' has no item " + index + " (it has " + count + ")");
+				return;
+			}
+			if (view is AbsSpinner spinner) spinner.SetSelection(index);
+			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
+			else if (!((ViewGroup)view).GetChildAt(index).PerformClick()) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+		}
+
+		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>
+		static bool Run(Action work)
+		{
+			try { work(); return true; }
+			catch (Exception e)
+			{
+				Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);
+				Console.Error.WriteLine(e);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Runs the UI queue until nothing has come for a short while (work that the app's background tasks post
+		/// arrives late) and nothing is waiting, or the time is up; with whole, it runs for the whole time.
+		/// </summary>
+		static void Settle(double seconds, bool whole = false)
+		{
+			var end = DateTime.UtcNow.AddSeconds(seconds);
+			var quietSince = DateTime.UtcNow;
+			while (DateTime.UtcNow < end)
+			{
+				var ran = 0;
+				if (!Run(() => ran = StandInDevice.Pump()) || ran > 0) quietSince = DateTime.UtcNow;
+				else if (!whole && StandInDevice.PendingCount == 0 && DateTime.UtcNow - quietSince > TimeSpan.FromMilliseconds(300)) return;
+				else System.Threading.Thread.Sleep(10);
+			}
+		}
+
+		/// <summary>The repository's 026_MiviNorUIDroid/Resources, looked for upwards from the program's folder.</summary>
+		static string FindResources()
+		{
+			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+			{
+				var path = Path.Combine(dir.FullName, "026_MiviNorUIDroid", "Resources");
+				if (Directory.Exists(path)) return path;
+			}
+			return null;
+		}
+	}
+}
