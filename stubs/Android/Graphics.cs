@@ -409,6 +409,18 @@ namespace Android.Graphics
 			return Bitmap.CreateBitmap(Math.Max(1, w / sample), Math.Max(1, h / sample), Bitmap.Config.Argb8888);
 		}
 	}
+
+	public class Shader : Java.Lang.Object { public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 } }
+
+	public class LinearGradient : Shader
+	{
+		public LinearGradient(float x0, float y0, float x1, float y1, int[] colors, float[] positions, TileMode tile)
+		{
+			X0 = x0; Y0 = y0; X1 = x1; Y1 = y1; Colors = colors; Positions = positions; Tile = tile;
+		}
+		public float X0 { get; } public float Y0 { get; } public float X1 { get; } public float Y1 { get; }
+		public int[] Colors { get; } public float[] Positions { get; } public TileMode Tile { get; }
+	}
 }
 
 namespace Android.Graphics.Drawables
@@ -497,17 +509,6 @@ namespace Android.Graphics.Drawables
 		public override string ToString() => "BitmapDrawable(" + (ResourceName ?? (Bitmap != null ? Bitmap.Width + "x" + Bitmap.Height : "")) + ")";
 	}
 
-	public class Shader : Java.Lang.Object { public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 } }
-
-	public class LinearGradient : Shader
-	{
-		public LinearGradient(float x0, float y0, float x1, float y1, int[] colors, float[] positions, TileMode tile)
-		{
-			X0 = x0; Y0 = y0; X1 = x1; Y1 = y1; Colors = colors; Positions = positions; Tile = tile;
-		}
-		public float X0 { get; } public float Y0 { get; } public float X1 { get; } public float Y1 { get; }
-		public int[] Colors { get; } public float[] Positions { get; } public TileMode Tile { get; }
-	}
 
 	public class GradientDrawable : Drawable
 	{

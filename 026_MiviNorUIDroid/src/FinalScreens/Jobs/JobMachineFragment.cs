@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.UI.Droid.ActivitiesExtensions.Bindings;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding.BindingContext;

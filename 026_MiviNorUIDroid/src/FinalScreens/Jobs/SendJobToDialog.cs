@@ -16,7 +16,6 @@ using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
-using MiviNor.UI.Droid.ActivitiesExtensions.Bindings;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding.BindingContext;

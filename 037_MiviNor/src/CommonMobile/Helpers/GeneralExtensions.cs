@@ -46,7 +46,7 @@ namespace MiviNor.CommonMobile.Helpers
         /// Null means the path is not a desktop resource. "" means a default placeholder image with
         /// nothing to show.
         /// </summary>
-        public static string StringToMobileImagePath(string path)
+        public static string StringToMobileImagePath(this string path)
         {
             if (path == null)
                 return null;

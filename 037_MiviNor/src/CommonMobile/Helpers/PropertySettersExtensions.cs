@@ -41,7 +41,7 @@ namespace MiviNor.CommonMobile.Helpers
         {
             var fieldName = "AppIdentity";
             // A fresh identity is built with an unspecified application type for the given label.
-            var identity = ClientAppIdentity.ClientIdentityFactory.GenerateClientIdentity(ApplicationType.Unspecified, privateLabel);
+            var identity = Client.Services.ClientAppIdentity.ClientIdentityFactory.GenerateClientIdentity(ApplicationType.Unspecified, privateLabel);
             applicationConfiguration.GetType().GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance)
                                     .SetValue(applicationConfiguration, identity, null);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MiviNor.CommonMobile.Bootstrapper;
 using System.Waf.Applications;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.Client.Infrastructure.Controllers;

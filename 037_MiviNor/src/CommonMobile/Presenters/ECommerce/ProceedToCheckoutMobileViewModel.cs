@@ -22,7 +22,7 @@ namespace MiviNor.CommonMobile.Presenters.ECommerce
     /// selection step and a checkout method step; the menu, items and title follow whichever step
     /// is current.
     /// </summary>
-    public class ProceedToCheckoutMobileViewModel : ModelBase, IModelWithDalViewModel
+    public class ProceedToCheckoutMobileViewModel : ModelBase, IModelWithDalViewModel, IModel
     {
         /// <summary>
         /// Property names are cached so DalPropertyChanged can compare incoming change
