@@ -7,6 +7,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using MiviNor.MobilePresenters.Presenters;
+using MiviNor.UI.Droid.Infrastructure;
 
 namespace MiviNor.UI.Droid
 {

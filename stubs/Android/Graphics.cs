@@ -296,6 +296,7 @@ namespace Android.Graphics
 		public int Density { get; set; } = 160;
 
 		public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height, config);
+		public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config) { var r = new Bitmap(width, height, config); Array.Copy(colors, r._pixels, width * height); return r; }
 		public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
 		{
 			var rotate = m != null && ((int)Math.Round(m.Rotation) % 180 + 180) % 180 == 90;

@@ -684,6 +684,10 @@ namespace Android.Widget
 		public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
 		public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
 		public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => _listener = l;
+		/// <summary>How far the thumb may stick out past the track ends, in pixels.</summary>
+		public int ThumbOffset { get; set; }
+		/// <summary>The progress change of one arrow-key press.</summary>
+		public int KeyProgressIncrement { get; set; } = 1;
 		bool _fromUser;
 		internal override void OnProgressRefresh(int progress, bool fromUser)
 		{

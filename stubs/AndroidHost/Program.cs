@@ -3,6 +3,7 @@
 // UI thread's queue of the Xamarin.Android stand-in (stubs/Android) and reads what the person does from
 // standard input, one command a line; after each command it runs the queue until idle and prints the screen.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.App;
@@ -43,7 +44,7 @@ namespace AndroidHost
 			}
 			var intent = new Intent(app, launcher) { Action = Intent.ActionMain }.AddCategory(Intent.CategoryLauncher).AddFlags(ActivityFlags.NewTask);
 			Run(() => app.StartActivity(intent));
-			Settle(5);
+			Settle(30, quiet: 2);
 			Screen.Print();
 
 			string line;
@@ -58,12 +59,13 @@ namespace AndroidHost
 				if (command == "screen") { Screen.Print(); continue; }
 				if (command == "wait")
 				{
-					Settle(parts.Length > 1 && double.TryParse(parts[1], out var seconds) ? seconds : 2, whole: true);
+					var seconds = parts.Length > 1 && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var given) ? given : 2;
+					Settle(seconds, quiet: seconds);
 					Screen.Print();
 					continue;
 				}
 				Run(() => Do(command, parts));
-				Settle(5);
+				Settle(10, quiet: 0.5);
 				Screen.Print();
 			}
 			// Background threads of the app must not keep the process alive once the person is done.
@@ -132,9 +134,9 @@ namespace AndroidHost
 
 		/// <summary>
 		/// Runs the UI queue until nothing has come for a short while (work that the app's background tasks post
-		/// arrives late) and nothing is waiting, or the time is up; with whole, it runs for the whole time.
+		/// arrives late) and nothing is waiting, or the time is up.
 		/// </summary>
-		static void Settle(double seconds, bool whole = false)
+		static void Settle(double seconds, double quiet)
 		{
 			var end = DateTime.UtcNow.AddSeconds(seconds);
 			var quietSince = DateTime.UtcNow;
@@ -142,7 +144,7 @@ namespace AndroidHost
 			{
 				var ran = 0;
 				if (!Run(() => ran = StandInDevice.Pump()) || ran > 0) quietSince = DateTime.UtcNow;
-				else if (!whole && StandInDevice.PendingCount == 0 && DateTime.UtcNow - quietSince > TimeSpan.FromMilliseconds(300)) return;
+				else if (StandInDevice.PendingCount == 0 && DateTime.UtcNow - quietSince >= TimeSpan.FromSeconds(quiet)) return;
 				else System.Threading.Thread.Sleep(10);
 			}
 		}

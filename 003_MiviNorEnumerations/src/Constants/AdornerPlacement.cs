@@ -7,5 +7,7 @@ namespace MiviNor.Enumerations.Constants
 	{
 		Inside = 0,
 		Outside = 1,
+		Center = 2,
+		Left = 3,
 	}
 }

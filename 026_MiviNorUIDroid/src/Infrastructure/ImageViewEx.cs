@@ -119,6 +119,14 @@ namespace MiviNor.UI.Droid.Infrastructure
             _tcs.TrySetResult(false);
         }
 
+        /// <summary>
+        /// Only logs: _tcs stays open so the retry loop makes its next attempt.
+        /// </summary>
+        private void ErrorHandler(Exception exception)
+        {
+            MiviNor.CommonMobile.Logger.Log.Debug("ImageViewEx: loading {0} failed: {1}", _imageUrl, exception.Message);
+        }
+
         private void SuccessHandler()
         {
             _tcs.TrySetResult(true);

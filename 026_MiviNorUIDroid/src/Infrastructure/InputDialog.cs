@@ -48,7 +48,7 @@ namespace MiviNor.UI.Droid.Infrastructure
         {
             var builder = new Android.App.AlertDialog.Builder(Activity);
             InitBindingContext(LayoutInflater.From(Activity));
-            var dialogView = BindingInflate(Resource.Layout.view_popup_input, null);
+            var dialogView = AndroidBindingContext.BindingInflate(Resource.Layout.view_popup_input, null);
 
             // The blank title reserves the AlertDialog title area so that the later
             // SetTitle(model.Title) can show. The empty button handlers are placeholders, because
@@ -77,7 +77,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
             this.InitBindingContext(inflater);
 
-            var view = BindingInflate(Resource.Layout.view_popup_input, container, false);
+            var view = AndroidBindingContext.BindingInflate(Resource.Layout.view_popup_input, container, false);
             return view;
         }
 

@@ -6,7 +6,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using static MiviNor.CommonMobile.Logger;
+using Logger = MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {
@@ -36,41 +36,41 @@ namespace MiviNor.UI.Droid.Infrastructure
         {
             // Logging before and after the base call brackets the child layout pass, so nested
             // calls show up between the two lines.
-            Log.Debug("LoggingRelativeLayout OnLayout {0} {1} {2} {3} {4}", changed, l, t, r, b);
+            Logger.Log.Debug("LoggingRelativeLayout OnLayout {0} {1} {2} {3} {4}", changed, l, t, r, b);
             base.OnLayout(changed, l, t, r, b);
-            Log.Debug("LoggingRelativeLayout OnLayout end");
+            Logger.Log.Debug("LoggingRelativeLayout OnLayout end");
         }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
             // The specs are decoded first because raw measure specs pack mode and size into one
             // int and read as meaningless numbers.
-            Log.Debug("LoggingRelativeLayout OnMeasure W {0} H {1}", SpecToStr(widthMeasureSpec), SpecToStr(heightMeasureSpec));
+            Logger.Log.Debug("LoggingRelativeLayout OnMeasure W {0} H {1}", SpecToStr(widthMeasureSpec), SpecToStr(heightMeasureSpec));
             base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
-            Log.Debug("LoggingRelativeLayout OnMeasure end");
+            Logger.Log.Debug("LoggingRelativeLayout OnMeasure end");
         }
 
         public override void Invalidate()
         {
-            Log.Debug("LoggingRelativeLayout Invalidate");
+            Logger.Log.Debug("LoggingRelativeLayout Invalidate");
             base.Invalidate();
         }
 
         public override void Invalidate(int l, int t, int r, int b)
         {
-            Log.Debug("LoggingRelativeLayout Invalidate ltrb");
+            Logger.Log.Debug("LoggingRelativeLayout Invalidate ltrb");
             base.Invalidate(l, t, r, b);
         }
 
         public override void Invalidate(Rect dirty)
         {
-            Log.Debug("LoggingRelativeLayout Invalidate rect");
+            Logger.Log.Debug("LoggingRelativeLayout Invalidate rect");
             base.Invalidate(dirty);
         }
 
         public override void RequestLayout()
         {
-            Log.Debug("LoggingRelativeLayout RequestLayout");
+            Logger.Log.Debug("LoggingRelativeLayout RequestLayout");
             base.RequestLayout();
         }
 

@@ -16,7 +16,7 @@ using MiviNor.Client.Infrastructure.View_Models.Workbench;
 using MiviNor.UI.Droid.FinalScreens.Filters;
 using MiviNor.UI.Droid.FinalScreens.ProductView;
 using MiviNor.UI.Droid.Infrastructure.NonFragments;
-using static MiviNor.CommonMobile.Logger;
+using Logger = MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {
@@ -251,7 +251,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
         private void UpdateTabView(int index, bool? active = null)
         {
-            Log.Debug("SidebarLayout: Update tab #{0}", index);
+            Logger.Log.Debug("SidebarLayout: Update tab #{0}", index);
             UpdateTabView((ViewGroup) _handleLayout.GetChildAt(index + 1), Model.Panels[index], active);
         }
 
@@ -491,7 +491,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
         public bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
         {
-            Log.Debug("SidebarLayout OnFling: {0}", _velocity);
+            Logger.Log.Debug("SidebarLayout OnFling: {0}", _velocity);
             // Uses the drag velocity tracked in OnScroll, in px per ms, rather than the detector's
             // value. Its sign gives the direction, with positive meaning opening.
             if (Math.Abs(_velocity) > 2)

@@ -12,10 +12,11 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 
-using Resources = MiviNor.Common.ClientLocalizableResources;
-
 namespace MiviNor.Client.UI.Helpers
 {
+    // Inside the namespace, so that it is found before the namespace MiviNor.Client.UI.Resources.
+    using Resources = MiviNor.Common.ClientLocalizableResources;
+
     /// <summary>
     /// Attached-property helper: setting Columns on a RadTreeListView to an IRankingViewModel
     /// rebuilds that grid's columns from the view model.

@@ -488,7 +488,7 @@ namespace MiviNor.CommonMobile
 
             try
             {
-                var parser = new ClientWebServiceExceptionParser(ex);
+                var parser = new MiviNor.Common.Exceptions.ClientWebServiceExceptionParser(ex);
 
                 // The e-commerce check runs before the session-ignore check, so e-commerce errors
                 // are shown even when the chain also holds an expired session fault.

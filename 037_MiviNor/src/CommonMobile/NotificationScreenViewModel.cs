@@ -19,7 +19,7 @@ namespace MiviNor.CommonMobile
 		public bool ShowTryAgain => TryAgain != null;
 		public string TryAgainCaption { get; set; }
 
-		public NotificationScreenViewModel(NotificationMessageViewModel notificationViewModel, NavigationBarModel navigationBarModel)
+		public NotificationScreenViewModel(NotificationMessageViewModel notificationViewModel, NavigationBarModel navigationBarModel = null)
 		{
 			NotificationViewModel = notificationViewModel;
 			NavigationBarModel = navigationBarModel;

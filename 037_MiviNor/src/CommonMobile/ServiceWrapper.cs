@@ -198,7 +198,7 @@ namespace MiviNor.CommonMobile
 					_userAccountController._dispatcherContext = ApplicationContext.Get<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>();
 					_container.Register<MiviNor.Client.Infrastructure.Controllers.UserAccountController>(_userAccountController);
 
-					_userAccountController.InitializeAndShowPresentationController(loadProjectThumbnails: false);
+					_userAccountController.InitializeAndShowPresentationController(reinit: false);
 
 					// Registered only after InitializeAndShowPresentationController has run.
 					_container.Register<ActivityHeaderViewModel>(_presentationController.__activityHeaderViewModel);
@@ -272,7 +272,7 @@ namespace MiviNor.CommonMobile
 				{
 					// The setter also publishes the session to the shared objects provider, so
 					// assigning Session changes global state.
-					MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set(value);
+					MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<Interface.ISession>(value);
 					_session = value;
 				}
 			}

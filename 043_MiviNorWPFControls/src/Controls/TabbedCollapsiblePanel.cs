@@ -39,5 +39,13 @@ namespace MiviNor.WPFControls.Controls
                 Expander.IsExpanded = true;
             }
         }
+
+        /// <summary>
+        /// Drops the tab selection subscription, so an unloaded page leaves no live handler behind.
+        /// </summary>
+        public void UnhookEvents()
+        {
+            TabControl.SelectionChanged -= TabControlOnSelectionChanged;
+        }
     }
 }

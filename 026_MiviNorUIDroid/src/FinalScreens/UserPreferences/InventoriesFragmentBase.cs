@@ -9,7 +9,7 @@ namespace MiviNor.UI.Droid.FinalScreens.UserPreferences
 {
     using Android.OS;
 
-    using MvvmCross.Platforms.Android.Binding.BindingContext;
+    using global::MvvmCross.Platforms.Android.Binding.BindingContext;
 
     #region InventoriesFragmentBase
 

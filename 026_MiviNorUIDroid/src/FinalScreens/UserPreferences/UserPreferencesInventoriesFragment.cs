@@ -7,7 +7,7 @@ using MiviNor.Common;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Enumerations;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.MvvmCross;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System;
 using System.Linq;

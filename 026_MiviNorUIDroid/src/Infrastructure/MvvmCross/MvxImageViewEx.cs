@@ -105,7 +105,7 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
                 }
                 catch (Exception ex)
                 {
-                    Log.Error("MvxImageViewEx: Exception popped through! {0}", ex);
+                    MiviNor.CommonMobile.Logger.Log.Error("MvxImageViewEx: Exception popped through! {0}", ex);
                 }
                 finally
                 {
@@ -116,6 +116,14 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
             // This does nothing if the load already succeeded or was cancelled. Otherwise it marks
             // failure after the last attempt.
             _tcs.TrySetResult(false);
+        }
+
+        /// <summary>
+        /// Only logs: _tcs stays open so the retry loop makes its next attempt.
+        /// </summary>
+        private void ErrorHandler(Exception exception)
+        {
+            MiviNor.CommonMobile.Logger.Log.Debug("MvxImageViewEx: loading {0} failed: {1}", _imageUrl, exception.Message);
         }
 
         void SuccessHandler()

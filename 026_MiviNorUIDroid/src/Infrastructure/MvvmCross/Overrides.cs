@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Views;
 using MiviNor.Common.Core;
-using MiviNor.CommonMobile.Constants;
 using MiviNor.MobilePresenters;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;
 using MiviNor.UI.Infrastructure;

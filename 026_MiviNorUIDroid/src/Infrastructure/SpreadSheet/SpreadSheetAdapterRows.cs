@@ -536,7 +536,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			// indicator.
 			if (task.Status != TaskStatus.RanToCompletion)
 			{
-				Container.Resolve<IWorkflowAggregator>().StartLoading(task, null);
+				MiviNor.CommonMobile.Bootstrapper.Container.Resolve<IWorkflowAggregator>().StartLoading(task, null);
 			}
 
 			NotifyDecorationsChanged();

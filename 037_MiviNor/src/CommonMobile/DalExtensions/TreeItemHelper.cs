@@ -33,7 +33,7 @@ namespace MiviNor.CommonMobile.DalExtensions
         /// </summary>
         public static TreeItemsLeafSourceInfo ToLeafNode(this IToolItem toolItem, Brand brand)
         {
-            return new TreeItemsLeafSourceInfo(toolItem.Info.ParentNodeId, brand, toolItem.Info.Name, toolItem.Info.ImageName, "", new List<IToolItemInfoExtended>(), AssemblyToolItemSide.NotDefined);
+            return new TreeItemsLeafSourceInfo(toolItem.Info.ParentNodeId, brand, toolItem.Info.Name, toolItem.Info.ImageName, "", new List<IToolItemInfoExtended>(), AssemblyToolItemSide.NotDefined, new GroupedFilters());
         }
     }
 }

@@ -7,7 +7,7 @@ namespace MiviNor.CommonMobile.Helpers
         /// <summary>
         /// Returns defaultValue when the key is missing. A null key throws ArgumentNullException.
         /// </summary>
-        public static TValue TryGetValueOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue defaultValue)
+        public static TValue TryGetValueOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue defaultValue = default)
         {
             TValue result;
 

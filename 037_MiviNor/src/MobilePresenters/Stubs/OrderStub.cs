@@ -23,6 +23,25 @@ namespace MiviNor.MobilePresenters.Stubs
 			Info = new OrderInfoStub();
 		}
 
+		public IOrderInfoExtended Info { get; set; }
+		public Enumerations.Constants.FindView ViewType { get; set; }
+		public Enumerations.Constants.ShoppingCartMode ShoppingCartStatus { get; set; }
+		public Enumerations.Constants.CheckoutMethod CheckoutMethod { get; set; }
+		public Dictionary<Enumerations.Constants.AppMessageType, List<string>> WarningsAndErrors { get; set; }
+		public bool IsCurrent { get; set; }
+		public bool IsDirty { get; set; }
+		public bool IsRootPage { get; set; }
+		public bool IsPointerNewPage { get; set; }
+		public object Pointer { get; set; }
+		public IHistory<IHistoryPage> CurrentNavigationHistory { get; set; }
+
+		/// <summary>
+		/// The cached items, which the stub keeps empty.
+		/// </summary>
+		public IList<IOrderItemInfoExtended> OrderItems => GetCachedOrderItems();
+
+		public int ItemsCount => OrderItems.Count;
+
 		/// <summary>
 		/// Does nothing; the stub keeps no navigation state.
 		/// </summary>

@@ -6,8 +6,7 @@ using MiviNor.Client.Infrastructure.View_Models;
 namespace MiviNor.CommonMobile.Presenters.AssemblyView
 {
     /// <summary>
-    /// Table entry for adding a related item to a tool assembly, tagged with the add-related-item
-    /// caller.
+    /// Top-level table entry for adding a related item to a tool assembly.
     /// </summary>
     public class AddRelatedItemTableViewEntry: CatalogGradeOrderTableViewEntry
     {
@@ -23,7 +22,7 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
             set { base.DalModel = value; }
         }
 
-        public AddRelatedItemTableViewEntry() : base(CatalogGradeOrderTableViewEntryCaller.FromAddRelatedItemToolAssembly)
+        public AddRelatedItemTableViewEntry() : base(0)
         {
         }
     }

@@ -328,7 +328,7 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
             IDownloadFileInfo fileInfo = new DownloadFileInfo
             {
                 ObjectName = DalModel.ToolAssemblyTitle,
-                FilePath = AppSettings.AppLocalSettingsHandler.Default.GetDownloadModelFilePath(),
+                FilePath = Client.Infrastructure.AppSettings.AppLocalSettingsHandler.Default.GetDownloadModelFilePath(),
                 AdditionalText = Resource.Image
             };
             var taskSaveImage = new TaskSaveImage(_workflowAggregator.ApplicationContext.GetApplicationSettings(), fileInfo, null, null);

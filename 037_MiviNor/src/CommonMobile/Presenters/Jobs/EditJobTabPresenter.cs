@@ -340,7 +340,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
                     // A null material is replaced by an empty Material so the Material* properties
                     // below can always be read from Info; the replacement is also written back to
                     // DalModel.JobInfo.
-                    _material = value ?? new Data.Material(new MaterialInfo());
+                    _material = value ?? new Data.Material(new MaterialInfo(string.Empty, string.Empty));
                     DalModel.JobInfo.Material = _material;
 
                     MaterialId = _material.Info.Id;

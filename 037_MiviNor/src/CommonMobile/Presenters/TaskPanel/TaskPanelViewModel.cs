@@ -525,7 +525,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                                                                 {
                                                                                     new MachiningFeatureEnumItem(1, "First value"),
                                                                                     new MachiningFeatureEnumItem(2, "Second value")
-                                                                                }, true, 1))
+                                                                                }, true, 1, false))
                                                                             
                                                                             )
                                                                         }

@@ -108,7 +108,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
         /// <summary>
         /// Units of measure that will be used as input units for features. Please use ChangeUnits() function to change units
         /// </summary>
-        public Constants.Units Units
+        public Enumerations.Constants.Units Units
         {
             get
             {
@@ -145,7 +145,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
         /// groups are rebuilt from the view model in the new units. Failures are stored on the
         /// model as an error view model instead of faulting the task.
         /// </summary>
-        public Task ChangeUnits(Constants.Units unit)
+        public Task ChangeUnits(Enumerations.Constants.Units unit)
         {
             return Task.Factory.StartNew(() =>
             {

@@ -45,7 +45,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                 // The cache key is built the same way for every child, with US units and no query
                 // string; counts cached under other keys are not found here.
                 var cacheId = new ClientCacheID(
-                    QueryString.None, 
+                    null, 
                     _queryContext,
                     _workflowAggregator.CurrentBrand, 
                     null, 

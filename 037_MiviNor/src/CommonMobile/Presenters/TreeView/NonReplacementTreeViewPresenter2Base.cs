@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -168,6 +169,17 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
             // The filters are bound to this tool assembly and node, so a change in the filters
             // applies to this tree view.
             return new FiltersIntegration(_filtersPresenter, _session, toolAssembly, (IToolsSourceInfo)treeNode);
+        }
+
+        /// <summary>
+        /// The provider's children of the node in the user's filter unit; the filters that come
+        /// with them are kept on the assembly and the data view model.
+        /// </summary>
+        protected override IEnumerable<IToolsSourceInfo> GetTreeChildren(IToolAssembly toolAssembly, T treeNode, IGroupedFilters filters, Client.Infrastructure.ViewModels.ToolItemNodeViewModel dalViewModel)
+        {
+            var result = _toolItemsProvider.GetTreeChildren((IToolsSourceInfo)treeNode, filters, _user.Preferences.FilterUnit);
+            SetFiltersInAssembly(toolAssembly, dalViewModel, result);
+            return result.ToolsSourceInfos;
         }
 
     }

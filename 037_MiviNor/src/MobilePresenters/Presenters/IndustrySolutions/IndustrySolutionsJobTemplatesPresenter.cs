@@ -40,7 +40,7 @@ namespace MiviNor.MobilePresenters.Presenters.IndustrySolutions
 
         public Task<IListJobsModelBase> CreateModelAsync(IndustrySolutionTemplatesViewModel industrySolutionTemplatesViewModel)
         {
-            return TaskHelper.StartNewFromCreateModel(() => CreateModel(industrySolutionTemplatesViewModel));
+            return TaskHelper.StartNewFromCreateModel<IListJobsModelBase>(() => CreateModel(industrySolutionTemplatesViewModel));
         }
 
         public ListJobsModelBase<IndustrySolutionTemplatesViewModel> CreateModel(IndustrySolutionTemplatesViewModel industrySolutionTemplatesViewModel)

@@ -56,7 +56,7 @@ namespace MiviNor.MobilePresenters.Presenters.IndustrySolutions
             // building the items or navigation failed.
             result.CalculatedModel =
                 TaskHelper.ContinueWithSynchronously(
-                     TaskHelper.StartNewFromCreateModel(() => CreateCalculatedModel(industrySolutionViewModel, _workflowAggregator, _navigationBarModelProducer))
+                     TaskHelper.StartNewFromCreateModel<ITreeViewCalculatedModel>(() => CreateCalculatedModel(industrySolutionViewModel, _workflowAggregator, _navigationBarModelProducer))
                , (x => x.Result));
             
             return result;

@@ -98,7 +98,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
         public void Initialize(ToolItemsByRankViewModel dalViewModel)
         {
             DalViewModel = dalViewModel;
-            DalViewModel.Enter();
+            DalViewModel.Enter(null);
 
             // The top panel's action switches the view to ChangeEntry on a background task and
             // shows that task as loading.

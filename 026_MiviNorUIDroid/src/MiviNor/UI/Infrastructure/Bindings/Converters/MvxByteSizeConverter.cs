@@ -1,6 +1,3 @@
-using MiviNor.Core;
-using MiviNor.Core.Utils;
-using MiviNor.Mobile.CommonPCL.Infrastructure;
 using MiviNor.WPFControls.Converters;
 using MvvmCross.Converters;
 using System;
