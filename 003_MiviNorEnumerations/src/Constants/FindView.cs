@@ -20,5 +20,13 @@ namespace MiviNor.Enumerations.Constants
         ChangeEntry = 12,
         Search = 13,
         Smart = 14,
+        SpreadSheetOrigin = 15,
+        SpreadSheetItems = 16,
+        InitialSearch = 17,
+        SilverValue = 18,
+        Detail = 19,
+        Visual3DView = 20,
+        ClassicView = 21,
+        HelpMeDecide = 22,
     }
 }

@@ -15,5 +15,8 @@ namespace MiviNor.Enumerations.Constants
 		ExportPartner = 7,
 		Small = 8,
 		Unknown = 9,
+		Toolpath = 10,
+		Machining = 11,
+		All = 12,
 	}
 }

@@ -13,5 +13,6 @@ namespace MiviNor.Enumerations.Constants
         Logged_Out = 5,
         Expired = 6,
         SignedIn = 7,
+        Unknown = 8,
     }
 }

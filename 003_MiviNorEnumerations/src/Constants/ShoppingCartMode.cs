@@ -25,5 +25,6 @@ namespace MiviNor.Enumerations.Constants
         Confirmation = 25,
         Shopping = 26,
         Editing = 27,
+        PurchaseOrder = 28,
     }
 }

@@ -11,5 +11,7 @@ namespace MiviNor.Enumerations.Constants
         Normal = 3,
         Primary = 4,
         AutoConnect = 5,
+        AlwaysFreeForm = 6,
+        ConnectOrFreeFormWhenNecessary = 7,
     }
 }

@@ -262,6 +262,9 @@ namespace MiviNor.Enumerations.Enum
         Elrenor = 226,
         NotSet = Undefined,
         AllBrands = 227,
+        Pace = 228,
+        EMPTY = 229,
+        CuratedEngineering = 230,
     }
 
     #endregion Auto Enum from DB Generator

@@ -16,6 +16,8 @@ namespace MiviNor.Enumerations.Enum
         High = 5,
         Low = 6,
         DetailedModel = 7,
+        Heavy = 8,
+        Light = 9,
     }
 
     #endregion Auto Enum from DB Generator

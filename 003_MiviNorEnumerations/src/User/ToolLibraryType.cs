@@ -32,5 +32,7 @@ namespace MiviNor.Enumerations.User
 		None = Undefined,
 		Standard = 21,
 		UserInventory = 22,
+		Personal = 23,
+		Workshop = 24,
 	}
 }

@@ -10,5 +10,6 @@ namespace MiviNor.Enumerations.User
 		Undefined = 0,
 		FromScratch = 1,
 		BasedOnExistingTool = 2,
+		Inventory = 3,
 	}
 }

@@ -19,5 +19,6 @@ namespace MiviNor.Enumerations.User
 		CSTNTHREAD = 9,
 		CSMODINS = 10,
 		Sendmill = 11,
+		Unknown = Undefined,
 	}
 }

@@ -5,6 +5,7 @@ using Android.Graphics.Drawables;
 using MiviNor.AndroidViews;
 using MiviNor.CommonMobile.Models;
 using Color = Android.Graphics.Color;
+using LinearGradient = MiviNor.CommonMobile.Models.LinearGradient;
 
 using System.Linq;
 using System;

@@ -128,6 +128,21 @@ namespace MiviNor.Client.UI.Helpers
         }
 
         /// <summary>
+        /// The header's select-all check box exists once the grid is loaded; the check boxes of the
+        /// rows are left alone.
+        /// </summary>
+        private void GridLoaded(object sender, RoutedEventArgs e)
+        {
+            foreach (var checkbox in _grid.ChildrenOfType<Checkbox>())
+            {
+                if (checkbox.ParentOfType<Telerik.Windows.Controls.GridView.GridViewRow>() == null)
+                {
+                    checkbox.Checked += CheckboxChecked;
+                }
+            }
+        }
+
+        /// <summary>
         /// Detaches the grid handlers so the grid no longer calls into this behaviour after unload.
         /// </summary>
         private void GridUnloaded(object sender, RoutedEventArgs e)

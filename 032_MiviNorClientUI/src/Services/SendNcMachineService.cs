@@ -6,6 +6,7 @@ using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models.Machine;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.DataContractsInterface.NcMachine;
 using MiviNor.Enumerations;
 using MiviNor.Interface;

@@ -23,7 +23,6 @@ using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;
-using UrlImageViewHelper;
 using Math = System.Math;
 using Uri = System.Uri;
 

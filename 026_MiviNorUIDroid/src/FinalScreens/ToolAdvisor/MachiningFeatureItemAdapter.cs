@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidApp = Android.App.Application;
 using Uri = System.Uri;
-using UrlImageViewHelper;
 using MiviNor.Common.Core;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Enumerations.Constants;

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.Common.Exceptions;
 using MiviNor.WPFControls;
 

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure;
 using MiviNor.Client.Infrastructure.View;
+using AppSettings = MiviNor.Client.Infrastructure.AppSettings;
 using MiviNor.WPFControls;
 
 namespace MiviNor.Client.UI.Views.User

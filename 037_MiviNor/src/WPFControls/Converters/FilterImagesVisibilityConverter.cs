@@ -5,7 +5,6 @@ namespace MiviNor.WPFControls.Converters
     using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
     using Data;
     using System.Windows;
-    using ViewModels;
     using MiviNor.Interface;
     /// <summary>
     /// Picks whether filter image content is shown, based on the filter value model in the first

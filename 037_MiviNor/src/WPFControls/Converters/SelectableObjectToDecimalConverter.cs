@@ -4,7 +4,6 @@ namespace MiviNor.WPFControls.Converters
     using Data;
     using Enumerations.Constants;
     using Interface;
-    using Client.Infrastructure.DisplayFormat;
     using System.Windows.Data;
     using System.Windows;
 

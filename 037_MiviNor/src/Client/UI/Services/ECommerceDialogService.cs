@@ -9,11 +9,9 @@ using MiviNor.Client.UI.Views.Order;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.Data;
 using MiviNor.DataContractsInterface.eCommerce;
-using MiviNor.Dressup.Infrastructure.Helpers;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using MiviNor.Interface.PurchasingAccount;
-using MiviNor.Interfaces;
 
 namespace MiviNor.Client.UI.Services
 {

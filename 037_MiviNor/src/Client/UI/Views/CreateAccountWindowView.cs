@@ -1,7 +1,6 @@
 using System.Waf.Applications;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.ViewModels;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.ViewModels;
 

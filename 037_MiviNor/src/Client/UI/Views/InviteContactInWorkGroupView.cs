@@ -1,5 +1,4 @@
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.ViewModels;
 using System.Waf.Applications;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.ViewModels;

@@ -1,5 +1,4 @@
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.ViewModels;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Waf.Applications;

@@ -22,7 +22,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.MobilePresenters.Models;
 using MiviNor.Client.Infrastructure.ViewModels.AssemblyEditViewModels;
-using static CatalogGradeOrderTableViewEntry;
+using static MiviNor.CommonMobile.Presenters.AssemblyView.CatalogGradeOrderTableViewEntry;
 using MiviNor.Client.Infrastructure.ViewModels.AssemblyViewModels;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 

@@ -2,7 +2,6 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.Route;
 using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Common.ClientLocalizableResources;

@@ -9,7 +9,6 @@ using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.View_Models.Machine;
 using MiviNor.Client.Infrastructure.View_Models.Machining;
-using MiviNor.Client.Infrastructure.ViewModels.Core;
 using MiviNor.Client.Infrastructure.ViewModels.Machining;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;

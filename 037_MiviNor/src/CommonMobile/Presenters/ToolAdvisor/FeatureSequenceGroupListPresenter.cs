@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.ViewModels.Core;
 using MiviNor.Client.Infrastructure.ViewModels.Machining;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;

@@ -1,4 +1,3 @@
-using MiviNor.Client.Infrastructure.View_Models.MaterialServiceSkus;
 using MiviNor.Client.Infrastructure.View_Models.User;
 using MiviNor.Client.Infrastructure.ViewModels.User;
 using MiviNor.Common.Core;
@@ -8,7 +7,6 @@ using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.View_Models.EntityGroup;
 using MiviNor.Common.ClientLocalizableResources;
 using System.Collections.Generic;
 using System.Threading.Tasks;

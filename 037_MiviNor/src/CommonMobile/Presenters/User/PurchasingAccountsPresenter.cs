@@ -9,8 +9,6 @@ using MiviNor.CommonMobile.Models;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Client.Infrastructure.Managers;
-using MiviNor.Client.Infrastructure.ViewModels.BriefCase;
-using MiviNor.Client.Infrastructure.Waits;
 using MiviNor.Client.Services.Types;
 using MiviNor.Enumerations;
 using MiviNor.Interface;

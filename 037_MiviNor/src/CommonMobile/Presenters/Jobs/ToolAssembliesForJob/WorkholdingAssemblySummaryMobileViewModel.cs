@@ -7,7 +7,6 @@ using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.CommonMobile.Presenters.AssemblyView.MenuItems;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using MiviNor.Client.Infrastructure.Utility;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Helpers;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MiviNor;
 using MiviNor.Client.Infrastructure.Converters;
 using MiviNor.Client.Infrastructure.ViewModels;
-using MiviNor.Client.Infrastructure.Search;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using Telerik.Windows.Controls;

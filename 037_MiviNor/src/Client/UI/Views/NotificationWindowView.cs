@@ -1,0 +1,27 @@
+using MiviNor.Client.Infrastructure.View;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.CommonMobile.Interfaces;
+
+namespace MiviNor.Client.UI.Views
+{
+    /// <summary>
+    /// Shows the notification window's message as the mobile notification screen.
+    /// </summary>
+    public class NotificationWindowView : ViewBase<INotificationWindowView, NotificationWindowViewModel>, INotificationWindowView
+    {
+        public NotificationWindowView(IWorkflowAggregator workflowAggregator)
+            : base(workflowAggregator)
+        {
+        }
+
+        /// <summary>
+        /// The screen has no close step of its own, so ShowDialog returns true at once.
+        /// </summary>
+        protected override bool WaitForWindowClosing => false;
+
+        protected override void ShowViewImplementation()
+        {
+            WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MiviNor.CommonMobile.Presenters.ProductView
+{
+	/// <summary>
+	/// Marks spreadsheet cells made for the machining sequence page.
+	/// </summary>
+	public interface IMachiningSequencePageSpreadSheetCellModel : ISpreadSheetCellModel
+	{
+	}
+}
