@@ -10,7 +10,9 @@ namespace MiviNor.AndroidViews
 {
 	/// <summary>
 	/// DoNotGenerateAcw keeps the build from emitting a Java wrapper for this type, so the Java
-	/// class of this name must already exist at run time.
+	/// class of this name must already exist at run time. The grid itself is laid out here in
+	/// managed code: GridHelper.ColumnCount consecutive adapter positions form a row, rows go top
+	/// to bottom, each column as wide as its widest cell (in this grid or the paired one).
 	/// </summary>
 	[Register("com/mivinor/nativeviews/SpreadSheetLayoutManager", DoNotGenerateAcw = true)]
 	public class SpreadSheetLayoutManager : RecyclerView.LayoutManager
@@ -407,6 +409,130 @@ namespace MiviNor.AndroidViews
 			var __r = _members.InstanceMethods.StartCreateInstance("()V", ((object)this).GetType(), null);
 			SetHandle(__r.Handle, JniHandleOwnership.TransferLocalRef);
 			_members.InstanceMethods.FinishCreateInstance("()V", this, null);
+			StretchColumn = -1;
+			RowHeightFixed = true;
+			DefaultRowHeight = (int)Math.Round(DefaultRowHeightDp * (Android.App.Application.Context?.Resources?.DisplayMetrics.Density ?? 1f));
+		}
+
+		const int DefaultRowHeightDp = 48;
+		SpreadSheetLayoutManager _paired;
+		int[] _columnsToMeasure;
+		int[] _naturalWidths = new int[0];
+		int[] _columnWidths = new int[0];
+		int[] _rowHeights = new int[0];
+		readonly SparseArray _rowRects = new SparseArray();
+
+		/// <summary>
+		/// Column widths come from every cell at its natural size and from the rows the adapter
+		/// names for each column of ColumnsToMeasure; then the row heights at those widths.
+		/// </summary>
+		public override void OnMeasure(RecyclerView.Recycler recycler, RecyclerView.State state, int widthSpec, int heightSpec)
+		{
+			var rv = RecyclerView;
+			var helper = GridHelper;
+			var columns = helper?.ColumnCount ?? 0;
+			var unspecified = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
+			var natural = new int[columns];
+			for (var i = 0; columns > 0 && i < rv.ChildCount; i++)
+			{
+				var child = rv.GetChildAt(i);
+				child.Measure(unspecified, unspecified);
+				var column = rv.GetChildAdapterPosition(child) % columns;
+				natural[column] = Math.Max(natural[column], child.MeasuredWidth);
+			}
+			var adapter = rv.GetAdapter();
+			foreach (var column in _columnsToMeasure ?? new int[0])
+			{
+				// The adapter rebinds position 'column' (row 0) to each row worth measuring in turn.
+				for (helper?.SetPreMeasureModeForColumn(column); helper != null && helper.HasNextCellForPreMeasuring;)
+				{
+					var holder = adapter.OnCreateViewHolder(rv, adapter.GetItemViewType(column));
+					adapter.OnBindViewHolder(holder, column);
+					holder.ItemView.Measure(unspecified, unspecified);
+					natural[column] = Math.Max(natural[column], holder.ItemView.MeasuredWidth);
+				}
+				helper?.SetPreMeasureModeForColumn(-1);
+			}
+			_naturalWidths = natural;
+
+			var available = View.MeasureSpec.GetMode(widthSpec) == MeasureSpecMode.Unspecified ? -1 : View.MeasureSpec.GetSize(widthSpec) - rv.PaddingLeft - rv.PaddingRight;
+			var widths = FitColumns(available);
+			if (_paired?.RecyclerView != null && !System.Linq.Enumerable.SequenceEqual(widths, _paired._columnWidths))
+				_paired.RecyclerView.RequestLayout();
+			_columnWidths = widths;
+
+			_rowHeights = new int[columns == 0 ? 0 : (rv.GetAdapter()?.ItemCount ?? 0) / columns];
+			for (var i = 0; columns > 0 && i < rv.ChildCount; i++)
+			{
+				var child = rv.GetChildAt(i);
+				var position = rv.GetChildAdapterPosition(child);
+				if (position < 0 || position / columns >= _rowHeights.Length)
+					continue;
+				child.Measure(View.MeasureSpec.MakeMeasureSpec(widths[position % columns], MeasureSpecMode.Exactly), unspecified);
+				_rowHeights[position / columns] = RowHeightFixed ? DefaultRowHeight : Math.Max(_rowHeights[position / columns], child.MeasuredHeight);
+			}
+			var width = 0;
+			foreach (var w in widths)
+				width += w;
+			var height = 0;
+			foreach (var h in _rowHeights)
+				height += h;
+			SetMeasuredDimension(View.ResolveSize(width + rv.PaddingLeft + rv.PaddingRight, widthSpec), View.ResolveSize(height + rv.PaddingTop + rv.PaddingBottom, heightSpec));
+		}
+
+		/// <summary>
+		/// The wider natural width of this grid and the paired one, at most ColumnMaxWidths; the
+		/// StretchColumn takes the width left over, or gives it back when SquashStretchedColumn.
+		/// </summary>
+		int[] FitColumns(int available)
+		{
+			var widths = (int[])_naturalWidths.Clone();
+			var maxWidths = ColumnMaxWidths;
+			var used = 0;
+			for (var c = 0; c < widths.Length; c++)
+			{
+				if (_paired != null && c < _paired._naturalWidths.Length)
+					widths[c] = Math.Max(widths[c], _paired._naturalWidths[c]);
+				if (maxWidths != null)
+					widths[c] = Math.Min(widths[c], maxWidths.Get(c, int.MaxValue));
+				used += widths[c];
+			}
+			var stretch = StretchColumn;
+			if (available >= 0 && stretch >= 0 && stretch < widths.Length && (available > used || SquashStretchedColumn))
+				widths[stretch] = Math.Max(0, widths[stretch] + available - used);
+			return widths;
+		}
+
+		/// <summary>
+		/// Places each cell at its row and column and keeps the bounds of every row for
+		/// RowVisibleRects and FindRowAtY.
+		/// </summary>
+		public override void OnLayoutChildren(RecyclerView.Recycler recycler, RecyclerView.State state)
+		{
+			var rv = RecyclerView;
+			var columns = _columnWidths.Length;
+			var left = new int[columns + 1];
+			left[0] = rv.PaddingLeft;
+			for (var c = 0; c < columns; c++)
+				left[c + 1] = left[c] + _columnWidths[c];
+			var top = new int[_rowHeights.Length + 1];
+			top[0] = rv.PaddingTop;
+			_rowRects.Clear();
+			for (var r = 0; r < _rowHeights.Length; r++)
+			{
+				top[r + 1] = top[r] + _rowHeights[r];
+				_rowRects.Put(r, new Android.Graphics.Rect(left[0], top[r], left[columns], top[r + 1]));
+			}
+			for (var i = 0; i < rv.ChildCount; i++)
+			{
+				var child = rv.GetChildAt(i);
+				var position = rv.GetChildAdapterPosition(child);
+				if (columns == 0 || position < 0 || position / columns >= _rowHeights.Length)
+					continue;
+				int row = position / columns, column = position % columns;
+				child.Measure(View.MeasureSpec.MakeMeasureSpec(_columnWidths[column], MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(_rowHeights[row], MeasureSpecMode.Exactly));
+				child.Layout(left[column], top[row], left[column + 1], top[row + 1]);
+			}
 		}
 
 		static Delegate cb_getColumnMaxWidths;
@@ -638,17 +764,15 @@ namespace MiviNor.AndroidViews
 		}
 
 		/// <summary>
-		/// Read-only. No setter is registered, so the rectangles can only be changed by the Java
-		/// code.
+		/// Row index to the Rect the row took at the last layout. Read-only: only the layout
+		/// changes it.
 		/// </summary>
 		public virtual unsafe SparseArray RowVisibleRects
 		{
 			[Register("getRowVisibleRects", "()Landroid/util/SparseArray;", "GetGetRowVisibleRectsHandler")]
 			get
 			{
-				const string __id = "getRowVisibleRects.()Landroid/util/SparseArray;";
-				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod(__id, this, null);
-				return global::Java.Lang.Object.GetObject<SparseArray>(__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return _rowRects;
 			}
 		}
 
@@ -766,15 +890,20 @@ namespace MiviNor.AndroidViews
 			return __this.FindRowAtY(p0, p1);
 		}
 
+		/// <summary>
+		/// The row at p0 (pixels from the top of the RecyclerView), or -1 outside the rows. With
+		/// p1 (between rows) the lower half of a row gives the row after it.
+		/// </summary>
 		[Register("findRowAtY", "(FZ)I", "GetFindRowAtY_FZHandler")]
 		public virtual unsafe int FindRowAtY(float p0, bool p1)
 		{
-			const string __id = "findRowAtY.(FZ)I";
-			global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[2];
-			__args[0] = new global::Java.Interop.JniArgumentValue(p0);
-			__args[1] = new global::Java.Interop.JniArgumentValue (p1);
-			var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, __args);
-			return __rm;
+			float top = RecyclerView?.PaddingTop ?? 0;
+			for (var row = 0; row < _rowHeights.Length; top += _rowHeights[row++])
+			{
+				if (p0 >= top && p0 < top + _rowHeights[row])
+					return p1 && p0 >= top + _rowHeights[row] / 2f ? row + 1 : row;
+			}
+			return -1;
 		}
 
 		static Delegate cb_generateDefaultLayoutParams;
@@ -792,21 +921,12 @@ namespace MiviNor.AndroidViews
 		}
 
 		/// <summary>
-		/// Overrides the RecyclerView default so that layout params come from the Java
-		/// implementation.
+		/// Cells wrap their content; the layout sizes them to their column and row.
 		/// </summary>
 		[Register("generateDefaultLayoutParams", "()Landroid/support/v7/widget/RecyclerView$LayoutParams;", "GetGenerateDefaultLayoutParamsHandler")]
 		public override unsafe global::Android.Support.V7.Widget.RecyclerView.LayoutParams GenerateDefaultLayoutParams()
 		{
-			const string __id = "generateDefaultLayoutParams.()Landroid/support/v7/widget/RecyclerView$LayoutParams;";
-			try
-			{
-				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod(__id, this, null);
-				return global::Java.Lang.Object.GetObject<global::Android.Support.V7.Widget.RecyclerView.LayoutParams>(__rm.Handle, JniHandleOwnership.TransferLocalRef);
-			}
-			finally
-			{
-			}
+			return new RecyclerView.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 		}
 
 		static Delegate cb_getColumnsToMeasure;
@@ -824,24 +944,10 @@ namespace MiviNor.AndroidViews
 			return JNIEnv.NewArray( __this.GetColumnsToMeasure());
 		}
 
-		/// <summary>
-		/// The returned array is a managed copy of the Java array. Writing to it does not change
-		/// the Java array.
-		/// </summary>
 		[Register("getColumnsToMeasure", "()[I", "GetGetColumnsToMeasureHandler")]
 		public virtual unsafe int[] GetColumnsToMeasure()
 		{
-			const string __id = "getColumnsToMeasure.()[I";
-			try
-			{
-				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod(__id, this, null);
-					// GetArray copies the elements into a new managed array. TransferLocalRef lets
-					// it release the local reference afterwards.
-					return (int[])JNIEnv.GetArray (__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof (int));
-			}
-			finally
-			{
-			}
+			return _columnsToMeasure;
 		}
 
 		static Delegate cb_listChanged;
@@ -859,19 +965,12 @@ namespace MiviNor.AndroidViews
 		}
 
 		/// <summary>
-		/// Forwards the notification to Java. It holds no managed state.
+		/// The cells changed: the columns and rows are measured again.
 		/// </summary>
 		[Register("listChanged", "()V", "GetListChangedHandler")]
 		public virtual unsafe void ListChanged()
 		{
-			const string __id = "listChanged.()V";
-			try
-			{
-				_members.InstanceMethods.InvokeVirtualVoidMethod(__id, this, null);
-			}
-			finally
-			{
-			}
+			RecyclerView?.RequestLayout();
 		}
 
 		static Delegate cb_pair_Lcom_mivinor_nativeviews_SpreadSheetLayoutManager_;
@@ -893,22 +992,14 @@ namespace MiviNor.AndroidViews
 		}
 
 		/// <summary>
-		/// Links this manager with another one so the two grids scroll together. A null partner is
-		/// passed to Java as null.
+		/// Links this manager with another one so the two grids share their column widths.
 		/// </summary>
 		[Register("pair", "(Lcom/mivinor/nativeviews/SpreadSheetLayoutManager;)V", "GetPair_Lcom_mivinor_nativeviews_SpreadSheetLayoutManager_Handler")]
 		public virtual unsafe void Pair(MiviNor.AndroidViews.SpreadSheetLayoutManager p0)
 		{
-			const string __id = "pair.(Lcom/mivinor/nativeviews/SpreadSheetLayoutManager;)V";
-			try
-			{
-				global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-				__args[0] = new global::Java.Interop.JniArgumentValue(p0 == null ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
-				_members.InstanceMethods.InvokeVirtualVoidMethod(__id, this, __args);
-			}
-			finally
-			{
-			}
+			_paired = p0;
+			if (p0 != null)
+				p0._paired = this;
 		}
 
 		static Delegate cb_setColumnsToMeasure_arrayI;
@@ -934,29 +1025,13 @@ namespace MiviNor.AndroidViews
 				JNIEnv.CopyArray(p0, native_p0);
 		}
 
+		/// <summary>
+		/// The columns whose width is also measured over the rows the adapter names for them.
+		/// </summary>
 		[Register("setColumnsToMeasure", "([I)V", "GetSetColumnsToMeasure_arrayIHandler")]
 		public virtual unsafe void SetColumnsToMeasure(int[] p0)
 		{
-			const string __id = "setColumnsToMeasure.([I)V";
-			// The Java method works on this copy, not on p0 itself.
-			IntPtr native_p0 = JNIEnv.NewArray(p0);
-			try
-			{
-				global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-				__args[0] = new global::Java.Interop.JniArgumentValue(native_p0);
-				_members.InstanceMethods.InvokeVirtualVoidMethod(__id, this, __args);
-			}
-			finally
-			{
-				// After the call, the Java array's contents are copied back into p0 so that writes
-				// made by Java reach the caller. Then the local reference created above is
-				// released.
-				if (p0 != null)
-				{
-					JNIEnv.CopyArray(native_p0, p0);
-					JNIEnv.DeleteLocalRef(native_p0);
-				}
-			}
+			_columnsToMeasure = p0;
 		}
 
 		/// <summary>

@@ -1633,7 +1633,14 @@ namespace Android.Support.V7.Widget
 			}
 			public int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
 			public virtual bool AutoMeasureEnabled { get; set; }
+			/// <summary>Sizes the RecyclerView; by default its children are stacked top to bottom.</summary>
+			public virtual void OnMeasure(Recycler recycler, State state, int widthSpec, int heightSpec) => ListView.LinearMeasure(RecyclerView, widthSpec, heightSpec);
+			public virtual void OnLayoutChildren(Recycler recycler, State state) => ListView.LinearLayoutChildren(RecyclerView);
+			public void SetMeasuredDimension(int widthSize, int heightSize) => RecyclerView.SetMeasured(widthSize, heightSize);
 		}
+
+		/// <summary>Every item keeps its view here (no recycling), so the recycler holds nothing.</summary>
+		public sealed class Recycler : Java.Lang.Object { internal Recycler() { } }
 
 		public abstract class ItemDecoration : Java.Lang.Object
 		{
@@ -1764,8 +1771,17 @@ namespace Android.Support.V7.Widget
 		public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
 		protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
 		protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams;
-		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) => ListView.LinearMeasure(this, widthMeasureSpec, heightMeasureSpec);
-		protected override void OnLayout(bool changed, int l, int t, int r, int b) => ListView.LinearLayoutChildren(this);
+		protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+		{
+			if (_layout != null) _layout.OnMeasure(_recycler, new State(_adapter?.ItemCount ?? 0), widthMeasureSpec, heightMeasureSpec);
+			else ListView.LinearMeasure(this, widthMeasureSpec, heightMeasureSpec);
+		}
+		protected override void OnLayout(bool changed, int l, int t, int r, int b)
+		{
+			if (_layout != null) _layout.OnLayoutChildren(_recycler, new State(_adapter?.ItemCount ?? 0));
+			else ListView.LinearLayoutChildren(this);
+		}
+		readonly Recycler _recycler = new Recycler();
 
 		public override void Draw(Canvas c)
 		{

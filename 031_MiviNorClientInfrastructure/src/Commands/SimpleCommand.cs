@@ -38,6 +38,12 @@ namespace MiviNor.Client.Infrastructure.Commands
             ExecuteDelegate?.Invoke(parameter);
         }
 
+        /// <summary>Runs the command without a parameter.</summary>
+        public void Execute()
+        {
+            Execute(null);
+        }
+
         public void RaiseCanExecuteChanged()
         {
             // This re-queries every command in the application, not only this one.

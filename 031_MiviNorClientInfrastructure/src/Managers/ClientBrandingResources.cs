@@ -78,6 +78,19 @@ namespace MiviNor.Client.Infrastructure.Managers
     }
 
     /// <summary>
+    /// Carries the machine an event concerns. The machine is set only through the constructor.
+    /// </summary>
+    public class NcMachineEventArgs : EventArgs
+    {
+        public INcMachine Machine { get; private set; }
+
+        public NcMachineEventArgs(INcMachine machine)
+        {
+            this.Machine = machine;
+        }
+    }
+
+    /// <summary>
     /// Carries the turret an event concerns. The turret is set only through the constructor.
     /// </summary>
     public class NcTurretEventArgs : EventArgs

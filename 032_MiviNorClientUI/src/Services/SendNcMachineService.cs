@@ -9,6 +9,7 @@ using MiviNor.Common;
 using MiviNor.Common.Core;
 using MiviNor.DataContractsInterface.NcMachine;
 using MiviNor.Enumerations;
+using Constants = MiviNor.Enumerations.Constants;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.UI.Services

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using MiviNor.Client.Infrastructure;
 using MiviNor.Client.Infrastructure.Converters;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Common;

@@ -16,6 +16,7 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Client.Serializable;
 using MiviNor.Client.Serializable.Api;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.Common.Property;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.User;

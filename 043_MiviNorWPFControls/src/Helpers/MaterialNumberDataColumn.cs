@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Artwork;
 using MiviNor.Common;
+using MiviNor.Common.Core;
 using MiviNor.WPFControls.Converters;
 using Telerik.Windows.Controls.GridView;
 

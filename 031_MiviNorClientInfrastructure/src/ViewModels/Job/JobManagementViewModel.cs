@@ -10,9 +10,13 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models.Core;
+using MiviNor.Client.Infrastructure.View_Models.Dialogs;
+using MiviNor.Data;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.FolderOrganization;
 using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Shop;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.ViewModels.Job
@@ -26,6 +30,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
         private ItemBaseViewModel _selectedItem;
         private JobItemViewModel _selectedJob;
         private DateTime _lastRefreshedDateTime;
+        private JobFolderManager _folderManager;
 
         public JobManagementViewModel(IApplicationContext context) : base(context)
         {
@@ -36,6 +41,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
             SendCopyToCommand = new SimpleCommand(o => Activity.JobActions.SendJob(SelectedJob.Job), o => SelectedJob != null);
             DeleteCommand = new SimpleCommand(o => DeleteSelectedJobs(), o => SelectedJobs.Any());
             RefreshJobsCommand = new SimpleCommand(o => RefreshJobs());
+            NewJobCommand = new SimpleCommand(o => CreateNewJob());
+            RenameJobCommand = new SimpleCommand(o => RenameSelectedJob(), o => SelectedJob != null);
+            NewFolderCommand = new SimpleCommand(o => CreateNewFolder());
         }
 
         private IActivity Activity => Get<IActivity>();
@@ -81,6 +89,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
         public ICommand SendCopyToCommand { get; }
         public ICommand DeleteCommand { get; }
         public ICommand RefreshJobsCommand { get; }
+        public ICommand NewJobCommand { get; }
+        public ICommand RenameJobCommand { get; }
+        public ICommand NewFolderCommand { get; }
 
         public bool SupportsOwnBusyIndicator => false;
 
@@ -105,13 +116,55 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
 
         private void LoadJobs()
         {
-            var imageCacheService = Get<IImageCacheService>();
-            Jobs = new ObservableCollection<ItemBaseViewModel>(
-                GetUser().Jobs.Select(job => new JobItemViewModel(job, imageCacheService, this)));
+            var user = GetUser();
+            _folderManager = new JobFolderManager(this, user.Jobs.ToList(),
+                user.JobsInformation?.FolderInfos ?? new List<IFolderInfo>());
+            Jobs = _folderManager.GetJobsCollection();
             SelectedItems.Clear();
             SelectedItem = null;
             SelectedJob = null;
             LastRefreshedDateTime = DateTime.Now;
+        }
+
+        /// <summary>
+        /// The new job is created in the selected folder, or at the top level, and opened.
+        /// </summary>
+        private void CreateNewJob()
+        {
+            var job = GetUser().AddJob(new JobInfo((SelectedItem as FolderViewModel)?.FolderInfo.FolderId ?? 0));
+            Activity.JobActions.OnOpenJob(job);
+        }
+
+        /// <summary>
+        /// Only the title changes; the rest of the job information is sent as it is.
+        /// </summary>
+        private void RenameSelectedJob()
+        {
+            var job = SelectedJob.Job;
+            var info = job.Info;
+            var dialog = new RenameViewModel(Resource.Rename, Resource.Name, info.Title);
+            if (!dialog.ShowModal(this))
+                return;
+            GetUser().UpdateJob(job, new JobInfo(dialog.NewName.Trim(), info.Number, info.Description, info.Owner, info.Machine,
+                info.Material, info.Id, info.ImageId, info.DateCreated, info.DateModified, info.CreatedBy, info.ModifiedBy,
+                info.IsActive, info.Brands, info.CompatibilityVersion, info.IsShared, info.LockInfo,
+                info.IsOwnedByCurrentUser, info.ParentFolderId, info.SendJobMessages));
+            LoadJobs();
+        }
+
+        /// <summary>
+        /// The folder is created inside the selected folder, or at the top level, and shown first
+        /// among its siblings.
+        /// </summary>
+        private void CreateNewFolder()
+        {
+            var parent = SelectedItem as FolderViewModel;
+            var siblings = parent == null ? _folderManager?.FolderViewModels
+                : parent.GetChildrenCollection().OfType<FolderViewModel>().ToList();
+            var dialog = new NewFolderViewModel(this, FolderLocationType.JobManagement, parent?.FolderInfo.FolderId ?? 0,
+                FolderManager.GetNextSuggestedFolderName(siblings));
+            if (dialog.ShowModal() && _folderManager != null)
+                GetDispatcherContext().Invoke(() => _folderManager.AddNewFolderViewModel(dialog.NewFolderInfo, parent));
         }
 
         private void CopySelectedJob()

@@ -1,7 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Client.Infrastructure.AppSettings;
 using MiviNor.Client.Infrastructure.Commands;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models;
+using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.Common.Core;
+using MiviNor.DataContracts.User;
+using MiviNor.DataContractsInterface.User;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.ViewModels.User
@@ -17,6 +28,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
         private ICommand _changeEmailAddressCommand;
         private string _firstName;
         private string _lastName;
+        private IIndustryInfo _selectedIndustry;
+        private ICountryInfo _selectedCountry;
+        private IStateRegionInfo _selectedState;
+        private CultureInfo _selectedLanguage;
+        private ICommand _uploadProfilePhotoCommand;
 
         public GeneralInformationViewModel(IContext context)
         {
@@ -26,14 +42,80 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
         public string FirstName
         {
             get { return _firstName; }
-            private set { SetProperty(ref _firstName, value, nameof(FirstName)); }
+            set { SetProperty(ref _firstName, value, nameof(FirstName)); }
         }
 
         public string LastName
         {
             get { return _lastName; }
-            private set { SetProperty(ref _lastName, value, nameof(LastName)); }
+            set { SetProperty(ref _lastName, value, nameof(LastName)); }
         }
+
+        private IUserProfileOptions ProfileOptions => _context.GetSession()?.Info?.UserProfileOptions;
+
+        public List<IIndustryInfo> Industries => ProfileOptions?.Industries;
+
+        public List<ICountryInfo> Countries => ProfileOptions?.Countries;
+
+        /// <summary>The states of the selected country only.</summary>
+        public List<IStateRegionInfo> States => ProfileOptions?.States?.Where(x => x.CountryId == SelectedCountry?.Id).ToList();
+
+        public bool IsStateChangeAllowed => States.AnyOpt();
+
+        public List<CultureInfo> Languages => CommonUtil.CulturesOfResource<Resource>();
+
+        public IIndustryInfo SelectedIndustry
+        {
+            get { return _selectedIndustry; }
+            set { SetProperty(ref _selectedIndustry, value, nameof(SelectedIndustry)); }
+        }
+
+        /// <summary>A new country offers its own states, so the chosen state is cleared.</summary>
+        public ICountryInfo SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                if (_selectedCountry?.Id == value?.Id)
+                    return;
+                SetProperty(ref _selectedCountry, value, nameof(SelectedCountry));
+                SelectedState = null;
+                RaisePropertyChanged(nameof(States));
+                RaisePropertyChanged(nameof(IsStateChangeAllowed));
+            }
+        }
+
+        public IStateRegionInfo SelectedState
+        {
+            get { return _selectedState; }
+            set { SetProperty(ref _selectedState, value, nameof(SelectedState)); }
+        }
+
+        /// <summary>Kept in the user settings; the application starts in it next time.</summary>
+        public CultureInfo SelectedLanguage
+        {
+            get { return _selectedLanguage ?? Resource.Culture; }
+            set
+            {
+                UserSettings.Language = value?.Name;
+                SetProperty(ref _selectedLanguage, value, nameof(SelectedLanguage));
+            }
+        }
+
+        public Uri ProfileImageUri => ImageHelper.GetUserImageUriByImageId(_context.GetUser()?.Info?.ImageId ?? 0, _context.Get<IImageCacheService>());
+
+        /// <summary>Uploads the picture the file dialog service names; no picture, no upload.</summary>
+        public ICommand UploadProfilePhotoCommand => _uploadProfilePhotoCommand ?? (_uploadProfilePhotoCommand = new SimpleCommand(o =>
+        {
+            var path = _context.GetExportedService<IFileSaveAsDialogService>().GetUploadImageFilePath(Resource.UploadProfilePhoto);
+            if (path.IsNullOrEmptyOrWhiteSpace())
+                return;
+            ExecuteAsync(() =>
+            {
+                _context.GetSession().UploadCurrentUserImage(path);
+                _context.GetSession().GetUserInformation(_context.GetUser());
+            }, () => RaisePropertyChanged(nameof(ProfileImageUri)));
+        }));
 
         public ICommand ChangePasswordCommand => _changePasswordCommand ?? (_changePasswordCommand = new SimpleCommand(o => _context.Get<IActivity>().UserAccountActions.ChangePassword()));
 
@@ -44,10 +126,31 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
             var userInfo = _context.GetUser()?.Info;
             FirstName = userInfo?.FirstName;
             LastName = userInfo?.LastName;
+            RaisePropertyChanged(nameof(Industries));
+            RaisePropertyChanged(nameof(Countries));
+            SelectedIndustry = Industries?.FirstOrDefault(x => x.Id == userInfo?.Industry?.Id);
+            SelectedCountry = Countries?.FirstOrDefault(x => x.Id == userInfo?.PrimaryAddress?.Country?.Id);
+            SelectedState = States?.FirstOrDefault(x => x.Id == userInfo?.PrimaryAddress?.StateRegion?.Id);
+            RaisePropertyChanged(nameof(ProfileImageUri));
         }
 
+        /// <summary>Sends the edited names, industry, country and state to the server when any changed.</summary>
         public void Leave()
         {
+            var user = _context.GetUser();
+            var info = user?.Info;
+            if (info == null || (info.FirstName == FirstName && info.LastName == LastName && info.Industry?.Id == SelectedIndustry?.Id
+                                 && info.PrimaryAddress?.Country?.Id == SelectedCountry?.Id && info.PrimaryAddress?.StateRegion?.Id == SelectedState?.Id))
+                return;
+            var newInfo = info.CopyPropertiesTo(new UserInfo());
+            var address = info.PrimaryAddress?.CopyPropertiesTo(new AddressInfo()) ?? new AddressInfo();
+            newInfo.FirstName = FirstName;
+            newInfo.LastName = LastName;
+            newInfo.Industry = SelectedIndustry;
+            address.Country = SelectedCountry;
+            address.StateRegion = SelectedState;
+            newInfo.PrimaryAddress = address;
+            ExecuteAsync(() => _context.GetSession().UpdateUser(user, newInfo));
         }
     }
 }

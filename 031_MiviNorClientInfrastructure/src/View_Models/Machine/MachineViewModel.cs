@@ -39,6 +39,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machine
 
         public string Comments => Info?.Description;
 
+        public bool IsLocked => MachineExt?.Machine?.LockInfo != null;
+
+        public string LockedByUserName => MachineExt?.Machine?.LockInfo?.LockedBy?.DisplayName;
+
         public IList<MachineComponentViewModel> Components => MachineExt?.Machine?.Spindles?.Select(p => p.ToTurretOrSpindleViewModel()).ToList()
                                                              ?? new List<MachineComponentViewModel>();
 

@@ -247,7 +247,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
                     LoadingMessage = Resource.LoadingData;
                     LoadingTask = TaskHelper.StartNewLongRunning(() =>
                     {
-                        DalViewModel.ConfigureCustomToolCommand.Execute();
+                        DalViewModel.ConfigureCustomToolCommand.Execute(null);
                     });
                     return TaskHelper.CompletedTask;
                 });
@@ -284,7 +284,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
                 (Consts.GetDesktopIconPath("sendjobbriefcase.png"),
                 Common.ClientLocalizableResources.Resource.SendCopyTo, () =>
                 {
-                    DalViewModel.SendCopyToCommand.Execute();
+                    DalViewModel.SendCopyToCommand.Execute(null);
                     return System.Threading.Tasks.Task.CompletedTask;
                 });
 
