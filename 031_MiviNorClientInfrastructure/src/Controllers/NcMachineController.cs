@@ -77,13 +77,13 @@ namespace MiviNor.Client.Infrastructure.Controllers
 
         public void SendMachine(INcMachineExt machine)
         {
-            // The window is built and shown on the dispatcher thread and is not modal, so this
-            // call does not wait for the send to finish.
+            // The window is built and shown on the dispatcher thread; a machine has no job thread
+            // to include.
             _context.Get<IDispatcherContext>().Invoke(() =>
             {
                 var view = _context.Get<CompositionContainer>().GetExportedValue<ISendEntityView>();
                 var viewModel = new SendEntityViewModel(_context, view, SendMachine,
-                    machine, Resource.SendMachineTo, showModal : false);
+                    machine, Resource.SendMachineTo, false);
                 viewModel.ShowWindow();
             });
         }
