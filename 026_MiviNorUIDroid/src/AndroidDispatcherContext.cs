@@ -1,6 +1,6 @@
 using Android.OS;
-using MiviNor.MobilePresenters.DalOverrides;
 using System.Threading.Tasks;
+using MiviNor.MobilePresenters.DalOverrides;
 
 namespace MiviNor.UI.Droid
 {

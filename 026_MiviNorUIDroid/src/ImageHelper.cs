@@ -2,8 +2,6 @@ using System;
 using Android.Graphics.Drawables;
 using Android.Net;
 using System.IO;
-using IOC;
-using IOC.TinyMessages;
 using MiviNor.CommonMobile;
 using static MiviNor.CommonMobile.Logger;
 using Android.Graphics;

@@ -441,7 +441,9 @@ namespace MiviNor.Data
                 jobInfoExtended.CompatibilityVersion,
                 jobInfoExtended.IsShared,
                 jobInfoExtended.LockInfo,
-                jobInfoExtended.IsOwnedByCurrentUser)
+                jobInfoExtended.IsOwnedByCurrentUser,
+                jobInfoExtended.ParentFolderId,
+                jobInfoExtended.SendJobMessages)
         {
         }
 

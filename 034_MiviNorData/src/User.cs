@@ -248,7 +248,7 @@ namespace MiviNor.Data
         {
             if (_jobManager.UpdateJobForUser(job, newJobInfoExtended))
             {
-                job.Info = new JobInfo(newJobInfoExtended, this);
+                job.Info = new JobInfo(newJobInfoExtended, newJobInfoExtended.Id);
             }
             return job;
         }

@@ -29,7 +29,6 @@ using MiviNor.CommonMobile.Presenters.BrandChoosing;
 using MiviNor.CommonMobile.Presenters.CustomTools;
 using MiviNor.CommonMobile.Presenters.ECommerce;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Presenters.Inventory;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.Machines;
 using MiviNor.CommonMobile.Presenters.MyShop;
@@ -74,9 +73,6 @@ using static MiviNor.UI.Droid.Infrastructure.TabbedFragment;
 using Object = Java.Lang.Object;
 using Thread = Java.Lang.Thread;
 using System.ComponentModel;
-using MiviNor.CommonMobile.Presenters.HomePage;
-using MiviNor.CommonMobile.Presenters.Onboarding;
-using MiviNor.UI.Droid.FinalScreens.Intro;
 
 namespace MiviNor.UI.Droid.FinalScreens
 {

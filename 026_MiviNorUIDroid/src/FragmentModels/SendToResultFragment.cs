@@ -14,7 +14,6 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.Views;
 using MiviNor._Stubs;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 

@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using MiviNor.Common;
-using MiviNor.Common.Utilities;
 using System.Linq;
 
 namespace MiviNor.UI.Droid.Infrastructure

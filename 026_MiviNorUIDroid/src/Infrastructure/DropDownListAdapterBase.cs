@@ -14,7 +14,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.ViewModels.Workpieces;
 
-using MiviNor.Common.Client;
 using MiviNor.Common.Core;
 
 namespace MiviNor.UI.Droid.Infrastructure

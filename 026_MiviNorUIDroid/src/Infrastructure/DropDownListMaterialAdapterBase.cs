@@ -13,7 +13,6 @@ using DisplayText = MiviNor.Interface.DisplayText;
 using ISelectable = MiviNor.Interface.ISelectable;
 using MiviNor.UI.Droid.FinalScreens.Materials;
 
-using MiviNor.Common.Client;
 using MiviNor.Common.Core;
 
 namespace MiviNor.UI.Droid.Infrastructure

@@ -6,6 +6,7 @@ using MiviNor.Data;
 using MiviNor.Enumerations;
 using MiviNor.Interface;
 using MiviNor.CommonMobile.Helpers;
+using Enum = MiviNor.Enumerations.Enum;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System;
 using System.Drawing;
 using System.Windows;
-using MiviNor.CommonInfrastructure;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -6,7 +6,6 @@ using Android.Widget;
 using Android.OS;
 using System.Collections.Generic;
 using System.Linq;
-using MiviNor.Localization;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MvvmCross.Droid.Support.V4;
 using Android.Views;

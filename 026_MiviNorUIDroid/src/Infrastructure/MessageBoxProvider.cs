@@ -20,6 +20,7 @@ using Uri = Android.Net.Uri;
 using LocalizableResource = MiviNor.Common.ClientLocalizableResources.Resource;
 using Android.Text;
 using DialogInterface = Android.Content.IDialogInterface;
+using MessageBoxResult = MiviNor.CommonMobile.Interfaces.MessageBoxResult;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

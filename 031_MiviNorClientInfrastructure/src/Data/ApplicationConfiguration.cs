@@ -142,7 +142,7 @@ namespace MiviNor.Client.Infrastructure.Data
                 _appIdentity = value;
                 // The provider is updated before the event fires, so handlers that resolve the
                 // identity through ApplicationObjectsProvider already get the new one.
-                ApplicationObjectsProvider.Instance.Set(value);
+                ApplicationObjectsProvider.Instance.Set<IClientAppIdentity>(value);
 
                 if (ClientPrivateLabelAppChangedEvent != null)
                     ClientPrivateLabelAppChangedEvent(this, oldAppIdentity, _appIdentity);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using MiviNor.Client.Infrastructure.Managers;
@@ -40,6 +41,15 @@ namespace MiviNor.Client.Infrastructure.Data
 		public virtual string Grade { get; set; }
 		public virtual string GradeDescription { get; set; }
 		public bool IsSelectCheckboxVisible { get; set; }
+
+		// Grid columns name these and read them from the row's own type; rows that have such a
+		// value declare it again with the same type, the rest show an empty cell.
+		public virtual string CustomerPartNumber { get; set; }
+		public virtual List<string> ItemOriginSourceCollection => null;
+		public virtual string Manufacturer => null;
+		public virtual DateTime? ModifiedDate => null;
+		public virtual string CreatedBy => null;
+		public virtual string LastModifiedBy => null;
 
 		public virtual string ImageName
 		{

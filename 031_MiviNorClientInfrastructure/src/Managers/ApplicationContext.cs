@@ -79,7 +79,7 @@ namespace MiviNor.Client.Infrastructure.Managers
 
         public void Set<T>(T service)
         {
-            _objectProvider.Set(service);
+            _objectProvider.Set<T>(service);
         }
 
         public IJob GetCurrentJob()

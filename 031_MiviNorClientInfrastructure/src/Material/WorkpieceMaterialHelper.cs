@@ -129,7 +129,7 @@ namespace MiviNor.Client.Infrastructure.Material
             IList<IMaterialDescription> allMaterials = materialService.GetMaterialGroups();
             IList<IMaterialDescription> materials = allMaterials.Where(p => !p.MaterialGroup.Equals(p.MajorMaterialGroup)).ToList();
 
-            IList<IMaterialInfo> infoList = materials.Select(p => new MaterialInfo(p.MaterialGroup, p.Description)).ToList();
+            IList<IMaterialInfo> infoList = materials.Select(p => (IMaterialInfo)new MaterialInfo(p.MaterialGroup, p.Description)).ToList();
             if (material != null)
             {
                 var materialGroup = allMaterials.FirstOrDefault(p => p.MaterialGroup.Equals(material.Info.GroupName));
@@ -144,7 +144,7 @@ namespace MiviNor.Client.Infrastructure.Material
                     return new List<IMaterialInfo> { material.Info };
                 }
                 // For a major group, its minor groups are returned as new MaterialInfo objects.
-                return materials.Where(p => p.MajorMaterialGroup == materialGroup.MaterialGroup).Select(p => new MaterialInfo(p.MaterialGroup, p.Description)).ToList();
+                return materials.Where(p => p.MajorMaterialGroup == materialGroup.MaterialGroup).Select(p => (IMaterialInfo)new MaterialInfo(p.MaterialGroup, p.Description)).ToList();
             }
             return infoList;
         }
@@ -578,7 +578,7 @@ namespace MiviNor.Client.Infrastructure.Material
             var materialId = !materialInfo.Id.HasValue ? null : materialInfo.Id.ToStringOpt();
 
             // A null Brand is stored as default(Brand).
-            return new MaterialDescriptionExt(new MaterialDescription { MaterialGroup = materialInfo.GroupName, MaterialId = materialId, Brand = materialInfo.Brand.GetValueOrDefault(), Description = materialInfo.Description })
+            return new MaterialDescriptionExt(new MaterialDescription { MaterialGroup = materialInfo.GroupName, MaterialId = materialId, Brand = materialInfo.Brand.GetValueOrDefault(), Description = materialInfo.Description }, Managers.ClientBranding.Instance.SelectedBrand.ShowMajorMatGroupOnly)
             {
                 // generate an instance a new instance since 다양한 brand에서 동일한 그룹名, 동일한 素材의 의미, 다양한 규격을 만들수 있음
                 MaterialStandard = materialInfo.Standard,

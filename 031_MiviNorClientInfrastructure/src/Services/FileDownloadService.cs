@@ -8,6 +8,7 @@ using MiviNor.Common.Core;
 using MiviNor.Common.Core.Serialization;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.ReportMcud;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.Services

@@ -148,7 +148,7 @@ namespace MiviNor.Client.Infrastructure.Services
 
 			// This cast requires the concrete FileServiceClient; any other implementation throws
 			// InvalidCastException.
-			string fileUri = ((MiviNor.Client.Services.Remote.FileServiceClient)fileClient).FileUri(_applicationSettings, imageName, brand, forceWcfEndPoint: false, documentRequester: ReportMcud.DocumentRequester.MobileClientInfrastructure);
+			string fileUri = ((MiviNor.Client.Services.Remote.FileServiceClient)fileClient).FileUri(_applicationSettings, imageName, brand);
 			var imageUri = new Uri(fileUri);
 			// The URI is recorded so FindNonCachedLocal can return it later by name.
 			_localCached[imageName] = imageUri;

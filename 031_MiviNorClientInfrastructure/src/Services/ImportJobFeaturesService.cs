@@ -67,14 +67,15 @@ namespace MiviNor.Client.Infrastructure.Services
 							}
 							var jobFeature = new JobFeatureInfoExt(
 								featureId: (int)mfNode.TypeId,
-								complexity: (short)Constants.MachiningFeatureComplexity.Complex,
-								significance: (short)Constants.MachiningFeatureSignificance.Related,
-								inclusion: (short)Constants.MachiningFeatureInclusion.IncludedInHit,
-								jobFeatureOrder: ++num,
-								parentJobFeatureName: mfNode.Name,
-								units: mfNode.Units,
-								jobFeatureCustomParams: parameters,
-								externalFeatureId: mfNode.ExternalFeatureId);
+								featureProviderId: (short)Constants.MachiningFeatureComplexity.Complex,
+								ruleProviderId: (short)Constants.MachiningFeatureSignificance.Related,
+								rankingProviderId: (short)Constants.MachiningFeatureInclusion.IncludedInHit,
+								featureSequenceId: 0,
+								featureName: mfNode.Name,
+								unit: mfNode.Units,
+								parameters: parameters,
+								sequence: ++num,
+								externalId: mfNode.ExternalFeatureId);
 							features.Add(jobFeature);
 						}
 					}

@@ -99,7 +99,8 @@ namespace MiviNor.Client.Infrastructure.Services
                 return _materialNumbersCache[cacheKey];
             }
 
-            var descriptions = _materialProvider.GetMaterialDescription(material.Standard, material.Material, brand);
+            // No hardness range is known here: zero limits with an undefined scale.
+            var descriptions = _materialProvider.GetMaterialDescription(material.Standard, material.Material, brand, 0, 0, HardnessScale.Undefined);
 
             var list = new BindingList<IMaterialNumberItem>();
             foreach (var result in descriptions

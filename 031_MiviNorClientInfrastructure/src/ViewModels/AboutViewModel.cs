@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Windows.Input;
+using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Analytics;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Helpers;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
+using MiviNor.Data;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.Mcd;
@@ -38,6 +41,29 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         public ICommand TermsOfUseCommand { get; }
 
         public ICommand PrivacyPolicyCommand { get; }
+
+        public string Title => Resource.AboutToolSelector;
+
+        /// <summary>The components whose licences the application carries; each link shows its licence.</summary>
+        public IList<ITextFormat> SoftwareComponents => new List<ITextFormat>
+        {
+            new HyperLinkFormat("AlphaFS", o => ShowLicense("AlphaFS", Resource.License_AlphaFS)),
+            new TextFormat(System.Environment.NewLine),
+            new HyperLinkFormat("Newtonsoft.Json", o => ShowLicense("Newtonsoft.Json", Resource.License_Newtonsoft_Json))
+        };
+
+        public string SupportEmail => _configuration.AppIdentity.SupportEmailAddress;
+
+        public string LiveChatUrl => _configuration.AppIdentity.LiveChatUrl;
+
+        public bool IsLiveChatAvailable => !LiveChatUrl.IsNullOrEmpty();
+
+        public string LiveChatText => Resource.ChatWithLiveAgent;
+
+        private static void ShowLicense(string component, string license)
+        {
+            ApplicationObjectsProvider.Instance.Get<IActivity>().MessageActions.ShowNotification(component, license);
+        }
 
         private void OpenLink(ClientAppPrivateLabelSettingType settingType, AnalyticsActivityName analyticsName)
         {

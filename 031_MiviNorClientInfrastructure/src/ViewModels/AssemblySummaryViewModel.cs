@@ -101,6 +101,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                     foreach (var assembly in assemblies)
                     {
                         assembly.OnRowExpandStateChanged += AssemblyRowExpandStateChangedHandler;
+                        assembly.AssemblyMoved += AssemblyMovedHandler;
                     }
 
                     SelectedItems.Clear();
@@ -140,6 +141,15 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         protected override void HandleToolCopiedEvent(object sender, ICopiedToolResultInfo resultInfo)
         {
             LoadAssemblies();
+        }
+
+        /// <summary>
+        /// A row moved in the list by the view: the job stores the list's new order.
+        /// </summary>
+        private void AssemblyMovedHandler(object sender, System.EventArgs e)
+        {
+            var ids = _assembliesCollection.Select(a => a.ToolAssembly.Info.Id).ToList();
+            ExecuteAsync(() => GetCurrentJob().ReorderToolAssemblies(ids, _toolLibraryType));
         }
 
         private void MoveSelectedAssembly(int offset)

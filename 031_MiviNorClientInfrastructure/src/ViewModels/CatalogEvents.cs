@@ -1,4 +1,3 @@
-using MiviNor.Client.Infrastructure.View_Models.Catalog;
 using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.Enumerations.Enum;
 

@@ -115,6 +115,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
         public bool IsDialogClosedManually { get; set; }
 
+        /// <summary>Confirming a signed-in user's details, or creating an account.</summary>
+        public string Caption => IsRegistering ? Resource.CreateANewAccount : Resource.Confirm;
+
+        public string ButtonCaption => IsRegistering ? Resource.CreateAnAccountForFree : Resource.Confirm;
+
         public List<IIndustryInfo> Industries => UserProfileOptions?.Industries;
 
         public List<ICountryInfo> Countries => UserProfileOptions?.Countries;

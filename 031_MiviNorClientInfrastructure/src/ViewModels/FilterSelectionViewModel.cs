@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Media;
 using System.Xml.Linq;
 using MiviNor.Client.ImageResources;
+using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Factories;
 using MiviNor.Client.Infrastructure.Managers;
@@ -29,6 +30,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         private readonly Action<Exception> _exceptionHandler;
         private IList<FiltersGroupViewModel> _filters;
         private Units _unit;
+        private string _quickSearchText;
+        private bool _isQuickSearchExpanded;
+        private SimpleCommand _addOrUpdateFilterCommand;
+        private SimpleCommand _removeFilterCommand;
+        private SimpleCommand _clearFiltersCommand;
+        private SimpleCommand _quickSearchCommand;
 
         public FilterSelectionViewModel(IApplicationContext context, Action<Exception> exceptionHandler)
         {
@@ -83,6 +90,37 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             }
         }
 
+        public string QuickSearchText
+        {
+            get { return _quickSearchText; }
+            set { SetProperty(ref _quickSearchText, value); }
+        }
+
+        public bool IsQuickSearchExpanded
+        {
+            get { return _isQuickSearchExpanded; }
+            set { SetProperty(ref _isQuickSearchExpanded, value); }
+        }
+
+        /// <summary>The filter view model given has already taken the new choice; the filters are applied again.</summary>
+        public SimpleCommand AddOrUpdateFilterCommand => _addOrUpdateFilterCommand ?? (_addOrUpdateFilterCommand = new SimpleCommand(o => ApplyFilters()));
+
+        /// <summary>Deselects the filter view model given and applies the filters again.</summary>
+        public SimpleCommand RemoveFilterCommand => _removeFilterCommand ?? (_removeFilterCommand = new SimpleCommand(o =>
+        {
+            ((FilterBaseViewModel)o).Filter.IsSelected = false;
+            ApplyFilters();
+        }));
+
+        public SimpleCommand ClearFiltersCommand => _clearFiltersCommand ?? (_clearFiltersCommand = new SimpleCommand(o =>
+        {
+            QuickSearchText = null;
+            ClearFilters(o);
+            ApplyFilters();
+        }));
+
+        public SimpleCommand QuickSearchCommand => _quickSearchCommand ?? (_quickSearchCommand = new SimpleCommand(o => ApplyFilters()));
+
         public bool SupportsOwnBusyIndicator => false;
 
         public string WaitMessage => Resource.LoadingData;
@@ -130,6 +168,20 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         public void ClearFilters(object parameter)
         {
             CurrentToolsSourceInfo?.FilterList?.ClearSelectionOnAllFilter();
+            Update();
+        }
+
+        /// <summary>
+        /// Blank quick-search text is written as null; then the current assembly refreshes its
+        /// tools with the filters.
+        /// </summary>
+        private void ApplyFilters()
+        {
+            var assembly = _context.GetCurrentAssembly();
+            if (assembly == null)
+                return;
+            assembly.CurrentFilters.QuickSearchString = QuickSearchText.IsNullOrEmptyOrWhiteSpace() ? null : QuickSearchText;
+            assembly.ApplyFilters();
             Update();
         }
 

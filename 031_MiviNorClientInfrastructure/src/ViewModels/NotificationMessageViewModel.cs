@@ -2,6 +2,10 @@ using System.Windows;
 using System.Windows.Media;
 using MiviNor.Client.ImageResources;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Common.ClientLocalizableResources;
+using MiviNor.Common.Core;
+using MiviNor.Client.ServicesInterface.ClientAppIdentity;
+using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.ViewModels
 {
@@ -44,6 +48,21 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         public MessageBoxImage Symbol { get; }
 
         public SupportTypeToShow SupportType { get; }
+
+        /// <summary>The application's support contacts; none when the message offers no support link.</summary>
+        private IClientAppIdentity SupportIdentity => SupportType == SupportTypeToShow.None ? null : ApplicationObjectsProvider.Instance.Get<IApplicationConfiguration>()?.AppIdentity;
+
+        public string SupportEmailAddress => SupportIdentity?.SupportEmailAddress;
+
+        public string SupportWebsite => SupportIdentity?.SupportWebsiteAddress;
+
+        public bool ShowWebsiteAction => !SupportWebsite.IsNullOrEmpty();
+
+        public string LiveChatUrl => SupportIdentity?.LiveChatUrl;
+
+        public bool IsLiveChatAvailable => !LiveChatUrl.IsNullOrEmpty();
+
+        public string LiveChatText => Resource.ChatWithLiveAgent;
 
         public ImageSource Image
         {

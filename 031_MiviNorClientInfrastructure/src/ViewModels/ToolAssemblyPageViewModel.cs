@@ -67,6 +67,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         private SimpleCommand _exportAssemblyCommand;
         private SimpleCommand _machineAdapterAdvisorCommand;
         private SimpleCommand _addToolAssemblyToJobCommand;
+        private SimpleCommand _clickHereForDetailsCommand;
 
         public ToolAssemblyPageViewModel(IContext context, IActivity activity) : base(context)
         {
@@ -82,7 +83,48 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
         public IToolAssembly ToolAssembly => _toolAssembly;
 
-        public string ToolAssemblyTitle => _toolAssembly?.Info.Title;
+        /// <summary>
+        /// The assembly's title; a changed text is stored in the background.
+        /// </summary>
+        public string ToolAssemblyTitle
+        {
+            get => _toolAssembly?.Info.Title;
+            set
+            {
+                if (_toolAssembly == null || value == _toolAssembly.Info.Title)
+                {
+                    return;
+                }
+
+                var assembly = _toolAssembly;
+                ExecuteAsync(() => GetUser().UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended(value, assembly.Info.Description, assembly.Info.Id)),
+                    () => RaisePropertyChanged(() => ToolAssemblyTitle));
+            }
+        }
+
+        /// <summary>How tool items added to the assembly are connected.</summary>
+        public ToolItemConnectionMode DefaultAssemblyToolItemEditMode
+        {
+            get => _toolAssembly?.ToolItemConnectionMode ?? ToolItemConnectionMode.Undefined;
+            set
+            {
+                if (_toolAssembly == null)
+                {
+                    return;
+                }
+
+                _toolAssembly.ToolItemConnectionMode = value;
+                RaisePropertyChanged(() => DefaultAssemblyToolItemEditMode);
+            }
+        }
+
+        /// <summary>The branding of the assembly's brand, else of the selected brand.</summary>
+        public ClientBrandingItem ClientBrandingInfo =>
+            ClientBranding.Instance.Brands.FirstOrDefault(b => _toolAssembly?.Info.Brands?.Contains(b.Brand) == true) ?? ClientBranding.Instance.SelectedBrand;
+
+        /// <summary>Lists the free-form connections of the assembly.</summary>
+        public SimpleCommand ClickHereForDetailsCommand => _clickHereForDetailsCommand ?? (_clickHereForDetailsCommand = new SimpleCommand(
+            p => Get<IWindowPopupService>().ShowDialog(new ListFreeFormConnectionsViewModel(_toolAssembly.ToolTreeRootItem))));
 
         /// <summary>
         /// The assembly's notes; a changed text is stored in the background.

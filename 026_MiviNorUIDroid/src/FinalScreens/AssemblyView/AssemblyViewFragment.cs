@@ -1,5 +1,4 @@
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.Features.FullscreenOrientation;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
@@ -31,11 +30,11 @@ using Android.Support.V4.View;
 using Android.Text;
 using Android.Text.Style;
 using Android.Widget;
-using MiviNor.CommonMobile.Presenters.ModalNavigation;
 using MiviNor.MobilePresenters.Models;
 using MvvmCross.Binding;
 using MvvmCross.Binding.Attributes;
 using MvvmCross.Binding.BindingContext;
+using MiviNor.Common.Core;
 
 namespace MiviNor.UI.Droid.FinalScreens.AssemblyView
 {
@@ -468,7 +467,7 @@ namespace MiviNor.UI.Droid.FinalScreens.AssemblyView
         /// Pressing the keyboard action key commits the title the same way as losing focus does.
         /// </summary>
         void EditorAction(object sender, TextView.EditorActionEventArgs editorActionEventArgs) =>
-            FocusChanged(sender, new View.FocusChangeEventArgs(false));
+            FocusChanged(sender, new View.FocusChangeEventArgs(false, false));
 
         void FocusChanged(object sender, View.FocusChangeEventArgs e)
         {

@@ -19,7 +19,6 @@ using MvvmCross.Binding.BindingContext;
 using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
-using MiviNor.UI.Droid.Infrastructure.Extensions;
 using MiviNor.UI.Shared;
 using Environment = System.Environment;
 

@@ -11,7 +11,6 @@ using MiviNor.UI.Droid.Infrastructure;
 using MiviNor.CommonMobile.Presenters.CustomTools;
 using MvvmCross.Binding.BindingContext;
 
-using MiviNor.UI.Droid.Converters;
 using System.Collections.ObjectModel;
 using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.UI.Droid.Extensions;

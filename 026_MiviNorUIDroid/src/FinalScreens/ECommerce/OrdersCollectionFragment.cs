@@ -19,6 +19,8 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
 	using MiviNor.Common;
 	using MiviNor.CommonMobile.Helpers;
 	using System.Collections.Generic;
+	using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
+	using MvvmCross.Binding.BindingContext;
 
 	internal class OrdersCollectionFragment : FragmentModelBase<OrderCollectionMobileViewModel>
 	{

@@ -24,6 +24,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
 	using MiviNor.DataContractsInterface.User;
 	using MiviNor.CommonMobile.Helpers;
 	using UI.Droid.Extensions;
+	using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 	/// <summary>
 	/// Quote request form; country and state spinners feed back into the view model, and the e-mail

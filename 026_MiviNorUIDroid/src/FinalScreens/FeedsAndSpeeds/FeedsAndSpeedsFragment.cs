@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Android.OS;
-using MiviNor.ClientInfrastructure.Feeds;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
 using MiviNor.Data.FeedAndSpeed;
@@ -50,13 +49,13 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         /// Gets the speed range.
         /// </summary>
         /// <param name="model">The model.</param>
-        protected abstract FeedAndSpeedRange GetSpeedRange(TVm model);
+        protected abstract IFeedAndSpeedRange GetSpeedRange(TVm model);
 
         /// <summary>
         /// Gets the feed range.
         /// </summary>
         /// <param name="model">The model.</param>
-        protected abstract FeedAndSpeedRange GetFeedRange(TVm model);
+        protected abstract IFeedAndSpeedRange GetFeedRange(TVm model);
 
         /// <summary>
         /// Gets the speed format text, i.e. "V ({0}) : m/min".

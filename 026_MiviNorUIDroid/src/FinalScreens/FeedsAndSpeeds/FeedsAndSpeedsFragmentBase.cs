@@ -28,6 +28,7 @@ using MiviNor.Interface;
 using MvvmCross.Platforms.Android.Binding.Views;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;
+using Constants = MiviNor.Enumerations.Constants;
 
 namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 {

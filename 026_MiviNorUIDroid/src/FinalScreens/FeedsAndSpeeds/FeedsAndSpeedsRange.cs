@@ -8,7 +8,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
-using MiviNor.Data.FeedAndSpeed;
+using MiviNor.Interface;
 using MiviNor.UI.Droid.Infrastructure;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;
@@ -20,9 +20,9 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 	[Register("mivinor.ui.droid.finalscreens.feedsandspeeds.FeedsAndSpeedsRange")]
 	public class FeedsAndSpeedsRange : LinearLayout, TextView.IOnEditorActionListener
 	{
-		private FeedAndSpeedRange _model;
+		private IFeedAndSpeedRange _model;
 		private IFeedsAndSpeedsForRangeControl _feedsAndSpeedsDataModel;
-		private ModelBinder<FeedAndSpeedRange> _modelBinder;
+		private ModelBinder<IFeedAndSpeedRange> _modelBinder;
 
 		private decimal _startValue;
 		private SeekBar _slider;
@@ -112,7 +112,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 		/// <summary>
 		/// A null model leaves the control unbound and no event handlers attached.
 		/// </summary>
-		public void Initialize(FeedAndSpeedRange model, string format, IFeedsAndSpeedsForRangeControl feedsAndSpeedsViewModel, string header = null)
+		public void Initialize(IFeedAndSpeedRange model, string format, IFeedsAndSpeedsForRangeControl feedsAndSpeedsViewModel, string header = null)
 		{	if (model is null)
 			{
 				return;
@@ -135,7 +135,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 
 			// The slider converter reads the bounds and precision through lambdas, so it always
 			// sees the current values, but the direction flag is fixed here.
-			_modelBinder.BindSlider(Slider, range => range.Value, new SliderValueConverter(() => model.Minimum, () => model.Maximum, () => model.Precision, model.IsDirectionReversed));
+			_modelBinder.BindSlider(Slider, range => range.Value, new SliderValueConverter(() => model.Minimum, () => model.Maximum, () => feedsAndSpeedsViewModel.Precision, model.IsDirectionReversed));
 
 
 			var toStringConverter = new ToStringConverter(() => "{0:0.##########}");
@@ -496,7 +496,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 		/// <summary>
 		/// Swaps the bounds when the direction is reversed and clamps Value to them.
 		/// </summary>
-		public static decimal GetSliderValue(this FeedAndSpeedRange range)
+		public static decimal GetSliderValue(this IFeedAndSpeedRange range)
 		{
 			decimal minimum = range.Minimum;
 			decimal maximum = range.Maximum;

@@ -7,7 +7,6 @@ using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.DalExtensions;
 using MiviNor.Interface;
-using MiviNor.UI.Droid.FinalScreens.Formulas;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;
 
 namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
@@ -85,19 +84,19 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
             var value = con.FindViewById<FeedsAndSpeedsRange>(Resource.Id.axialRadialDepth);
             // The same local is reused for each range. Each one gets its own view model value and
             // format, and the whole view model is passed as context.
-            value.Initialize(model.ViewModel.AxialDepthOfCut, model.AxialDepthFormat, context: model.ViewModel);
+            value.Initialize(model.ViewModel.AxialDepthOfCut, model.AxialDepthFormat, feedsAndSpeedsViewModel: model.ViewModel);
             SuspendableViews.Add(value);
 
             value = con.FindViewById<FeedsAndSpeedsRange>(Resource.Id.radialWidth);
-            value.Initialize(model.ViewModel.RadialDepthOfCut, model.RadialWidthFormat, context: model.ViewModel);
+            value.Initialize(model.ViewModel.RadialDepthOfCut, model.RadialWidthFormat, feedsAndSpeedsViewModel: model.ViewModel);
             SuspendableViews.Add(value);
 
             value = con.FindViewById<FeedsAndSpeedsRange>(Resource.Id.feedsRange);
-            value.Initialize(model.ViewModel.Feed, model.StartingFeedFormat, context: model.ViewModel);
+            value.Initialize(model.ViewModel.Feed, model.StartingFeedFormat, feedsAndSpeedsViewModel: model.ViewModel);
             SuspendableViews.Add(value);
 
             value = con.FindViewById<FeedsAndSpeedsRange>(Resource.Id.speedsRange);
-            value.Initialize(model.ViewModel.Speed, model.StartingSpeedFormat, context: model.ViewModel);
+            value.Initialize(model.ViewModel.Speed, model.StartingSpeedFormat, feedsAndSpeedsViewModel: model.ViewModel);
             SuspendableViews.Add(value);
 
 

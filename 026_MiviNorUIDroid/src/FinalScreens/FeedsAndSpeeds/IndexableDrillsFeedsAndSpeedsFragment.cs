@@ -5,7 +5,6 @@ using MiviNor.Client.Infrastructure.View_Models.DataViewModels;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.DalExtensions;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Services;
 using MiviNor.Interface;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;

@@ -4,7 +4,6 @@ using Android.Graphics;
 using Android.Widget;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Services;
 using MiviNor.Interface;
 using MiviNor.UI.Droid.Infrastructure.Bindings;
 using MiviNor.UI.Droid.Infrastructure.Bindings.Converters;

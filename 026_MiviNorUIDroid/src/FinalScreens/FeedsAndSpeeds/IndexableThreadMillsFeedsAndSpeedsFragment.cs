@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Services;
 using MiviNor.Data.FeedAndSpeed;
 using MiviNor.Interface;
 
@@ -22,7 +21,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         /// <summary>
         /// Gives the base class the speed range, which is displayed with the starting speed format.
         /// </summary>
-        protected override FeedAndSpeedRange GetSpeedRange(IndexableThreadMillFeedsSpeedsViewModel model)
+        protected override IFeedAndSpeedRange GetSpeedRange(IndexableThreadMillFeedsSpeedsViewModel model)
         {
             return model.Speed;
         }
@@ -30,7 +29,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         /// <summary>
         /// Gives the base class the feed range, which is displayed with the starting feed format.
         /// </summary>
-        protected override FeedAndSpeedRange GetFeedRange(IndexableThreadMillFeedsSpeedsViewModel model)
+        protected override IFeedAndSpeedRange GetFeedRange(IndexableThreadMillFeedsSpeedsViewModel model)
         {
             return model.Feed;
         }

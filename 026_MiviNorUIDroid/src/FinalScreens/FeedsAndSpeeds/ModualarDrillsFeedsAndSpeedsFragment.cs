@@ -3,7 +3,6 @@ using Android.Runtime;
 using Android.Views;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Services;
 using MiviNor.Interface;
 
 namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.CommonMobile.Services;
 using MiviNor.Data.FeedAndSpeed;
 using MiviNor.Interface;
 
@@ -22,7 +21,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         /// <summary>
         /// The speed range is shown with the starting speed format returned below.
         /// </summary>
-        protected override FeedAndSpeedRange GetSpeedRange(ReamerFeedsSpeedsViewModel model)
+        protected override IFeedAndSpeedRange GetSpeedRange(ReamerFeedsSpeedsViewModel model)
         {
             return model.Speed;
         }
@@ -30,7 +29,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         /// <summary>
         /// The feed range is shown with the starting feed format returned below.
         /// </summary>
-        protected override FeedAndSpeedRange GetFeedRange(ReamerFeedsSpeedsViewModel model)
+        protected override IFeedAndSpeedRange GetFeedRange(ReamerFeedsSpeedsViewModel model)
         {
             return model.Feed;
         }

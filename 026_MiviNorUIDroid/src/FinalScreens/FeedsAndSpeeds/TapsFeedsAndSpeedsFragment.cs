@@ -5,7 +5,6 @@ using Android.Widget;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.Core.Extensions;
 using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
 

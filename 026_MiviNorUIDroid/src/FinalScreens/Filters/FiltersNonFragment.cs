@@ -11,7 +11,6 @@ using MiviNor.Client.Infrastructure.ViewModels.Workpieces;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.Data;
-using MiviNor.Data.FilterAttributes;
 using MiviNor.Enumerations;
 using MiviNor.Interface;
 using MiviNor.Interface.ApplicationData;

@@ -14,6 +14,7 @@ using MiviNor.CommonMobile.Presenters.AssemblyView;
 using MiviNor.MobilePresenters.Presenters.AssemblyView;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.Common.ClientLocalizableResources;
+using MvvmCross.Binding.BindingContext;
 
 namespace MiviNor.UI.Droid.FinalScreens.Inventory
 {

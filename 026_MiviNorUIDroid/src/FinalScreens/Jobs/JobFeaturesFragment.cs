@@ -12,7 +12,6 @@ using MvvmCross.Platforms.Android.Binding.Views;
 using MvvmCross.WeakSubscription;
 using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.CommonMobile.Interfaces;
-using MiviNor.CommonMobile.Extensions;
 
 using System;
 using MiviNor.MobilePresenters.Presenters.Jobs;

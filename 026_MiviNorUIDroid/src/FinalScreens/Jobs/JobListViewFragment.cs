@@ -21,7 +21,6 @@ using MiviNor.UI.Droid.Infrastructure;
 using MiviNor.UI.Droid.Infrastructure.SpreadSheet;
 using static MiviNor.UI.Droid.Infrastructure.ViewHelper;
 using Android.Views.InputMethods;
-using MiviNor.CommonMobile.Models.Assemblies.Product;
 using Android.Content;
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs

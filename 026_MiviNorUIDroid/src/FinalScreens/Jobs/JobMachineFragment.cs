@@ -13,7 +13,6 @@ using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
-using MiviNor.CommonMobile.Extensions;
 using MiviNor.MobilePresenters.Presenters.Jobs;
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs

@@ -11,7 +11,6 @@ using Android.Text.Util;
 using Android.Views;
 using Android.Widget;
 using MiviNor.Common;
-using MiviNor.Common.Infrastructure;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.Jobs;

@@ -14,7 +14,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.MobilePresenters.Presenters.User.MessagingCenter;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
-using WindowsBase;
 using Android.Views;
 
 namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter

@@ -12,7 +12,6 @@ using Android.Widget;
 using static MiviNor.CommonMobile.EventAggregator;
 using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Models;
-using MiviNor.CommonMobile.Presenters.Material;
 using MiviNor.UI.Droid.Infrastructure;
 using TinyMessenger;
 

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
-using MiviNor.CommonMobile.Models.System;
 using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Models;
@@ -25,6 +24,7 @@ using Dialog = Android.App.Dialog;
 using MiviNor.CommonMobile.Helpers;
 using Android.Content.Res;
 using MiviNor.MobilePresenters.Presenters.AssemblyView;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.UI.Droid.FinalScreens.ProductView
 {

@@ -12,19 +12,15 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using static MiviNor.Client.Infrastructure.Logger;
-using MiviNor.Client.Infrastructure.View_Models.License_Agreement;
 using MiviNor.Client.Infrastructure.View_Interfaces.Catalogs;
 using MiviNor.Client.Infrastructure.View_Models;
-using MiviNor.Client.Infrastructure.View_Models.Catalogs;
 using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.CommonMobile.Presenters.BrandChoosing;
-using MiviNor.Mobile.CommonPCL.Bindings.Converter;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Base;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.Views;
-using Toolbox;
 using static MiviNor.CommonMobile.Logger;
 
 namespace MiviNor.UI.Droid.FinalScreens.Splash

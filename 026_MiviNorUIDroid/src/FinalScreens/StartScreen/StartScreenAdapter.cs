@@ -5,7 +5,6 @@ using Android.Widget;
 using MiviNor.CommonMobile.Presenters.StartScreen;
 using MiviNor.UI.Droid.Infrastructure;
 using Java.Lang;
-using MiviNor.Client.Infrastructure.Models;
 using ImageView = MiviNor.UI.Droid.Infrastructure.ImageViewEx;
 
 namespace MiviNor.UI.Droid.FinalScreens.StartScreen

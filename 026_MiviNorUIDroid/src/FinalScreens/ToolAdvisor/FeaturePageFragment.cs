@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile;
-using MiviNor.CommonMobile.Framework;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.ToolAdvisor;

@@ -17,6 +17,7 @@ using Object = Java.Lang.Object;
 using MiviNor.Common;
 using MiviNor.CommonMobile.Presenters.TreeView;
 using FindView = MiviNor.Enumerations.Constants.FindView;
+using MvvmCross.Binding.BindingContext;
 
 namespace MiviNor.UI.Droid.FinalScreens.TreeView
 {

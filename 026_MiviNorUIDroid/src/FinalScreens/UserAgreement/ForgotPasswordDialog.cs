@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using MiviNor.Client.Infrastructure.EditPasswordWindow;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Helpers;

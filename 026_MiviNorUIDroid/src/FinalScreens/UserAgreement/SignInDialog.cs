@@ -14,7 +14,6 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.UserLogin;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.NavigationPresenters;
 using MvvmCross.Binding.BindingContext;
 
 namespace MiviNor.UI.Droid.FinalScreens.UserAgreement

@@ -17,7 +17,6 @@ using MiviNor.CommonMobile.Presenters.UserLogin;
 using MiviNor.DataContractsInterface.User;
 using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.NavigationPresenters;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 

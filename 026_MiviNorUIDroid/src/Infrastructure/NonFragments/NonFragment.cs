@@ -129,6 +129,11 @@ namespace MiviNor.UI.Droid.Infrastructure.NonFragments
             return root == null ? null : root.FindViewById<TView>(id);
         }
 
+        public View FindViewById(int id)
+        {
+            return FindViewById<View>(id);
+        }
+
         public bool IsAttached
         {
             get { return View?.Parent != null; }

@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
 using MiviNor.CommonMobile.Presenters.ProductView;
-using MiviNor.CommonMobile.Presenters.ProductView.CuttingData;
 using Object = Java.Lang.Object;
 
 namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet

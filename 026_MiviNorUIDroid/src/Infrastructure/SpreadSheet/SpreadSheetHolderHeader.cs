@@ -7,7 +7,6 @@ using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using Android.Views;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.CommonMobile.Helpers;
-using MiviNor.UI.Droid.Components.UserFields;
 using Color = Android.Graphics.Color;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,9 @@
 using MiviNor.Common.Core;
 using MiviNor.Data;
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MiviNor.Interface;
 using System.Linq;
 using System.Windows.Input;
 using MiviNor.Enumerations.Constants;
@@ -118,6 +121,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 
 
         public bool ShowMore => false;
+
+        /// <summary>Loads the candidate values in the background when first asked for; each call reads them afresh.</summary>
+        public Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<decimal>>>>> GetLazyTask() =>
+            new Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<decimal>>>>>(() => Task.Run(() => { LoadItems(null); return SelectableValues?.ToList(); }));
 
         public virtual ICommand MoreClickedCommand => null;
 

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using MiviNor.Data;
 using MiviNor.Interface;
 
@@ -11,5 +15,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
         public FilterSelectableDecimalValuesViewModel(FilterStringValueDescriptionPairs<decimal> filterStringValues) : base(filterStringValues)
         {
         }
+
+        /// <summary>Loads the values in the background when first asked for.</summary>
+        public Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<decimal>>>>> GetLazyTask() =>
+            new Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<decimal>>>>>(() => Task.Run(() => { LoadItems(null); return SelectableValues?.ToList(); }));
     }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using MiviNor.Data;
 using MiviNor.Interface;
 
@@ -13,5 +17,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
         {
         }
 
+        /// <summary>Loads the values in the background when first asked for.</summary>
+        public Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<string>>>>> GetLazyTask() =>
+            new Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<string>>>>>(() => Task.Run(() => { LoadItems(null); return SelectableValues?.ToList(); }));
     }
 }

@@ -161,6 +161,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
             }
         }
 
+        /// <summary>Loads the material tree in the background when first asked for.</summary>
+        public System.Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<IMaterialInfo>>>>> GetLazyTaskHierarchical() =>
+            new System.Lazy<Task<List<ISelectableObject<IObjectDisplayInfo<IMaterialInfo>>>>>(() => Task.Run(() => { LoadItems(null); return HierarchicalSelectableValues?.ToList(); }));
+
         /// <summary>
         /// Runs only once, because the first call sets ShouldGetSelectableValues and later calls
         /// return early.

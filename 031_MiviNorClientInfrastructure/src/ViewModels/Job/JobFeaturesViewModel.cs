@@ -115,12 +115,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
                     Job.ReloadFeatures();
                     return Job.Features.OrderBy(f => f.Info.Sequence).Select(CreateFeatureRow).ToList();
                 },
-                (token, rows) =>
+                (token, rows) => GetDispatcherContext().Invoke(() =>
                 {
                     SelectedItems.Clear();
                     SelectedJobFeatureItem = null;
                     Features = new ObservableCollection<JobFeatureViewModel>(rows);
-                },
+                }),
                 Resource.LoadingJobFeatures);
         }
 

@@ -71,6 +71,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
 
         public ImageSource BrandImage { get; }
 
+        /// <summary>A stored purchasing account is linked to the order, so its user id is fixed.</summary>
+        public bool IsAnyPurchasingAccountLinked => _purchasingAccountInfo.Id != 0;
+
         public string UserId { get; set; }
 
         public string Password { get; set; }

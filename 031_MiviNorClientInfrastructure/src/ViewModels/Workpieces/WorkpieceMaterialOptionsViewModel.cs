@@ -18,6 +18,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
         private readonly IWorkpieceMaterialService _materialService;
         private readonly Brand? _brand;
         private readonly IEnumerable<string> _supportedMaterials;
+        private WorkpieceMaterialOptionsTabViewModel _selectedTab;
 
         public WorkpieceMaterialOptionsViewModel(IWorkpieceMaterialOptionsView view, IWorkpieceMaterialService materialService,
             Brand? brand = null, IEnumerable<string> supportedMaterials = null) : base(view)
@@ -26,10 +27,33 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
             _brand = brand;
             _supportedMaterials = supportedMaterials;
             MaterialDescriptionTab = new MaterialDescriptionTabViewModel();
+            _selectedTab = MaterialDescriptionTab;
             OkCommand = new DelegateCommand(Ok, () => ActiveMaterial != null);
         }
 
         public MaterialDescriptionTabViewModel MaterialDescriptionTab { get; }
+
+        /// <summary>The tab shown; the material groups at first.</summary>
+        public WorkpieceMaterialOptionsTabViewModel SelectedTab
+        {
+            get { return _selectedTab; }
+            set
+            {
+                if (_selectedTab == value)
+                    return;
+                _selectedTab = value;
+                RaisePropertyChanged(nameof(SelectedTab));
+                RaisePropertyChanged(nameof(IsGroupTabSelected));
+                RaisePropertyChanged(nameof(IsAdvancedDescriptionTabSelected));
+                RaisePropertyChanged(nameof(IsBusy));
+            }
+        }
+
+        public bool IsGroupTabSelected => SelectedTab is MaterialDescriptionTabViewModel;
+
+        public bool IsAdvancedDescriptionTabSelected => SelectedTab != null && !IsGroupTabSelected;
+
+        public bool IsBusy => SelectedTab?.IsBusy ?? false;
 
         public WorkpieceMaterialNodeViewModel ActiveMaterial => MaterialDescriptionTab.ActiveMaterial;
 

@@ -24,6 +24,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 
         public int Index { get; }
 
+        /// <summary>The number the list shows for the assembly: its place in the list, from 1.</summary>
+        public int SequenceForDisplay => Index;
+
         public int ParentFolderId => ToolAssembly.Info.ParentFolderId;
 
         public override string CreatedBy => ToolAssembly.Info.CreatedBy;
@@ -31,6 +34,12 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
         public override string ModifiedBy => ToolAssembly.Info.ModifiedBy;
 
         public override DateTime? ModifiedDate => ToolAssembly.Info.DateModified;
+
+        public override string LastModifiedBy => ModifiedBy;
+
+        public bool IsShared => ToolAssembly.Info.IsShared == true;
+
+        public bool HasObsoleteTools => ToolAssembly.HasObsoleteTools;
 
         /// <summary>
         /// True when another user, or the same user in another session, holds the lock.
@@ -48,6 +57,16 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
             }
         }
 
+        public string LockedByUserName => ToolAssembly.Info.LockInfo?.LockedBy?.DisplayName;
+
         public ImageSource LockImageUri => StaticImageResource.PadLockIcon;
+
+        /// <summary>Raised after the row has been moved to another place in its list.</summary>
+        public event EventHandler AssemblyMoved;
+
+        public void NotifyAssemblyMoved()
+        {
+            AssemblyMoved?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

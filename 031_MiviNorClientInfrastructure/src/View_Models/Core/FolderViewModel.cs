@@ -9,6 +9,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
     public class FolderViewModel : ItemBaseViewModel
     {
         private readonly ObservableCollection<ItemBaseViewModel> _children = new ObservableCollection<ItemBaseViewModel>();
+        private bool _isExpanded;
 
         public FolderViewModel(IContext context, IFolderInfo folderInfo)
             : base(context, null)
@@ -17,6 +18,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         }
 
         public IFolderInfo FolderInfo { get; }
+
+        /// <summary>Whether the tree shows the folder's rows.</summary>
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set { SetProperty(ref _isExpanded, value, nameof(IsExpanded)); }
+        }
 
         public override string Title => FolderInfo.Name;
 
@@ -27,6 +35,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         public override DateTime CreatedDate => FolderInfo.DateCreated;
 
         public override DateTime ModifiedDate => FolderInfo.DateModified;
+
+        /// <summary>
+        /// The folders and jobs inside this folder, as the tree rows show them.
+        /// </summary>
+        public ObservableCollection<ItemBaseViewModel> ChildrenModels => _children;
 
         public ObservableCollection<ItemBaseViewModel> GetChildrenCollection()
         {

@@ -18,6 +18,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         /// <summary>Null for a row at the root.</summary>
         public FolderViewModel ParentFolder { get; set; }
 
+        /// <summary>0 for a row at the root, one more for each folder above it.</summary>
+        public int HierarchyLevel => ParentFolder == null ? 0 : ParentFolder.HierarchyLevel + 1;
+
         public abstract string Title { get; }
 
         public virtual string CreatedBy => null;

@@ -6,7 +6,6 @@ using MiviNor.Client.Infrastructure.Factories;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
-using MiviNor.Client.Infrastructure.ViewModels.Core;
 using MiviNor.Enumerations.Mcd;
 using MiviNor.Interface;
 using MiviNor.Common.ClientLocalizableResources;

@@ -4,6 +4,7 @@ using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Items;
 using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Client.Serializable.Api;
 using MiviNor.Common.Core;
 using MiviNor.DataContractsInterface;
 using MiviNor.Data.ProductTree;
@@ -24,6 +25,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
         private ShowGlobalAvailabilityViewModel _showGlobalAvailability;
         private PreferredItemViewModel _preferredToolInfo;
         private SimpleCommand _detailsToolCommand;
+        private Data.ToolItem _toolItem;
 
         public ResultItemViewModel(ResultItemViewModel parent, IRuleEvalutionToolInfo dataObject,
             MachiningOperationViewModel parentOperation, int? itemIndex)
@@ -69,6 +71,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
         public string ImageName { get; set; }
 
         public Dictionary<string, IResultItemProperty> Properties => DataObject.Properties;
+
+        /// <summary>The evaluated tool as a catalog item (for its new-tool status); built on first read.</summary>
+        public Data.ToolItem ToolItem => _toolItem ?? (_toolItem =
+            new Data.ToolItem(null) { Item = new ItemBase(DataObject.ObjectId), Name = ToolName, ImageName = ImageName });
 
         public string CustomerPartNumber
         {

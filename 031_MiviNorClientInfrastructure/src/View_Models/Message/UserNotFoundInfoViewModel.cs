@@ -1,5 +1,6 @@
 namespace MiviNor.Client.Infrastructure.View_Models.Message
 {
+    using System.Windows.Input;
     using Managers;
 
     /// <summary>
@@ -15,6 +16,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Message
         }
 
         public string EmailAddress { get; }
+
+        /// <summary>Sends the invitation to this address; set by the screen that shows the list.</summary>
+        public ICommand InviteCommand { get; set; }
 
         public bool IsInvited
         {

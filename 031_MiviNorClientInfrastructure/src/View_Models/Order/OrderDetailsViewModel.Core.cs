@@ -182,6 +182,18 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             get { return !IsReadOnly; }
         }
 
+        /// <summary>Neither reviewing nor confirming: the order fields are shown as inputs.</summary>
+        public bool IsEditMode => !IsConfirmMode && !IsReviewMode;
+
+        /// <summary>The order can be changed and no operation is running.</summary>
+        public bool IsEnabled => IsEditable && IsInputEnabled;
+
+        /// <summary>Once checkout has started, the order's parameters are shown with its items.</summary>
+        public bool IsOrderParametersVisible => !CanAddNewToolItems;
+
+        /// <summary>A popup shows the order without its commands.</summary>
+        public bool IsOrderCommandsVisible => !_isPopup;
+
         /// <summary>Before checkout starts (Init) the cart only collects tools.</summary>
         public bool CanAddNewToolItems
         {
@@ -336,7 +348,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         public bool IsInputEnabled
         {
             get { return _isInputEnabled; }
-            private set { SetProperty(ref _isInputEnabled, value, nameof(IsInputEnabled)); }
+            private set
+            {
+                SetProperty(ref _isInputEnabled, value, nameof(IsInputEnabled));
+                RaisePropertyChanged(nameof(IsEnabled));
+            }
         }
 
         public List<ResultMessageViewModel> ErrorAndWarningMessages

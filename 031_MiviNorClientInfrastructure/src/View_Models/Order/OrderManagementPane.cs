@@ -7,6 +7,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
     {
         OpenCarts,
         PlacedOrders,
-        AddItemToOtherCarts
+        AddItemToOtherCarts,
+        // The mobile screens name the two list tabs after what they show.
+        ShoppingCarts = OpenCarts,
+        Orders = PlacedOrders,
+        Price = AddItemToOtherCarts + 1
     }
 }

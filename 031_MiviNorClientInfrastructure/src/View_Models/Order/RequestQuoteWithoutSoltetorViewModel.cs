@@ -1,6 +1,7 @@
 namespace MiviNor.Client.Infrastructure.View_Models.Order
 {
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using System.Linq;
     using System.Threading;
     using System.Windows.Input;
@@ -25,10 +26,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
     {
         private readonly IContext _context;
         private readonly IOrder _order;
+        private readonly List<IStateRegionInfo> _allStates;
         private string _distributorEmail;
         private string _errorMessage;
         private List<string> _contactsSource;
         private SimpleCommand _requestQuoteFromDistributorCommand;
+        private ICountryInfo _selectedCountry;
+        private IStateRegionInfo _selectedState;
 
         public RequestQuoteWithoutSoltetorViewModel(IContext context, IOrder order, IUserInfo userInfo)
         {
@@ -39,6 +43,12 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             var brandCatalogActions = context.Get<IBrandCatalogActions>();
             DistributorUrl = brandCatalogActions.GetBrandPluginSettingValue(brand, BrandSettingType.DistributorFinderUrl);
             DistributorEmail = brandCatalogActions.GetBrandPluginSettingValue(brand, BrandSettingType.DistributorEMailAddress);
+
+            var profileOptions = context.GetSession()?.Info?.UserProfileOptions;
+            Countries = new ObservableCollection<ICountryInfo>(profileOptions?.Countries ?? new List<ICountryInfo>());
+            _allStates = profileOptions?.States ?? new List<IStateRegionInfo>();
+            SelectedCountry = Countries.FirstOrDefault(x => x.Id == userInfo?.PrimaryAddress?.Country?.Id);
+            SelectedState = States?.FirstOrDefault(x => x.Id == userInfo?.PrimaryAddress?.StateRegion?.Id);
 
             ExecuteAsync(CancellationToken.None, () => context.GetUser().DataProvider.UserContactsProvider.UserContactsAll,
                 (token, contacts) => ContactsSource = contacts);
@@ -74,6 +84,31 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         {
             get { return _contactsSource; }
             set { SetProperty(ref _contactsSource, value, nameof(ContactsSource)); }
+        }
+
+        public ObservableCollection<ICountryInfo> Countries { get; }
+
+        /// <summary>The states of the selected country only.</summary>
+        public ObservableCollection<IStateRegionInfo> States { get; private set; }
+
+        /// <summary>A new country offers its own states, so the chosen state is cleared.</summary>
+        public ICountryInfo SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                if (!SetProperty(ref _selectedCountry, value, nameof(SelectedCountry)))
+                    return;
+                States = new ObservableCollection<IStateRegionInfo>(_allStates.Where(x => x.CountryId == value?.Id));
+                RaisePropertyChanged(nameof(States));
+                SelectedState = null;
+            }
+        }
+
+        public IStateRegionInfo SelectedState
+        {
+            get { return _selectedState; }
+            set { SetProperty(ref _selectedState, value, nameof(SelectedState)); }
         }
 
         public SimpleCommand RequestQuoteFromDistributorCommand => _requestQuoteFromDistributorCommand

@@ -1,3 +1,4 @@
+using System.Windows.Input;
 using System.Windows.Media;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
@@ -17,5 +18,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Search
         }
 
         public override ImageSource BrandLogo => _brandingItem.Image;
+
+        /// <summary>Picking the tile: the same as selecting it.</summary>
+        public ICommand ToolPressedCommand => SelectCommand;
     }
 }

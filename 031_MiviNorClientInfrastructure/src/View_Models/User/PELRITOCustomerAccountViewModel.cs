@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
@@ -33,6 +34,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
             get { return _jaldetiaUserInfos; }
             set { SetProperty(ref _jaldetiaUserInfos, value, nameof(JaldetiaUserInfos)); }
         }
+
+        /// <summary>The distributor's users of the account, offered for selection.</summary>
+        public PELRITOCustomerAccountViewModel JaldetiaCustomerAccountUserInfoViewModel => this;
+
+        public BindingList<ISelectableObject<IJaldetiaUserInfoExt>> SelectableValues => JaldetiaUserInfos ?? new BindingList<ISelectableObject<IJaldetiaUserInfoExt>>();
+
+        public List<ISelectableObject<IJaldetiaUserInfoExt>> SelectedSelectableValues => SelectableValues.Where(x => x.IsSelected).ToList();
 
         public override string AccountName
         {

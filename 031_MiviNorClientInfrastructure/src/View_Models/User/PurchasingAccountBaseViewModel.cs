@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Media;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Enumerations.Enum;
@@ -104,6 +106,12 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         public virtual string MainCaption => AccountName;
 
         public virtual string SubCaption => null;
+
+        /// <summary>The account's list entry is headed by its main caption.</summary>
+        public string HeaderText => MainCaption;
+
+        /// <summary>Logo of the first brand the account is restricted to.</summary>
+        public ImageSource Logo => ClientBranding.Instance.Brands.FirstOrDefault(b => PurchasingAccountInfoExt?.RestrictedToBrands?.Contains(b.Brand) == true)?.Image;
 
         public abstract string AccountName { get; set; }
 

@@ -1,12 +1,5 @@
 using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
-using MiviNor.Client.Infrastructure.View_Models.Assemblies.ChamferEndModificationConeSharp;
-using MiviNor.Client.Infrastructure.View_Models.Assemblies.ChamferEndModificationHole;
-using MiviNor.Client.Infrastructure.View_Models.Assemblies.ChamferEndModificationSurface;
-using MiviNor.Client.Infrastructure.View_Models.Assemblies.ChamferEndModificationThreading;
-using MiviNor.Client.Infrastructure.View_Models.Assemblies.Segments;
-using MiviNor.CommonMobile.Models.Assemblies.Product;
-using MiviNor.CommonMobile.Utilities;
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
 {

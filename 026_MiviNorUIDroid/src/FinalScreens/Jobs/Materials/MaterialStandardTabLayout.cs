@@ -10,11 +10,11 @@ using Android.Widget;
 using MiviNor.Data;
 using MiviNor.Interface;
 using MiviNor.UI.Droid.Infrastructure;
-using MiviNor.UI.Droid.Interface;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System.Collections.ObjectModel;
 using MiviNor.Client.Infrastructure.ViewModels.Workpieces;
 using MiviNor.Common.ClientLocalizableResources;
+using MvvmCross.Binding.BindingContext;
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
 {

@@ -3,7 +3,6 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using ColorHelpers;
 using MiviNor.Client.Infrastructure.ViewModels.Workpieces;
 using MiviNor.UI.Droid.Infrastructure;
 

@@ -21,6 +21,10 @@ namespace Telerik.Windows.Controls
         public bool IsSortable { get; set; } = true;
 
         public bool IsFilterable { get; set; } = true;
+
+        public Style CellStyle { get; set; }
+
+        public Style HeaderCellStyle { get; set; }
     }
 
     /// <summary>

@@ -14,16 +14,13 @@ using MiviNor.CommonMobile.Helpers;
 using MiviNor.Client.Infrastructure.View_Models;
 using System.Collections.ObjectModel;
 using MiviNor.Client.Infrastructure.Data;
-using MiviNor.Client.Infrastructure.View_Models.ToolOverview;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.MobilePresenters.Models;
-using MiviNor.Client.Infrastructure.ViewModels.AssemblyEditViewModels;
 using static MiviNor.CommonMobile.Presenters.AssemblyView.CatalogGradeOrderTableViewEntry;
-using MiviNor.Client.Infrastructure.ViewModels.AssemblyViewModels;
 using MiviNor.CommonMobile.Presenters.AssemblyView;
 
 namespace MiviNor.CommonMobile.Presenters.AssemblyView

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using MiviNor.Client.Infrastructure.Enumerations;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.View_Models.Generic;

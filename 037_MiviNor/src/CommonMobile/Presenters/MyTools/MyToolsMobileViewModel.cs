@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Commands;
-using MiviNor.Client.Infrastructure.Enums;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Common;

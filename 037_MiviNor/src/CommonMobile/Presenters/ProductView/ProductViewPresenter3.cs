@@ -32,15 +32,12 @@ using MiviNor.Interface.ApplicationData;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.MobilePresenters.ComponentsOverrides.SpreadSheet.CellModels;
 using MiviNor.Data;
-using MiviNor.Client.Infrastructure.Professional.Data;
 using MiviNor.Client.Infrastructure.View_Models.Items;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.Material;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
-using MiviNor.Client.Infrastructure.Extensions;
-using MiviNor.Client.Infrastructure.View_Models.Users.UserSettings;
 
 namespace MiviNor.CommonMobile.Presenters.ProductView
 {

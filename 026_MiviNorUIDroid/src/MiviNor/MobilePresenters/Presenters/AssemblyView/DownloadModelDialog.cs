@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.Views;
 using Android.Content;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.MobilePresenters.Presenters.AssemblyView
 {

@@ -20,7 +20,6 @@ using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Menu;
-using MiviNor.Client.Infrastructure.Module;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.Infrastructure.ViewModels;
