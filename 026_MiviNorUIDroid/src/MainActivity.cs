@@ -47,6 +47,7 @@ using MiviNor.UI.Droid.FinalScreens.NavigationBar;
 using MiviNor.UI.Droid.FinalScreens.StartScreen;
 using static MiviNor.UI.Droid.Infrastructure.ViewHelper;
 using Math = System.Math;
+using JetBrains.Annotations;
 
 namespace MiviNor.UI.Droid
 {

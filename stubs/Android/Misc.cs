@@ -129,8 +129,21 @@ namespace Android.Net.Http
 {
 	public class SslCertificate : Java.Lang.Object
 	{
-		public string IssuedTo { get; set; }
-		public string IssuedBy { get; set; }
+		public SslCertificate(string issuedTo, string issuedBy, DateTime validNotBefore, DateTime validNotAfter) { IssuedTo = new DName(issuedTo); IssuedBy = new DName(issuedBy); }
+		public DName IssuedTo { get; }
+		public DName IssuedBy { get; }
+
+		/// <summary>A distinguished name such as "CN=host, O=Company, OU=Unit".</summary>
+		public class DName : Java.Lang.Object
+		{
+			readonly string _dName;
+			public DName(string dName) { _dName = dName ?? ""; }
+			public string GetDName() => _dName;
+			public string CName => Part("CN");
+			public string OName => Part("O");
+			public string UName => Part("OU");
+			string Part(string key) => _dName.Split(',').Select(p => p.Trim()).Where(p => p.StartsWith(key + "=")).Select(p => p.Substring(key.Length + 1)).FirstOrDefault() ?? "";
+		}
 	}
 
 	public class SslError : Java.Lang.Object

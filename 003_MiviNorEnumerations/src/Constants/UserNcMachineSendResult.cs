@@ -16,5 +16,6 @@ namespace MiviNor.Enumerations.Constants
         OK = 8,
         UserNotRegistered = 9,
         NcMachineNotShared = 10,
+        All = 11,
     }
 }

@@ -34,5 +34,7 @@ namespace MiviNor.Enumerations.User
 		UserInventory = 22,
 		Personal = 23,
 		Workshop = 24,
+		MyShopping = 25,
+		MyWorkshop = 26,
 	}
 }

@@ -11,5 +11,6 @@ namespace MiviNor.Enumerations.User
 		FromScratch = 1,
 		BasedOnExistingTool = 2,
 		Inventory = 3,
+		Configure = 4,
 	}
 }

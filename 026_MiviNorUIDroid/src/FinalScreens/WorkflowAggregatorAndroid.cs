@@ -73,6 +73,7 @@ using static MiviNor.UI.Droid.Infrastructure.TabbedFragment;
 using Object = Java.Lang.Object;
 using Thread = Java.Lang.Thread;
 using System.ComponentModel;
+using MiviNor.UI.Droid.FragmentModels;
 
 namespace MiviNor.UI.Droid.FinalScreens
 {
@@ -204,7 +205,7 @@ namespace MiviNor.UI.Droid.FinalScreens
 
         public override void ShowEditMachine(CommonMobile.Presenters.Machines.EditMachineViewModel editMachineViewModel)
         {
-            UpdateContentWithNavBar(() => new MachineEditFragment(Task.FromResult(editMachineViewModel), popToTop: true));
+            UpdateContentWithNavBar(() => new MachineEditFragment(Task.FromResult(editMachineViewModel)));
         }
 
         protected override void ShowSelectSoldToShipToAccount(SelectSoldToShipToAccountMobileViewModel viewModel)
@@ -370,7 +371,7 @@ namespace MiviNor.UI.Droid.FinalScreens
 
         protected override void ShowOrderDetailsPopupScreen(MobilePresenters.Presenters.ECommerce.ShoppingCartPresenter.Model model)
         {
-            ShowPopup(new ShoppingCartFragment(Task.FromResult(model), popUpDialog: true));
+            ShowPopup(new ShoppingCartFragment(Task.FromResult(model), isPopup: true));
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 			}
 			set
 			{
-				SuccessList.Adapter = new RequestResultMessageAdapter(value);
+				SuccessList.Adapter = new FinalScreens.MessagingCenter.ResultDisplayAdapter(value);
 				SuccessList.Visibility = (value?.Count ?? 0) > 0 ? ViewStates.Visible : ViewStates.Gone;
 				// More than three items caps the list at 100 dp so it scrolls inside the dialog;
 				// otherwise it wraps its content. For example, 2 items wrap and 4 items get 100
@@ -139,7 +139,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 			}
 			set
 			{
-				ErrorsList.Adapter = new RequestResultMessageAdapter(value);
+				ErrorsList.Adapter = new FinalScreens.MessagingCenter.ResultDisplayAdapter(value);
 				ErrorsCaptionLayout.Visibility = ErrorsList.Visibility = (value?.Count ?? 0) > 0 ? ViewStates.Visible : ViewStates.Gone;
 				ErrorsList.LayoutParameters.Height = (value?.Count ?? 0) > 3 ? ViewHelper.DpToPx(100) : ViewGroup.LayoutParams.WrapContent;
 			}

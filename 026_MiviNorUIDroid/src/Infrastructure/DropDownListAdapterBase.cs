@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
-using DisplayText = MiviNor.Interface.DisplayText;
 using MiviNor.CommonMobile.Helpers;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.ViewModels.Workpieces;

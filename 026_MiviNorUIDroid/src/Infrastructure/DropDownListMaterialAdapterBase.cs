@@ -9,7 +9,6 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
-using DisplayText = MiviNor.Interface.DisplayText;
 using ISelectable = MiviNor.Interface.ISelectable;
 using MiviNor.UI.Droid.FinalScreens.Materials;
 

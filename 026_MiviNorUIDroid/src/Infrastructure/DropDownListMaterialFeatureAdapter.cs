@@ -31,7 +31,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             SelectedValue = selected ?? MobileMaterialHelper.GetDefaultSelection(values);
 
 			// Filtering uses the brand already resolved above, not the raw argument.
-			var adjusted = values.GetSelectableMaterials(materialBrand).ToList();
+			var adjusted = WorkpieceMaterialHelper.GetSelectableMaterials(values, materialBrand).ToList();
 			// Keeps a separate copy of the raw values, because the dialog appends new materials to
 			// it and rebuilds the list from it.
 			_values = new List<ISelectableObject<IMaterialInfo>>(values);
@@ -101,7 +101,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                 _values.ForEach(item => item.IsSelected = false);
                 _values.Add(newVal);
                 brand = _materialBrand == Enum.Brand.Unknown ? ClientBranding.Instance.SelectedBrand.Brand : _materialBrand;
-                var adjusted = _values.GetSelectableMaterials(brand);
+                var adjusted = WorkpieceMaterialHelper.GetSelectableMaterials(_values, brand);
                 AllValues = adjusted.Select(x => x.SubGroups[0]).ToList();
                 // The new value is created here, so it needs its own selection-change handler.
                 newVal.PropertyChanged += SelectableObjectSelectedChanged;

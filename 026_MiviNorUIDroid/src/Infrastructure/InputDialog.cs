@@ -13,7 +13,7 @@ using Android.Runtime;
 using MiviNor.UI.Droid.Extensions;
 using MvvmCross.Binding.BindingContext;
 using ResourceClient = MiviNor.Common.ClientLocalizableResources.Resource;
-using static MiviNor._Partials;
+using MiviNor._Partials;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -20,7 +20,6 @@ using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.FinalScreens.Jobs;
 using MvvmCross.Binding.BindingContext;
 using Fragment = Android.Support.V4.App.Fragment;
-using ImageViewEx = MiviNor.UI.Droid.Infrastructure.Files.ImageViewEx;
 
 namespace MiviNor.UI.Droid.Infrastructure
 {

@@ -74,6 +74,19 @@ namespace MiviNor.UI.Droid.Infrastructure
 			return DpToPx((float)dp);
 		}
 
+		public static int DpToPx(double dp)
+		{
+			return DpToPx((float)dp);
+		}
+
+		/// <summary>
+		/// The drawable in the current theme; the call without a theme is deprecated from Lollipop on.
+		/// </summary>
+		public static Android.Graphics.Drawables.Drawable GetDrawableEx(this Android.Content.Res.Resources resources, int id)
+		{
+			return Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop ? resources.GetDrawable(id, null) : resources.GetDrawable(id);
+		}
+
 		public static float PxToDp(float px)
 		{
 			return px / _density;

@@ -19,7 +19,6 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Data;
 using MiviNor.Enumerations.Mcd;
 using MiviNor.Client.Infrastructure.View_Models.Core;
-using TextBox = System.Windows.Controls.TextBox;
 using WelnoVan.Views;
 
 
@@ -213,7 +212,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         {
             get
             {
-                return _refreshCommand ?? (_refreshCommand = new Commands.SimpleCommand(expression: OnRefresh, canExecute: CanExecuteRefresh));
+                return _refreshCommand ?? (_refreshCommand = new Commands.SimpleCommand(executeAction: OnRefresh, canExecute: CanExecuteRefresh));
             }
         }
 
@@ -532,9 +531,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             if (!(extensionInfo?.IsToolExtensionSupported ?? false))
             {
                 Message = new NotificationMessageViewModel(
-                        notificationText: "Editing projection length is not supported for selected tool item",
-                        symbolResourceName: MessageBoxImage.Exclamation,
-                        supportTypeToShow: NotificationMessageViewModel.SupportTypeToShow.None);
+                        message: "Editing projection length is not supported for selected tool item",
+                        symbol: MessageBoxImage.Exclamation,
+                        supportType: NotificationMessageViewModel.SupportTypeToShow.None);
 
                 IsExtensionSupportedForSelectedItem = false;
             }

@@ -1113,6 +1113,10 @@ namespace MiviNor.Common.Core {
 			return (predicateOpt == null) ? values.Count() : values.Count(predicateOpt);
 		}
 
+		public static T FirstOrDefaultOpt<T>(this IEnumerable<T> values) {
+			return values == null ? default(T) : values.FirstOrDefault();
+		}
+
 		public static List<T> IntersectAll<T>(this IEnumerable<IEnumerable<T>> lists) {
 			// http://stackoverflow.com/a/2319080
 			HashSet<T> hashSetIntersection = null;

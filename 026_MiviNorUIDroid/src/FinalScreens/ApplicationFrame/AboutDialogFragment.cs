@@ -137,7 +137,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ApplicationFrame
             if (!_clickLock)
             {
                 _clickLock = true;
-                Bootstrapper.Container.Resolve<WorkflowAggregatorAndroid>().ShowDisclaimer();
+                Bootstrapper.Container.Resolve<WorkflowAggregatorAndroid>().ShowDisclaimer(false);
                 Task.Delay(500).ContinueWith(t=>
                 {
                     // The reset runs on a thread-pool continuation, not on the UI thread.

@@ -80,7 +80,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
         private FrameLayout _progressBar;
         private TextView _loadingMessage;
 
-        public ShoppingCartFragment(Task<ShoppingCartModel> model, bool isPopup) : base(model)
+        public ShoppingCartFragment(Task<ShoppingCartModel> model, bool isPopup = false) : base(model)
         {
             // Only a full-screen instance is announced as a new screen; a popup is not.
             if (!isPopup)

@@ -62,7 +62,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ErrorScreen
 			if (DialogView != null)
 				return null;
 
-			return ModelTask.Result.NotificationViewModel.CreateNotificationMessageView(inflater, container, false);
+			return ApplicationHelper.CreateNotificationMessageView(ModelTask.Result.NotificationViewModel, inflater, container, false);
 		}
 
 		protected override void OnModelLoadedOnUiThread(NotificationScreenViewModel model)

@@ -104,7 +104,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Filters
             if (filter.ImageId > 0)
             {
                 ImageConverter.DataSourceObject = filter.ImageId.Value;
-                ImageHelper.SetUrlDrawable(filterIco.FindViewById<ImageViewEx>(Resource.Id.img), ((Uri)ImageConverter.Source).AbsoluteUri, usePlaceholder: true);
+                ImageHelper.SetUrlDrawable(filterIco.FindViewById<ImageViewEx>(Resource.Id.img), ((Uri)ImageConverter.Source).AbsoluteUri, usePlaceholderAtAll: true);
                 filterIco.Visibility = ViewStates.Visible;
                 filterItemText.Visibility = ViewStates.Gone;
             }

@@ -170,7 +170,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Filters
 		{
 			// Moved the task for single point of FilterSelextion loading
 			object message = null;
-			await Task.Factory.StartNew(()=>newModel.UpdateData(ref message, null));
+			await Task.Factory.StartNew(()=>newModel.UpdateData(out message, null));
 			if (message == null)
 				return newModel;
 			return null;
@@ -212,11 +212,11 @@ namespace MiviNor.UI.Droid.FinalScreens.Filters
 			FiltersQuickSearchItem_Value.EditorAction -= QuickSearchEditorAction;
 			FiltersQuickSearchItem_Value.EditorAction += QuickSearchEditorAction;
 
-			this.CreateBindingSet<FiltersNonFragment, FilterSelectionViewModel>()
-				.Bind(FiltersClear).For("ClickWithAlpha").To(m=>m.ClearFiltersCommand)
-				.Bind(FiltersQuickSearchButton).For("ClickWithAlpha").To(m=>m.QuickSearchCommand)
-				.Bind(FiltersQuickSearchItem_Value).To(m=>m.QuickSearchText)
-				.Apply();
+			var set = this.CreateBindingSet<FiltersNonFragment, FilterSelectionViewModel>();
+			set.Bind(FiltersClear).For("ClickWithAlpha").To(m=>m.ClearFiltersCommand);
+			set.Bind(FiltersQuickSearchButton).For("ClickWithAlpha").To(m=>m.QuickSearchCommand);
+			set.Bind(FiltersQuickSearchItem_Value).To(m=>m.QuickSearchText);
+			set.Apply();
 		}
 
 		private void QuickSearchEditorAction ( object sender, TextView.EditorActionEventArgs editorActionEventArgs )

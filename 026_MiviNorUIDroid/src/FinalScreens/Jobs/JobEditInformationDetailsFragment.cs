@@ -178,7 +178,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
                     // items are shown. Returning false means the submenu is not opened.
                     m.PreGetSubmenuItems = async () =>
                     {
-                        var result = await this.PermissionManager.AssertWritePermission(this.Activity);
+                        var result = await PermissionManager.AssertWritePermission(this.Activity);
 
                         // If we can't get the permission, we can't download the file. Display an error.
                         if (!result)
@@ -477,7 +477,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
         {
             if (v.Id == Resource.Id.ImageSelectorLayout)
             {
-                var permissionResult = await this.PermissionManager.AssertReadPermission(this.Activity);
+                var permissionResult = await PermissionManager.AssertReadPermission(this.Activity);
                 if (!permissionResult)
                 {
                     Toast.MakeText(this.Activity, ClientResource.ErrorRetrievingData, ToastLength.Long).Show();

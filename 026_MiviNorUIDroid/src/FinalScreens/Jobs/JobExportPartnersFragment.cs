@@ -22,7 +22,6 @@ using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding.BindingContext;
 using GridLayout = Android.Support.V7.Widget.GridLayout;
-using JobImportSource = MiviNor.CommonMobile.Presenters.User.JobImportSource;
 using MiviNor.MobilePresenters.Presenters.Jobs;
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs

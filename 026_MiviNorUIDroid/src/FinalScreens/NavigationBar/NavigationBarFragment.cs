@@ -14,6 +14,7 @@ using MiviNor.CommonMobile.Events;
 using MiviNor.CommonMobile.Models;
 using MiviNor.UI.Droid.Infrastructure;
 using TinyMessenger;
+using Color = Android.Graphics.Color;
 
 namespace MiviNor.UI.Droid.FinalScreens.NavigationBar
 {

@@ -336,7 +336,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
             ViewHelper.SetMargins(DescriptionFrame.LayoutParameters, branding.FeaturesBorderMargin);
 
             var bgImages = DrawableHelper.GetBackground(new SolidColor(CommonMobile.Models.Color.Transparent),
-                branding.ArtworkBorderColor, branding.ArtworkBorderThickness.Left);
+                branding.ArtworkBorderColor, (float)branding.ArtworkBorderThickness.Left);
             ImagesFrame.Background = bgImages;
 
             var bgDescription = DrawableHelper.GetBackground(branding.DescriptionBackgroundBrush,

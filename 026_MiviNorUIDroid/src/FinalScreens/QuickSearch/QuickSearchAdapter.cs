@@ -109,7 +109,7 @@ namespace MiviNor.UI.Droid.FinalScreens.QuickSearch
             // the button, so the cast holds for the bound row.
             var position = (int)((Button)sender).Tag;
             // ReSharper disable once PossibleNullReferenceException
-            ((QuickSearchResultProductItem)Data[position]).ButtonCommand.Execute();
+            ((QuickSearchResultProductItem)Data[position]).ButtonCommand.Execute(null);
         }
 
         /// <summary>

@@ -20,6 +20,8 @@ using MiviNor.CommonMobile.Presenters.ProductView;
 using MiviNor.CommonMobile.Presenters.ToolAdvisor;
 using MiviNor.MobilePresenters.Models.UiModelsBase;
 using MiviNor.Enumerations;
+using Bindings = MiviNor.UI.Droid.Infrastructure.Bindings;
+using Environment = System.Environment;
 
 namespace MiviNor.UI.Droid.FinalScreens.ToolAdvisor {
     class MachiningSequenceFragment : FragmentModelBaseTaskbar<FeatureSequencePagePresenter.Model> {

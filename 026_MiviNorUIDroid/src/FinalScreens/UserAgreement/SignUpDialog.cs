@@ -19,6 +19,7 @@ using MiviNor.UI.Droid.Extensions;
 using MiviNor.UI.Droid.Infrastructure;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
+using Environment = System.Environment;
 
 namespace MiviNor.UI.Droid.FinalScreens.UserAgreement
 {

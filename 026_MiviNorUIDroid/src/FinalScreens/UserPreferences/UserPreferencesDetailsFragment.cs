@@ -23,6 +23,7 @@ using static MiviNor.CommonMobile.Presenters.User.UserSettingsPresenter;
 using MiviNor._Stubs;
 using FileMode = System.IO.FileMode;
 using Bitmap = Android.Graphics.Bitmap;
+using MiviNor.Client.Infrastructure.ViewModels.User;
 
 namespace MiviNor.UI.Droid.FinalScreens.UserPreferences
 {

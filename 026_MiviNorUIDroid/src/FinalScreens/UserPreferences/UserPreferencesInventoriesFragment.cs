@@ -52,7 +52,7 @@ namespace MiviNor.UI.Droid.FinalScreens.UserPreferences
             {
                 var subMenu = new ApplicationFrame.PopupTaskWindow(Activity);
                 var width = ViewHelper.DpToPx(200);
-                subMenu.Init(width, ViewGroup.LayoutParams.WrapContent, DataContext.SubmenuItems, skipSizeResetting: false);
+                subMenu.Init(width, ViewGroup.LayoutParams.WrapContent, DataContext.SubmenuItems, isTaskBar: false);
                 subMenu.ShowAsDropDown(AddLayout);
             };
             AddLayout.Clickable = true;

@@ -612,7 +612,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			// Each image contributes 6 plus 6 for every unit of cached ratio above 1, and each
 			// nesting level adds 3.
 			var res = x.Count * 6 + x.NestedLevel * 3;
-			foreach (var image in x)
+			foreach (ImageCellModel image in x)
 			{
 				if (ImageRatios.Cache.ContainsKey(image.ImagePath))
 					res += (int)((ImageRatios.Cache[image.ImagePath] - 1) * 6);
@@ -628,7 +628,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			var hash = x.StringValue?.GetHashCode() ?? 0;
 			hash ^= (941083987 * x.Count);
 			var ratios = 0;
-			foreach (var image in x)
+			foreach (ImageCellModel image in x)
 			{
 				if (ImageRatios.Cache.ContainsKey(image.ImagePath))
 					ratios += image.ImagePath.GetHashCode();

@@ -133,10 +133,10 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			set.Bind().For(v => v.Filter1Value).To(m => m.Filter.Filter1.Value);
 			set.Bind().For(v => v.Filter2Value).To(m => m.Filter.Filter2.Value);
 
-			if (model.Filter.DataType == ColumnDataType.DateTime)
+			if (model.Filter.DataType == ColumnDataType.Date)
 			{
-				model.Filter.Filter1.Operator = FilterOperator.GreaterOrEqual;
-				model.Filter.Filter2.Operator = FilterOperator.LessOrEqual;
+				model.Filter.Filter1.Operator = FilterOperator.IsGreaterThanOrEqualTo;
+				model.Filter.Filter2.Operator = FilterOperator.IsLessThanOrEqualTo;
 
 				// AllUnfilteredValues must be non-empty and sorted ascending, since its first and
 				// last entries are taken as the range ends.
@@ -160,10 +160,10 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 				HigherValue.Hint = model.AllUnfilteredValues[model.AllUnfilteredValues.Count - 1].StringValue;
 				_blockTextChanged = false;
 			}
-			else if ((model.Filter.DataType == ColumnDataType.Decimal) || (model.Filter.DataType == ColumnDataType.Integer))
+			else if ((model.Filter.DataType == ColumnDataType.Numeric) || (model.Filter.DataType == ColumnDataType.NumericInteger))
 			{
-				model.Filter.Filter1.Operator = FilterOperator.GreaterOrEqual;
-				model.Filter.Filter2.Operator = FilterOperator.LessOrEqual;
+				model.Filter.Filter1.Operator = FilterOperator.IsGreaterThanOrEqualTo;
+				model.Filter.Filter2.Operator = FilterOperator.IsLessThanOrEqualTo;
 
 				_minDouble = (double)((SpreadSheetFilterTypedValue<decimal>) model.AllUnfilteredValues[0]).Value;
 				_maxDouble = (double)((SpreadSheetFilterTypedValue<decimal>) model.AllUnfilteredValues[model.AllUnfilteredValues.Count - 1]).Value;
@@ -332,7 +332,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 				{
 					result = null;
 				}
-				else if (DataContext.Filter.DataType == ColumnDataType.DateTime)
+				else if (DataContext.Filter.DataType == ColumnDataType.Date)
 				{
 					DateTime dt;
 
@@ -391,7 +391,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			// The same rule applies to the upper thumb against the absolute maximum.
 			string bigResult = oAbsoluteMax - oMax < 0.001 ? null : string.Empty;
 
-			if (DataContext.Filter.DataType == ColumnDataType.DateTime)
+			if (DataContext.Filter.DataType == ColumnDataType.Date)
 			{
 				if (smallResult != null)
 				{
@@ -406,7 +406,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			else
 			{
 				// Decimals show up to three fractional digits, and integers show none.
-				var format = DataContext.Filter.DataType == ColumnDataType.Decimal ? "0.###" : "0";
+				var format = DataContext.Filter.DataType == ColumnDataType.Numeric ? "0.###" : "0";
 
 				if (smallResult != null)
 				{
@@ -437,9 +437,9 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			// An empty value resets that thumb to the matching end of the full data range.
 			// Otherwise the text is parsed as a date (stored as an OLE Automation day number) or
 			// as a double.
-			var newValue = string.IsNullOrEmpty(value) ? (min ? _minDouble : _maxDouble) : (DataContext.Filter.DataType == ColumnDataType.DateTime) ? DateTime.Parse(value).ToOADate() : double.Parse(value);
+			var newValue = string.IsNullOrEmpty(value) ? (min ? _minDouble : _maxDouble) : (DataContext.Filter.DataType == ColumnDataType.Date) ? DateTime.Parse(value).ToOADate() : double.Parse(value);
 
-			if (DataContext.Filter.DataType == ColumnDataType.DateTime || DataContext.Filter.DataType == ColumnDataType.Integer)
+			if (DataContext.Filter.DataType == ColumnDataType.Date || DataContext.Filter.DataType == ColumnDataType.NumericInteger)
 			{
 				// Dates and integers move to whole units, outward from the range. For example, 3.4
 				// becomes 3 for the lower thumb and 4 for the upper one, so the selection never

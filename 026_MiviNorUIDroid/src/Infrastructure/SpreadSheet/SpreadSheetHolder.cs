@@ -410,7 +410,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
             // None removes the icon. EmptyPlaceholder keeps its space, so edit fields line up with
             // rows that show an icon.
-            AccessoryView.Visibility = cell.AccessoryType == CellAccessoryType.None ? ViewStates.Gone : (cell.AccessoryType == CellAccessoryType.EmptyPlaceholder ? ViewStates.Invisible : ViewStates.Visible);
+            AccessoryView.Visibility = cell.AccessoryType == CellAccessoryType.None ? ViewStates.Gone : (cell.AccessoryType == CellAccessoryType.Space ? ViewStates.Invisible : ViewStates.Visible);
             // Both handlers are removed first, so rebinding never stacks them.
             AccessoryView.Click -= AccessoryViewOnClick;
             AccessoryView.LongClick -= AccessoryViewOnLongClick;
@@ -770,10 +770,10 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
             if (model != null)
             {
                 // A SelectionBox uses the check box, and every other type uses the radio button.
-                CheckButton = model.SelectorType == CheckableCellSelectorType.SelectionBox ? _checkBox : _radioButton;
+                CheckButton = model.SelectorType == CheckableCellSelectorType.Checkbox ? _checkBox : _radioButton;
                 // Invisible rather than Gone, so hidden selectors still keep the column width.
                 CheckButton.Visibility = model.Visible ? ViewStates.Visible : ViewStates.Invisible;
-                (model.SelectorType == CheckableCellSelectorType.RadioButton ? _checkBox : _radioButton).Visibility = ViewStates.Gone;
+                (model.SelectorType == CheckableCellSelectorType.Radio ? _checkBox : _radioButton).Visibility = ViewStates.Gone;
                 CheckButton.Checked = model.IsChecked;
             }
         }

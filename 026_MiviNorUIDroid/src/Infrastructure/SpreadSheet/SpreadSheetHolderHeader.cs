@@ -10,7 +10,6 @@ using MiviNor.CommonMobile.Helpers;
 using Color = Android.Graphics.Color;
 using System;
 using System.ComponentModel;
-using UIHelper = MiviNor.CommonMobile.Helpers.UIHelper;
 
 namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 {
@@ -196,7 +195,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
                 SortImageView.SetImageResource(2131100009);
                 SortImageView.SetPadding(0, 0, 0, 0);
                 // Descending uses the image as drawn; ascending turns it upside down.
-                SortImageView.Rotation = filteringHeader.HeaderSortingState == HeaderSortingState.Descending ? 0 : 180;
+                SortImageView.Rotation = filteringHeader.HeaderSortingState == HeaderSortingState.ActiveDescending ? 0 : 180;
             }
             else
             {

@@ -6,7 +6,6 @@ using MiviNor.CommonMobile.Presenters.ProductView;
 using MvvmCross.WeakSubscription;
 using Color = Android.Graphics.Color;
 using View = Android.Views.View;
-using UIHelper = MiviNor.CommonMobile.Helpers.UIHelper;
 
 namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 {

@@ -20,5 +20,18 @@ namespace Microsoft.Win32
 
         public string InitialDirectory { get; set; }
         #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Shows the dialog: this platform has none to show, so no file is chosen.
+        /// </summary>
+        /// <returns>False, as when the user cancels.</returns>
+        public bool ShowDialog()
+        {
+            return false;
+        }
+
+        #endregion
     }
 }

@@ -11,6 +11,7 @@ using MiviNor.Client.Infrastructure.View_Models.Message;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.Pub;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
@@ -91,6 +92,43 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         public List<ISelectableObject<IMaterialInfo>> Materials => WorkpieceMaterialHelper.CreateMaterialInfos(ModelInfo.Materials);
 
         public Brand FeedSpeedBrand => ModelInfo.Material?.Info?.Brand ?? default(Brand);
+
+        /// <summary>
+        /// The entry of Materials for the model's material. A material not among them (picked in
+        /// the advanced dialog) is made into one for the model.
+        /// </summary>
+        public ISelectableObject<IMaterialInfo> SelectedMaterialInfo
+        {
+            get => WorkpieceMaterialHelper.FindMatchedSelectableMaterialInfo(Materials, WorkpieceMaterialHelper.CreateMaterialInfoByMaterialDescriptionExt(ModelInfo.Material));
+            set
+            {
+                var materials = Materials;
+                var index = materials.IndexOf(WorkpieceMaterialHelper.FindMatchedSelectableMaterialInfo(materials, value?.ObjectData));
+                ModelInfo.Material = index >= 0 ? ModelInfo.Materials[index]
+                    : value?.ObjectData == null ? null : WorkpieceMaterialHelper.CreateMaterialDescriptionExtByMaterialInfo(value.ObjectData);
+                RaisePropertyChanged(() => SelectedMaterialInfo);
+            }
+        }
+
+        /// <summary>Other materials can be picked in the advanced material dialog.</summary>
+        public bool ShowAdvancedMaterial => true;
+
+        public bool ShowMachineOptions => ModelInfo.SupportsMachineInformation;
+
+        /// <summary>Dry machining is chosen; the coolant keeps the pair of values the model uses.</summary>
+        public bool IsDryMachiningChecked
+        {
+            get => ModelInfo.DryMachiningCoolant == Coolant.Dry || ModelInfo.DryMachiningCoolant == Coolant.DryCoolant;
+            set
+            {
+                var coolantPair = ModelInfo.DryMachiningCoolant == Coolant.DryCoolant || ModelInfo.DryMachiningCoolant == Coolant.WetCoolant;
+                ModelInfo.DryMachiningCoolant = coolantPair ? (value ? Coolant.DryCoolant : Coolant.WetCoolant) : (value ? Coolant.Dry : Coolant.Wet);
+                RaisePropertyChanged(() => IsDryMachiningChecked);
+            }
+        }
+
+        /// <summary>The defaults are loaded and no calculation runs, yet the model holds no figures.</summary>
+        public bool DataCalculationFailed => ModelInfo.DefaultsLoaded && !ModelInfo.IsBusy && !ModelInfo.IsValid;
 
         public virtual Uri ApAeImage => null;
 
@@ -209,6 +247,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
                 results.IsDataReady = ModelInfo.DataReady;
             }
             RaisePropertyChanged(() => IsDataReady);
+            RaisePropertyChanged(() => DataCalculationFailed);
         }
 
         /// <summary>

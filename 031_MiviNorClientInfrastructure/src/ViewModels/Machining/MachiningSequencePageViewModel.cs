@@ -566,7 +566,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                 return;
             }
 
-            var prop = result.ObjectPropertyValues.FirstOrDefault(p => p.PropertyId == 2611); //Precondition label
+            var prop = result.ObjectPropertyValues.FirstOrDefault(p => (int)p.PropertyId == 2611); //Precondition label
             // A follow-up operation is created only when the label is non-blank and not exactly
             // "NONE".
             if (prop != null
@@ -1226,7 +1226,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                     // item lacks property 1732.
                     currentAssembly.AddMiscItem(new FreeFormToolItemInfo
                     {
-                        MaterialNumber = p.ObjectPropertyValues.First(q => q.PropertyId == 1732).StringValue,
+                        MaterialNumber = p.ObjectPropertyValues.First(q => (int)q.PropertyId == 1732).StringValue,
                         Brand = currentAssembly.Info.Brands[0],
                         OtherBrandText = ""
                     });

@@ -62,10 +62,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Artwork
             // The search node id is read from leafTreeNodeInfo, so that argument must not be null.
             _customToolRequest = new CatalogCustomToolRequest(
                 toolType: toolType,
-                configMode: configMode,
+                customToolConfigMode: configMode,
                 baseToolObjectId: baseToolObjectId,
                 baseToolOrderNumber: baseToolOrderNumber,
-                searchNodeId: _leafTreeNodeInfo.NodeId,
+                leafParentNodeId: _leafTreeNodeInfo.NodeId,
                 brand: brand,
                 dataProvider: _context.GetProvider<ICustomSolutionDataProvider>(Brand.Unknown)
               );

@@ -18,7 +18,6 @@ using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.User;
 using MiviNor.Interface;
-using Localizations = MiviNor.Common.Localizations;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 {

@@ -10,6 +10,7 @@ using MiviNor.Interface.IndustrySolution;
 using MiviNor.Common.Core;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations;
+using Enum = MiviNor.Enumerations.Enum;
 
 namespace MiviNor.Client.Infrastructure.View_Models.IndustrySolution
 {

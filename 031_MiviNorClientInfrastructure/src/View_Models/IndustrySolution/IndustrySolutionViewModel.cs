@@ -23,6 +23,7 @@ using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Mcd;
 using MiviNor.Enumerations.Constants;
+using Enum = MiviNor.Enumerations.Enum;
 
 namespace MiviNor.Client.Infrastructure.View_Models.IndustrySolution
 {

@@ -33,7 +33,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
         /// An Unknown brand shows the free-text description, a known brand its display name, and a
         /// missing brand shows nothing.
         /// </summary>
-        public override string BrandDescription => Brand == Brand.Unknown ? ItemInfo.OtherBrandDescription : (Brand.HasValue ? BrandHelper.ToDisplayName(Brand.Value) : null);
+        public override string BrandDescription => Brand == MiviNor.Enumerations.Enum.Brand.Unknown ? ItemInfo.OtherBrandDescription : (Brand.HasValue ? BrandHelper.ToDisplayName(Brand.Value) : null);
         public override Uri ItemImage
         {
             get

@@ -404,7 +404,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
                 {
                     // A cleared quantity (null) is sent as an empty string rather than skipped.
                     string strQuantity = quantity?.ToString()?.Trim() ?? string.Empty;
-                    if (!_activity.InventorySystemActions.UpdateInventoryItem(inventoryItemInfo, strQuantity))
+                    if (!_activity.InventorySystemActions.UpdateInventoryItem(inventoryItemInfo, strQuantity, null))
                         return;
                     // The local quantity changes only if the server update succeeded.
                     inventoryItemInfo.Quantity = quantity;
@@ -446,7 +446,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
             }
             // The selection is captured before the background call so that later selection changes
             // do not affect the copy.
-            List<IInventoryItemInfo> inventoryItemInfos = SelectedItems.Select(item => item.ItemInfo).ToList();
+            List<IInventoryItemInfo> inventoryItemInfos = SelectedItems.Select(item => (IInventoryItemInfo)item.ItemInfo).ToList();
             _cancellationTokenSource = new CancellationTokenSource();
             ExecuteAsync(_cancellationTokenSource.Token, () =>
             {
@@ -523,7 +523,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
 
             ISendEntityView sendEntityView =
                 GetApplicationContext().Get<System.ComponentModel.Composition.Hosting.CompositionContainer>().GetExportedValue<ISendEntityView>();
-            SendEntityViewModel sendEntityViewModel = new SendEntityViewModel(GetApplicationContext(), sendEntityView, CreateAndSendJob, itemsToSend, ClientLocalizableResources.Resource.SendCopyTo, includeJobThread: false);
+            SendEntityViewModel sendEntityViewModel = new SendEntityViewModel(GetApplicationContext(), sendEntityView, CreateAndSendJob, itemsToSend, ClientLocalizableResources.Resource.SendCopyTo, canIncludeJobThread: false);
             sendEntityViewModel.ShowWindow();
         }
 
@@ -573,7 +573,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
                 return;
             }
             _cancellationTokenSource = new CancellationTokenSource();
-            var inventoryItemInfos = SelectedItems.Select(item => item.ItemInfo).ToList();
+            var inventoryItemInfos = SelectedItems.Select(item => (IInventoryItemInfo)item.ItemInfo).ToList();
             ExecuteAsync(_cancellationTokenSource.Token, () => 
             {
                 return _activity.InventorySystemActions.DeleteInventoryItems(inventoryItemInfos);

@@ -236,7 +236,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Items
             _cancellationTokenSource = new CancellationTokenSource();
             AppAnalyticsSession.Instance.AnalyticsManager.TrackEvent(AnalyticsActivityName.RankingToolItemSelected,
                 AnalyticsActivityName.FindToolItemsByRank,
-                customDimensionValues:
+                customDimensionsToValues:
                 new Dictionary<AnalyticsActivityCustomDimension, string>
                 {
                     {

@@ -22,7 +22,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
             _selectedMaterialInfo = Materials.FirstOrDefault(p => p.IsSelected);
         }
 
-        public IList<ISelectableObject<IMaterialInfo>> Materials { get; }
+        public List<ISelectableObject<IMaterialInfo>> Materials { get; }
+
+        /// <summary>Other materials can be picked in the advanced material dialog.</summary>
+        public bool ShowAdvancedMaterial => true;
 
         public ISelectableObject<IMaterialInfo> SelectedMaterialInfo
         {

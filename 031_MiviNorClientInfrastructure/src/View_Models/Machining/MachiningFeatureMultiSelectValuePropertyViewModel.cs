@@ -15,6 +15,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
     public class MachiningFeatureMultiSelectValuePropertyViewModel : MachiningFeaturePropertyViewModel<IMachiningFeatureMultiValuePropertyExt>
     {
         private SimpleCommand _selectAllCommand;
+        private SimpleCommand _selectOnlyCommand;
 
         public MachiningFeatureMultiSelectValuePropertyViewModel(IMachiningFeatureMultiValuePropertyExt property)
             : base(property)
@@ -30,7 +31,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
 
         public BindingList<ISelectableObject<IMachiningFeatureEnumItem>> SelectableValues { get; }
 
-        public IEnumerable<ISelectableObject<IMachiningFeatureEnumItem>> SelectedSelectableValues => SelectableValues.Where(p => p.IsSelected).ToList();
+        public List<ISelectableObject<IMachiningFeatureEnumItem>> SelectedSelectableValues => SelectableValues.Where(p => p.IsSelected).ToList();
 
         public string SelectedDisplayValues => string.Join(", ", SelectedSelectableValues.Select(p => p.ObjectData.Caption));
 
@@ -39,6 +40,15 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machining
             foreach (var value in SelectableValues)
             {
                 value.IsSelected = true;
+            }
+        }));
+
+        /// <summary>Selects the value given and deselects all others.</summary>
+        public SimpleCommand SelectOnlyCommand => _selectOnlyCommand ?? (_selectOnlyCommand = new SimpleCommand(p =>
+        {
+            foreach (var value in SelectableValues)
+            {
+                value.IsSelected = value == p;
             }
         }));
 

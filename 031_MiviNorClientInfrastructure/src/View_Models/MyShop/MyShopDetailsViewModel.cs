@@ -39,6 +39,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
 
         public List<MenuBarItemViewModel> MenuBarItems { get; }
 
+        /// <summary>A user in a workgroup shares the shop with it.</summary>
+        public bool IsSharedInWorkgroupVisible => GetUser()?.WorkgroupId != null;
+
         public NotifyObject CurrentViewModel
         {
             get { return _currentViewModel; }

@@ -94,7 +94,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Search
                      }
                      catch (System.Exception ex)
                      {
-                         Managers.Logger.WriteException(ex, Managers.Logger.DebugEnum.Always);
+                         Logger.WriteException(ex, Logger.DebugEnum.Always);
                          ErrorMessage = Common.ClientLocalizableResources.Resource.ErrorWhileRequestingQuote;
                          return false;
                      }

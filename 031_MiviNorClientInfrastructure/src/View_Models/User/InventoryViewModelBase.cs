@@ -28,7 +28,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         public event Action<InventoryViewModelBase> DeleteNotification;
 
         /// <summary>Called to check the access data of this inventory.</summary>
-        public Action ValidateAccess { get; set; }
+        public Func<bool> ValidateAccess { get; set; }
 
         protected InventoryViewModelBase(IInventoryInfo inventory, IContext context)
         {
@@ -49,6 +49,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         public int UserInventoryId { get; set; }
 
         public bool IsDeletable { get; protected set; }
+
+        public bool CanDeleteMobile => IsDeletable;
 
         public string InventoryName
         {

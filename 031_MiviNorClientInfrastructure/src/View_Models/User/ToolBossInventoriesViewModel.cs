@@ -113,7 +113,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
                             // still listed, marked as not connected by the catch below.
                             toolBossInventories.Add(toolBoss);
                             bool result = _activity.InventorySystemActions.ValidateToolBossToken(toolBoss.ToolBossId,
-                                toolBoss.InventorySystemId);
+                                toolBoss.InventoryInfo.InventorySystemInfo.InventorySystemId);
                             toolBoss.IsConnected = result;
                             toolBoss.ValidationStatus = result ? Resource.Connected : Resource.NotConnected;
                             // Set on both paths so every listed inventory allows only its display

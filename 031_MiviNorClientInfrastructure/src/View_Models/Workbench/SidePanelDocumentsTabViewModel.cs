@@ -13,6 +13,7 @@ using MiviNor.Common.Core;
 using MiviNor.Common.Core.Serialization;
 using MiviNor.Data;
 using MiviNor.Enumerations;
+using MiviNor.Enumerations.Enum;
 using MiviNor.DataContractsInterface;
 using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.Services;
@@ -222,7 +223,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
                 ObjectName = objectName
             };
 
-            var taskDownloadFile = new TaskDownloadFile(dlFile, ApplicationObjectsProvider.Instance, stream => { stream.WriteStreamToFile(filePath); }, null, null, applicationSettings, Brand.None);
+            var taskDownloadFile = new TaskDownloadFile(dlFile, ApplicationObjectsProvider.Instance, stream => { FileUtil.WriteStreamToFile(stream, filePath); }, null, null, applicationSettings, Brand.None);
 
             // The task is registered with the task manager before any download starts.
             _activity.TaskManagerActions.AddTask(taskDownloadFile, true);

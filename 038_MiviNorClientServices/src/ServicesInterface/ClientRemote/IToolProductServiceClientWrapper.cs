@@ -40,6 +40,7 @@ namespace MiviNor.Client.ServicesInterface.ClientRemote
         ClientToolProductTreeNode GetRootNodeOfNodeId(Brand brand, long nodeId);
         long GetSecondaryRootNodeId(Brand brand);
         Dictionary<TechnicalDocType, string> GetTechnicalDocUrls(IBrandedItem item, IApplicationSettings applicationSettings = null);
+        IObjectFilesInfo ListObjectFiles(long objectId, IApplicationSettings applicationSettings, Brand brand, bool getExpandedData = false);
         IList<IObjectPropertyValue> ListValuesForObjects(IPropertySpecList properties, IList<IBrandedNodeId> objectIds);
         IQuickSearchResult QuickSearch(string searchString, IApplicationSettings applicationSettings);
     }

@@ -15,6 +15,7 @@ using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MiviNor.UI.Droid.FinalScreens.Materials;
 using ClientResource = MiviNor.Common.ClientLocalizableResources.Resource;
+using Android.Util;
 
 
 namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
@@ -101,7 +102,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
                 // material changes.
                 Button buttonOk = _dialog?.GetButton((int)DialogButtonType.Positive);
                 if (buttonOk != null)
-                    buttonOk.Enabled = DataContext.OkCommand.CanExecute();
+                    buttonOk.Enabled = DataContext.OkCommand.CanExecute(null);
             }
         }
 
@@ -134,7 +135,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
         private void SetResult(Result result)
         {
             if (result == Android.App.Result.Ok)
-                DataContext.OkCommand.Execute();
+                DataContext.OkCommand.Execute(null);
 
             // SetResult throws if the task is already completed, for example when OnDetach has
             // already ended it with Canceled.
@@ -202,7 +203,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
             // ActiveMaterial binding may not have updated the button.
             Button buttonOk = _dialog?.GetButton((int) DialogButtonType.Positive);
             if (buttonOk != null)
-                buttonOk.Enabled = DataContext.OkCommand.CanExecute();
+                buttonOk.Enabled = DataContext.OkCommand.CanExecute(null);
         }
 
         public void OnDestroyViewSpecific()

@@ -23,6 +23,11 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
 		/// <summary>
 		/// DropDown is used (to be hidden if not data are selected) to keep child rows.
 		/// </summary>
-		ChildRow
+		ChildRow,
+
+		/// <summary>
+		/// DropDown is applicable but has nothing to show; its space is kept so the row stays aligned.
+		/// </summary>
+		NoData
 	}
 }

@@ -74,7 +74,8 @@ namespace MiviNor.MobilePresenters.Components.Spreadsheet.Filter
 		Numeric,
 		NumericInteger,
 		Date,
-		Enum
+		Enum,
+		Boolean
 	}
 
 	/// <summary>

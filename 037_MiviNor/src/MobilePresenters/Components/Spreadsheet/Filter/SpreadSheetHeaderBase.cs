@@ -17,6 +17,9 @@ namespace MiviNor.MobilePresenters.Components.Spreadsheet.Filter
 
         public string Tooltip { get; set; }
 
+        /// <summary>Name of the look the header cell takes, e.g. "FractionalPropHeaderCell"; null for the plain one.</summary>
+        public string Style { get; set; }
+
         public virtual bool FilteringAvailable { get; set; }
 
         public bool SortingAvailable { get; set; }
