@@ -150,6 +150,8 @@ namespace MiviNor.Client.ImageResources
 
         public static readonly BitmapImage Warning = ToBitmapImage(ImageResource.Warning);
 
+        public static readonly BitmapImage WarningCircle = ToBitmapImage(ImageResource.WarningCircle);
+
         public static readonly BitmapImage Availability = ToBitmapImage(ImageResource.Availability);
 
         public static readonly BitmapImage RedLight = ToBitmapImage(ImageResource.RedLight);
@@ -216,6 +218,66 @@ namespace MiviNor.Client.ImageResources
 
         public static readonly BitmapImage QuavarixLogoStartMenu = ToBitmapImage(ImageResource.Quavarix_Logo_StartMenu);
 
+        public static readonly BitmapImage DalnoVioLogoStartMenu = ToBitmapImage(ImageResource.DalnoVio_Logo_StartMenu);
+
+        public static readonly BitmapImage RedLineLogoStartMenu = ToBitmapImage(ImageResource.RedLine_Logo_StartMenu);
+
+        public static readonly BitmapImage BribeRixLogoStartMenu = ToBitmapImage(ImageResource.BribeRix_Logo_StartMenu);
+
+        public static readonly BitmapImage CalteLorLogoStartMenu = ToBitmapImage(ImageResource.CalteLor_Logo_StartMenu);
+
+        public static readonly BitmapImage GarvarixLogoStartMenu = ToBitmapImage(ImageResource.Garvarix_Logo_StartMenu);
+
+        public static readonly BitmapImage IxbeLiaLogoStartMenu = ToBitmapImage(ImageResource.IxbeLia_Logo_StartMenu);
+
+        public static readonly BitmapImage TapLogoStartMenu = ToBitmapImage(ImageResource.Tap_Logo_StartMenu);
+
+        public static readonly BitmapImage ELVIFENAlbefenToolLogoStartMenu = ToBitmapImage(ImageResource.ELVIFENAlbefenTool_Logo_StartMenu);
+
+        public static readonly BitmapImage MeltazoLogoStartMenu = ToBitmapImage(ImageResource.Meltazo_Logo_StartMenu);
+
+        public static readonly BitmapImage SelratiaLogoStartMenu = ToBitmapImage(ImageResource.Selratia_Logo_StartMenu);
+
+        public static readonly BitmapImage JalrovikLogoStartMenu = ToBitmapImage(ImageResource.Jalrovik_Logo_StartMenu);
+
+        public static readonly BitmapImage SOLRIRIALogoStartMenu = ToBitmapImage(ImageResource.SOLRIRIA_Logo_StartMenu);
+
+        public static readonly BitmapImage CyvinorLogoStartMenu = ToBitmapImage(ImageResource.Cyvinor_Logo_StartMenu);
+
+        public static readonly BitmapImage CaltelinLogoStartMenu = ToBitmapImage(ImageResource.Caltelin_Logo_StartMenu);
+
+        public static readonly BitmapImage AlliedLogoStartMenu = ToBitmapImage(ImageResource.Allied_Logo_StartMenu);
+
+        public static readonly BitmapImage TotemLogoStartMenu = ToBitmapImage(ImageResource.Totem_Logo_StartMenu);
+
+        public static readonly BitmapImage ElrenorToolLogoStartMenu = ToBitmapImage(ImageResource.ElrenorTool_Logo_StartMenu);
+
+        public static readonly BitmapImage SelbenoLogoStartMenu = ToBitmapImage(ImageResource.Selbeno_Logo_StartMenu);
+
+        public static readonly BitmapImage PelvavelLogoStartMenu = ToBitmapImage(ImageResource.Pelvavel_Logo_StartMenu);
+
+        public static readonly BitmapImage DraviriaLogoStartMenu = ToBitmapImage(ImageResource.Draviria_Logo_StartMenu);
+
+        public static readonly BitmapImage SoltezoLogoStartMenu = ToBitmapImage(ImageResource.Soltezo_Logo_StartMenu);
+
+        public static readonly BitmapImage VelrazoLogoStartMenu = ToBitmapImage(ImageResource.Velrazo_Logo_StartMenu);
+
+        public static readonly BitmapImage BraririoLogoStartMenu = ToBitmapImage(ImageResource.Braririo_Logo_StartMenu);
+
+        public static readonly BitmapImage NorvaViaLogoStartMenu = ToBitmapImage(ImageResource.NorvaVia_Logo_StartMenu);
+
+        public static readonly BitmapImage TalraRioLogoStartMenu = ToBitmapImage(ImageResource.TalraRio_Logo_StartMenu);
+
+        public static readonly BitmapImage ZalteLioLogoStartMenu = ToBitmapImage(ImageResource.ZalteLio_Logo_StartMenu);
+
+        public static readonly BitmapImage LanmetorLogoStartMenu = ToBitmapImage(ImageResource.Lanmetor_Logo_StartMenu);
+
+        public static readonly BitmapImage ZenleViaLogoStartMenu = ToBitmapImage(ImageResource.ZenleVia_Logo_StartMenu);
+
+        public static readonly BitmapImage CyrinoLogoStartMenu = ToBitmapImage(ImageResource.Cyrino_Logo_StartMenu);
+
+        public static readonly BitmapImage BridaZoLogoStartMenu = ToBitmapImage(ImageResource.BridaZo_Logo_StartMenu);
+
         public static readonly BitmapImage MyGroupIcon = ToBitmapImage(ImageResource.Group);
 
         public static readonly BitmapImage BlackMyGroupIcon = ToBitmapImage(ImageResource.BlackGroup);
@@ -256,6 +318,8 @@ namespace MiviNor.Client.ImageResources
 
         public static readonly BitmapImage FeatureCustomToolIcon = ToBitmapImage(ImageResource.FeatureCustomTool);
 
+        public static readonly BitmapImage ConfigureCustomToolIcon = ToBitmapImage(ImageResource.ConfigureCustomTool);
+
         public static readonly BitmapImage MyWorkholdingsIcon = ToBitmapImage(ImageResource.MyWorkholdings);
 
         public static readonly BitmapImage BlackMyWorkholdingsIcon = ToBitmapImage(ImageResource.BlackMyWorkholdings);
@@ -286,6 +350,10 @@ namespace MiviNor.Client.ImageResources
         public static readonly BitmapImage MelvirixInchIcon = ToBitmapImage(ImageResource.MelvirixInchUnit);
 
         public static readonly BitmapImage MelvirixMetricIcon = ToBitmapImage(ImageResource.MelvirixMetricUnit);
+
+        public static readonly BitmapImage JaltalinInchIcon = ToBitmapImage(ImageResource.JaltalinInchUnit);
+
+        public static readonly BitmapImage JaltalinMetricIcon = ToBitmapImage(ImageResource.JaltalinMetricUnit);
 
         public static readonly BitmapImage TechnicalInformationIcon = ToBitmapImage(ImageResource.Tips);
 

@@ -3,6 +3,7 @@ using Android.Graphics.Drawables;
 using Android.Net;
 using System.IO;
 using MiviNor.CommonMobile;
+using MiviNor.CommonMobile.Events;
 using static MiviNor.CommonMobile.Logger;
 using Android.Graphics;
 using Android.Support.V4.Content;

@@ -18,5 +18,7 @@ namespace MiviNor.Interface
         /// Id of the leaf's parent node in the catalog tree.
         /// </summary>
         long LeafParentNodeId { get; }
+
+        int Quantity { get; set; }
     }
 }

@@ -144,8 +144,10 @@ namespace MiviNorServer
                         account = state.AddUser(info);
                     account.SetPassword(request.UserPassword);
                 }
+                // The client takes a guest as signed in on AuthenticationOK, a new account on Success.
                 return SignIn(session, account, request.QueryContext?.Brands, UserAuthenticationLevel.PasswordWasEntered,
-                    info.RememberMeOnThisMachine, info.KeepMeSignedInOnThisMachine);
+                    info.RememberMeOnThisMachine, info.KeepMeSignedInOnThisMachine,
+                    info.UserType == UserType.Guest ? UserOperationResult.AuthenticationOK : UserOperationResult.Success);
             }
         }
 
@@ -175,12 +177,12 @@ namespace MiviNorServer
                     level = UserAuthenticationLevel.PasswordWasEntered;
                 }
                 return SignIn(session, account, request.QueryContext?.Brands, level,
-                    request.RememberMeOnThisMachine, request.KeepMeSignedInOnThisMachine);
+                    request.RememberMeOnThisMachine, request.KeepMeSignedInOnThisMachine, UserOperationResult.AuthenticationOK);
             }
         }
 
         private static AuthenticatedUser SignIn(Session session, UserAccount account, List<MiviNor.Enumerations.Enum.Brand> brands,
-            UserAuthenticationLevel level, bool rememberMe, bool keepMeSignedIn)
+            UserAuthenticationLevel level, bool rememberMe, bool keepMeSignedIn, UserOperationResult result)
         {
             session.User = account;
             account.Info.LastLoginOnThisMachineUtc = DateTime.UtcNow;
@@ -189,7 +191,7 @@ namespace MiviNorServer
             info.KeepMeSignedInOnThisMachine = keepMeSignedIn;
             var reply = new AuthenticatedUser
             {
-                UserOperationResult = UserOperationResult.AuthenticationOK,
+                UserOperationResult = result,
                 UserInformation = info,
                 UserAuthenticationLevel = level,
                 SessionBrands = brands,

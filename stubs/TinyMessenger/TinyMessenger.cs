@@ -48,6 +48,7 @@ namespace TinyMessenger
     {
         TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : class, ITinyMessage;
         void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken);
+        void Unsubscribe<TMessage>(TinyMessageSubscriptionToken subscriptionToken) where TMessage : class, ITinyMessage;
         void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
         void PublishAsync<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
     }
@@ -63,6 +64,11 @@ namespace TinyMessenger
             lock (_lock)
                 _subscriptions.Add((token, m => deliveryAction((TMessage)m)));
             return token;
+        }
+
+        public void Unsubscribe<TMessage>(TinyMessageSubscriptionToken subscriptionToken) where TMessage : class, ITinyMessage
+        {
+            Unsubscribe(subscriptionToken);
         }
 
         public void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken)

@@ -5,6 +5,7 @@ using MiviNor.Client.Serializable.Api;
 using MiviNor.Client.ServicesInterface.Settings;
 using MiviNor.Common.Core;
 using MiviNor.Data;
+using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
@@ -16,10 +17,10 @@ namespace MiviNor.Tests
 {
     public class ArtworkPageTests
     {
-        private static ToolItemArtworkPageViewModel LoadPage()
+        private static ToolItemArtworkPageViewModel LoadPage(Dictionary<string, object> loaded = null)
         {
             ApplicationObjectsProvider.Instance.Set<IApplicationConfiguration>(Fake.Create<IApplicationConfiguration>(new Dictionary<string, object>()));
-            var properties = Fake.Create<INodeCallOutChildrenProperties>(new Dictionary<string, object>
+            var properties = Fake.Create<INodeCallOutChildrenProperties>(new Dictionary<string, object>(loaded ?? new Dictionary<string, object>())
             {
                 ["PropertiesValues"] = new Dictionary<ItemBase, Dictionary<PropId, string>>
                 {
@@ -50,6 +51,24 @@ namespace MiviNor.Tests
             Assert.All(composite.Items, x => Assert.Same(composite, x.ParentGroup));
             Assert.True(composite.Items[1].MakeToOrder);
             Assert.False(rows.Single(r => r.ToolItem != null).MakeToOrder);
+        }
+
+        [Fact]
+        public void MarkedBulletBecomesTheLinkAndColumnsOfTheOtherUnitSystemAreCalculated()
+        {
+            var metric = Fake.Create<ITypedPropertyExt>(new() { ["TypedProperty"] = Fake.Create<ITypedProperty>(new() { ["Units"] = Units.Metric }) });
+            var page = LoadPage(new()
+            {
+                ["InformationBullets"] = new List<string> { "Steel", "See $#http://help.example#$ for more" },
+                ["PropertiesExt"] = new Dictionary<PropId, ITypedPropertyExt> { [PropId.Name] = metric },
+            });
+
+            Assert.Equal(new[] { "Steel" }, page.InformationBullets);
+            Assert.Equal(("See ", "http://help.example", " for more"), (page.HyperLinkStart, page.HyperLink, page.HyperLinkEnd));
+            page.Unit = Units.Imperial;
+            Assert.True(page.HasConvertedValues);
+            page.Unit = Units.Metric;
+            Assert.False(page.HasConvertedValues);
         }
 
         [Fact]

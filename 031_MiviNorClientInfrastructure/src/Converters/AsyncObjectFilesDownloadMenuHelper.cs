@@ -6,6 +6,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using MenuItem = MiviNor.Client.Infrastructure.Menu.MenuItem;
 
 namespace MiviNor.Client.Infrastructure.Converters
 {

@@ -53,6 +53,8 @@ namespace MiviNor.Client.Infrastructure.Data
 
         public bool EnableSendCopyTo { get; private set; }
 
+        public bool IsMyToolsLibraryFeatureEnabled { get; private set; }
+
         public ServerType ConnectToServerType { get; set; }
 
         public bool? OverrideServerSslFlagOpt { get; set; }
@@ -208,6 +210,7 @@ namespace MiviNor.Client.Infrastructure.Data
             MaxAllowedECommerceItems = 100;
             EnableAnalytics = true;
             EnableSendCopyTo = true;
+            IsMyToolsLibraryFeatureEnabled = true;
         }
 
         private static void InitializeUserSettings(IContext context)

@@ -207,6 +207,8 @@ namespace MiviNor.Client.Infrastructure.Managers
 
         public bool CanUseInventorySystem => _catalogActions.GetAvailableFeatures(Brand).CanUseInventorySystem;
 
+        public bool CanHyperlinkCatalogNumber => _catalogActions.GetAvailableFeatures(Brand).CanHyperlinkCatalogNumber;
+
         public bool SupportsDownloadCadDrawing => _catalogActions.GetAvailableFeatures(Brand).SupportsDownloadingCadDrawing;
 
         public bool DisplayUndefinedItemGroups => _catalogActions.GetAvailableFeatures(Brand).DisplayUndefinedItemGroups;

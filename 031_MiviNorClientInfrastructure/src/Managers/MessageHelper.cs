@@ -36,13 +36,13 @@ namespace MiviNor.Client.Infrastructure.Managers
             NotificationWindowViewModel.ShowHyperlinkWindow(title, titleBarIcon, textFormats, false);
         }
 
-        public static bool ConfirmUserRequest(string requestTitle, string requesMessage)
+        public static bool ConfirmUserRequest(string message, string caption)
         {
             var compositionContainer = ApplicationObjectsProvider.Instance.Get<CompositionContainer>();
             // MEF throws here if IMessageBox is not exported exactly once.
             var messageBox = compositionContainer.GetExportedValue<IMessageBox>();
             // True only for a Yes answer; any other result gives false.
-            return messageBox.Show(requestTitle, requesMessage, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes;
+            return messageBox.Show(message, caption, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes;
         }
 
         public static bool ConfirmUserRequestWithCheckBox(string requestTitle, string requestMessage, string checkBoxCaption, out bool isCheckBoxChecked)
@@ -53,12 +53,12 @@ namespace MiviNor.Client.Infrastructure.Managers
             return messageBox.Show(requestMessage, requestTitle, checkBoxCaption, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, out isCheckBoxChecked) == MessageBoxResult.Yes;
         }
 
-        public static bool ShowWarning(string requestTitle, string requesMessage)
+        public static bool ShowWarning(string message, string caption)
         {
             var compositionContainer = ApplicationObjectsProvider.Instance.Get<CompositionContainer>();
             var messageBox = compositionContainer.GetExportedValue<IMessageBox>();
             // True only when the box reports OK.
-            return messageBox.Show(requestTitle, requesMessage, MessageBoxButton.OK, MessageBoxImage.Warning) == MessageBoxResult.OK;
+            return messageBox.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.Warning) == MessageBoxResult.OK;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition.Hosting;
 using System.Dynamic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.Activities;
@@ -207,6 +208,28 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
         public bool SupportsOwnBusyIndicator => false;
 
+        /// <summary>Call-out artwork of the node.</summary>
+        public ToolImagePagerViewModel CalloutPagerViewModel { get; } = new ToolImagePagerViewModel();
+
+        /// <summary>Tool artwork of the node: its tool images, then its ISO ones.</summary>
+        public ToolImagePagerViewModel ToolPagerViewModel { get; } = new ToolImagePagerViewModel();
+
+        /// <summary>True when a column is held in another unit system than Unit, so its values are calculated.</summary>
+        public bool HasConvertedValues => PropertiesInfo != null && PropertiesInfo.Values.Any(p => p?.TypedProperty != null && !p.TypedProperty.Units.IsCompatibleUnitsSystem(Unit));
+
+        /// <summary>
+        /// Link of the node, from the first information bullet that marks one with
+        /// Constants.BeginHyperLink and Constants.EndHyperLink; null when none does. That bullet
+        /// is shown as HyperLinkStart, HyperLinkText and HyperLinkEnd instead of in InformationBullets.
+        /// </summary>
+        public string HyperLink { get; private set; }
+
+        public string HyperLinkStart { get; private set; }
+
+        public string HyperLinkText { get; private set; }
+
+        public string HyperLinkEnd { get; private set; }
+
         #endregion
 
         #region Commands
@@ -318,6 +341,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             }
 
             RaisePropertyChanged(() => ArtworkToolItems);
+            RaisePropertyChanged(() => HasConvertedValues);
             UpdateImagesAsyncPublic();
             return messageViewModel == null;
         }
@@ -491,6 +515,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             PropertyToolTips = result.PropertyToolTips;
             PropertiesInfo = result.PropertiesExt;
             InformationBullets = result.InformationBullets?.ToList() ?? provider.GetDescription(leaf)?.ToList() ?? new List<string>();
+            SetHyperLink();
+            CalloutPagerViewModel.SetImages(ToolImages(leaf, (NodeImageType.ArtCallout, ImageType.ArtCallout)));
+            ToolPagerViewModel.SetImages(ToolImages(leaf, (NodeImageType.ArtTool, ImageType.ArtTool), (NodeImageType.ArtISO, ImageType.ArtISO)));
             ApplicationRows = ToImageRows(result.ApplicationPropertiesValues, leaf.Brand);
             ProductBrandRows = ToImageRows(result.ProductBrandValues, leaf.Brand);
             if (result.AdditionalDocuments.AnyOpt() && _documentsTab == null)
@@ -498,6 +525,33 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 _documentsTab = new SidePanelDocumentsTabViewModel(_context, result.AdditionalDocuments.ToList());
                 _tabsCollection?.Add(_documentsTab);
             }
+        }
+
+        private void SetHyperLink()
+        {
+            HyperLink = HyperLinkStart = HyperLinkText = HyperLinkEnd = null;
+            foreach (var bullet in InformationBullets)
+            {
+                var match = bullet == null ? Match.Empty : Regex.Match(bullet, Regex.Escape(Constants.BeginHyperLink) + "(.+?)" + Regex.Escape(Constants.EndHyperLink));
+                if (match.Success)
+                {
+                    HyperLinkStart = bullet.Substring(0, match.Index);
+                    HyperLink = HyperLinkText = match.Groups[1].Value;
+                    HyperLinkEnd = bullet.Substring(match.Index + match.Length);
+                    InformationBullets.Remove(bullet);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>The node's images of the given kinds, in that order, as found in the image cache.</summary>
+        private List<ToolImageViewModel> ToolImages(ITreeItemsLeafSourceInfo leaf, params (NodeImageType Node, ImageType Image)[] kinds)
+        {
+            var names = leaf.ImageTypeToNameDictionary;
+            var imageCache = _context.Get<IImageCacheService>();
+            return kinds.Where(k => names != null && names.ContainsKey(k.Node))
+                .SelectMany(k => names[k.Node].Select(name => imageCache.FindSynchronous(name, k.Image, leaf.Brand)))
+                .Where(uri => uri != null).Select(uri => new ToolImageViewModel(uri)).ToList();
         }
 
         private static string ModelKeyOf(ToolItemViewModel row)

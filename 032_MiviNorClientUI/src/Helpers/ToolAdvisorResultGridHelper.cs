@@ -113,7 +113,7 @@ namespace MiviNor.Client.UI.Helpers
                 Header = Resources.Resource.Rank,
                 IsVisible = true,
                 IsResizable = false,
-                DataMemberBinding = new System.Windows.Data.Binding(nameof(RuleEvaluationToolResultViewModel.ItemIndex))
+                DataMemberBinding = new System.Windows.Data.Binding(nameof(ResultItemViewModel.ItemIndex))
             };
 
             treeListView.Columns.Add(rankColumn);
@@ -147,7 +147,7 @@ namespace MiviNor.Client.UI.Helpers
                     Header = Resources.Resource.AvailabilityHeader,
                     CellTemplate = (DataTemplate)treeListView.FindResource("AdvisorShowGlobalAvailabilityDataTemplate"),
                     IsSortable = false,
-                    DataMemberBinding = new System.Windows.Data.Binding(nameof(RuleEvaluationToolResultViewModel.ShowGlobalAvailability))
+                    DataMemberBinding = new System.Windows.Data.Binding(nameof(ResultItemViewModel.ShowGlobalAvailability))
                 };
 
                 treeListView.Columns.Add(availabilityColumn);
@@ -162,7 +162,7 @@ namespace MiviNor.Client.UI.Helpers
                     Header = Resources.Resource.Status,
                     CellTemplate = (DataTemplate)treeListView.FindResource("ToolItemStatusDataTemplate"),
                     IsSortable = false,
-                    DataMemberBinding = new System.Windows.Data.Binding(nameof(RuleEvaluationToolResultViewModel.StatusFilter))
+                    DataMemberBinding = new System.Windows.Data.Binding(nameof(ResultItemViewModel.StatusFilter))
                 };
 
                 treeListView.Columns.Add(newItemColumn);
@@ -189,7 +189,7 @@ namespace MiviNor.Client.UI.Helpers
                     Header = Resources.Resource.MyToolsLibraryCaption,
                     IsResizable = false,
                     CellTemplate = (DataTemplate)treeListView.FindResource("resultMyToolsDataTemplate"),
-                    DataMemberBinding = new System.Windows.Data.Binding(nameof(RuleEvaluationToolResultViewModel.MyToolsFilter))
+                    DataMemberBinding = new System.Windows.Data.Binding(nameof(ResultItemViewModel.MyToolsFilter))
                 };
 
                 treeListView.Columns.Add(myToolsColumn);
@@ -210,7 +210,7 @@ namespace MiviNor.Client.UI.Helpers
             {
                 // Details already has its own fixed template column above, so the plain parameter
                 // column for it is skipped to avoid a second details column.
-                if (propertyName == nameof(RuleEvaluationToolResultViewModel.Details))
+                if (propertyName == "Details")
                 {
                     continue;
                 }
@@ -239,7 +239,7 @@ namespace MiviNor.Client.UI.Helpers
                 treeListView.Columns.Add(column);
 
                 // In case the column contains a specific column descriptor template
-                if (propertyName == nameof(RuleEvaluationToolResultViewModel.OrderNumber))
+                if (propertyName == nameof(ResultItemViewModel.OrderNumber))
                 {
                     var textBlockCustomerPartNr = CreateAdvisorColumnHeaderTextBlock(Resources.Resource.CustomerPartNumber);
 

@@ -77,6 +77,16 @@ namespace MiviNor.CommonMobile
             _loginSucceededTaskCompletionSource.TrySetResult(true);
         }
 
+        /// <summary>
+        /// Every sign-in, impersonation and its end comes here with the session that now holds;
+        /// listeners (the image loader's session header) learn of the new session id first.
+        /// </summary>
+        public override void LoginSucceeded(ISession session, bool reSignIn, bool redirectHome, bool registerWithNotificationManagerNeeded = true)
+        {
+            _hub.Publish(new SessionChangedEvent(this, session.Info.SessionId));
+            base.LoginSucceeded(session, reSignIn, redirectHome, registerWithNotificationManagerNeeded);
+        }
+
         public PresentationControllerMobile(IApplicationContext context,
             CompositionContainer container, MainWindowViewModel mainViewModel, ITinyMessengerHub hub)
             : base(context, container, mainViewModel)

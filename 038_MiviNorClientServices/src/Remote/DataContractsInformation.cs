@@ -111,7 +111,7 @@ namespace MiviNor.Client.Services.Remote
 		{
 			// GetTypes loads every type in each assembly and throws ReflectionTypeLoadException if
 			// any of them cannot be loaded.
-			var dataContractTypes = assembliesToSearch.SelectMany(a => a.GetTypes().Where(t => subType.IsAssignableFrom(t) && HasDataContractAttribute(t))).ToList();
+			var dataContractTypes = assembliesToSearch.Distinct().SelectMany(a => a.GetTypes().Where(t => subType.IsAssignableFrom(t) && HasDataContractAttribute(t))).ToList();
 
 			if (dataContractTypes.Count == 0)
 			{

@@ -68,16 +68,18 @@ namespace MiviNor.Client.Services.Remote
                 ? typeof(List<>).MakeGenericType(ContractTypeOf(itemType))
                 : ContractTypeOf(typeof(T));
 
+            var serializer = new DataContractSerializer(contractType);
             using (var reader = XmlReader.Create(new StringReader(xmlResponse)))
             {
                 reader.MoveToContent();
-                if (methodElementOpt != null && reader.LocalName == methodElementOpt + "Response")
+                // A contract whose own name is "{method}Response" (e.g. BeginWebSessionResponse) is not a wrapper.
+                if (methodElementOpt != null && reader.LocalName == methodElementOpt + "Response" && !serializer.IsStartObject(reader))
                 {
                     reader.ReadStartElement();
                     reader.MoveToContent();
                 }
 
-                object result = new DataContractSerializer(contractType).ReadObject(reader, verifyObjectName: false);
+                object result = serializer.ReadObject(reader, verifyObjectName: false);
 
                 if (itemType != null && !(result is T))
                 {

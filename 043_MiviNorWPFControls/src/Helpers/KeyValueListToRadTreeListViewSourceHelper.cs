@@ -472,15 +472,16 @@ namespace MiviNor.WPFControls.Helpers
                 if (toolItemViewModel.ToolItem.Item != null)
                 {
                     var isPreferred = false;
+                    List<DataContractsInterface.IPreferredItemLocation> itemLocations = null;
                     if (brandingItem.CanShowPreferredTools)
                     {
                         if (toolItemViewModel.ToolItem != null)
                         {
-                            isPreferred = toolItemViewModel.ToolItem.IsPreferred(brandingItem.Brand);
+                            isPreferred = toolItemViewModel.ToolItem.IsPreferred(brandingItem.Brand, ref itemLocations);
                         }
                         else if (toolItemViewModel.Items.Any())
                         {
-                            isPreferred = toolItemViewModel.Items.Any(item => item.ToolItem != null && item.ToolItem.IsPreferred(brandingItem.Brand));
+                            isPreferred = toolItemViewModel.Items.Any(item => item.ToolItem != null && item.ToolItem.IsPreferred(brandingItem.Brand, ref itemLocations));
                         }
                     }
 

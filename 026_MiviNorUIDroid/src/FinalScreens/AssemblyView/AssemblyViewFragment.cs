@@ -35,6 +35,7 @@ using MvvmCross.Binding;
 using MvvmCross.Binding.Attributes;
 using MvvmCross.Binding.BindingContext;
 using MiviNor.Common.Core;
+using Bitmap = Android.Graphics.Bitmap;
 
 namespace MiviNor.UI.Droid.FinalScreens.AssemblyView
 {

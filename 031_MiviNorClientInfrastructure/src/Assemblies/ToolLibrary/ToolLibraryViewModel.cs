@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
+using System.Windows.Media;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
@@ -25,7 +27,7 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
     /// A library of the user (tools or workholdings): its assemblies, kept in folders, and the
     /// single items of the library. IsToolsView tells which of the two is shown.
     /// </summary>
-    public abstract class ToolLibraryViewModel : AssemblyListBaseViewModel
+    public abstract class ToolLibraryViewModel : AssemblyListBaseViewModel, ISupportDragDrop
     {
         /// <summary>Set by LockTool: true when the lock was taken, or none was needed.</summary>
         protected bool _isSuccessful;
@@ -140,6 +142,46 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
             return action();
         }
 
+        public ImageSource DragClueImage { get; set; }
+
+        public string DragClueMessage { get; set; }
+
+        /// <summary>
+        /// In the assemblies view the selected rows move into the folder dropped on, or into the
+        /// folder of the assembly dropped on: only rows of one folder move together, into
+        /// another folder, and never a folder into itself or its sub folders.
+        /// </summary>
+        public bool CanDragDrop(object target)
+        {
+            var toFolderId = FolderIdOf(target);
+            var moved = SelectedItems.ToList();
+            if (!IsToolsView || toFolderId == null || !moved.Any())
+            {
+                return false;
+            }
+
+            var fromFolderId = ParentFolderIdOf(moved[0]);
+            return fromFolderId != null && fromFolderId != toFolderId && moved.All(m => ParentFolderIdOf(m) == fromFolderId) &&
+                !moved.OfType<AssemblyFolderViewModel>().Any(f => f.FolderInfo.FolderId == toFolderId || Holds(f, toFolderId.Value));
+        }
+
+        /// <summary>Moves the selected rows as CanDragDrop allows, then reloads the library.</summary>
+        public bool PerformDrop(object target)
+        {
+            if (!CanDragDrop(target))
+            {
+                return false;
+            }
+
+            var moved = SelectedItems.ToList();
+            var toFolderId = FolderIdOf(target).Value;
+            ExecuteAsync(() => GetProvider<IFolderDataProvider>().MoveSiblingToolsAndFoldersToFolder(
+                    moved.OfType<AssemblyViewModel>().Select(a => a.ToolAssembly.Info.Id).ToList(),
+                    moved.OfType<AssemblyFolderViewModel>().Select(f => f.FolderInfo.FolderId).ToList(), toFolderId),
+                () => GetDispatcherContext().BeginInvoke(() => LoadToolLibraryAssembliesAsyc(true, Resource.RefreshingList)));
+            return true;
+        }
+
         /// <summary>
         /// After a failed operation on a locked assembly the lock is given back.
         /// </summary>
@@ -213,6 +255,15 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
                 }),
                 showWaitMessage ? waitMessage : null);
         }
+
+        private static int? FolderIdOf(object row) =>
+            row is AssemblyFolderViewModel folder ? folder.FolderInfo.FolderId : (row as AssemblyViewModel)?.ParentFolderId;
+
+        private static int? ParentFolderIdOf(AssemblyNodeViewModel row) =>
+            row is AssemblyFolderViewModel folder ? folder.FolderInfo.ParentFolderId : (row as AssemblyViewModel)?.ParentFolderId;
+
+        private static bool Holds(AssemblyFolderViewModel folder, int folderId) =>
+            folder.Items.OfType<AssemblyFolderViewModel>().Any(f => f.FolderInfo.FolderId == folderId || Holds(f, folderId));
 
         private void CreateNewFolder(object obj)
         {

@@ -89,6 +89,8 @@ namespace MiviNor.Interface
 
         bool EnableSendCopyTo { get; }
 
+        bool IsMyToolsLibraryFeatureEnabled { get; }
+
         /// <summary>
         /// Controls if the application will enable the subscription check or not on startup when communicating with the server. This flag is
         /// important (and overrides the addon flags) if not 'null' ONLY within the context of the startup of the executable.

@@ -27,11 +27,20 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
             _brand = brand;
             _supportedMaterials = supportedMaterials;
             MaterialDescriptionTab = new MaterialDescriptionTabViewModel();
+            MaterialDescriptionTab.MaterialSelected += m => RaisePropertyChanged(nameof(ActiveMaterial));
+            MaterialStandardsTab = new MaterialStandardsTabViewModel(materialService, brand.GetValueOrDefault());
+            MaterialStandardsTab.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(MaterialStandardsTabViewModel.ActiveMaterial))
+                    RaisePropertyChanged(nameof(ActiveMaterial));
+            };
             _selectedTab = MaterialDescriptionTab;
             OkCommand = new DelegateCommand(Ok, () => ActiveMaterial != null);
         }
 
         public MaterialDescriptionTabViewModel MaterialDescriptionTab { get; }
+
+        public MaterialStandardsTabViewModel MaterialStandardsTab { get; }
 
         /// <summary>The tab shown; the material groups at first.</summary>
         public WorkpieceMaterialOptionsTabViewModel SelectedTab
@@ -46,6 +55,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
                 RaisePropertyChanged(nameof(IsGroupTabSelected));
                 RaisePropertyChanged(nameof(IsAdvancedDescriptionTabSelected));
                 RaisePropertyChanged(nameof(IsBusy));
+                RaisePropertyChanged(nameof(ActiveMaterial));
             }
         }
 
@@ -55,7 +65,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
 
         public bool IsBusy => SelectedTab?.IsBusy ?? false;
 
-        public WorkpieceMaterialNodeViewModel ActiveMaterial => MaterialDescriptionTab.ActiveMaterial;
+        /// <summary>The material picked on the tab shown.</summary>
+        public WorkpieceMaterialNodeViewModel ActiveMaterial => SelectedTab == MaterialStandardsTab ? MaterialStandardsTab.ActiveMaterial : MaterialDescriptionTab.ActiveMaterial;
 
         /// <summary>
         /// Whether a major material group may be picked as well as its sub groups.
@@ -67,8 +78,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
         public DelegateCommand OkCommand { get; }
 
         /// <summary>
-        /// Loads the material groups (only the supported ones when a list was given) and shows the
-        /// dialog until it is closed.
+        /// Loads the material groups (only the supported ones when a list was given) and the
+        /// material standards, and shows the dialog until it is closed.
         /// </summary>
         public void ShowOptions(bool allowMajorMaterialSelection = false)
         {
@@ -82,6 +93,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Workpieces
                 materials = materials.Where(m => supported.Contains(m) || supported.Any(s => s.MajorMaterialGroup == m.MaterialGroup)).ToList();
             }
             MaterialDescriptionTab.UpdateMaterialList(materials);
+            MaterialStandardsTab.LoadStandards();
             ViewCore.Show();
         }
 

@@ -9,10 +9,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Artwork
         private readonly ClientBrandingItem _brandItem;
         private SimpleCommand _clickCommand;
 
-        public MaterialNumberViewModel(ClientBrandingItem brandItem, string materialNumber, string hyperlink)
+        /// <summary>Without a hyperlink the brand is handed the material number itself to open.</summary>
+        public MaterialNumberViewModel(ClientBrandingItem brandItem, string materialNumber, string hyperlink = null)
         {
             MaterialNumber = materialNumber;
-            Hyperlink = hyperlink;
+            Hyperlink = hyperlink ?? materialNumber;
             _brandItem = brandItem;
         }
         

@@ -10,6 +10,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
     public class AssemblyViewModel : ParentViewModel
     {
         private readonly IContext _context;
+        private ImageSource _dragDropImage;
 
         public AssemblyViewModel(IToolAssembly toolAssembly, IContext context, ItemOriginType targetType, int index)
             : base(targetType)
@@ -60,6 +61,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
         public string LockedByUserName => ToolAssembly.Info.LockInfo?.LockedBy?.DisplayName;
 
         public ImageSource LockImageUri => StaticImageResource.PadLockIcon;
+
+        /// <summary>The image the mouse holds while the row is dragged.</summary>
+        public ImageSource DragDropImage
+        {
+            get { return _dragDropImage; }
+            set { SetProperty(ref _dragDropImage, value, () => DragDropImage); }
+        }
 
         /// <summary>Raised after the row has been moved to another place in its list.</summary>
         public event EventHandler AssemblyMoved;

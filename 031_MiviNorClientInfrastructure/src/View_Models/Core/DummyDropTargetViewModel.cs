@@ -7,13 +7,16 @@ using MiviNor.Interface;
 namespace MiviNor.Client.Infrastructure.View_Models.Core
 {
     /// <summary>
-    /// Placeholder that only carries an expansion flag, with no content.
+    /// Placeholder drop target for the empty space below the rows: it only carries an expansion
+    /// flag, with no content.
     /// </summary>
-    public class DummyDropTargetViewModel : IExpandable
+    public class DummyDropTargetViewModel : ItemBaseViewModel, IExpandable
     {
-        public bool IsExpanded
+        public DummyDropTargetViewModel(IContext context, FolderViewModel parent)
+            : base(context, parent)
         {
-            get; set;
         }
+
+        public override string Title => null;
     }
 }

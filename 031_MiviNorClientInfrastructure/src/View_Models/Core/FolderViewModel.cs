@@ -9,7 +9,6 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
     public class FolderViewModel : ItemBaseViewModel
     {
         private readonly ObservableCollection<ItemBaseViewModel> _children = new ObservableCollection<ItemBaseViewModel>();
-        private bool _isExpanded;
 
         public FolderViewModel(IContext context, IFolderInfo folderInfo)
             : base(context, null)
@@ -18,13 +17,6 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
         }
 
         public IFolderInfo FolderInfo { get; }
-
-        /// <summary>Whether the tree shows the folder's rows.</summary>
-        public bool IsExpanded
-        {
-            get { return _isExpanded; }
-            set { SetProperty(ref _isExpanded, value, nameof(IsExpanded)); }
-        }
 
         public override string Title => FolderInfo.Name;
 

@@ -7,6 +7,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
     /// <summary>A row of the job tree: a folder or a job, with the folder that holds it.</summary>
     public abstract class ItemBaseViewModel : NotifyObject
     {
+        private bool _isExpanded;
+
         protected ItemBaseViewModel(IContext context, FolderViewModel parent)
         {
             Context = context;
@@ -20,6 +22,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
 
         /// <summary>0 for a row at the root, one more for each folder above it.</summary>
         public int HierarchyLevel => ParentFolder == null ? 0 : ParentFolder.HierarchyLevel + 1;
+
+        /// <summary>Whether the tree shows the row's children.</summary>
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set { SetProperty(ref _isExpanded, value, nameof(IsExpanded)); }
+        }
 
         public abstract string Title { get; }
 

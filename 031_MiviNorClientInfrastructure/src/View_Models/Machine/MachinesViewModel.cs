@@ -51,8 +51,15 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machine
         public ObservableCollection<MachineViewModel> Machines
         {
             get { return _machines; }
-            private set { SetProperty(ref _machines, value, nameof(Machines)); }
+            private set
+            {
+                if (SetProperty(ref _machines, value, nameof(Machines)))
+                    RaisePropertyChanged(nameof(HasNoMachines));
+            }
         }
+
+        /// <summary>True until machines have loaded, and when the user has none.</summary>
+        public bool HasNoMachines => Machines == null || Machines.Count == 0;
 
         public MachineViewModel SelectedMachine
         {

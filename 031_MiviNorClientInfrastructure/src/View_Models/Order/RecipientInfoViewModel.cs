@@ -3,9 +3,10 @@ using MiviNor.DataContractsInterface.eCommerce;
 namespace MiviNor.Client.Infrastructure.View_Models.Order
 {
     /// <summary>
-    /// Wraps a possibly null recipient record for display; Model returns it unchanged.
+    /// Wraps a possibly null recipient record for display; Model returns it unchanged, and the
+    /// members read through to it (null, 0 or false without one).
     /// </summary>
-    public class RecipientInfoViewModel
+    public class RecipientInfoViewModel : IRecipientInfo
     {
         private readonly IRecipientInfo _recipientInfo;
 
@@ -13,6 +14,22 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         {
             get { return _recipientInfo; }
         }
+
+        public string Name => _recipientInfo?.Name;
+        public string RecipientId => _recipientInfo?.RecipientId;
+        public string SalesOrganization => _recipientInfo?.SalesOrganization;
+        public bool IsDefault => _recipientInfo?.IsDefault == true;
+        public string Title => _recipientInfo?.Title;
+        public string FirstName => _recipientInfo?.FirstName;
+        public string LastName => _recipientInfo?.LastName;
+        public string EmailAddress => _recipientInfo?.EmailAddress;
+        public string DistributionChannel => _recipientInfo?.DistributionChannel;
+        public string Division => _recipientInfo?.Division;
+        public string PaymentTerms => _recipientInfo?.PaymentTerms;
+        public IShippingAddress ShippingAddress => _recipientInfo?.ShippingAddress;
+        public int NumberOfUsers => _recipientInfo?.NumberOfUsers ?? 0;
+        public int NumberOfOrders => _recipientInfo?.NumberOfOrders ?? 0;
+        public int NumberOfQuotes => _recipientInfo?.NumberOfQuotes ?? 0;
 
         public RecipientInfoViewModel(IRecipientInfo recipientInfo)
         {

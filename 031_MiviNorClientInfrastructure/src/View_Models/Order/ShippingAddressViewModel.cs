@@ -4,9 +4,10 @@ using MiviNor.DataContractsInterface.eCommerce;
 namespace MiviNor.Client.Infrastructure.View_Models.Order
 {
     /// <summary>
-    /// Wraps a possibly null shipping address for display; Model returns it unchanged.
+    /// Wraps a possibly null shipping address for display; Model returns it unchanged, and the
+    /// members read through to it (null without one).
     /// </summary>
-    public class ShippingAddressViewModel
+    public class ShippingAddressViewModel : IShippingAddress
     {
         private readonly IShippingAddress _shippingAddress;
 
@@ -14,6 +15,21 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         {
             get { return _shippingAddress; }
         }
+
+        public string ShippingAddressId => _shippingAddress?.ShippingAddressId;
+        public string Name => _shippingAddress?.Name;
+        public string HouseNo => _shippingAddress?.HouseNo;
+        public string Street => _shippingAddress?.Street;
+        public string Street2 => _shippingAddress?.Street2;
+        public string City => _shippingAddress?.City;
+        public string State => _shippingAddress?.State;
+        public string ZipCode => _shippingAddress?.ZipCode;
+        public string Country => _shippingAddress?.Country;
+        public string PhoneNumber => _shippingAddress?.PhoneNumber;
+        public string FaxNumber => _shippingAddress?.FaxNumber;
+        public string Email => _shippingAddress?.Email;
+        public string StateCode => _shippingAddress?.StateCode;
+        public string CountryCode => _shippingAddress?.CountryCode;
 
         public ShippingAddressViewModel(IShippingAddress shippingAddress)
         {

@@ -11,6 +11,7 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common;
 using MiviNor.Common.Core;
 using MiviNor.Common.Core.Exceptions;
+using ClientLocalizableResources = MiviNor.Common.ClientLocalizableResources;
 
 namespace MiviNor.UI.Shared
 {

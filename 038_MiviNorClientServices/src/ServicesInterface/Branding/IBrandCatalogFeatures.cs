@@ -13,6 +13,7 @@ namespace MiviNor.Client.ServicesInterface.Branding
         bool CanAccessFeatures { get; }
         bool CanAccessIndustrySolution { get; }
         bool CanAccessToolAdvisor { get; }
+        bool CanHyperlinkCatalogNumber { get; }
         bool CanReportAssemblyProblem { get; }
         bool CanShowFiltersOnRootPage { get; }
         bool CanShowNewTools { get; }

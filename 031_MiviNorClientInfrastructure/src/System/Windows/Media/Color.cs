@@ -4,7 +4,7 @@ namespace System.Windows.Media
     /// Stands in for the WPF colour outside WPF: red, green, blue and alpha channels, as the mobile
     /// views read them.
     /// </summary>
-    public struct Color
+    public class Color
     {
         public byte R { get; private set; }
         public byte G { get; private set; }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Input;
+using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
@@ -40,5 +42,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies.ToolLibrary
         public string OrderNumberHeader => Resource.PartNumber;
 
         public List<KeyValueModel> AssemblyCustomToolDetails { get; }
+
+        /// <summary>Closes the message with the answer yes (true).</summary>
+        public ICommand YesCommand => new SimpleCommand(o => ClosePopupWindowTaskCompletionSource.TrySetResult(true));
+
+        /// <summary>Closes the message with the answer no (false).</summary>
+        public ICommand NoCommand => new SimpleCommand(o => ClosePopupWindowTaskCompletionSource.TrySetResult(false));
     }
 }

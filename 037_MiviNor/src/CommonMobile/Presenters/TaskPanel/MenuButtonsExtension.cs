@@ -13,7 +13,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
         {
             // Hidden items are skipped. Disabled items are still listed, but flagged as disabled.
             return submenu.Where(x => x.Visible).Select(x =>
-                new TaskPanelSubmenuItem(x.Name, x.Image.Url, z =>
+                new TaskPanelSubmenuItem(x.Name, x.Image?.Url, z =>
                 {
                     // By default the command runs on a long-running background task, and the
                     // loading indicator tracks it when an aggregator is given. Otherwise it runs

@@ -364,7 +364,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 		/// Page model. Tabs mirror the view model's Operations one to one and in the same order.
 		/// Index-based lookups below depend on that.
 		/// </summary>
-		public class Model : ModelBase, IModelWithDalViewModel
+		public class Model : ModelBase, IModel, IModelWithDalViewModel
 		{
 			readonly IWorkflowAggregator _workflowAggregator;
 			readonly FeatureSequencePagePresenter _presenter;

@@ -16,7 +16,7 @@ using Resource = MiviNor.Common.ClientLocalizableResources.Resource;
 
 namespace MiviNor.MobilePresenters.Presenters.ToolAdvisor
 {
-    public class AdapterAdvisorResultsMobileViewModel : ModelBase, IModelWithDalViewModel
+    public class AdapterAdvisorResultsMobileViewModel : ModelBase, IModel, IModelWithDalViewModel
     {
         private readonly INavigationBarModelProducer2 _navigationBarModelProducer2;
         private readonly PreAssembliesToSpreadSheetConverter _preAssembliesToSpreadSheetConverter;

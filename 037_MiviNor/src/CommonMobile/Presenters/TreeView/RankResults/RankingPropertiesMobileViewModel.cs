@@ -33,7 +33,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
     /// and members pick the ranking branch when it is a RankingPropertiesViewModel and the adapter
     /// branch otherwise.
     /// </summary>
-    public class RankingPropertiesMobileViewModel : ModelBase, IModelWithDalViewModel
+    public class RankingPropertiesMobileViewModel : ModelBase, IModel, IModelWithDalViewModel
     {
         private readonly INavigationBarModelProducer2 _navigationBarModelProducer2;
         private readonly IWorkflowAggregator _workflowAggregator;
