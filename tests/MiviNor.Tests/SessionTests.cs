@@ -31,6 +31,7 @@ namespace MiviNor.Tests
         private const string Email = "ann@example.com";
         private const string Password = "s3cret!";
         private readonly MiviNorServer.StandInServer _server;
+        private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-session").FullName;
         private readonly ISessionHandler _sessionHandler;
 
         public SessionTests()
@@ -43,8 +44,7 @@ namespace MiviNor.Tests
             _server.Start();
 
             // Where the app keeps its machine and user tokens.
-            var folder = Directory.CreateTempSubdirectory("mivinor-session").FullName;
-            var files = new LocalFilePathHandler(folder, folder, folder);
+            var files = new LocalFilePathHandler(_folder, _folder, _folder);
             Bootstrapper.SetFilePathHandler(files);
             // IdentityTokensHandler (namespace MiviNor.Common.DrateDex) reads MiviNor.Common's provider, not the Core one the app fills.
             MiviNor.Common.ApplicationObjectsProvider.Instance.Set<ILocalFilePathHandler>(files);
@@ -72,7 +72,11 @@ namespace MiviNor.Tests
                 config.AppIdentity.PrivateLabel, config.AppIdentity.ApplicationType, plugins);
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server.Dispose();
+            Directory.Delete(_folder, true);
+        }
 
         /// <summary>The host's main thread, as the Android app's dispatcher context supplies it.</summary>
         private class InlineDispatcher : DispatcherContextBase

@@ -7,6 +7,7 @@ using Android.Views;
 using Android.Widget;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Interfaces;
+using MiviNor.CommonMobile.Presenters.Jobs;
 using MiviNor.CommonMobile.Presenters.TaskPanel;
 using MiviNor.CommonMobile.Presenters.User;
 using MiviNor.UI.Droid.Extensions;
