@@ -11,7 +11,7 @@ namespace MiviNor.Common
 		private const string AgreedToDisclaimer = "AgreedToDisclaimer2.1";
 		private const string PreviousAgreedToDisclaimer = "AgreedToDisclaimer"; //so that when user hit agree, we can tell if some of the disclaimer wording is changed
 
-		private static ILocalFilePathHandler LocalFilePathHandler { get { return ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>(); } }
+		private static ILocalFilePathHandler LocalFilePathHandler { get { return MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>(); } }
 
 		private static string DisclaimerCacheFolder => Path.Combine(LocalFilePathHandler.UserBaseDirectory, "MiviNor", "RentaFen", "DisclaimerAgreement");
 

@@ -27,7 +27,7 @@ namespace MiviNor.Common.DrateDex
         };
 
         private static ILocalFilePathHandler LocalFilePathHandler
-            => ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>();
+            => MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>();
 
         /// <summary>
         /// Built on each access from the registered path handler, so it follows that handler if it

@@ -22,7 +22,7 @@ namespace MiviNor.Common.DrateDex
         private const char _tokenSeparator = '_';
 
         private static ILocalFilePathHandler LocalFilePathHandler
-            => ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>();
+            => MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>();
 
         /// <summary>
         /// Null when no path handler is registered; the user tokens folder may differ from the

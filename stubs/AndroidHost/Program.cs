@@ -30,6 +30,9 @@ namespace AndroidHost
 			}
 			Environment.SetEnvironmentVariable("ANDROID_RESOURCES_DIR", resources);
 			ResourceRegistry.ResourceDirectory = resources;
+			// On a device the app's private files folder (SpecialFolder.Personal) always exists; here .NET gives
+			// an empty path for it until it does.
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
 			Console.Error.WriteLine("server: " + (Environment.GetEnvironmentVariable("MIVINOR_SERVER_URI") ?? "(MIVINOR_SERVER_URI is not set)"));
 
 			StandInDevice.BecomeUiThread();

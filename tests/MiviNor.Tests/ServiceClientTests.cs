@@ -26,6 +26,7 @@ namespace MiviNor.Tests
     /// A service client's request and the parsing of the reply, through WebAccessor, against a
     /// listener on 127.0.0.1 that answers one request.
     /// </summary>
+    [Collection("WebServices")]
     public class ServiceClientTests
     {
         private static readonly QueryContextWrapper Settings = new QueryContextWrapper(new QueryContext(new List<Brand> { Brand.Alviria }));

@@ -26,6 +26,7 @@ namespace MiviNor.Tests
     /// handler built from the app's configuration, SessionManager, the dialogs' view models as
     /// credentials), against the web services stand-in on a free 127.0.0.1 port.
     /// </summary>
+    [Collection("WebServices")]
     public class SessionTests : IDisposable
     {
         private const string Email = "ann@example.com";
@@ -46,8 +47,6 @@ namespace MiviNor.Tests
             // Where the app keeps its machine and user tokens.
             var files = new LocalFilePathHandler(_folder, _folder, _folder);
             Bootstrapper.SetFilePathHandler(files);
-            // IdentityTokensHandler (namespace MiviNor.Common.DrateDex) reads MiviNor.Common's provider, not the Core one the app fills.
-            MiviNor.Common.ApplicationObjectsProvider.Instance.Set<ILocalFilePathHandler>(files);
             MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
             MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IDispatcherContext>(new InlineDispatcher());
 

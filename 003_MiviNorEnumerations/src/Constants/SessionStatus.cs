@@ -7,7 +7,7 @@ namespace MiviNor.Enumerations.Constants
     {
         Open            = 0,
         Closed          = 1,
-        Active = 2,
+        Active = Open,
         LoggedOff = 3,
         UserBanned = 4,
         Logged_Out = 5,

@@ -11,6 +11,6 @@ namespace MiviNor.Enumerations.Constants
         TempPasswordWasEntered  = 3,
         Impersonated        = 4,
         Basic = 5,
-        None = 6,
+        None = NotAuthenticated,
     }
 }

@@ -174,8 +174,8 @@ namespace MiviNor.CommonMobile
                 return Container;
             
             // The private label is applied before logging, so the logged settings already include
-            // it.
-            settings.SetPrivateLabelAndBrand(settings.AppIdentity.PrivateLabel.ToString(), null);
+            // it. A fresh configuration has no identity yet; the brand settings then decide.
+            settings.SetPrivateLabelAndBrand(settings.AppIdentity?.PrivateLabel.ToString(), null);
             Logger.Log.Info("CurrentSettings: " + settings, new object[0]);
 
             TinyIocWrapper container = new TinyIocWrapper();
