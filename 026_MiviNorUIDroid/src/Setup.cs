@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Services.Utility;
 using MiviNor.Common;
 using MiviNor.CommonMobile;
 using MiviNor.CommonMobile.Interfaces;
@@ -38,6 +39,7 @@ namespace MiviNor.UI.Droid
 				return Bootstrapper.Container;
 
 			ApplicationObjectsProvider.Instance.Set<IDispatcherContext>(new AndroidDispatcherContext());
+			ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
 			string personal = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 			Bootstrapper.SetFilePathHandler(new LocalFilePathHandler(personal, personal, personal));
 			Bootstrapper.SetupCulture(new FormatHelper());
@@ -53,6 +55,7 @@ namespace MiviNor.UI.Droid
 			container.Register<IWorkflowAggregator>(c => c.Resolve<WorkflowAggregatorAndroid>());
 			container.Register<IDalRequiredWorkflowAggregator>(c => c.Resolve<WorkflowAggregatorAndroid>());
 			container.Register<IAssemblyVersionProvider, AssemblyVersionProvider>();
+			container.Register<IMessageBox, MessageBoxProvider>();
 			return container;
 		}
 

@@ -125,7 +125,11 @@ namespace Android.Content
 		public ContextThemeWrapper(Context @base, int themeResId) : base(@base) { ThemeResId = themeResId; }
 		protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int ThemeResId { get; private set; }
-		public virtual void SetTheme(int resid) { ThemeResId = resid; }
+		public virtual void SetTheme(int resid) { ThemeResId = resid; _theme = null; }
+		Resources.Theme _theme;
+		/// <summary>The theme of the style set by SetTheme or, for an activity, named by its [Activity(Theme = ...)].</summary>
+		public override Resources.Theme Theme => _theme ??= new Resources.Theme(Resources, ThemeResId != 0 ? ResourceRegistry.GetName(ThemeResId)
+			: GetType().GetCustomAttributes(typeof(ActivityAttribute), true).OfType<ActivityAttribute>().FirstOrDefault()?.Theme?.Replace("@style/", ""));
 	}
 
 	public enum ActivityFlags
@@ -423,6 +427,7 @@ namespace Android.Content.Res
 		static readonly Dictionary<string, int> _byName = new Dictionary<string, int>();
 		static readonly Dictionary<int, Func<Context, ViewGroup, View>> _builtinLayouts = new Dictionary<int, Func<Context, ViewGroup, View>>();
 		static Dictionary<string, string> _values;
+		static readonly Dictionary<string, XElement> _styles = new Dictionary<string, XElement>();
 		static int _nextId = 0x7f7f0000;
 		static bool _frameworkDone;
 
@@ -555,6 +560,7 @@ namespace Android.Content.Res
 							{
 								var n = (string)e.Attribute("name");
 								if (n == null) continue;
+								if (e.Name.LocalName == "style") _styles[n.Replace('.', '_')] = e;
 								var k = e.Name.LocalName == "item" ? (string)e.Attribute("type") : e.Name.LocalName;
 								if (k == "dimen") k = "dimension";
 								_values[k + "/" + n] = e.Value;
@@ -562,6 +568,23 @@ namespace Android.Content.Res
 				}
 				return _values.TryGetValue(kind + "/" + name, out var v) ? v : null;
 			}
+		}
+
+		/// <summary>Item attr of a style or of its parents (the parent attribute, else the name before the last dot).</summary>
+		public static string GetStyleItem(string style, string attr)
+		{
+			GetValue("", "");
+			for (int depth = 0; depth < 16 && !string.IsNullOrEmpty(style); depth++)
+			{
+				style = style.Replace('.', '_');
+				XElement e;
+				lock (_lock) _styles.TryGetValue(style, out e);
+				var item = e?.Elements("item").FirstOrDefault(x => (string)x.Attribute("name") == attr);
+				if (item != null) return item.Value.Trim();
+				var parent = ((string)e?.Attribute("parent"))?.Replace("@style/", "");
+				style = parent ?? (style.Contains('_') ? style.Substring(0, style.LastIndexOf('_')) : null);
+			}
+			return null;
 		}
 
 		/// <summary>Value of a resource id: follows @kind/name references in values.</summary>
@@ -641,9 +664,10 @@ namespace Android.Content.Res
 		public sealed class Theme : Java.Lang.Object
 		{
 			readonly Resources _res;
-			internal Theme(Resources res) { _res = res; }
+			readonly string _style;
+			internal Theme(Resources res, string style = null) { _res = res; _style = style; }
 			public Resources Resources => _res;
-			public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(_res, attrs, null);
+			public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(_res, attrs, null, _style);
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(_res, attrs, set);
 			public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs) => false;
 			public void ApplyStyle(int resId, bool force) { }
@@ -656,10 +680,13 @@ namespace Android.Content.Res
 		readonly Resources _res;
 		readonly string[] _values;
 
-		internal TypedArray(Resources res, int[] attrs, IAttributeSet set)
+		internal TypedArray(Resources res, int[] attrs, IAttributeSet set, string style = null)
 		{
 			_res = res;
 			_values = new string[attrs.Length];
+			if (style != null)
+				for (int i = 0; i < attrs.Length; i++)
+					_values[i] = ResourceRegistry.GetStyleItem(style, ResourceRegistry.GetName(attrs[i]));
 			if (set == null) return;
 			for (int i = 0; i < attrs.Length; i++)
 			{

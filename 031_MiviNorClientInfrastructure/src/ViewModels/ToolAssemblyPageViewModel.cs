@@ -76,7 +76,6 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             _fileDownloadViewModel = new ObjectFileDownloadViewModel(context, activity);
             _copyToolToViewModel = new CopyToolFromJobViewModel(context, activity, ToolLibraryType.ToolLibrary, null);
             GraphicsViewModel = new GraphicsViewModel(context, activity);
-            MyWorkshopFilterViewModel = new MyWorkshopFilterViewModel(activity);
         }
 
         #region Properties
@@ -210,7 +209,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             }
         }
 
-        public MyWorkshopFilterViewModel MyWorkshopFilterViewModel { get; }
+        // Made on first use: the activity's inventory actions are set only after the controllers are built.
+        private MyWorkshopFilterViewModel _myWorkshopFilterViewModel;
+        public MyWorkshopFilterViewModel MyWorkshopFilterViewModel => _myWorkshopFilterViewModel ??= new MyWorkshopFilterViewModel(_activity);
 
         public bool IsSendCopyToVisible => GetApplicationConfiguration().EnableSendCopyTo;
 
