@@ -15,13 +15,14 @@ namespace MiviNorServer
 {
     public static class BaseService
     {
-        public static void Register(Router router, ServerState state)
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
             router.Add("Base", "Version", call => new VersionInformation
             {
                 ServerVersion = typeof(BaseService).Assembly.GetName().Version.ToString(),
                 ClientServerCompatibilityVersion = MiviNor.Enumerations.Constants.Constants.ClientServerCompatibilityVersion
             });
+            router.Add("Base", "GetUserProfileOptions", call => catalogue.ProfileOptions);
             router.Add("Base", "BeginWebSession", call => BeginWebSession(state, call.Read<BeginWebSession>()));
             router.Add("Base", "EndSession", call => EndSession(state, call));
             router.Add("Base", "SignOutUserAndEndSession", call => SignOutUserAndEndSession(state, call));

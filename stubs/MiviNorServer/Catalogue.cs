@@ -1,8 +1,10 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// reads catalogue.xml (brands' product tree nodes and items, materials) for the handlers to answer from.
+// reads catalogue.xml (brands' product tree nodes and items, materials, the user profile options) for the handlers to answer from.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using MiviNor.DataContracts.User;
+using MiviNor.DataContractsInterface.User;
 using MiviNor.Enumerations.Enum;
 
 namespace MiviNorServer
@@ -22,6 +24,9 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>The countries (with their states) and industries a new user chooses from.</summary>
+        public UserProfileOptions ProfileOptions { get; } = new UserProfileOptions
+            { Countries = new List<ICountryInfo>(), States = new List<IStateRegionInfo>(), Industries = new List<IIndustryInfo>(), ReferralSources = new List<IReferralSourceInfo>() };
 
         public static Catalogue Load(string path)
         {
@@ -38,6 +43,14 @@ namespace MiviNorServer
                 }
             }
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            foreach (var country in root.Elements("profileOptions").Elements("country"))
+            {
+                var id = (short)country.Attribute("id");
+                catalogue.ProfileOptions.Countries.Add(new CountryInfo { Id = id, Code = (string)country.Attribute("code"), Name = (string)country.Attribute("name"), IsCountryInEU = (bool?)country.Attribute("inEU") ?? false });
+                catalogue.ProfileOptions.States.AddRange(country.Elements("state").Select(e => new StateRegionInfo { Id = (short)e.Attribute("id"), CountryId = id, Code = (string)e.Attribute("code"), Name = (string)e.Attribute("name") }));
+            }
+            catalogue.ProfileOptions.Industries.AddRange(root.Elements("profileOptions").Elements("industry").Select((e, i) =>
+                new IndustryInfo { Id = (short)e.Attribute("id"), Name = (string)e.Attribute("name"), Sequence = (short)i, IsOtherIndustry = (bool?)e.Attribute("other") ?? false }));
             return catalogue;
         }
 

@@ -26,7 +26,7 @@ namespace MiviNorServer
             BaseUri = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
-            BaseService.Register(Router, State);
+            BaseService.Register(Router, State, Catalogue);
         }
 
         public void Start()
