@@ -1,0 +1,34 @@
+using System.Windows;
+using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Interface;
+using Xunit;
+using Fake = MiviNor.Tests.JobViewModelsTests.Fake;
+
+namespace MiviNor.Tests
+{
+    // Rules of the 031 controllers that the order and job flows rest on.
+    public class ControllerTests
+    {
+        [Fact]
+        public void CartIsFullOnceTheItemsToAddReachTheLimit()
+        {
+            var context = Fake.Create<IApplicationContext>(new() { ["MaxAllowedECommerceItems"] = 100, ["ItemsCount"] = 98 });
+            var orders = new OrderController(context, null);
+
+            Assert.False(orders.ShoppingCartMaximumReached(1));
+            Assert.True(orders.ShoppingCartMaximumReached(2));
+        }
+
+        [Fact]
+        public void LeavingATemplateJobAsksAndCancelKeepsTheUserOnIt()
+        {
+            var values = new Dictionary<string, object> { ["Show"] = MessageBoxResult.Cancel, ["IsIndustrySolutionTemplateJob"] = true };
+            var jobs = new JobController(Fake.Create<IApplicationContext>(values), null, null, null);
+
+            Assert.False(jobs.CheckForIndustrialSolutionTemplateJob(Fake.Create<IJob>(values)));
+            values["IsIndustrySolutionTemplateJob"] = false;
+            Assert.True(jobs.CheckForIndustrialSolutionTemplateJob(Fake.Create<IJob>(values)));
+        }
+    }
+}
