@@ -118,7 +118,7 @@ namespace Java.Lang
 	{
 		public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
-		public static void Exit(int status) { System.Console.Error.WriteLine("EXITTRACE " + System.Environment.StackTrace); System.Environment.Exit(status); }
+		public static void Exit(int status) => System.Environment.Exit(status);
 		public static void Gc() => GC.Collect();
 	}
 
