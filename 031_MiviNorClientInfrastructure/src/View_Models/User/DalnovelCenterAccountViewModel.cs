@@ -1,9 +1,6 @@
-using System.Collections.Generic;
+using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.Core;
-using MiviNor.Enumerations.Enum;
-using MiviNor.Interface;
 using MiviNor.Interface.PurchasingAccount;
 
 namespace MiviNor.Client.Infrastructure.View_Models.User
@@ -11,53 +8,15 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
     /// <summary>
     /// A Dalnovel Center account, signed in to with its user name and password.
     /// </summary>
-    public class DalnovelCenterAccountViewModel : PurchasingAccountBaseViewModel
+    public class DalnovelCenterAccountViewModel : NameAndPasswordAccountViewModel
     {
-        private string _password;
-
         public DalnovelCenterAccountViewModel(IContext context, PurchasingAccountsViewModel purchasingAccountsViewModel, IDalnovelCenterAccountInfoExt dalnovelCenterAccountInfoExt)
-            : base(context, purchasingAccountsViewModel, dalnovelCenterAccountInfoExt)
+            : base(context, purchasingAccountsViewModel, dalnovelCenterAccountInfoExt, dalnovelCenterAccountInfoExt.IsValid)
         {
-            IsAccountValid = dalnovelCenterAccountInfoExt.IsValid;
         }
 
         public IDalnovelCenterAccountInfoExt DalnovelCenterAccountInfoExt => PurchasingAccountInfoExt as IDalnovelCenterAccountInfoExt;
 
-        public string Password
-        {
-            get { return _password; }
-            set
-            {
-                if (SetProperty(ref _password, value, nameof(Password)))
-                    RaisePropertyChanged(nameof(CanLogin));
-            }
-        }
-
-        public override string AccountName
-        {
-            get { return PurchasingAccountInfoExt.Name; }
-            set
-            {
-                PurchasingAccountInfoExt.Name = value;
-                RaisePropertyChanged(nameof(AccountName));
-                RaisePropertyChanged(nameof(CanLogin));
-                OnAccountChanged();
-            }
-        }
-
-        public override bool CanLogin
-        {
-            get { return !AccountName.IsNullOrEmptyOrWhiteSpace() && !Password.IsNullOrEmptyOrWhiteSpace(); }
-            set { }
-        }
-
         public override string SubCaption => Resource.DALNOVELCenterID;
-
-        public override ILoginResultInfo<IPurchasingAccountInfoExt> LoginToPurchasingAccount(IActivity activity, List<Brand> brands)
-        {
-            var result = activity.UserAccountActions.LoginToPurchasingAccount(brands, PurchasingAccountInfoExt, Password, AccountName);
-            ErrorMessage = result.Message;
-            return result;
-        }
     }
 }

@@ -1,9 +1,6 @@
-using System.Collections.Generic;
+using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Common.ClientLocalizableResources;
-using MiviNor.Common.Core;
-using MiviNor.Enumerations.Enum;
-using MiviNor.Interface;
 using MiviNor.Interface.PurchasingAccount;
 
 namespace MiviNor.Client.Infrastructure.View_Models.User
@@ -11,53 +8,15 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
     /// <summary>
     /// A Soltetor account, signed in to with its user name and password.
     /// </summary>
-    public class PELRITOSoltetorAccountViewModel : PurchasingAccountBaseViewModel
+    public class PELRITOSoltetorAccountViewModel : NameAndPasswordAccountViewModel
     {
-        private string _password;
-
         public PELRITOSoltetorAccountViewModel(IContext context, PurchasingAccountsViewModel purchasingAccountsViewModel, IRalteViaAccountInfoExt ralteViaAccountInfoExt)
-            : base(context, purchasingAccountsViewModel, ralteViaAccountInfoExt)
+            : base(context, purchasingAccountsViewModel, ralteViaAccountInfoExt, ralteViaAccountInfoExt.IsValid)
         {
-            IsAccountValid = ralteViaAccountInfoExt.IsValid;
         }
 
         public IRalteViaAccountInfoExt RalteViaAccountInfoExt => PurchasingAccountInfoExt as IRalteViaAccountInfoExt;
 
-        public string Password
-        {
-            get { return _password; }
-            set
-            {
-                if (SetProperty(ref _password, value, nameof(Password)))
-                    RaisePropertyChanged(nameof(CanLogin));
-            }
-        }
-
-        public override string AccountName
-        {
-            get { return PurchasingAccountInfoExt.Name; }
-            set
-            {
-                PurchasingAccountInfoExt.Name = value;
-                RaisePropertyChanged(nameof(AccountName));
-                RaisePropertyChanged(nameof(CanLogin));
-                OnAccountChanged();
-            }
-        }
-
-        public override bool CanLogin
-        {
-            get { return !AccountName.IsNullOrEmptyOrWhiteSpace() && !Password.IsNullOrEmptyOrWhiteSpace(); }
-            set { }
-        }
-
         public override string SubCaption => Resource.IxrivikSoltetorID;
-
-        public override ILoginResultInfo<IPurchasingAccountInfoExt> LoginToPurchasingAccount(IActivity activity, List<Brand> brands)
-        {
-            var result = activity.UserAccountActions.LoginToPurchasingAccount(brands, PurchasingAccountInfoExt, Password, AccountName);
-            ErrorMessage = result.Message;
-            return result;
-        }
     }
 }
