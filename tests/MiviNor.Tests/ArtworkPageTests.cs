@@ -11,7 +11,7 @@ using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using MiviNor.Interface.ApiManagers;
 using Xunit;
-using Fake = MiviNor.Tests.FeedsSpeedsViewModelTests.Fake;
+using Fake = MiviNor.Tests.JobViewModelsTests.Fake;
 
 namespace MiviNor.Tests
 {

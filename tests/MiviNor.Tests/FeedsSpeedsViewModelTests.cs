@@ -1,4 +1,3 @@
-using System.Reflection;
 using MiviNor.Client.Infrastructure.View_Models.Feeds;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.Common.ClientLocalizableResources;
@@ -15,38 +14,12 @@ namespace MiviNor.Tests
 {
     public class FeedsSpeedsViewModelTests
     {
-        /// <summary>
-        /// Answers every interface call from one shared table by member name; other interface
-        /// results are fakes too, anything else its default.
-        /// </summary>
-        public class Fake : DispatchProxy
-        {
-            public Dictionary<string, object> Values;
-
-            public static T Create<T>(Dictionary<string, object> values) => (T)Create(typeof(T), values);
-
-            private static object Create(Type type, Dictionary<string, object> values)
-            {
-                var fake = (Fake)DispatchProxy.Create(type, typeof(Fake));
-                fake.Values = values;
-                return fake;
-            }
-
-            protected override object Invoke(MethodInfo method, object[] args)
-            {
-                var name = method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name;
-                if (Values.TryGetValue(name, out var value)) return value;
-                if (method.ReturnType.IsInterface) return Create(method.ReturnType, Values);
-                return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
-            }
-        }
-
         private static (ReamerFeedsSpeedsViewModel, FeedAndSpeedReamerModel, Dictionary<string, object>) CreateReamer()
         {
             var values = new Dictionary<string, object>();
-            var model = new FeedAndSpeedReamerModel(Fake.Create<IToolAssembly>(values), Units.Metric, Fake.Create<IFeedAndSpeedHelper>(values));
+            var model = new FeedAndSpeedReamerModel(JobViewModelsTests.Fake.Create<IToolAssembly>(values), Units.Metric, JobViewModelsTests.Fake.Create<IFeedAndSpeedHelper>(values));
             values["FeedsAndSpeedsDataModel"] = model;
-            return (new ReamerFeedsSpeedsViewModel(Fake.Create<IToolAssembly>(values)), model, values);
+            return (new ReamerFeedsSpeedsViewModel(JobViewModelsTests.Fake.Create<IToolAssembly>(values)), model, values);
         }
 
         [Fact]

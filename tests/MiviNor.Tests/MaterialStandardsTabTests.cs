@@ -5,7 +5,7 @@ using MiviNor.DataContracts;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using Xunit;
-using Fake = MiviNor.Tests.FeedsSpeedsViewModelTests.Fake;
+using Fake = MiviNor.Tests.JobViewModelsTests.Fake;
 
 namespace MiviNor.Tests
 {
