@@ -697,6 +697,7 @@ namespace Android.Support.V4.App
 		public virtual LayoutInflater OnGetLayoutInflater(Bundle savedInstanceState) => Activity.LayoutInflater;
 
 		/// <summary>Moves this fragment up or down its lifecycle (0 none, 1 created, 2 view, 3 started, 4 resumed).</summary>
+		// As in the support library, the state is set before OnStart/OnResume/OnPause/OnStop, so IsResumed is true in OnResume.
 		internal virtual void MoveToState(int target)
 		{
 			while (State < target)
@@ -719,13 +720,13 @@ namespace Android.Support.V4.App
 						_child?.MoveAll(2);
 						break;
 					case 2:
-						OnStart();
 						State = 3;
+						OnStart();
 						_child?.MoveAll(3);
 						break;
 					case 3:
-						OnResume();
 						State = 4;
+						OnResume();
 						_child?.MoveAll(4);
 						break;
 				}
@@ -736,13 +737,13 @@ namespace Android.Support.V4.App
 				{
 					case 4:
 						_child?.MoveAll(3);
-						OnPause();
 						State = 3;
+						OnPause();
 						break;
 					case 3:
 						_child?.MoveAll(2);
-						OnStop();
 						State = 2;
+						OnStop();
 						break;
 					case 2:
 						_child?.MoveAll(1);

@@ -35,6 +35,9 @@ namespace AndroidHost
 			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
 			Console.Error.WriteLine("server: " + (Environment.GetEnvironmentVariable("MIVINOR_SERVER_URI") ?? "(MIVINOR_SERVER_URI is not set)"));
 
+			// The app's trace log goes to standard error, as a device's log would.
+			System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(Console.Error));
+			System.Diagnostics.Trace.AutoFlush = true;
 			StandInDevice.BecomeUiThread();
 			var app = new MainApplication();
 			Run(app.OnCreate);

@@ -91,6 +91,7 @@ namespace AndroidHost
 			{
 				var line = indent + row + (name != null ? "[" + name + "] " : "") + v.GetType().Name;
 				if (text != null) line += " \"" + text + "\"";
+				else if (v.HasOnClickListeners && v.Tag != null) line += " tag \"" + v.Tag + "\"";
 				if (v is EditText edit && text == "" && edit.Hint != null) line += " hint \"" + edit.Hint + "\"";
 				if (v is ICheckable box) line += box.Checked ? " (on)" : " (off)";
 				if (v is AdapterView list) line += " (" + list.Count + " items" + (v is AbsSpinner && list.SelectedItemPosition >= 0 ? ", #" + list.SelectedItemPosition + " chosen" : "") + ")";

@@ -6,9 +6,12 @@ using System.Globalization;
 using System.Linq;
 using MiviNor.Common.Core.Exceptions;
 using MiviNor.DataContracts;
+using MiviNor.DataContracts.McSubscription;
+using MiviNor.DataContractsInterface.McSubscription;
 using MiviNor.DataContracts.User;
 using MiviNor.DataContractsInterface.User;
 using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Data;
 using MiviNor.Enumerations.User;
 
 namespace MiviNorServer
@@ -26,8 +29,8 @@ namespace MiviNorServer
             router.Add("Base", "BeginWebSession", call => BeginWebSession(state, call.Read<BeginWebSession>()));
             router.Add("Base", "EndSession", call => EndSession(state, call));
             router.Add("Base", "SignOutUserAndEndSession", call => SignOutUserAndEndSession(state, call));
-            router.Add("Base", "CreateUser", call => CreateUser(state, call, call.Read<CreateUser>()));
-            router.Add("Base", "AuthenticateUser", call => AuthenticateUser(state, call, call.Read<AuthenticateUser>()));
+            router.Add("Base", "CreateUser", call => CreateUser(state, catalogue, call, call.Read<CreateUser>()));
+            router.Add("Base", "AuthenticateUser", call => AuthenticateUser(state, catalogue, call, call.Read<AuthenticateUser>()));
             router.Add("Base", "GetUserPreferences", call => { lock (state) return ServerState.Copy(state.RequireUser(call).Preferences); });
             router.Add("Base", "UpdateUserPreferences", call => UpdateUserPreferences(state, call, call.Read<UpdateUserPreferences>()));
             router.Add("Base", "GetUserInfoComplete", call =>
@@ -36,6 +39,18 @@ namespace MiviNorServer
                 {
                     var user = state.RequireUser(call);
                     return new UserInfoComplete { UserInfo = ServerState.Copy(user.Info), UserPreferences = ServerState.Copy(user.Preferences) };
+                }
+            });
+            // This server sets no private-label or brand options and tracks no analytics: empty settings.
+            router.Add("Base", "GetClientAppPrivateLabelSettings", call => new ClientAppPrivateLabelSettings { SingleStringSettings = new Dictionary<ClientAppPrivateLabelSettingType, string>() });
+            router.Add("Base", "GetBrandSettings", call => catalogue.Brands.Select(b => new BrandSettings { Brand = b, SingleStringSettings = new Dictionary<BrandSettingType, string>() }).ToList());
+            router.Add("Base", "GetAnalyticsSettings", call => new AnalyticsSettings());
+            router.Add("Base", "GetUserSubscriptionInfo", call =>
+            {
+                lock (state)
+                {
+                    var user = state.RequireUser(call);
+                    return new McUserSubscriptionInfo { UserInfo = ServerState.Copy(user.Info), SubscriptionInfo = new McSubscriptionInfo { McProductInfos = new List<ZalveRoProductSubscriptionInfo>() } };
                 }
             });
             // Nothing can be paid here, so no purchase goes through.
@@ -112,7 +127,7 @@ namespace MiviNorServer
             }
         }
 
-        private static AuthenticatedUser CreateUser(ServerState state, Call call, CreateUser request)
+        private static AuthenticatedUser CreateUser(ServerState state, Catalogue catalogue, Call call, CreateUser request)
         {
             if (request.UserInformation == null)
                 throw ServiceFault.Argument("UserInformation", "The new user's information is missing.");
@@ -146,13 +161,13 @@ namespace MiviNorServer
                     account.SetPassword(request.UserPassword);
                 }
                 // The client takes a guest as signed in on AuthenticationOK, a new account on Success.
-                return SignIn(session, account, request.QueryContext?.Brands, UserAuthenticationLevel.PasswordWasEntered,
+                return SignIn(session, account, catalogue.Brands, UserAuthenticationLevel.PasswordWasEntered,
                     info.RememberMeOnThisMachine, info.KeepMeSignedInOnThisMachine,
                     info.UserType == UserType.Guest ? UserOperationResult.AuthenticationOK : UserOperationResult.Success);
             }
         }
 
-        private static AuthenticatedUser AuthenticateUser(ServerState state, Call call, AuthenticateUser request)
+        private static AuthenticatedUser AuthenticateUser(ServerState state, Catalogue catalogue, Call call, AuthenticateUser request)
         {
             lock (state)
             {
@@ -177,7 +192,7 @@ namespace MiviNorServer
                         return Failed(UserOperationResult.WrongPassword);
                     level = UserAuthenticationLevel.PasswordWasEntered;
                 }
-                return SignIn(session, account, request.QueryContext?.Brands, level,
+                return SignIn(session, account, catalogue.Brands, level,
                     request.RememberMeOnThisMachine, request.KeepMeSignedInOnThisMachine, UserOperationResult.AuthenticationOK);
             }
         }

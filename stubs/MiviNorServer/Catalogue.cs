@@ -24,6 +24,8 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>The brands whose catalogues are served: the brands a session offers.</summary>
+        public List<Brand> Brands => Nodes.Select(n => n.Brand).Distinct().ToList();
         /// <summary>The countries (with their states) and industries a new user chooses from.</summary>
         public UserProfileOptions ProfileOptions { get; } = new UserProfileOptions
             { Countries = new List<ICountryInfo>(), States = new List<IStateRegionInfo>(), Industries = new List<IIndustryInfo>(), ReferralSources = new List<IReferralSourceInfo>() };

@@ -25,6 +25,7 @@ namespace MiviNorServer
             {
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                 AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
+                server.Router.Log = Console.Out;
                 server.Start();
                 Console.WriteLine("MiviNor web services stand-in listening on " + server.BaseUri);
                 stop.Wait();

@@ -25,6 +25,9 @@ namespace MiviNorServer
     {
         private readonly Dictionary<string, Handler> _handlers = new Dictionary<string, Handler>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>Where each call and its status is written, one line each; null writes nothing.</summary>
+        public TextWriter Log { get; set; }
+
         /// <summary>service is the name before ".svc", e.g. "Base" for Base.svc.</summary>
         public void Add(string service, string webMethod, Handler handler)
         {
@@ -47,21 +50,22 @@ namespace MiviNorServer
                 byte[] body = reply == null
                     ? new byte[0]
                     : SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(reply, asType: reply.GetType()).ToArray();
-                Write(response, HttpStatusCode.OK, body);
+                Write(response, uri, HttpStatusCode.OK, body);
             }
             catch (ServiceFault fault)
             {
-                Write(response, fault.Status, fault.ToXml(uri));
+                Write(response, uri, fault.Status, fault.ToXml(uri));
             }
             catch (Exception ex)
             {
-                Write(response, HttpStatusCode.InternalServerError,
+                Write(response, uri, HttpStatusCode.InternalServerError,
                     new ServiceFault(HttpStatusCode.InternalServerError, ex, ex.Message).ToXml(uri));
             }
         }
 
-        private static void Write(HttpListenerResponse response, HttpStatusCode status, byte[] body)
+        private void Write(HttpListenerResponse response, string uri, HttpStatusCode status, byte[] body)
         {
+            Log?.WriteLine((int)status + " " + uri);
             try
             {
                 response.StatusCode = (int)status;
