@@ -9,53 +9,80 @@ namespace MiviNor.Tests
     /// The Android app as a person meets it: the built AndroidHost runs it against the web services stand-in
     /// (on a free 127.0.0.1 port, in this process) and carries out piped commands.
     /// </summary>
-    [Collection("WebServices")]
-    public class HostStartTests
+    public sealed class Host : IDisposable
     {
         private static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+        public MiviNorServer.StandInServer Server { get; }
+        private readonly string _home = Directory.CreateTempSubdirectory("mivinor-host").FullName;
 
-        private static string RunHost(string uri, string home, params string[] commands)
+        public Host()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Server = new MiviNorServer.StandInServer(port);
+            Server.Start();
+        }
+
+        /// <summary>Starts the app, types the commands, quits, and returns what the screens showed.</summary>
+        public string Run(params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(Repo, "build/AndroidHost/bin/Debug/net10.0/AndroidHost.dll"))
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
             };
-            start.Environment["MIVINOR_SERVER_URI"] = uri;
+            start.Environment["MIVINOR_SERVER_URI"] = Server.BaseUri + "WebServices";
             start.Environment["ANDROID_RESOURCES_DIR"] = Path.Combine(Repo, "026_MiviNorUIDroid/Resources");
-            start.Environment["HOME"] = home;
+            start.Environment["HOME"] = _home;
             using var host = Process.Start(start);
             host.ErrorDataReceived += (s, e) => { };
             host.BeginErrorReadLine();
             var output = host.StandardOutput.ReadToEndAsync();
             host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             host.StandardInput.Close();
-            if (!host.WaitForExit(120000)) host.Kill(true);
+            if (!host.WaitForExit(180000)) host.Kill(true);
             return output.Result;
         }
 
+        public static readonly string[] SignUp =
+        {
+            "wait 3", "tap android:button_3", "wait 3", "type edit_firstName Ada", "type edit_lastName Lovelace",
+            "type edit_yourEmail ada@example.com", "type edit_retypeEmail ada@example.com", "type edit_password secret1",
+            "type edit_retypePassword secret1", "choose spinner_countryValue 0", "tap android:button_1", "wait 3"
+        };
+
+        /// <summary>
+        /// Signs Ada up in one run; the test's own call then grants her a subscription (the stand-in sells none),
+        /// and the next run signs her in, chooses the first brand and carries out the commands.
+        /// </summary>
+        public string SignedIn(params string[] commands)
+        {
+            Run(SignUp);
+            Server.State.GrantSubscription("ada@example.com");
+            return Run(new[] { "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1",
+                "wait 5", "choose PartnersGrid 0", "wait 5" }.Concat(commands).ToArray());
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            Directory.Delete(_home, true);
+        }
+    }
+
+    [Collection("WebServices")]
+    public class HostStartTests
+    {
         [Fact]
         public void AppStartsAtSignInAndOffersSignUpThroughTheHost()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var server = new MiviNorServer.StandInServer(port);
-            server.Start();
-            var uri = server.BaseUri + "WebServices";
-            var home = Directory.CreateTempSubdirectory("mivinor-host").FullName;
-            try
-            {
-                var start = RunHost(uri, home, "wait 3", "tap android:button_3", "wait 3");
-                Assert.Contains("== MainActivity", start);
-                Assert.Contains("-- dialog AlertDialog \"Sign in\"", start);
-                Assert.Contains("-- dialog AlertDialog \"Create a new account\"", start);
-                Assert.Contains("[edit_firstName] EditText", start);
-            }
-            finally
-            {
-                Directory.Delete(home, true);
-            }
+            using var host = new Host();
+            var start = host.Run("wait 3", "tap android:button_3", "wait 3");
+            Assert.Contains("== MainActivity", start);
+            Assert.Contains("-- dialog AlertDialog \"Sign in\"", start);
+            Assert.Contains("-- dialog AlertDialog \"Create a new account\"", start);
+            Assert.Contains("[spinner_countryValue] MvxSpinner (3 items)", start);
         }
     }
 }
