@@ -30,6 +30,11 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
+        /// <summary>What the job screens save: jobs, their folders and NC machines (with the job each machine is linked to).</summary>
+        public List<JobInfo> Jobs = new List<JobInfo>();
+        public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
+        public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
+        public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
         private byte[] _salt;
         private byte[] _passwordHash;
 
@@ -56,6 +61,14 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+
+        private long _lastId;
+
+        /// <summary>A new id for a job, folder, machine or machine part (one sequence for all).</summary>
+        public long NextId()
+        {
+            return ++_lastId;
+        }
 
         public static string NewToken()
         {

@@ -27,6 +27,9 @@ namespace MiviNorServer
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
+            JobService.Register(Router, State, Catalogue);
+            FolderService.Register(Router, State, Catalogue);
+            NcMachineService.Register(Router, State, Catalogue);
         }
 
         public void Start()
