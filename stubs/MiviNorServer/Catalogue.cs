@@ -1,9 +1,12 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// reads catalogue.xml (brands' product tree nodes and items, materials, the user profile options) for the handlers to answer from.
+// reads catalogue.xml (brands' product tree nodes and items, property definitions, materials, the user profile options) for the handlers to answer from.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using MiviNor.DataContracts;
 using MiviNor.DataContracts.User;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Oav;
 using MiviNor.DataContractsInterface.User;
 using MiviNor.Enumerations.Enum;
 
@@ -24,8 +27,12 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>When the file was read: the catalogue's last change as far as clients are concerned.</summary>
+        public System.DateTime LoadedUtc { get; } = System.DateTime.UtcNow;
+        /// <summary>The property definitions: which values the items carry, their types and units.</summary>
+        public List<TypedProperty> Properties { get; } = new List<TypedProperty>();
         /// <summary>The brands whose catalogues are served: the brands a session offers.</summary>
-        public List<Brand> Brands => Nodes.Select(n => n.Brand).Distinct().ToList();
+        public List<Brand> Brands => Nodes.Where(n => n.ParentId == 0).Select(n => n.Brand).ToList();
         /// <summary>The countries (with their states) and industries a new user chooses from.</summary>
         public UserProfileOptions ProfileOptions { get; } = new UserProfileOptions
             { Countries = new List<ICountryInfo>(), States = new List<IStateRegionInfo>(), Industries = new List<IIndustryInfo>(), ReferralSources = new List<IReferralSourceInfo>() };
@@ -37,13 +44,17 @@ namespace MiviNorServer
             foreach (var brand in root.Elements("brand"))
             {
                 var brandValue = System.Enum.Parse<Brand>((string)brand.Attribute("name"));
+                catalogue.Nodes.Add(Entry(brand, brandValue));
                 foreach (var element in brand.Descendants().Where(e => e.Name == "node" || e.Name == "item"))
                 {
                     var entry = Entry(element, brandValue);
-                    entry.ParentId = element.Parent.Name == "node" ? (long)element.Parent.Attribute("id") : 0;
+                    entry.ParentId = (long)element.Parent.Attribute("id");
                     (element.Name == "node" ? catalogue.Nodes : catalogue.Items).Add(entry);
                 }
             }
+            catalogue.Properties.AddRange(root.Elements("properties").Elements("property").Select(e => TypedProperty.Create(null, (string)e.Attribute("name"), null,
+                (string)e.Attribute("units"), false, true, false, false, null, (string)e.Attribute("name"), null, null, null, null, false, (int)e.Attribute("id"),
+                (short)System.Enum.Parse<PropertyType>((string)e.Attribute("type")), 0, 0, false, (string)e.Attribute("units") == null ? Units.Undefined : Units.Metric)));
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
             foreach (var country in root.Elements("profileOptions").Elements("country"))
             {

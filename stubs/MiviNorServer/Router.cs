@@ -58,6 +58,7 @@ namespace MiviNorServer
             }
             catch (Exception ex)
             {
+                Log?.WriteLine(ex);
                 Write(response, uri, HttpStatusCode.InternalServerError,
                     new ServiceFault(HttpStatusCode.InternalServerError, ex, ex.Message).ToXml(uri));
             }
@@ -106,6 +107,15 @@ namespace MiviNorServer
                 request.InputStream.CopyTo(ms);
                 _body = ms.ToArray();
             }
+        }
+
+        /// <summary>A query argument as the client's QueryStringBuilder wrote it, its quotes taken off; null when absent.</summary>
+        public string Arg(string name)
+        {
+            var value = Query[name];
+            return value != null && value.Length > 1 && value[0] == '\'' && value[value.Length - 1] == '\''
+                ? value.Substring(1, value.Length - 2).Replace("''", "'")
+                : value;
         }
 
         /// <summary>The posted data contract; a fault names T when the body is missing or unreadable.</summary>

@@ -30,6 +30,7 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
+        public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
 

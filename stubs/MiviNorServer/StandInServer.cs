@@ -27,6 +27,10 @@ namespace MiviNorServer
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
+            DataService.Register(Router, State, Catalogue);
+            ToolProductService.Register(Router, State, Catalogue);
+            MaterialService.Register(Router, State, Catalogue);
+            NotificationMessageService.Register(Router, State, Catalogue);
         }
 
         public void Start()

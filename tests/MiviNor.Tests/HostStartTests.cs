@@ -84,5 +84,26 @@ namespace MiviNor.Tests
             Assert.Contains("-- dialog AlertDialog \"Create a new account\"", start);
             Assert.Contains("[spinner_countryValue] MvxSpinner (3 items)", start);
         }
+
+        [Fact]
+        public void SubscribedUserSignsInChoosesABrandAndReachesTheStartScreen()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn();
+            Assert.Contains("-- dialog AlertDialog \"Welcome\"", screens);
+            var afterBrand = screens.Substring(screens.LastIndexOf("> choose PartnersGrid 0"));
+            Assert.Contains("[nav_bar_new_ui_text] TextView \"Welcome Ada Lovelace\"", afterBrand);
+            Assert.DoesNotContain("-- dialog", afterBrand.Substring(afterBrand.LastIndexOf("> wait")));
+        }
+
+        [Fact]
+        public void UnsubscribedUserIsNotLetIn()
+        {
+            using var host = new Host();
+            host.Run(Host.SignUp);
+            var screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5");
+            Assert.DoesNotContain("Welcome Ada Lovelace", screens);
+            Assert.DoesNotContain("\"Welcome\"", screens);
+        }
     }
 }
