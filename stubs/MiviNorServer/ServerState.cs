@@ -35,6 +35,7 @@ namespace MiviNorServer
         public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
+        public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
 
