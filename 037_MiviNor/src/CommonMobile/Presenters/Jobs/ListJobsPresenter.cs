@@ -679,12 +679,12 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
                     _workflowAggregator.ApplicationContext.GetCurrentJob().CurrentToolAssembly = null;
                     _workflowAggregator.ApplicationContext.GetCurrentJob().UpdateHistoryNavigation = true;
                 }
-                // The model is registered as the active DAL view model before UpdateData runs.
-                _workflowAggregator.SetActiveViewModelForDal(model.DalViewModel);
-                // An empty spreadsheet is built first, so the grid exists before UpdateData raises
-                // Jobs and fills it through SynchronizeSpreadsheetJobsWithDal.
+                // An empty spreadsheet is built first, so the grid exists before entering the view
+                // model or UpdateData raises Jobs and fills it through SynchronizeSpreadsheetJobsWithDal.
                 model.SpreadSheet = model.SpreadSheetGenerator.CreateSpreadsheetFromListOfKeyValueModels(
                     new List<ItemBaseViewModel>());
+                // The model is registered as the active DAL view model before UpdateData runs.
+                _workflowAggregator.SetActiveViewModelForDal(model.DalViewModel);
                 model.DalViewModel.SelectedItem = null;
                 object ex;
 
