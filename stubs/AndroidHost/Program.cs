@@ -123,7 +123,17 @@ namespace AndroidHost
 			}
 			if (view is AbsSpinner spinner) spinner.SetSelection(index);
 			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
-			else if (!((ViewGroup)view).GetChildAt(index).PerformClick()) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+		}
+
+		/// <summary>Taps the item, or else the first view inside it that reacts (a menu element's button).</summary>
+		static bool Tap(View item)
+		{
+			if (item.PerformClick()) return true;
+			if (item is ViewGroup group)
+				for (int i = 0; i < group.ChildCount; i++)
+					if (group.GetChildAt(i).Enabled && Tap(group.GetChildAt(i))) return true;
+			return false;
 		}
 
 		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>

@@ -27,6 +27,9 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>The NC machine property groups (machine, spindle, turret) and their properties (ParentId: the group).</summary>
+        public List<CatalogueEntry> NcMachineGroups { get; } = new List<CatalogueEntry>();
+        public List<CatalogueEntry> NcMachineProperties { get; } = new List<CatalogueEntry>();
         /// <summary>When the file was read: the catalogue's last change as far as clients are concerned.</summary>
         public System.DateTime LoadedUtc { get; } = System.DateTime.UtcNow;
         /// <summary>The property definitions: which values the items carry, their types and units.</summary>
@@ -56,6 +59,13 @@ namespace MiviNorServer
                 (string)e.Attribute("units"), false, true, false, false, null, (string)e.Attribute("name"), null, null, null, null, false, (int)e.Attribute("id"),
                 (short)System.Enum.Parse<PropertyType>((string)e.Attribute("type")), 0, 0, false, (string)e.Attribute("units") == null ? Units.Undefined : Units.Metric)));
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.NcMachineGroups.AddRange(root.Elements("ncMachineGroups").Elements("group").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.NcMachineProperties.AddRange(root.Elements("ncMachineGroups").Elements("group").Elements("property").Select(e =>
+            {
+                var entry = Entry(e, Brand.Undefined);
+                entry.ParentId = (long)e.Parent.Attribute("id");
+                return entry;
+            }));
             foreach (var country in root.Elements("profileOptions").Elements("country"))
             {
                 var id = (short)country.Attribute("id");

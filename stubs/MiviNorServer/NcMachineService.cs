@@ -6,8 +6,10 @@ using System.Globalization;
 using System.Linq;
 using MiviNor.Common.Core;
 using MiviNor.DataContracts;
+using MiviNor.DataContracts.MachiningFeature;
 using MiviNor.DataContracts.NcMachine;
 using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.DataContractsInterface.NcMachine;
 using MiviNor.Enumerations.Constants;
 
@@ -17,6 +19,17 @@ namespace MiviNorServer
     {
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
+            // The machine edit screens build their inputs from these groups (machine, spindle, turret).
+            router.Add("RuleEngine", "ListNcMachinePropertyGroups", call =>
+            {
+                state.RequireSession(call);
+                return catalogue.NcMachineGroups.Select(g => (MachiningFeaturePropertyGroup)new MachiningFeaturePropertyGroupOfProperties
+                {
+                    FeaturePropertyGroupId = (int)g.Id,
+                    FeaturePropertyGroupName = g.Name,
+                    FeatureProperties = catalogue.NcMachineProperties.Where(p => p.ParentId == g.Id).Select(Property).ToList()
+                }).ToList();
+            });
             router.Add("NcMachine", "CreateUserNcMachineForCurrentUser", call => JobService.Locked(state, call, user => AddMachine(state, user, user.Info.EmailAddress).ObjectId));
             router.Add("NcMachine", "AddUserNcMachinePropertyGroupInstance", call => JobService.Locked(state, call, user =>
             {
@@ -24,7 +37,7 @@ namespace MiviNorServer
                 var machine = FindMachine(user, context.UserNcMachineId);
                 var group = new UserNcMachPropGroupInstData { ObjectId = state.NextId(), Units = context.QueryContextFields?.Unit ?? default };
                 machine.NcMachinePropertyGroupInstData.Add(group);
-                SetValues(machine, group, context.GroupPropertyValues);
+                SetValues(catalogue, machine, group, context.GroupPropertyValues);
                 return group.ObjectId;
             }));
             router.Add("NcMachine", "UpdateUserNcMachinePropertyGroupInstance", call => JobService.Locked(state, call, user =>
@@ -34,7 +47,7 @@ namespace MiviNorServer
                 var group = machine.NcMachinePropertyGroupInstData.FirstOrDefault(g => g.ObjectId == context.UserNcMachinePropertyGroupInstId)
                             ?? throw ServiceFault.Argument("UserNcMachinePropertyGroupInstId", "The machine has no part " + context.UserNcMachinePropertyGroupInstId + ".");
                 group.Units = context.QueryContextFields?.Unit ?? group.Units;
-                SetValues(machine, (UserNcMachPropGroupInstData)group, context.GroupPropertyValues);
+                SetValues(catalogue, machine, (UserNcMachPropGroupInstData)group, context.GroupPropertyValues);
                 return Success();
             }));
             router.Add("NcMachine", "GetUserNcMachineData", call => JobService.Locked(state, call, user => ServerState.Copy(FindMachine(user, call.Long(ArgumentNames.UserNcMachineId)))));
@@ -142,21 +155,44 @@ namespace MiviNorServer
                    ?? throw ServiceFault.Argument(ArgumentNames.UserNcMachineId, "The machine " + machineId + " is not one of your machines.");
         }
 
-        /// <summary>The part's values become the given ones (numbers read from their text); the base part's file name names the machine.</summary>
-        private static void SetValues(UserNcMachineData machine, UserNcMachPropGroupInstData group, IList<IClientUserNcMachGroupPropertyValue> values)
+        private static IMachiningFeatureProperty Property(CatalogueEntry entry)
         {
-            group.NcMachineGroupPropertyValues = (values ?? new List<IClientUserNcMachGroupPropertyValue>()).Select(v =>
-            {
-                decimal number;
-                return (IUserNcMachGroupPropertyValue)new UserNcMachGroupPropertyValue
+            string value;
+            var property = entry.Values["type"] == "Decimal"
+                ? new MachiningFeatureNumericProperty
                 {
-                    ObjectId = group.ObjectId,
-                    NcMachinePropertyGroupId = v.NcMachinePropertyGroupId,
-                    PropertyId = v.PropertyId,
-                    StringValue = v.StringValue,
-                    NumericValue = decimal.TryParse(v.StringValue, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number : (decimal?)null
-                };
-            }).ToList();
+                    Tolerance = new MachiningNumericTolerance(),
+                    ValidRange = new MachiningNumericRange { LowRangeLimit = entry.Values.TryGetValue("min", out value) ? decimal.Parse(value, CultureInfo.InvariantCulture) : (decimal?)null, IsLowRangeInclusive = true },
+                    DefaultValue = new MachiningNumericDefaultValue(),
+                    IsIntegerOnly = entry.Values.ContainsKey("integer")
+                }
+                : (MachiningFeatureProperty)new MachiningFeatureStringProperty();
+            property.PropertyId = (int)entry.Id;
+            property.Caption = property.ShortDescription = entry.Values["caption"];
+            property.IsMandatory = entry.Values.ContainsKey("mandatory");
+            return property;
+        }
+
+        /// <summary>
+        /// The part's values become the given ones (numbers read from their text), each kept under the id it was sent with
+        /// and under the id of the group property that is saved as it; the base part's file name names the machine.
+        /// </summary>
+        private static void SetValues(Catalogue catalogue, UserNcMachineData machine, UserNcMachPropGroupInstData group, IList<IClientUserNcMachGroupPropertyValue> values)
+        {
+            group.NcMachineGroupPropertyValues = (values ?? new List<IClientUserNcMachGroupPropertyValue>()).SelectMany(v =>
+                new[] { (int)v.PropertyId }.Concat(catalogue.NcMachineProperties.Where(p => p.Values["savedAs"] == ((int)v.PropertyId).ToString(CultureInfo.InvariantCulture)).Select(p => (int)p.Id))
+                .Select(id =>
+                {
+                    decimal number;
+                    return (IUserNcMachGroupPropertyValue)new UserNcMachGroupPropertyValue
+                    {
+                        ObjectId = group.ObjectId,
+                        NcMachinePropertyGroupId = v.NcMachinePropertyGroupId,
+                        PropertyId = (PropId)id,
+                        StringValue = v.StringValue,
+                        NumericValue = decimal.TryParse(v.StringValue, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number : (decimal?)null
+                    };
+                })).ToList();
             var name = group.NcMachineGroupPropertyValues.FirstOrDefault(v => v.PropertyId == PropId.MachineFileName);
             if (name != null)
                 machine.NcMachineName = name.StringValue;

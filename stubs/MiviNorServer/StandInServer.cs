@@ -30,6 +30,7 @@ namespace MiviNorServer
             JobService.Register(Router, State, Catalogue);
             FolderService.Register(Router, State, Catalogue);
             NcMachineService.Register(Router, State, Catalogue);
+            WorkgroupService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);

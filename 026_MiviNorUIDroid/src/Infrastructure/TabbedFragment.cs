@@ -140,7 +140,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             {
                 var item = DataContext.Tabs[i];
                 var child = LayoutInflater.From(Activity).Inflate(Resource.Layout.item_menu_bar_tab, TabLayout, false);
-                child.FindViewById<ImageViewEx>(Android.Resource.Id.Icon).SetUrlDrawable(item.Image.Url, null, false, true);
+                child.FindViewById<ImageViewEx>(Android.Resource.Id.Icon).SetUrlDrawable(item.Image?.Url, null, false, true);
                 child.FindViewById<TextView>(Android.Resource.Id.Text1).Text = item.Name;
                 item.PropertyChanged += TabOnPropertyChanged;
                 child.Click += TabOnClick;
