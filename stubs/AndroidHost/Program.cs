@@ -30,6 +30,8 @@ namespace AndroidHost
 			}
 			Environment.SetEnvironmentVariable("ANDROID_RESOURCES_DIR", resources);
 			ResourceRegistry.ResourceDirectory = resources;
+			// As in a Xamarin project, the app's assets stand beside its resources.
+			ResourceRegistry.AssetsDirectory ??= Path.Combine(Path.GetDirectoryName(Path.GetFullPath(resources).TrimEnd('/')), "Assets");
 			// On a device the app's private files folder (SpecialFolder.Personal) always exists; here .NET gives
 			// an empty path for it until it does.
 			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));

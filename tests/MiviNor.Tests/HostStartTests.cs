@@ -45,12 +45,15 @@ namespace MiviNor.Tests
             return output.Result;
         }
 
-        public static readonly string[] SignUp =
+        /// <summary>The licence agreement the app asks for at its first start: three pages (the app's and each brand's).</summary>
+        public static readonly string[] AcceptLicence = { "wait 3", "tap nextButton", "tap nextButton", "check checkBox", "tap okButton", "wait 3" };
+
+        public static readonly string[] SignUp = AcceptLicence.Concat(new[]
         {
-            "wait 3", "tap android:button_3", "wait 3", "type edit_firstName Ada", "type edit_lastName Lovelace",
+            "tap android:button_3", "wait 3", "type edit_firstName Ada", "type edit_lastName Lovelace",
             "type edit_yourEmail ada@example.com", "type edit_retypeEmail ada@example.com", "type edit_password secret1",
             "type edit_retypePassword secret1", "choose spinner_countryValue 0", "tap android:button_1", "wait 3"
-        };
+        }).ToArray();
 
         /// <summary>
         /// Signs Ada up in one run; the test's own call then grants her a subscription (the stand-in sells none),
@@ -75,11 +78,15 @@ namespace MiviNor.Tests
     public class HostStartTests
     {
         [Fact]
-        public void AppStartsAtSignInAndOffersSignUpThroughTheHost()
+        public void AppAsksForTheLicenceThenOffersSignInAndSignUpThroughTheHost()
         {
             using var host = new Host();
-            var start = host.Run("wait 3", "tap android:button_3", "wait 3");
+            var start = host.Run(new[] { "wait 3", "tap okButton" }.Concat(Host.AcceptLicence).Concat(new[] { "tap android:button_3", "wait 3" }).ToArray());
             Assert.Contains("== MainActivity", start);
+            var beforeAccepting = start.Substring(0, start.IndexOf("> check checkBox"));
+            Assert.Contains("-- dialog AlertDialog \"Disclaimer\"", beforeAccepting);
+            Assert.Contains("'okButton' is disabled", beforeAccepting);
+            Assert.DoesNotContain("\"Sign in\"", beforeAccepting);
             Assert.Contains("-- dialog AlertDialog \"Sign in\"", start);
             Assert.Contains("-- dialog AlertDialog \"Create a new account\"", start);
             Assert.Contains("[spinner_countryValue] MvxSpinner (3 items)", start);

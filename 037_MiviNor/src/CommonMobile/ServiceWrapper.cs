@@ -228,6 +228,8 @@ namespace MiviNor.CommonMobile
 		{
 			_userAccountController.GetClientAppPrivateLabelSettings();
 			_userAccountController.InitializeBrandPluginAndSetSelectedBrand();
+			// As SetupAppCaplBrandSettings orders it: the pending licence agreements come after the brands.
+			_container.Resolve<IWorkflowAggregator>().ShowDisclaimer(fromSplashScreen: true).Wait();
 			// Reset before connecting so the later wait observes this attempt's login result, not
 			// an earlier one.
 			_presentationController.ResetLoginSucceededTask();

@@ -183,9 +183,9 @@ namespace MiviNor.UI.Droid.FinalScreens.UserAgreement
                 {
                     _viewModel.Ok();
 
-                    // On the splash screen the view model handles closing, so the dialog is
-                    // dismissed only elsewhere.
-                    if (!_viewModel.IsOnSplashScreen)
+                    // Embedded in the splash screen the fragment is removed with it; shown as a
+                    // dialog (also at start, once the main screen is up) it is dismissed here.
+                    if (ShowsDialog)
                     {
                         Dialog.Dismiss();
                     }
