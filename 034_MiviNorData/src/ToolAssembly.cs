@@ -483,7 +483,8 @@ namespace MiviNor.Data
                 }
             }
 
-            var ids = _toolItemManager.AddToolItemToToolTree(toolItemInfoExtended, CurrentFilters, FilterUnit,
+            // An item that belongs to no assembly yet (as CreateToolAssemblyTask makes it) is added as this assembly's.
+            var ids = _toolItemManager.AddToolItemToToolTree(toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended, CurrentFilters, FilterUnit,
                 LastSelectedRelatedItemsGroup?.RelatedAssemblyItemId ?? 0, ToolItemConnectionMode, LastSelectedRelatedItemsGroup?.PortNumber ?? 0);
             if (updateTree)
             {

@@ -18,7 +18,7 @@ using MiviNor.Interface;
 
 namespace MiviNorServer
 {
-    /// <summary>Returns the reply object (a data contract, a primitive, or null for an empty body).</summary>
+    /// <summary>Returns the reply object (a data contract, a primitive, the bytes of a file, or null for an empty body).</summary>
     public delegate object Handler(Call call);
 
     public class Router
@@ -47,9 +47,10 @@ namespace MiviNorServer
                         "The web method " + call.Service + ".svc/" + call.WebMethod + " is not served.");
 
                 object reply = handler(call);
+                // A file download (bytes) is sent as it is.
                 byte[] body = reply == null
                     ? new byte[0]
-                    : SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(reply, asType: reply.GetType()).ToArray();
+                    : reply is byte[] file ? file : SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(reply, asType: reply.GetType()).ToArray();
                 Write(response, uri, HttpStatusCode.OK, body);
             }
             catch (ServiceFault fault)

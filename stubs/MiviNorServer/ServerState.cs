@@ -51,12 +51,43 @@ namespace MiviNorServer
         }
     }
 
+    /// <summary>A job a user created: what holds the user's tool assemblies.</summary>
+    public class SavedJob
+    {
+        public JobInfo Info;
+        public UserAccount Owner;
+        public bool IsTemp;
+        public bool Purged;
+    }
+
+    /// <summary>A tool assembly as the client built it: its catalogue items, their projection length changes (mm), the problems reported.</summary>
+    public class SavedToolAssembly
+    {
+        public ToolAssemblyInfo Info;
+        public long JobId;
+        public UserAccount Owner;
+        public bool IsTemp;
+        public bool Purged;
+        public List<ToolItemInfo> Items = new List<ToolItemInfo>();
+        public Dictionary<long, decimal> Deltas = new Dictionary<long, decimal>();
+        public List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext> Problems = new List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext>();
+    }
+
     /// <summary>Handlers lock this object while they read or change it.</summary>
     public class ServerState
     {
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        public List<SavedJob> Jobs { get; } = new List<SavedJob>();
+        public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
+        private long _lastId;
+
+        /// <summary>A new id for a job, tool assembly or tool item.</summary>
+        public long NextId()
+        {
+            return ++_lastId;
+        }
 
         public static string NewToken()
         {

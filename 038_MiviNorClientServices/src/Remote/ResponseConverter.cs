@@ -100,7 +100,7 @@ namespace MiviNor.Client.Services.Remote
             return type.IsInterface ? __dataContracts.DataContractTypeOf(type) : type;
         }
 
-        /// <summary>The item type when T is a list of interfaces (IList, List, IEnumerable); else null.</summary>
+        /// <summary>The item type when T is a list (IList, List, IEnumerable), read as a List of it; else null.</summary>
         private static Type ListItemType(Type type)
         {
             if (!type.IsGenericType)
@@ -111,7 +111,7 @@ namespace MiviNor.Client.Services.Remote
             Type item = type.GetGenericArguments()[0];
             bool isList = definition == typeof(IList<>) || definition == typeof(List<>) || definition == typeof(IEnumerable<>)
                           || definition == typeof(ICollection<>) || definition == typeof(IReadOnlyList<>);
-            return isList && item.IsInterface ? item : null;
+            return isList ? item : null;
         }
     }
 }

@@ -1,0 +1,338 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// ToolAssembly.svc (projection lengths, the assembly's 3D model) and the tool assembly calls of Job.svc
+// (creating a job and its assemblies, adding and removing catalogue items, the item tree, title, problem reports),
+// answered from the assemblies kept in ServerState and the items of catalogue.xml.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.Models;
+using MiviNor.DataContractsInterface;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using Args = MiviNor.Common.Core.ArgumentNames;
+
+namespace MiviNorServer
+{
+    public static class ToolAssemblyService
+    {
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            router.Add("Job", "CreateJob", call => Locked(state, () =>
+            {
+                var job = new SavedJob
+                {
+                    Owner = state.RequireUser(call), IsTemp = Bool(call, Args.IsTemp),
+                    Info = new JobInfo { Id = state.NextId(), Number = call.Arg(Args.Number), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow }
+                };
+                state.Jobs.Add(job);
+                return ServerState.Copy(job.Info);
+            }));
+            router.Add("Job", "PurgeJob", call => Locked(state, () =>
+            {
+                var job = state.Jobs.FirstOrDefault(j => j.Info.Id == Long(call, Args.JobId) && j.Owner == state.RequireUser(call));
+                if (job == null)
+                    return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.JobNotFound };
+                job.Purged = true;
+                return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success };
+            }));
+            router.Add("Job", "CreateToolAssembly", call => Locked(state, () =>
+            {
+                var user = state.RequireUser(call);
+                var job = state.Jobs.FirstOrDefault(j => j.Info.Id == Long(call, Args.JobId) && j.Owner == user)
+                    ?? throw ServiceFault.Argument(Args.JobId, "There is no job " + call.Arg(Args.JobId) + ".");
+                var assembly = new SavedToolAssembly
+                {
+                    JobId = job.Info.Id, Owner = user, IsTemp = Bool(call, Args.IsTemp),
+                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow }
+                };
+                state.ToolAssemblies.Add(assembly);
+                return assembly.Info.Id;
+            }));
+            router.Add("Job", "PurgeToolAssembly", call => Locked(state, () => Assembly(state, call).Purged = true));
+            router.Add("Job", "UpdateToolAssembly", call => Locked(state, () =>
+            {
+                var assembly = Assembly(state, call);
+                var title = call.Arg(Args.Title);
+                if (string.IsNullOrWhiteSpace(title))
+                    throw ServiceFault.Argument(Args.Title, "A tool assembly needs a name.");
+                assembly.Info.Title = title.Trim();
+                assembly.Info.Description = call.Arg(Args.Description);
+                assembly.Info.IsCollapsed = Bool(call, Args.IsCollapsed);
+                assembly.Info.DateModified = DateTime.UtcNow;
+                assembly.Purged = assembly.IsTemp = false;
+                return true;
+            }));
+            router.Add("Job", "AddToolItemExt", call => AddToolItem(state, catalogue, call, call.Read<ClientAddToolItemContext>()));
+            router.Add("Job", "RemoveToolItem", call => Locked(state, () =>
+            {
+                var id = Long(call, Args.ToolItemId);
+                var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Owner == state.RequireUser(call) && a.Items.Any(i => i.Id == id))
+                    ?? throw ServiceFault.Argument(Args.ToolItemId, "There is no tool item " + id + " in your assemblies.");
+                var item = assembly.Items.Single(i => i.Id == id);
+                // What was connected to the removed item moves up to the item it was connected to.
+                foreach (var child in assembly.Items.Where(i => i.MsToolItemId == id))
+                    child.MsToolItemId = item.MsToolItemId;
+                assembly.Items.Remove(item);
+                assembly.Deltas.Remove(id);
+                return true;
+            }));
+            router.Add("Job", "GetToolItemTree", call => Locked(state, () => Tree(state, call)));
+            router.Add("Job", "GetToolAssemblyItems", call => Locked(state, () => new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() }));
+            router.Add("Job", "GetMiscItems", call => Locked(state, () => { Assembly(state, call); return new List<IMiscItemInfo>(); }));
+            router.Add("Job", "GetToolAssemblyInfo", call => Locked(state, () =>
+            {
+                var info = ServerState.Copy(Assembly(state, call).Info);
+                info.ToolAssemblyItems = new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() };
+                return info;
+            }));
+            router.Add("Job", "ReportAssemblyProblem", call =>
+            {
+                var report = call.Read<ReportToolAssemblyProblemRequestContext>();
+                lock (state)
+                {
+                    state.RequireUser(call);
+                    var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == report.AssemblyId && a.Owner == state.RequireUser(call))
+                        ?? throw ServiceFault.Argument("AssemblyId", "There is no tool assembly " + report.AssemblyId + ".");
+                    if (report.ReportProblemEnumItem == ReportProblemEnum.NotSelected)
+                        throw ServiceFault.Argument("ReportProblemEnumItem", "Choose what the problem is about.");
+                    assembly.Problems.Add(report);
+                    return true;
+                }
+            });
+
+            router.Add("ToolAssembly", "GetToolItemsExtensionLengthInfos", call => Locked(state, () =>
+            {
+                var assembly = Assembly(state, call);
+                return new ToolExtensionInfoDictionary
+                {
+                    Unit = Units.Metric,
+                    ToolExtensionInfos = assembly.Items.ToDictionary(i => i.Id, i => (IToolExtensionInfo)Extension(catalogue, assembly, i))
+                };
+            }));
+            router.Add("ToolAssembly", "GetToolItemExtensionLengthDelta", call => Locked(state, () =>
+            {
+                var ids = call.Arg(Args.ToolItemIds).Split(',').Select(s => long.Parse(s, CultureInfo.InvariantCulture)).ToList();
+                var user = state.RequireUser(call);
+                return new ToolExtensionInfoDictionary
+                {
+                    Unit = Units.Metric,
+                    ToolItemToExtensionValue = state.ToolAssemblies.Where(a => a.Owner == user).SelectMany(a => ids.Where(a.Items.Select(i => i.Id).Contains)
+                        .Select(id => new KeyValuePair<long, decimal>(id, a.Deltas.TryGetValue(id, out var d) ? d : 0))).ToDictionary(p => p.Key, p => p.Value)
+                };
+            }));
+            router.Add("ToolAssembly", "SetToolItemExtensionLengthDelta", call => SetExtension(state, catalogue, call, call.Read<ToolExtensionInfoDictionary>()));
+            router.Add("ToolAssembly", "MeshAssemblyFilename", call => Locked(state, () =>
+            {
+                var assembly = Assembly(state, call);
+                // Only items whose size the catalogue gives are drawn; a model needs at least one.
+                return new ToolAssemblyModelFileInfo
+                {
+                    Filename = assembly.Items.Any(i => Shape(catalogue, i) != null)
+                        ? "assembly-" + assembly.Info.Id + "-" + (call.Arg(Args.Complexity) ?? "Default") + ".ply" : null
+                };
+            }));
+            router.Add("ToolAssembly", "GetAssemblyAsMesh", call => Locked(state, () =>
+            {
+                var assembly = Assembly(state, call);
+                var mesh = Mesh(catalogue, assembly);
+                if (mesh == null)
+                    throw new ServiceFault(System.Net.HttpStatusCode.NotFound, new FileNotFoundException("No item of assembly " + assembly.Info.Id + " has a model."), "The assembly has no model.");
+                if (!Bool(call, Args.Zipped))
+                    return mesh;
+                using (var ms = new MemoryStream())
+                {
+                    using (var deflate = new DeflateStream(ms, CompressionMode.Compress))
+                        deflate.Write(mesh, 0, mesh.Length);
+                    return ms.ToArray();
+                }
+            }));
+        }
+
+        private static object Locked(ServerState state, Func<object> handler)
+        {
+            lock (state)
+                return handler();
+        }
+
+        private static long Long(Call call, string name) => long.TryParse(call.Arg(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : 0;
+
+        private static bool Bool(Call call, string name) => bool.TryParse(call.Arg(name), out var value) && value;
+
+        /// <summary>The caller's assembly named by the query's toolAssemblyId.</summary>
+        private static SavedToolAssembly Assembly(ServerState state, Call call)
+        {
+            var user = state.RequireUser(call);
+            var id = Long(call, Args.ToolAssemblyId);
+            return state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user)
+                ?? throw ServiceFault.Argument(Args.ToolAssemblyId, "There is no tool assembly " + id + ".");
+        }
+
+        /// <summary>
+        /// The item tree: the machine-side item first, each item connected to the one given by MsToolItemId.
+        /// An assembly not created yet (id 0, the app's temporary one) has no items.
+        /// </summary>
+        private static ToolItemTree Tree(ServerState state, Call call)
+        {
+            var items = Long(call, Args.ToolAssemblyId) == 0 ? new List<ToolItemInfo>() : Assembly(state, call).Items;
+            return new ToolItemTree
+            {
+                MachineSideToolItemId = items.FirstOrDefault(i => i.MsToolItemId == null)?.Id ?? 0,
+                WorkpieceSideToolItemIds = items.Where(i => items.All(c => c.MsToolItemId != i.Id)).Select(i => i.Id).ToList(),
+                MachineToWorkpiece = items.Where(i => i.MsToolItemId != null).Select(i => (IToolItemIdPair)new ToolItemIdPair { ParentId = i.MsToolItemId.Value, ChildId = i.Id }).ToList(),
+                ToolItems = items.Select(i => (IToolItemInfo)ServerState.Copy(i)).ToList()
+            };
+        }
+
+        private static object AddToolItem(ServerState state, Catalogue catalogue, Call call, ClientAddToolItemContext request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == request.AssemblyId && a.Owner == user)
+                    ?? throw ServiceFault.Argument("AssemblyId", "There is no tool assembly " + request.AssemblyId + ".");
+                var entry = catalogue.Items.FirstOrDefault(i => i.Id == request.ObjectId)
+                    ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + request.ObjectId + ".");
+                if (request.ToolItemIdToConnectTo != 0 && assembly.Items.All(i => i.Id != request.ToolItemIdToConnectTo))
+                    throw ServiceFault.Argument("ToolItemIdToConnectTo", "There is no tool item " + request.ToolItemIdToConnectTo + " in this assembly.");
+                var root = assembly.Items.FirstOrDefault(i => i.MsToolItemId == null);
+                var item = new ToolItemInfo
+                {
+                    Id = state.NextId(), ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, Quantity = 1,
+                    ToolItemConnectionMode = request.ToolItemConnectionMode, MsPortNumber = request.ToolItemToConnectToPortNumber,
+                    IsDeletable = true, IsEditable = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow,
+                    ProductInfo = new ToolProductInfo
+                    {
+                        ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, CanBePurchased = true,
+                        CatalogNumber = Value(entry, "partNumber"), MaterialNumber = Value(entry, "partNumber"), Description = entry.Name
+                    }
+                };
+                // Connected where asked; else a machine-side item goes in front of the assembly and any other
+                // goes on the workpiece side of the item added last.
+                if (request.ToolItemIdToConnectTo != 0)
+                    item.MsToolItemId = request.ToolItemIdToConnectTo;
+                else if (request.IsMachineSideToolItem && root != null)
+                    root.MsToolItemId = item.Id;
+                else
+                    item.MsToolItemId = assembly.Items.LastOrDefault()?.Id;
+                assembly.Items.Add(item);
+                assembly.Info.DateModified = DateTime.UtcNow;
+                return new List<long> { item.Id };
+            }
+        }
+
+        private static string Value(CatalogueEntry entry, string name) => entry.Values.TryGetValue(name, out var value) ? value : null;
+
+        private static decimal? Number(CatalogueEntry entry, string name) =>
+            decimal.TryParse(Value(entry, name), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (decimal?)null;
+
+        /// <summary>
+        /// What the projection length of an item may be: only an item whose catalogue entry gives its overall length and
+        /// clamping lengths (mm) can be extended; the projection is what sticks out of the clamp.
+        /// </summary>
+        private static ToolExtensionInfo Extension(Catalogue catalogue, SavedToolAssembly assembly, ToolItemInfo item)
+        {
+            var entry = catalogue.Items.First(i => i.Id == item.ObjectId);
+            decimal? oal = Number(entry, "overallLength"), min = Number(entry, "clampingMin"), max = Number(entry, "clampingMax"), clamping = Number(entry, "clampingDefault");
+            if (oal == null || min == null || max == null || clamping == null)
+                return new ToolExtensionInfo { IsToolExtensionSupported = false };
+            var delta = assembly.Deltas.TryGetValue(item.Id, out var d) ? d : 0;
+            return new ToolExtensionInfo
+            {
+                IsToolExtensionSupported = true, Oal = oal, PL = 0, ClampingLengthMin = min, ClampingLengthMax = max, ClampingLengthDefault = clamping,
+                FullGripClampingLength = max, ProjectionLengthDefault = oal - clamping, ProjectionLengthMin = oal - max, ProjectionLengthMax = oal - min,
+                ProjectionLengthValue = oal - clamping + delta, ClampingLengthValue = clamping - delta
+            };
+        }
+
+        /// <summary>Stores each item's change of projection length (in the request's unit) when the clamping length stays within its range.</summary>
+        private static bool SetExtension(ServerState state, Catalogue catalogue, Call call, ToolExtensionInfoDictionary request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                foreach (var change in request.ToolItemToExtensionValue ?? new Dictionary<long, decimal>())
+                {
+                    var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Owner == user && a.Items.Any(i => i.Id == change.Key))
+                        ?? throw ServiceFault.Argument(Args.ToolItemId, "There is no tool item " + change.Key + " in your assemblies.");
+                    var extension = Extension(catalogue, assembly, assembly.Items.Single(i => i.Id == change.Key));
+                    if (!extension.IsToolExtensionSupported)
+                        throw ServiceFault.Argument(Args.ToolItemId, "The projection length of tool item " + change.Key + " cannot be changed.");
+                    var delta = request.Unit == Units.Inch ? change.Value * 25.4m : change.Value;
+                    var projection = extension.ProjectionLengthDefault + delta;
+                    if (projection < extension.ProjectionLengthMin || projection > extension.ProjectionLengthMax)
+                        throw ServiceFault.Argument("ExtensionLength", string.Format(CultureInfo.InvariantCulture,
+                            "A projection length of {0} mm is out of the range {1} to {2} mm.", projection, extension.ProjectionLengthMin, extension.ProjectionLengthMax));
+                    assembly.Deltas[change.Key] = delta;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>An item's drawn size (diameter, length in mm) from its catalogue values; null when they are not given.</summary>
+        private static (float Diameter, float Length)? Shape(Catalogue catalogue, ToolItemInfo item)
+        {
+            var entry = catalogue.Items.First(i => i.Id == item.ObjectId);
+            var diameter = Number(entry, "diameter") ?? Number(entry, "shankSize");
+            var length = Number(entry, "overallLength") ?? Number(entry, "length");
+            return diameter == null || length == null ? null : ((float)diameter, (float)length);
+        }
+
+        /// <summary>
+        /// The assembly's mesh as the client's mesh reader takes it (binary PLY: vertices, triangles with a material index,
+        /// materials as four RGBA colours): each item an eight-sided prism of its diameter and length, stacked from the
+        /// machine side along z, the end that sticks out of its holder starting where the holder's clamp length ends.
+        /// </summary>
+        private static byte[] Mesh(Catalogue catalogue, SavedToolAssembly assembly)
+        {
+            const int sides = 8;
+            var prisms = new List<(float Z, float Radius, float Length)>();
+            float z = 0;
+            for (var item = assembly.Items.FirstOrDefault(i => i.MsToolItemId == null); item != null; item = assembly.Items.FirstOrDefault(i => i.MsToolItemId == item.Id))
+            {
+                var shape = Shape(catalogue, item);
+                if (shape == null)
+                    continue;
+                var extension = Extension(catalogue, assembly, item);
+                var start = prisms.Count == 0 || !extension.IsToolExtensionSupported ? z : z - (float)extension.ClampingLengthValue.Value;
+                prisms.Add((start, shape.Value.Diameter / 2, shape.Value.Length));
+                z = start + shape.Value.Length;
+            }
+            if (prisms.Count == 0)
+                return null;
+            using (var ms = new MemoryStream())
+            using (var w = new BinaryWriter(ms))
+            {
+                w.Write(Encoding.ASCII.GetBytes("ply\nformat binary_little_endian 1.0\nelement vertex " + prisms.Count * sides * 2 +
+                    "\nelement face " + prisms.Count * sides * 2 + "\nelement material 2\nend_header\n"));
+                foreach (var p in prisms)
+                    for (int end = 0; end < 2; end++)
+                        for (int s = 0; s < sides; s++)
+                        {
+                            w.Write(p.Radius * (float)Math.Cos(2 * Math.PI * s / sides));
+                            w.Write(p.Radius * (float)Math.Sin(2 * Math.PI * s / sides));
+                            w.Write(p.Z + end * p.Length);
+                        }
+                for (int n = 0; n < prisms.Count; n++)
+                    for (int s = 0; s < sides; s++)
+                    {
+                        int a = n * sides * 2 + s, b = n * sides * 2 + (s + 1) % sides;
+                        foreach (var face in new[] { (a, b, b + sides), (a, b + sides, a + sides) })
+                        {
+                            w.Write((byte)3); w.Write(face.Item1); w.Write(face.Item2); w.Write(face.Item3);
+                            w.Write(n % 2);
+                        }
+                    }
+                // Ambient, diffuse, emissive and specular colour of each material: grey and steel blue, by turns.
+                w.Write(new byte[] { 40, 40, 40, 255, 160, 160, 160, 255, 0, 0, 0, 255, 255, 255, 255, 255 });
+                w.Write(new byte[] { 20, 30, 50, 255, 70, 110, 180, 255, 0, 0, 0, 255, 255, 255, 255, 255 });
+                w.Flush();
+                return ms.ToArray();
+            }
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using MiviNor.API;
+using MiviNor.Client.Infrastructure.Data;
+using MiviNor.Client.Infrastructure.Model3D;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Client.Services.Branding;
+using MiviNor.Client.Services.Types;
+using MiviNor.Client.Services.Proxy;
+using MiviNor.Client.Services.Utility;
+using MiviNor.Client.UI.Views;
+using MiviNor.Common;
+using MiviNor.CommonMobile;
+using MiviNor.Data;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Interface;
+using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.MobilePresenters.DalOverrides;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    /// <summary>
+    /// Tool assemblies as the app's data layer builds them (the signed-in user's job, its assembly, catalogue items
+    /// added to it, projection lengths, the name, problem reports, the 3D model through 025's ModelStore and 042's
+    /// mesh reader), against the web services stand-in on a free 127.0.0.1 port.
+    /// </summary>
+    [Collection("WebServices")]
+    public class ToolAssemblyTests : IDisposable
+    {
+        private const string Email = "tom@example.com";
+        private readonly MiviNorServer.StandInServer _server;
+        private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-assembly").FullName;
+        private readonly IUser _user;
+
+        public ToolAssemblyTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _server = new MiviNorServer.StandInServer(port);
+            _server.Start();
+
+            var files = new LocalFilePathHandler(_folder, _folder, _folder);
+            Bootstrapper.SetFilePathHandler(files);
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IDispatcherContext>(new InlineDispatcher());
+            var config = ServiceWrapper.CreateNewConfiguration();
+            config.OverrideServerUriBases = new List<Uri> { new Uri(_server.BaseUri + "WebServices") };
+            config.SetPrivateLabelAndBrand(null, null);
+            config.CurrentSettings = new ApplicationSettings(ClientBranding.Instance, config);
+            var container = new TinyIocWrapper();
+            typeof(Bootstrapper).GetMethod("RegisterBrandPlugins", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { container });
+            var plugins = new BrandPluginManager(container);
+            plugins.LoadBrandPlugins("Brands");
+            var objects = new MiviNor.Common.Core.ApplicationObjectsProvider();
+            var sessionHandler = SessionHandler.CreateSessionHandler(
+                UriBaseNames.ServerConnectionUris(config.ConnectToServerType, config.OverrideServerSslFlagOpt, config.OverrideServerUriBases),
+                objects, () => { }, false,
+                config.DefaultServerRequestRetryCount, config.DefaultSecondsBetweenServerRequestRetries,
+                config.RuleDatabaseSourceOverride, config.CurrentSettings,
+                config.AppIdentity.PrivateLabel, config.AppIdentity.ApplicationType, plugins);
+            var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
+            {
+                UserName = Email, RetypedUserName = Email, Password = "s3cret!", RetypedPassword = "s3cret!", FirstName = "Tom", LastName = "Lee"
+            };
+            new SessionManager(sessionHandler).OpenSession(form);
+            var signIn = new SignInViewModel(new SignInWindowView(null)) { UserName = Email, Password = "s3cret!" };
+            _user = new SessionManager(sessionHandler).OpenSession(signIn).Info.User;
+            // As UserAccountController does once a user is signed in, without loading the catalogue data.
+            objects.Get<IToolSelectionClient>().Initialize(config.CurrentSettings, true, skipInitforTest: true);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        private class InlineDispatcher : DispatcherContextBase
+        {
+            protected override void DoInvoke(Action method) => method();
+            protected override void DoBeginInvoke(Action method) => method();
+            public override bool CheckAccess() => true;
+        }
+
+        /// <summary>As CreateToolAssemblyTask does it: a job, a new assembly in it, then the catalogue items added one by one.</summary>
+        private IToolAssembly Build(params (long ObjectId, long NodeId)[] items)
+        {
+            var job = _user.AddJob(new JobInfo(), true);
+            var assembly = job.AddToolAssembly(new ToolAssemblyInfoExtended(), true);
+            foreach (var item in items)
+                assembly.AddToolItem(new ToolItemInfo(item.ObjectId, item.NodeId, AssemblyToolItemSide.Workpiece, brand: Brand.Ixrivik), true, true);
+            return assembly;
+        }
+
+        [Fact]
+        public void ItemsAddedToAnAssemblyFormItsToolTree()
+        {
+            var assembly = Build((130001, 1300), (110001, 1100));
+
+            var root = assembly.GetToolTreeRoot(false);
+            Assert.Equal(130001, root.Info.ObjectId);
+            Assert.Equal(110001, root.WorkpieceSideToolItemNeighbors.Single().Info.ObjectId);
+            Assert.Equal(new long[] { 130001, 110001 }, _server.State.ToolAssemblies.Single().Items.Select(i => i.ObjectId));
+        }
+
+        [Fact]
+        public void ProjectionLengthIsSavedWithinItsRangeAndRefusedOutsideIt()
+        {
+            var assembly = Build((130001, 1300), (110001, 1100));
+            var mill = assembly.GetToolTreeRoot(false).WorkpieceSideToolItemNeighbors.Single().Info;
+            var tree = _user.DataProvider.ToolsTreeDataProvider;
+
+            var extension = assembly.GetToolItemsExtensionInfo()[mill.Id];
+            Assert.Equal(29m, extension.ProjectionLengthDefault);
+            tree.SetToolItemExtensionLengthDelta(mill, 5m, Units.Metric);
+            Assert.Equal(5m, tree.GetToolItemExtensionLengthDelta(mill, Units.Metric));
+
+            // The clamp holds at least 20 mm of the 57 mm end mill: 37 mm is the longest projection.
+            Assert.ThrowsAny<Exception>(() => { tree.SetToolItemExtensionLengthDelta(mill, 10m, Units.Metric); });
+            Assert.Equal(5m, tree.GetToolItemExtensionLengthDelta(mill, Units.Metric));
+        }
+
+        [Fact]
+        public void AssemblyIsSavedUnderANameAndAnEmptyNameIsRefused()
+        {
+            var assembly = Build((110002, 1100));
+
+            _user.UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended("Roughing 10 mm", "side milling", assembly.Info.Id));
+            Assert.ThrowsAny<Exception>(() => _user.UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended("  ", "", assembly.Info.Id)));
+
+            var saved = _server.State.ToolAssemblies.Single();
+            Assert.Equal("Roughing 10 mm", saved.Info.Title);
+            Assert.False(saved.IsTemp);
+        }
+
+        [Fact]
+        public void ProblemIsReportedOnlyWithASubject()
+        {
+            var assembly = Build((110001, 1100));
+            var job = assembly.Info.JobOwner;
+
+            Assert.True(job.ReportAssemblyProblem(assembly, ReportProblemEnum.Request3dModel, "no holder model", new List<string> { "IX-EM-0600-4" }));
+            Assert.ThrowsAny<Exception>(() => job.ReportAssemblyProblem(assembly, ReportProblemEnum.NotSelected, "?", new List<string>()));
+            Assert.Equal("no holder model", _server.State.ToolAssemblies.Single().Problems.Single().ProblemDescription);
+        }
+
+        [Fact]
+        public async Task ModelOfTheAssemblyIsDownloadedAndRead()
+        {
+            var assembly = Build((130001, 1300), (110001, 1100));
+            var tree = _user.DataProvider.ToolsTreeDataProvider;
+
+            // As the assembly view's model sets it up.
+            assembly.ToolAssemblyVisualization = new MiviNor.Data.ModelViewer.ToolAssemblyVisualization(0.0005);
+            var file = tree.GetAssemblyModelFilename(assembly, ModelComplexity.Low, false).Filename;
+            tree.GetAssemblyModel(assembly, file, ModelComplexity.Low, false);
+            var path = tree.GetAssemblyModelPath(assembly);
+
+            var meshes = await new MeshReader().Read(path);
+            Assert.Equal(2, meshes.Count);
+            // The end mill starts where its 28 mm clamp length in the 80 mm chuck begins.
+            Assert.Equal(52f, meshes[1].Vertices.Min(v => v.Z));
+            Assert.Equal(109f, meshes[1].Vertices.Max(v => v.Z));
+        }
+    }
+}
