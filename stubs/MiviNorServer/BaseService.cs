@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Base.svc — web session, sign-up, sign-in, sign-out and user preferences, answered from ServerState.
+// Base.svc — web session, sign-up, sign-in, sign-out, password and e-mail changes, password resets, contacts and
+// user preferences, answered from ServerState.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,6 +40,21 @@ namespace MiviNorServer
                 {
                     var user = state.RequireUser(call);
                     return new UserInfoComplete { UserInfo = ServerState.Copy(user.Info), UserPreferences = ServerState.Copy(user.Preferences) };
+                }
+            });
+            router.Add("Base", "ResetUserPassword", call => ResetUserPassword(state, call.Arg(MiviNor.Common.ArgumentNames.EmailAddress)));
+            router.Add("Base", "ChangeUserPassword", call => ChangeUserPassword(state, call, call.Read<PasswordChange>()));
+            router.Add("Base", "ChangeUserEmailAddress", call => ChangeUserEmailAddress(state, call, call.Read<EmailAddressChange>()));
+            router.Add("Base", "GetCurrentUserContacts", call => { lock (state) return state.RequireUser(call).Contacts.Select(c => ServerState.Copy(c)).ToList(); });
+            router.Add("Base", "AddCurrentUserContact", call => AddCurrentUserContact(state, call, call.Arg(MiviNor.Common.ArgumentNames.EmailAddress)));
+            router.Add("Base", "DeleteCurrentUserContact", call =>
+            {
+                lock (state)
+                {
+                    long id;
+                    var contacts = state.RequireUser(call).Contacts;
+                    long.TryParse(call.Arg(MiviNor.Common.ArgumentNames.ContactId), NumberStyles.Integer, CultureInfo.InvariantCulture, out id);
+                    return new UserOperation { UserOperationResult = contacts.RemoveAll(c => c.ContactId == id) > 0 ? UserOperationResult.Success : UserOperationResult.Failed };
                 }
             });
             // This server sets no private-label or brand options and tracks no analytics: empty settings.
@@ -225,6 +241,70 @@ namespace MiviNorServer
         private static AuthenticatedUser Failed(UserOperationResult result)
         {
             return new AuthenticatedUser { UserOperationResult = result, UserAuthenticationLevel = UserAuthenticationLevel.NotAuthenticated };
+        }
+
+        /// <summary>No mail leaves this machine: the request is kept in ServerState.PasswordResets; an unknown address fails.</summary>
+        private static UserOperation ResetUserPassword(ServerState state, string emailAddress)
+        {
+            lock (state)
+            {
+                if (state.FindByEmail(emailAddress) == null)
+                    return new UserOperation { UserOperationResult = UserOperationResult.Failed };
+                state.PasswordResets.Add(emailAddress.Trim());
+                return new UserOperation { UserOperationResult = UserOperationResult.Success };
+            }
+        }
+
+        private static UserOperation ChangeUserPassword(ServerState state, Call call, PasswordChange request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                if (!user.PasswordMatches(request.CurrentPassword))
+                    return new UserOperation { UserOperationResult = UserOperationResult.InvalidValue };
+                if (string.IsNullOrEmpty(request.NewPassword))
+                    return new UserOperation { UserOperationResult = UserOperationResult.PasswordTooShort };
+                user.SetPassword(request.NewPassword);
+                return new UserOperation { UserOperationResult = UserOperationResult.Success };
+            }
+        }
+
+        private static UserOperation ChangeUserEmailAddress(ServerState state, Call call, EmailAddressChange request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var result = !user.PasswordMatches(request.Password) ? UserOperationResult.WrongPassword
+                    : string.IsNullOrWhiteSpace(request.NewEmailAddress) ? UserOperationResult.EmptyEmail
+                    : state.FindByEmail(request.NewEmailAddress) != null ? UserOperationResult.DuplicateEmail
+                    : UserOperationResult.Success;
+                if (result == UserOperationResult.Success)
+                {
+                    user.Info.EmailAddress = request.NewEmailAddress.Trim();
+                    if (user.Info.UserName == null || user.Info.UserName.Contains("@"))
+                        user.Info.UserName = user.Info.EmailAddress;
+                }
+                return new UserOperation { UserOperationResult = result };
+            }
+        }
+
+        private static UserOperation AddCurrentUserContact(ServerState state, Call call, string emailAddress)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                if (string.IsNullOrWhiteSpace(emailAddress))
+                    return new UserOperation { UserOperationResult = UserOperationResult.EmptyEmail };
+                if (user.Contacts.Any(c => string.Equals(c.EmailAddress, emailAddress.Trim(), StringComparison.OrdinalIgnoreCase)))
+                    return new UserOperation { UserOperationResult = UserOperationResult.DuplicateEmail };
+                user.Contacts.Add(new ContactInfo
+                {
+                    ContactId = state.Users.SelectMany(u => u.Contacts).Select(c => c.ContactId).DefaultIfEmpty(0).Max() + 1,
+                    EmailAddress = emailAddress.Trim(),
+                    IsRegistered = state.FindByEmail(emailAddress) != null
+                });
+                return new UserOperation { UserOperationResult = UserOperationResult.Success };
+            }
         }
 
         private static bool UpdateUserPreferences(ServerState state, Call call, UpdateUserPreferences request)

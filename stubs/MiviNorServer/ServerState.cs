@@ -26,6 +26,7 @@ namespace MiviNorServer
     {
         public UserInfo Info;
         public UserPreferences Preferences = new UserPreferences();
+        public List<ContactInfo> Contacts = new List<ContactInfo>();
         /// <summary>User token -> KeepMeSignedInOnThisMachine given when it was issued.</summary>
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
@@ -57,6 +58,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>The addresses a password reset was asked for (no mail is sent from here).</summary>
+        public List<string> PasswordResets { get; } = new List<string>();
 
         public static string NewToken()
         {

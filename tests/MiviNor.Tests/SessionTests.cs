@@ -27,7 +27,7 @@ namespace MiviNor.Tests
     /// credentials), against the web services stand-in on a free 127.0.0.1 port.
     /// </summary>
     [Collection("WebServices")]
-    public class SessionTests : IDisposable
+    public partial class SessionTests : IDisposable
     {
         private const string Email = "ann@example.com";
         private const string Password = "s3cret!";
