@@ -18,12 +18,12 @@ namespace MiviNorServer
         {
             router.Add("Folder", "CreateFolder", call => JobService.Locked(state, call, user =>
             {
-                if (call.Text(ArgumentNames.FolderLocationType) != FolderLocationType.JobManagement.ToString())
+                if (call.Arg(ArgumentNames.FolderLocationType) != FolderLocationType.JobManagement.ToString())
                     throw ServiceFault.Argument(ArgumentNames.FolderLocationType, "Only folders of the job list are kept here.");
                 var folder = new FolderInfo
                 {
                     FolderId = (int)state.NextId(),
-                    Name = call.Text(ArgumentNames.FolderName),
+                    Name = call.Arg(ArgumentNames.FolderName),
                     ParentFolderId = (int)call.Long(ArgumentNames.ParentFolderId),
                     CreatedBy = user.Info.EmailAddress,
                     DateCreated = DateTime.UtcNow,
@@ -38,17 +38,17 @@ namespace MiviNorServer
                 var folder = user.JobFolders.FirstOrDefault(f => f.FolderId == call.Long(ArgumentNames.FolderId));
                 if (folder == null)
                     return new UpdateFolderResult { FolderOperationResult = FolderOperationResult.FolderNotFound };
-                folder.Name = call.Text(ArgumentNames.FolderName) ?? folder.Name;
+                folder.Name = call.Arg(ArgumentNames.FolderName) ?? folder.Name;
                 folder.IsCollapsed = call.Bool(ArgumentNames.IsCollapsed);
                 folder.ModifiedBy = user.Info.EmailAddress;
                 folder.DateModified = DateTime.UtcNow;
                 return new UpdateFolderResult { FolderOperationResult = FolderOperationResult.Success, FolderInfo = ServerState.Copy(folder) };
             }));
-            router.Add("Folder", "DeleteFolder", call => JobService.Locked(state, call, user => DeleteFolder(user, (int)call.Long(ArgumentNames.FolderId))));
+            router.Add("Folder", "DeleteFolder", call => JobService.Locked(state, call, user => DeleteFolder(state, user, (int)call.Long(ArgumentNames.FolderId))));
             router.Add("Folder", "DeleteJobsAndFolders", call => JobService.Locked(state, call, user => new DeleteJobsAndFoldersResult
             {
-                Jobs = call.Longs(ArgumentNames.JobIds).Select(id => (ICollaborationServiceResult)JobService.DeleteJob(user, id)).ToList(),
-                Folders = call.Longs(ArgumentNames.FolderIds).Select(id => (IDeleteFolderResult)DeleteFolder(user, (int)id)).ToList()
+                Jobs = call.Longs(ArgumentNames.JobIds).Select(id => (ICollaborationServiceResult)JobService.DeleteJob(state, user, id)).ToList(),
+                Folders = call.Longs(ArgumentNames.FolderIds).Select(id => (IDeleteFolderResult)DeleteFolder(state, user, (int)id)).ToList()
             }));
             router.Add("Folder", "MoveSiblingJobsAndFoldersToFolder", call => JobService.Locked(state, call, user =>
             {
@@ -58,7 +58,7 @@ namespace MiviNorServer
                 // A folder cannot go into itself or into one of its own subfolders.
                 if (folderIds.Any(id => id == to || Inside(user, to, (int)id)))
                     return false;
-                user.Jobs.Where(j => jobIds.Contains(j.Id)).ToList().ForEach(j => j.ParentFolderId = to);
+                state.Jobs.Where(j => j.Owner == user && jobIds.Contains(j.Info.Id)).ToList().ForEach(j => j.Info.ParentFolderId = to);
                 user.JobFolders.Where(f => folderIds.Contains(f.FolderId)).ToList().ForEach(f => f.ParentFolderId = to);
                 return true;
             }));
@@ -77,7 +77,7 @@ namespace MiviNorServer
         }
 
         /// <summary>Removes the folder with the jobs and folders in it.</summary>
-        private static DeleteFolderResult DeleteFolder(UserAccount user, int folderId)
+        private static DeleteFolderResult DeleteFolder(ServerState state, UserAccount user, int folderId)
         {
             var result = new DeleteFolderResult { FolderId = folderId, FailedForJobs = new List<ICollaborationServiceResult>(), FailedForTools = new List<ICollaborationServiceResult>() };
             if (user.JobFolders.RemoveAll(f => f.FolderId == folderId) == 0)
@@ -85,10 +85,10 @@ namespace MiviNorServer
                 result.FolderOperationResult = FolderOperationResult.FolderNotFound;
                 return result;
             }
-            foreach (var job in user.Jobs.Where(j => j.ParentFolderId == folderId).ToList())
-                JobService.DeleteJob(user, job.Id);
+            foreach (var job in state.Jobs.Where(j => j.Owner == user && j.Info.ParentFolderId == folderId).ToList())
+                JobService.DeleteJob(state, user, job.Info.Id);
             foreach (var folder in user.JobFolders.Where(f => f.ParentFolderId == folderId).ToList())
-                DeleteFolder(user, folder.FolderId);
+                DeleteFolder(state, user, folder.FolderId);
             result.FolderOperationResult = FolderOperationResult.Success;
             return result;
         }

@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send), kept in ServerState.
+// Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send) and the lists of a job's
+// assemblies and features, kept in ServerState (the assemblies themselves: ToolAssemblyService).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,15 +18,15 @@ namespace MiviNorServer
             router.Add("Job", "CreateJob", call => Locked(state, call, user => CreateJob(state, user, call)));
             router.Add("Job", "ListCurrentUserJobs", call => Locked(state, call, user => new JobsInformation
             {
-                JobInfos = user.Jobs.Select(j => (IJobInfo)ServerState.Copy(j)).ToList(),
+                JobInfos = Jobs(state, user).Select(j => (IJobInfo)ServerState.Copy(j.Info)).ToList(),
                 FolderInfos = user.JobFolders.Select(f => (MiviNor.DataContractsInterface.FolderOrganization.IFolderInfo)ServerState.Copy(f)).ToList(),
                 PrivateLabelViolatingJobIds = new List<long>()
             }));
-            router.Add("Job", "GetJobInfo", call => Locked(state, call, user => ServerState.Copy(FindJob(user, call, call.Long(ArgumentNames.JobId)))));
+            router.Add("Job", "GetJobInfo", call => Locked(state, call, user => ServerState.Copy(FindJob(state, user, call.Long(ArgumentNames.JobId)).Info)));
             router.Add("Job", "UpdateJobExt", call => Locked(state, call, user =>
             {
                 var update = call.Read<UpdateJobContext>();
-                var job = FindJob(user, call, update.JobId);
+                var job = FindJob(state, user, update.JobId).Info;
                 job.Number = update.Number;
                 job.Title = update.Title ?? job.Title;
                 job.Description = update.Description;
@@ -37,32 +38,34 @@ namespace MiviNorServer
                 Touch(job, user);
                 return true;
             }));
-            router.Add("Job", "CopyJob", call => Locked(state, call, user =>
-            {
-                var copy = ServerState.Copy(FindJob(user, call, call.Long(ArgumentNames.JobId)));
-                copy.Id = state.NextId();
-                copy.DateCreated = DateTime.UtcNow;
-                Touch(copy, user);
-                user.Jobs.Add(copy);
-                return copy.Id;
-            }));
-            router.Add("Job", "DeleteJob", call => Locked(state, call, user => DeleteJob(user, call.Long(ArgumentNames.JobId))));
-            router.Add("Job", "DeleteJobs", call => Locked(state, call, user => call.Longs(ArgumentNames.JobIds).Select(id => DeleteJob(user, id)).ToList()));
+            router.Add("Job", "CopyJob", call => Locked(state, call, user => Copy(state, FindJob(state, user, call.Long(ArgumentNames.JobId)), user, user).Info.Id));
+            router.Add("Job", "DeleteJob", call => Locked(state, call, user => DeleteJob(state, user, call.Long(ArgumentNames.JobId))));
+            router.Add("Job", "DeleteJobs", call => Locked(state, call, user => call.Longs(ArgumentNames.JobIds).Select(id => DeleteJob(state, user, id)).ToList()));
             router.Add("Job", "SendJob", call => Locked(state, call, user =>
             {
-                var job = FindJob(user, call, call.Long(ArgumentNames.JobId));
-                return call.Text(ArgumentNames.EmailAddressesCsv).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
-                    .Select(email => SendJob(state, job, user, email)).ToList();
+                var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
+                return (call.Arg(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(email =>
+                {
+                    // A copy goes to the registered user of that address (not back to the sender).
+                    var receiver = state.FindByEmail(email);
+                    if (receiver != null && receiver != user)
+                        Copy(state, job, user, receiver).Info.ParentFolderId = 0;
+                    return new SendJobResult
+                    {
+                        SendJobToEmailAddress = email, JobId = job.Info.Id,
+                        JobOperationResult = receiver != null && receiver != user ? JobOperationResult.Success : JobOperationResult.UserNotFound
+                    };
+                }).ToList();
             }));
-            // This server keeps no tool assemblies or features in jobs: a job's lists are empty.
             router.Add("Job", "ListJobsToolAssemblies", call => Locked(state, call, user =>
             {
-                FindJob(user, call, call.Long(ArgumentNames.JobId));
-                return new List<ToolAssemblyInfo>();
+                var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
+                return Assemblies(state, job).Select(a => ServerState.Copy(a.Info)).ToList();
             }));
+            // No feature is ever added to a job here, so a job's feature list is empty.
             router.Add("Job", "ListJobsFeatures", call => Locked(state, call, user =>
             {
-                FindJob(user, call, call.Long(ArgumentNames.JobId));
+                FindJob(state, user, call.Long(ArgumentNames.JobId));
                 return new List<JobFeatureInfo>();
             }));
         }
@@ -76,28 +79,44 @@ namespace MiviNorServer
             }
         }
 
+        /// <summary>The user's jobs in the job list (not the app's temporary ones, not purged).</summary>
+        private static IEnumerable<SavedJob> Jobs(ServerState state, UserAccount user)
+        {
+            return state.Jobs.Where(j => j.Owner == user && !j.IsTemp && !j.Purged);
+        }
+
+        private static IEnumerable<SavedToolAssembly> Assemblies(ServerState state, SavedJob job)
+        {
+            return state.ToolAssemblies.Where(a => a.JobId == job.Info.Id && !a.IsTemp && !a.Purged);
+        }
+
         private static JobInfo CreateJob(ServerState state, UserAccount user, Call call)
         {
-            var job = new JobInfo
+            var job = new SavedJob
             {
-                Id = state.NextId(),
-                Number = call.Text(ArgumentNames.Number),
-                Title = call.Text(ArgumentNames.Title),
-                Description = call.Text(ArgumentNames.Description),
-                MaterialGroup = call.Text(ArgumentNames.MaterialGroup),
-                MaterialDescription = call.Text(ArgumentNames.MaterialDescription),
-                ParentFolderId = (int)call.Long(ArgumentNames.ParentFolderId),
-                IsActive = !call.Bool(ArgumentNames.IsTemp),
-                IsShared = false,
-                IsOwnedByCurrentUser = true,
-                CompatibilityVersion = MiviNor.Enumerations.Constants.Constants.ClientServerCompatibilityVersion,
-                SendJobMessages = new List<ISendJobMessage>(),
-                CreatedBy = user.Info.EmailAddress,
-                DateCreated = DateTime.UtcNow
+                Owner = user,
+                IsTemp = call.Bool(ArgumentNames.IsTemp),
+                Info = new JobInfo
+                {
+                    Id = state.NextId(),
+                    Number = call.Arg(ArgumentNames.Number),
+                    Title = call.Arg(ArgumentNames.Title),
+                    Description = call.Arg(ArgumentNames.Description),
+                    MaterialGroup = call.Arg(ArgumentNames.MaterialGroup),
+                    MaterialDescription = call.Arg(ArgumentNames.MaterialDescription),
+                    ParentFolderId = (int)(long.TryParse(call.Arg(ArgumentNames.ParentFolderId), out var folder) ? folder : 0),
+                    IsActive = true,
+                    IsShared = false,
+                    IsOwnedByCurrentUser = true,
+                    CompatibilityVersion = MiviNor.Enumerations.Constants.Constants.ClientServerCompatibilityVersion,
+                    SendJobMessages = new List<ISendJobMessage>(),
+                    CreatedBy = user.Info.EmailAddress,
+                    DateCreated = DateTime.UtcNow
+                }
             };
-            Touch(job, user);
-            user.Jobs.Add(job);
-            return call.Bool(ArgumentNames.ReturnJobIdOnly) ? new JobInfo { Id = job.Id } : ServerState.Copy(job);
+            Touch(job.Info, user);
+            state.Jobs.Add(job);
+            return call.Bool(ArgumentNames.ReturnJobIdOnly) ? new JobInfo { Id = job.Info.Id } : ServerState.Copy(job.Info);
         }
 
         private static void Touch(JobInfo job, UserAccount user)
@@ -107,59 +126,54 @@ namespace MiviNorServer
         }
 
         /// <summary>The user's job of that id; an argument fault naming jobId when the user has none.</summary>
-        public static JobInfo FindJob(UserAccount user, Call call, long jobId)
+        public static SavedJob FindJob(ServerState state, UserAccount user, long jobId)
         {
-            return user.Jobs.FirstOrDefault(j => j.Id == jobId)
+            return Jobs(state, user).FirstOrDefault(j => j.Info.Id == jobId)
                    ?? throw ServiceFault.Argument(ArgumentNames.JobId, "The job " + jobId + " is not one of your jobs.");
         }
 
-        public static CollaborationServiceResult DeleteJob(UserAccount user, long jobId)
+        /// <summary>A copy of the job, with copies of its assemblies, for the receiver.</summary>
+        private static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
         {
-            bool removed = user.Jobs.RemoveAll(j => j.Id == jobId) > 0;
-            user.MachineOfJob.Remove(jobId);
+            var copy = new SavedJob { Owner = receiver, Info = ServerState.Copy(job.Info) };
+            copy.Info.Id = state.NextId();
+            copy.Info.CreatedBy = sender.Info.EmailAddress;
+            copy.Info.DateCreated = DateTime.UtcNow;
+            Touch(copy.Info, sender);
+            foreach (var assembly in Assemblies(state, job).ToList())
+            {
+                var assemblyCopy = new SavedToolAssembly { JobId = copy.Info.Id, Owner = receiver, Info = ServerState.Copy(assembly.Info), Items = assembly.Items.Select(ServerState.Copy).ToList(), Deltas = new Dictionary<long, decimal>(assembly.Deltas) };
+                assemblyCopy.Info.Id = state.NextId();
+                state.ToolAssemblies.Add(assemblyCopy);
+            }
+            state.Jobs.Add(copy);
+            return copy;
+        }
+
+        /// <summary>Removes the user's job with its assemblies and machine link.</summary>
+        public static CollaborationServiceResult DeleteJob(ServerState state, UserAccount user, long jobId)
+        {
+            var job = Jobs(state, user).FirstOrDefault(j => j.Info.Id == jobId);
+            if (job != null)
+            {
+                state.Jobs.Remove(job);
+                state.ToolAssemblies.RemoveAll(a => a.JobId == jobId);
+                user.MachineOfJob.Remove(jobId);
+            }
             return new CollaborationServiceResult
             {
                 JobId = jobId,
-                CollaborationOperationResult = removed ? CollaborationOperationResult.Success : CollaborationOperationResult.JobNotFound
+                CollaborationOperationResult = job != null ? CollaborationOperationResult.Success : CollaborationOperationResult.JobNotFound
             };
-        }
-
-        /// <summary>A copy of the job goes to the registered user of that address (not to the sender).</summary>
-        private static SendJobResult SendJob(ServerState state, JobInfo job, UserAccount sender, string email)
-        {
-            var result = new SendJobResult { SendJobToEmailAddress = email, JobId = job.Id };
-            var receiver = state.FindByEmail(email);
-            if (receiver == null || receiver == sender)
-            {
-                result.JobOperationResult = JobOperationResult.UserNotFound;
-                return result;
-            }
-            var copy = ServerState.Copy(job);
-            copy.Id = state.NextId();
-            copy.ParentFolderId = 0;
-            copy.CreatedBy = sender.Info.EmailAddress;
-            receiver.Jobs.Add(copy);
-            result.JobOperationResult = JobOperationResult.Success;
-            return result;
         }
     }
 
-    /// <summary>Reads the query string values as the client's QueryStringBuilder writes them ('quoted' text, bare numbers, 'a,b' lists).</summary>
+    /// <summary>Reads the query string's numbers, flags and 'a,b' lists as the client's QueryStringBuilder writes them.</summary>
     public static class QueryValues
     {
-        public static string Text(this Call call, string name)
-        {
-            var value = call.Query[name];
-            if (value == null)
-                return null;
-            if (value.Length >= 2 && value[0] == '\'' && value[value.Length - 1] == '\'')
-                value = value.Substring(1, value.Length - 2).Replace("''", "'");
-            return value;
-        }
-
         public static long Long(this Call call, string name)
         {
-            var text = call.Text(name);
+            var text = call.Arg(name);
             long value;
             if (text == null || !long.TryParse(text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out value))
                 throw ServiceFault.Argument(name, "The request carries no number " + name + ".");
@@ -168,12 +182,12 @@ namespace MiviNorServer
 
         public static bool Bool(this Call call, string name)
         {
-            return string.Equals(call.Text(name), "True", StringComparison.OrdinalIgnoreCase);
+            return string.Equals(call.Arg(name), "True", StringComparison.OrdinalIgnoreCase);
         }
 
         public static List<long> Longs(this Call call, string name)
         {
-            return (call.Text(name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList();
+            return (call.Arg(name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList();
         }
     }
 }

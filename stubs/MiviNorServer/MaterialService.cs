@@ -10,20 +10,24 @@ namespace MiviNorServer
     {
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
-            // groupIdFilterOrNull: only the materials of that ISO group, when given.
+            // groupIdFilterOrNull: only the materials of that ISO group, when given. Each ISO group is a major
+            // group (its own MajorMaterialGroup) listed before its materials, which are its minor groups P1, P2 ...
             router.Add("Material", "ListMaterialDescription", call =>
             {
                 state.RequireSession(call);
                 var group = call.Arg("groupIdFilterOrNull");
                 return catalogue.Materials.Where(m => string.IsNullOrEmpty(group) || m.Values["isoGroup"] == group)
-                    .Select((m, i) => new MaterialDescription
-                    {
-                        MaterialId = m.Id.ToString(),
-                        MaterialName = m.Name,
-                        MaterialGroup = m.Values["isoGroup"],
-                        Description = m.Name + ", " + m.Values["hardness"],
-                        SequenceNumber = i
-                    }).ToList();
+                    .GroupBy(m => m.Values["isoGroup"])
+                    .SelectMany(iso => new[] { new MaterialDescription { MaterialId = "0", MaterialName = iso.Key, MaterialGroup = iso.Key, MajorMaterialGroup = iso.Key, Description = iso.Key } }
+                        .Concat(iso.Select((m, i) => new MaterialDescription
+                        {
+                            MaterialId = m.Id.ToString(),
+                            MaterialName = m.Name,
+                            MaterialGroup = iso.Key + (i + 1),
+                            MajorMaterialGroup = iso.Key,
+                            Description = m.Name + ", " + m.Values["hardness"]
+                        })))
+                    .Select((m, i) => { m.SequenceNumber = i; return m; }).ToList();
             });
         }
     }

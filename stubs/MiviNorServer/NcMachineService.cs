@@ -74,7 +74,7 @@ namespace MiviNorServer
             router.Add("NcMachine", "SendUserNcMachine", call => JobService.Locked(state, call, user =>
             {
                 var machine = FindMachine(user, call.Long(ArgumentNames.UserNcMachineIdToSend));
-                return (call.Text(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(email =>
+                return (call.Arg(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(email =>
                 {
                     var receiver = state.FindByEmail(email);
                     var result = new SendUserNcMachineResult { SendNcMachineToEmailAddress = email, NcMachineId = machine.ObjectId, NcMachineSendResult = UserNcMachineSendResult.UserNotFound };
@@ -103,19 +103,19 @@ namespace MiviNorServer
             }));
             router.Add("NcMachine", "LinkUserNcMachineToJobForCurrentUser", call => JobService.Locked(state, call, user =>
             {
-                var job = JobService.FindJob(user, call, call.Long(ArgumentNames.JobId));
-                user.MachineOfJob[job.Id] = FindMachine(user, call.Long(ArgumentNames.UserNcMachineId)).ObjectId;
+                var job = JobService.FindJob(state, user, call.Long(ArgumentNames.JobId));
+                user.MachineOfJob[job.Info.Id] = FindMachine(user, call.Long(ArgumentNames.UserNcMachineId)).ObjectId;
                 return Success();
             }));
             router.Add("NcMachine", "UnLinkUserNcMachineFromJobForCurrentUser", call => JobService.Locked(state, call, user =>
             {
-                user.MachineOfJob.Remove(JobService.FindJob(user, call, call.Long(ArgumentNames.JobId)).Id);
+                user.MachineOfJob.Remove(JobService.FindJob(state, user, call.Long(ArgumentNames.JobId)).Info.Id);
                 return Success();
             }));
             router.Add("NcMachine", "FindUserNcMachineIdLinkToJobId", call => JobService.Locked(state, call, user =>
             {
                 long machineId;
-                return user.MachineOfJob.TryGetValue(JobService.FindJob(user, call, call.Long(ArgumentNames.JobId)).Id, out machineId) ? machineId : 0L;
+                return user.MachineOfJob.TryGetValue(JobService.FindJob(state, user, call.Long(ArgumentNames.JobId)).Info.Id, out machineId) ? machineId : 0L;
             }));
             router.Add("NcMachine", "ListJobIdsLinkToUserNcMachineId", call => JobService.Locked(state, call, user =>
             {

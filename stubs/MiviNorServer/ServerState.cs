@@ -31,8 +31,7 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
-        /// <summary>What the job screens save: jobs, their folders and NC machines (with the job each machine is linked to).</summary>
-        public List<JobInfo> Jobs = new List<JobInfo>();
+        /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
         public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
@@ -89,21 +88,13 @@ namespace MiviNorServer
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         private long _lastId;
 
-        /// <summary>A new id for a job, tool assembly or tool item.</summary>
+        /// <summary>A new id for a job, tool assembly, tool item, folder, machine or machine part.</summary>
         public long NextId()
         {
             return ++_lastId;
         }
         /// <summary>The addresses a password reset was asked for (no mail is sent from here).</summary>
         public List<string> PasswordResets { get; } = new List<string>();
-
-        private long _lastId;
-
-        /// <summary>A new id for a job, folder, machine or machine part (one sequence for all).</summary>
-        public long NextId()
-        {
-            return ++_lastId;
-        }
 
         public static string NewToken()
         {

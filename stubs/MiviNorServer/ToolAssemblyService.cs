@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ToolAssembly.svc (projection lengths, the assembly's 3D model) and the tool assembly calls of Job.svc
-// (creating a job and its assemblies, adding and removing catalogue items, the item tree, title, problem reports),
+// (a job's assemblies, adding and removing catalogue items, the item tree, title, problem reports),
 // answered from the assemblies kept in ServerState and the items of catalogue.xml.
 using System;
 using System.Collections.Generic;
@@ -22,16 +22,6 @@ namespace MiviNorServer
     {
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
-            router.Add("Job", "CreateJob", call => Locked(state, () =>
-            {
-                var job = new SavedJob
-                {
-                    Owner = state.RequireUser(call), IsTemp = Bool(call, Args.IsTemp),
-                    Info = new JobInfo { Id = state.NextId(), Number = call.Arg(Args.Number), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow }
-                };
-                state.Jobs.Add(job);
-                return ServerState.Copy(job.Info);
-            }));
             router.Add("Job", "PurgeJob", call => Locked(state, () =>
             {
                 var job = state.Jobs.FirstOrDefault(j => j.Info.Id == Long(call, Args.JobId) && j.Owner == state.RequireUser(call));
