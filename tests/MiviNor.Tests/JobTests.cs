@@ -1,0 +1,152 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using MiviNor.API;
+using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Client.Infrastructure.ViewModels.Machining;
+using MiviNor.Client.Services.Branding;
+using MiviNor.Client.Services.Proxy;
+using MiviNor.Client.Services.Types;
+using MiviNor.Client.Services.Utility;
+using MiviNor.Client.UI.Views;
+using MiviNor.Common;
+using MiviNor.CommonMobile;
+using MiviNor.Data;
+using MiviNor.DataContractsInterface.MachiningFeature;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Interface;
+using MiviNor.MobilePresenters.DalOverrides;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    /// <summary>
+    /// Jobs and machines: through the host as a person uses them, and through the app's data layer (the user's jobs,
+    /// 025's machines data provider) against the web services stand-in on a free 127.0.0.1 port.
+    /// </summary>
+    [Collection("WebServices")]
+    public class JobTests : IDisposable
+    {
+        private const string Email = "joan@example.com";
+        private readonly MiviNorServer.StandInServer _server;
+        private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-jobs").FullName;
+        private readonly IUser _user;
+
+        public JobTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _server = new MiviNorServer.StandInServer(port);
+            _server.Start();
+
+            var files = new LocalFilePathHandler(_folder, _folder, _folder);
+            Bootstrapper.SetFilePathHandler(files);
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<IDispatcherContext>(new InlineDispatcher());
+            var config = ServiceWrapper.CreateNewConfiguration();
+            config.OverrideServerUriBases = new List<Uri> { new Uri(_server.BaseUri + "WebServices") };
+            config.SetPrivateLabelAndBrand(null, null);
+            config.CurrentSettings = new ApplicationSettings(ClientBranding.Instance, config);
+            var container = new TinyIocWrapper();
+            typeof(Bootstrapper).GetMethod("RegisterBrandPlugins", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { container });
+            var plugins = new BrandPluginManager(container);
+            plugins.LoadBrandPlugins("Brands");
+            var objects = new MiviNor.Common.Core.ApplicationObjectsProvider();
+            var sessionHandler = SessionHandler.CreateSessionHandler(
+                UriBaseNames.ServerConnectionUris(config.ConnectToServerType, config.OverrideServerSslFlagOpt, config.OverrideServerUriBases),
+                objects, () => { }, false,
+                config.DefaultServerRequestRetryCount, config.DefaultSecondsBetweenServerRequestRetries,
+                config.RuleDatabaseSourceOverride, config.CurrentSettings,
+                config.AppIdentity.PrivateLabel, config.AppIdentity.ApplicationType, plugins);
+            var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
+            {
+                UserName = Email, RetypedUserName = Email, Password = "s3cret!", RetypedPassword = "s3cret!", FirstName = "Joan", LastName = "Clarke"
+            };
+            new SessionManager(sessionHandler).OpenSession(form);
+            var signIn = new SignInViewModel(new SignInWindowView(null)) { UserName = Email, Password = "s3cret!" };
+            _user = new SessionManager(sessionHandler).OpenSession(signIn).Info.User;
+            // As UserAccountController does once a user is signed in, without loading the catalogue data.
+            objects.Get<IToolSelectionClient>().Initialize(config.CurrentSettings, true, skipInitforTest: true);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        private class InlineDispatcher : DispatcherContextBase
+        {
+            protected override void DoInvoke(Action method) => method();
+            protected override void DoBeginInvoke(Action method) => method();
+            public override bool CheckAccess() => true;
+        }
+
+        [Fact]
+        public void TwoJobsAreMadeAndListedAndANamelessMachineIsNotSavedThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn(
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
+                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
+                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Housing", "tap layout_nav_bar_back", "wait 6", "screen",
+                "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen");
+
+            var jobList = screens.Substring(screens.LastIndexOf("> screen", screens.LastIndexOf("> screen") - 1));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", jobList);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Housing\"", jobList);
+            Assert.Contains("TextView \"Steel flange\"", jobList);
+            var machine = screens.Substring(screens.LastIndexOf("> screen"));
+            Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
+            Assert.Contains("[ErrorTextView] TextView \"Name is mandatory\"", machine);
+            Assert.Contains("tag \"1\" (disabled)\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Save\"", machine);
+            Assert.Equal(new[] { "Bracket", "Housing" }, host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Title).OrderBy(t => t));
+            Assert.Empty(host.Server.State.Users.Single().Machines);
+        }
+
+        [Fact]
+        public void JobsAreTheUsersOwnAndAnotherJobIsRefused()
+        {
+            _user.AddJob(new JobInfo("Bracket", "W-17", "Steel flange", null));
+            var housing = _user.AddJob(new JobInfo("Housing", "", "", null));
+            _user.RefreshJobs();
+            Assert.Equal(new[] { "Bracket", "Housing" }, _user.Jobs.Select(j => j.Info.Title).OrderBy(t => t));
+
+            Assert.ThrowsAny<Exception>(() => _user.RefreshJobInfo(housing.Info.Id + 1000));
+            var sent = _user.SendJob(new SendJobRequest { JobInfo = housing.Info, EmailAddressesList = new List<string> { "nobody@example.com" } });
+            Assert.Equal(JobOperationResult.UserNotFound, sent.Single().JobOperationResult);
+
+            _user.DeleteJob(housing.Info);
+            _user.RefreshJobs();
+            Assert.Equal("Bracket", _user.Jobs.Single().Info.Title);
+        }
+
+        [Fact]
+        public void MachineIsReadBackUnderItsNameAndANamelessOneIsNotValid()
+        {
+            var machines = _user.DataProvider.MachinesDataProvider;
+            var machine = machines.AddNcMachineForCurrentUser();
+            machine.MachineInfo.Name = "Mill 5-axis";
+            machine.MachineInfo.CostPerHour = 80;
+            machines.UpdateNcMachine(machine);
+
+            var saved = machines.GetMachinesForCurrentUser().Single();
+            Assert.Equal("Mill 5-axis", saved.MachineInfo.Name);
+            Assert.Equal(80, saved.MachineInfo.CostPerHour);
+
+            // The machine group's name input, as the edit screen builds it from the saved values.
+            var group = new MiviNor.DataContracts.MachiningFeature.MachiningFeaturePropertyGroupOfProperties { FeatureProperties = new List<IMachiningFeatureProperty>
+                { new MiviNor.DataContracts.MachiningFeature.MachiningFeatureStringProperty { PropertyId = (int)PropId.NcMachineName, Caption = "Name", IsMandatory = true } } };
+            var name = (MachiningFeatureStringPropertyViewModel)MachineHelper.CreateBlockProperties(group, saved.MachineInfo.Properties, Units.Metric).Single();
+            Assert.Equal("Mill 5-axis", name.Value);
+            Assert.True(name.IsValid);
+            name.Value = "";
+            Assert.False(name.IsValid);
+        }
+    }
+}
