@@ -565,7 +565,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
                 }
             }
 
-            var itemType = ItemType.None;
+            var itemType = ItemType.ManufacturerTool;
 
             itemSourceInfoSide = AssemblyToolItemSide.None;
             
@@ -575,13 +575,13 @@ namespace MiviNor.API.Provider.ToolItemsProvider
             {
                 if (itemsSourceInfo.IsMachineSideRelated)
                 {
-                    itemType = ItemType.MachineSide;
+                    itemType = ItemType.MachineConnectableTool;
 
                     itemSourceInfoSide = AssemblyToolItemSide.MachineSide;
                 }
                 else
                 {
-                    itemType = ItemType.WorkpieceSide;
+                    itemType = ItemType.WorkpieceConnectableTool;
 
                     itemSourceInfoSide = AssemblyToolItemSide.WorkpieceSide;
                 }
