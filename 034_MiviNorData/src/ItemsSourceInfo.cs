@@ -17,6 +17,9 @@ namespace MiviNor.Data
 
         public virtual bool HasSideAssociated => false;
 
+        /// <summary>It holds the tool items of its node, so it is a terminal node (a leaf of the tree).</summary>
+        public override bool IsTerminalNode => true;
+
         public AssemblyItemGroup ItemGroup { get; }
 
         public bool IsRankingSupported { get; set; }
