@@ -29,7 +29,7 @@ namespace MiviNor.AndroidViews
 
 		public void SetStroke(int width, int color)
 		{
-			SetStroke(width, new Color(color));
+			base.SetStroke(width, new Color(color));
 			_stroke = new Paint { AntiAlias = true, Color = new Color(color), StrokeWidth = width };
 			_stroke.SetStyle(Paint.Style.Stroke);
 		}

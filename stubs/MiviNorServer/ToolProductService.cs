@@ -1,7 +1,12 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ToolProduct.svc — a brand's product tree, built from the nodes and items of catalogue.xml.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
+using MiviNor.DataContracts.Filters;
+using MiviNor.DataContractsInterface.Filters;
+using MiviNor.Enumerations.Oav;
 using MiviNor.DataContracts;
 using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
@@ -22,7 +27,8 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 var items = Matching(catalogue, call);
-                return Ids(call.Arg("withinNodeIds")).SelectMany(id => catalogue.Nodes.Where(n => n.ParentId == id)).Select(n => new ToolProductTreeNodeCount
+                // Every node below the asked ones, each with the count of matching items under it.
+                return Ids(call.Arg("withinNodeIds")).SelectMany(id => NodesUnder(catalogue, id)).Select(n => new ToolProductTreeNodeCount
                     { ObjectId = n.Id, NodeType = NodeType.Node, ToolItemCount = ItemsUnder(catalogue, n.Id).Count(items.Contains) }).ToList();
             });
             // The entries the catalogue marks new="true" (nodes and items) of the asked brand.
@@ -31,6 +37,16 @@ namespace MiviNorServer
                 state.RequireSession(call);
                 var brands = Brands(call);
                 return catalogue.Nodes.Concat(catalogue.Items).Where(e => brands.Contains(e.Brand) && e.Values.GetValueOrDefault("new") == "true").Select(e => e.Id).ToList();
+            });
+            router.Add("ToolProduct", "GetGroupedFiltersInformationExt", call =>
+            {
+                state.RequireSession(call);
+                return Filters(catalogue, call.Read<GetGroupedFiltersInformationContext>());
+            });
+            router.Add("ToolProduct", "ListNodeCalloutValuesForChildren", call =>
+            {
+                state.RequireSession(call);
+                return Callouts(catalogue, call.Read<ListNodeCalloutValuesForChildrenContext>());
             });
             // No class of the preferred-items contract exists on the client, so none can be written: the reply is empty (no preferred items).
             router.Add("ToolProduct", "GetPreferredToolObjectIds", call => { state.RequireSession(call); return null; });
@@ -68,6 +84,9 @@ namespace MiviNorServer
             catalogue.Items.Where(i => i.ParentId == nodeId)
                 .Concat(catalogue.Nodes.Where(n => n.ParentId == nodeId).SelectMany(n => ItemsUnder(catalogue, n.Id)));
    
+        public static IEnumerable<CatalogueEntry> NodesUnder(Catalogue catalogue, long nodeId) =>
+            catalogue.Nodes.Where(n => n.ParentId == nodeId).SelectMany(n => new[] { n }.Concat(NodesUnder(catalogue, n.Id)));
+
         /// <summary>A list argument as the client's QueryStringBuilder wrote it ('1,2,3').</summary>
         public static List<long> Ids(string list) =>
             (list ?? "").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList();
@@ -79,7 +98,136 @@ namespace MiviNorServer
         public static HashSet<CatalogueEntry> Matching(Catalogue catalogue, Call call)
         {
             var brands = Brands(call);
-            return new HashSet<CatalogueEntry>(catalogue.Items.Where(i => brands.Count == 0 || brands.Contains(i.Brand)));
+            var where = call.Arg(MiviNor.Common.Core.ArgumentNames.QueryString);
+            return new HashSet<CatalogueEntry>(catalogue.Items.Where(i => (brands.Count == 0 || brands.Contains(i.Brand)) && Passes(catalogue, i, where)));
+        }
+
+        /// <summary>The item's value of a property: the item attribute its definition names, else the attribute of its name in camel case.</summary>
+        public static string Value(CatalogueEntry property, CatalogueEntry item) =>
+            item.Values.GetValueOrDefault(property.Values.GetValueOrDefault("item") ?? char.ToLowerInvariant(property.Name[0]) + property.Name.Substring(1));
+
+        /// <summary>
+        /// Whether the item passes a where clause as the client's filters write it, clauses joined by " AND ":
+        /// "[70] = 10", "[70] in (6, 10)", "[70] &lt;= 10", "[70] between 6 and 12", "10 between [70,L] and [70,H]",
+        /// "[QuickSearch] in ('text')" (part number, description or name containing the text). "All" or none passes all.
+        /// </summary>
+        public static bool Passes(Catalogue catalogue, CatalogueEntry item, string where)
+        {
+            if (string.IsNullOrWhiteSpace(where) || where == MiviNor.Client.Serializable.Types.QueryString.AllString)
+                return true;
+            foreach (var clause in where.Split(" AND "))
+            {
+                var m = Regex.Match(clause.Trim(), @"^(?:(?<v>[-\d.]+) between \[(?<id>\d+),L\] and \[\k<id>,H\]|\[(?<id>\w+)\] (?<op>in all|in|=|≈|<=|>=|between) \(?(?<vs>.*?)\)?)$");
+                if (!m.Success)
+                    throw ServiceFault.Argument("queryString", "The clause '" + clause + "' cannot be read.");
+                var values = (m.Groups["v"].Success ? m.Groups["v"].Value : m.Groups["vs"].Value)
+                    .Split(new[] { ",", " and " }, System.StringSplitOptions.RemoveEmptyEntries).Select(v => v.Trim().Trim('\'').Replace("''", "'")).ToList();
+                if (m.Groups["id"].Value == "QuickSearch")
+                {
+                    if (!values.All(v => new[] { "partNumber", "description", "name" }.Any(a => item.Values.GetValueOrDefault(a)?.Contains(v, System.StringComparison.OrdinalIgnoreCase) == true)))
+                        return false;
+                    continue;
+                }
+                var property = catalogue.PropertyEntries.FirstOrDefault(p => p.Id.ToString() == m.Groups["id"].Value);
+                var value = property == null ? null : Value(property, item);
+                if (value == null)
+                    return false;
+                int Compare(string v) => decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var a) && decimal.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var b)
+                    ? a.CompareTo(b) : string.Compare(value, v, System.StringComparison.OrdinalIgnoreCase);
+                bool passes = m.Groups["op"].Value switch
+                {
+                    "<=" => Compare(values[0]) <= 0,
+                    ">=" => Compare(values[0]) >= 0,
+                    "between" => Compare(values[0]) >= 0 && Compare(values[values.Count - 1]) <= 0,
+                    _ => values.Any(v => Compare(v) == 0)
+                };
+                if (!passes)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The values of a node's items (the given ones, else those under it that pass the query string) for the product table:
+        /// one column per catalogue property some of them carry.
+        /// </summary>
+        public static NodeObjectPropertyValues Callouts(Catalogue catalogue, ListNodeCalloutValuesForChildrenContext context)
+        {
+            var node = catalogue.Nodes.FirstOrDefault(n => n.Id == context.WithinNodeId)
+                ?? throw ServiceFault.Argument("withinNodeId", "There is no node " + context.WithinNodeId + ".");
+            var items = ItemsUnder(catalogue, node.Id).Where(i => context.ToolItemIds?.Contains(i.Id) ?? Passes(catalogue, i, context.QueryString)).ToList();
+            var columns = catalogue.PropertyEntries.Where(p => items.Any(i => Value(p, i) != null)).ToList();
+            return new NodeObjectPropertyValues
+            {
+                NodeId = node.Id,
+                NodeName = node.Name,
+                Properties = columns.Select(p => (PropId)p.Id).ToList(),
+                PropertiesExt = columns.ToDictionary(p => (PropId)p.Id, p => (ITypedPropertyExt)new TypedPropertyExt { TypedProperty = catalogue.Properties.First(t => t.PropertyId == (PropId)p.Id) }),
+                PropertyCallouts = new Dictionary<PropId, string>(),
+                PropertyToolTips = new Dictionary<PropId, string>(),
+                ObjectPropertyValues = items.SelectMany(i => columns.Where(p => Value(p, i) != null).Select(p => (IObjectPropertyValue)new ObjectPropertyValue
+                {
+                    ObjectId = i.Id, PropertyId = (PropId)p.Id, StringValue = Value(p, i),
+                    NumericValue = decimal.TryParse(Value(p, i), NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && catalogue.Properties.First(t => t.PropertyId == (PropId)p.Id).PropertyType != PropertyType.String ? number : null
+                })).ToList(),
+                ProductImagePropertyValues = new List<IObjectPropertyValue>(), NodeMcTypes = new List<INodeMcTypeInfo>(), ModuleArtTools = new List<string>(),
+                Applications = new List<KeyValuePair<string, int>>(), GradeMaterialGroupInfo = new List<IGradeMaterialGroupInfo>(), Footnotes = new List<string>(),
+                ProductsToFlag = new Dictionary<ProductFlag, List<long>>(), CustomerPartNumbers = new Dictionary<long, ICustomerPartNumbersInfo>(), ProductsInInventory = new List<long>(),
+                ProductBrands = new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>(node.Brand.ToString(), (int)node.Brand) },
+                PublisherPropertyMapping = new Dictionary<PropId, PropId>(), AdditionalDocuments = new List<IAdditionalDocument>(),
+                ProductDescriptionBullets = new Dictionary<long, List<string>>(), CanBePurchased = new List<long>()
+            };
+        }
+
+        /// <summary>
+        /// The filters offered for a node's items (or the given items): one per property with a filter group whose value
+        /// some of them carry, each value with the count of items that pass the other active filters and have it.
+        /// </summary>
+        public static GroupedFiltersInformation Filters(Catalogue catalogue, GetGroupedFiltersInformationContext context)
+        {
+            var brands = context.QueryContextFields?.Brands ?? new List<Brand>();
+            var items = (context.NodeId != null ? ItemsUnder(catalogue, context.NodeId.Value) : catalogue.Items.Where(i => context.ToolItems?.Contains(i.Id) == true))
+                .Where(i => brands.Count == 0 || brands.Contains(i.Brand))
+                .Where(i => Passes(catalogue, i, context.FilterContext?.QuickSearchString is { Length: > 0 } text ? "[QuickSearch] in ('" + text.Replace("'", "''") + "')" : null)).ToList();
+            var states = (context.FilterContext?.GroupStates?.GroupStates ?? new List<ClientFilterGroupState>()).SelectMany(g => g.FilterStates ?? new List<ClientFilterState>()).ToList();
+            var active = states.Where(f => f.IsActive && f.CurrentValue?.Count > 0).ToList();
+            string Clause(ClientFilterState f) => "[" + (int)f.FilterPropertyId + "] in (" + string.Join(", ", f.CurrentValue.Select(v => v.NumericValue?.ToString(CultureInfo.InvariantCulture) ?? v.StringValue)) + ")";
+            var offered = catalogue.PropertyEntries.Where(p => p.Values.ContainsKey("filter") && items.Any(i => Value(p, i) != null)).ToList();
+            return new GroupedFiltersInformation
+            {
+                FilterGroups = offered.GroupBy(p => p.Values["filter"]).Select(g => (IFilterGroup<IUnitsBasedFilter>)new FilterGroup
+                {
+                    GroupName = g.Key,
+                    IsExpanded = true,
+                    Filters = g.Select(p =>
+                    {
+                        var current = active.FirstOrDefault(f => (int)f.FilterPropertyId == p.Id);
+                        var others = string.Join(" AND ", active.Where(f => f != current).Select(Clause));
+                        var values = items.Where(i => Passes(catalogue, i, others)).Select(i => Value(p, i)).Where(v => v != null)
+                            .Select(v => decimal.Parse(v, CultureInfo.InvariantCulture)).GroupBy(v => v).OrderBy(v => v.Key).ToList();
+                        var all = items.Select(i => Value(p, i)).Where(v => v != null).Select(v => decimal.Parse(v, CultureInfo.InvariantCulture)).ToList();
+                        return (IFilterInformation<IUnitsBasedFilter>)new FilterInformation
+                        {
+                            SelectType = FilterSelectType.ShowCount,
+                            Operations = new List<string> { nameof(FilterSelectType.Equals), nameof(FilterSelectType.LessThanOrEqual), nameof(FilterSelectType.GreaterThanOrEqual), nameof(FilterSelectType.Between) },
+                            SpecialType = PropertySpecialType.Unknown,
+                            IsActive = current != null,
+                            IsApplicable = true,
+                            CurrentOperator = current?.CurrentOperator,
+                            UnitsBasedFilters = new List<IUnitsBasedFilter>
+                            {
+                                new UnitsBasedFilter
+                                {
+                                    Units = Units.Either, FieldUnits = p.Values.GetValueOrDefault("units"), FilterPropertyId = (PropId)p.Id, Name = p.Name,
+                                    PropertyType = PropertyType.Decimal, LowValue = all.Min(), HighValue = all.Max(), ValuesInformationIsPartial = false,
+                                    ValuesInformation = values.Select(v => (IPropertyValueInformation)new PropertyValueInformation { NumericValue = v.Key, StringValue = v.Key.ToString(CultureInfo.InvariantCulture), ToolItemCount = v.Count(), DistinctToolItemCount = v.Count() }).ToList(),
+                                    CurrentValueInformation = current?.CurrentValue.Cast<IPropertyValueInformationBase>().ToList()
+                                }
+                            }
+                        };
+                    }).ToList()
+                }).ToList()
+            };
         }
     }
 }
