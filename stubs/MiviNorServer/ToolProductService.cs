@@ -5,6 +5,8 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using MiviNor.DataContracts.Filters;
+using MiviNor.DataContracts.QuickSearch;
+using MiviNor.DataContractsInterface.QuickSearch;
 using MiviNor.DataContractsInterface.Filters;
 using MiviNor.Enumerations.Oav;
 using MiviNor.DataContracts;
@@ -47,6 +49,26 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 return Callouts(catalogue, call.Read<ListNodeCalloutValuesForChildrenContext>());
+            });
+            // The nodes whose name, and the items whose part number or description, hold the search text.
+            router.Add("ToolProduct", "QuickSearch", call =>
+            {
+                state.RequireSession(call);
+                var text = System.Uri.UnescapeDataString(call.Arg(MiviNor.Common.Core.ArgumentNames.SearchString) ?? "").Trim();
+                if (text.Length == 0)
+                    throw ServiceFault.Argument("searchString", "No search text is given.");
+                var brands = Brands(call);
+                var where = "[QuickSearch] in ('" + text.Replace("'", "''") + "')";
+                return new QuickSearchResult
+                {
+                    Nodes = catalogue.Nodes.Where(n => n.ParentId != 0 && brands.Contains(n.Brand) && n.Name.Contains(text, System.StringComparison.OrdinalIgnoreCase))
+                        .Select(n => (IQuickSearchNodeResult)new QuickSearchNodeResult { ObjectId = n.Id, Description = n.Name, IsTerminalNode = catalogue.Nodes.All(c => c.ParentId != n.Id) }).ToList(),
+                    Products = catalogue.Items.Where(i => brands.Contains(i.Brand) && Passes(catalogue, i, where)).Select(i => (IQuickSearchProductResult)new QuickSearchProductResult
+                    {
+                        ObjectId = i.Id, OrderNumber = i.Values.GetValueOrDefault("partNumber"), ISOCatalogNumber = i.Values.GetValueOrDefault("partNumber"),
+                        ModuleObjectId = i.ParentId, ModuleDescription = catalogue.Nodes.First(n => n.Id == i.ParentId).Name, IsActive = i.Values.GetValueOrDefault("obsolete") != "true"
+                    }).ToList()
+                };
             });
             // No class of the preferred-items contract exists on the client, so none can be written: the reply is empty (no preferred items).
             router.Add("ToolProduct", "GetPreferredToolObjectIds", call => { state.RequireSession(call); return null; });

@@ -279,7 +279,8 @@ namespace MiviNor.UI.Droid.FinalScreens.QuickSearch
             ResetUiBeforeExecutingSearch();
             // The continuation runs off the UI thread; AfterAsyncSearchFinished moves the UI work
             // back onto it.
-            _typedModel.SearchAsync().ContinueWith(AfterAsyncSearchFinished);
+            // Kept as the model's LoadingTask, which AfterAsyncSearchFinished and RefreshSearchResults read.
+            (_typedModel.LoadingTask = _typedModel.SearchAsync()).ContinueWith(AfterAsyncSearchFinished);
         }
 
         private void ResetUiBeforeExecutingSearch()
