@@ -1,5 +1,5 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// reads catalogue.xml (brands' product tree nodes and items, materials, the user profile options) for the handlers to answer from.
+// reads catalogue.xml (brands' product tree nodes and items, materials, cutting data, the user profile options) for the handlers to answer from.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -24,6 +24,8 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>Cutting data of a feed/speed group in an ISO material group: vc and f as light,general,heavy.</summary>
+        public List<CatalogueEntry> CuttingData { get; } = new List<CatalogueEntry>();
         /// <summary>The brands whose catalogues are served: the brands a session offers.</summary>
         public List<Brand> Brands => Nodes.Select(n => n.Brand).Distinct().ToList();
         /// <summary>The countries (with their states) and industries a new user chooses from.</summary>
@@ -45,6 +47,7 @@ namespace MiviNorServer
                 }
             }
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.CuttingData.AddRange(root.Elements("cuttingData").Elements("row").Select((e, i) => new CatalogueEntry { Id = i, Values = e.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value) }));
             foreach (var country in root.Elements("profileOptions").Elements("country"))
             {
                 var id = (short)country.Attribute("id");

@@ -56,6 +56,10 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>Tool assembly id -> the catalogue item ids put into it.</summary>
+        public Dictionary<long, List<long>> AssemblyItems { get; } = new Dictionary<long, List<long>>();
+        /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
+        public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
 
         public static string NewToken()
         {

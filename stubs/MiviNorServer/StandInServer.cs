@@ -27,6 +27,7 @@ namespace MiviNorServer
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
+            FeedsAndSpeedsService.Register(Router, State, Catalogue);
         }
 
         public void Start()

@@ -1,0 +1,229 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// the feeds-and-speeds web methods of Material.svc. Cutting data of the assembly's cutting tool (its catalogue
+// item: diameter, flutes, feed/speed group) and of the material's ISO group (catalogue.xml <cuttingData>) give the
+// ranges; spindle speed, feed rate and removal rate are computed from the values the client sends.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.FeedAndSpeed;
+using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.FeedAndSpeed;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.Pub;
+
+namespace MiviNorServer
+{
+    public static class FeedsAndSpeedsService
+    {
+        /// <summary>The result and range columns the calculation answers with: column, caption, metric unit, inch unit.</summary>
+        public static readonly string[][] Columns =
+        {
+            new[] { "CuttingSpeedLight", "Cutting speed, light", "m/min", "sfm" },
+            new[] { "CuttingSpeedGeneral", "Cutting speed", "m/min", "sfm" },
+            new[] { "CuttingSpeedHeavy", "Cutting speed, heavy", "m/min", "sfm" },
+            new[] { "CuttingSpeedDefault", "Cutting speed", "m/min", "sfm" },
+            new[] { "FeedPerToothLight", "Feed per tooth, light", "mm", "in" },
+            new[] { "FeedPerToothGeneral", "Feed per tooth", "mm", "in" },
+            new[] { "FeedPerToothHeavy", "Feed per tooth, heavy", "mm", "in" },
+            new[] { "FeedPerTooth", "Feed per tooth", "mm", "in" },
+            new[] { "AdvanceLight", "Feed per revolution, light", "mm/rev", "in/rev" },
+            new[] { "AdvanceGeneral", "Feed per revolution", "mm/rev", "in/rev" },
+            new[] { "AdvanceHeavy", "Feed per revolution, heavy", "mm/rev", "in/rev" },
+            new[] { "AdvanceDefault", "Feed rate", "mm/min", "ipm" },
+            new[] { "FeedRateMin", "Feed rate, light", "mm/min", "ipm" },
+            new[] { "FeedRateDefault", "Feed rate", "mm/min", "ipm" },
+            new[] { "FeedRateMax", "Feed rate, heavy", "mm/min", "ipm" },
+            new[] { "PenetrationRateDefault", "Penetration rate", "mm/min", "ipm" },
+            new[] { "SpindleSpeedDefault", "Spindle speed", "rpm", "rpm" },
+            new[] { "MRRDefault", "Metal removal rate", "cm3/min", "in3/min" },
+            new[] { "CuttingDiameter", "Cutting diameter", "mm", "in" },
+            new[] { "WorkingDiameter", "Working diameter", "mm", "in" },
+            new[] { "NoOfFlutes", "Number of flutes", "", "" },
+            new[] { "NoOfEffectiveCuttingEdge", "Effective cutting edges", "", "" },
+            new[] { "AxialDocDefault", "Axial depth of cut", "mm", "in" },
+            new[] { "RadialDocDefault", "Radial width of cut", "mm", "in" },
+        };
+
+        /// <summary>Property id of a column of <see cref="Columns"/> (the Properties reply must hold the same ids).</summary>
+        public static PropId PropertyIdOf(string column) =>
+            (PropId)(9000 + Array.FindIndex(Columns, c => c[0] == column));
+
+        public static IEnumerable<TypedProperty> Properties(Units units) => Columns.Select(c => new TypedProperty
+        {
+            PropertyId = PropertyIdOf(c[0]), ColumnName = c[0], Name = c[1], FieldUnits = units == Units.Inch ? c[3] : c[2],
+            PropertyType = MiviNor.Enumerations.Oav.PropertyType.Decimal, Units = units,
+        });
+
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            router.Add("Material", "ListFeedAndSpeedMaterialDescription", call =>
+            {
+                lock (state) state.RequireUser(call);
+                return catalogue.Materials.Select(m => Material(m, Brand(call))).ToList();
+            });
+            router.Add("Material", "GetFeedAndSpeedCalculationInfo", call =>
+            {
+                var request = call.Read<GetFeedAndSpeedCalculationInfoAndDefaultContext>();
+                var info = CalculationInfo(catalogue, Tool(state, catalogue, call, request.ToolAssemblyId), request.OverrideFeedSpeedBrand);
+                lock (state) info.SavedInputFromPreviousCalculation = state.SavedFeedsAndSpeeds.GetValueOrDefault(request.ToolAssemblyId);
+                return info;
+            });
+            router.Add("Material", "GetDefaultsForFeedAndSpeed", call =>
+            {
+                var request = call.Read<GetFeedAndSpeedCalculationInfoAndDefaultContext>();
+                var tool = Tool(state, catalogue, call, request.ToolAssemblyId);
+                return new FeedAndSpeedDefaults
+                {
+                    DefaultCuttingSpeedMachiningStyle = MachiningStyle.General,
+                    DefaultFeedPerToothMachiningStyle = MachiningStyle.General,
+                    IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap,
+                    WorkpieceDiameter = Value(tool, "workpieceDiameter"),
+                    ObjectPropertyValues = new List<IObjectPropertyValue>(),
+                };
+            });
+            router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
+                ? new List<FeedAndSpeedInfo> { info } : new List<FeedAndSpeedInfo>());
+            router.Add("Material", "ComputeSpeedAndMrrInfo", call => Compute(state, catalogue, call, false));
+            router.Add("Material", "ComputeSpeedAndMrrInfoWithSave", call => Compute(state, catalogue, call, true));
+        }
+
+        private static Brand Brand(Call call) =>
+            Enum.TryParse<Brand>(call.Query["brands"]?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
+
+        public static MaterialDescription Material(CatalogueEntry m, Brand brand) => new MaterialDescription
+        {
+            MaterialId = m.Id.ToString(), MaterialGroup = m.Values["isoGroup"] + m.Id, MajorMaterialGroup = m.Values["isoGroup"],
+            MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,
+        };
+
+        /// <summary>The cutting tool of the assembly: its first catalogue item with a feed/speed group.</summary>
+        private static CatalogueEntry Tool(ServerState state, Catalogue catalogue, Call call, long assemblyId)
+        {
+            lock (state)
+            {
+                state.RequireUser(call);
+                if (!state.AssemblyItems.TryGetValue(assemblyId, out var itemIds))
+                    throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + assemblyId + ".");
+                return catalogue.Items.FirstOrDefault(i => itemIds.Contains(i.Id) && i.Values.ContainsKey("feedSpeedGroup"));
+            }
+        }
+
+        private static ProductGroup Group(CatalogueEntry tool) =>
+            tool == null ? ProductGroup.NotSet : Enum.Parse<ProductGroup>(tool.Values["feedSpeedGroup"]);
+
+        private static decimal Value(CatalogueEntry entry, string name) =>
+            entry != null && entry.Values.TryGetValue(name, out var text) ? decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture) : 0m;
+
+        /// <summary>What the assembly's calculation is: the tool's group and brand, the material groups with cutting data for it.</summary>
+        public static FeedAndSpeedCalculationInfo CalculationInfo(Catalogue catalogue, CatalogueEntry tool, Brand overrideBrand = MiviNor.Enumerations.Enum.Brand.Undefined)
+        {
+            var group = Group(tool);
+            var groups = catalogue.Materials.Where(m => CuttingData(catalogue, group, m.Values["isoGroup"]) != null)
+                .Select(m => m.Values["isoGroup"] + m.Id).ToList();
+            return new FeedAndSpeedCalculationInfo
+            {
+                FeedAndSpeedType = group,
+                FeedAndSpeedSubType = tool != null && tool.Values.TryGetValue("feedSpeedSubGroup", out var sub) ? Enum.Parse<ProductSubGroup>(sub) : ProductSubGroup.NA,
+                FeedSpeedBrand = overrideBrand != MiviNor.Enumerations.Enum.Brand.Undefined ? overrideBrand
+                    : tool != null && tool.Values.TryGetValue("feedSpeedBrand", out var brand) ? Enum.Parse<Brand>(brand) : tool?.Brand ?? MiviNor.Enumerations.Enum.Brand.Undefined,
+                FeedSpeedToolItemId = tool?.Id ?? 0,
+                SupportedWorkpieceMaterialGroups = groups,
+                DefaultMaterialGroup = groups.FirstOrDefault(),
+            };
+        }
+
+        private static CatalogueEntry CuttingData(Catalogue catalogue, ProductGroup group, string isoGroup) =>
+            catalogue.CuttingData.FirstOrDefault(c => c.Values["group"] == group.ToString() && c.Values["isoGroup"] == isoGroup);
+
+        private static decimal[] Triple(CatalogueEntry data, string name) =>
+            data.Values[name].Split(',').Select(v => decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+
+        /// <summary>
+        /// n = vc*1000/(pi*D) (inch: vc*12/(pi*D)); milling and reaming: vf = fz*z*n, MRR = ap*ae*vf;
+        /// drilling, tapping and thread cutting: vf = fn*n; turning (D the workpiece): MRR = vc*ap*fn.
+        /// A value the client may not send (a speed, feed or diameter below zero) is refused.
+        /// </summary>
+        private static FeedAndSpeedInfo Compute(ServerState state, Catalogue catalogue, Call call, bool save)
+        {
+            var request = call.Read<FeedAndSpeedDataInput>();
+            var input = request.FeedAndSpeedCalculationInput as FeedAndSpeedCalculationInput
+                        ?? throw ServiceFault.Argument("FeedAndSpeedCalculationInput", "The request carries no calculation input.");
+            var tool = Tool(state, catalogue, call, input.ToolAssemblyId);
+            var group = Group(tool);
+            var material = catalogue.Materials.FirstOrDefault(m => m.Values["isoGroup"] + m.Id == input.MaterialGroup)
+                           ?? catalogue.Materials.First();
+            var data = CuttingData(catalogue, group, material.Values["isoGroup"]);
+            if (tool == null || data == null)
+                return null;
+            if (input.CuttingSpeed < 0 || input.Feed < 0)
+                throw ServiceFault.Argument(input.CuttingSpeed < 0 ? "CuttingSpeed" : "Feed", "The cutting speed and the feed cannot be below zero.");
+
+            bool inch = (request.QueryContextFields?.Unit ?? input.Units) == Units.Inch;
+            decimal toUnit = inch ? 1m / 25.4m : 1m, speedToUnit = inch ? 3.2808m : 1m;
+            var vcs = Triple(data, "vc").Select(v => v * speedToUnit).ToArray();
+            var fs = Triple(data, "f").Select(v => v * toUnit).ToArray();
+            bool perTooth = group == ProductGroup.Reamer || group.ToString().Contains("Mill");
+            bool turning = input is FeedAndSpeedCalculationInputForTurningBase;
+
+            decimal diameter = DiameterOf(input) ?? 0m;
+            if (diameter < 0)
+                throw ServiceFault.Argument("CuttingDiameter", "The diameter cannot be below zero.");
+            if (diameter == 0)
+                diameter = (turning ? Value(tool, "workpieceDiameter") : Value(tool, "diameter")) * toUnit;
+            decimal flutes = FlutesOf(input) is short z && z > 0 ? z : Math.Max(1m, Value(tool, "fluteCount"));
+            decimal vc = input.CuttingSpeed > 0 ? input.CuttingSpeed : vcs[1];
+            decimal f = input.Feed > 0 ? input.Feed : fs[1];
+            decimal perRev = perTooth ? flutes : 1m;
+
+            decimal rpm = diameter == 0 ? 0 : vc * (inch ? 12m : 1000m) / ((decimal)Math.PI * diameter);
+            decimal feedRate = f * perRev * rpm;
+            var milling = input as FeedAndSpeedCalculationInputForMilling;
+            decimal ap = milling?.AxialDepthOfCut ?? (input as FeedAndSpeedCalculationInputForTurning)?.AxialDepthOfCut ?? 0m;
+            decimal ae = milling?.RadialDepthOfCut ?? 0m;
+            decimal mrr = turning ? vc * ap * f * (inch ? 12m : 1m)
+                : milling != null ? ap * ae * feedRate / (inch ? 1m : 1000m)
+                : (decimal)Math.PI * diameter * diameter / 4m * feedRate / (inch ? 1m : 1000m);
+
+            var values = new Dictionary<string, decimal>
+            {
+                ["CuttingSpeedLight"] = vcs[0], ["CuttingSpeedGeneral"] = vcs[1], ["CuttingSpeedHeavy"] = vcs[2], ["CuttingSpeedDefault"] = vc,
+                ["FeedPerToothLight"] = fs[0], ["FeedPerToothGeneral"] = fs[1], ["FeedPerToothHeavy"] = fs[2], ["FeedPerTooth"] = f,
+                ["AdvanceLight"] = fs[0] * perRev, ["AdvanceGeneral"] = fs[1] * perRev, ["AdvanceHeavy"] = fs[2] * perRev, ["AdvanceDefault"] = feedRate,
+                ["FeedRateMin"] = fs[0] * perRev * rpm, ["FeedRateDefault"] = feedRate, ["FeedRateMax"] = fs[2] * perRev * rpm,
+                ["PenetrationRateDefault"] = feedRate, ["SpindleSpeedDefault"] = rpm, ["MRRDefault"] = mrr,
+                ["CuttingDiameter"] = diameter, ["WorkingDiameter"] = diameter, ["NoOfFlutes"] = flutes, ["NoOfEffectiveCuttingEdge"] = flutes,
+                ["AxialDocDefault"] = ap, ["RadialDocDefault"] = ae,
+            };
+            if (save)
+                lock (state) state.SavedFeedsAndSpeeds[input.ToolAssemblyId] = input;
+            return new FeedAndSpeedInfo
+            {
+                CutterObjectId = tool.Id,
+                ObjectPropertyValues = values.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
+                    { ObjectId = tool.Id, PropertyId = PropertyIdOf(v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList(),
+            };
+        }
+
+        private static decimal? DiameterOf(FeedAndSpeedCalculationInput input) => input switch
+        {
+            FeedAndSpeedCalculationInputForDrilling d => d.CuttingDiameter,
+            FeedAndSpeedCalculationInputForMilling m => m.CuttingDiameter,
+            FeedAndSpeedCalculationInputForTap t => t.CuttingDiameter,
+            FeedAndSpeedCalculationInputForSolidThreadMill s => s.CuttingDiameter,
+            FeedAndSpeedCalculationInputForTurningBase b => b.FeatureDiameter,
+            GenericFeedAndSpeedCalculationInput g => g.CuttingDiameter,
+            _ => null,
+        };
+
+        private static short? FlutesOf(FeedAndSpeedCalculationInput input) => input switch
+        {
+            FeedAndSpeedCalculationInputForDrilling d => d.NumOfFlutes,
+            FeedAndSpeedCalculationInputForMilling m => m.NumberOfCuttingEdges,
+            FeedAndSpeedCalculationInputForSolidThreadMill s => s.NumOfFlutes,
+            GenericFeedAndSpeedCalculationInput g => g.NumberOfFlutes,
+            _ => null,
+        };
+    }
+}
