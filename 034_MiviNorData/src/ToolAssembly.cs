@@ -220,7 +220,10 @@ namespace MiviNor.Data
         {
             Info.UpdateAssemblyInfo(ToolsTreeDataProvider.GetToolAssemblyInfo(this));
             FeedsAndSpeedsDataModel = FeedAndSpeedHelper.GetFeedAndSpeedDataModel(this, Info.FeedAndSpeedCalculationInfo);
-            return FeedsAndSpeedsDataModel != null;
+            if (FeedsAndSpeedsDataModel == null) return false;
+            FeedsAndSpeedsDataModel.InitializeDefaults();
+            FeedsAndSpeedsDataModel.ResetToDefaults();
+            return true;
         }
 
         public void StartFeedsAndSpeeds()

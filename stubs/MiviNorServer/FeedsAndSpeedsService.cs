@@ -143,7 +143,7 @@ namespace MiviNorServer
         /// <summary>
         /// n = vc*1000/(pi*D) (inch: vc*12/(pi*D)); milling and reaming: vf = fz*z*n, MRR = ap*ae*vf;
         /// drilling, tapping and thread cutting: vf = fn*n; turning (D the workpiece): MRR = vc*ap*fn.
-        /// A value the client may not send (a speed, feed or diameter below zero) is refused.
+        /// A diameter below zero is refused; a speed or feed outside the material's range gives way to the recommended one.
         /// </summary>
         private static FeedAndSpeedInfo Compute(ServerState state, Catalogue catalogue, Call call, bool save)
         {
@@ -157,9 +157,6 @@ namespace MiviNorServer
             var data = CuttingData(catalogue, group, material.Values["isoGroup"]);
             if (tool == null || data == null)
                 return null;
-            if (input.CuttingSpeed < 0 || input.Feed < 0)
-                throw ServiceFault.Argument(input.CuttingSpeed < 0 ? "CuttingSpeed" : "Feed", "The cutting speed and the feed cannot be below zero.");
-
             bool inch = (request.QueryContextFields?.Unit ?? input.Units) == Units.Inch;
             decimal toUnit = inch ? 1m / 25.4m : 1m, speedToUnit = inch ? 3.2808m : 1m;
             var vcs = Triple(data, "vc").Select(v => v * speedToUnit).ToArray();
@@ -173,8 +170,8 @@ namespace MiviNorServer
             if (diameter == 0)
                 diameter = (turning ? Value(tool, "workpieceDiameter") : Value(tool, "diameter")) * toUnit;
             decimal flutes = FlutesOf(input) is short z && z > 0 ? z : Math.Max(1m, Value(tool, "fluteCount"));
-            decimal vc = input.CuttingSpeed > 0 ? input.CuttingSpeed : vcs[1];
-            decimal f = input.Feed > 0 ? input.Feed : fs[1];
+            decimal vc = InRangeElseRecommended(input.CuttingSpeed, vcs);
+            decimal f = InRangeElseRecommended(input.Feed, fs);
             decimal perRev = perTooth ? flutes : 1m;
 
             decimal rpm = diameter == 0 ? 0 : vc * (inch ? 12m : 1000m) / ((decimal)Math.PI * diameter);
@@ -205,6 +202,13 @@ namespace MiviNorServer
                     { ObjectId = tool.Id, PropertyId = PropertyIdOf(v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList(),
             };
         }
+
+        /// <summary>
+        /// The value sent when it lies in the material's light..heavy range, else the recommended one, as the
+        /// client's range resets a value outside it (0 asks for the recommended one).
+        /// </summary>
+        private static decimal InRangeElseRecommended(decimal value, decimal[] range) =>
+            value >= range[0] && value <= range[2] ? value : range[1];
 
         private static decimal? DiameterOf(FeedAndSpeedCalculationInput input) => input switch
         {

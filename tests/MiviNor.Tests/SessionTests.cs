@@ -32,6 +32,7 @@ namespace MiviNor.Tests
         private const string Email = "ann@example.com";
         private const string Password = "s3cret!";
         private readonly MiviNorServer.StandInServer _server;
+        internal MiviNorServer.StandInServer Server => _server;
         private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-session").FullName;
         private readonly ISessionHandler _sessionHandler;
 
@@ -85,7 +86,7 @@ namespace MiviNor.Tests
             public override bool CheckAccess() => true;
         }
 
-        private ISession SignUp()
+        internal ISession SignUp()
         {
             var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
             {
@@ -95,7 +96,7 @@ namespace MiviNor.Tests
             return new SessionManager(_sessionHandler).OpenSession(form);
         }
 
-        private ISession SignIn(string password)
+        internal ISession SignIn(string password)
         {
             var dialog = new SignInViewModel(new SignInWindowView(null)) { UserName = Email, Password = password };
             return new SessionManager(_sessionHandler).OpenSession(dialog);

@@ -1,0 +1,96 @@
+using MiviNor.Client.Infrastructure.View_Models.Feeds;
+using MiviNor.Client.Infrastructure.ViewModels.Feeds;
+using MiviNor.CommonMobile.Interfaces;
+using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
+using MiviNor.Data.FeedAndSpeed.Ixrivik;
+using MiviNor.Data.FeedAndSpeed.Talrodex;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Interface;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    /// <summary>
+    /// The feeds-and-speeds calculation of an assembly as the screens drive it: the brand helper's data
+    /// model (034) loading through the material provider (025) and Material.svc client (038) from the
+    /// stand-in, the screen's view model (031) and presenter (037).
+    /// </summary>
+    [Collection("WebServices")]
+    public class FeedsAndSpeedsTests : IDisposable
+    {
+        private readonly SessionTests _sessions = new SessionTests();
+        private readonly IUser _user;
+
+        public FeedsAndSpeedsTests()
+        {
+            _sessions.SignUp();
+            _user = _sessions.SignIn("s3cret!").Info.User;
+        }
+
+        public void Dispose() => _sessions.Dispose();
+
+        /// <summary>An assembly of the given catalogue items, opened on the feeds-and-speeds screen as ToolAssembly does.</summary>
+        private (T vm, IToolAssembly assembly) Open<T>(long assemblyId, params long[] itemIds) where T : class
+        {
+            lock (_sessions.Server.State) _sessions.Server.State.AssemblyItems[assemblyId] = itemIds.ToList();
+            var values = new Dictionary<string, object> { ["Id"] = assemblyId, ["Brands"] = new List<Brand> { Brand.Ixrivik }, ["Owner"] = _user };
+            var assembly = JobViewModelsTests.Fake.Create<IToolAssembly>(values);
+            var info = _user.DataProvider.MaterialDataProvider.GetFeedsAndSpeedsCalculationInformation(_user.Preferences.BaseUnit, assembly);
+            values["FeedAndSpeedCalculationInfo"] = info;
+            IFeedAndSpeedHelper helper = info.FeedSpeedBrand == Brand.Ixrivik ? new IxrivikFeedAndSpeedHelper(assembly) : new TalrodexFeedAndSpeedHelper(assembly);
+            var model = helper.GetFeedAndSpeedDataModel(assembly, info);
+            values["FeedsAndSpeedsDataModel"] = model;
+            model.InitializeDefaults();
+            model.ResetToDefaults();
+            return ((T)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(model.ProductGroup, assembly).DataViewModel, assembly);
+        }
+
+        private static decimal? Result(object vm, string name) =>
+            ((FeedsSpeedsResultsViewModel)((dynamic)vm).ResultContainer).FeedResults.FirstOrDefault(r => r.Name == name)?.NumericValue;
+
+        private static void AwaitResults(IFeedsAndSpeedsDataModel model, Func<bool> done)
+        {
+            Assert.True(SpinWait.SpinUntil(() => model.DataReady && !model.IsBusy && done(), 10000));
+        }
+
+        [Fact]
+        public void ReamerSpeedChangedRecomputesTheResultsAndASpeedOutsideTheMaterialGoesBackToTheRecommendedOne()
+        {
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(7, 220001);
+            var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Null(screen.ExceptionMessage);
+            // Low carbon steel (P): 10..15 m/min, 12 recommended; 10 mm, 6 flutes, 0.08 mm per tooth.
+            Assert.Equal(12m, vm.Speed.Value);
+            Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+
+            vm.Speed.Value = 15m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
+            Assert.Equal(477.4648m, Result(vm, "Spindle speed"));
+            Assert.Equal(229.1831m, Result(vm, "Feed rate"));
+            Assert.Null(vm.Message);
+
+            // Outside the material's range: the range goes back to the recommended speed and its results.
+            vm.Speed.Value = 40m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 477.4648m);
+            Assert.Equal(12m, vm.Speed.Value);
+            Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+            Assert.Null(vm.Message);
+        }
+
+        [Fact]
+        public void AnotherMaterialGivesItsOwnRangeAndResults()
+        {
+            var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(8, 220002);
+            Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
+
+            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N5");
+            AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
+
+            // Aluminium: 20..30 m/min; 16 mm: n = 25*1000/(pi*16).
+            Assert.Equal(20m, vm.ModelInfo.Speed.Minimum);
+            Assert.Equal(497.3592m, Result(vm, "Spindle speed"));
+        }
+    }
+}
