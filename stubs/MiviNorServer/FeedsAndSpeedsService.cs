@@ -44,6 +44,14 @@ namespace MiviNorServer
             new[] { "NoOfEffectiveCuttingEdge", "Effective cutting edges", "", "" },
             new[] { "AxialDocDefault", "Axial depth of cut", "mm", "in" },
             new[] { "RadialDocDefault", "Radial width of cut", "mm", "in" },
+            new[] { "AxialDocSideDefault", "Axial depth of cut, side milling", "mm", "in" },
+            new[] { "AxialDocSideMax", "Axial depth of cut, side milling, maximum", "mm", "in" },
+            new[] { "RadialDocSideDefault", "Radial width of cut, side milling", "mm", "in" },
+            new[] { "RadialDocSideMax", "Radial width of cut, side milling, maximum", "mm", "in" },
+            new[] { "AxialDocSlotDefault", "Axial depth of cut, slotting", "mm", "in" },
+            new[] { "AxialDocSlotMax", "Axial depth of cut, slotting, maximum", "mm", "in" },
+            new[] { "RadialDocSlotDefault", "Radial width of cut, slotting", "mm", "in" },
+            new[] { "RadialDocSlotMax", "Radial width of cut, slotting, maximum", "mm", "in" },
         };
 
         /// <summary>Property id of a column of <see cref="Columns"/> (the Properties reply must hold the same ids).</summary>
@@ -80,7 +88,7 @@ namespace MiviNorServer
                     DefaultFeedPerToothMachiningStyle = MachiningStyle.General,
                     IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap,
                     WorkpieceDiameter = Value(tool, "workpieceDiameter"),
-                    ObjectPropertyValues = new List<IObjectPropertyValue>(),
+                    ObjectPropertyValues = CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m),
                 };
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
@@ -108,6 +116,22 @@ namespace MiviNorServer
                     throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + assemblyId + ".");
                 return catalogue.Items.FirstOrDefault(i => itemIds.Contains(i.Id) && i.Values.ContainsKey("feedSpeedGroup"));
             }
+        }
+
+        /// <summary>Side milling: ap 1.5*D (at most the cutting length), ae 0.3*D (at most D/2); slotting: ap D/2 (at most D), ae D.</summary>
+        private static List<IObjectPropertyValue> CutDepths(CatalogueEntry tool, decimal toUnit)
+        {
+            decimal d = Value(tool, "diameter") * toUnit, length = Value(tool, "cuttingLength") * toUnit;
+            length = length > 0 ? length : 2 * d;
+            var depths = new Dictionary<string, decimal>
+            {
+                ["AxialDocSideDefault"] = Math.Min(1.5m * d, length), ["AxialDocSideMax"] = length,
+                ["RadialDocSideDefault"] = 0.3m * d, ["RadialDocSideMax"] = d / 2,
+                ["AxialDocSlotDefault"] = d / 2, ["AxialDocSlotMax"] = Math.Min(d, length),
+                ["RadialDocSlotDefault"] = d, ["RadialDocSlotMax"] = d,
+            };
+            return depths.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
+                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
         }
 
         private static ProductGroup Group(CatalogueEntry tool) =>

@@ -12,8 +12,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Feeds
     public static class FeedsSpeedsViewModelHelper
     {
         /// <summary>
-        /// Picks the feeds-and-speeds view model from assembly.FeedsAndSpeedsDataModel alone. The
-        /// container comes back even when no case assigns DataViewModel.
+        /// Picks the feeds-and-speeds view model from assembly.FeedsAndSpeedsDataModel alone; the groups
+        /// the brands' feed and speed helpers build their models for share the screen of their family.
+        /// The container comes back even when no case assigns DataViewModel.
         /// </summary>
         public static FeedsSpeedContainerViewModel CreateFeedsAndSpeedsViewModel(ProductGroup productGroup, IToolAssembly assembly)
         {
@@ -30,18 +31,27 @@ namespace MiviNor.Client.Infrastructure.View_Models.Feeds
             switch (assembly.FeedsAndSpeedsDataModel.ProductGroup)
             {
                 case ProductGroup.IndexableMill:
+                case ProductGroup.IndexableEndMill:
+                case ProductGroup.IndexableMilling:
+                case ProductGroup.IM:
                     ret.DataViewModel = new IndexableMillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.EndMill:
+                case ProductGroup.SolidEndMill:
+                case ProductGroup.EM:
                     ret.DataViewModel = new EndMillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.Drill:
+                case ProductGroup.DRM:
                     ret.DataViewModel = new DrillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.IndexableDrill:
                     ret.DataViewModel = new ModularDrillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.TurningTool:
+                case ProductGroup.IndexableTurning:
+                case ProductGroup.Turning:
+                case ProductGroup.TU:
                     // Turning tools with a threading or grooving subgroup reuse the Thread and
                     // Grooving view models instead of the turning one.
                     if (assembly.FeedsAndSpeedsDataModel.ProductSubGroup == ProductSubGroup.Threading)
@@ -65,12 +75,16 @@ namespace MiviNor.Client.Infrastructure.View_Models.Feeds
                         goto case ProductGroup.Grooving;
                     break;
                 case ProductGroup.ModularDrill:
+                case ProductGroup.IndexableDrillTap:
+                case ProductGroup.ID:
                     ret.DataViewModel = new IndexableDrillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.Tap:
+                case ProductGroup.Tap3Flute:
                     ret.DataViewModel = new TapFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.ThreadMill:
+                case ProductGroup.SolidThreadMill:
                     ret.DataViewModel = new SolidThreadMillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.Reamer:
@@ -80,12 +94,19 @@ namespace MiviNor.Client.Infrastructure.View_Models.Feeds
                     ret.DataViewModel = new IndexableThreadMillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.Thread:
+                case ProductGroup.SolidThreading:
+                case ProductGroup.Threading:
+                case ProductGroup.RadialThreading:
+                case ProductGroup.TH:
                     ret.DataViewModel = new ThreadFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.Grooving:
+                case ProductGroup.SolidGrooving:
+                case ProductGroup.GR:
                     ret.DataViewModel = new GroovingFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.BoringTool:
+                case ProductGroup.RotatingBoringTool:
                     ret.DataViewModel = new RotatingBoringFeedsSpeedsViewModel(assembly);
                     break;
             }
