@@ -17,52 +17,9 @@ namespace MiviNorServer
 {
     public static class FeedsAndSpeedsService
     {
-        /// <summary>The result and range columns the calculation answers with: column, caption, metric unit, inch unit.</summary>
-        public static readonly string[][] Columns =
-        {
-            new[] { "CuttingSpeedLight", "Cutting speed, light", "m/min", "sfm" },
-            new[] { "CuttingSpeedGeneral", "Cutting speed", "m/min", "sfm" },
-            new[] { "CuttingSpeedHeavy", "Cutting speed, heavy", "m/min", "sfm" },
-            new[] { "CuttingSpeedDefault", "Cutting speed", "m/min", "sfm" },
-            new[] { "FeedPerToothLight", "Feed per tooth, light", "mm", "in" },
-            new[] { "FeedPerToothGeneral", "Feed per tooth", "mm", "in" },
-            new[] { "FeedPerToothHeavy", "Feed per tooth, heavy", "mm", "in" },
-            new[] { "FeedPerTooth", "Feed per tooth", "mm", "in" },
-            new[] { "AdvanceLight", "Feed per revolution, light", "mm/rev", "in/rev" },
-            new[] { "AdvanceGeneral", "Feed per revolution", "mm/rev", "in/rev" },
-            new[] { "AdvanceHeavy", "Feed per revolution, heavy", "mm/rev", "in/rev" },
-            new[] { "AdvanceDefault", "Feed rate", "mm/min", "ipm" },
-            new[] { "FeedRateMin", "Feed rate, light", "mm/min", "ipm" },
-            new[] { "FeedRateDefault", "Feed rate", "mm/min", "ipm" },
-            new[] { "FeedRateMax", "Feed rate, heavy", "mm/min", "ipm" },
-            new[] { "PenetrationRateDefault", "Penetration rate", "mm/min", "ipm" },
-            new[] { "SpindleSpeedDefault", "Spindle speed", "rpm", "rpm" },
-            new[] { "MRRDefault", "Metal removal rate", "cm3/min", "in3/min" },
-            new[] { "CuttingDiameter", "Cutting diameter", "mm", "in" },
-            new[] { "WorkingDiameter", "Working diameter", "mm", "in" },
-            new[] { "NoOfFlutes", "Number of flutes", "", "" },
-            new[] { "NoOfEffectiveCuttingEdge", "Effective cutting edges", "", "" },
-            new[] { "AxialDocDefault", "Axial depth of cut", "mm", "in" },
-            new[] { "RadialDocDefault", "Radial width of cut", "mm", "in" },
-            new[] { "AxialDocSideDefault", "Axial depth of cut, side milling", "mm", "in" },
-            new[] { "AxialDocSideMax", "Axial depth of cut, side milling, maximum", "mm", "in" },
-            new[] { "RadialDocSideDefault", "Radial width of cut, side milling", "mm", "in" },
-            new[] { "RadialDocSideMax", "Radial width of cut, side milling, maximum", "mm", "in" },
-            new[] { "AxialDocSlotDefault", "Axial depth of cut, slotting", "mm", "in" },
-            new[] { "AxialDocSlotMax", "Axial depth of cut, slotting, maximum", "mm", "in" },
-            new[] { "RadialDocSlotDefault", "Radial width of cut, slotting", "mm", "in" },
-            new[] { "RadialDocSlotMax", "Radial width of cut, slotting, maximum", "mm", "in" },
-        };
-
-        /// <summary>Property id of a column of <see cref="Columns"/> (the Properties reply must hold the same ids).</summary>
-        public static PropId PropertyIdOf(string column) =>
-            (PropId)(9000 + Array.FindIndex(Columns, c => c[0] == column));
-
-        public static IEnumerable<TypedProperty> Properties(Units units) => Columns.Select(c => new TypedProperty
-        {
-            PropertyId = PropertyIdOf(c[0]), ColumnName = c[0], Name = c[1], FieldUnits = units == Units.Inch ? c[3] : c[2],
-            PropertyType = MiviNor.Enumerations.Oav.PropertyType.Decimal, Units = units,
-        });
+        /// <summary>Property id of a column that catalogue.xml defines.</summary>
+        private static PropId PropertyIdOf(Catalogue catalogue, string column) =>
+            catalogue.Properties.Single(p => p.ColumnName == column).PropertyId;
 
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
@@ -88,7 +45,7 @@ namespace MiviNorServer
                     DefaultFeedPerToothMachiningStyle = MachiningStyle.General,
                     IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap,
                     WorkpieceDiameter = Value(tool, "workpieceDiameter"),
-                    ObjectPropertyValues = CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m),
+                    ObjectPropertyValues = CutDepths(catalogue, tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m),
                 };
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
@@ -98,11 +55,11 @@ namespace MiviNorServer
         }
 
         private static Brand Brand(Call call) =>
-            Enum.TryParse<Brand>(call.Query["brands"]?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
+            Enum.TryParse<Brand>(call.Arg(MiviNor.Common.Core.ArgumentNames.BrandList)?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
 
-        public static MaterialDescription Material(CatalogueEntry m, Brand brand) => new MaterialDescription
+        private static MaterialDescription Material(CatalogueEntry m, Brand brand) => new MaterialDescription
         {
-            MaterialId = m.Id.ToString(), MaterialGroup = m.Values["isoGroup"] + m.Id, MajorMaterialGroup = m.Values["isoGroup"],
+            MaterialId = m.Id.ToString(), MaterialGroup = m.Values["isoGroup"], MajorMaterialGroup = m.Values["isoGroup"],
             MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,
         };
 
@@ -119,7 +76,7 @@ namespace MiviNorServer
         }
 
         /// <summary>Side milling: ap 1.5*D (at most the cutting length), ae 0.3*D (at most D/2); slotting: ap D/2 (at most D), ae D.</summary>
-        private static List<IObjectPropertyValue> CutDepths(CatalogueEntry tool, decimal toUnit)
+        private static List<IObjectPropertyValue> CutDepths(Catalogue catalogue, CatalogueEntry tool, decimal toUnit)
         {
             decimal d = Value(tool, "diameter") * toUnit, length = Value(tool, "cuttingLength") * toUnit;
             length = length > 0 ? length : 2 * d;
@@ -131,7 +88,7 @@ namespace MiviNorServer
                 ["RadialDocSlotDefault"] = d, ["RadialDocSlotMax"] = d,
             };
             return depths.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
-                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
+                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
         }
 
         private static ProductGroup Group(CatalogueEntry tool) =>
@@ -145,7 +102,7 @@ namespace MiviNorServer
         {
             var group = Group(tool);
             var groups = catalogue.Materials.Where(m => CuttingData(catalogue, group, m.Values["isoGroup"]) != null)
-                .Select(m => m.Values["isoGroup"] + m.Id).ToList();
+                .Select(m => m.Values["isoGroup"]).Distinct().ToList();
             return new FeedAndSpeedCalculationInfo
             {
                 FeedAndSpeedType = group,
@@ -176,7 +133,7 @@ namespace MiviNorServer
                         ?? throw ServiceFault.Argument("FeedAndSpeedCalculationInput", "The request carries no calculation input.");
             var tool = Tool(state, catalogue, call, input.ToolAssemblyId);
             var group = Group(tool);
-            var material = catalogue.Materials.FirstOrDefault(m => m.Values["isoGroup"] + m.Id == input.MaterialGroup)
+            var material = catalogue.Materials.FirstOrDefault(m => m.Values["isoGroup"] == input.MaterialGroup)
                            ?? catalogue.Materials.First();
             var data = CuttingData(catalogue, group, material.Values["isoGroup"]);
             if (tool == null || data == null)
@@ -223,7 +180,7 @@ namespace MiviNorServer
             {
                 CutterObjectId = tool.Id,
                 ObjectPropertyValues = values.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
-                    { ObjectId = tool.Id, PropertyId = PropertyIdOf(v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList(),
+                    { ObjectId = tool.Id, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList(),
             };
         }
 

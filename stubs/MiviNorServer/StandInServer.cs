@@ -28,6 +28,10 @@ namespace MiviNorServer
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
             FeedsAndSpeedsService.Register(Router, State, Catalogue);
+            DataService.Register(Router, State, Catalogue);
+            ToolProductService.Register(Router, State, Catalogue);
+            MaterialService.Register(Router, State, Catalogue);
+            NotificationMessageService.Register(Router, State, Catalogue);
         }
 
         public void Start()

@@ -85,7 +85,7 @@ namespace MiviNor.Tests
             var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(8, 220002);
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
-            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N5");
+            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
             AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
 
             // Aluminium: 20..30 m/min; 16 mm: n = 25*1000/(pi*16).
