@@ -57,6 +57,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>User id -> the machines the user keeps.</summary>
+        public Dictionary<long, List<MiviNor.DataContracts.NcMachine.UserNcMachineData>> NcMachines { get; } = new Dictionary<long, List<MiviNor.DataContracts.NcMachine.UserNcMachineData>>();
         /// <summary>Tool assembly id -> the catalogue item ids put into it.</summary>
         public Dictionary<long, List<long>> AssemblyItems { get; } = new Dictionary<long, List<long>>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>

@@ -28,6 +28,7 @@ namespace MiviNorServer
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
             FeedsAndSpeedsService.Register(Router, State, Catalogue);
+            NcMachineService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);

@@ -20,14 +20,21 @@ namespace MiviNor.Tests
     {
         private readonly SessionTests _sessions = new SessionTests();
         private readonly IUser _user;
+        private readonly Client.Infrastructure.Managers.ClientBrandingItem _brandBefore = Client.Infrastructure.Managers.ClientBranding.Instance.SelectedBrand;
 
         public FeedsAndSpeedsTests()
         {
+            // The brand the person chose after signing in.
+            Client.Infrastructure.Managers.ClientBranding.Instance.SetDefaultBrand(new Client.Infrastructure.Managers.ClientBrandingItem(Brand.Ixrivik, null));
             _sessions.SignUp();
             _user = _sessions.SignIn("s3cret!").Info.User;
         }
 
-        public void Dispose() => _sessions.Dispose();
+        public void Dispose()
+        {
+            Client.Infrastructure.Managers.ClientBranding.Instance.SetDefaultBrand(_brandBefore);
+            _sessions.Dispose();
+        }
 
         /// <summary>An assembly of the given catalogue items, opened on the feeds-and-speeds screen as ToolAssembly does.</summary>
         private (T vm, IToolAssembly assembly) Open<T>(long assemblyId, params long[] itemIds) where T : class
