@@ -99,5 +99,22 @@ namespace MiviNor.Tests
             Assert.Equal(20m, vm.ModelInfo.Speed.Minimum);
             Assert.Equal(497.3592m, Result(vm, "Spindle speed"));
         }
+    
+        /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
+        [Theory]
+        [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), 150, 10)]
+        [InlineData(130001L, typeof(SolidThreadMillFeedsSpeedsViewModel), 100, 8)]
+        [InlineData(120001L, typeof(IndexableMillFeedsSpeedsViewModel), 220, 50)]
+        [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), 90, 8.5)]
+        [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), 200, 20)]
+        [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), 12, 10)]
+        public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, double speed, double diameter)
+        {
+            var (vm, _) = Open<object>(itemId, itemId);
+            Assert.IsType(screen, vm);
+            var model = (IFeedsAndSpeedsDataModel)((dynamic)vm).ModelInfo;
+            AwaitResults(model, () => Result(vm, "Spindle speed") != null);
+            Assert.Equal(Math.Round((decimal)speed * 1000 / ((decimal)Math.PI * (decimal)diameter), 4), Result(vm, "Spindle speed"));
+        }
     }
 }
