@@ -45,7 +45,7 @@ namespace MiviNorServer
                     DefaultFeedPerToothMachiningStyle = MachiningStyle.General,
                     IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap,
                     WorkpieceDiameter = Value(tool, "workpieceDiameter"),
-                    ObjectPropertyValues = CutDepths(catalogue, tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m),
+                    ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m)),
                 };
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
@@ -75,21 +75,27 @@ namespace MiviNorServer
             }
         }
 
-        /// <summary>Side milling: ap 1.5*D (at most the cutting length), ae 0.3*D (at most D/2); slotting: ap D/2 (at most D), ae D.</summary>
-        private static List<IObjectPropertyValue> CutDepths(Catalogue catalogue, CatalogueEntry tool, decimal toUnit)
+        /// <summary>
+        /// Side milling: ap 1.5*D (at most the cutting length), ae 0.3*D (at most D/2); slotting: ap D/2 (at most D), ae D;
+        /// the least depth and width one hundredth of the most.
+        /// </summary>
+        private static Dictionary<string, decimal> CutDepths(CatalogueEntry tool, decimal toUnit)
         {
             decimal d = Value(tool, "diameter") * toUnit, length = Value(tool, "cuttingLength") * toUnit;
             length = length > 0 ? length : 2 * d;
-            var depths = new Dictionary<string, decimal>
+            return new Dictionary<string, decimal>
             {
                 ["AxialDocSideDefault"] = Math.Min(1.5m * d, length), ["AxialDocSideMax"] = length,
                 ["RadialDocSideDefault"] = 0.3m * d, ["RadialDocSideMax"] = d / 2,
                 ["AxialDocSlotDefault"] = d / 2, ["AxialDocSlotMax"] = Math.Min(d, length),
                 ["RadialDocSlotDefault"] = d, ["RadialDocSlotMax"] = d,
+                ["AxialDocMin"] = length / 100, ["AxialDocMax"] = length, ["RadialDocMin"] = d / 100, ["RadialDocMax"] = d,
             };
-            return depths.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
-                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
         }
+
+        private static List<IObjectPropertyValue> PropertyValues(Catalogue catalogue, CatalogueEntry tool, Dictionary<string, decimal> values) =>
+            values.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
+                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
 
         private static ProductGroup Group(CatalogueEntry tool) =>
             tool == null ? ProductGroup.NotSet : Enum.Parse<ProductGroup>(tool.Values["feedSpeedGroup"]);
@@ -174,13 +180,15 @@ namespace MiviNorServer
                 ["CuttingDiameter"] = diameter, ["WorkingDiameter"] = diameter, ["NoOfFlutes"] = flutes, ["NoOfEffectiveCuttingEdge"] = flutes,
                 ["AxialDocDefault"] = ap, ["RadialDocDefault"] = ae,
             };
+            if (milling != null)
+                foreach (var depth in CutDepths(tool, toUnit))
+                    values[depth.Key] = depth.Value;
             if (save)
                 lock (state) state.SavedFeedsAndSpeeds[input.ToolAssemblyId] = input;
             return new FeedAndSpeedInfo
             {
                 CutterObjectId = tool.Id,
-                ObjectPropertyValues = values.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
-                    { ObjectId = tool.Id, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList(),
+                ObjectPropertyValues = PropertyValues(catalogue, tool, values),
             };
         }
 

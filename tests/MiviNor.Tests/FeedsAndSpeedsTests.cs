@@ -100,6 +100,29 @@ namespace MiviNor.Tests
             Assert.Equal(497.3592m, Result(vm, "Spindle speed"));
         }
     
+        [Fact]
+        public void EndMillCutDepthsGiveTheRemovalRateAndADepthBeyondTheToolIsFlagged()
+        {
+            var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(9, 110002);
+            var screen = new SolidEndMillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Null(screen.ExceptionMessage);
+            // 10 mm, 4 flutes, cutting length 20 mm: no depth chosen yet.
+            Assert.Equal(20m, vm.AxialDepthOfCut.Maximum);
+            Assert.Contains(string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, Common.ClientLocalizableResources.Resource.AxialDepthOfCut), vm.Message.Message);
+
+            // vf = 0.05*4*150000/(pi*10) = 954.9297 mm/min; MRR = 15*3*vf/1000.
+            vm.AxialDepthOfCut.Value = 15m;
+            vm.RadialWidthOfCut.Value = 3m;
+            vm.AxialDepthOfCut.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Metal removal rate") != 0m);
+            Assert.Equal(42.9718m, Result(vm, "Metal removal rate"));
+            Assert.Null(vm.Message);
+
+            vm.AxialDepthOfCut.Value = 30m;
+            vm.AxialDepthOfCut.RecalculateFunction();
+            Assert.True(SpinWait.SpinUntil(() => vm.Message != null, 10000));
+        }
+
         /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
         [Theory]
         [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), 150, 10)]
@@ -108,6 +131,12 @@ namespace MiviNor.Tests
         [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), 90, 8.5)]
         [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), 200, 20)]
         [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), 12, 10)]
+        [InlineData(130002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), 150, 20)]
+        [InlineData(250001L, typeof(RotatingBoringFeedsSpeedsViewModel), 150, 100)]
+        [InlineData(260001L, typeof(IndexableDrillFeedsSpeedsViewModel), 180, 25)]
+        [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), 250, 100)]
+        [InlineData(320002L, typeof(GroovingFeedsSpeedsViewModel), 130, 100)]
+        [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), 120, 100)]
         public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, double speed, double diameter)
         {
             var (vm, _) = Open<object>(itemId, itemId);
