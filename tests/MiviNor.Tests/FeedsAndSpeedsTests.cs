@@ -125,24 +125,24 @@ namespace MiviNor.Tests
 
         /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
         [Theory]
-        [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), 150, 10)]
-        [InlineData(130001L, typeof(SolidThreadMillFeedsSpeedsViewModel), 100, 8)]
-        [InlineData(120001L, typeof(IndexableMillFeedsSpeedsViewModel), 220, 50)]
-        [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), 90, 8.5)]
-        [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), 200, 20)]
-        [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), 12, 10)]
-        [InlineData(130002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), 150, 20)]
-        [InlineData(250001L, typeof(RotatingBoringFeedsSpeedsViewModel), 150, 100)]
-        [InlineData(260001L, typeof(IndexableDrillFeedsSpeedsViewModel), 180, 25)]
-        [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), 250, 100)]
-        [InlineData(320002L, typeof(GroovingFeedsSpeedsViewModel), 130, 100)]
-        [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), 120, 100)]
-        public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, double speed, double diameter)
+        [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), typeof(SolidEndMillsFeedsAndSpeedsPresenter), 150, 10)]
+        [InlineData(130001L, typeof(SolidThreadMillFeedsSpeedsViewModel), typeof(ThreadMillsFeedsAndSpeedsPresenter), 100, 8)]
+        [InlineData(120001L, typeof(IndexableMillFeedsSpeedsViewModel), typeof(IndexableMillFeedsAndSpeedsPresenter), 220, 50)]
+        [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), typeof(SolidDrillsFeedsAndSpeedsPresenter), 90, 8.5)]
+        [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), typeof(ModularDrillsFeedsAndSpeedsPresenter), 200, 20)]
+        [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), typeof(TapFeedsAndSpeedsPresenter), 12, 10)]
+        [InlineData(130002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), typeof(IndexableThreadMillFeedsAndSpeedsPresenter), 150, 20)]
+        [InlineData(250001L, typeof(RotatingBoringFeedsSpeedsViewModel), typeof(RotatingBoringFeedsAndSpeedsPresenter), 150, 100)]
+        [InlineData(260001L, typeof(IndexableDrillFeedsSpeedsViewModel), typeof(IndexableDrillsFeedsAndSpeedsPresenter), 180, 25)]
+        [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), typeof(TurningFeedsAndSpeedsPresenter), 250, 100)]
+        [InlineData(320002L, typeof(GroovingFeedsSpeedsViewModel), typeof(GroovingFeedsAndSpeedsPresenter), 130, 100)]
+        [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), typeof(ThreadingFeedsAndSpeedsPresenter), 120, 100)]
+        public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, Type presenter, double speed, double diameter)
         {
-            var (vm, _) = Open<object>(itemId, itemId);
+            var (vm, assembly) = Open<object>(itemId, itemId);
             Assert.IsType(screen, vm);
-            var model = (IFeedsAndSpeedsDataModel)((dynamic)vm).ModelInfo;
-            AwaitResults(model, () => Result(vm, "Spindle speed") != null);
+            var shown = ((dynamic)Activator.CreateInstance(presenter, JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new()))).CreateModel(assembly, (dynamic)vm);
+            Assert.Null(shown.ExceptionMessage);
             Assert.Equal(Math.Round((decimal)speed * 1000 / ((decimal)Math.PI * (decimal)diameter), 4), Result(vm, "Spindle speed"));
         }
     }
