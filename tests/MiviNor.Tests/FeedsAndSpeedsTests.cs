@@ -123,6 +123,19 @@ namespace MiviNor.Tests
             Assert.True(SpinWait.SpinUntil(() => vm.Message != null, 10000));
         }
 
+        [Fact]
+        public void TurningWorkpieceDiameterChangedRecomputesTheSpindleSpeed()
+        {
+            var (vm, assembly) = Open<TurningFeedsSpeedsViewModel>(10, 320001);
+            new TurningFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Equal(795.7747m, Result(vm, "Spindle speed"));
+
+            // n = 250*1000/(pi*50)
+            vm.WorkpieceDiameter = 50m;
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 795.7747m);
+            Assert.Equal(1591.5494m, Result(vm, "Spindle speed"));
+        }
+
         /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
         [Theory]
         [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), typeof(SolidEndMillsFeedsAndSpeedsPresenter), 150, 10)]
