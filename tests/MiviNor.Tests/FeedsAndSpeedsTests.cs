@@ -1,4 +1,5 @@
 using MiviNor.Client.Infrastructure.View_Models.Feeds;
+using MiviNor.Common.DrateDex.Exceptions;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
@@ -84,6 +85,32 @@ namespace MiviNor.Tests
             Assert.Equal(12m, vm.Speed.Value);
             Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
             Assert.Null(vm.Message);
+        }
+
+        [Fact]
+        public void ClosingTheScreenSavesTheInputAndTheAssemblyReopensWithIt()
+        {
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(11, 220001);
+            var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            vm.Speed.Value = 14m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
+
+            screen.Close().Wait();
+
+            var (reopened, _) = Open<ReamerFeedsSpeedsViewModel>(11, 220001);
+            Assert.True(reopened.ModelInfo.HasSavedData);
+            AwaitResults(reopened.ModelInfo, () => true);
+            Assert.Equal(14m, reopened.ModelInfo.Speed.Value);
+        }
+
+        [Fact]
+        public void AnAssemblyTheServerDoesNotKnowIsRefused()
+        {
+            var assembly = JobViewModelsTests.Fake.Create<IToolAssembly>(new() { ["Id"] = 404L, ["Brands"] = new List<Brand> { Brand.Ixrivik } });
+            var ex = Assert.Throws<ClientWebServiceException>(() => _user.DataProvider.MaterialDataProvider.GetFeedsAndSpeedsCalculationInformation(_user.Preferences.BaseUnit, assembly));
+            var fault = ((AggregateException)ex.InnerException).InnerExceptions.OfType<System.ServiceModel.FaultException<IMiviNorFault>>().Single();
+            Assert.Equal("There is no tool assembly 404.", fault.Detail.EndUserMessage);
         }
 
         [Fact]
