@@ -63,17 +63,21 @@ namespace MiviNorServer
             MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,
         };
 
-        /// <summary>The cutting tool of the assembly: its first catalogue item with a feed/speed group.</summary>
+        /// <summary>The cutting tool of the caller's assembly.</summary>
         private static CatalogueEntry Tool(ServerState state, Catalogue catalogue, Call call, long assemblyId)
         {
             lock (state)
             {
-                state.RequireUser(call);
-                if (!state.AssemblyItems.TryGetValue(assemblyId, out var itemIds))
-                    throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + assemblyId + ".");
-                return catalogue.Items.FirstOrDefault(i => itemIds.Contains(i.Id) && i.Values.ContainsKey("feedSpeedGroup"));
+                var user = state.RequireUser(call);
+                var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == assemblyId && a.Owner == user && !a.Purged)
+                    ?? throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + assemblyId + ".");
+                return ToolOf(catalogue, assembly);
             }
         }
+
+        /// <summary>The cutting tool of an assembly: its first item whose catalogue entry has a feed/speed group; null when none has.</summary>
+        public static CatalogueEntry ToolOf(Catalogue catalogue, SavedToolAssembly assembly) =>
+            assembly.Items.Select(i => catalogue.Items.FirstOrDefault(e => e.Id == i.ObjectId)).FirstOrDefault(e => e != null && e.Values.ContainsKey("feedSpeedGroup"));
 
         /// <summary>
         /// Side milling: ap 1.5*D (at most the cutting length), ae 0.3*D (at most D/2); slotting: ap D/2 (at most D), ae D;

@@ -3,8 +3,8 @@ using MiviNor.Common.DrateDex.Exceptions;
 using MiviNor.Client.Infrastructure.ViewModels.Feeds;
 using MiviNor.CommonMobile.Interfaces;
 using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
-using MiviNor.Data.FeedAndSpeed.Ixrivik;
-using MiviNor.Data.FeedAndSpeed.Talrodex;
+using MiviNor.Data;
+using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using Xunit;
@@ -37,20 +37,17 @@ namespace MiviNor.Tests
             _sessions.Dispose();
         }
 
-        /// <summary>An assembly of the given catalogue items, opened on the feeds-and-speeds screen as ToolAssembly does.</summary>
-        private (T vm, IToolAssembly assembly) Open<T>(long assemblyId, params long[] itemIds) where T : class
+        /// <summary>
+        /// An assembly of the catalogue items the person picked (as CreateToolAssemblyTask builds it), opened on its
+        /// feeds-and-speeds screen as the assembly view's command and WorkflowAggregatorBase.ShowFeedsAndSpeeds do.
+        /// </summary>
+        private (T vm, IToolAssembly assembly) Open<T>(params long[] itemIds) where T : class
         {
-            lock (_sessions.Server.State) _sessions.Server.State.AssemblyItems[assemblyId] = itemIds.ToList();
-            var values = new Dictionary<string, object> { ["Id"] = assemblyId, ["Brands"] = new List<Brand> { Brand.Ixrivik }, ["Owner"] = _user };
-            var assembly = JobViewModelsTests.Fake.Create<IToolAssembly>(values);
-            var info = _user.DataProvider.MaterialDataProvider.GetFeedsAndSpeedsCalculationInformation(_user.Preferences.BaseUnit, assembly);
-            values["FeedAndSpeedCalculationInfo"] = info;
-            IFeedAndSpeedHelper helper = info.FeedSpeedBrand == Brand.Ixrivik ? new IxrivikFeedAndSpeedHelper(assembly) : new TalrodexFeedAndSpeedHelper(assembly);
-            var model = helper.GetFeedAndSpeedDataModel(assembly, info);
-            values["FeedsAndSpeedsDataModel"] = model;
-            model.InitializeDefaults();
-            model.ResetToDefaults();
-            return ((T)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(model.ProductGroup, assembly).DataViewModel, assembly);
+            var assembly = _user.AddJob(new JobInfo(), true).AddToolAssembly(new ToolAssemblyInfoExtended(), true);
+            foreach (var item in itemIds.Select(id => _sessions.Server.Catalogue.Items.Single(i => i.Id == id)))
+                assembly.AddToolItem(new ToolItemInfo(item.Id, item.ParentId, AssemblyToolItemSide.Workpiece, brand: item.Brand), true, true);
+            Assert.True(assembly.RequestFeedsAndSpeedsData());
+            return ((T)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(assembly.FeedsAndSpeedsDataModel.ProductGroup, assembly).DataViewModel, assembly);
         }
 
         private static decimal? Result(object vm, string name) =>
@@ -64,7 +61,7 @@ namespace MiviNor.Tests
         [Fact]
         public void ReamerSpeedChangedRecomputesTheResultsAndASpeedOutsideTheMaterialGoesBackToTheRecommendedOne()
         {
-            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(7, 220001);
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(220001);
             var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
             Assert.Null(screen.ExceptionMessage);
             // Low carbon steel (P): 10..15 m/min, 12 recommended; 10 mm, 6 flutes, 0.08 mm per tooth.
@@ -90,7 +87,7 @@ namespace MiviNor.Tests
         [Fact]
         public void ClosingTheScreenSavesTheInputAndTheAssemblyReopensWithIt()
         {
-            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(11, 220001);
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(220001);
             var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
             vm.Speed.Value = 14m;
             vm.Speed.RecalculateFunction();
@@ -98,7 +95,8 @@ namespace MiviNor.Tests
 
             screen.Close().Wait();
 
-            var (reopened, _) = Open<ReamerFeedsSpeedsViewModel>(11, 220001);
+            Assert.True(assembly.RequestFeedsAndSpeedsData());
+            var reopened = (ReamerFeedsSpeedsViewModel)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(assembly.FeedsAndSpeedsDataModel.ProductGroup, assembly).DataViewModel;
             Assert.True(reopened.ModelInfo.HasSavedData);
             AwaitResults(reopened.ModelInfo, () => true);
             Assert.Equal(14m, reopened.ModelInfo.Speed.Value);
@@ -116,7 +114,7 @@ namespace MiviNor.Tests
         [Fact]
         public void AnotherMaterialGivesItsOwnRangeAndResults()
         {
-            var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(8, 220002);
+            var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(220002);
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
             vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
@@ -130,7 +128,7 @@ namespace MiviNor.Tests
         [Fact]
         public void EndMillCutDepthsGiveTheRemovalRateAndADepthBeyondTheToolIsFlagged()
         {
-            var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(9, 110002);
+            var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(110002);
             var screen = new SolidEndMillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
             Assert.Null(screen.ExceptionMessage);
             // 10 mm, 4 flutes, cutting length 20 mm: no depth chosen yet.
@@ -153,7 +151,7 @@ namespace MiviNor.Tests
         [Fact]
         public void TurningWorkpieceDiameterChangedRecomputesTheSpindleSpeed()
         {
-            var (vm, assembly) = Open<TurningFeedsSpeedsViewModel>(10, 320001);
+            var (vm, assembly) = Open<TurningFeedsSpeedsViewModel>(320001);
             new TurningFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
             Assert.Equal(795.7747m, Result(vm, "Spindle speed"));
 
@@ -166,12 +164,12 @@ namespace MiviNor.Tests
         /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
         [Theory]
         [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), typeof(SolidEndMillsFeedsAndSpeedsPresenter), 150, 10)]
-        [InlineData(130001L, typeof(SolidThreadMillFeedsSpeedsViewModel), typeof(ThreadMillsFeedsAndSpeedsPresenter), 100, 8)]
+        [InlineData(140001L, typeof(SolidThreadMillFeedsSpeedsViewModel), typeof(ThreadMillsFeedsAndSpeedsPresenter), 100, 8)]
         [InlineData(120001L, typeof(IndexableMillFeedsSpeedsViewModel), typeof(IndexableMillFeedsAndSpeedsPresenter), 220, 50)]
         [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), typeof(SolidDrillsFeedsAndSpeedsPresenter), 90, 8.5)]
         [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), typeof(ModularDrillsFeedsAndSpeedsPresenter), 200, 20)]
         [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), typeof(TapFeedsAndSpeedsPresenter), 12, 10)]
-        [InlineData(130002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), typeof(IndexableThreadMillFeedsAndSpeedsPresenter), 150, 20)]
+        [InlineData(140002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), typeof(IndexableThreadMillFeedsAndSpeedsPresenter), 150, 20)]
         [InlineData(250001L, typeof(RotatingBoringFeedsSpeedsViewModel), typeof(RotatingBoringFeedsAndSpeedsPresenter), 150, 100)]
         [InlineData(260001L, typeof(IndexableDrillFeedsSpeedsViewModel), typeof(IndexableDrillsFeedsAndSpeedsPresenter), 180, 25)]
         [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), typeof(TurningFeedsAndSpeedsPresenter), 250, 100)]
@@ -179,7 +177,7 @@ namespace MiviNor.Tests
         [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), typeof(ThreadingFeedsAndSpeedsPresenter), 120, 100)]
         public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, Type presenter, double speed, double diameter)
         {
-            var (vm, assembly) = Open<object>(itemId, itemId);
+            var (vm, assembly) = Open<object>(itemId);
             Assert.IsType(screen, vm);
             var shown = ((dynamic)Activator.CreateInstance(presenter, JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new()))).CreateModel(assembly, (dynamic)vm);
             Assert.Null(shown.ExceptionMessage);
