@@ -1,5 +1,5 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// NcMachine.svc — the signed-in user's machines and their data, kept in ServerState.
+// NcMachine.svc — the signed-in user's machines and their data, kept with the user in ServerState.
 using System.Collections.Generic;
 using System.Linq;
 using MiviNor.DataContracts.NcMachine;
@@ -18,7 +18,7 @@ namespace MiviNorServer
         private static List<UserNcMachineData> Machines(ServerState state, Call call)
         {
             lock (state)
-                return ServerState.Copy(state.NcMachines.GetValueOrDefault(state.RequireUser(call).Info.Id) ?? new List<UserNcMachineData>());
+                return ServerState.Copy(state.RequireUser(call).Machines);
         }
     }
 }

@@ -30,6 +30,8 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
+        /// <summary>The user's NC machines.</summary>
+        public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
@@ -79,8 +81,6 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
-        /// <summary>User id -> the machines the user keeps.</summary>
-        public Dictionary<long, List<MiviNor.DataContracts.NcMachine.UserNcMachineData>> NcMachines { get; } = new Dictionary<long, List<MiviNor.DataContracts.NcMachine.UserNcMachineData>>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
         public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
