@@ -1,0 +1,199 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// RuleEngine.svc — the tool advisor: a brand's machining features, their parameters, the sequences whose every
+// operation finds a tool, and each operation's tools, all from the <toolAdvisor> part of catalogue.xml.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.MachiningFeature;
+using MiviNor.DataContracts.RuleEngine;
+using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.MachiningFeature;
+using MiviNor.DataContractsInterface.RuleEngine;
+using MiviNor.Enumerations.Constants;
+using Args = MiviNor.Common.Core.ArgumentNames;
+
+namespace MiviNorServer
+{
+    public static class RuleEngineService
+    {
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            var advisor = catalogue.Root.Element("toolAdvisor");
+            router.Add("RuleEngine", "GetFeatureTreeByFeatureType", call =>
+            {
+                state.RequireSession(call);
+                var brand = (call.Arg(Args.BrandList) ?? "").Split(',')[0];
+                var root = advisor.Elements("features").FirstOrDefault(f => (string)f.Attribute("brand") == brand)
+                    ?? throw ServiceFault.Argument(Args.BrandList, "The brand '" + brand + "' has no machining features.");
+                return Node(root);
+            });
+            router.Add("RuleEngine", "ListFeaturePropertyGroupsByFeatureId", call =>
+            {
+                state.RequireSession(call);
+                var units = Units(call);
+                return Feature(advisor, call, Args.FeatureId).Elements("group").Select(g => (IMachiningFeaturePropertyGroup)new MachiningFeaturePropertyGroupOfProperties
+                {
+                    FeaturePropertyGroupId = (int)g.Attribute("id"),
+                    FeaturePropertyGroupName = (string)g.Attribute("name"),
+                    FeatureProperties = g.Elements("numeric").Select(p => (IMachiningFeatureProperty)new MachiningFeatureNumericProperty
+                    {
+                        PropertyId = (int)p.Attribute("property"),
+                        Caption = (string)p.Attribute("caption"),
+                        ShortDescription = (string)p.Attribute("caption"),
+                        DisplaySymbol = (string)p.Attribute("symbol"),
+                        IsMandatory = true,
+                        ValidRange = new MachiningNumericRange { LowRangeLimit = Length(p, "min", units), HighRangeLimit = Length(p, "max", units), IsLowRangeInclusive = true, IsHighRangeInclusive = true },
+                        DefaultValue = new MachiningNumericDefaultValue { Value = Length(p, "default", units) }
+                    }).ToList()
+                }).ToList();
+            });
+            router.Add("RuleEngine", "ListDataForSequenceWithAllOperationsHaveAtLeastOneHit", call =>
+            {
+                state.RequireSession(call);
+                var feature = Feature(advisor, call, Args.FeatureId);
+                var parameters = Parameters(call, Units(call));
+                return new RuleEvaluationSequenceSearchResult
+                {
+                    RuleSequences = feature.Elements("sequence")
+                        .Where(s => s.Elements("operation").All(o => Tools(catalogue, o, parameters).Any()))
+                        .Select((s, i) => (IToolSelectorSequence)new ToolSelectorSequence
+                        {
+                            ObjectId = (long)s.Attribute("id"),
+                            OwnerRuleId = (long)feature.Attribute("id"),
+                            SequenceName = (string)s.Attribute("name"),
+                            SequenceDescription = (string)s.Attribute("description"),
+                            OrderOfCreation = i + 1,
+                            SequenceGroupInfo = new KeyValuePair<int, string>((int)feature.Attribute("id"), (string)feature.Attribute("name"))
+                        }).ToList()
+                };
+            });
+            router.Add("RuleEngine", "ListOperations", call =>
+            {
+                state.RequireSession(call);
+                return Element(advisor, "sequence", call, Args.OwnerSeqId).Elements("operation")
+                    .Select(o => (IEntityIdNamePair)new EntityIdNamePair { EntityId = (long)o.Attribute("id"), EntityName = (string)o.Attribute("name") }).ToList();
+            });
+            router.Add("RuleEngine", "GetOperationData", call =>
+            {
+                state.RequireSession(call);
+                var operation = Element(advisor, "operation", call, Args.OperationId);
+                return new ToolSelectorOperation
+                {
+                    ObjectId = (long)operation.Attribute("id"),
+                    OwnerSeqId = (long)operation.Parent.Attribute("id"),
+                    OperationName = (string)operation.Attribute("name"),
+                    OperationDescription = (string)operation.Attribute("description"),
+                    OrderOfCreation = operation.ElementsBeforeSelf("operation").Count() + 1
+                };
+            });
+            router.Add("RuleEngine", "EvaluateRuleComponent", call =>
+            {
+                state.RequireSession(call);
+                var operation = Element(advisor, "operation", call, Args.RuleComponentIds);
+                var tools = Tools(catalogue, operation, Parameters(call, Units(call))).ToList();
+                return new List<IRuleEvaluationResultRecord>
+                {
+                    new RuleEvaluationResultRecord
+                    {
+                        OperationId = (long)operation.Attribute("id"),
+                        SequenceId = (long)operation.Parent.Attribute("id"),
+                        ResultToolAssemblies = tools.Select(t => (IRuleEvaluationResultToolAssembly)new RuleEvaluationResultToolAssembly
+                        {
+                            ResultToolItems = new List<IRuleEvaluationResultToolItem> { new RuleEvaluationResultToolItem { ObjectPropertyValues = Values(catalogue, t) } },
+                            ResultRankingInformation = new RankingResultRecord { ObjectIds = new List<long> { t.Id }, RankingScore = tools.Count - tools.IndexOf(t), RowSourceBrand = t.Brand }
+                        }).ToList()
+                    }
+                };
+            });
+        }
+
+        /// <summary>A feature node and the features below it; a feature with none below it is a leaf.</summary>
+        private static MachiningFeatureNode Node(XElement feature) => new MachiningFeatureNode
+        {
+            FeatureInformation = new MachiningFeature
+            {
+                ObjectId = (long)feature.Attribute("id"),
+                FeatureClass = (string)feature.Attribute("name"),
+                FeatureClassEnglish = (string)feature.Attribute("name"),
+                FeatureDescription = (string)feature.Attribute("description"),
+                FeatureType = FeatureType.MainClassificationArea,
+                IsActive = true
+            },
+            SequenceCount = feature.Elements("sequence").Count(),
+            FeatureSubClassNodes = feature.Elements("feature").Select(f => (IMachiningFeatureNodeBase)Node(f)).ToList()
+        };
+
+        private static XElement Element(XElement advisor, string name, Call call, string argument)
+        {
+            long.TryParse(call.Arg(argument), out var id);
+            return advisor.Descendants(name).FirstOrDefault(e => (long)e.Attribute("id") == id)
+                ?? throw ServiceFault.Argument(argument, "There is no " + name + " " + call.Arg(argument) + ".");
+        }
+
+        /// <summary>A feature that parameters are entered for: one with no features below it.</summary>
+        private static XElement Feature(XElement advisor, Call call, string argument)
+        {
+            var feature = Element(advisor, "feature", call, argument);
+            return feature.Element("feature") == null ? feature
+                : throw ServiceFault.Argument(argument, "The feature " + feature.Attribute("name").Value + " is a group of features.");
+        }
+
+        private static Units Units(Call call) => Enum.TryParse<Units>(call.Arg(Args.Units), out var units) ? units : MiviNor.Enumerations.Constants.Units.Metric;
+
+        /// <summary>A length in millimetres in the catalogue, in the units asked for.</summary>
+        private static decimal? Length(XElement element, string attribute, Units units)
+        {
+            var mm = (decimal?)element.Attribute(attribute);
+            return units == MiviNor.Enumerations.Constants.Units.Imperial ? Math.Round(mm.Value / 25.4m, 4) : mm;
+        }
+
+        /// <summary>The feature's parameter values by symbol, in millimetres; a value that is not a number is refused.</summary>
+        private static Dictionary<string, decimal> Parameters(Call call, Units units)
+        {
+            var names = (call.Arg(Args.FeatureParameters) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+            var values = (call.Arg(Args.FeatureValues) ?? "").Split(',');
+            var parameters = new Dictionary<string, decimal>();
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (i >= values.Length || !decimal.TryParse(values[i], NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
+                    throw ServiceFault.Argument(Args.FeatureValues, "The feature parameter " + names[i] + " has no numeric value.");
+                parameters[names[i]] = units == MiviNor.Enumerations.Constants.Units.Imperial ? value * 25.4m : value;
+            }
+            return parameters;
+        }
+
+        /// <summary>
+        /// The items under the operation's product node whose value (e.g. diameter) fits the parameter of that
+        /// symbol: equal to it, or at most it; the closest first.
+        /// </summary>
+        private static IEnumerable<CatalogueEntry> Tools(Catalogue catalogue, XElement operation, Dictionary<string, decimal> parameters)
+        {
+            var value = (string)operation.Attribute("value");
+            if (!parameters.TryGetValue((string)operation.Attribute("symbol"), out var wanted))
+                return Enumerable.Empty<CatalogueEntry>();
+            var atMost = (string)operation.Attribute("fit") == "atMost";
+            return ToolProductService.ItemsUnder(catalogue, (long)operation.Attribute("node"))
+                .Where(i => i.Values.ContainsKey(value))
+                .Select(i => (item: i, size: decimal.Parse(i.Values[value], CultureInfo.InvariantCulture)))
+                .Where(t => atMost ? t.size <= wanted : t.size == wanted)
+                .OrderBy(t => wanted - t.size)
+                .Select(t => t.item);
+        }
+
+        /// <summary>An item's values under the catalogue's property definitions that name them.</summary>
+        public static List<IObjectPropertyValue> Values(Catalogue catalogue, CatalogueEntry item)
+        {
+            var values = new List<IObjectPropertyValue>
+            {
+                new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.PartNumber, StringValue = item.Values["partNumber"] },
+                new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.Description, StringValue = item.Name }
+            };
+            if (item.Values.TryGetValue("diameter", out var diameter))
+                values.Add(new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.NominalDiameter, NumericValue = decimal.Parse(diameter, CultureInfo.InvariantCulture) });
+            return values;
+        }
+    }
+}
