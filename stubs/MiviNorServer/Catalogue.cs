@@ -27,6 +27,8 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>The whole file, for the parts (such as the tool advisor's features) only one service reads.</summary>
+        public XElement Root { get; private set; }
         /// <summary>When the file was read: the catalogue's last change as far as clients are concerned.</summary>
         public System.DateTime LoadedUtc { get; } = System.DateTime.UtcNow;
         /// <summary>The property definitions: which values the items carry, their types and units.</summary>
@@ -41,6 +43,7 @@ namespace MiviNorServer
         {
             var catalogue = new Catalogue();
             var root = XDocument.Load(path).Root;
+            catalogue.Root = root;
             foreach (var brand in root.Elements("brand"))
             {
                 var brandValue = System.Enum.Parse<Brand>((string)brand.Attribute("name"));

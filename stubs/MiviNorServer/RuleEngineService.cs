@@ -25,8 +25,8 @@ namespace MiviNorServer
             router.Add("RuleEngine", "GetFeatureTreeByFeatureType", call =>
             {
                 state.RequireSession(call);
-                var brand = (call.Arg(Args.BrandList) ?? "").Split(',')[0];
-                var root = advisor.Elements("features").FirstOrDefault(f => (string)f.Attribute("brand") == brand)
+                Enum.TryParse<MiviNor.Enumerations.Enum.Brand>((call.Arg(Args.BrandList) ?? "").Split(',')[0], out var brand);
+                var root = advisor.Elements("features").FirstOrDefault(f => (string)f.Attribute("brand") == brand.ToString())
                     ?? throw ServiceFault.Argument(Args.BrandList, "The brand '" + brand + "' has no machining features.");
                 return Node(root);
             });
@@ -34,7 +34,7 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 var units = Units(call);
-                return Feature(advisor, call, Args.FeatureId).Elements("group").Select(g => (IMachiningFeaturePropertyGroup)new MachiningFeaturePropertyGroupOfProperties
+                return Feature(advisor, call, Args.FeatureId).Elements("group").Select(g => (MachiningFeaturePropertyGroup)new MachiningFeaturePropertyGroupOfProperties
                 {
                     FeaturePropertyGroupId = (int)g.Attribute("id"),
                     FeaturePropertyGroupName = (string)g.Attribute("name"),
@@ -74,7 +74,7 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 return Element(advisor, "sequence", call, Args.OwnerSeqId).Elements("operation")
-                    .Select(o => (IEntityIdNamePair)new EntityIdNamePair { EntityId = (long)o.Attribute("id"), EntityName = (string)o.Attribute("name") }).ToList();
+                    .Select(o => new EntityIdNamePair { EntityId = (long)o.Attribute("id"), EntityName = (string)o.Attribute("name") }).ToList();
             });
             router.Add("RuleEngine", "GetOperationData", call =>
             {
@@ -94,7 +94,7 @@ namespace MiviNorServer
                 state.RequireSession(call);
                 var operation = Element(advisor, "operation", call, Args.RuleComponentIds);
                 var tools = Tools(catalogue, operation, Parameters(call, Units(call))).ToList();
-                return new List<IRuleEvaluationResultRecord>
+                return new List<RuleEvaluationResultRecord>
                 {
                     new RuleEvaluationResultRecord
                     {
