@@ -150,18 +150,15 @@ namespace MiviNorServer
             return units == MiviNor.Enumerations.Constants.Units.Imperial ? Math.Round(mm.Value / 25.4m, 4) : mm;
         }
 
-        /// <summary>The feature's parameter values by symbol, in millimetres; a value that is not a number is refused.</summary>
+        /// <summary>The feature's numeric parameter values by symbol, in millimetres (others, such as the material, choose no tool here).</summary>
         private static Dictionary<string, decimal> Parameters(Call call, Units units)
         {
             var names = (call.Arg(Args.FeatureParameters) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
             var values = (call.Arg(Args.FeatureValues) ?? "").Split(',');
             var parameters = new Dictionary<string, decimal>();
-            for (int i = 0; i < names.Length; i++)
-            {
-                if (i >= values.Length || !decimal.TryParse(values[i], NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
-                    throw ServiceFault.Argument(Args.FeatureValues, "The feature parameter " + names[i] + " has no numeric value.");
-                parameters[names[i]] = units == MiviNor.Enumerations.Constants.Units.Imperial ? value * 25.4m : value;
-            }
+            for (int i = 0; i < names.Length && i < values.Length; i++)
+                if (decimal.TryParse(values[i], NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
+                    parameters[names[i]] = units == MiviNor.Enumerations.Constants.Units.Imperial ? value * 25.4m : value;
             return parameters;
         }
 
