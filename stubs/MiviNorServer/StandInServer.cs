@@ -32,6 +32,7 @@ namespace MiviNorServer
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
             RuleEngineService.Register(Router, State, Catalogue);
+            ToolAssemblyService.Register(Router, State, Catalogue);
         }
 
         public void Start()
