@@ -220,7 +220,10 @@ namespace MiviNor.Data
         {
             Info.UpdateAssemblyInfo(ToolsTreeDataProvider.GetToolAssemblyInfo(this));
             FeedsAndSpeedsDataModel = FeedAndSpeedHelper.GetFeedAndSpeedDataModel(this, Info.FeedAndSpeedCalculationInfo);
-            return FeedsAndSpeedsDataModel != null;
+            if (FeedsAndSpeedsDataModel == null) return false;
+            FeedsAndSpeedsDataModel.InitializeDefaults();
+            FeedsAndSpeedsDataModel.ResetToDefaults();
+            return true;
         }
 
         public void StartFeedsAndSpeeds()
@@ -483,7 +486,8 @@ namespace MiviNor.Data
                 }
             }
 
-            var ids = _toolItemManager.AddToolItemToToolTree(toolItemInfoExtended, CurrentFilters, FilterUnit,
+            // An item that belongs to no assembly yet (as CreateToolAssemblyTask makes it) is added as this assembly's.
+            var ids = _toolItemManager.AddToolItemToToolTree(toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended, CurrentFilters, FilterUnit,
                 LastSelectedRelatedItemsGroup?.RelatedAssemblyItemId ?? 0, ToolItemConnectionMode, LastSelectedRelatedItemsGroup?.PortNumber ?? 0);
             if (updateTree)
             {

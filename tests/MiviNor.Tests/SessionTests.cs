@@ -27,11 +27,12 @@ namespace MiviNor.Tests
     /// credentials), against the web services stand-in on a free 127.0.0.1 port.
     /// </summary>
     [Collection("WebServices")]
-    public class SessionTests : IDisposable
+    public partial class SessionTests : IDisposable
     {
         private const string Email = "ann@example.com";
         private const string Password = "s3cret!";
         private readonly MiviNorServer.StandInServer _server;
+        internal MiviNorServer.StandInServer Server => _server;
         private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-session").FullName;
         private readonly ISessionHandler _sessionHandler;
 
@@ -85,7 +86,7 @@ namespace MiviNor.Tests
             public override bool CheckAccess() => true;
         }
 
-        private ISession SignUp()
+        internal ISession SignUp()
         {
             var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
             {
@@ -95,7 +96,7 @@ namespace MiviNor.Tests
             return new SessionManager(_sessionHandler).OpenSession(form);
         }
 
-        private ISession SignIn(string password)
+        internal ISession SignIn(string password)
         {
             var dialog = new SignInViewModel(new SignInWindowView(null)) { UserName = Email, Password = password };
             return new SessionManager(_sessionHandler).OpenSession(dialog);
