@@ -84,6 +84,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
+        public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         private long _lastId;

@@ -31,10 +31,12 @@ namespace MiviNorServer
             FolderService.Register(Router, State, Catalogue);
             NcMachineService.Register(Router, State, Catalogue);
             WorkgroupService.Register(Router, State, Catalogue);
+            FeedsAndSpeedsService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
+            RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
         }
 

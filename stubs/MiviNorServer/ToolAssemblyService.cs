@@ -76,8 +76,12 @@ namespace MiviNorServer
             router.Add("Job", "GetMiscItems", call => Locked(state, () => { Assembly(state, call); return new List<IMiscItemInfo>(); }));
             router.Add("Job", "GetToolAssemblyInfo", call => Locked(state, () =>
             {
-                var info = ServerState.Copy(Assembly(state, call).Info);
+                var assembly = Assembly(state, call);
+                var info = ServerState.Copy(assembly.Info);
                 info.ToolAssemblyItems = new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() };
+                info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
+                var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
+                info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
                 return info;
             }));
             router.Add("Job", "ReportAssemblyProblem", call =>

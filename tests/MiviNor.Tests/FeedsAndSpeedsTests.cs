@@ -1,0 +1,187 @@
+using MiviNor.Client.Infrastructure.View_Models.Feeds;
+using MiviNor.Common.DrateDex.Exceptions;
+using MiviNor.Client.Infrastructure.ViewModels.Feeds;
+using MiviNor.CommonMobile.Interfaces;
+using MiviNor.CommonMobile.Presenters.FeedsAndSpeeds;
+using MiviNor.Data;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Interface;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    /// <summary>
+    /// The feeds-and-speeds calculation of an assembly as the screens drive it: the brand helper's data
+    /// model (034) loading through the material provider (025) and Material.svc client (038) from the
+    /// stand-in, the screen's view model (031) and presenter (037).
+    /// </summary>
+    [Collection("WebServices")]
+    public class FeedsAndSpeedsTests : IDisposable
+    {
+        private readonly SessionTests _sessions = new SessionTests();
+        private readonly IUser _user;
+        private readonly Client.Infrastructure.Managers.ClientBrandingItem _brandBefore = Client.Infrastructure.Managers.ClientBranding.Instance.SelectedBrand;
+
+        public FeedsAndSpeedsTests()
+        {
+            // The brand the person chose after signing in.
+            Client.Infrastructure.Managers.ClientBranding.Instance.SetDefaultBrand(new Client.Infrastructure.Managers.ClientBrandingItem(Brand.Ixrivik, null));
+            _sessions.SignUp();
+            _user = _sessions.SignIn("s3cret!").Info.User;
+        }
+
+        public void Dispose()
+        {
+            Client.Infrastructure.Managers.ClientBranding.Instance.SetDefaultBrand(_brandBefore);
+            _sessions.Dispose();
+        }
+
+        /// <summary>
+        /// An assembly of the catalogue items the person picked (as CreateToolAssemblyTask builds it), opened on its
+        /// feeds-and-speeds screen as the assembly view's command and WorkflowAggregatorBase.ShowFeedsAndSpeeds do.
+        /// </summary>
+        private (T vm, IToolAssembly assembly) Open<T>(params long[] itemIds) where T : class
+        {
+            var assembly = _user.AddJob(new JobInfo(), true).AddToolAssembly(new ToolAssemblyInfoExtended(), true);
+            foreach (var item in itemIds.Select(id => _sessions.Server.Catalogue.Items.Single(i => i.Id == id)))
+                assembly.AddToolItem(new ToolItemInfo(item.Id, item.ParentId, AssemblyToolItemSide.Workpiece, brand: item.Brand), true, true);
+            Assert.True(assembly.RequestFeedsAndSpeedsData());
+            return ((T)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(assembly.FeedsAndSpeedsDataModel.ProductGroup, assembly).DataViewModel, assembly);
+        }
+
+        private static decimal? Result(object vm, string name) =>
+            ((FeedsSpeedsResultsViewModel)((dynamic)vm).ResultContainer).FeedResults.FirstOrDefault(r => r.Name == name)?.NumericValue;
+
+        private static void AwaitResults(IFeedsAndSpeedsDataModel model, Func<bool> done)
+        {
+            Assert.True(SpinWait.SpinUntil(() => model.DataReady && !model.IsBusy && done(), 10000));
+        }
+
+        [Fact]
+        public void ReamerSpeedChangedRecomputesTheResultsAndASpeedOutsideTheMaterialGoesBackToTheRecommendedOne()
+        {
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(220001);
+            var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Null(screen.ExceptionMessage);
+            // Low carbon steel (P): 10..15 m/min, 12 recommended; 10 mm, 6 flutes, 0.08 mm per tooth.
+            Assert.Equal(12m, vm.Speed.Value);
+            Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+
+            vm.Speed.Value = 15m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
+            Assert.Equal(477.4648m, Result(vm, "Spindle speed"));
+            Assert.Equal(229.1831m, Result(vm, "Feed rate"));
+            Assert.Null(vm.Message);
+
+            // Outside the material's range: the range goes back to the recommended speed and its results.
+            vm.Speed.Value = 40m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 477.4648m);
+            Assert.Equal(12m, vm.Speed.Value);
+            Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+            Assert.Null(vm.Message);
+        }
+
+        [Fact]
+        public void ClosingTheScreenSavesTheInputAndTheAssemblyReopensWithIt()
+        {
+            var (vm, assembly) = Open<ReamerFeedsSpeedsViewModel>(220001);
+            var screen = new ReamerFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            vm.Speed.Value = 14m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
+
+            screen.Close().Wait();
+
+            Assert.True(assembly.RequestFeedsAndSpeedsData());
+            var reopened = (ReamerFeedsSpeedsViewModel)FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(assembly.FeedsAndSpeedsDataModel.ProductGroup, assembly).DataViewModel;
+            Assert.True(reopened.ModelInfo.HasSavedData);
+            AwaitResults(reopened.ModelInfo, () => true);
+            Assert.Equal(14m, reopened.ModelInfo.Speed.Value);
+        }
+
+        [Fact]
+        public void AnAssemblyTheServerDoesNotKnowIsRefused()
+        {
+            var assembly = JobViewModelsTests.Fake.Create<IToolAssembly>(new() { ["Id"] = 404L, ["Brands"] = new List<Brand> { Brand.Ixrivik } });
+            var ex = Assert.Throws<ClientWebServiceException>(() => _user.DataProvider.MaterialDataProvider.GetFeedsAndSpeedsCalculationInformation(_user.Preferences.BaseUnit, assembly));
+            var fault = ((AggregateException)ex.InnerException).InnerExceptions.OfType<System.ServiceModel.FaultException<IMiviNorFault>>().Single();
+            Assert.Equal("There is no tool assembly 404.", fault.Detail.EndUserMessage);
+        }
+
+        [Fact]
+        public void AnotherMaterialGivesItsOwnRangeAndResults()
+        {
+            var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(220002);
+            Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
+
+            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
+            AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
+
+            // Aluminium: 20..30 m/min; 16 mm: n = 25*1000/(pi*16).
+            Assert.Equal(20m, vm.ModelInfo.Speed.Minimum);
+            Assert.Equal(497.3592m, Result(vm, "Spindle speed"));
+        }
+    
+        [Fact]
+        public void EndMillCutDepthsGiveTheRemovalRateAndADepthBeyondTheToolIsFlagged()
+        {
+            var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(110002);
+            var screen = new SolidEndMillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Null(screen.ExceptionMessage);
+            // 10 mm, 4 flutes, cutting length 20 mm: no depth chosen yet.
+            Assert.Equal(20m, vm.AxialDepthOfCut.Maximum);
+            Assert.Contains(string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, Common.ClientLocalizableResources.Resource.AxialDepthOfCut), vm.Message.Message);
+
+            // vf = 0.05*4*150000/(pi*10) = 954.9297 mm/min; MRR = 15*3*vf/1000.
+            vm.AxialDepthOfCut.Value = 15m;
+            vm.RadialWidthOfCut.Value = 3m;
+            vm.AxialDepthOfCut.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Metal removal rate") != 0m);
+            Assert.Equal(42.9718m, Result(vm, "Metal removal rate"));
+            Assert.Null(vm.Message);
+
+            vm.AxialDepthOfCut.Value = 30m;
+            vm.AxialDepthOfCut.RecalculateFunction();
+            Assert.True(SpinWait.SpinUntil(() => vm.Message != null, 10000));
+        }
+
+        [Fact]
+        public void TurningWorkpieceDiameterChangedRecomputesTheSpindleSpeed()
+        {
+            var (vm, assembly) = Open<TurningFeedsSpeedsViewModel>(320001);
+            new TurningFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Equal(795.7747m, Result(vm, "Spindle speed"));
+
+            // n = 250*1000/(pi*50)
+            vm.WorkpieceDiameter = 50m;
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 795.7747m);
+            Assert.Equal(1591.5494m, Result(vm, "Spindle speed"));
+        }
+
+        /// <summary>Each family's screen opens on its tool with the recommended speed of the first material and its spindle speed.</summary>
+        [Theory]
+        [InlineData(110002L, typeof(EndMillFeedsSpeedsViewModel), typeof(SolidEndMillsFeedsAndSpeedsPresenter), 150, 10)]
+        [InlineData(140001L, typeof(SolidThreadMillFeedsSpeedsViewModel), typeof(ThreadMillsFeedsAndSpeedsPresenter), 100, 8)]
+        [InlineData(120001L, typeof(IndexableMillFeedsSpeedsViewModel), typeof(IndexableMillFeedsAndSpeedsPresenter), 220, 50)]
+        [InlineData(210001L, typeof(DrillFeedsSpeedsViewModel), typeof(SolidDrillsFeedsAndSpeedsPresenter), 90, 8.5)]
+        [InlineData(230001L, typeof(ModularDrillFeedsSpeedsViewModel), typeof(ModularDrillsFeedsAndSpeedsPresenter), 200, 20)]
+        [InlineData(240001L, typeof(TapFeedsSpeedsViewModel), typeof(TapFeedsAndSpeedsPresenter), 12, 10)]
+        [InlineData(140002L, typeof(IndexableThreadMillFeedsSpeedsViewModel), typeof(IndexableThreadMillFeedsAndSpeedsPresenter), 150, 20)]
+        [InlineData(250001L, typeof(RotatingBoringFeedsSpeedsViewModel), typeof(RotatingBoringFeedsAndSpeedsPresenter), 150, 100)]
+        [InlineData(260001L, typeof(IndexableDrillFeedsSpeedsViewModel), typeof(IndexableDrillsFeedsAndSpeedsPresenter), 180, 25)]
+        [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), typeof(TurningFeedsAndSpeedsPresenter), 250, 100)]
+        [InlineData(320002L, typeof(GroovingFeedsSpeedsViewModel), typeof(GroovingFeedsAndSpeedsPresenter), 130, 100)]
+        [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), typeof(ThreadingFeedsAndSpeedsPresenter), 120, 100)]
+        public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, Type presenter, double speed, double diameter)
+        {
+            var (vm, assembly) = Open<object>(itemId);
+            Assert.IsType(screen, vm);
+            var shown = ((dynamic)Activator.CreateInstance(presenter, JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new()))).CreateModel(assembly, (dynamic)vm);
+            Assert.Null(shown.ExceptionMessage);
+            Assert.Equal(Math.Round((decimal)speed * 1000 / ((decimal)Math.PI * (decimal)diameter), 4), Result(vm, "Spindle speed"));
+        }
+    }
+}
