@@ -189,7 +189,7 @@ namespace MiviNor.UI.Droid
             _rightPanel = FindViewById<LinearLayout>(Resource.Id.main_rightPanel);
             _brandSubLogo = FindViewById<ImageViewEx>(Resource.Id.main_brandSubLogo);
 
-            BrandButton = FindViewById(Resource.Id.main_userButton);
+            BrandButton = FindViewById(Resource.Id.main_brandButton);
             BrandButton.Clickable = true;
             _brandLogoFixed = FindViewById<ImageViewEx>(Resource.Id.main_brandLogoFixed);
             _brandLogoFixed.ForceDesktopDensity = true;
