@@ -39,9 +39,11 @@ namespace MiviNorServer
                 lock (state)
                 {
                     var user = state.RequireUser(call);
-                    return new UserInfoComplete { UserInfo = ServerState.Copy(user.Info), UserPreferences = ServerState.Copy(user.Preferences) };
+                    return new UserInfoComplete { UserInfo = ServerState.Copy(user.Info), UserPreferences = ServerState.Copy(user.Preferences), UserProfileOptions = catalogue.ProfileOptions };
                 }
             });
+            router.Add("Base", "GetUserInformation", call => { lock (state) return ServerState.Copy(state.RequireUser(call).Info); });
+            router.Add("Base", "UpdateUserInfo", call => UpdateUserInfo(state, call, call.Read<UserInfo>()));
             router.Add("Base", "ResetUserPassword", call => ResetUserPassword(state, call.Arg(MiviNor.Common.ArgumentNames.EmailAddress)));
             router.Add("Base", "ChangeUserPassword", call => ChangeUserPassword(state, call, call.Read<PasswordChange>()));
             router.Add("Base", "ChangeUserEmailAddress", call => ChangeUserEmailAddress(state, call, call.Read<EmailAddressChange>()));
@@ -168,6 +170,7 @@ namespace MiviNorServer
                     info.EmailAddress = info.EmailAddress.Trim();
                     info.UserName = string.IsNullOrWhiteSpace(info.UserName) ? info.EmailAddress : info.UserName;
                     info.DisplayName = string.Join(" ", new[] { info.FirstName, info.LastName }.Where(n => !string.IsNullOrWhiteSpace(n)));
+                    info.UserType = UserType.Registered;
                     // A guest signing up keeps its id (and so what it did as a guest).
                     account = state.Users.FirstOrDefault(u => u.Info.Id == info.Id && u.Info.UserType == UserType.Guest);
                     if (account != null)
@@ -285,6 +288,23 @@ namespace MiviNorServer
                         user.Info.UserName = user.Info.EmailAddress;
                 }
                 return new UserOperation { UserOperationResult = result };
+            }
+        }
+
+        /// <summary>The profile fields of the user's own information; the id, type and e-mail address stay the server's.</summary>
+        private static bool UpdateUserInfo(ServerState state, Call call, UserInfo info)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var kept = user.Info;
+                user.Info = ServerState.Copy(info);
+                user.Info.Id = kept.Id;
+                user.Info.UserType = kept.UserType;
+                user.Info.EmailAddress = kept.EmailAddress;
+                user.Info.UserName = kept.UserName;
+                user.Info.DisplayName = string.Join(" ", new[] { info.FirstName, info.LastName }.Where(n => !string.IsNullOrWhiteSpace(n)));
+                return true;
             }
         }
 

@@ -7,6 +7,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
     {
         GeneralInformation,
         InventorySystem,
-        PurchasingAccounts
+        PurchasingAccounts,
+        UserContactList
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections.ObjectModel;
+using System.Windows.Media;
+using MiviNor.Client.ImageResources;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models;
@@ -28,9 +30,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             _comingFromObject = comingFromObject;
             MenuBarItems = new ObservableCollection<MenuBarItemViewModel>
             {
-                CreateMenuBarItem(Resource.GeneralInformation, UserManagementPane.GeneralInformation),
-                CreateMenuBarItem(Resource.InventorySystem, UserManagementPane.InventorySystem),
-                CreateMenuBarItem(Resource.PurchasingAccountCaption, UserManagementPane.PurchasingAccounts)
+                CreateMenuBarItem(Resource.GeneralInformation, StaticImageResource.BlackUserSettings, UserManagementPane.GeneralInformation),
+                CreateMenuBarItem(Resource.InventorySystem, StaticImageResource.BlackInventorySystem, UserManagementPane.InventorySystem),
+                CreateMenuBarItem(Resource.PurchasingAccountCaption, StaticImageResource.BlackShippingAccountIcon, UserManagementPane.PurchasingAccounts),
+                CreateMenuBarItem(Resource.ContactInformation, StaticImageResource.ContactListIcon, UserManagementPane.UserContactList)
             };
         }
 
@@ -53,11 +56,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             (CurrentViewModel as IViewEnterOrLeave)?.Leave();
         }
 
-        private MenuBarItemViewModel CreateMenuBarItem(string name, UserManagementPane pane)
+        private MenuBarItemViewModel CreateMenuBarItem(string name, ImageSource image, UserManagementPane pane)
         {
             return new MenuBarItemViewModel(null)
             {
                 Name = name,
+                Image = image,
                 UniqueId = pane.ToString(),
                 Visible = true,
                 ClickAction = item => ShowPane(pane)
@@ -78,6 +82,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                     break;
                 case UserManagementPane.PurchasingAccounts:
                     CurrentViewModel = new PurchasingAccountsViewModel(_context, activity, _comingFromObject);
+                    break;
+                case UserManagementPane.UserContactList:
+                    CurrentViewModel = new UserContactListViewModel(_context);
                     break;
                 default:
                     CurrentViewModel = new GeneralInformationViewModel(_context);
