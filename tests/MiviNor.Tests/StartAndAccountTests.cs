@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace MiviNor.Tests
@@ -28,5 +29,45 @@ namespace MiviNor.Tests
             var help = screens.Substring(screens.LastIndexOf("> choose taskbarList 5"));
             Assert.Contains("[headerTitleText] TextView \"About tool selector menu title\"", help);
         }
-    }
+    
+        /// <summary>
+        /// Through the host: the user button's menu opens My account; a changed name is saved on leaving its tab, two
+        /// contacts are added, the password is refused once with a wrong old one and then changed, the e-mail address
+        /// is changed, and Sign Out from the same menu brings back the sign-in dialog with the new address.
+        /// </summary>
+        [Fact]
+        public void MyAccountSavesPreferencesContactsPasswordAndEmailThenSignsOut()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn("tap main_userButton", "choose taskbarSubmenu 0", "wait 4",
+                "type accountEmailOrSignInField Augusta", "choose tab_layout 3", "wait 3",
+                "tap MenuElement", "wait 2", "type popup_input_txt_value charles@example.com", "tap android:button_1", "wait 3",
+                "tap MenuElement", "wait 2", "type popup_input_txt_value mary@example.com", "tap android:button_1", "wait 3",
+                "choose tab_layout 0", "wait 3", "tap changePasswordButton", "wait 2", "type edit_oldPassword wrong1",
+                "type edit_newPassword secret2", "type edit_confirmNewPassword secret2", "tap android:button_1", "wait 3",
+                "type edit_oldPassword secret1", "tap android:button_1", "wait 3", "tap android:button_2", "wait 2",
+                "tap changeEmailButton", "wait 2", "type UserPreferences_ChangeEmail_NewEmailAddress ada2@example.com",
+                "type edit_password secret2", "tap android:button_1", "wait 3", "tap android:button_2", "wait 2",
+                "tap main_userButton", "choose taskbarSubmenu 1", "wait 5");
+
+            var menu = screens.Substring(screens.IndexOf("> tap main_userButton"));
+            Assert.Contains("[headerTitleText] TextView \"" + Common.ClientLocalizableResources.Resource.MyAccount + "\"", menu);
+            Assert.Contains("[subTitleText] TextView \"Ada Lovelace\"", menu);
+            var contacts = screens.Substring(screens.LastIndexOf("> choose tab_layout 0"));
+            Assert.Contains("[Title] TextView \"mary@example.com\"", screens.Substring(0, screens.Length - contacts.Length));
+            Assert.Contains("[accountEmailOrSignInField] EditText \"Augusta\"", contacts);
+            var password = screens.Substring(screens.IndexOf("> type edit_oldPassword secret1"));
+            Assert.Contains("[textView_errorMessage] TextView \"" + Common.ClientLocalizableResources.Resource.IncorrectPasswordChange + "\"",
+                screens.Substring(screens.IndexOf("> tap android:button_1", screens.IndexOf("> type edit_confirmNewPassword"))));
+            Assert.Contains("[textView_successMessage] TextView \"" + Common.ClientLocalizableResources.Resource.PasswordChangeSuccessful + "\"", password);
+            var signedOut = screens.Substring(screens.LastIndexOf("> wait 5"));
+            Assert.Contains("-- dialog AlertDialog \"Sign in\"", signedOut);
+            Assert.Contains("[edit_email] EditText \"ada2@example.com\"", signedOut);
+
+            var ada = host.Server.State.FindByEmail("ada2@example.com");
+            Assert.Equal("Augusta", ada.Info.FirstName);
+            Assert.Equal(new[] { "charles@example.com", "mary@example.com" }, ada.Contacts.Select(c => c.EmailAddress));
+            Assert.True(ada.PasswordMatches("secret2"));
+        }
+}
 }
