@@ -30,6 +30,8 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
+        /// <summary>The purchasing accounts the user saved; none is ever validated here.</summary>
+        public MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts PurchasingAccounts = new MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
@@ -57,6 +59,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
+        public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
 
         public static string NewToken()
         {

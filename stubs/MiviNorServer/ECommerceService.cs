@@ -1,0 +1,245 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml.
+// No payment can be taken here: no order is ever submitted, and no purchasing account is ever validated.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using MiviNor.Common.Core;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.eCommerce;
+using MiviNor.DataContracts.PurchasingAccount;
+using MiviNor.DataContractsInterface.eCommerce;
+using MiviNor.DataContractsInterface.PurchasingAccount;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.Shop;
+
+namespace MiviNorServer
+{
+    public static class ECommerceService
+    {
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            void Add(string method, Func<Call, UserAccount, object> handler) =>
+                router.Add("ECommerce", method, call => { lock (state) return handler(call, state.RequireUser(call)); });
+
+            Add("ListCurrentUserOrders", (call, user) => state.Orders.Where(o => o.OwnedBy == user.Info.EmailAddress).Select(Base).ToList());
+            Add("CreateOrder", (call, user) =>
+            {
+                long id = state.Orders.Select(o => o.OrderId).DefaultIfEmpty(0).Max() + 1;
+                state.Orders.Add(new OrderInfo
+                {
+                    OrderId = id, Title = call.Arg(ArgumentNames.Description) ?? "Cart " + id, Description = call.Arg(ArgumentNames.Description),
+                    PurchaseOrderNo = call.Arg(ArgumentNames.PurchaseOrderNo), CustomerContact = call.Arg(ArgumentNames.CustomerContact),
+                    Status = OrderStatus.Open, Brands = Brands(call), OwnedBy = user.Info.EmailAddress, CreatedBy = user.Info.DisplayName,
+                    IsOwnedByCurrentUser = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, OrderItems = new List<IOrderItemInfo>()
+                });
+                return id;
+            });
+            Add("UpdateOrder", (call, user) =>
+            {
+                var order = Order(state, call, user, call.Arg(ArgumentNames.OrderId));
+                order.PurchaseOrderNo = call.Arg(ArgumentNames.PurchaseOrderNo) ?? order.PurchaseOrderNo;
+                order.Description = call.Arg(ArgumentNames.Description) ?? order.Description;
+                order.CustomerContact = call.Arg(ArgumentNames.CustomerContact) ?? order.CustomerContact;
+                order.Title = call.Arg(ArgumentNames.Title) ?? order.Title;
+                order.DateModified = DateTime.UtcNow;
+                return true;
+            });
+            Add("RemoveOrder", (call, user) => state.Orders.Remove(Order(state, call, user, call.Arg(ArgumentNames.OrderId))));
+            Add("RemoveOrders", (call, user) => Ids(call.Arg(ArgumentNames.OrderIds)).Select(id =>
+            {
+                var order = state.Orders.FirstOrDefault(o => o.OrderId == id && o.OwnedBy == user.Info.EmailAddress);
+                return new DeleteOrderResult { OrderId = id, OrderOperationResult = order != null && state.Orders.Remove(order) ? OrderOperationResult.Success : OrderOperationResult.NotCurrentUserOrder };
+            }).ToList());
+            Add("CopyOrder", (call, user) =>
+            {
+                var copy = ServerState.Copy(Order(state, call, user, call.Arg(ArgumentNames.OrderId)));
+                copy.OrderId = state.Orders.Max(o => o.OrderId) + 1;
+                copy.Title += " (copy)";
+                copy.Status = OrderStatus.Open;
+                state.Orders.Add(copy);
+                return copy.OrderId;
+            });
+            Add("AddMaterialNumberToOrder", (call, user) =>
+            {
+                var order = Order(state, call, user, call.Arg(ArgumentNames.OrderId));
+                var number = call.Arg(ArgumentNames.MaterialNumber);
+                var quantity = int.Parse(call.Arg(ArgumentNames.Quantity) ?? "1", CultureInfo.InvariantCulture);
+                if (string.IsNullOrWhiteSpace(number))
+                    throw ServiceFault.Argument(ArgumentNames.MaterialNumber, "No material number is given.");
+                if (quantity <= 0)
+                    throw ServiceFault.Argument(ArgumentNames.Quantity, "The quantity must be at least 1.");
+                var item = catalogue.Items.FirstOrDefault(i => string.Equals(i.Values.GetValueOrDefault("partNumber"), number, StringComparison.OrdinalIgnoreCase));
+                return AddItem(order, item, OrderItemType.MaterialNumber, number, quantity, Brands(call).FirstOrDefault(), call.Arg(ArgumentNames.OtherBrandDescription));
+            });
+            Add("AddToolItemToOrder", (call, user) =>
+            {
+                var order = Order(state, call, user, call.Arg(ArgumentNames.OrderId));
+                var item = catalogue.Items.FirstOrDefault(i => i.Id.ToString() == call.Arg(ArgumentNames.ToolItemId))
+                    ?? throw ServiceFault.Argument(ArgumentNames.ToolItemId, "There is no tool item " + call.Arg(ArgumentNames.ToolItemId) + ".");
+                return AddItem(order, item, OrderItemType.ToolItem, item.Values["partNumber"], 1, item.Brand, null);
+            });
+            Add("RemoveOrderItem", (call, user) => RemoveItem(state, user, long.Parse(call.Arg(ArgumentNames.OrderItemId))));
+            Add("RemoveOrderItems", (call, user) => Ids(call.Arg(ArgumentNames.OrderItemIds)).Select(id => new DeleteOperationResult
+                { Id = id, OperationResultEnum = RemoveItem(state, user, id) ? DeleteOperationResultEnum.Success : DeleteOperationResultEnum.DeletionFailed }).ToList());
+            Add("UpdateOrderItemQuantity", (call, user) => UpdateItem(state, user, call, null));
+            Add("UpdateOrderItem", (call, user) => UpdateItem(state, user, call, call.Arg(ArgumentNames.PartNo)));
+            Add("GetOrderItemCount", (call, user) => Order(state, call, user, call.Arg(ArgumentNames.OrderId)).OrderItems.Count());
+            Add("GetToolItemsInOrder", (call, user) => Order(state, call, user, call.Arg(ArgumentNames.OrderId)).OrderItems
+                .Where(i => i.OrderItemType == OrderItemType.ToolItem).Select(i => i.AssemblyToolItemId).ToList());
+            Add("GetOrderInfo", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), true));
+            Add("GetOrderInfoForReview", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), true));
+            Add("PopulatePriceAndAvailability", (call, user) => Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId) != null);
+            // Nothing can be paid here, so no order is ever placed.
+            Add("SubmitOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
+                "No payment can be taken, so the order is not placed."));
+            Add("RequestQuote", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                var order = Order(state, user, request.OrderId);
+                if (!order.OrderItems.Any())
+                    return Result(order, false, "The cart has no items to quote.");
+                order.Status = OrderStatus.QuoteRequested;
+                order.ConfirmationEmail = request.EmailAddressToSendDocTo ?? user.Info.EmailAddress;
+                return Result(order, true);
+            });
+            // Sold-to accounts, ship-to addresses and carriers come from a purchasing account; the
+            // stand-in validates none, so it has none to offer.
+            Add("GetRecipients", (call, user) => new List<RecipientInfo>());
+            Add("GetShippingAddresses", (call, user) => new List<ShippingAddress>());
+            Add("GetCarriers", (call, user) => new List<CarrierInfo>());
+            Add("GetCustomers", (call, user) => new List<RecipientInfo>());
+            Add("UpdateOrderRecipientDetails", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                var order = Order(state, user, request.OrderId);
+                order.RecipientInfo = request.RecipientInfo;
+                order.ShippingAddress = request.ShippingAddress;
+                order.CarrierInfo = request.CarrierInfo;
+                return true;
+            });
+            Add("ListPurchasingAccountTypes", (call, user) => Enum.GetValues<PurchasingAccountType>().Where(t => t != PurchasingAccountType.Undefined).Select(t => (short)t).ToList());
+            Add("GetPurchasingAccountsForCurrentUser", (call, user) => ServerState.Copy(user.PurchasingAccounts));
+            Add("SavePurchasingAccountsForCurrentUser", (call, user) =>
+            {
+                var accounts = call.Read<PurchasingAccounts>();
+                // Saved as given but never validated: no account system is reachable from here.
+                foreach (var account in accounts.JaldetiaCustomerAccounts ?? new List<IJaldetiaCustomerAccountInfo>())
+                    ((JaldetiaCustomerAccountInfo)account).IsValid = false;
+                foreach (var account in accounts.JaldetiaUserAccounts ?? new List<IJaldetiaUserAccountInfo>())
+                    ((JaldetiaUserAccountInfo)account).IsValid = false;
+                user.PurchasingAccounts = accounts;
+                return ServerState.Copy(accounts);
+            });
+            Add("DeletePurchasingAccount", (call, user) =>
+            {
+                int id = int.Parse(call.Arg(ArgumentNames.AccountId));
+                return (user.PurchasingAccounts.JaldetiaCustomerAccounts?.RemoveAll(a => a.Id == id) ?? 0)
+                     + (user.PurchasingAccounts.JaldetiaUserAccounts?.RemoveAll(a => a.Id == id) ?? 0) > 0;
+            });
+            foreach (var method in new[] { "ValidateJaldetiaUserAccount", "SaveAndValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
+                Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false));
+            foreach (var method in new[] { "ValidateJaldetiaCustomerAccount", "SaveAndValidateJaldetiaCustomerAccount" })
+                Add(method, (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false));
+            Add("LinkPurchasingAccountToOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
+                "The purchasing account cannot be validated, so it is not linked to the cart."));
+        }
+
+        private static T NotValidated<T>(T account, Action<T> invalidate) where T : class
+        {
+            if (account != null)
+                invalidate(account);
+            return account;
+        }
+
+        private static List<Brand> Brands(Call call) =>
+            (call.Query["Brands"] ?? "").Split(new[] { ',', '\'', ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(b => Enum.TryParse<Brand>(b, out var brand) ? brand : Brand.Undefined).Where(b => b != Brand.Undefined).ToList();
+
+        private static IEnumerable<long> Ids(string ids) =>
+            (ids ?? "").Split(new[] { ',', '(', ')', '[', ']' }, StringSplitOptions.RemoveEmptyEntries).Select(long.Parse);
+
+        /// <summary>The user's own order; a fault when there is none of that id.</summary>
+        private static OrderInfo Order(ServerState state, UserAccount user, long orderId) =>
+            state.Orders.FirstOrDefault(o => o.OrderId == orderId && o.OwnedBy == user.Info.EmailAddress)
+            ?? throw ServiceFault.Argument(ArgumentNames.OrderId, "There is no cart " + orderId + " of this user.");
+
+        private static OrderInfo Order(ServerState state, Call call, UserAccount user, string orderId) =>
+            Order(state, user, long.TryParse(orderId, out var id) ? id : 0);
+
+        private static long AddItem(OrderInfo order, CatalogueEntry item, OrderItemType type, string number, int quantity, Brand brand, string otherBrandDescription)
+        {
+            var items = order.OrderItems.ToList();
+            long id = order.OrderId * 1000 + items.Select(i => i.OrderItemId % 1000).DefaultIfEmpty(0).Max() + 1;
+            items.Add(new OrderItemInfo
+            {
+                OrderItemId = id, OrderItemType = type, ItemOriginType = ItemOriginType.Manual, ItemRowNumber = items.Count + 1,
+                AssemblyToolItemId = item?.Id ?? 0, PartNo = number, OrderNumber = number, CatalogNumber = number, Quantity = quantity,
+                Name = item?.Name ?? otherBrandDescription ?? number, Description = item?.Name ?? otherBrandDescription,
+                Brand = item?.Brand ?? brand, OtherBrandDescription = otherBrandDescription,
+                PriceAndAvailability = item == null ? null : new PriceAndAvailability { ItemRowNumber = items.Count + 1, OrderNumber = number,
+                    Price = new Price { UnitListPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture), UnitNetPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture) } }
+            });
+            order.OrderItems = items;
+            Price(order, items);
+            return id;
+        }
+
+        /// <summary>Each item's totals from its unit list price (catalogue items only; others have none), and the cart's.</summary>
+        private static void Price(OrderInfo order, List<IOrderItemInfo> items)
+        {
+            foreach (var item in items.Where(i => i.PriceAndAvailability != null))
+            {
+                var price = (Price)item.PriceAndAvailability.Price;
+                ((PriceAndAvailability)item.PriceAndAvailability).RequestedQuantity = item.Quantity;
+                price.ExtendedListPrice = price.ExtendedNetPrice = ((OrderItemInfo)item).Total = (decimal)item.Quantity * price.UnitListPrice;
+            }
+            order.Subtotal = order.Total = items.Sum(i => i.Total);
+            order.DateModified = DateTime.UtcNow;
+        }
+
+        private static bool RemoveItem(ServerState state, UserAccount user, long orderItemId)
+        {
+            var order = state.Orders.FirstOrDefault(o => o.OwnedBy == user.Info.EmailAddress && o.OrderItems.Any(i => i.OrderItemId == orderItemId));
+            if (order == null)
+                return false;
+            var items = order.OrderItems.Where(i => i.OrderItemId != orderItemId).ToList();
+            order.OrderItems = items;
+            Price(order, items);
+            return true;
+        }
+
+        private static bool UpdateItem(ServerState state, UserAccount user, Call call, string partNo)
+        {
+            long id = long.Parse(call.Arg(ArgumentNames.OrderItemId));
+            int quantity = int.Parse(call.Arg(ArgumentNames.Quantity), CultureInfo.InvariantCulture);
+            if (quantity <= 0)
+                throw ServiceFault.Argument(ArgumentNames.Quantity, "The quantity must be at least 1.");
+            var order = state.Orders.FirstOrDefault(o => o.OwnedBy == user.Info.EmailAddress && o.OrderItems.Any(i => i.OrderItemId == id));
+            if (order == null)
+                return false;
+            var item = order.OrderItems.First(i => i.OrderItemId == id);
+            item.Quantity = quantity;
+            item.PartNo = partNo ?? item.PartNo;
+            Price(order, order.OrderItems.ToList());
+            return true;
+        }
+
+        private static ECommerceServiceResult Result(OrderInfo order, bool success, string error = null) => new ECommerceServiceResult
+        {
+            IsSuccess = success, OrderInfo = ServerState.Copy(order),
+            WarningsAndErrors = error == null ? new Dictionary<AppMessageType, List<string>>() : new Dictionary<AppMessageType, List<string>> { { AppMessageType.Error, new List<string> { error } } }
+        };
+
+        /// <summary>The list entry of an order: its OrderInfoBase members only.</summary>
+        private static OrderInfoBase Base(OrderInfo order)
+        {
+            var entry = new OrderInfoBase();
+            foreach (var property in typeof(OrderInfoBase).GetProperties().Where(p => p.CanRead && p.CanWrite && p.DeclaringType == typeof(OrderInfoBase)))
+                property.SetValue(entry, property.GetValue(order));
+            return ServerState.Copy(entry);
+        }
+    }
+}
