@@ -1,0 +1,131 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using MiviNor.API;
+using MiviNor.Client.Infrastructure.Data;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.View_Models.Order;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Client.Services.Branding;
+using MiviNor.Client.Services.Types;
+using MiviNor.Client.Services.Utility;
+using MiviNor.Client.UI.Views;
+using MiviNor.Common;
+using MiviNor.CommonMobile;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.Shop;
+using MiviNor.Interface;
+using MiviNor.Interface.Provider;
+using MiviNor.MobilePresenters.DalOverrides;
+using Xunit;
+
+namespace MiviNor.Tests
+{
+    /// <summary>
+    /// Carts as the app keeps them (UserECommerce over the OrderManager, the e-commerce data provider and
+    /// ECommerceHelper, as OrderManagementHelper and the free-form item dialog call them), for a user signed
+    /// in through SessionManager against the web services stand-in.
+    /// </summary>
+    [Collection("WebServices")]
+    public class ECommerceTests : IDisposable
+    {
+        private readonly MiviNorServer.StandInServer _server;
+        private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-ecommerce").FullName;
+        private readonly IUser _user;
+
+        public ECommerceTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _server = new MiviNorServer.StandInServer(port);
+            _server.Start();
+            _user = SignUpAndIn(_server, _folder, "eve@example.com").Info.User;
+        }
+
+        /// <summary>Signs a new user up and in as the app's SessionManager does, and makes the session the app's own.</summary>
+        public static ISession SignUpAndIn(MiviNorServer.StandInServer server, string folder, string email)
+        {
+            Bootstrapper.SetFilePathHandler(new LocalFilePathHandler(folder, folder, folder));
+            Common.Core.ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
+            Common.Core.ApplicationObjectsProvider.Instance.Set<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>(new InlineDispatcher());
+            var config = ServiceWrapper.CreateNewConfiguration();
+            config.OverrideServerUriBases = new List<Uri> { new Uri(server.BaseUri + "WebServices") };
+            config.SetPrivateLabelAndBrand(null, null);
+            config.CurrentSettings = new ApplicationSettings(ClientBranding.Instance, config);
+            var container = new TinyIocWrapper();
+            typeof(Bootstrapper).GetMethod("RegisterBrandPlugins", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { container });
+            var plugins = new BrandPluginManager(container);
+            plugins.LoadBrandPlugins("Brands");
+            var handler = SessionHandler.CreateSessionHandler(
+                UriBaseNames.ServerConnectionUris(config.ConnectToServerType, config.OverrideServerSslFlagOpt, config.OverrideServerUriBases),
+                new Common.Core.ApplicationObjectsProvider(), () => { }, false, config.DefaultServerRequestRetryCount,
+                config.DefaultSecondsBetweenServerRequestRetries, config.RuleDatabaseSourceOverride, config.CurrentSettings,
+                config.AppIdentity.PrivateLabel, config.AppIdentity.ApplicationType, plugins);
+            var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
+                { UserName = email, RetypedUserName = email, Password = "secret1", RetypedPassword = "secret1", FirstName = "Eve", LastName = "Ng" };
+            new SessionManager(handler).OpenSession(form);
+            var session = new SessionManager(handler).OpenSession(new SignInViewModel(new SignInWindowView(null)) { UserName = email, Password = "secret1" });
+            Common.Core.ApplicationObjectsProvider.Instance.Set<ISession>(session);
+            return session;
+        }
+
+        private class InlineDispatcher : DispatcherContextBase
+        {
+            protected override void DoInvoke(Action method) => method();
+            protected override void DoBeginInvoke(Action method) => method();
+            public override bool CheckAccess() => true;
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        private IECommerceDataProvider Provider => _user.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik);
+
+        [Fact]
+        public void NewCartTakesTwoItemsAndIsPricedFromTheCatalogue()
+        {
+            var cart = OrderManagementHelper.CreateNewOrder(_user);
+            ECommerceHelper.AddItemToOrderUsingMaterialNumber(Provider, cart, "IX-EM-0600-4", Brand.Ixrivik, null, 2);
+            ECommerceHelper.AddItemToOrderUsingMaterialNumber(Provider, cart, "OTHER-7", Brand.Other, "Collet 6 mm", 1);
+
+            var info = _user.UserECommerce.GetOrderInfo(cart).Model;
+            Assert.Equal(2, _user.UserECommerce.GetOrderItemsCount(cart));
+            Assert.Equal(new[] { "Solid end mill 6 mm, 4 flutes", "Collet 6 mm" }, info.OrderItems.Select(i => i.Name));
+            Assert.Equal(85.00m, info.Total);
+            Assert.Equal("Eve Ng", info.CreatedBy);
+            Assert.Single(_user.UserECommerce.Orders, o => o.Info.OrderId == cart.Info.OrderId && o.Info.Status == OrderStatus.Open);
+        }
+
+        [Fact]
+        public void ItemWithoutQuantityOrMaterialNumberIsRefused()
+        {
+            var cart = OrderManagementHelper.CreateNewOrder(_user);
+
+            Assert.ThrowsAny<Exception>(() => ECommerceHelper.AddItemToOrderUsingMaterialNumber(Provider, cart, "IX-EM-0600-4", Brand.Ixrivik, null, 0));
+            Assert.ThrowsAny<Exception>(() => ECommerceHelper.AddItemToOrderUsingMaterialNumber(Provider, cart, " ", Brand.Ixrivik, null, 1));
+            Assert.Equal(0, _user.UserECommerce.GetOrderItemsCount(cart));
+        }
+
+        [Fact]
+        public void CartIsNeverPlacedForPaymentButAQuoteMayBeRequested()
+        {
+            var cart = OrderManagementHelper.CreateNewOrder(_user);
+            var quoteOfEmptyCart = _user.UserECommerce.RequestQuoteForOrder(cart, "eve@example.com", new List<Brand> { Brand.Ixrivik });
+            Assert.False(quoteOfEmptyCart.Success);
+
+            ECommerceHelper.AddItemToOrderUsingMaterialNumber(Provider, cart, "IX-EM-1000-4", Brand.Ixrivik, null, 1);
+            var submitted = cart.SubmitOrder(cart.Info.OrderId);
+            Assert.False(submitted.Success);
+            Assert.Equal(OrderStatus.Open, _server.State.Orders.Single().Status);
+
+            Assert.True(_user.UserECommerce.RequestQuoteForOrder(cart, "eve@example.com", new List<Brand> { Brand.Ixrivik }).Success);
+            Assert.Equal(OrderStatus.QuoteRequested, _server.State.Orders.Single().Status);
+        }
+    }
+}
