@@ -127,5 +127,27 @@ namespace MiviNor.Tests
             Assert.True(_user.UserECommerce.RequestQuoteForOrder(cart, "eve@example.com", new List<Brand> { Brand.Ixrivik }).Success);
             Assert.Equal(OrderStatus.QuoteRequested, _server.State.Orders.Single().Status);
         }
+
+        /// <summary>
+        /// Through the host: Eve made a cart earlier (in-process, through the app's own classes); she signs in,
+        /// opens the cart menu and cart management, which lists her open cart.
+        /// </summary>
+        [Fact]
+        public void CartManagementListsTheUsersCartThroughTheHost()
+        {
+            using var host = new Host();
+            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
+            OrderManagementHelper.CreateNewOrder(eve);
+            host.Server.State.GrantSubscription("eve@example.com");
+
+            var screens = host.Run("wait 3", "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
+                "wait 5", "choose PartnersGrid 0", "wait 5", "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5");
+
+            Assert.Contains("[headerTitleText] TextView \"Go to current cart\"", screens);
+            var management = screens.Substring(screens.LastIndexOf("> choose taskbarSubmenu 0"));
+            Assert.Contains("[android:text1] TextView \"Open carts\"", management);
+            Assert.Contains("[MenuButtonText] TextView \"Edit cart\"", management);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
+        }
     }
 }
