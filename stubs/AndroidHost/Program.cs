@@ -106,7 +106,11 @@ namespace AndroidHost
 					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a check box or switch");
 					break;
 				case "choose":
-					if (parts.Length < 3 || !int.TryParse(parts[2], out var index)) { Console.WriteLine("choose needs an item index: choose <id> <index>"); return; }
+					// "choose <id> 0.1.2": item 2 of the view group at child 1 of child 0, for rows nested without ids.
+					var steps = parts.Length > 2 ? parts[2].Split('.') : new[] { "" };
+					foreach (var step in steps.Take(steps.Length - 1))
+						view = view is ViewGroup group && int.TryParse(step, out var child) && child < group.ChildCount ? group.GetChildAt(child) : view;
+					if (parts.Length < 3 || !int.TryParse(steps.Last(), out var index)) { Console.WriteLine("choose needs an item index: choose <id> <index>"); return; }
 					Choose(parts[1], view, index);
 					break;
 			}

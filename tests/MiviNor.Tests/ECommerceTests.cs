@@ -130,10 +130,10 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: Eve made a cart earlier (in-process, through the app's own classes); she signs in,
-        /// opens the cart menu and cart management, which lists her open cart.
+        /// opens the cart menu and cart management, which lists her open cart, edits it and adds two free-form items.
         /// </summary>
         [Fact]
-        public void CartManagementListsTheUsersCartThroughTheHost()
+        public void CartIsOpenedFromCartManagementAndTakesTwoItemsThroughTheHost()
         {
             using var host = new Host();
             var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
@@ -141,13 +141,21 @@ namespace MiviNor.Tests
             host.Server.State.GrantSubscription("eve@example.com");
 
             var screens = host.Run("wait 3", "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
-                "wait 5", "choose PartnersGrid 0", "wait 5", "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5");
+                "wait 5", "choose PartnersGrid 0", "wait 5", "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
+                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen");
 
             Assert.Contains("[headerTitleText] TextView \"Go to current cart\"", screens);
             var management = screens.Substring(screens.LastIndexOf("> choose taskbarSubmenu 0"));
             Assert.Contains("[android:text1] TextView \"Open carts\"", management);
             Assert.Contains("[MenuButtonText] TextView \"Edit cart\"", management);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
+            // The cart opens; an item without a material number cannot be confirmed, two items are added.
+            Assert.Contains("[customerContactEdit] EditText \"Eve Ng\"", screens);
+            Assert.Contains("'android:button_1' is disabled", screens);
+            var items = host.Server.State.Orders.Single().OrderItems;
+            Assert.Equal(new[] { ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, items.Select(i => (i.PartNo, i.Quantity)));
         }
     }
 }
