@@ -140,11 +140,11 @@ namespace MiviNor.Tests
             OrderManagementHelper.CreateNewOrder(eve);
             host.Server.State.GrantSubscription("eve@example.com");
 
-            var screens = host.Run("wait 3", "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
+            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
                 "wait 5", "choose PartnersGrid 0", "wait 5", "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
-                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen");
+                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen" }).ToArray());
 
             Assert.Contains("[headerTitleText] TextView \"Go to current cart\"", screens);
             var management = screens.Substring(screens.LastIndexOf("> choose taskbarSubmenu 0"));
