@@ -139,10 +139,13 @@ namespace MiviNorServer
                 return (user.PurchasingAccounts.JaldetiaCustomerAccounts?.RemoveAll(a => a.Id == id) ?? 0)
                      + (user.PurchasingAccounts.JaldetiaUserAccounts?.RemoveAll(a => a.Id == id) ?? 0) > 0;
             });
-            foreach (var method in new[] { "ValidateJaldetiaUserAccount", "SaveAndValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
+            foreach (var method in new[] { "ValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
                 Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false));
-            foreach (var method in new[] { "ValidateJaldetiaCustomerAccount", "SaveAndValidateJaldetiaCustomerAccount" })
-                Add(method, (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false));
+            Add("SaveAndValidateJaldetiaUserAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaUserAccounts,
+                NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false)));
+            Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false));
+            Add("SaveAndValidateJaldetiaCustomerAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaCustomerAccounts,
+                NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false)));
             Add("LinkPurchasingAccountToOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
                 "The purchasing account cannot be validated, so it is not linked to the cart."));
         }
@@ -151,6 +154,14 @@ namespace MiviNorServer
         {
             if (account != null)
                 invalidate(account);
+            return account;
+        }
+
+        /// <summary>Keeps the account among the user's own, in place of one of its id.</summary>
+        private static T Saved<TList, T>(List<TList> accounts, T account) where T : TList, IPurchasingAccountInfo where TList : IPurchasingAccountInfo
+        {
+            accounts.RemoveAll(a => a.Id == account.Id);
+            accounts.Add(account);
             return account;
         }
 

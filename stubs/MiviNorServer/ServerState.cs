@@ -31,7 +31,12 @@ namespace MiviNorServer
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
         /// <summary>The purchasing accounts the user saved; none is ever validated here.</summary>
-        public MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts PurchasingAccounts = new MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts();
+        public MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts PurchasingAccounts = new MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts
+        {
+            JaldetiaUserAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaUserAccountInfo>(),
+            JaldetiaCustomerAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaCustomerAccountInfo>(),
+            DistributorAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IDistributorAccountInfo>()
+        };
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;

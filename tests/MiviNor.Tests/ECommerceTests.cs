@@ -128,6 +128,18 @@ namespace MiviNor.Tests
             Assert.Equal(OrderStatus.QuoteRequested, _server.State.Orders.Single().Status);
         }
 
+        [Fact]
+        public void PurchasingAccountIsSavedButNeverValidated()
+        {
+            Assert.Contains(PurchasingAccountType.RalteVia, Provider.GetPurchasingAccountTypes());
+            Assert.Empty(Provider.GetPurchasingAccounts());
+
+            var account = new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = 7, Name = "Eve's shop", Type = PurchasingAccountType.RalteVia, IsValid = true };
+            Assert.False(((MiviNor.Interface.PurchasingAccount.IRalteViaAccountInfoExt)Provider.ValidatePurchasingAccount(account)).IsValid);
+            Assert.False(((MiviNor.Interface.PurchasingAccount.IRalteViaAccountInfoExt)Provider.SaveAndValidatePurchasingAccount(account)).IsValid);
+            Assert.Equal("Eve's shop", Assert.Single(Provider.GetPurchasingAccounts()).Name);
+        }
+
         /// <summary>
         /// Through the host: Eve made a cart earlier (in-process, through the app's own classes); she signs in,
         /// opens the cart menu and cart management, which lists her open cart, edits it and adds two free-form items.
@@ -154,6 +166,9 @@ namespace MiviNor.Tests
             // The cart opens; an item without a material number cannot be confirmed, two items are added.
             Assert.Contains("[customerContactEdit] EditText \"Eve Ng\"", screens);
             Assert.Contains("'android:button_1' is disabled", screens);
+            var cart = screens.Substring(screens.LastIndexOf("> tap MenuElement"));
+            Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
+            Assert.Contains("[android:text1] EditText \"2\"", cart);
             var items = host.Server.State.Orders.Single().OrderItems;
             Assert.Equal(new[] { ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, items.Select(i => (i.PartNo, i.Quantity)));
         }
