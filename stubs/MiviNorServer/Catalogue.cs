@@ -1,5 +1,5 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// reads catalogue.xml (brands' product tree nodes and items, property definitions, materials, the user profile options) for the handlers to answer from.
+// reads catalogue.xml (brands' product tree nodes and items, property definitions, materials, cutting data, the user profile options) for the handlers to answer from.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -27,6 +27,10 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>Cutting data of a feed/speed group in an ISO material group: vc and f as light,general,heavy.</summary>
+        public List<CatalogueEntry> CuttingData { get; } = new List<CatalogueEntry>();
+        /// <summary>The whole file, for the parts (such as the tool advisor's features) only one service reads.</summary>
+        public XElement Root { get; private set; }
         /// <summary>When the file was read: the catalogue's last change as far as clients are concerned.</summary>
         public System.DateTime LoadedUtc { get; } = System.DateTime.UtcNow;
         /// <summary>The property definitions: which values the items carry, their types and units.</summary>
@@ -41,6 +45,7 @@ namespace MiviNorServer
         {
             var catalogue = new Catalogue();
             var root = XDocument.Load(path).Root;
+            catalogue.Root = root;
             foreach (var brand in root.Elements("brand"))
             {
                 var brandValue = System.Enum.Parse<Brand>((string)brand.Attribute("name"));
@@ -53,9 +58,10 @@ namespace MiviNorServer
                 }
             }
             catalogue.Properties.AddRange(root.Elements("properties").Elements("property").Select(e => TypedProperty.Create(null, (string)e.Attribute("name"), null,
-                (string)e.Attribute("units"), false, true, false, false, null, (string)e.Attribute("name"), null, null, null, null, false, (int)e.Attribute("id"),
+                (string)e.Attribute("units"), false, true, false, false, null, (string)e.Attribute("caption") ?? (string)e.Attribute("name"), null, null, null, null, false, (int)e.Attribute("id"),
                 (short)System.Enum.Parse<PropertyType>((string)e.Attribute("type")), 0, 0, false, (string)e.Attribute("units") == null ? Units.Undefined : Units.Metric)));
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.CuttingData.AddRange(root.Elements("cuttingData").Elements("row").Select((e, i) => new CatalogueEntry { Id = i, Values = e.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value) }));
             foreach (var country in root.Elements("profileOptions").Elements("country"))
             {
                 var id = (short)country.Attribute("id");

@@ -26,6 +26,7 @@ namespace MiviNorServer
     {
         public UserInfo Info;
         public UserPreferences Preferences = new UserPreferences();
+        public List<ContactInfo> Contacts = new List<ContactInfo>();
         /// <summary>User token -> KeepMeSignedInOnThisMachine given when it was issued.</summary>
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
@@ -37,6 +38,8 @@ namespace MiviNorServer
             JaldetiaCustomerAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaCustomerAccountInfo>(),
             DistributorAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IDistributorAccountInfo>()
         };
+        /// <summary>The user's NC machines.</summary>
+        public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
@@ -88,6 +91,8 @@ namespace MiviNorServer
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
         /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
         public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
+        /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
+        public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         private long _lastId;
@@ -97,6 +102,8 @@ namespace MiviNorServer
         {
             return ++_lastId;
         }
+        /// <summary>The addresses a password reset was asked for (no mail is sent from here).</summary>
+        public List<string> PasswordResets { get; } = new List<string>();
 
         public static string NewToken()
         {
