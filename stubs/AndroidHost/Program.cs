@@ -18,7 +18,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index>, check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
 
 		static int Main()
 		{

@@ -173,7 +173,7 @@ namespace MiviNorServer
             (ids ?? "").Split(new[] { ',', '(', ')', '[', ']' }, StringSplitOptions.RemoveEmptyEntries).Select(long.Parse);
 
         /// <summary>The user's own order; a fault when there is none of that id.</summary>
-        private static OrderInfo Order(ServerState state, UserAccount user, long orderId) =>
+        internal static OrderInfo Order(ServerState state, UserAccount user, long orderId) =>
             state.Orders.FirstOrDefault(o => o.OrderId == orderId && o.OwnedBy == user.Info.EmailAddress)
             ?? throw ServiceFault.Argument(ArgumentNames.OrderId, "There is no cart " + orderId + " of this user.");
 
@@ -238,7 +238,7 @@ namespace MiviNorServer
             return true;
         }
 
-        private static ECommerceServiceResult Result(OrderInfo order, bool success, string error = null) => new ECommerceServiceResult
+        internal static ECommerceServiceResult Result(OrderInfo order, bool success, string error = null) => new ECommerceServiceResult
         {
             IsSuccess = success, OrderInfo = ServerState.Copy(order),
             WarningsAndErrors = error == null ? new Dictionary<AppMessageType, List<string>>() : new Dictionary<AppMessageType, List<string>> { { AppMessageType.Error, new List<string> { error } } }

@@ -34,6 +34,7 @@ namespace MiviNorServer
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
             ECommerceService.Register(Router, State, Catalogue);
+            CustomSolutionService.Register(Router, State, Catalogue);
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
         }

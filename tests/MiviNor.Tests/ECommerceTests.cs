@@ -140,6 +140,18 @@ namespace MiviNor.Tests
             Assert.Equal("Eve's shop", Assert.Single(Provider.GetPurchasingAccounts()).Name);
         }
 
+        [Fact]
+        public void CustomToolQuoteNeedsAValidatedPurchasingAccount()
+        {
+            var cart = OrderManagementHelper.CreateNewOrder(_user);
+            var customTools = _user.DataProvider.GetProvider<ICustomSolutionDataProvider>(Brand.Ixrivik);
+
+            var quote = customTools.RequestCustomToolQuote(null, cart.Info.OrderId, "eve@example.com", false);
+
+            Assert.False(quote.IsSuccess);
+            Assert.Equal(OrderStatus.Open, _server.State.Orders.Single().Status);
+        }
+
         /// <summary>
         /// Through the host: Eve made a cart earlier (in-process, through the app's own classes); she signs in,
         /// opens the cart menu and cart management, which lists her open cart, edits it and adds two free-form items.
