@@ -31,6 +31,13 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
+        /// <summary>The purchasing accounts the user saved; none is ever validated here.</summary>
+        public MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts PurchasingAccounts = new MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts
+        {
+            JaldetiaUserAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaUserAccountInfo>(),
+            JaldetiaCustomerAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaCustomerAccountInfo>(),
+            DistributorAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IDistributorAccountInfo>()
+        };
         /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
         public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
@@ -84,6 +91,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
+        public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
         public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
