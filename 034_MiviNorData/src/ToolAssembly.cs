@@ -289,7 +289,8 @@ namespace MiviNor.Data
         }
 
         /// <summary>
-        /// Evaluates every operation of the sequence; the results of the last one are kept.
+        /// Evaluates every operation of the sequence; the results of the last one are kept, and the
+        /// sequence's page is opened.
         /// </summary>
         public void EvaluateMachiningSequence(IToolSelectorSequenceExt sequence, Dictionary<string, string> parameters, long featureId, Units unit, long machineId, long machineComponentId)
         {
@@ -298,6 +299,7 @@ namespace MiviNor.Data
             {
                 LastEvaluationResult = provider.EvaluateOperation(featureId, operation.ObjectId, parameters, null, unit);
             }
+            AddPage(new MachiningFeatureSequence(sequence, parameters, featureId, unit, machineId, machineComponentId));
         }
 
         /// <summary>

@@ -180,17 +180,13 @@ namespace MiviNorServer
                 .Select(t => t.item);
         }
 
-        /// <summary>An item's values under the catalogue's property definitions that name them.</summary>
-        public static List<IObjectPropertyValue> Values(Catalogue catalogue, CatalogueEntry item)
+        /// <summary>
+        /// An item's result values: every value is a result column, which the client's result grid reads
+        /// as the result row's property of that name, so only the catalogue number is sent.
+        /// </summary>
+        public static List<IObjectPropertyValue> Values(Catalogue catalogue, CatalogueEntry item) => new List<IObjectPropertyValue>
         {
-            var values = new List<IObjectPropertyValue>
-            {
-                new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.PartNumber, StringValue = item.Values["partNumber"] },
-                new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.Description, StringValue = item.Name }
-            };
-            if (item.Values.TryGetValue("diameter", out var diameter))
-                values.Add(new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.NominalDiameter, NumericValue = decimal.Parse(diameter, CultureInfo.InvariantCulture) });
-            return values;
-        }
+            new ObjectPropertyValue { ObjectId = item.Id, PropertyId = PropId.CatalogNumber, StringValue = item.Values["partNumber"] }
+        };
     }
 }

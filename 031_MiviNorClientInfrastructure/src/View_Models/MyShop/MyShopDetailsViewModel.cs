@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Media.Imaging;
+using MiviNor.Client.ImageResources;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
 using MiviNor.Client.Infrastructure.Controllers;
@@ -30,10 +32,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
         public MyShopDetailsViewModel(IApplicationContext context, NcMachineController machineController) : base(context)
         {
             _machineController = machineController;
-            _machinesTab = CreateTab("MyMachinesTabButton", Resource.MyMachines, actions => actions.StartMyMachines());
-            _toolsTab = CreateTab("MyToolsTabButton", Resource.MyToolsLibraryCaption, actions => actions.StartMyTools());
-            _workholdingsTab = CreateTab("MyWorkholdingsTabButton", Resource.MyWorkholdingsCaption, actions => actions.StartMyWorkholdings());
-            _inventoryTab = CreateTab("MyInventoryTabButton", Resource.Inventory, actions => actions.StartMyInventory());
+            _machinesTab = CreateTab("MyMachinesTabButton", Resource.MyMachines, StaticImageResource.Machine, actions => actions.StartMyMachines());
+            _toolsTab = CreateTab("MyToolsTabButton", Resource.MyToolsLibraryCaption, StaticImageResource.MyToolsLibraryIcon, actions => actions.StartMyTools());
+            _workholdingsTab = CreateTab("MyWorkholdingsTabButton", Resource.MyWorkholdingsCaption, StaticImageResource.MyWorkholdingsIcon, actions => actions.StartMyWorkholdings());
+            _inventoryTab = CreateTab("MyInventoryTabButton", Resource.Inventory, StaticImageResource.InventorySystem, actions => actions.StartMyInventory());
             MenuBarItems = new List<MenuBarItemViewModel> { _machinesTab, _toolsTab, _workholdingsTab, _inventoryTab };
         }
 
@@ -74,7 +76,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
                 case MyShopDetailsPane.MyTools:
                 case MyShopDetailsPane.MyToolItems:
                     _toolsTab.IsSelected = true;
-                    CurrentViewModel = new MyToolsLibraryViewModel(this, activity, displayParams.SelectedAssemblyId,
+                    CurrentViewModel = new MyToolsLibraryViewModel(GetApplicationContext(), activity, displayParams.SelectedAssemblyId,
                         displayParams.Pane == MyShopDetailsPane.MyTools);
                     break;
                 case MyShopDetailsPane.MyWorkholdings:
@@ -83,11 +85,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
                     break;
                 case MyShopDetailsPane.MyInventory:
                     _inventoryTab.IsSelected = true;
-                    CurrentViewModel = new MyInventoryViewModel(this, activity);
+                    CurrentViewModel = new MyInventoryViewModel(GetApplicationContext(), activity);
                     break;
                 default:
                     _machinesTab.IsSelected = true;
-                    CurrentViewModel = new MachinesViewModel(this, _machineController.GetNcMachineService(),
+                    CurrentViewModel = new MachinesViewModel(GetApplicationContext(), _machineController.GetNcMachineService(),
                         _machineController, new AuthenticationService());
                     break;
             }
@@ -101,12 +103,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
         /// <summary>
         /// A click on the selected tab does nothing.
         /// </summary>
-        private MenuBarItemViewModel CreateTab(string uniqueId, string name, Action<IMyShopActions> start)
+        private MenuBarItemViewModel CreateTab(string uniqueId, string name, BitmapImage image, Action<IMyShopActions> start)
         {
             return new MenuBarItemViewModel(null)
             {
                 UniqueId = uniqueId,
                 Name = name,
+                Image = image,
                 Visible = true,
                 ClickAction = tab =>
                 {
