@@ -68,6 +68,8 @@ namespace MiviNorServer
     {
         public ToolAssemblyInfo Info;
         public long JobId;
+        /// <summary>The tool library the assembly is kept in (its JobId is 0), or null for a job's assembly.</summary>
+        public MiviNor.Enumerations.User.ToolLibraryType? Library;
         public UserAccount Owner;
         public bool IsTemp;
         public bool Purged;

@@ -35,6 +35,7 @@ namespace MiviNorServer
             NotificationMessageService.Register(Router, State, Catalogue);
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
+            ToolLibraryService.Register(Router, State, Catalogue);
         }
 
         public void Start()

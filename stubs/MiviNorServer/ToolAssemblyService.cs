@@ -204,17 +204,9 @@ namespace MiviNorServer
                 if (request.ToolItemIdToConnectTo != 0 && assembly.Items.All(i => i.Id != request.ToolItemIdToConnectTo))
                     throw ServiceFault.Argument("ToolItemIdToConnectTo", "There is no tool item " + request.ToolItemIdToConnectTo + " in this assembly.");
                 var root = assembly.Items.FirstOrDefault(i => i.MsToolItemId == null);
-                var item = new ToolItemInfo
-                {
-                    Id = state.NextId(), ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, Quantity = 1,
-                    ToolItemConnectionMode = request.ToolItemConnectionMode, MsPortNumber = request.ToolItemToConnectToPortNumber,
-                    IsDeletable = true, IsEditable = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow,
-                    ProductInfo = new ToolProductInfo
-                    {
-                        ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, CanBePurchased = true,
-                        CatalogNumber = Value(entry, "partNumber"), MaterialNumber = Value(entry, "partNumber"), Description = entry.Name
-                    }
-                };
+                var item = NewItem(state, entry);
+                item.ToolItemConnectionMode = request.ToolItemConnectionMode;
+                item.MsPortNumber = request.ToolItemToConnectToPortNumber;
                 // Connected where asked; else a machine-side item goes in front of the assembly and any other
                 // goes on the workpiece side of the item added last.
                 if (request.ToolItemIdToConnectTo != 0)
@@ -228,6 +220,18 @@ namespace MiviNorServer
                 return new List<long> { item.Id };
             }
         }
+
+        /// <summary>A new tool item of the catalogue entry.</summary>
+        public static ToolItemInfo NewItem(ServerState state, CatalogueEntry entry) => new ToolItemInfo
+        {
+            Id = state.NextId(), ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, Quantity = 1,
+            IsDeletable = true, IsEditable = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow,
+            ProductInfo = new ToolProductInfo
+            {
+                ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, CanBePurchased = true,
+                CatalogNumber = Value(entry, "partNumber"), MaterialNumber = Value(entry, "partNumber"), Description = entry.Name
+            }
+        };
 
         private static string Value(CatalogueEntry entry, string name) => entry.Values.TryGetValue(name, out var value) ? value : null;
 

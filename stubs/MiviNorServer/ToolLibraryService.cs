@@ -1,0 +1,152 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// ToolLibrary.svc (each user's tool library: its tools made from catalogue items, copied to and from jobs, removed),
+// answered from the assemblies kept in ServerState (a library tool has no job and names its library) and catalogue.xml.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using MiviNor.DataContracts;
+using MiviNor.DataContracts.ToolLibrary;
+using MiviNor.DataContractsInterface;
+using MiviNor.DataContractsInterface.InventoryServices;
+using MiviNor.DataContractsInterface.FolderOrganization;
+using MiviNor.DataContractsInterface.ToolLibrary;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.User;
+using Args = MiviNor.Common.Core.ArgumentNames;
+
+namespace MiviNorServer
+{
+    public static class ToolLibraryService
+    {
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            router.Add("ToolLibrary", "GetToolLibraryInfo", call => Locked(state, () =>
+            {
+                var tools = Library(state, state.RequireUser(call), Type(call)).ToList();
+                return new ToolLibraryInfo
+                {
+                    Tools = tools.Select(t => (IToolAssemblyInfo)ServerState.Copy(t.Info)).ToList(),
+                    Items = tools.SelectMany(t => t.Items).GroupBy(i => i.ObjectId)
+                        .Select(g => (IToolLibraryItemInfo)new ToolLibraryItemInfo { ProductInfo = g.First().ProductInfo }).ToList(),
+                    Inventories = new List<IInventoryInfo>(),
+                    ToolsFolderInfos = new List<IFolderInfo>()
+                };
+            }));
+            router.Add("ToolLibrary", "GetToolLibraryItemsForCurrentUser", call =>
+            {
+                var request = call.Read<ToolLibraryItemsRequest>();
+                lock (state)
+                    return new ToolLibraryItemsInfo
+                    {
+                        IsRefreshed = true,
+                        BrandToObjectIds = Library(state, state.RequireUser(call), ToolLibraryType.ToolLibrary).SelectMany(t => t.Items)
+                            .GroupBy(i => i.Brand).ToDictionary(g => g.Key, g => g.Select(i => i.ObjectId).Distinct().ToList())
+                    };
+            });
+            router.Add("ToolLibrary", "CreateToolsWithEachItemExt", call =>
+            {
+                var request = call.Read<ClientCreateToolsWithEachItemContext>();
+                lock (state)
+                {
+                    var user = state.RequireUser(call);
+                    var entries = request.ClientAddToolItemContexts.Select(c => catalogue.Items.FirstOrDefault(i => i.Id == c.ObjectId)
+                        ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + c.ObjectId + ".")).ToList();
+                    return entries.Select(entry =>
+                    {
+                        var tool = NewAssembly(state, user, 0, request.ToolLibraryType, entry.Name, "");
+                        tool.Items.Add(ToolAssemblyService.NewItem(state, entry));
+                        return tool.Info.Id;
+                    }).ToList();
+                }
+            });
+            router.Add("ToolLibrary", "CopyToolToJob", call => Locked(state, () => CopyToJob(state, call)));
+            router.Add("ToolLibrary", "CopyToolFromJob", call => Locked(state, () =>
+            {
+                var user = state.RequireUser(call);
+                var source = Tool(state, user, Long(call, Args.ToolAssemblyId), a => a.Library == null);
+                if (source == null)
+                    return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Failure };
+                var copy = Copy(state, source, user, 0, Type(call));
+                return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = copy.Info.Id };
+            }));
+            router.Add("ToolLibrary", "RemoveTool", call => Locked(state, () => Remove(state, call, new List<long> { Long(call, Args.ToolAssemblyId) }).Single()));
+            router.Add("ToolLibrary", "RemoveTools", call => Locked(state, () =>
+                Remove(state, call, (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList())));
+        }
+
+        private static object Locked(ServerState state, Func<object> handler)
+        {
+            lock (state)
+                return handler();
+        }
+
+        private static long Long(Call call, string name) => long.TryParse(call.Arg(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : 0;
+
+        private static ToolLibraryType Type(Call call) => Enum.TryParse<ToolLibraryType>(call.Arg(Args.ToolLibraryType), out var type) ? type : ToolLibraryType.ToolLibrary;
+
+        private static IEnumerable<SavedToolAssembly> Library(ServerState state, UserAccount user, ToolLibraryType type) =>
+            state.ToolAssemblies.Where(a => a.Owner == user && a.Library == type && !a.Purged);
+
+        private static SavedToolAssembly Tool(ServerState state, UserAccount user, long id, Func<SavedToolAssembly, bool> where) =>
+            state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user && !a.Purged && where(a));
+
+        private static SavedToolAssembly NewAssembly(ServerState state, UserAccount user, long jobId, ToolLibraryType? library, string title, string description)
+        {
+            var assembly = new SavedToolAssembly
+            {
+                JobId = jobId, Library = library, Owner = user,
+                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, IsOwnedByCurrentUser = true }
+            };
+            state.ToolAssemblies.Add(assembly);
+            return assembly;
+        }
+
+        /// <summary>A copy of the assembly and its items (new ids, the same connections) in the job or library given.</summary>
+        private static SavedToolAssembly Copy(ServerState state, SavedToolAssembly source, UserAccount user, long jobId, ToolLibraryType? library)
+        {
+            var copy = NewAssembly(state, user, jobId, library, source.Info.Title, source.Info.Description);
+            var ids = source.Items.ToDictionary(i => i.Id, i => state.NextId());
+            foreach (var item in source.Items)
+            {
+                var itemCopy = ServerState.Copy(item);
+                itemCopy.Id = ids[item.Id];
+                itemCopy.MsToolItemId = item.MsToolItemId == null ? null : ids[item.MsToolItemId.Value];
+                copy.Items.Add(itemCopy);
+            }
+            return copy;
+        }
+
+        /// <summary>The library tool copied into the caller's job: JobNotFound, or Failure when the tool is not the caller's.</summary>
+        private static CollaborationServiceResult CopyToJob(ServerState state, Call call)
+        {
+            var user = state.RequireUser(call);
+            var jobId = Long(call, Args.CopyToJobId);
+            var source = Tool(state, user, Long(call, Args.ToolAssemblyId), a => a.Library != null);
+            var fault = state.Jobs.Any(j => j.Info.Id == jobId && j.Owner == user && !j.Purged) ? (source == null ? CollaborationOperationResult.Failure : (CollaborationOperationResult?)null)
+                : CollaborationOperationResult.JobNotFound;
+            if (fault != null)
+                return new CollaborationServiceResult { CollaborationOperationResult = fault.Value, JobId = jobId };
+            var copy = Copy(state, source, user, jobId, null);
+            copy.IsTemp = call.Arg(Args.IsTemp) == "True" || call.Arg(Args.IsTemp) == "true";
+            return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, JobId = jobId, ToolAssemblyId = copy.Info.Id };
+        }
+
+        private static List<CollaborationServiceResult> Remove(ServerState state, Call call, List<long> ids)
+        {
+            var user = state.RequireUser(call);
+            return ids.Select(id =>
+            {
+                var tool = Tool(state, user, id, a => a.Library != null);
+                if (tool != null)
+                    tool.Purged = true;
+                return new CollaborationServiceResult
+                {
+                    CollaborationOperationResult = tool == null ? CollaborationOperationResult.Failure : CollaborationOperationResult.Success,
+                    ToolAssemblyId = id
+                };
+            }).ToList();
+        }
+    }
+}
