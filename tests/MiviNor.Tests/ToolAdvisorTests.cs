@@ -44,6 +44,29 @@ namespace MiviNor.Tests
             _rules.ListDataForSequenceWithAllOperationsHaveAtLeastOneHit(5110, new Dictionary<string, string> { { "D", diameter }, { "L", "20" } }, _settings, Units.Metric)
                 .RuleSequences.Select(s => s.SequenceName).ToArray();
 
+        /// <summary>
+        /// Through the host: the tool advisor's features, a feature's parameters, the strategies offered for them, a
+        /// strategy's page with its ranked result; then My workshop's My tools tab, over the user's (empty) library.
+        /// </summary>
+        [Fact]
+        public void ToolAdvisorLeadsToASequenceAndItsResultsThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn("choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3",
+                "tap MenuElement", "wait 4", "choose GridView 0", "wait 5", "choose taskbarList 2", "wait 4", "choose tab_layout 1", "wait 5");
+
+            Assert.Contains("[treeViewTitle] TextView \"Holes\"", screens);
+            Assert.Contains("[featureTitle] TextView \"Through hole\"", screens);
+            Assert.Contains("[Title] TextView \"Select machining strategy\"", screens);
+            Assert.Contains("[treeViewTitle] TextView \"Solid drilling\"", screens);
+            Assert.Contains("[treeViewTitle] TextView \"Helical milling\"", screens);
+            Assert.Contains("[StrategyTitle] TextView \"Solid drilling\"", screens);
+            Assert.Contains("Button \"Drilling (1)\"", screens);
+            Assert.Contains("[HeaderText] TextView \"Rank\"", screens);
+            Assert.Contains("[android:text1] TextView \"My tools library caption\"", screens);
+            Assert.Contains("[MenuButtonText] TextView \"Create new\nassembly\"", screens);
+        }
+
         [Fact]
         public void ASequenceIsOfferedOnlyWhenEveryOperationFindsATool()
         {
