@@ -40,6 +40,7 @@ namespace MiviNorServer
             CustomSolutionService.Register(Router, State, Catalogue);
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
+            ToolLibraryService.Register(Router, State, Catalogue);
         }
 
         public void Start()
