@@ -864,6 +864,13 @@ namespace Android.Support.V4.App
 			}
 		}
 
+		/// <summary>As on Android, the dialog is shown in the fragment's OnStart, so a subclass sees it shown after base.OnStart().</summary>
+		public override void OnStart()
+		{
+			base.OnStart();
+			if (Dialog != null && _showsDialog && !Dialog.IsShowing && !_dismissed) Dialog.Show();
+		}
+
 		internal override void MoveToState(int target)
 		{
 			base.MoveToState(target);
