@@ -159,6 +159,8 @@ namespace MiviNorServer
                     else
                         account = state.AddUser(info);
                     account.SetPassword(request.UserPassword);
+                    NotificationMessageService.Send(state, account, NotificationType.Welcome, new NotificationText("Welcome, " + info.FirstName + "! "),
+                        new HperlinkNotificationText(NotificationMessageHyperlinkEventType.GoToTutorials, "Watch the tutorials"));
                 }
                 // The client takes a guest as signed in on AuthenticationOK, a new account on Success.
                 return SignIn(session, account, catalogue.Brands, UserAuthenticationLevel.PasswordWasEntered,

@@ -31,6 +31,8 @@ namespace MiviNorServer
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
+        public List<MiviNor.DataContracts.InventoryServices.InventoryInfo> Inventories = new List<MiviNor.DataContracts.InventoryServices.InventoryInfo>();
+        public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
         private byte[] _salt;
         private byte[] _passwordHash;
 
@@ -123,7 +125,9 @@ namespace MiviNorServer
         {
             lock (this)
             {
-                FindByEmail(emailAddress).Subscribed = true;
+                var user = FindByEmail(emailAddress);
+                user.Subscribed = true;
+                NotificationMessageService.Send(this, user, MiviNor.Enumerations.User.NotificationType.SubscriptionUpdate, new NotificationText("Your subscription is active."));
             }
         }
 

@@ -31,6 +31,7 @@ namespace MiviNorServer
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
+            InventoryService.Register(Router, State, Catalogue);
         }
 
         public void Start()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MiviNor.Client.ImageResources;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Assemblies.ToolLibrary;
 using MiviNor.Client.Infrastructure.Controllers;
@@ -30,10 +31,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
         public MyShopDetailsViewModel(IApplicationContext context, NcMachineController machineController) : base(context)
         {
             _machineController = machineController;
-            _machinesTab = CreateTab("MyMachinesTabButton", Resource.MyMachines, actions => actions.StartMyMachines());
-            _toolsTab = CreateTab("MyToolsTabButton", Resource.MyToolsLibraryCaption, actions => actions.StartMyTools());
-            _workholdingsTab = CreateTab("MyWorkholdingsTabButton", Resource.MyWorkholdingsCaption, actions => actions.StartMyWorkholdings());
-            _inventoryTab = CreateTab("MyInventoryTabButton", Resource.Inventory, actions => actions.StartMyInventory());
+            _machinesTab = CreateTab("MyMachinesTabButton", Resource.MyMachines, StaticImageResource.Machine, actions => actions.StartMyMachines());
+            _toolsTab = CreateTab("MyToolsTabButton", Resource.MyToolsLibraryCaption, StaticImageResource.MyToolsLibraryIcon, actions => actions.StartMyTools());
+            _workholdingsTab = CreateTab("MyWorkholdingsTabButton", Resource.MyWorkholdingsCaption, StaticImageResource.MyWorkholdingsIcon, actions => actions.StartMyWorkholdings());
+            _inventoryTab = CreateTab("MyInventoryTabButton", Resource.Inventory, StaticImageResource.InventorySystem, actions => actions.StartMyInventory());
             MenuBarItems = new List<MenuBarItemViewModel> { _machinesTab, _toolsTab, _workholdingsTab, _inventoryTab };
         }
 
@@ -83,7 +84,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
                     break;
                 case MyShopDetailsPane.MyInventory:
                     _inventoryTab.IsSelected = true;
-                    CurrentViewModel = new MyInventoryViewModel(this, activity);
+                    CurrentViewModel = new MyInventoryViewModel(GetApplicationContext(), activity);
                     break;
                 default:
                     _machinesTab.IsSelected = true;
@@ -101,12 +102,13 @@ namespace MiviNor.Client.Infrastructure.View_Models.MyShop
         /// <summary>
         /// A click on the selected tab does nothing.
         /// </summary>
-        private MenuBarItemViewModel CreateTab(string uniqueId, string name, Action<IMyShopActions> start)
+        private MenuBarItemViewModel CreateTab(string uniqueId, string name, System.Windows.Media.ImageSource image, Action<IMyShopActions> start)
         {
             return new MenuBarItemViewModel(null)
             {
                 UniqueId = uniqueId,
                 Name = name,
+                Image = image,
                 Visible = true,
                 ClickAction = tab =>
                 {

@@ -1,0 +1,148 @@
+// Stand-in of the MiviNor web services, for running and testing the client on this machine:
+// InventorySystem.svc — the inventory systems of catalogue.xml, the signed-in user's inventories and their items, kept in ServerState.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MiviNor.DataContracts.InventoryServices;
+using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.User;
+
+namespace MiviNorServer
+{
+    public static class InventoryService
+    {
+        public static void Register(Router router, ServerState state, Catalogue catalogue)
+        {
+            router.Add("InventorySystem", "ListInventorySystems", call =>
+            {
+                state.RequireSession(call);
+                return catalogue.InventorySystems.Select(ServerState.Copy).ToList();
+            });
+            router.Add("InventorySystem", "GetCurrentUserInventories", call =>
+            {
+                lock (state) return Inventories(state, catalogue, state.RequireUser(call)).Select(ServerState.Copy).ToList();
+            });
+            // The items are kept here, so there is nothing to fetch again from an outside inventory system.
+            router.Add("InventorySystem", "RefreshCurrentUserInventoryItems", call => { lock (state) return state.RequireUser(call) != null; });
+            router.Add("InventorySystem", "GetAllInventoryItemsForCurrentUser", call => Items(state, call));
+            router.Add("InventorySystem", "AddOrUpdateCurrentUserInventories", call => AddOrUpdate(state, catalogue, call, call.Read<AddOrUpdateRequest>()));
+            router.Add("InventorySystem", "DeleteCurrentUserInventories", call =>
+            {
+                var ids = (call.Arg(MiviNor.Common.Core.ArgumentNames.UserInventoryIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                lock (state)
+                {
+                    var user = state.RequireUser(call);
+                    if (user.Inventories.Any(i => ids.Contains(i.UserInventoryId) && !i.IsDeletable))
+                        throw ServiceFault.Argument("userInventoryIds", "This inventory cannot be deleted.");
+                    user.InventoryItems.RemoveAll(item => ids.Contains(item.UserInventoryId));
+                    return user.Inventories.RemoveAll(i => ids.Contains(i.UserInventoryId)) > 0;
+                }
+            });
+            router.Add("InventorySystem", "AddProductsToInventory", call => AddProducts(state, catalogue, call, call.Read<AddProductsToInventoryRequest>()));
+            router.Add("InventorySystem", "UpdateInventoryItem", call =>
+            {
+                var request = call.Read<UpdateInventoryItemRequest>();
+                int quantity = 0;
+                if (!string.IsNullOrEmpty(request.Quantity) && (!int.TryParse(request.Quantity, out quantity) || quantity < 0))
+                    throw ServiceFault.Argument("Quantity", "'" + request.Quantity + "' is not a quantity.");
+                lock (state)
+                {
+                    var item = state.RequireUser(call).InventoryItems.FirstOrDefault(i => i.InventoryItemId == request.Item?.InventoryItemId);
+                    if (item == null)
+                        return false;
+                    if (request.Quantity != null)
+                        item.Quantity = request.Quantity.Length == 0 ? (int?)null : quantity;
+                    if (request.CustomerPartNumber != null)
+                        item.ItemNumber = request.CustomerPartNumber;
+                    item.ModifiedUtc = DateTime.UtcNow;
+                    return true;
+                }
+            });
+            router.Add("InventorySystem", "DeleteInventoryItems", call =>
+            {
+                var ids = (call.Read<DeleteInventoryItemsRequest>().InventoryItems ?? new List<InventoryItemInfo>()).Select(i => i.InventoryItemId).ToList();
+                lock (state) return state.RequireUser(call).InventoryItems.RemoveAll(i => ids.Contains(i.InventoryItemId)) > 0;
+            });
+        }
+
+        /// <summary>The user's inventories; every user has one of the MiviNor inventory system, which cannot be deleted.</summary>
+        public static List<InventoryInfo> Inventories(ServerState state, Catalogue catalogue, UserAccount user)
+        {
+            var system = catalogue.InventorySystems.First(s => s.Type == InventorySystemType.MiviNor);
+            if (user.Inventories.All(i => i.InventorySystemInfo.Type != InventorySystemType.MiviNor))
+                user.Inventories.Add(new InventoryInfo { UserInventoryId = NextInventoryId(state), InventorySystemInfo = system, InventoryName = system.Name, DisplayItemsInWorkshop = true, ModifiedUtc = DateTime.UtcNow });
+            return user.Inventories;
+        }
+
+        static int NextInventoryId(ServerState state) => state.Users.SelectMany(u => u.Inventories).Select(i => i.UserInventoryId).DefaultIfEmpty().Max() + 1;
+
+        static List<InventoryItemInfo> Items(ServerState state, Call call)
+        {
+            lock (state) return state.RequireUser(call).InventoryItems.Select(ServerState.Copy).ToList();
+        }
+
+        static List<InventoryInfo> AddOrUpdate(ServerState state, Catalogue catalogue, Call call, AddOrUpdateRequest request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                foreach (var given in request.Inventories ?? new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>())
+                {
+                    var system = catalogue.InventorySystems.FirstOrDefault(s => s.InventorySystemId == given.InventorySystemInfo?.InventorySystemId)
+                        ?? throw ServiceFault.Argument("InventorySystemInfo", "There is no inventory system " + given.InventorySystemInfo?.InventorySystemId + ".");
+                    if (string.IsNullOrWhiteSpace(given.InventoryName))
+                        throw ServiceFault.Argument("InventoryName", "The inventory needs a name.");
+                    var inventory = Inventories(state, catalogue, user).FirstOrDefault(i => i.UserInventoryId == given.UserInventoryId && given.UserInventoryId != 0);
+                    if (inventory == null)
+                        user.Inventories.Add(inventory = new InventoryInfo { UserInventoryId = NextInventoryId(state), IsDeletable = true });
+                    inventory.InventorySystemInfo = system;
+                    inventory.InventoryName = given.InventoryName.Trim();
+                    inventory.UserName = given.UserName;
+                    inventory.UserToken = given.UserToken;
+                    inventory.InstallPath = given.InstallPath;
+                    inventory.DisplayItemsInWorkshop = given.DisplayItemsInWorkshop;
+                    inventory.Priority = given.Priority;
+                    inventory.ModifiedUtc = DateTime.UtcNow;
+                }
+                return user.Inventories.Select(ServerState.Copy).ToList();
+            }
+        }
+
+        /// <summary>Adds the catalogue's items of the given products to one of the user's inventories; the count of items added (one already there is not added again).</summary>
+        static int AddProducts(ServerState state, Catalogue catalogue, Call call, AddProductsToInventoryRequest request)
+        {
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var inventory = Inventories(state, catalogue, user).FirstOrDefault(i => i.UserInventoryId == request.UserInventoryId)
+                    ?? throw ServiceFault.Argument("UserInventoryId", "There is no inventory " + request.UserInventoryId + " of yours.");
+                int added = 0;
+                foreach (var product in request.ProductInfos ?? new List<MiviNor.DataContracts.ToolProductInfo>())
+                {
+                    var entry = catalogue.Items.FirstOrDefault(i => i.Id == product.ObjectId)
+                        ?? throw ServiceFault.Argument("ProductInfos", "There is no catalogue item " + product.ObjectId + ".");
+                    if (user.InventoryItems.Any(i => i.UserInventoryId == inventory.UserInventoryId && i.ObjectId == entry.Id))
+                        continue;
+                    user.InventoryItems.Add(new InventoryItemInfo
+                    {
+                        InventoryItemId = state.Users.SelectMany(u => u.InventoryItems).Select(i => i.InventoryItemId).DefaultIfEmpty().Max() + 1,
+                        UserInventoryId = inventory.UserInventoryId,
+                        InventoryName = inventory.InventoryName,
+                        InventorySystemType = inventory.InventorySystemInfo.Type,
+                        ObjectId = entry.Id,
+                        ParentNodeId = entry.ParentId,
+                        Brand = entry.Brand,
+                        CatalogNumber = entry.Values["partNumber"],
+                        Description = entry.Name,
+                        IsInCatalog = true,
+                        Status = ToolStatus.Active,
+                        DisplayInWorkshop = inventory.DisplayItemsInWorkshop ?? true,
+                        ModifiedUtc = DateTime.UtcNow
+                    });
+                    added++;
+                }
+                return added;
+            }
+        }
+    }
+}
