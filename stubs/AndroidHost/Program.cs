@@ -123,7 +123,20 @@ namespace AndroidHost
 			}
 			if (view is AbsSpinner spinner) spinner.SetSelection(index);
 			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
-			else if (!((ViewGroup)view).GetChildAt(index).PerformClick()) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+		}
+
+		/// <summary>A finger on an item that takes no taps itself lands on a shown, enabled view inside it that does (e.g. the button inside a menu element's frame).</summary>
+		static bool Tap(View item)
+		{
+			if (item.PerformClick()) return true;
+			if (item is ViewGroup group)
+				for (var i = 0; i < group.ChildCount; i++)
+				{
+					var child = group.GetChildAt(i);
+					if (child.Visibility == ViewStates.Visible && child.Enabled && Tap(child)) return true;
+				}
+			return false;
 		}
 
 		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>
