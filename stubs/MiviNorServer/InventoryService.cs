@@ -25,6 +25,15 @@ namespace MiviNorServer
             // The items are kept here, so there is nothing to fetch again from an outside inventory system.
             router.Add("InventorySystem", "RefreshCurrentUserInventoryItems", call => { lock (state) return state.RequireUser(call) != null; });
             router.Add("InventorySystem", "GetAllInventoryItemsForCurrentUser", call => Items(state, call));
+            // ToolBOSS is an outside system whose accounts this server does not know, so no token of it is valid here.
+            router.Add("InventorySystem", "ValidateToolBossToken", call =>
+            {
+                var request = call.Read<ToolBossRequest>();
+                lock (state) state.RequireUser(call);
+                if (!catalogue.InventorySystems.Any(s => s.InventorySystemId == request.InventorySystemId && s.Type == InventorySystemType.ToolBoss))
+                    throw ServiceFault.Argument("InventorySystemId", "There is no ToolBOSS inventory system " + request.InventorySystemId + ".");
+                return false;
+            });
             router.Add("InventorySystem", "AddOrUpdateCurrentUserInventories", call => AddOrUpdate(state, catalogue, call, call.Read<AddOrUpdateRequest>()));
             router.Add("InventorySystem", "DeleteCurrentUserInventories", call =>
             {

@@ -1,3 +1,4 @@
+using MiviNor.Client.ImageResources;
 using System.Collections.ObjectModel;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Managers;
@@ -28,9 +29,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             _comingFromObject = comingFromObject;
             MenuBarItems = new ObservableCollection<MenuBarItemViewModel>
             {
-                CreateMenuBarItem(Resource.GeneralInformation, UserManagementPane.GeneralInformation),
-                CreateMenuBarItem(Resource.InventorySystem, UserManagementPane.InventorySystem),
-                CreateMenuBarItem(Resource.PurchasingAccountCaption, UserManagementPane.PurchasingAccounts)
+                CreateMenuBarItem(Resource.GeneralInformation, StaticImageResource.UserSettings, UserManagementPane.GeneralInformation),
+                CreateMenuBarItem(Resource.InventorySystem, StaticImageResource.InventorySystem, UserManagementPane.InventorySystem),
+                CreateMenuBarItem(Resource.PurchasingAccountCaption, StaticImageResource.ShoppingCart, UserManagementPane.PurchasingAccounts)
             };
         }
 
@@ -53,11 +54,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             (CurrentViewModel as IViewEnterOrLeave)?.Leave();
         }
 
-        private MenuBarItemViewModel CreateMenuBarItem(string name, UserManagementPane pane)
+        private MenuBarItemViewModel CreateMenuBarItem(string name, System.Windows.Media.ImageSource image, UserManagementPane pane)
         {
             return new MenuBarItemViewModel(null)
             {
                 Name = name,
+                Image = image,
                 UniqueId = pane.ToString(),
                 Visible = true,
                 ClickAction = item => ShowPane(pane)
