@@ -56,6 +56,7 @@ namespace MiviNor.UI.Droid
 			container.Register<IDalRequiredWorkflowAggregator>(c => c.Resolve<WorkflowAggregatorAndroid>());
 			container.Register<IAssemblyVersionProvider, AssemblyVersionProvider>();
 			container.Register<IMessageBox, MessageBoxProvider>();
+			container.Register<IErrorHandler, ErrorHandler>();
 			return container;
 		}
 
