@@ -117,16 +117,14 @@ namespace MiviNor.Tests
         [Fact]
         public void ACrashReportCarriesTheAppCenterLogWhenTheAppKeptOne()
         {
-            var home = Directory.CreateTempSubdirectory("mivinor-crash").FullName;
-            var oldHome = Environment.GetEnvironmentVariable("HOME");
-            Environment.SetEnvironmentVariable("HOME", home);
+            // Where the app keeps the log: its private files folder.
+            var log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "appcentercrash.log");
+            Assert.False(File.Exists(log));
+            new MiviNor.UI.Droid.MainApplication().OnCreate();
+            var report = new ErrorReport(new InvalidOperationException("boom"), null, new ErrorAttachmentLog[0]);
+            Assert.Empty(Crashes.GetErrorAttachments(report));
             try
             {
-                new MiviNor.UI.Droid.MainApplication().OnCreate();
-                var report = new ErrorReport(new InvalidOperationException("boom"), null, new ErrorAttachmentLog[0]);
-                Assert.Empty(Crashes.GetErrorAttachments(report));
-
-                var log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "appcentercrash.log");
                 File.WriteAllText(log, "last screen: My workshop");
                 var attachment = Assert.Single(Crashes.GetErrorAttachments(report));
                 Assert.Equal(log, attachment.FileName);
@@ -134,8 +132,7 @@ namespace MiviNor.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("HOME", oldHome);
-                Directory.Delete(home, true);
+                File.Delete(log);
             }
         }
     }
