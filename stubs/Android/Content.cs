@@ -469,7 +469,12 @@ namespace Android.Content.Res
 		{
 			foreach (var nested in t.GetNestedTypes())
 				foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static))
-					if (f.FieldType == typeof(int)) Register(nested.Name.ToLowerInvariant(), prefix + ToResourceName(f.Name), (int)f.GetValue(null));
+					if (f.FieldType == typeof(int))
+					{
+						Register(nested.Name.ToLowerInvariant(), prefix + ToResourceName(f.Name), (int)f.GetValue(null));
+						// Layouts name Android's ids without the underscore too ("@android:id/button1").
+						lock (_lock) _byName.TryAdd(nested.Name.ToLowerInvariant() + "/" + prefix + f.Name.ToLowerInvariant(), (int)f.GetValue(null));
+					}
 		}
 
 		/// <summary>Text1 -> text1, SimpleListItem1 -> simple_list_item_1.</summary>

@@ -1,5 +1,8 @@
 using System.Collections.ObjectModel;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Services.Compatibility;
+using MiviNor.Client.Services.Remote;
+using MiviNor.Common.DrateDex;
 using MiviNor.Client.Infrastructure.View_Models.Inventory;
 using MiviNor.Client.Infrastructure.View_Models.MyShop;
 using MiviNor.Client.Infrastructure.View_Models.User;
@@ -32,12 +35,17 @@ namespace MiviNor.Tests
         public void AboutTaskManagerMessagesAndInventoryThroughTheHost()
         {
             using var host = new Host();
-            var screens = host.SignedIn(
+            host.Run(Host.SignUp);
+            host.Server.State.GrantSubscription("ada@example.com");
+            Assert.Equal(2, AddToAdasInventory(host, 110002, 210001));
+            var screens = host.Run(
+                "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 5", "choose taskbarSubmenu 0", "wait 2", "tap aboutOkButton",
                 "tap main_taskManagerButton", "wait 2", "back",
                 "tap main_activityNotificationsImageButton", "wait 3", "tap system_message_remove_button", "wait 2",
                 "tap markAllAsReadBtn", "wait 3", "back", "wait 2",
-                "choose taskbarList 2", "wait 5", "choose tab_layout 3", "wait 5", "choose MenuLayout 6", "wait 5");
+                "choose taskbarList 2", "wait 5", "choose tab_layout 3", "wait 5", "choose MenuLayout 2", "tap android:button_2", "wait 2",
+                "choose MenuLayout 6", "wait 5");
 
             var about = Between(screens, "wait 2", "tap aboutOkButton");
             Assert.Contains("-- dialog Dialog \"About tool selector\"", about);
@@ -63,16 +71,37 @@ namespace MiviNor.Tests
                 Assert.True(kept.IsRead);
             }
 
-            var inventory = Between(screens, "choose tab_layout 3", "choose MenuLayout 6");
+            // The two products Ada put in her inventory elsewhere, one row each.
+            var inventory = Between(screens, "choose tab_layout 3", "choose MenuLayout 2");
             Assert.Contains("[android:text1] TextView \"Inventory\"", inventory);
             Assert.Contains("[MenuButtonText] TextView \"ManageMyInventory\"", inventory);
-            Assert.Contains("[HeaderText] TextView \"Part number\"", inventory);
             Assert.Contains("[HeaderText] TextView \"Quantity\"", inventory);
+            Assert.Contains("TextView \"IX-EM-1000-4\"", inventory);
+            Assert.Contains("TextView \"IX-SD-0850-5D\"", inventory);
+            // Delete asks first; answering No keeps both.
+            Assert.Contains("-- dialog AlertDialog \"Delete inventory items\"", Between(screens, "choose MenuLayout 2", "tap android:button_2"));
+            var afterNo = Between(screens, "tap android:button_2", "choose MenuLayout 6");
+            Assert.Contains("IX-EM-1000-4", afterNo);
+            Assert.Contains("IX-SD-0850-5D", afterNo);
+            lock (host.Server.State)
+                Assert.Equal(2, host.Server.State.FindByEmail("ada@example.com").InventoryItems.Count);
             var manage = screens.Substring(screens.LastIndexOf("> choose MenuLayout 6"));
             Assert.Contains("[nav_bar_new_ui_text] TextView \"User account\"", manage);
             Assert.Contains("[Title] TextView \"Add new inventory system\"", manage);
             lock (host.Server.State)
                 Assert.Equal("My inventory", Assert.Single(host.Server.State.FindByEmail("ada@example.com").Inventories).InventoryName);
+        }
+
+        /// <summary>Ada, on another device, puts catalogue products in her own inventory through the app's inventory client.</summary>
+        private static int AddToAdasInventory(Host host, params long[] objectIds)
+        {
+            var settings = new QueryContextWrapper(new QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));
+            var client = new MiviNorClient(settings, new List<Uri> { new Uri(host.Server.BaseUri + "WebServices") });
+            ((ServicesSession)client.Session).BeginWebSession(new BeginWebSession());
+            ((BaseServiceClient)client.BaseServiceClient).AuthenticateUser(new AuthenticateUser { EmailAddressOpt = "ada@example.com", PasswordOpt = "secret1" });
+            var inventories = new InventoryServiceClient(client);
+            var mine = inventories.GetCurrentUserInventories(settings).Single();
+            return inventories.AddProductsToInventory(objectIds.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(), mine.UserInventoryId, settings);
         }
 
         [Fact]
