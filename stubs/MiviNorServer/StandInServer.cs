@@ -27,11 +27,17 @@ namespace MiviNorServer
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
+            FeedsAndSpeedsService.Register(Router, State, Catalogue);
+            NcMachineService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
+<<<<<<< HEAD
             InventoryService.Register(Router, State, Catalogue);
+=======
+            RuleEngineService.Register(Router, State, Catalogue);
+>>>>>>> main
             ToolAssemblyService.Register(Router, State, Catalogue);
         }
 
