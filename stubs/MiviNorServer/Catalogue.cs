@@ -35,13 +35,10 @@ namespace MiviNorServer
         public System.DateTime LoadedUtc { get; } = System.DateTime.UtcNow;
         /// <summary>The property definitions: which values the items carry, their types and units.</summary>
         public List<TypedProperty> Properties { get; } = new List<TypedProperty>();
-<<<<<<< HEAD
         /// <summary>The inventory systems a user may keep inventories in.</summary>
         public List<MiviNor.DataContracts.InventoryServices.InventorySystemInfo> InventorySystems { get; } = new List<MiviNor.DataContracts.InventoryServices.InventorySystemInfo>();
-=======
         /// <summary>The same definitions as entries: "item" names the item attribute holding the value (else the name in camel case), "filter" the filter group offering it.</summary>
         public List<CatalogueEntry> PropertyEntries { get; } = new List<CatalogueEntry>();
->>>>>>> main
         /// <summary>The brands whose catalogues are served: the brands a session offers.</summary>
         public List<Brand> Brands => Nodes.Where(n => n.ParentId == 0).Select(n => n.Brand).ToList();
         /// <summary>The countries (with their states) and industries a new user chooses from.</summary>
@@ -67,12 +64,9 @@ namespace MiviNorServer
             catalogue.Properties.AddRange(root.Elements("properties").Elements("property").Select(e => TypedProperty.Create(null, (string)e.Attribute("name"), null,
                 (string)e.Attribute("units"), false, true, false, false, null, (string)e.Attribute("caption") ?? (string)e.Attribute("name"), null, null, null, null, false, (int)e.Attribute("id"),
                 (short)System.Enum.Parse<PropertyType>((string)e.Attribute("type")), 0, 0, false, (string)e.Attribute("units") == null ? Units.Undefined : Units.Metric)));
-<<<<<<< HEAD
             catalogue.InventorySystems.AddRange(root.Elements("inventorySystems").Elements("system").Select(e => new MiviNor.DataContracts.InventoryServices.InventorySystemInfo
                 { InventorySystemId = (int)e.Attribute("id"), Type = System.Enum.Parse<MiviNor.Enumerations.User.InventorySystemType>((string)e.Attribute("type")), Name = (string)e.Attribute("name"), IsEnabled = true }));
-=======
             catalogue.PropertyEntries.AddRange(root.Elements("properties").Elements("property").Select(e => Entry(e, Brand.Undefined)));
->>>>>>> main
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
             catalogue.CuttingData.AddRange(root.Elements("cuttingData").Elements("row").Select((e, i) => new CatalogueEntry { Id = i, Values = e.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value) }));
             foreach (var country in root.Elements("profileOptions").Elements("country"))

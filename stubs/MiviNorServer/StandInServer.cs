@@ -33,11 +33,8 @@ namespace MiviNorServer
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);
             NotificationMessageService.Register(Router, State, Catalogue);
-<<<<<<< HEAD
             InventoryService.Register(Router, State, Catalogue);
-=======
             RuleEngineService.Register(Router, State, Catalogue);
->>>>>>> main
             ToolAssemblyService.Register(Router, State, Catalogue);
         }
 
