@@ -128,16 +128,13 @@ namespace AndroidHost
 			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
 		}
 
-		/// <summary>A finger on an item that takes no taps itself lands on a shown, enabled view inside it that does (e.g. the button inside a menu element's frame).</summary>
+		/// <summary>Taps the item, or else the first view inside it that reacts (a menu element's button).</summary>
 		static bool Tap(View item)
 		{
 			if (item.PerformClick()) return true;
 			if (item is ViewGroup group)
-				for (var i = 0; i < group.ChildCount; i++)
-				{
-					var child = group.GetChildAt(i);
-					if (child.Visibility == ViewStates.Visible && child.Enabled && Tap(child)) return true;
-				}
+				for (int i = 0; i < group.ChildCount; i++)
+					if (group.GetChildAt(i).Enabled && Tap(group.GetChildAt(i))) return true;
 			return false;
 		}
 

@@ -27,6 +27,9 @@ namespace MiviNorServer
         public List<CatalogueEntry> Nodes { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Items { get; } = new List<CatalogueEntry>();
         public List<CatalogueEntry> Materials { get; } = new List<CatalogueEntry>();
+        /// <summary>The NC machine property groups (machine, spindle, turret) and their properties (ParentId: the group).</summary>
+        public List<CatalogueEntry> NcMachineGroups { get; } = new List<CatalogueEntry>();
+        public List<CatalogueEntry> NcMachineProperties { get; } = new List<CatalogueEntry>();
         /// <summary>Cutting data of a feed/speed group in an ISO material group: vc and f as light,general,heavy.</summary>
         public List<CatalogueEntry> CuttingData { get; } = new List<CatalogueEntry>();
         /// <summary>The whole file, for the parts (such as the tool advisor's features) only one service reads.</summary>
@@ -68,6 +71,13 @@ namespace MiviNorServer
                 { InventorySystemId = (int)e.Attribute("id"), Type = System.Enum.Parse<MiviNor.Enumerations.User.InventorySystemType>((string)e.Attribute("type")), Name = (string)e.Attribute("name"), IsEnabled = true }));
             catalogue.PropertyEntries.AddRange(root.Elements("properties").Elements("property").Select(e => Entry(e, Brand.Undefined)));
             catalogue.Materials.AddRange(root.Elements("materials").Elements("material").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.NcMachineGroups.AddRange(root.Elements("ncMachineGroups").Elements("group").Select(e => Entry(e, Brand.Undefined)));
+            catalogue.NcMachineProperties.AddRange(root.Elements("ncMachineGroups").Elements("group").Elements("property").Select(e =>
+            {
+                var entry = Entry(e, Brand.Undefined);
+                entry.ParentId = (long)e.Parent.Attribute("id");
+                return entry;
+            }));
             catalogue.CuttingData.AddRange(root.Elements("cuttingData").Elements("row").Select((e, i) => new CatalogueEntry { Id = i, Values = e.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value) }));
             foreach (var country in root.Elements("profileOptions").Elements("country"))
             {

@@ -31,8 +31,10 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
-        /// <summary>The user's NC machines.</summary>
+        /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
+        public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
+        public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryInfo> Inventories = new List<MiviNor.DataContracts.InventoryServices.InventoryInfo>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
@@ -90,7 +92,7 @@ namespace MiviNorServer
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         private long _lastId;
 
-        /// <summary>A new id for a job, tool assembly or tool item.</summary>
+        /// <summary>A new id for a job, tool assembly, tool item, folder, machine or machine part.</summary>
         public long NextId()
         {
             return ++_lastId;

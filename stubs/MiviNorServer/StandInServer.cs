@@ -27,8 +27,11 @@ namespace MiviNorServer
             _listener.Prefixes.Add(BaseUri);
             Catalogue = Catalogue.Load(catalogueFileOpt ?? Path.Combine(AppContext.BaseDirectory, "catalogue.xml"));
             BaseService.Register(Router, State, Catalogue);
-            FeedsAndSpeedsService.Register(Router, State, Catalogue);
+            JobService.Register(Router, State, Catalogue);
+            FolderService.Register(Router, State, Catalogue);
             NcMachineService.Register(Router, State, Catalogue);
+            WorkgroupService.Register(Router, State, Catalogue);
+            FeedsAndSpeedsService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);
             MaterialService.Register(Router, State, Catalogue);
