@@ -43,6 +43,8 @@ namespace MiviNorServer
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
+        public List<MiviNor.DataContracts.InventoryServices.InventoryInfo> Inventories = new List<MiviNor.DataContracts.InventoryServices.InventoryInfo>();
+        public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
         private byte[] _salt;
         private byte[] _passwordHash;
 
@@ -174,7 +176,9 @@ namespace MiviNorServer
         {
             lock (this)
             {
-                FindByEmail(emailAddress).Subscribed = true;
+                var user = FindByEmail(emailAddress);
+                user.Subscribed = true;
+                NotificationMessageService.Send(this, user, MiviNor.Enumerations.User.NotificationType.SubscriptionUpdate, new NotificationText("Your subscription is active."));
             }
         }
 

@@ -38,6 +38,7 @@ namespace MiviNorServer
             NotificationMessageService.Register(Router, State, Catalogue);
             ECommerceService.Register(Router, State, Catalogue);
             CustomSolutionService.Register(Router, State, Catalogue);
+            InventoryService.Register(Router, State, Catalogue);
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
             ToolLibraryService.Register(Router, State, Catalogue);

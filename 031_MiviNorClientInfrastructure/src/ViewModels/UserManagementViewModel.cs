@@ -1,3 +1,4 @@
+using MiviNor.Client.ImageResources;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using MiviNor.Client.ImageResources;
