@@ -3,6 +3,7 @@
 // UI thread's queue of the Xamarin.Android stand-in (stubs/Android) and reads what the person does from
 // standard input, one command a line; after each command it runs the queue until idle and prints the screen.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -117,6 +118,8 @@ namespace AndroidHost
 		/// <summary>Picks an item of a spinner, or taps a row of a list (or of any view group) by its index.</summary>
 		static void Choose(string name, View view, int index)
 		{
+			// A view that holds lists without being one (a spreadsheet: its headers, then its rows): its last list.
+			if (!(view is AdapterView) && !(view is Android.Support.V7.Widget.RecyclerView) && Lists(view).LastOrDefault() is View inner) view = inner;
 			var count = view is AdapterView a ? a.Count : view is ViewGroup g ? g.ChildCount : 0;
 			if (!(view is ViewGroup) || index < 0 || index >= count)
 			{
@@ -127,6 +130,9 @@ namespace AndroidHost
 			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
 			else if (!((ViewGroup)view).GetChildAt(index).PerformClick()) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
 		}
+
+		static IEnumerable<View> Lists(View v) => v is AdapterView || v is Android.Support.V7.Widget.RecyclerView ? new[] { v }
+			: v is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Lists(g.GetChildAt(i))) : Enumerable.Empty<View>();
 
 		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>
 		static bool Run(Action work)

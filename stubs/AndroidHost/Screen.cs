@@ -101,7 +101,7 @@ namespace AndroidHost
 			}
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)
-					Walk(g.GetChildAt(i), indent, v is AdapterView && !(v is AbsSpinner) ? "#" + i + " " : "");
+					Walk(g.GetChildAt(i), indent, v is AdapterView && !(v is AbsSpinner) || v is Android.Support.V7.Widget.RecyclerView ? "#" + i + " " : "");
 		}
 	}
 }
