@@ -33,20 +33,20 @@ namespace MiviNorServer
                 var request = call.Read<GetFeedAndSpeedCalculationInfoAndDefaultContext>();
                 var info = CalculationInfo(catalogue, Tool(state, catalogue, call, request.ToolAssemblyId), request.OverrideFeedSpeedBrand);
                 lock (state) info.SavedInputFromPreviousCalculation = state.SavedFeedsAndSpeeds.GetValueOrDefault(request.ToolAssemblyId);
-                return info;
+                return new Reply(info, typeof(FeedAndSpeedCalculationInfo));
             });
             router.Add("Material", "GetDefaultsForFeedAndSpeed", call =>
             {
                 var request = call.Read<GetFeedAndSpeedCalculationInfoAndDefaultContext>();
                 var tool = Tool(state, catalogue, call, request.ToolAssemblyId);
-                return new FeedAndSpeedDefaults
-                {
-                    DefaultCuttingSpeedMachiningStyle = MachiningStyle.General,
-                    DefaultFeedPerToothMachiningStyle = MachiningStyle.General,
-                    IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap,
-                    WorkpieceDiameter = Value(tool, "workpieceDiameter"),
-                    ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m)),
-                };
+                // A tool of the generic calculation (a feed/speed class of its own) gets the generic defaults.
+                var defaults = tool != null && tool.Values.ContainsKey("feedSpeedClass") ? new GenericFeedAndSpeedDefaults() : new FeedAndSpeedDefaults();
+                defaults.DefaultCuttingSpeedMachiningStyle = MachiningStyle.General;
+                defaults.DefaultFeedPerToothMachiningStyle = MachiningStyle.General;
+                defaults.IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap;
+                defaults.WorkpieceDiameter = Value(tool, "workpieceDiameter");
+                defaults.ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m));
+                return new Reply(defaults, typeof(FeedAndSpeedDefaults));
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
                 ? new List<FeedAndSpeedInfo> { info } : new List<FeedAndSpeedInfo>());
@@ -113,16 +113,18 @@ namespace MiviNorServer
             var group = Group(tool);
             var groups = catalogue.Materials.Where(m => CuttingData(catalogue, group, m.Values["isoGroup"]) != null)
                 .Select(m => m.Values["isoGroup"]).Distinct().ToList();
-            return new FeedAndSpeedCalculationInfo
-            {
-                FeedAndSpeedType = group,
-                FeedAndSpeedSubType = tool != null && tool.Values.TryGetValue("feedSpeedSubGroup", out var sub) ? Enum.Parse<ProductSubGroup>(sub) : ProductSubGroup.NA,
-                FeedSpeedBrand = overrideBrand != MiviNor.Enumerations.Enum.Brand.Undefined ? overrideBrand
-                    : tool != null && tool.Values.TryGetValue("feedSpeedBrand", out var brand) ? Enum.Parse<Brand>(brand) : tool?.Brand ?? MiviNor.Enumerations.Enum.Brand.Undefined,
-                FeedSpeedToolItemId = tool?.Id ?? 0,
-                SupportedWorkpieceMaterialGroups = groups,
-                DefaultMaterialGroup = groups.FirstOrDefault(),
-            };
+            // A tool with a feed/speed class of its own is calculated by the generic calculation.
+            var info = tool != null && tool.Values.TryGetValue("feedSpeedClass", out var feedSpeedClass)
+                ? new GenericFeedAndSpeedCalculationInfo { FeedSpeedClass = Enum.Parse<FeedSpeedClass>(feedSpeedClass), CutterObjectId = tool.Id }
+                : new FeedAndSpeedCalculationInfo();
+            info.FeedAndSpeedType = group;
+            info.FeedAndSpeedSubType = tool != null && tool.Values.TryGetValue("feedSpeedSubGroup", out var sub) ? Enum.Parse<ProductSubGroup>(sub) : ProductSubGroup.NA;
+            info.FeedSpeedBrand = overrideBrand != MiviNor.Enumerations.Enum.Brand.Undefined ? overrideBrand
+                : tool != null && tool.Values.TryGetValue("feedSpeedBrand", out var brand) ? Enum.Parse<Brand>(brand) : tool?.Brand ?? MiviNor.Enumerations.Enum.Brand.Undefined;
+            info.FeedSpeedToolItemId = tool?.Id ?? 0;
+            info.SupportedWorkpieceMaterialGroups = groups;
+            info.DefaultMaterialGroup = groups.FirstOrDefault();
+            return info;
         }
 
         private static CatalogueEntry CuttingData(Catalogue catalogue, ProductGroup group, string isoGroup) =>

@@ -50,7 +50,8 @@ namespace MiviNorServer
                 // A file download (bytes) is sent as it is.
                 byte[] body = reply == null
                     ? new byte[0]
-                    : reply is byte[] file ? file : SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(reply, asType: reply.GetType()).ToArray();
+                    : reply is byte[] file ? file : reply is Reply typed ? SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(typed.Value, asType: typed.AsType).ToArray()
+                    : SerializeUtil.SerializeToXmlMemoryStreamUsingDataContract(reply, asType: reply.GetType()).ToArray();
                 Write(response, uri, HttpStatusCode.OK, body);
             }
             catch (ServiceFault fault)
@@ -81,6 +82,9 @@ namespace MiviNorServer
             }
         }
     }
+
+    /// <summary>A reply written as the contract type the client reads (a base type), naming the value's own type in it.</summary>
+    public sealed record Reply(object Value, Type AsType);
 
     /// <summary>One request: the routed names, the query string, the session token and the body.</summary>
     public class Call

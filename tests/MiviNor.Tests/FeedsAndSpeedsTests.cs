@@ -175,6 +175,7 @@ namespace MiviNor.Tests
         [InlineData(320001L, typeof(TurningFeedsSpeedsViewModel), typeof(TurningFeedsAndSpeedsPresenter), 250, 100)]
         [InlineData(320002L, typeof(GroovingFeedsSpeedsViewModel), typeof(GroovingFeedsAndSpeedsPresenter), 130, 100)]
         [InlineData(320003L, typeof(ThreadFeedsSpeedsViewModel), typeof(ThreadingFeedsAndSpeedsPresenter), 120, 100)]
+        [InlineData(330001L, typeof(GenericFeedsSpeedsViewModel), typeof(GenericFeedsAndSpeedsPresenter), 150, 8)]
         public void EachFamilyOpensOnItsToolWithTheComputedSpindleSpeed(long itemId, Type screen, Type presenter, double speed, double diameter)
         {
             var (vm, assembly) = Open<object>(itemId);
