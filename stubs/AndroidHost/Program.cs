@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index>, check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -109,7 +109,11 @@ namespace AndroidHost
 					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a check box or switch");
 					break;
 				case "choose":
-					if (parts.Length < 3 || !int.TryParse(parts[2], out var index)) { Console.WriteLine("choose needs an item index: choose <id> <index>"); return; }
+					// "choose <id> 0.1.2": item 2 of the view group at child 1 of child 0, for rows nested without ids.
+					var steps = parts.Length > 2 ? parts[2].Split('.') : new[] { "" };
+					foreach (var step in steps.Take(steps.Length - 1))
+						view = view is ViewGroup group && int.TryParse(step, out var child) && child < group.ChildCount ? group.GetChildAt(child) : view;
+					if (parts.Length < 3 || !int.TryParse(steps.Last(), out var index)) { Console.WriteLine("choose needs an item index: choose <id> <index>"); return; }
 					Choose(parts[1], view, index);
 					break;
 			}
@@ -128,7 +132,17 @@ namespace AndroidHost
 			}
 			if (view is AbsSpinner spinner) spinner.SetSelection(index);
 			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
-			else if (!((ViewGroup)view).GetChildAt(index).PerformClick()) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
+		}
+
+		/// <summary>Taps the item, or else the first view inside it that reacts (a menu element's button).</summary>
+		static bool Tap(View item)
+		{
+			if (item.PerformClick()) return true;
+			if (item is ViewGroup group)
+				for (int i = 0; i < group.ChildCount; i++)
+					if (group.GetChildAt(i).Enabled && Tap(group.GetChildAt(i))) return true;
+			return false;
 		}
 
 		static IEnumerable<View> Lists(View v) => v is AdapterView || v is Android.Support.V7.Widget.RecyclerView ? new[] { v }

@@ -31,8 +31,17 @@ namespace MiviNorServer
         public Dictionary<string, bool> Tokens = new Dictionary<string, bool>();
         /// <summary>Nothing is ever paid here; only ServerState.GrantSubscription (a test's in-process call) sets it.</summary>
         public bool Subscribed;
-        /// <summary>The user's NC machines.</summary>
+        /// <summary>The purchasing accounts the user saved; none is ever validated here.</summary>
+        public MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts PurchasingAccounts = new MiviNor.DataContracts.PurchasingAccount.PurchasingAccounts
+        {
+            JaldetiaUserAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaUserAccountInfo>(),
+            JaldetiaCustomerAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaCustomerAccountInfo>(),
+            DistributorAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IDistributorAccountInfo>()
+        };
+        /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
+        public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
+        public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         private byte[] _salt;
         private byte[] _passwordHash;
@@ -82,13 +91,15 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
+        public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
         public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         private long _lastId;
 
-        /// <summary>A new id for a job, tool assembly or tool item.</summary>
+        /// <summary>A new id for a job, tool assembly, tool item, folder, machine or machine part.</summary>
         public long NextId()
         {
             return ++_lastId;
