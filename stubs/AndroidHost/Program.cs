@@ -18,7 +18,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id>, type <id> <text>, choose <id> <index>, check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id> <text>, choose <id> <index>, check <id>, back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -91,12 +91,16 @@ namespace AndroidHost
 				return;
 			}
 			if (parts.Length < 2) { Console.WriteLine(command + " needs an id name; " + Help); return; }
-			var view = Screen.Find(parts[1]);
+			// "tap <id> <n>" taps the n-th shown view of that id (from 0), e.g. a cell of a table's n-th row.
+			var view = Screen.Find(parts[1], command == "tap" && parts.Length > 2 && int.TryParse(parts[2], out var nth) ? nth : 0);
 			if (view == null) return;
 			if (!view.Enabled) { Console.WriteLine("'" + parts[1] + "' is disabled"); return; }
 			switch (command)
 			{
 				case "tap":
+					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does.
+					for (var around = view; !view.HasOnClickListeners && around.Parent is View up; around = up)
+						if (up.HasOnClickListeners) view = up;
 					if (!view.PerformClick()) Console.WriteLine("'" + parts[1] + "' does nothing when tapped");
 					break;
 				case "type":

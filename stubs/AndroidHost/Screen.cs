@@ -39,8 +39,8 @@ namespace AndroidHost
 			}
 		}
 
-		/// <summary>The shown view of that id name on the top dialog, a popup or else the activity; null with a message if none.</summary>
-		public static View Find(string name)
+		/// <summary>The shown view of that id name (the index-th of them) on the top dialog, a popup or else the activity; null with a message if none.</summary>
+		public static View Find(string name, int index = 0)
 		{
 			if (ResourceRegistry.GetId("id", name) == 0)
 			{
@@ -49,11 +49,11 @@ namespace AndroidHost
 			}
 			foreach (var root in StandInDevice.OpenDialogs.Reverse().Select(d => d.Window.DecorView).Concat(Popups()))
 			{
-				var found = FindIn(root, name);
+				var found = FindIn(root, name).ElementAtOrDefault(index);
 				if (found != null) return found;
 			}
 			var activity = StandInDevice.CurrentActivity;
-			var view = activity == null ? null : FindIn(activity.Window.DecorView, name);
+			var view = activity == null ? null : FindIn(activity.Window.DecorView, name).ElementAtOrDefault(index);
 			if (view != null && StandInDevice.OpenDialogs.Any())
 			{
 				Console.WriteLine("'" + name + "' is behind the open dialog");
@@ -67,17 +67,14 @@ namespace AndroidHost
 
 		static string Name(View v) => v.Id == View.NoId || v.Id == 0 ? null : ResourceRegistry.GetName(v.Id);
 
-		static View FindIn(View v, string name)
+		static IEnumerable<View> FindIn(View v, string name)
 		{
-			if (v.Visibility != ViewStates.Visible) return null;
-			if (Name(v) == name) return v;
+			if (v.Visibility != ViewStates.Visible) yield break;
+			if (Name(v) == name) yield return v;
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)
-				{
-					var found = FindIn(g.GetChildAt(i), name);
-					if (found != null) return found;
-				}
-			return null;
+					foreach (var found in FindIn(g.GetChildAt(i), name))
+						yield return found;
 		}
 
 		/// <summary>One line per view the person can read or touch; plain containers only hold their children.</summary>

@@ -265,7 +265,18 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             var assembly = GetCurrentAssembly();
             if (info != null && assembly != null)
             {
+                // A temporary assembly is the client's own: the first product starts an assembly in a job of the user's
+                // (a new job for a temporary one), on the page the temporary assembly was at, as CreateToolAssemblyTask does.
+                if (assembly is ITempToolAssembly)
+                {
+                    var job = IsCurrentJobTempOrNullOrInactive() ? (GetUser().CurrentJob = GetUser().AddJob(new MiviNor.Data.JobInfo(), true)) : GetCurrentJob();
+                    var page = assembly.CurrentToolsSourceInfo;
+                    assembly = job.CurrentToolAssembly = job.AddToolAssembly(new MiviNor.Data.ToolAssemblyInfoExtended(), true);
+                    assembly.CurrentNavigationHistory.ReplaceCurrentPage(page);
+                }
                 assembly.AddToolItem(info, true, true);
+                // The assembly page shows the assembly with the product in it.
+                assembly.CurrentNavigationHistory.AddHistoryPage(assembly);
             }
         }, p => IsForModuleView && GetCurrentAssembly() != null && SelectedProducts.Count() == 1 && SelectedProducts.First().Info != null));
 
@@ -479,7 +490,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
             var products = result.PropertiesValues.Select(p =>
             {
-                infos.TryGetValue(p.Key.ID, out var info);
+                // The leaf holds placeholders (id -1) until its items are loaded; a product without an entry there gets one of its own.
+                if (!infos.TryGetValue(p.Key.ID, out var info))
+                    info = new MiviNor.Data.ToolItemInfo(p.Key.ID, leaf.NodeId, leaf.ToolItemSide, brand: leaf.Brand);
                 var row = new ToolItemViewModel(p.Key.ID, p.Value, result.PublisherPropertyMapping, info, leaf)
                 {
                     MakeToOrder = makeToOrder.Contains(p.Key.ID),
