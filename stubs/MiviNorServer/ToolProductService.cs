@@ -72,6 +72,9 @@ namespace MiviNorServer
             });
             // No class of the preferred-items contract exists on the client, so none can be written: the reply is empty (no preferred items).
             router.Add("ToolProduct", "GetPreferredToolObjectIds", call => { state.RequireSession(call); return null; });
+            // Customer part numbers and inventory items of a node's products: the stand-in keeps neither, and no class of the
+            // contract exists on the client, so the reply is empty (none).
+            router.Add("ToolProduct", "GetNodeMutableValuesForChildren", call => { state.RequireSession(call); return null; });
         }
 
         /// <summary>The tree under the brand root of that name: every node below it, with its count of items.</summary>

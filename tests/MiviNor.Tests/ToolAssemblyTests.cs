@@ -100,6 +100,33 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void ProductRowIsAddedToANewAssemblyAndItsPageAndViewerShowThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn(
+                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                // The order number cell of the 10 mm end mill's row (the third cell of that id in the table).
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10");
+
+            // The product table shows every column of the rows; picking a row offers adding it to an assembly.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", screens);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
+            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 2"));
+            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
+            // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
+            var assembly = host.Server.State.ToolAssemblies.Single();
+            Assert.Equal(new long[] { 110002 }, assembly.Items.Select(i => i.ObjectId));
+            var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
+            Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
+            Assert.Contains("[HeaderText] TextView \"Part number\"", page);
+            Assert.Contains("[viewerSeparatorText] TextView \"Viewer 3 d\"", page);
+            // Opening the 3D viewer shows its painting view and controls.
+            var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
+            Assert.Contains("[viewerPaintingView] PaintingView", viewer);
+            Assert.Contains("[button_heavy_model] ImageButton", viewer);
+        }
+
+        [Fact]
         public void ItemsAddedToAnAssemblyFormItsToolTree()
         {
             var assembly = Build((130001, 1300), (110001, 1100));
