@@ -668,9 +668,9 @@ namespace Java.Lang
 		public static implicit operator Object(double value) => new Object { _value = value };
 		public static implicit operator Object(float value) => new Object { _value = value };
 		public static explicit operator string(Object value) => value?.ToString();
-		public static explicit operator int(Object value) => Convert.ToInt32(value is Integer i ? i.IntValue() : value._value);
-		public static explicit operator long(Object value) => Convert.ToInt64(value is Integer i ? i.IntValue() : value._value);
+		public static explicit operator int(Object value) => Convert.ToInt32(value is Number n ? n.IntValue() : value._value);
+		public static explicit operator long(Object value) => Convert.ToInt64(value is Number n ? n.LongValue() : value._value);
 		public static explicit operator bool(Object value) => Convert.ToBoolean(value._value);
-		public static explicit operator double(Object value) => Convert.ToDouble(value is Integer i ? i.IntValue() : value._value);
+		public static explicit operator double(Object value) => Convert.ToDouble(value is Number n ? n.DoubleValue() : value._value);
 	}
 }

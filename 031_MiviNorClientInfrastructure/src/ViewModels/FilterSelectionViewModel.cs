@@ -130,7 +130,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         /// </summary>
         public void Update()
         {
-            var filterList = CurrentToolsSourceInfo?.FilterList;
+            // The current assembly's CurrentFilters: the source's own list, else the one fetched for it.
+            var filterList = CurrentToolsSourceInfo == null ? null : _context.GetCurrentAssembly().CurrentFilters;
             var filters = DataToViewModelFactory.CreateGroupedFilterListsViewModel(filterList);
             if (filters != null)
                 foreach (var group in filters)

@@ -296,6 +296,7 @@ namespace MiviNor.CommonMobile
 			ApplicationContext.Set(appSettings);
 			Activity = _appObjectsProvider.Get<Client.Infrastructure.Activities.Activity>();
 			ApplicationContext.Set<IActivity>(Activity);
+			ApplicationContext.Set<IApplicationContext>(ApplicationContext);
 			ApplicationContext.Set<Interface.IApplicationConfiguration>(appSettings);
 			_container.Register(appSettings);
 			_container.Register<IApplicationContext>(ApplicationContext);
