@@ -45,6 +45,14 @@ namespace MiviNorServer
                 state.RequireSession(call);
                 return Filters(catalogue, call.Read<GetGroupedFiltersInformationContext>());
             });
+            // The values and counts of the filters the client asks them for, as the grouped filters give them.
+            router.Add("ToolProduct", "GetFilterValuesAndCounts", call =>
+            {
+                state.RequireSession(call);
+                var context = call.Read<GetGroupedFiltersInformationContext>();
+                var asked = context.FilterContext.GroupStates.GroupStates.SelectMany(g => g.FilterStates).Where(f => f.RequestRangeValuesAndToolsCounts).Select(f => f.FilterPropertyId).ToList();
+                return new UnitsBasedFilters { UnitsBasedFilterList = Filters(catalogue, context).FilterGroups.SelectMany(g => g.Filters).SelectMany(f => f.UnitsBasedFilters).Where(u => asked.Contains(u.FilterPropertyId)).ToList() };
+            });
             router.Add("ToolProduct", "ListNodeCalloutValuesForChildren", call =>
             {
                 state.RequireSession(call);
@@ -72,6 +80,8 @@ namespace MiviNorServer
             });
             // No class of the preferred-items contract exists on the client, so none can be written: the reply is empty (no preferred items).
             router.Add("ToolProduct", "GetPreferredToolObjectIds", call => { state.RequireSession(call); return null; });
+            // Nor of the node's mutable values (customer part numbers, items in inventory): the reply is empty, none.
+            router.Add("ToolProduct", "GetNodeMutableValuesForChildren", call => { state.RequireSession(call); return null; });
         }
 
         /// <summary>The tree under the brand root of that name: every node below it, with its count of items.</summary>

@@ -102,8 +102,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             set { SetProperty(ref _isQuickSearchExpanded, value); }
         }
 
-        /// <summary>The filter view model given has already taken the new choice; the filters are applied again.</summary>
-        public SimpleCommand AddOrUpdateFilterCommand => _addOrUpdateFilterCommand ?? (_addOrUpdateFilterCommand = new SimpleCommand(o => ApplyFilters()));
+        /// <summary>The filter view model given has already taken the new choice; it is selected and the filters are applied again.</summary>
+        public SimpleCommand AddOrUpdateFilterCommand => _addOrUpdateFilterCommand ?? (_addOrUpdateFilterCommand = new SimpleCommand(o =>
+        {
+            ((FilterBaseViewModel)o).IsEnabled = true;
+            ApplyFilters();
+        }));
 
         /// <summary>Deselects the filter view model given and applies the filters again.</summary>
         public SimpleCommand RemoveFilterCommand => _removeFilterCommand ?? (_removeFilterCommand = new SimpleCommand(o =>
