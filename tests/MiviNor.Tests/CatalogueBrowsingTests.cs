@@ -5,6 +5,11 @@ using MiviNor.Client.Services.Remote;
 using MiviNor.Client.Services.RemoteWrapper;
 using MiviNor.Common.DrateDex;
 using MiviNor.Enumerations.Enum;
+using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.ViewModels;
+using MiviNor.Client.Infrastructure.ViewModels.DataViewModels;
+using MiviNor.Data;
+using MiviNor.Enumerations.Constants;
 using Xunit;
 
 namespace MiviNor.Tests
@@ -23,6 +28,8 @@ namespace MiviNor.Tests
                 "choose listView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
+                "choose SidebarHandle 1", "wait 5", "screen",
+                "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
                 "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
                 "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
                 "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen");
@@ -37,10 +44,31 @@ namespace MiviNor.Tests
             Assert.Contains("[Title] TextView \"Solid end mills\"", screens);
             Assert.Contains("[HeaderText] TextView \"NominalDiameter\"", screens);
             Assert.Contains("TextView \"12\"", screens);
+            // The Filters tab: the filters the server offers for the family, grouped; the tab's quick search narrows the table to one item.
+            Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
+            Assert.Contains("[filterName] TextView \"NominalDiameter\"", screens);
+            var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
+            narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));
+            Assert.Contains("TextView \"12\"", narrowed);
+            Assert.DoesNotContain("TextView \"6\"", narrowed);
             // A search text that matches nothing, then one that matches a family and its three end mills.
             Assert.Contains("CheckedTextView \"0 results for \"zzz-nothing\"\"", screens);
             Assert.Contains("CheckedTextView \"4 results for \"end mill\"\"", screens);
             Assert.Contains("[quickSearchItemOrderNumberText] TextView \"IX-EM-1000-4\"", screens);
+        }
+
+        [Fact]
+        public void AddingOrUpdatingAFilterSelectsItAndWithoutAnAssemblyAppliesNothing()
+        {
+            var filter = new FilterDecimalMultiSelectableViewModel(new FilterDecimalMultiSelectable("NominalDiameter", new List<string> { "=" }, null, false,
+                PropId.NominalDiameter, 6, 12, new List<decimal?>(), Units.Metric, null, false, false));
+            // No session, so no current assembly: the filter is selected, nothing is applied and no filters are read.
+            var tab = new FilterSelectionViewModel(new ApplicationContext(MiviNor.Common.Core.ApplicationObjectsProvider.Instance), null);
+
+            tab.AddOrUpdateFilterCommand.Execute(filter);
+
+            Assert.True(filter.Filter.IsSelected);
+            Assert.Null(tab.Filters);
         }
 
         [Fact]
