@@ -45,6 +45,14 @@ namespace MiviNorServer
                 state.RequireSession(call);
                 return Filters(catalogue, call.Read<GetGroupedFiltersInformationContext>());
             });
+            // The values and counts of the filters the client asks them for, as the grouped filters give them.
+            router.Add("ToolProduct", "GetFilterValuesAndCounts", call =>
+            {
+                state.RequireSession(call);
+                var context = call.Read<GetGroupedFiltersInformationContext>();
+                var asked = context.FilterContext.GroupStates.GroupStates.SelectMany(g => g.FilterStates).Where(f => f.RequestRangeValuesAndToolsCounts).Select(f => f.FilterPropertyId).ToList();
+                return new UnitsBasedFilters { UnitsBasedFilterList = Filters(catalogue, context).FilterGroups.SelectMany(g => g.Filters).SelectMany(f => f.UnitsBasedFilters).Where(u => asked.Contains(u.FilterPropertyId)).ToList() };
+            });
             router.Add("ToolProduct", "ListNodeCalloutValuesForChildren", call =>
             {
                 state.RequireSession(call);
