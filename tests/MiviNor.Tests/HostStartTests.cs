@@ -93,17 +93,6 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void SubscribedUserSignsInChoosesABrandAndReachesTheStartScreen()
-        {
-            using var host = new Host();
-            var screens = host.SignedIn();
-            Assert.Contains("-- dialog AlertDialog \"Welcome\"", screens);
-            var afterBrand = screens.Substring(screens.LastIndexOf("> choose PartnersGrid 0"));
-            Assert.Contains("[nav_bar_new_ui_text] TextView \"Welcome Ada Lovelace\"", afterBrand);
-            Assert.DoesNotContain("-- dialog", afterBrand.Substring(afterBrand.LastIndexOf("> wait")));
-        }
-
-        [Fact]
         public void UnsubscribedUserIsNotLetIn()
         {
             using var host = new Host();

@@ -21,6 +21,7 @@ namespace MiviNor.Tests
 
             var refused = screens.Substring(screens.IndexOf("> tap android:button_1"));
             Assert.Contains("[textView_errorMessage] TextView \"" + Common.ClientLocalizableResources.Resource.IncorrectPassword + "\"", refused);
+            Assert.Contains("-- dialog AlertDialog \"Welcome\"", screens.Substring(0, screens.IndexOf("> choose PartnersGrid 0")));
             var start = screens.Substring(screens.LastIndexOf("> wait 5"));
             Assert.Contains("[nav_bar_new_ui_text] TextView \"Welcome Ada Lovelace\"", start);
             Assert.Contains("[mainText] TextView \"Job System\"", start);
