@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id> [index], type <id> <text>, choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, done <id> [n] (the keyboard's Done key), choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -86,14 +86,18 @@ namespace AndroidHost
 		static void Do(string command, string[] parts)
 		{
 			if (command == "back") { StandInDevice.Back(); return; }
-			if (command != "tap" && command != "type" && command != "choose" && command != "check")
+			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "done")
 			{
 				Console.WriteLine("unknown command '" + command + "'; " + Help);
 				return;
 			}
 			if (parts.Length < 2) { Console.WriteLine(command + " needs an id name; " + Help); return; }
 			// "tap <id> <n>" taps the n-th shown view of that id (from 0), e.g. a cell of a table's n-th row.
-			var view = Screen.Find(parts[1], command == "tap" && parts.Length > 2 && int.TryParse(parts[2], out var nth) ? nth : 0);
+			// "type <id>#<n> <text>" types into the n-th one.
+			var named = parts[1].Split('#');
+			if (named.Length > 1) parts[1] = named[0];
+			var view = Screen.Find(parts[1], (command == "tap" || command == "done") && parts.Length > 2 && int.TryParse(parts[2], out var nth) ? nth
+				: named.Length > 1 && int.TryParse(named[1], out nth) ? nth : 0);
 			if (view == null) return;
 			if (!view.Enabled) { Console.WriteLine("'" + parts[1] + "' is disabled"); return; }
 			switch (command)
@@ -107,6 +111,9 @@ namespace AndroidHost
 				case "type":
 					if (view is TextView text) text.Text = parts.Length > 2 ? parts[2] : "";
 					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a text field");
+					break;
+				case "done":
+					if (view is TextView field) field.OnEditorAction(Android.Views.InputMethods.ImeAction.Done);
 					break;
 				case "check":
 					if (view is ICheckable) view.PerformClick();

@@ -99,7 +99,8 @@ namespace MiviNorServer
 
         private static List<IObjectPropertyValue> PropertyValues(Catalogue catalogue, CatalogueEntry tool, Dictionary<string, decimal> values) =>
             values.Select(v => (IObjectPropertyValue)new ObjectPropertyValue
-                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4) }).ToList();
+                { ObjectId = tool?.Id ?? 0, PropertyId = PropertyIdOf(catalogue, v.Key), NumericValue = Math.Round(v.Value, 4),
+                  StringValue = Math.Round(v.Value, 4).ToString(System.Globalization.CultureInfo.InvariantCulture) }).ToList();
 
         private static ProductGroup Group(CatalogueEntry tool) =>
             tool == null ? ProductGroup.NotSet : Enum.Parse<ProductGroup>(tool.Values["feedSpeedGroup"]);

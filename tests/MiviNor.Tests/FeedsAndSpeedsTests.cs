@@ -184,5 +184,31 @@ namespace MiviNor.Tests
             Assert.Null(shown.ExceptionMessage);
             Assert.Equal(Math.Round((decimal)speed * 1000 / ((decimal)Math.PI * (decimal)diameter), 4), Result(vm, "Spindle speed"));
         }
+
+        [Fact]
+        public void EndMillScreenOpensFromTheAssemblyPageRecomputesAChangedSpeedAndResetsOneOutOfRangeThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                "type EditTextSliderValue#2 180", "done EditTextSliderValue 2", "wait 5",
+                "type EditTextSliderValue#2 200", "done EditTextSliderValue 2", "wait 5");
+
+            // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n.
+            var opened = screens.Substring(screens.IndexOf("> tap MenuElement 6"));
+            Assert.Contains("-- dialog FocusRevokingAlertDialog \"Feeds and speeds\"", opened);
+            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"", opened);
+            Assert.Contains("TextView \"4774.6483\"", opened.Substring(0, opened.IndexOf("> type")));
+            // 180 m/min is taken and the results follow it.
+            var faster = opened.Substring(opened.IndexOf("> done EditTextSliderValue 2"));
+            faster = faster.Substring(0, faster.IndexOf("> type"));
+            Assert.Contains("TextView \"5729.5780\"", faster);
+            Assert.Contains("TextView \"1145.9156\"", faster);
+            // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
+            var beyond = screens.Substring(screens.LastIndexOf("> done EditTextSliderValue 2"));
+            Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
+            Assert.Contains("TextView \"4774.6483\"", beyond);
+            Assert.DoesNotContain("5729.5780", beyond);
+        }
     }
 }

@@ -441,6 +441,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 () =>
                 {
                     var unit = GetUser().Preferences.BaseUnit;
+                    // The info as the items now make it: brands and the feeds-and-speeds calculation.
+                    assembly.Info.UpdateAssemblyInfo(GetProvider<IToolsTreeDataProvider>().GetToolAssemblyInfo(assembly));
                     var rows = new List<AssemblyNodeViewModel>();
                     for (var toolItem = assembly.GetToolTreeRoot(true); toolItem != null; toolItem = toolItem.WorkpieceSideToolItemNeighbors?.FirstOrDefault())
                     {

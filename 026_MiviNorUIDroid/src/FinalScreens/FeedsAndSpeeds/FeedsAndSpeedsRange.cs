@@ -131,6 +131,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 			_modelBinder.BindOneWay(ValueText, v => v.Text, range => range.Value, _valueTextConverter);
 
 			ValueText.FocusChange += ValueTextOnFocusChange;
+			ValueText.SetOnEditorActionListener(this);
 			ValueText.AfterTextChanged += EditViewDecimalHelper.AfterTextChanged;
 
 			// The slider converter reads the bounds and precision through lambdas, so it always

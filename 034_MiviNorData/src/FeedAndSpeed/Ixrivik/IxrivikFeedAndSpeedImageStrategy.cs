@@ -10,9 +10,9 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
     {
        
         /// <summary>
-        /// Points to a pack URI, so it resolves only where that resource assembly is loaded in a
-        /// WPF-style application. A new Uri is built on every read.
+        /// A pack URI in the form the other shared image URIs take, which parses without WPF's pack
+        /// scheme too. A new Uri is built on every read.
         /// </summary>
-        public Uri ApAeImage => new Uri($"pack://application:,,,/MiviNorClientImageResources;component/{"ApAe.png"}");
+        public Uri ApAeImage => new Uri($"pack://application:8/MiviNorClientImageResources;component/{"ApAe.png"}");
     }
 }
