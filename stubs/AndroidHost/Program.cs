@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id> [index], type <id> <text>, choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id> <text>, choose <id> <index> (or i.j.k), check <id>, key <id> <action> (the keyboard's action key: done, next, go ...), back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -86,7 +86,7 @@ namespace AndroidHost
 		static void Do(string command, string[] parts)
 		{
 			if (command == "back") { StandInDevice.Back(); return; }
-			if (command != "tap" && command != "type" && command != "choose" && command != "check")
+			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "key")
 			{
 				Console.WriteLine("unknown command '" + command + "'; " + Help);
 				return;
@@ -111,6 +111,11 @@ namespace AndroidHost
 				case "check":
 					if (view is ICheckable) view.PerformClick();
 					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a check box or switch");
+					break;
+				case "key":
+					// The keyboard's action key in a text field, as the soft keyboard sends it.
+					if (view is TextView field && parts.Length > 2 && Enum.TryParse<Android.Views.InputMethods.ImeAction>(parts[2], true, out var action)) field.OnEditorAction(action);
+					else Console.WriteLine("key needs a text field and an action: key <id> done");
 					break;
 				case "choose":
 					// "choose <id> 0.1.2": item 2 of the view group at child 1 of child 0, for rows nested without ids.

@@ -69,5 +69,29 @@ namespace MiviNor.Tests
             Assert.Equal(new[] { "charles@example.com", "mary@example.com" }, ada.Contacts.Select(c => c.EmailAddress));
             Assert.True(ada.PasswordMatches("secret2"));
         }
+
+        /// <summary>
+        /// Through the host: Forgot password in the sign-in dialog opens its dialog with the typed address; an unknown
+        /// address is refused there, Ada's gets the reset (the keyboard's action key sends it), the success message,
+        /// and the sign-in dialog back with her address.
+        /// </summary>
+        [Fact]
+        public void ForgotPasswordRefusesAnUnknownAddressThenResetsAdas()
+        {
+            using var host = new Host();
+            var screens = host.Run(Host.SignUp.Concat(new[] { "type edit_email nobody@example.com", "tap button_forgotPassword", "wait 2",
+                "key editbox_email done", "wait 3", "type editbox_email ada@example.com", "key editbox_email done", "wait 4" }).ToArray());
+
+            var dialog = screens.Substring(screens.IndexOf("> tap button_forgotPassword"));
+            Assert.Contains("-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.ForgotPassword + "\"", dialog);
+            Assert.Contains("[editbox_email] EditText \"nobody@example.com\"", dialog);
+            var refused = screens.Substring(screens.IndexOf("> key editbox_email done"));
+            Assert.Contains("[textView_errorMessage] TextView \"" + Common.ClientLocalizableResources.Resource.UserNotFoundToResetPassword + "\"", refused);
+            var reset = screens.Substring(screens.LastIndexOf("> wait 4"));
+            Assert.Contains("[tv_NotificationMessage] TextView \"" + Common.ClientLocalizableResources.Resource.PasswordResetSuccessful + "\"", reset);
+            Assert.DoesNotContain("-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.ForgotPassword + "\"", reset);
+            Assert.Contains("[edit_email] EditText \"ada@example.com\"", reset);
+            Assert.Equal(new[] { "ada@example.com" }, host.Server.State.PasswordResets);
+        }
 }
 }

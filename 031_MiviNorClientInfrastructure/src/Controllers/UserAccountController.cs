@@ -917,7 +917,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                     {
                         _activity.MessageActions.ShowNotification(Resource.ForgotPassword,
                                                                   Resource.PasswordResetSuccessful, false);
-                        NotificationWindowViewModel.MessageBoxTask.Wait();
+                        NotificationWindowViewModel.MessageBoxTask?.Wait();
 
                         _activity.UserAccountActions.SignIn(true, user);
                     });

@@ -18,6 +18,11 @@ namespace MiviNor.Client.UI.Views
         #region Methods
 
         /// <summary>
+        /// Opened from the sign-in dialog's tap on the UI thread, as sign-up is, so ShowDialog does not wait there.
+        /// </summary>
+        protected override bool WaitForWindowClosing => false;
+
+        /// <summary>
         /// Shows the view's ViewModel in the forgot-password popup.
         /// </summary>
         protected override void ShowViewImplementation()
