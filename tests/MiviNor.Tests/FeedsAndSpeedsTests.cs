@@ -191,8 +191,8 @@ namespace MiviNor.Tests
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 180", "done EditTextSliderValue 2", "wait 5",
-                "type EditTextSliderValue#2 200", "done EditTextSliderValue 2", "wait 5");
+                "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
+                "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5");
 
             // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n.
             var opened = screens.Substring(screens.IndexOf("> tap MenuElement 6"));
