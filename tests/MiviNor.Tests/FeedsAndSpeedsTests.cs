@@ -200,12 +200,12 @@ namespace MiviNor.Tests
             Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"", opened);
             Assert.Contains("TextView \"4774.6483\"", opened.Substring(0, opened.IndexOf("> type")));
             // 180 m/min is taken and the results follow it.
-            var faster = opened.Substring(opened.IndexOf("> done EditTextSliderValue 2"));
+            var faster = opened.Substring(opened.IndexOf("> key EditTextSliderValue#2 done"));
             faster = faster.Substring(0, faster.IndexOf("> type"));
             Assert.Contains("TextView \"5729.5780\"", faster);
             Assert.Contains("TextView \"1145.9156\"", faster);
             // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
-            var beyond = screens.Substring(screens.LastIndexOf("> done EditTextSliderValue 2"));
+            var beyond = screens.Substring(screens.LastIndexOf("> key EditTextSliderValue#2 done"));
             Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
             Assert.Contains("TextView \"4774.6483\"", beyond);
             Assert.DoesNotContain("5729.5780", beyond);
