@@ -38,7 +38,7 @@ namespace MiviNorServer
                 var assembly = new SavedToolAssembly
                 {
                     JobId = job.Info.Id, Owner = user, IsTemp = Bool(call, Args.IsTemp),
-                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow }
+                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = ToolProductService.Brands(call) }
                 };
                 state.ToolAssemblies.Add(assembly);
                 return assembly.Info.Id;
@@ -79,7 +79,9 @@ namespace MiviNorServer
                 var assembly = Assembly(state, call);
                 var info = ServerState.Copy(assembly.Info);
                 info.ToolAssemblyItems = new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() };
-                info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
+                // The brands of its items; an empty assembly keeps the brands it was created in.
+                if (assembly.Items.Count > 0)
+                    info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
                 var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
                 info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
                 return info;

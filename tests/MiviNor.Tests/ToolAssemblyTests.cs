@@ -106,7 +106,11 @@ namespace MiviNor.Tests
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 // The order number cell of the 10 mm end mill's row (the third cell of that id in the table).
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10");
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10",
+                // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
+                // then 80 mm, beyond the 46 mm the clamp allows, is refused.
+                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
+                "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", screens);
@@ -118,12 +122,22 @@ namespace MiviNor.Tests
             Assert.Equal(new long[] { 110002 }, assembly.Items.Select(i => i.ObjectId));
             var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
-            Assert.Contains("[HeaderText] TextView \"Part number\"", page);
+            Assert.Contains("[HeaderText] TextView \"Catalog number\"", page);
+            // The table shows the assembly's item.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"\n  #2 TextView \"Solid end mill 10 mm, 4 flutes\"", page);
             Assert.Contains("[viewerSeparatorText] TextView \"Viewer 3 d\"", page);
             // Opening the 3D viewer shows its painting view and controls.
             var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
             Assert.Contains("[viewerPaintingView] PaintingView", viewer);
             Assert.Contains("[button_heavy_model] ImageButton", viewer);
+            // The projection length dialog shows the end mill's range and its default; 40 mm is kept as 4 mm over the
+            // default, 80 mm is refused by the server and the app shows the failure in place of the page.
+            var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
+            Assert.Contains("[ProjectionMin] TextView \"27\"\n  [ProjectionMax] TextView \"46\"", edit);
+            Assert.Contains("[ProjectionEdit] EditText \"36\"", edit);
+            Assert.Equal(4m, assembly.Deltas.Values.Single());
+            var refused = edit.Substring(edit.IndexOf("> type ProjectionEdit 80"));
+            Assert.Contains("[tv_NotificationMessage]", refused);
         }
 
         [Fact]
