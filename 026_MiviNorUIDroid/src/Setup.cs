@@ -57,6 +57,7 @@ namespace MiviNor.UI.Droid
 			container.Register<IAssemblyVersionProvider, AssemblyVersionProvider>();
 			container.Register<IMessageBox, MessageBoxProvider>();
 			container.Register<IErrorHandler, ErrorHandler>();
+			container.Register<MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob.IRenameDialog, FinalScreens.Jobs.JobToolRenameDialog>();
 			return container;
 		}
 

@@ -88,24 +88,49 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void TwoJobsAreMadeAndListedAndANamelessMachineIsNotSavedThroughTheHost()
+        public void TwoJobsAreMadeOpenedRenamedCopiedDeletedAndSentAndANamelessMachineIsNotSavedThroughTheHost()
         {
             using var host = new Host();
-            var screens = host.SignedIn(
+            var output = host.SignedIn(
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Housing", "tap layout_nav_bar_back", "wait 6", "screen",
+                // Bracket (the second row) is opened, its tabs shown, and a copy sent to an address of no user.
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen",
+                "tap android:text1 1", "wait 6", "screen", "tap android:text1 2", "wait 6", "screen",
+                "tap android:text1 0", "wait 5", "tap MenuButtonText 0", "wait 5", "type email nobody@example.com", "tap android:button_1", "wait 6", "screen",
+                "tap android:button_2", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
+                // The open job comes first: Housing (second) is renamed and copied, the copy (first) deleted, a folder made.
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 3", "wait 4", "type editText Flange", "tap android:button_1", "wait 5",
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6", "screen",
+                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 8", "wait 6",
+                "tap MenuButtonText 1", "wait 5", "type popup_input_txt_value Fixtures", "tap android:button_1", "wait 6", "screen",
                 "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen");
+            var screens = output.Split("> screen").Skip(1).ToArray();
 
-            var jobList = screens.Substring(screens.LastIndexOf("> screen", screens.LastIndexOf("> screen") - 1));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", jobList);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Housing\"", jobList);
-            Assert.Contains("TextView \"Steel flange\"", jobList);
-            var machine = screens.Substring(screens.LastIndexOf("> screen"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[0]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Housing\"", screens[0]);
+            Assert.Contains("TextView \"Steel flange\"", screens[0]);
+            Assert.Contains("[android:text1] TextView \"Information\"", screens[1]);
+            Assert.Contains("[JobNameEdit] EditText \"Bracket\"", screens[1]);
+            Assert.Contains("[NotesEdit] EditText \"Steel flange\"", screens[1]);
+            Assert.Contains("[SelectMachineSpinner] DropDownList", screens[1]);
+            Assert.Contains("[MenuButtonText] TextView \"Add additional\nitems\"", screens[2]);
+            Assert.Contains("[MenuButtonText] TextView \"Details\"", screens[3]);
+            Assert.Contains("[tv_UserNotFound]", screens[4]);
+            Assert.Contains("TextView \"nobody@example.com\"", screens[4]);
+            Assert.Equal(2, screens[5].Split("[SpreadSheetViewRowText] TextView \"Flange\"").Length - 1);
+            Assert.DoesNotContain("\"Housing\"", screens[5]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Fixtures\"", screens[6]);
+            Assert.Single(screens[6].Split("[SpreadSheetViewRowText] TextView \"Flange\"").Skip(1));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[6]);
+            Assert.Equal(new[] { "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Title).OrderBy(t => t));
+            Assert.Equal("Fixtures", host.Server.State.Users.Single().JobFolders.Single().Name);
+
+            var machine = screens[7];
             Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
             Assert.Contains("[ErrorTextView] TextView \"Name is mandatory\"", machine);
             Assert.Contains("tag \"1\" (disabled)\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Save\"", machine);
-            Assert.Equal(new[] { "Bracket", "Housing" }, host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Title).OrderBy(t => t));
             Assert.Empty(host.Server.State.Users.Single().Machines);
         }
 
@@ -119,7 +144,9 @@ namespace MiviNor.Tests
 
             Assert.ThrowsAny<Exception>(() => _user.RefreshJobInfo(housing.Info.Id + 1000));
             var sent = _user.SendJob(new SendJobRequest { JobInfo = housing.Info, EmailAddressesList = new List<string> { "nobody@example.com" } });
-            Assert.Equal(JobOperationResult.UserNotFound, sent.Single().JobOperationResult);
+            Assert.Equal(JobOperationResult.UserNotFoundError, sent.Single().JobOperationResult);
+            // The client offers an address of no user an invitation, as the send dialog's results show.
+            Assert.Equal("nobody@example.com", DataHelpers.ConvertToOperationResults(sent).UserNotFoundEmailList.Single().EmailAddress);
 
             _user.DeleteJob(housing.Info);
             _user.RefreshJobs();

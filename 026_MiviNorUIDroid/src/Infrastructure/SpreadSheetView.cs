@@ -44,7 +44,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 		private SpreadSheetAdapterRows _rowsAdapter;
 		private SpreadSheetModel _model;
 		private Action _rowDoubleClickOverride;
-		private Dictionary<int, int> _columnMaxWidths;
+		private Dictionary<int, int> _columnMaxWidths = new Dictionary<int, int>();
 		private List<int> _columnsToMeasure;
 		private bool _dragging;
 		private bool _dropAllowed;

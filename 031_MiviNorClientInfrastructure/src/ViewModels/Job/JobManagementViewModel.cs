@@ -182,7 +182,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
             var jobsToDelete = SelectedJobs.Select(jobItem => jobItem.Job.Info).ToList();
             var results = GetUser().DeleteMultipleJobs(jobsToDelete) ?? new List<ICollaborationServiceResult>();
             var failure = results.FirstOrDefault(result => result != null
-                && result.CollaborationOperationResult != CollaborationOperationResult.CollaborationSuccess);
+                && result.CollaborationOperationResult != CollaborationOperationResult.Success);
             if (failure != null)
                 Activity.JobActions.ShowWorkgroupResultError(failure);
             LoadJobs();

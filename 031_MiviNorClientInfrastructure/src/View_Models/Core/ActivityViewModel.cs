@@ -70,7 +70,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Core
 
         public IApplicationContext GetApplicationContext()
         {
-            return (IApplicationContext)_context;
+            // A page inside another page has that page as its context: its application context is the outer one's.
+            return _context as IApplicationContext ?? ((ActivityViewModel)_context).GetApplicationContext();
         }
 
         public IApplicationConfiguration GetApplicationConfiguration()
