@@ -106,7 +106,8 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 8", "wait 6",
                 "tap MenuButtonText 1", "wait 5", "type popup_input_txt_value Fixtures", "tap android:button_1", "wait 6", "screen",
                 "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen");
-            var screens = output.Split("> screen").Skip(1).ToArray();
+            // What each "screen" printed, up to the next command.
+            var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[0]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Housing\"", screens[0]);
