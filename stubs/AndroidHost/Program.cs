@@ -103,6 +103,11 @@ namespace AndroidHost
 			switch (command)
 			{
 				case "tap":
+					// A text with a link (LinkMovementMethod): the touch lands on the link, whose span acts on it.
+					if (view is TextView linked && linked.MovementMethod is Android.Text.Method.LinkMovementMethod
+						&& linked.TextFormatted is Android.Text.SpannableStringInternal spanned
+						&& spanned.GetSpans<Android.Text.Style.ClickableSpan>(0, spanned.Length()).FirstOrDefault() is Android.Text.Style.ClickableSpan link)
+					{ link.OnClick(view); break; }
 					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does.
 					for (var around = view; !view.HasOnClickListeners && around.Parent is View up; around = up)
 						if (up.HasOnClickListeners) view = up;

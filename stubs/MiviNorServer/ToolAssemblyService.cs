@@ -38,7 +38,8 @@ namespace MiviNorServer
                 var assembly = new SavedToolAssembly
                 {
                     JobId = job.Info.Id, Owner = user, IsTemp = Bool(call, Args.IsTemp),
-                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = ToolProductService.Brands(call) }
+                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = ToolProductService.Brands(call),
+                        DefaultToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary }
                 };
                 state.ToolAssemblies.Add(assembly);
                 return assembly.Info.Id;
@@ -82,6 +83,7 @@ namespace MiviNorServer
                 // The brands of its items; an empty assembly keeps the brands it was created in.
                 if (assembly.Items.Count > 0)
                     info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
+                info.ModelComplexities = Complexities(catalogue, assembly);
                 var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
                 info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
                 return info;
@@ -125,13 +127,16 @@ namespace MiviNorServer
             router.Add("ToolAssembly", "MeshAssemblyFilename", call => Locked(state, () =>
             {
                 var assembly = Assembly(state, call);
-                // Only items whose size the catalogue gives are drawn; a model needs at least one.
+                // Only items whose size the catalogue gives are drawn; a model needs at least one. The others are missing from it.
                 return new ToolAssemblyModelFileInfo
                 {
                     Filename = assembly.Items.Any(i => Shape(catalogue, i) != null)
-                        ? "assembly-" + assembly.Info.Id + "-" + (call.Arg(Args.Complexity) ?? "Default") + ".ply" : null
+                        ? "assembly-" + assembly.Info.Id + "-" + (call.Arg(Args.Complexity) ?? "Default") + ".ply" : null,
+                    MissingComponents = assembly.Items.Where(i => Shape(catalogue, i) == null).Select(i => (MiviNor.DataContractsInterface.Models.IToolAssemblyModelMissingComponent)new ToolAssemblyModelMissingComponent
+                        { CatalogNumber = i.ProductInfo.CatalogNumber, MaterialNumber = i.ProductInfo.MaterialNumber }).ToList()
                 };
             }));
+            router.Add("ToolAssembly", "ListAvailableModelComplexities", call => Locked(state, () => Complexities(catalogue, Assembly(state, call)).Select(c => c.ToString()).ToList()));
             router.Add("ToolAssembly", "GetAssemblyAsMesh", call => Locked(state, () =>
             {
                 var assembly = Assembly(state, call);
@@ -197,7 +202,8 @@ namespace MiviNorServer
                     throw ServiceFault.Argument("ToolItemIdToConnectTo", "There is no tool item " + request.ToolItemIdToConnectTo + " in this assembly.");
                 var root = assembly.Items.FirstOrDefault(i => i.MsToolItemId == null);
                 var item = NewItem(state, entry);
-                item.ToolItemConnectionMode = request.ToolItemConnectionMode;
+                // Always free form is kept as a free-form connection; any other mode connects the item.
+                item.ToolItemConnectionMode = request.ToolItemConnectionMode == ToolItemConnectionMode.AlwaysFreeForm ? ToolItemConnectionMode.FreeForm : ToolItemConnectionMode.Connected;
                 item.MsPortNumber = request.ToolItemToConnectToPortNumber;
                 // Connected where asked; else a machine-side item goes in front of the assembly and any other
                 // goes on the workpiece side of the item added last.
@@ -281,6 +287,10 @@ namespace MiviNorServer
             var length = Number(entry, "overallLength") ?? Number(entry, "length");
             return diameter == null || length == null ? null : ((float)diameter, (float)length);
         }
+
+        /// <summary>The complexities its model is made in: the one mesh serves the light and the heavy model, when any item is drawn.</summary>
+        private static List<ModelComplexity> Complexities(Catalogue catalogue, SavedToolAssembly assembly) =>
+            assembly.Items.Any(i => Shape(catalogue, i) != null) ? new List<ModelComplexity> { ModelComplexity.Low, ModelComplexity.High } : new List<ModelComplexity>();
 
         /// <summary>
         /// The assembly's mesh as the client's mesh reader takes it (binary PLY: vertices, triangles with a material index,

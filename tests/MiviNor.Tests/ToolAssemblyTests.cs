@@ -106,7 +106,19 @@ namespace MiviNor.Tests
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 // The order number cell of the 10 mm end mill's row (the third cell of that id in the table).
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10",
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10",
+                // Free form asked for, then "Add additional items" (the sixth menu button) opens the catalogue on this
+                // assembly: the 10 mm shrink fit chuck is added and the page comes back with both; its free-form link
+                // lists the connection. The assembly is named.
+                "check switch_freeform", "wait 2", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 6", "tap freeform_warning", "wait 2", "tap android:button_1",
+                "type edittext_name Roughing 10 mm", "key edittext_name done", "wait 3",
+                // A thread mill whose length the catalogue lacks: the viewer downloads and shows the model, the thread
+                // mill missing from it, and its problem is reported (Send stays off until a subject is chosen).
+                "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 2", "wait 3",
+                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap viewerSeparator", "wait 8",
+                "tap viewerReportProblem", "wait 3", "tap android:button_1", "tap EnumDialog_DropDown", "wait 2", "tap android:text1 2", "wait 1",
+                "tap android:button_1", "wait 4",
                 // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
                 // then 80 mm, beyond the 46 mm the clamp allows, is refused.
                 "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
@@ -119,17 +131,31 @@ namespace MiviNor.Tests
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
             // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
             var assembly = host.Server.State.ToolAssemblies.Single();
-            Assert.Equal(new long[] { 110002 }, assembly.Items.Select(i => i.ObjectId));
+            Assert.Equal(new long[] { 110002, 130002, 140002 }, assembly.Items.Select(i => i.ObjectId));
             var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
             Assert.Contains("[HeaderText] TextView \"Catalog number\"", page);
             // The table shows the assembly's item.
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"\n  #2 TextView \"Solid end mill 10 mm, 4 flutes\"", page);
             Assert.Contains("[viewerSeparatorText] TextView \"Viewer 3 d\"", page);
-            // Opening the 3D viewer shows its painting view and controls.
+            // Back from the catalogue the page holds the chuck too; the free-form connection is listed.
+            var added = page.Substring(page.IndexOf("> tap freeform_warning"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  #4 TextView \"IX-SF-HSK63-10\"", added.Substring(0, added.IndexOf("-- dialog")));
+            Assert.Contains("-- dialog AlertDialog \"Free form connections\"", added);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  [android:button_1] Button \"OK\"", added);
+            Assert.Equal(ToolItemConnectionMode.FreeForm, assembly.Items[1].ToolItemConnectionMode);
+            Assert.Equal("Roughing 10 mm", assembly.Info.Title);
+            // Opening the 3D viewer shows the downloaded model, the thread mill missing from it, and the report button.
             var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
+            Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", viewer);
             Assert.Contains("[viewerPaintingView] PaintingView", viewer);
-            Assert.Contains("[button_heavy_model] ImageButton", viewer);
+            Assert.Contains("[ItemMessage] TextView \"Component missing\"\n  [viewerReportProblem] Button", viewer);
+            var report = viewer.Substring(viewer.IndexOf("> tap viewerReportProblem"));
+            Assert.Contains("[EnumDialog_AdditionalInfo] EditText \"IX-ITM-2000-1\"", report);
+            Assert.Contains("'android:button_1' is disabled", report.Substring(0, report.IndexOf("> tap EnumDialog_DropDown")));
+            var problem = assembly.Problems.Single();
+            Assert.Equal(ReportProblemEnum.Request3dModel, problem.ReportProblemEnumItem);
+            Assert.Equal(new[] { "IX-ITM-2000-1" }, problem.AdditionalInformation);
             // The projection length dialog shows the end mill's range and its default; 40 mm is kept as 4 mm over the
             // default, 80 mm is refused by the server and the app shows the failure in place of the page.
             var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
@@ -190,6 +216,36 @@ namespace MiviNor.Tests
             Assert.True(job.ReportAssemblyProblem(assembly, ReportProblemEnum.Request3dModel, "no holder model", new List<string> { "IX-EM-0600-4" }));
             Assert.ThrowsAny<Exception>(() => job.ReportAssemblyProblem(assembly, ReportProblemEnum.NotSelected, "?", new List<string>()));
             Assert.Equal("no holder model", _server.State.ToolAssemblies.Single().Problems.Single().ProblemDescription);
+        }
+
+        [Fact]
+        public void OnlyItemsAddedInFreeFormAreListedAsFreeFormConnections()
+        {
+            var assembly = Build((110002, 1100));
+            // As the page's free-form switch sets it: the chuck is added free form, the thread mill connected.
+            assembly.ToolItemConnectionMode = ToolItemConnectionMode.AlwaysFreeForm;
+            assembly.AddToolItem(new ToolItemInfo(130002, 1300, AssemblyToolItemSide.Workpiece, brand: Brand.Ixrivik), true, true);
+            assembly.ToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary;
+            assembly.AddToolItem(new ToolItemInfo(140002, 1400, AssemblyToolItemSide.Workpiece, brand: Brand.Ixrivik), true, true);
+
+            var connection = new MiviNor.Client.Infrastructure.View_Models.Assemblies.ListFreeFormConnectionsViewModel(assembly.GetToolTreeRoot(false)).FreeFormConnections.Single();
+            Assert.Equal((110002L, 130002L), (connection.MachineSideToolItem.ObjectId, connection.WorkpieceSideToolItem.ObjectId));
+        }
+
+        [Fact]
+        public void ProblemReportIsSentOnlyWithASubjectAndSomethingToTell()
+        {
+            MiviNor.Client.Infrastructure.View_Models.Workbench.ReportProblemViewModel Dialog(List<string> missing) =>
+                new(missing, (kind, text, infos) => null, null, null, true);
+
+            var report = Dialog(new List<string> { "IX-ITM-2000-1" });
+            Assert.False(report.SendButtonEnabled);
+            report.SelectedReportProblemEnumItem = ReportProblemEnum.Request3dModel;
+            Assert.True(report.SendButtonEnabled);
+
+            var empty = Dialog(new List<string>());
+            empty.SelectedReportProblemEnumItem = ReportProblemEnum.Request3dModel;
+            Assert.False(empty.SendButtonEnabled);
         }
 
         [Fact]

@@ -76,6 +76,17 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             _fileDownloadViewModel = new ObjectFileDownloadViewModel(context, activity);
             _copyToolToViewModel = new CopyToolFromJobViewModel(context, activity, ToolLibraryType.ToolLibrary, null);
             GraphicsViewModel = new GraphicsViewModel(context, activity);
+            GraphicsViewModel.OnReportProblemHandler = ReportProblem;
+        }
+
+        /// <summary>Asks what the problem with the assembly's model is, the components missing from it given, and reports it for the assembly.</summary>
+        private void ReportProblem()
+        {
+            var assembly = _toolAssembly;
+            var missing = assembly.Missing3DComponents?.Select(c => c.CatalogNumber).ToList() ?? new List<string>();
+            Get<IWindowPopupService>().ShowDialog(new ReportProblemViewModel(missing,
+                (kind, text, infos) => assembly.Info.JobOwner.ReportAssemblyProblem(assembly, kind, text, infos) ? null : Resource.ErrorsOccurred,
+                GetDispatcherContext(), Get<IWindowPopupService>(), true));
         }
 
         #region Properties

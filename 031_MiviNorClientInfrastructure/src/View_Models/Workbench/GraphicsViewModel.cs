@@ -439,7 +439,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
                     return _lastLoadedPath;
                 }
 
-                var lastLoadedPath = _toolAssembly.ModelFilename;
+                // The model file of this complexity, downloaded into the model cache.
+                var lastLoadedPath = _toolAssembly.GetModelFileName(localComplexity)?.Filename;
+                _toolAssembly.Info.JobOwner.Info.Owner.DataProvider.ToolsTreeDataProvider.GetAssemblyModel(_toolAssembly, lastLoadedPath, localComplexity, _toolAssembly.SupportsSelectedItemsView);
 
                 var result = _toolAssembly.LoadedModelPath;
 
