@@ -145,7 +145,8 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  [android:button_1] Button \"OK\"", added);
             Assert.Equal(ToolItemConnectionMode.FreeForm, assembly.Items[1].ToolItemConnectionMode);
             Assert.Equal("Roughing 10 mm", assembly.Info.Title);
-            // Opening the 3D viewer shows the downloaded model, the thread mill missing from it, and the report button.
+            // Opening the 3D viewer shows the downloaded model (the missing-component note shows only over a loaded model
+            // file), the thread mill missing from it, and the report button.
             var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
             Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", viewer);
             Assert.Contains("[viewerPaintingView] PaintingView", viewer);
