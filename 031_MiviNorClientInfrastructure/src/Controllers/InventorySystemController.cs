@@ -133,12 +133,14 @@ namespace MiviNor.Client.Infrastructure.Controllers
 
                         switch (inventoryInfo.InventorySystemInfo.Type)
                         {
+                            case InventorySystemType.ToolBoss:
                             case InventorySystemType.ToolBosses:
                                 result.Add(new ToolBossViewModel(inventoryInfo, _context));
                                 break;
                             case InventorySystemType.MatrixProductCenter:
                                 result.Add(new MatrixInventoryViewModel(inventoryInfo, _context));
                                 break;
+                            case InventorySystemType.MiviNor:
                             case InventorySystemType.MiviNorInventory:
                                 result.Add(new MiviNorDbInventoryViewModel(inventoryInfo, _context));
                                 break;
