@@ -30,6 +30,18 @@ namespace MiviNorServer
                 Mark(state, call, m => IsRequest(m) && m.MessageId <= MessageId(call, ArgumentNames.LastMessageId)));
             router.Add("NotificationMessage", "MarkAllNonRequestMessagesAsReadForCurrentUser", call =>
                 Mark(state, call, m => !IsRequest(m) && m.MessageId <= MessageId(call, ArgumentNames.LastMessageId)));
+            // A request answered is done: it leaves the list. Accepting a workgroup invitation joins that workgroup, unless the user is in another one.
+            router.Add("NotificationMessage", "AcceptMessageRequestForCurrentUser", call => Answer(state, call, (user, request, workgroup) =>
+            {
+                if (user.Workgroup != null && user.Workgroup != workgroup)
+                    return new MessageRequestResult { ErrorMessage = "You are already a member of " + user.Workgroup.WorkgroupName + "." };
+                if (user.Workgroup == null)
+                    workgroup.Members.Add(WorkgroupService.Member(user));
+                user.Workgroup = workgroup;
+                user.Messages.Remove(request);
+                return new MessageRequestResult { Success = true };
+            }));
+            router.Add("NotificationMessage", "DeclineMessageRequestForCurrentUser", call => Answer(state, call, (user, request, workgroup) => user.Messages.Remove(request)));
             router.Add("NotificationMessage", "DeleteMessageForCurrentUser", call =>
             {
                 var id = MessageId(call, ArgumentNames.MessageId);
@@ -47,6 +59,20 @@ namespace MiviNorServer
                 DateTime = DateTime.UtcNow,
                 NotificationTexts = texts.ToList()
             });
+        }
+
+        /// <summary>Answers one of the user's requests (a workgroup invitation); a message id that is none of them is an argument fault.</summary>
+        static object Answer(ServerState state, Call call, Func<UserAccount, UserNotificationMessage, MiviNor.DataContracts.WorkgroupInfo, object> answer)
+        {
+            var id = MessageId(call, ArgumentNames.MessageId);
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var request = user.Messages.FirstOrDefault(m => m.MessageId == id && IsRequest(m));
+                if (request == null || !state.Invitations.TryGetValue(id, out var workgroup))
+                    throw ServiceFault.Argument(ArgumentNames.MessageId, "There is no request " + id + " of yours.");
+                return answer(user, request, workgroup);
+            }
         }
 
         static bool IsRequest(UserNotificationMessage message) => RequestTypes.Contains(message.NotificationType);

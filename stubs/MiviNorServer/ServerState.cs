@@ -45,6 +45,8 @@ namespace MiviNorServer
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryInfo> Inventories = new List<MiviNor.DataContracts.InventoryServices.InventoryInfo>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
+        /// <summary>The workgroup the user made by inviting someone or joined by accepting an invitation; null while in none.</summary>
+        public MiviNor.DataContracts.WorkgroupInfo Workgroup;
         private byte[] _salt;
         private byte[] _passwordHash;
 
@@ -95,6 +97,8 @@ namespace MiviNorServer
         public Dictionary<string, Session> Sessions { get; } = new Dictionary<string, Session>();
         public List<UserAccount> Users { get; } = new List<UserAccount>();
         public HashSet<string> MachineTokens { get; } = new HashSet<string>();
+        /// <summary>The workgroup each pending invitation (by its request message's id) asks to join.</summary>
+        public Dictionary<int, MiviNor.DataContracts.WorkgroupInfo> Invitations { get; } = new Dictionary<int, MiviNor.DataContracts.WorkgroupInfo>();
         /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
         public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>

@@ -1,7 +1,12 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Workgroup.svc — the signed-in user's workgroup; no workgroup is ever made here, so every user is in none.
+// Workgroup.svc — the signed-in user's workgroup: made when its owner first invites someone, joined by accepting the invitation.
+using System.Collections.Generic;
+using System.Linq;
+using MiviNor.Common.Core;
 using MiviNor.DataContracts;
+using MiviNor.DataContractsInterface;
 using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.User;
 
 namespace MiviNorServer
 {
@@ -9,8 +14,33 @@ namespace MiviNorServer
     {
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
-            router.Add("Workgroup", "GetCurrentUserWorkgroup", call => JobService.Locked(state, call, user =>
-                new WorkgroupServiceResult { WorkgroupOperationResult = WorkgroupOperationResult.WorkgroupNotFound }));
+            router.Add("Workgroup", "GetCurrentUserWorkgroup", call => JobService.Locked(state, call, user => user.Workgroup == null
+                ? new WorkgroupServiceResult { WorkgroupOperationResult = WorkgroupOperationResult.WorkgroupNotFound }
+                : new WorkgroupServiceResult { Success = true, WorkgroupOperationResult = WorkgroupOperationResult.Success, WorkgroupInfo = ServerState.Copy(user.Workgroup) }));
+            // The invited user gets a request in the messaging centre; accepting it (NotificationMessage.svc) joins the workgroup.
+            router.Add("Workgroup", "InviteUserToCurrentUserWorkgroup", call => JobService.Locked(state, call, user =>
+            {
+                var invited = state.FindByEmail(call.Arg(ArgumentNames.EmailAddress) ?? "");
+                if (invited == null || invited == user)
+                    return new WorkgroupServiceResult { WorkgroupOperationResult = WorkgroupOperationResult.UserNotRegistered };
+                if (user.Workgroup != null && invited.Workgroup == user.Workgroup)
+                    return new WorkgroupServiceResult { WorkgroupOperationResult = WorkgroupOperationResult.UserAlreadyMemberOfCurrentWorkgroup };
+                user.Workgroup ??= new WorkgroupInfo
+                {
+                    Id = state.Users.Select(u => u.Workgroup?.Id ?? 0).Max() + 1,
+                    WorkgroupName = user.Info.DisplayName + "'s workgroup",
+                    Members = new List<IWorkgroupMemberInfo> { Member(user) }
+                };
+                var texts = new List<INotificationText> { new NotificationText(user.Info.DisplayName + " invites you to join " + user.Workgroup.WorkgroupName + ".") };
+                if (!string.IsNullOrWhiteSpace(call.Arg(ArgumentNames.UserMessage)))
+                    texts.Add(new NotificationText(" " + call.Arg(ArgumentNames.UserMessage).Trim()));
+                NotificationMessageService.Send(state, invited, NotificationType.WorkGroupUserInvite, texts.ToArray());
+                state.Invitations[invited.Messages.Last().MessageId] = user.Workgroup;
+                return new WorkgroupServiceResult { Success = true, WorkgroupOperationResult = WorkgroupOperationResult.Success, WorkgroupInfo = ServerState.Copy(user.Workgroup) };
+            }));
         }
+
+        public static WorkgroupMemberInfo Member(UserAccount user) =>
+            new WorkgroupMemberInfo { UserId = user.Info.Id, DisplayName = user.Info.DisplayName, EmailAddress = user.Info.EmailAddress };
     }
 }

@@ -23,85 +23,141 @@ namespace MiviNor.Tests
     [Collection("WebServices")]
     public class MessagesInventoryTests
     {
-        /// <summary>What the screens showed from a command to the first given next command after it (the command's last use before that).</summary>
-        private static string Between(string screens, string command, string nextCommand)
-        {
-            var end = screens.IndexOf("> " + nextCommand + "\n");
-            var start = screens.LastIndexOf("> " + command + "\n", end);
-            return screens.Substring(start, end - start);
-        }
-
         [Fact]
         public void AboutTaskManagerMessagesAndInventoryThroughTheHost()
         {
             using var host = new Host();
             host.Run(Host.SignUp);
             host.Server.State.GrantSubscription("ada@example.com");
-            Assert.Equal(2, AddToAdasInventory(host, 110002, 210001));
-            var screens = host.Run(
+            var adasInventories = new InventoryServiceClient(SignedInClient(host, "ada@example.com"));
+            Assert.Equal(2, adasInventories.AddProductsToInventory(new long[] { 110002, 210001 }.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(),
+                adasInventories.GetCurrentUserInventories(Settings).Single().UserInventoryId, Settings));
+            // Alan, then Grace, each on a device of their own, sign up and invite Ada to their workgroup.
+            foreach (var (first, last) in new[] { ("Alan", "Turing"), ("Grace", "Hopper") })
+            {
+                var email = first.ToLowerInvariant() + "@example.com";
+                new BaseServiceClient(SignedInClient(host, null)).CreateUser(new CreateUser
+                {
+                    UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = email, FirstName = first, LastName = last }, UserPassword = "secret1"
+                });
+                Assert.True(new WorkgroupServiceClient(SignedInClient(host, email)).InviteUserToCurrentUserWorkgroup("ada@example.com", "Join us!", Settings).Success);
+            }
+            var commands = new[]
+            {
                 "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 5", "choose taskbarSubmenu 0", "wait 2", "tap aboutOkButton",
                 "tap main_taskManagerButton", "wait 2", "back",
-                "tap main_activityNotificationsImageButton", "wait 3", "tap system_message_remove_button", "wait 2",
-                "tap markAllAsReadBtn", "wait 3", "back", "wait 2",
+                // The messaging centre opens on the requests while one is unread: accept Grace's, then Alan's (refused while in
+                // Grace's workgroup), remove the refusal, decline Alan's; then the notifications: remove one, mark all read.
+                "tap main_activityNotificationsImageButton", "wait 4", "tap system_message_acceptbutton", "wait 3",
+                "tap system_message_acceptbutton 0", "wait 2", "tap system_message_remove_button", "wait 2", "tap system_message_decline_button", "wait 3",
+                "tap text 0", "wait 3", "tap system_message_remove_button 0", "wait 2", "tap markAllAsReadBtn", "wait 3", "back", "wait 2",
+                // My workshop's inventory: delete answered No; a quantity and a customer part number edited, a quantity that is no number.
                 "choose taskbarList 2", "wait 5", "choose tab_layout 3", "wait 5", "choose MenuLayout 2", "tap android:button_2", "wait 2",
-                "choose MenuLayout 6", "wait 5");
+                "type android:text1#5 7", "key android:text1#5 done", "type android:text1#4 PN-77", "key android:text1#4 done",
+                "type android:text1#8 abc", "key android:text1#8 done", "wait 2",
+                // Managing the inventories: a ToolBOSS inventory added, validated once its user id is typed.
+                "choose MenuLayout 6", "wait 5", "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 0",
+                "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4"
+            };
+            var shown = host.Run(commands).Split("\n> ");
+            // What the screens showed after the nth use (from 0) of a command.
+            string At(string command, int nth = 0) => shown[1 + Enumerable.Range(0, commands.Length).Where(i => commands[i] == command).ElementAt(nth)];
 
-            var about = Between(screens, "wait 2", "tap aboutOkButton");
-            Assert.Contains("-- dialog Dialog \"About tool selector\"", about);
-            Assert.Contains("[aboutOkButton] Button \"OK\"", about);
-            Assert.DoesNotContain("About tool selector", Between(screens, "tap aboutOkButton", "tap main_taskManagerButton"));
+            Assert.Contains("-- dialog Dialog \"About tool selector\"", At("wait 2"));
+            Assert.Contains("[aboutOkButton] Button \"OK\"", At("wait 2"));
+            Assert.DoesNotContain("About tool selector", At("tap aboutOkButton"));
+            Assert.Contains("[NoDownloads] TextView \"No downloads\"", At("wait 2", 1));
 
-            Assert.Contains("[NoDownloads] TextView \"No downloads\"", Between(screens, "tap main_taskManagerButton", "back"));
-
-            // Two unread notifications: the welcome of the sign-up and the subscription the test granted.
-            var messages = Between(screens, "wait 3", "tap system_message_remove_button");
-            Assert.Contains("[main_activityNotificationEllipse] TextView \"2\"", messages);
-            Assert.Contains("[system_message_text] TextView \"Your subscription is active.\"", messages);
-            Assert.Contains("[system_message_text] TextView \"Welcome, Ada! Watch the tutorials\"", messages);
-            var removed = Between(screens, "tap system_message_remove_button", "tap markAllAsReadBtn");
+            // Two unread notifications (the welcome of the sign-up and the subscription the test granted) and the two requests.
+            var requests = At("wait 4");
+            Assert.Contains("[main_activityNotificationEllipse] TextView \"4\"", requests);
+            Assert.Contains("[system_message_text] TextView \"Grace Hopper invites you to join Grace Hopper's workgroup. Join us!\"", requests);
+            Assert.Contains("[system_message_text] TextView \"Alan Turing invites you to join Alan Turing's workgroup. Join us!\"", requests);
+            Assert.Contains("[system_message_decline_button] Button \"Decline\"", requests);
+            var accepted = At("wait 3", 1);
+            Assert.DoesNotContain("Grace Hopper invites", accepted);
+            Assert.Contains("[system_message_acceptbutton] Button \"Accept\"", accepted);
+            var refused = At("wait 2", 2);
+            Assert.Contains("[system_message_text] TextView \"You are already a member of Grace Hopper's workgroup.\"", refused);
+            Assert.DoesNotContain("system_message_acceptbutton", refused);
+            Assert.Contains("Alan Turing invites you", At("wait 2", 3));
+            Assert.DoesNotContain("system_message_text", At("wait 3", 2));
+            var notifications = At("wait 3", 3);
+            Assert.Contains("[system_message_text] TextView \"Your subscription is active.\"", notifications);
+            Assert.Contains("[system_message_text] TextView \"Welcome, Ada! Watch the tutorials\"", notifications);
+            var removed = At("wait 2", 4);
             Assert.DoesNotContain("Your subscription is active.", removed);
             Assert.Contains("Welcome, Ada!", removed);
-            // Once all are read, the count is gone from the header.
-            Assert.DoesNotContain("main_activityNotificationEllipse", Between(screens, "wait 2", "choose taskbarList 2"));
+            // Once all are read and the requests answered, the count is gone from the header.
+            Assert.DoesNotContain("main_activityNotificationEllipse", At("wait 2", 5));
             lock (host.Server.State)
             {
-                var kept = Assert.Single(host.Server.State.FindByEmail("ada@example.com").Messages);
+                var ada = host.Server.State.FindByEmail("ada@example.com");
+                var kept = Assert.Single(ada.Messages);
                 Assert.Equal(MiviNor.Enumerations.User.NotificationType.Welcome, kept.NotificationType);
                 Assert.True(kept.IsRead);
+                Assert.Equal(new[] { "Grace Hopper", "Ada Lovelace" }, ada.Workgroup.Members.Select(m => m.DisplayName));
+                Assert.Null(host.Server.State.FindByEmail("alan@example.com").Workgroup.Members.SingleOrDefault(m => m.DisplayName == "Ada Lovelace"));
             }
 
             // The two products Ada put in her inventory elsewhere, one row each.
-            var inventory = Between(screens, "choose tab_layout 3", "choose MenuLayout 2");
+            var inventory = At("wait 5", 3);
             Assert.Contains("[android:text1] TextView \"Inventory\"", inventory);
             Assert.Contains("[MenuButtonText] TextView \"ManageMyInventory\"", inventory);
             Assert.Contains("[HeaderText] TextView \"Quantity\"", inventory);
             Assert.Contains("TextView \"IX-EM-1000-4\"", inventory);
             Assert.Contains("TextView \"IX-SD-0850-5D\"", inventory);
             // Delete asks first; answering No keeps both.
-            Assert.Contains("-- dialog AlertDialog \"Delete inventory items\"", Between(screens, "choose MenuLayout 2", "tap android:button_2"));
-            var afterNo = Between(screens, "tap android:button_2", "choose MenuLayout 6");
+            Assert.Contains("-- dialog AlertDialog \"Delete inventory items\"", At("choose MenuLayout 2"));
+            var afterNo = At("wait 2", 6);
             Assert.Contains("IX-EM-1000-4", afterNo);
             Assert.Contains("IX-SD-0850-5D", afterNo);
+            // The drill's quantity and part number are saved; the end mill's "abc" is no quantity and stays on screen only.
+            var edited = At("wait 2", 7);
+            Assert.Contains("[android:text1] EditText \"7\"", edited);
+            Assert.Contains("[android:text1] EditText \"PN-77\"", edited);
+            Assert.Contains("[android:text1] EditText \"abc\"", edited);
             lock (host.Server.State)
-                Assert.Equal(2, host.Server.State.FindByEmail("ada@example.com").InventoryItems.Count);
-            var manage = screens.Substring(screens.LastIndexOf("> choose MenuLayout 6"));
+            {
+                var items = host.Server.State.FindByEmail("ada@example.com").InventoryItems;
+                Assert.Equal(2, items.Count);
+                var drill = items.Single(i => i.CatalogNumber == "IX-SD-0850-5D");
+                Assert.Equal((7, "PN-77"), (drill.Quantity, drill.ItemNumber));
+                Assert.Null(items.Single(i => i.CatalogNumber == "IX-EM-1000-4").Quantity);
+            }
+
+            // The inventory systems: Ada's own, then a ToolBOSS one that can be validated only once its user id is given.
+            var manage = At("wait 5", 4);
             Assert.Contains("[nav_bar_new_ui_text] TextView \"User account\"", manage);
             Assert.Contains("[Title] TextView \"Add new inventory system\"", manage);
+            Assert.Contains("[InventoryName] TextView \"My inventory\"", manage);
+            Assert.Contains("[headerTitleText] TextView \"ToolBoss\"", At("tap UserPreferences_Inventories_AddLayout"));
+            var added = At("choose taskbarSubmenu 0", 1);
+            Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", added);
+            Assert.Contains("[ValidateButton] Button \"\" (disabled)", added);
+            Assert.Contains("[ValidationStatus] TextView \"Not connected\"", added);
+            var validated = At("wait 4", 1);
+            Assert.Contains("[UserIdEdit] EditText \"shop:abc123\"", validated);
+            Assert.Contains("[ValidationStatus] TextView \"Not connected\"", validated);
             lock (host.Server.State)
-                Assert.Equal("My inventory", Assert.Single(host.Server.State.FindByEmail("ada@example.com").Inventories).InventoryName);
+            {
+                var inventories = host.Server.State.FindByEmail("ada@example.com").Inventories;
+                Assert.Equal(new[] { "My inventory", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
+                Assert.Equal(("shop", "abc123"), (inventories[1].UserName, inventories[1].UserToken));
+            }
         }
 
-        /// <summary>Ada, on another device, puts catalogue products in her own inventory through the app's inventory client.</summary>
-        private static int AddToAdasInventory(Host host, params long[] objectIds)
+        private static readonly QueryContextWrapper Settings = new QueryContextWrapper(new QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));
+
+        /// <summary>The app's own client on another device, signed in as that user (in a session only, for null).</summary>
+        private static MiviNorClient SignedInClient(Host host, string email)
         {
-            var settings = new QueryContextWrapper(new QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));
-            var client = new MiviNorClient(settings, new List<Uri> { new Uri(host.Server.BaseUri + "WebServices") });
+            var client = new MiviNorClient(Settings, new List<Uri> { new Uri(host.Server.BaseUri + "WebServices") });
             ((ServicesSession)client.Session).BeginWebSession(new BeginWebSession());
-            ((BaseServiceClient)client.BaseServiceClient).AuthenticateUser(new AuthenticateUser { EmailAddressOpt = "ada@example.com", PasswordOpt = "secret1" });
-            var inventories = new InventoryServiceClient(client);
-            var mine = inventories.GetCurrentUserInventories(settings).Single();
-            return inventories.AddProductsToInventory(objectIds.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(), mine.UserInventoryId, settings);
+            if (email != null)
+                ((BaseServiceClient)client.BaseServiceClient).AuthenticateUser(new AuthenticateUser { EmailAddressOpt = email, PasswordOpt = "secret1" });
+            return client;
         }
 
         [Fact]
