@@ -200,6 +200,35 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void TheInventorySystemsPageHasAViewModelForEachInventoryTheServerNamesAndFailsOnAnUnknownSystem()
+        {
+            MiviNor.DataContracts.InventoryServices.InventoryInfo Inventory(MiviNor.Enumerations.User.InventorySystemType type, string name) =>
+                new() { InventorySystemInfo = new MiviNor.DataContracts.InventoryServices.InventorySystemInfo { Type = type }, InventoryName = name, UserName = "shop", UserToken = "abc", IsValid = true };
+            var inventories = new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>
+            {
+                Inventory(MiviNor.Enumerations.User.InventorySystemType.MiviNor, "My inventory"), Inventory(MiviNor.Enumerations.User.InventorySystemType.ToolBoss, "Tool BOSS")
+            };
+            var provider = DataTests.Fake<IInventoryDataProvider>.Of((m, a) => m.Name == nameof(IInventoryDataProvider.GetCurrentUserInventories) ? inventories : null);
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>(new InlineDispatcher());
+            var controller = new MiviNor.Client.Infrastructure.Controllers.InventorySystemController(JobViewModelsTests.Fake.Create<IApplicationContext>(new() { ["GetProvider"] = provider }));
+
+            var models = controller.GetInventoryViewModels(true).ToList();
+            Assert.IsType<MiviNorDbInventoryViewModel>(models[0]);
+            var toolBoss = Assert.IsType<MiviNor.Client.Infrastructure.ViewModels.User.ToolBossViewModel>(models[1]);
+            Assert.Equal(("Tool BOSS", "shop:abc", true), (toolBoss.InventoryName, toolBoss.ToolBossId, toolBoss.IsConnected));
+
+            inventories.Add(Inventory(MiviNor.Enumerations.User.InventorySystemType.Ldc, "Crib"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => controller.GetInventoryViewModels(true).ToList());
+        }
+
+        private class InlineDispatcher : MiviNor.MobilePresenters.DalOverrides.DispatcherContextBase
+        {
+            protected override void DoInvoke(Action method) => method();
+            protected override void DoBeginInvoke(Action method) => method();
+            public override bool CheckAccess() => true;
+        }
+
+        [Fact]
         public void ACrashReportCarriesTheAppCenterLogWhenTheAppKeptOne()
         {
             // Where the app keeps the log: its private files folder.
