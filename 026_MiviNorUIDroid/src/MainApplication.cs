@@ -40,6 +40,14 @@ namespace MiviNor.UI.Droid
 			base.OnCreate();
 			Instance = this;
 			MiviNorBroadcastReceiver.Register(this);
+			// An exception that no code caught shows the error screen through the error handler Setup registers.
+			AndroidEnvironment.UnhandledExceptionRaiser += (sender, e) =>
+			{
+				if (MiviNor.CommonMobile.Bootstrapper.Container == null)
+					return;
+				MiviNor.CommonMobile.Bootstrapper.Container.Resolve<IErrorHandler>().ShowException(e.Exception);
+				e.Handled = true;
+			};
 			// Handlers are attached before AppCenter.Start so that a crash saved by the previous
 			// run is caught when it is sent at startup.
 			Crashes.GetErrorAttachments += AppCenterGetErrorAttachments;

@@ -254,6 +254,27 @@ namespace Android.Runtime
 		}
 	}
 
+	/// <summary>Xamarin's hook for a managed exception that no code caught on the UI thread, before the app crashes.</summary>
+	public static class AndroidEnvironment
+	{
+		public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
+
+		/// <summary>Stand-in helper for the host: offers the exception to the app's handlers, as the runtime does; true when one handled it.</summary>
+		public static bool RaiseUnhandled(Exception exception)
+		{
+			var args = new RaiseThrowableEventArgs(exception);
+			UnhandledExceptionRaiser?.Invoke(null, args);
+			return args.Handled;
+		}
+	}
+
+	public class RaiseThrowableEventArgs : EventArgs
+	{
+		public RaiseThrowableEventArgs(Exception exception) { Exception = exception; }
+		public Exception Exception { get; }
+		public bool Handled { get; set; }
+	}
+
 	/// <summary>
 	/// Host-side view of the stand-in device: the UI thread queue, the activity stack and what
 	/// was shown (dialogs, toasts). A console host drives the app through this class.

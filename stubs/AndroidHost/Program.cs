@@ -161,10 +161,18 @@ namespace AndroidHost
 		static IEnumerable<View> Lists(View v) => v is AdapterView || v is Android.Support.V7.Widget.RecyclerView ? new[] { v }
 			: v is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Lists(g.GetChildAt(i))) : Enumerable.Empty<View>();
 
-		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>
+		/// <summary>
+		/// Runs the app's code; an exception it throws goes to the app's unhandled-exception handlers first, as
+		/// Xamarin's runtime does; one none handled is told, as a crash dialog would, and the device goes on.
+		/// </summary>
 		static bool Run(Action work)
 		{
 			try { work(); return true; }
+			catch (Exception e) when (AndroidEnvironment.RaiseUnhandled(e))
+			{
+				Console.Error.WriteLine(e);
+				return false;
+			}
 			catch (Exception e)
 			{
 				Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);

@@ -229,6 +229,45 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void AnExceptionNoCodeCaughtShowsTheErrorScreenUntilItIsClosed()
+        {
+            Android.Runtime.StandInDevice.BecomeUiThread();
+            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../026_MiviNorUIDroid/Resources"));
+            var app = new MiviNor.UI.Droid.MainApplication();
+            app.OnCreate();
+            // The app's container as Setup makes it (the error handler registered) and a screen of the app on show.
+            var container = new MiviNor.CommonMobile.TinyIocWrapper();
+            container.Register<MiviNor.UI.Droid.IErrorHandler, MiviNor.UI.Droid.ErrorHandler>();
+            var previous = MiviNor.CommonMobile.Bootstrapper.Container;
+            MiviNor.CommonMobile.Bootstrapper.Container = container;
+            try
+            {
+                app.StartActivity(new Android.Content.Intent(app, typeof(MiviNor.UI.Droid.Infrastructure.BaseActivity)));
+                Android.Runtime.StandInDevice.PumpUntilIdle();
+
+                Assert.True(Android.Runtime.AndroidEnvironment.RaiseUnhandled(new InvalidOperationException("The tool list is gone.")));
+                Android.Runtime.StandInDevice.PumpUntilIdle();
+                var screen = Assert.IsType<MiviNor.UI.Droid.ExceptionActivity>(Android.Runtime.StandInDevice.CurrentActivity);
+                Assert.Equal(MiviNor.Common.ClientLocalizableResources.Resource.ExceptionTitle, screen.FindViewById<Android.Widget.TextView>(MiviNor.UI.Droid.Resource.Id.title).Text);
+                var details = screen.FindViewById<Android.Widget.TextView>(MiviNor.UI.Droid.Resource.Id.exceptionDetails).Text;
+                Assert.StartsWith("System.InvalidOperationException: The tool list is gone.", details);
+                Assert.EndsWith("\n\n" + MiviNor.Common.ClientLocalizableResources.Resource.CrashReportSentAutomatically, details);
+
+                screen.FindViewById(MiviNor.UI.Droid.Resource.Id.closeMiviNor).PerformClick();
+                Android.Runtime.StandInDevice.PumpUntilIdle();
+                Assert.DoesNotContain(screen, Android.Runtime.StandInDevice.Activities);
+
+                // Before the app has its container, an exception is left to crash the app.
+                MiviNor.CommonMobile.Bootstrapper.Container = null;
+                Assert.False(Android.Runtime.AndroidEnvironment.RaiseUnhandled(new InvalidOperationException()));
+            }
+            finally
+            {
+                MiviNor.CommonMobile.Bootstrapper.Container = previous;
+            }
+        }
+
+        [Fact]
         public void ACrashReportCarriesTheAppCenterLogWhenTheAppKeptOne()
         {
             // Where the app keeps the log: its private files folder.
