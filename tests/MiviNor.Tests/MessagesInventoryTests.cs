@@ -32,6 +32,15 @@ namespace MiviNor.Tests
             var adasInventories = new InventoryServiceClient(SignedInClient(host, "ada@example.com"));
             Assert.Equal(2, adasInventories.AddProductsToInventory(new long[] { 110002, 210001 }.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(),
                 adasInventories.GetCurrentUserInventories(Settings).Single().UserInventoryId, Settings));
+            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop.
+            adasInventories.AddOrUpdateCurrentUserInventories(new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>
+            {
+                new MiviNor.DataContracts.InventoryServices.InventoryInfo
+                {
+                    InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.MatrixProductCenter),
+                    InventoryName = "Matrix crib", InstallPath = @"C:\Matrix"
+                }
+            }, Settings);
             // Alan, then Grace, each on a device of their own, sign up and invite Ada to their workgroup.
             foreach (var (first, last) in new[] { ("Alan", "Turing"), ("Grace", "Hopper") })
             {
@@ -132,6 +141,9 @@ namespace MiviNor.Tests
             Assert.Contains("[nav_bar_new_ui_text] TextView \"User account\"", manage);
             Assert.Contains("[Title] TextView \"Add new inventory system\"", manage);
             Assert.Contains("[InventoryName] TextView \"My inventory\"", manage);
+            // The app's Matrix agent finds no program to run for the Matrix inventory (the server names none to the tablet).
+            Assert.Contains("[InventoryName] TextView \"Matrix crib\"", manage);
+            Assert.Contains("[ValidationStatus] TextView \"Not connected: Matrix installation path empty\"", manage);
             Assert.Contains("[headerTitleText] TextView \"ToolBoss\"", At("tap UserPreferences_Inventories_AddLayout"));
             var added = At("choose taskbarSubmenu 0", 1);
             Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", added);
@@ -143,8 +155,8 @@ namespace MiviNor.Tests
             lock (host.Server.State)
             {
                 var inventories = host.Server.State.FindByEmail("ada@example.com").Inventories;
-                Assert.Equal(new[] { "My inventory", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
-                Assert.Equal(("shop", "abc123"), (inventories[1].UserName, inventories[1].UserToken));
+                Assert.Equal(new[] { "My inventory", "Matrix crib", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
+                Assert.Equal(("shop", "abc123"), (inventories[2].UserName, inventories[2].UserToken));
             }
         }
 
