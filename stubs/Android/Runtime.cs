@@ -259,11 +259,15 @@ namespace Android.Runtime
 	{
 		public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
 
-		/// <summary>Stand-in helper for the host: offers the exception to the app's handlers, as the runtime does; true when one handled it.</summary>
+		/// <summary>
+		/// Stand-in helper for the host: offers the exception to the app's handlers, as the runtime does; true when
+		/// one handled it (a handler that throws leaves the app to crash).
+		/// </summary>
 		public static bool RaiseUnhandled(Exception exception)
 		{
 			var args = new RaiseThrowableEventArgs(exception);
-			UnhandledExceptionRaiser?.Invoke(null, args);
+			try { UnhandledExceptionRaiser?.Invoke(null, args); }
+			catch (Exception) { return false; }
 			return args.Handled;
 		}
 	}

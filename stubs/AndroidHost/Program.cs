@@ -168,14 +168,10 @@ namespace AndroidHost
 		static bool Run(Action work)
 		{
 			try { work(); return true; }
-			catch (Exception e) when (AndroidEnvironment.RaiseUnhandled(e))
-			{
-				Console.Error.WriteLine(e);
-				return false;
-			}
 			catch (Exception e)
 			{
-				Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);
+				if (!AndroidEnvironment.RaiseUnhandled(e))
+					Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);
 				Console.Error.WriteLine(e);
 				return false;
 			}
