@@ -3,6 +3,12 @@ using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Client.UI.Views;
 using MiviNor.Data;
 using MiviNor.Enumerations.Constants;
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using MiviNor.Client.Services.Remote;
 using Xunit;
 
 namespace MiviNor.Tests
@@ -13,6 +19,32 @@ namespace MiviNor.Tests
     /// </summary>
     public partial class SessionTests
     {
+        /// <summary>A proxy's 407 has not let the request reach the server: the HTTP layer reports a connection failure.</summary>
+        [Fact]
+        public void ProxyRefusalIsAConnectionFailure()
+        {
+            var factory = HttpClientWebHandler.HttpClientFactoryFunction;
+            HttpClientWebHandler.HttpClientFactoryFunction = ms => new HttpClient(new ProxyRefusing());
+            try
+            {
+                var request = new HttpWebRequestPortable("http://localhost/Base.svc/Version") { Timeout = 4407 };
+                var ex = Assert.Throws<AggregateException>(() => HttpClientWebHandler.GetResponseSync(request));
+                Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(ex.InnerException).Status);
+            }
+            finally
+            {
+                HttpClientWebHandler.HttpClientFactoryFunction = factory;
+            }
+        }
+
+        private class ProxyRefusing : HttpMessageHandler
+        {
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.ProxyAuthenticationRequired) { Content = new StringContent("Proxy Authentication Required") });
+            }
+        }
+
         [Fact]
         public void ChangePasswordNeedsTheCurrentPasswordAndMatchingNewOnes()
         {

@@ -14,6 +14,8 @@ namespace MiviNor.Tests
         private static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
         public MiviNorServer.StandInServer Server { get; }
         private readonly string _home = Directory.CreateTempSubdirectory("mivinor-host").FullName;
+        /// <summary>The device's proxy (its http_proxy setting) for the runs after it is set; none by default.</summary>
+        public string Proxy { get; set; }
 
         public Host()
         {
@@ -35,6 +37,8 @@ namespace MiviNor.Tests
             start.Environment["MIVINOR_SERVER_URI"] = Server.BaseUri + "WebServices";
             start.Environment["ANDROID_RESOURCES_DIR"] = Path.Combine(Repo, "026_MiviNorUIDroid/Resources");
             start.Environment["HOME"] = _home;
+            if (Proxy != null)
+                start.Environment["http_proxy"] = Proxy;
             using var host = Process.Start(start);
             host.ErrorDataReceived += (s, e) => { };
             host.BeginErrorReadLine();

@@ -94,5 +94,38 @@ namespace MiviNor.Tests
             Assert.Contains("[edit_email] EditText \"ada@example.com\"", reset);
             Assert.Equal(new[] { "ada@example.com" }, host.Server.State.PasswordResets);
         }
+
+        /// <summary>
+        /// Through the host, with the device's proxy asking for a user name and password: the app's start brings the
+        /// proxy authentication dialog; a wrong password is refused by the proxy and the dialog comes back empty; the
+        /// right one lets the app reach the server, which offers sign-in and takes Ada's sign-up through the proxy.
+        /// (The HTTP layer picks up changed proxy credentials at most every 10 seconds, hence the waits.)
+        /// </summary>
+        [Fact]
+        public void ProxyAuthenticationRefusesAWrongPasswordThenTheRightOneReachesTheServer()
+        {
+            using var host = new Host();
+            using var proxy = new MiviNorServer.ProxyStandIn(0, host.Server.BaseUri) { User = "proxyuser", Password = "proxypass" };
+            proxy.Start();
+            host.Proxy = proxy.Address;
+            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox wrong",
+                "wait 10", "tap android:button_1", "wait 5", "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox proxypass",
+                "wait 10", "tap android:button_1", "wait 5" }).Concat(Host.SignUp.Skip(Host.AcceptLicence.Length)).ToArray());
+
+            var dialog = "-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.ProxyAuthenticationRequired + "\"";
+            var asked = screens.Substring(screens.IndexOf("> tap okButton"));
+            Assert.Contains(dialog, asked);
+            Assert.Contains("[ProxyAuthenticationMessage] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.ProxyAuthRequired, proxy.Address) + "\"", asked);
+            Assert.DoesNotContain("\"Sign in\"", asked.Substring(0, asked.IndexOf("> tap android:button_1")));
+            var refused = screens.Substring(screens.IndexOf("> tap android:button_1"));
+            Assert.Contains(dialog, refused.Substring(0, refused.IndexOf("> type ProxyPasswordTextBox proxypass")));
+            Assert.Contains("[ProxyPasswordTextBox] EditText \"\"", refused);
+            Assert.Contains("proxyuser", proxy.Refused);
+            var through = screens.Substring(screens.IndexOf("> wait 5", screens.IndexOf("> type ProxyPasswordTextBox proxypass")));
+            Assert.DoesNotContain(dialog, through);
+            Assert.Contains("-- dialog AlertDialog \"Sign in\"", through);
+            Assert.Contains("-- dialog AlertDialog \"Create a new account\"", through);
+            Assert.Equal("Lovelace", host.Server.State.FindByEmail("ada@example.com").Info.LastName);
+        }
 }
 }

@@ -1353,6 +1353,13 @@ namespace MiviNor.Client.Infrastructure.Controllers
 
                             return false;
                         }
+                        // The mobile stack gives no HTTP response: a connection its proxy refused goes to the
+                        // presentation controller, whose mobile form asks for the proxy's user name and password.
+                        if (response == null && wex.Status == WebExceptionStatus.ConnectFailure && new ClientWebServiceExceptionParser(ex).IsUsingClientProxy)
+                        {
+                            _presentationController.LoginFailedCallback(ex);
+                            return false;
+                        }
                     }
                     _presentationController.HttpConnectionFailedCallback(ex);
                     return false;

@@ -144,6 +144,10 @@ namespace MiviNor.CommonMobile
 				UserSettingsConfiguration.Instance.ProxyUserName.GetLogin(),
 				UserSettingsConfiguration.Instance.ProxyPassword,
 				UserSettingsConfiguration.Instance.ProxyUserName.GetDomain());
+			// The credentials go to the device's proxy; the HTTP layer builds its clients anew when they change.
+			if (WebRequest.DefaultWebProxy != null)
+				WebRequest.DefaultWebProxy.Credentials = MiviNorWebRequest.ShouldApplyProxyCredentials() ? MiviNorWebRequest.NetworkCredential : null;
+			HttpClientWebHandler.GetProxySettings = () => MiviNorWebRequest.ProxyAddress + " " + MiviNorWebRequest.NetworkCredential?.UserName + " " + MiviNorWebRequest.NetworkCredential?.Password;
 		}
 
 		/// <summary>

@@ -147,6 +147,11 @@ namespace MiviNor.Client.Services.Remote
                 if (x.IsFaulted)
                     throw x.Exception;
 
+                // A proxy that refuses the request (407) has not let it reach the server: a connection failure, as the
+                // mobile callers read it (PresentationControllerMobile then asks for the proxy's user name and password).
+                if (x.Result.StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
+                    throw new WebException(x.Result.ReasonPhrase, WebExceptionStatus.ConnectFailure);
+
                 MemoryStream memStream = null;
                 try
                 {
