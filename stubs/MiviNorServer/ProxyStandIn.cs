@@ -28,7 +28,6 @@ namespace MiviNorServer
         public string Password { get; set; }
         /// <summary>The user names of the credentials the proxy refused, in order.</summary>
         public List<string> Refused { get; } = new List<string>();
-        public int Forwarded { get; private set; }
         /// <summary>"http://127.0.0.1:PORT/", known once started (port 0 takes a free one).</summary>
         public string Address => "http://127.0.0.1:" + ((IPEndPoint)_listener.LocalEndpoint).Port + "/";
 
@@ -94,7 +93,6 @@ namespace MiviNorServer
                     if (!request.Headers.TryAddWithoutValidation(name, value))
                         request.Content?.Headers.TryAddWithoutValidation(name, value);
                 using var response = await _forward.SendAsync(request);
-                Forwarded++;
                 var reply = await response.Content.ReadAsByteArrayAsync();
                 var replyHeaders = response.Headers.Concat(response.Content.Headers).Where(h => h.Key != "Content-Length" && h.Key != "Transfer-Encoding")
                     .Select(h => h.Key + ": " + string.Join(", ", h.Value));

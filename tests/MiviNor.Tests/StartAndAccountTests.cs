@@ -97,8 +97,9 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host, with the device's proxy asking for a user name and password: the app's start brings the
-        /// proxy authentication dialog; a wrong password is refused by the proxy and the dialog comes back empty; the
-        /// right one lets the app reach the server, which offers sign-in and takes Ada's sign-up through the proxy.
+        /// proxy authentication dialog; Cancel shows that the server cannot be reached, and Retry asks again; a wrong
+        /// password is refused by the proxy and the dialog comes back empty; the right one lets the app reach the
+        /// server, which offers sign-in and takes Ada's sign-up through the proxy.
         /// (The HTTP layer picks up changed proxy credentials at most every 10 seconds, hence the waits.)
         /// </summary>
         [Fact]
@@ -108,16 +109,22 @@ namespace MiviNor.Tests
             using var proxy = new MiviNorServer.ProxyStandIn(0, host.Server.BaseUri) { User = "proxyuser", Password = "proxypass" };
             proxy.Start();
             host.Proxy = proxy.Address;
-            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox wrong",
-                "wait 10", "tap android:button_1", "wait 5", "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox proxypass",
+            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "tap android:button_2", "wait 2", "tap android:button_1", "wait 4",
+                "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox wrong", "wait 10", "tap android:button_1", "wait 5", "type ProxyUserTextBox proxyuser", "type ProxyPasswordTextBox proxypass",
                 "wait 10", "tap android:button_1", "wait 5" }).Concat(Host.SignUp.Skip(Host.AcceptLicence.Length)).ToArray());
 
             var dialog = "-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.ProxyAuthenticationRequired + "\"";
             var asked = screens.Substring(screens.IndexOf("> tap okButton"));
             Assert.Contains(dialog, asked);
             Assert.Contains("[ProxyAuthenticationMessage] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.ProxyAuthRequired, proxy.Address) + "\"", asked);
-            Assert.DoesNotContain("\"Sign in\"", asked.Substring(0, asked.IndexOf("> tap android:button_1")));
-            var refused = screens.Substring(screens.IndexOf("> tap android:button_1"));
+            Assert.DoesNotContain("\"Sign in\"", asked.Substring(0, asked.IndexOf("> type ProxyUserTextBox")));
+            var canceled = screens.Substring(screens.IndexOf("> tap android:button_2"));
+            canceled = canceled.Substring(0, canceled.IndexOf("> tap android:button_1"));
+            Assert.DoesNotContain(dialog, canceled);
+            Assert.Contains("[tv_NotificationMessage] TextView \"" + Common.ClientLocalizableResources.Resource.CannotConnectToServer, canceled);
+            Assert.Contains("[android:button_1] Button \"Retry\"", canceled);
+            Assert.Contains(dialog, screens.Substring(screens.IndexOf("> wait 4", screens.IndexOf("> tap android:button_2"))));
+            var refused = screens.Substring(screens.IndexOf("> tap android:button_1", screens.IndexOf("> type ProxyPasswordTextBox wrong")));
             Assert.Contains(dialog, refused.Substring(0, refused.IndexOf("> type ProxyPasswordTextBox proxypass")));
             Assert.Contains("[ProxyPasswordTextBox] EditText \"\"", refused);
             Assert.Contains("proxyuser", proxy.Refused);
