@@ -105,7 +105,7 @@ namespace MiviNor.Data
 	    /// These four operators pick from the selectable list; any other operator uses Value and
 	    /// HighValue directly.
 	    /// </summary>
-	    protected virtual bool OperatorIsSelectable => Operator == FilterSelectType.Equals.ToString() ||
+	    protected virtual bool OperatorIsSelectable => Operator == FilterSelectType.Equals.ToString() || Operator == OperatorStringHelper.EqualOperatorString || Operator == OperatorStringHelper.ApproxEqualOperatorString ||
 	                                                     Operator == FilterSelectType.InList.ToString() ||
 	                                                     Operator == FilterSelectType.LessThanOrEqual.ToString() ||
 	                                                     Operator == FilterSelectType.GreaterThanOrEqual.ToString();

@@ -103,8 +103,8 @@ namespace AndroidHost
 			switch (command)
 			{
 				case "tap":
-					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does.
-					for (var around = view; !view.HasOnClickListeners && around.Parent is View up; around = up)
+					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does (a spinner takes it: it opens).
+					for (var around = view; !view.HasOnClickListeners && !(view is Spinner) && around.Parent is View up; around = up)
 						if (up.HasOnClickListeners) view = up;
 					if (!view.PerformClick()) Console.WriteLine("'" + parts[1] + "' does nothing when tapped");
 					break;
@@ -144,7 +144,9 @@ namespace AndroidHost
 				return;
 			}
 			if (view is AbsSpinner spinner) spinner.SetSelection(index);
-			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
+			// A row that takes taps itself (a drop-down's row) gets the tap, as on a device; else the list's item click.
+			else if (view is AdapterView list && list.GetChildAt(index) is View row && row.HasOnClickListeners) row.PerformClick();
+			else if (view is AdapterView list2) list2.PerformItemClick(list2.GetChildAt(index), index, list2.GetItemIdAtPosition(index));
 			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
 		}
 
