@@ -48,6 +48,11 @@ namespace MiviNorServer
                 return true;
             });
             Add("RemoveOrder", (call, user) => state.Orders.Remove(Order(state, call, user, call.Arg(ArgumentNames.OrderId))));
+            // Each asked item's availability at each warehouse of its brand: available where its availableAt names the warehouse.
+            Add("GetGlobalAvailability", (call, user) => Ids(call.Arg(ArgumentNames.ObjectIds)).Select(id => catalogue.Items.FirstOrDefault(i => i.Id == id)).Where(i => i != null)
+                .Select(i => new ItemGlobalAvailability { ObjectId = i.Id, Brand = i.Brand, OrderNumber = i.Values.GetValueOrDefault("partNumber"),
+                    GlobalAvailabilities = catalogue.Nodes.First(b => b.ParentId == 0 && b.Brand == i.Brand).Values.GetValueOrDefault("warehouses", "").Split(',', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(w => (IGlobalAvailability)new GlobalAvailability { Location = w, IsAvailable = i.Values.GetValueOrDefault("availableAt", "").Split(',').Contains(w) }).ToList() }).ToList());
             Add("RemoveOrders", (call, user) => Ids(call.Arg(ArgumentNames.OrderIds)).Select(id =>
             {
                 var order = state.Orders.FirstOrDefault(o => o.OrderId == id && o.OwnedBy == user.Info.EmailAddress);

@@ -207,7 +207,8 @@ namespace MiviNorServer
                 Applications = new List<KeyValuePair<string, int>>(), GradeMaterialGroupInfo = new List<IGradeMaterialGroupInfo>(), Footnotes = new List<string>(),
                 ProductsToFlag = new Dictionary<ProductFlag, List<long>>(), CustomerPartNumbers = new Dictionary<long, ICustomerPartNumbersInfo>(), ProductsInInventory = new List<long>(),
                 ProductBrands = new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>(node.Brand.ToString(), (int)node.Brand) },
-                PublisherPropertyMapping = new Dictionary<PropId, PropId>(), AdditionalDocuments = new List<IAdditionalDocument>(),
+                // An item's part number is the number it is ordered by.
+                PublisherPropertyMapping = new Dictionary<PropId, PropId> { [PropId.AlternateOrderNumber] = PropId.PartNumber }, AdditionalDocuments = new List<IAdditionalDocument>(),
                 ProductDescriptionBullets = new Dictionary<long, List<string>>(), CanBePurchased = new List<long>()
             };
         }
