@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MiviNor.Client.Services.Compatibility;
 using MiviNor.Client.Services.Remote;
 using MiviNor.Client.Services.RemoteWrapper;
@@ -28,8 +29,10 @@ namespace MiviNor.Tests
                 "choose listView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
                 "choose SidebarHandle 1", "wait 5", "screen",
-                "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
+                "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
+                "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
                 "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
                 "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
                 "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen");
@@ -44,9 +47,24 @@ namespace MiviNor.Tests
             Assert.Contains("[Title] TextView \"Solid end mills\"", screens);
             Assert.Contains("[HeaderText] TextView \"NominalDiameter\"", screens);
             Assert.Contains("TextView \"12\"", screens);
-            // The Filters tab: the filters the server offers for the family, grouped; the tab's quick search narrows the table to one item.
+            // The 10 mm mill's availability: the brand checks it at its warehouses, a column each.
+            var availability = screens.Substring(screens.IndexOf("> tap MenuElement 1"));
+            availability = availability.Substring(0, availability.IndexOf("> tap android:button_1"));
+            Assert.Contains("-- dialog AlertDialog \"Availability header\"", availability);
+            Assert.Contains("[HeaderText] TextView \"Hamburg\"", availability);
+            Assert.Contains("[HeaderText] TextView \"Dallas\"", availability);
+            Assert.Contains("#0 TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [android:text1] TextView \"Global availability not available\"\n  #2 LinearLayout\n    [android:text1] TextView \"Global availability available\"", availability);
+            // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
+            // narrow the table to those mills, and the tab's quick search then to one item.
             Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
             Assert.Contains("[filterName] TextView \"NominalDiameter\"", screens);
+            var picked = screens.Substring(screens.IndexOf("> tap filterNumericValue1"));
+            Assert.Contains("[dropdownlist] ListView (3 items)", picked);
+            picked = picked.Substring(picked.IndexOf("> tap b_dd_apply"));
+            picked = picked.Substring(0, picked.IndexOf("> choose SidebarHandle 1"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", picked);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1200-3\"", picked);
+            Assert.DoesNotContain("IX-EM-1000-4", picked);
             var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
             narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));
             Assert.Contains("TextView \"12\"", narrowed);
@@ -69,6 +87,23 @@ namespace MiviNor.Tests
 
             Assert.True(filter.Filter.IsSelected);
             Assert.Null(tab.Filters);
+        }
+
+        [Fact]
+        public void AMultiSelectDiameterFilterAsksForItsPickedValuesUnderEqualityAndForItsValueUnderAComparison()
+        {
+            var values = new System.ComponentModel.BindingList<MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>>(new List<decimal> { 6, 10, 12 }
+                .Select(v => (MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>)new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>(
+                    new ObjectDisplayInfo<decimal>(v, null, 0, 1, "{0}"), v != 10)).ToList());
+            // The operators as the filter factory gives a multi-select filter: symbols, not names.
+            var filter = new FilterDecimalMultiSelectable("NominalDiameter", new List<string> { "=", "<=", ">=", "between" }, "=", false,
+                PropId.NominalDiameter, 6, 12, new List<decimal?> { 6 }, Units.Metric, values, false, true);
+
+            Assert.Equal("[70] in (6, 12)", filter.ToString());
+
+            filter.SetOperator("<=");
+            filter.Value = 10;
+            Assert.Equal("[70] <= 10", filter.ToString().Trim());
         }
 
         [Fact]
