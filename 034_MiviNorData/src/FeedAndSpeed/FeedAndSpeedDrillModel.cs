@@ -259,7 +259,7 @@ namespace MiviNor.Data.FeedAndSpeed
             // Only spindle speed, removal rate and penetration default are copied into Info; the
             // Light/General/Heavy ranges stay as loaded by UpdateDataResults.
             UpdateInfoProperty(FixedProperties.MRRDefault, properties.FirstOrDefault(p => p.Info.ColumnName.Equals(FixedProperties.MRRDefault, StringComparison.OrdinalIgnoreCase)), infoProperty);
-            UpdateInfoProperty(FixedProperties.AdvanceDefault, properties.FirstOrDefault(p => p.Info.ColumnName.Equals(FixedProperties.AdvanceDefault, StringComparison.OrdinalIgnoreCase)), infoProperty);
+            UpdateInfoProperty(FixedProperties.PenetrationRateDefault, properties.FirstOrDefault(p => p.Info.ColumnName.Equals(FixedProperties.PenetrationRateDefault, StringComparison.OrdinalIgnoreCase)), infoProperty);
         }
 
         public override void RestorePersistedDefaults(IFeedAndSpeedCalculationInput savedData)

@@ -293,7 +293,8 @@ namespace MiviNor.Data.FeedAndSpeed
 
         /// <summary>
         /// Applies one answer of the provider. A partial update merges into the loaded Info; any other
-        /// load replaces it and shows the default results unless saved input was restored.
+        /// load replaces it and shows the default results unless saved input was restored or the person's speed and feed
+        /// were kept (CuttingSpeedAndManual).
         /// </summary>
         protected void ApplyData(IList<IFeedAndSpeedInfo> data)
         {
@@ -310,7 +311,7 @@ namespace MiviNor.Data.FeedAndSpeed
 
                 if (Info?.ObjectPropertyValues != null)
                 {
-                    var isDefault = !isPartial && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
+                    var isDefault = !isPartial && LoadType != FeedsAndSpeedsLoadType.CuttingSpeedAndManual && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
                     RebuildResultsFromData(Info.ObjectPropertyValues.OfType<IObjectPropertyValueExtended>().ToList(), isDefault);
                 }
             }
@@ -398,13 +399,17 @@ namespace MiviNor.Data.FeedAndSpeed
         }
 
         /// <summary>
-        /// Writes a value into the result row of the given code; rows not shown are left alone.
+        /// Writes a value into the result row of the given code, or of the code's recommended entry (Advance: AdvanceGeneral);
+        /// rows not shown are left alone.
         /// </summary>
         protected void UpdateFeedResultValue(string propertyCode, decimal value)
         {
-            var row = FeedResults.FirstOrDefault(r => r.PropertyCode == propertyCode || r.PropertyStore?.Info?.ColumnName == propertyCode);
+            var row = FeedResults.FirstOrDefault(r => r.PropertyCode?.StartsWith(propertyCode, StringComparison.Ordinal) == true || r.PropertyStore?.Info?.ColumnName == propertyCode);
             if (row?.PropertyStore != null)
+            {
                 row.PropertyStore.NumericValue = value;
+                row.PropertyStore.StringValue = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
 
         /// <summary>
