@@ -186,29 +186,110 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void EndMillScreenOpensFromTheAssemblyPageRecomputesAChangedSpeedAndResetsOneOutOfRangeThroughTheHost()
+        public void ADrillSpeedChangedShowsInItsResultRowAndTheRecalculatedPenetrationRate()
+        {
+            var (vm, assembly) = Open<DrillFeedsSpeedsViewModel>(210001);
+            new SolidDrillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Equal(90m, Result(vm, "Cutting speed"));
+
+            // The partial recalculation: the recommended speed's row takes the kept speed, n = 100000/(pi*8.5), vf = 0.2*n.
+            vm.Speed.Value = 100m;
+            vm.Speed.RecalculateFunction();
+            AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") == 3744.8222m);
+            var rows = ((FeedsSpeedsResultsViewModel)vm.ResultContainer).FeedResults;
+            Assert.Equal("100", rows.Single(r => r.Name == "Cutting speed").StringValue);
+            Assert.Equal(748.9644m, Result(vm, "Penetration rate"));
+        }
+
+        [Fact]
+        public void EndMillSlottingTakesTheRadialWidthOutOfTheOperationAndItsRangeCheck()
+        {
+            var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(110002);
+            new SolidEndMillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Equal(MillOperationType.SideMilling, vm.OperationType);
+            vm.RadialWidthOfCut.Value = 8m;
+            vm.AxialDepthOfCut.Value = 30m;
+            vm.AxialDepthOfCut.RecalculateFunction();
+            Assert.True(SpinWait.SpinUntil(() => vm.Message?.Message.Contains(Common.ClientLocalizableResources.Resource.RadialWidthOfCut) == true, 10000));
+
+            // Slotting: the width goes back to the tool's and is no longer checked; the depth still is.
+            vm.OperationType = MillOperationType.Slotting;
+            AwaitResults(vm.ModelInfo, () => vm.Message?.Message.Contains(Common.ClientLocalizableResources.Resource.RadialWidthOfCut) == false);
+            Assert.False(vm.IsSideMillingOperation);
+            Assert.Equal(vm.RadialWidthOfCut.Default, vm.RadialWidthOfCut.Value);
+            Assert.Contains(Common.ClientLocalizableResources.Resource.AxialDepthOfCut, vm.Message.Message);
+        }
+
+        /// <summary>What the screens showed for the nth (from 0) command of that text, up to the next command.</summary>
+        private static string Shown(string screens, string command, int nth = 0)
+        {
+            var at = -1;
+            for (var i = 0; i <= nth; i++)
+                at = screens.IndexOf("> " + command + "\n", at + 1, StringComparison.Ordinal);
+            Assert.True(at >= 0, command);
+            var next = screens.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
+            return next < 0 ? screens.Substring(at) : screens.Substring(at, next - at);
+        }
+
+        [Fact]
+        public void EndMillAndDrillScreensOpenFromTheAssemblyPageRecomputeChangedInputsAndRefuseOnesOutOfRangeThroughTheHost()
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
-                "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5");
+                "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
+                "tap slottingButton", "wait 5");
 
-            // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n.
-            var opened = screens.Substring(screens.IndexOf("> tap MenuElement 6"));
+            // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
+            var opened = Shown(screens, "wait 10", 1);
             Assert.Contains("-- dialog FocusRevokingAlertDialog \"Feeds and speeds\"", opened);
             Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"", opened);
-            Assert.Contains("TextView \"4774.6483\"", opened.Substring(0, opened.IndexOf("> type")));
-            // 180 m/min is taken and the results follow it.
-            var faster = opened.Substring(opened.IndexOf("> key EditTextSliderValue#2 done"));
-            faster = faster.Substring(0, faster.IndexOf("> type"));
+            Assert.Contains("TextView \"4774.6483\"", opened);
+            Assert.Contains("[slottingButton] ToggleButton \"\" (off)", opened);
+            Assert.Contains("[sideMillingButton] ToggleButton \"\" (on)", opened);
+            Assert.Contains("[TextViewSliderTitle] TextView \"Radial width of cut\"", opened);
+            // 180 m/min is taken: the results follow it, and the cutting speed result shows it.
+            var faster = Shown(screens, "key EditTextSliderValue#2 done");
             Assert.Contains("TextView \"5729.5780\"", faster);
             Assert.Contains("TextView \"1145.9156\"", faster);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"", faster);
             // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
-            var beyond = screens.Substring(screens.LastIndexOf("> key EditTextSliderValue#2 done"));
+            var beyond = Shown(screens, "key EditTextSliderValue#2 done", 1);
             Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
             Assert.Contains("TextView \"4774.6483\"", beyond);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"", beyond);
             Assert.DoesNotContain("5729.5780", beyond);
+            // Slotting: the radial width of cut is the tool's diameter, so its range and its message go.
+            var slotting = Shown(screens, "tap slottingButton");
+            Assert.Contains("[slottingButton] ToggleButton \"\" (on)", slotting);
+            Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
+            Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
+            Assert.DoesNotContain("Radial width of cut", slotting);
+
+            // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
+            screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
+                "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5");
+            // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
+            var drill = Shown(screens, "wait 10", 1);
+            Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
+            Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
+            Assert.Contains("TextView \"3370.3400\"", drill);
+            Assert.Contains("TextView \"674.0680\"", drill);
+            // 100 m/min: n, vf and the removal rate (pi*8.5^2/4*vf) follow it.
+            var drillFaster = Shown(screens, "key EditTextSliderValue#0 done");
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"100\"", drillFaster);
+            Assert.Contains("TextView \"3744.8222\"", drillFaster);
+            Assert.Contains("TextView \"748.9644\"", drillFaster);
+            Assert.Contains("TextView \"42.5000\"", drillFaster);
+            Assert.Contains("[messageText] TextView \"\"", drillFaster);
+            // 0.3 mm lies beyond the material's 0.15..0.25: the screen says so and the rate stays the recommended feed's.
+            var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
+            Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
+            Assert.Contains("TextView \"748.9644\"", drillBeyond);
         }
     }
 }
