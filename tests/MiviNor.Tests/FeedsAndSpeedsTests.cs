@@ -253,12 +253,12 @@ namespace MiviNor.Tests
             var faster = Shown(screens, "key EditTextSliderValue#2 done");
             Assert.Contains("TextView \"5729.5780\"", faster);
             Assert.Contains("TextView \"1145.9156\"", faster);
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"", faster);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"\n      TextView \"m/min\"", faster);
             // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
             var beyond = Shown(screens, "key EditTextSliderValue#2 done", 1);
             Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
             Assert.Contains("TextView \"4774.6483\"", beyond);
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"", beyond);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", beyond);
             Assert.DoesNotContain("5729.5780", beyond);
             // Slotting: the radial width of cut is the tool's diameter, so its range and its message go.
             var slotting = Shown(screens, "tap slottingButton");
@@ -277,11 +277,12 @@ namespace MiviNor.Tests
             var drill = Shown(screens, "wait 10", 1);
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
             Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
+            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"", drill);
             Assert.Contains("TextView \"3370.3400\"", drill);
             Assert.Contains("TextView \"674.0680\"", drill);
             // 100 m/min: n, vf and the removal rate (pi*8.5^2/4*vf) follow it.
             var drillFaster = Shown(screens, "key EditTextSliderValue#0 done");
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"100\"", drillFaster);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"100\"\n      TextView \"m/min\"", drillFaster);
             Assert.Contains("TextView \"3744.8222\"", drillFaster);
             Assert.Contains("TextView \"748.9644\"", drillFaster);
             Assert.Contains("TextView \"42.5000\"", drillFaster);
