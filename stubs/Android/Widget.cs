@@ -1081,7 +1081,7 @@ namespace Android.Widget
 			if (v == null) return;
 			if (v.Parent is ViewGroup g) g.RemoveView(v);
 			AddView(v);
-			// An item view with a click listener of its own takes the tap itself, as on a device.
+			// A row that takes taps itself keeps them, as on a device; others tap the list's item.
 			if (!v.HasOnClickListeners) v.SetOnClickListener(new View.ClickListener(x => PerformItemClick(x, position, _adapter?.GetItemId(position) ?? position)));
 		}
 

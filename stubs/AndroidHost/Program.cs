@@ -108,8 +108,8 @@ namespace AndroidHost
 						&& linked.TextFormatted is Android.Text.SpannableStringInternal spanned
 						&& spanned.GetSpans<Android.Text.Style.ClickableSpan>(0, spanned.Length()).FirstOrDefault() is Android.Text.Style.ClickableSpan link)
 					{ link.OnClick(view); break; }
-					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does.
-					for (var around = view; !view.HasOnClickListeners && around.Parent is View up; around = up)
+					// As a touch does, a view that takes no taps passes it to the nearest view group around it that does (a spinner takes it: it opens).
+					for (var around = view; !view.HasOnClickListeners && !(view is Spinner) && around.Parent is View up; around = up)
 						if (up.HasOnClickListeners) view = up;
 					if (!view.PerformClick()) Console.WriteLine("'" + parts[1] + "' does nothing when tapped");
 					break;
@@ -149,7 +149,9 @@ namespace AndroidHost
 				return;
 			}
 			if (view is AbsSpinner spinner) spinner.SetSelection(index);
-			else if (view is AdapterView list) list.PerformItemClick(list.GetChildAt(index), index, list.GetItemIdAtPosition(index));
+			// A row that takes taps itself (a drop-down's row) gets the tap, as on a device; else the list's item click.
+			else if (view is AdapterView list && list.GetChildAt(index) is View row && row.HasOnClickListeners) row.PerformClick();
+			else if (view is AdapterView list2) list2.PerformItemClick(list2.GetChildAt(index), index, list2.GetItemIdAtPosition(index));
 			else if (!Tap(((ViewGroup)view).GetChildAt(index))) Console.WriteLine("item " + index + " of '" + name + "' does nothing when tapped");
 		}
 
@@ -166,13 +168,17 @@ namespace AndroidHost
 		static IEnumerable<View> Lists(View v) => v is AdapterView || v is Android.Support.V7.Widget.RecyclerView ? new[] { v }
 			: v is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Lists(g.GetChildAt(i))) : Enumerable.Empty<View>();
 
-		/// <summary>Runs the app's code; an exception it throws is told, as a crash dialog would, and the device goes on.</summary>
+		/// <summary>
+		/// Runs the app's code; an exception it throws goes to the app's unhandled-exception handlers first, as
+		/// Xamarin's runtime does; one none handled is told, as a crash dialog would, and the device goes on.
+		/// </summary>
 		static bool Run(Action work)
 		{
 			try { work(); return true; }
 			catch (Exception e)
 			{
-				Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);
+				if (!AndroidEnvironment.RaiseUnhandled(e))
+					Console.WriteLine("app error: " + e.GetType().Name + ": " + e.Message);
 				Console.Error.WriteLine(e);
 				return false;
 			}
