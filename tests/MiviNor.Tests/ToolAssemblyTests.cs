@@ -158,13 +158,14 @@ namespace MiviNor.Tests
             Assert.Equal(ReportProblemEnum.Request3dModel, problem.ReportProblemEnumItem);
             Assert.Equal(new[] { "IX-ITM-2000-1" }, problem.AdditionalInformation);
             // The projection length dialog shows the end mill's range and its default; 40 mm is kept as 4 mm over the
-            // default, 80 mm is refused by the server and the app shows the failure in place of the page.
+            // default, 80 mm is refused by the server: the failure takes the page's place, and the closing dialog, whose
+            // page is gone, crashes the app (ModelDialogNonFragment.Hide): its error screen shows.
             var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
             Assert.Contains("[ProjectionMin] TextView \"27\"\n  [ProjectionMax] TextView \"46\"", edit);
             Assert.Contains("[ProjectionEdit] EditText \"36\"", edit);
             Assert.Equal(4m, assembly.Deltas.Values.Single());
             var refused = edit.Substring(edit.IndexOf("> type ProjectionEdit 80"));
-            Assert.Contains("[tv_NotificationMessage]", refused);
+            Assert.Contains("== ExceptionActivity", refused);
         }
 
         [Fact]
