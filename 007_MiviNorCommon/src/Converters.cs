@@ -24,6 +24,7 @@ namespace MiviNor.Common
     private static Dictionary<Brand, PublisherId> __brandToPublisherId = new Dictionary<Brand, PublisherId>
     {
       { Brand.Unknown, PublisherId.None },
+      { Brand.MiviNor, PublisherId.MiviNor },
       { Brand.ELRENOR, PublisherId.ELRENOR },
       { Brand.Ixrivik, PublisherId.KMT },
       { Brand.Quavarix, PublisherId.KMT },

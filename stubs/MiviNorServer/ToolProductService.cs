@@ -208,7 +208,11 @@ namespace MiviNorServer
                 ProductsToFlag = new Dictionary<ProductFlag, List<long>>(), CustomerPartNumbers = new Dictionary<long, ICustomerPartNumbersInfo>(), ProductsInInventory = new List<long>(),
                 ProductBrands = new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>(node.Brand.ToString(), (int)node.Brand) },
                 // An item's part number is the number it is ordered by.
-                PublisherPropertyMapping = new Dictionary<PropId, PropId> { [PropId.AlternateOrderNumber] = PropId.PartNumber }, AdditionalDocuments = new List<IAdditionalDocument>(),
+                PublisherPropertyMapping = new Dictionary<PropId, PropId> { [PropId.AlternateOrderNumber] = PropId.PartNumber },
+                // The items' documents ("file:description", comma-separated), each with the default icon of its file type.
+                AdditionalDocuments = items.SelectMany(i => i.Values.GetValueOrDefault("documents", "").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(d => d.Split(':'))
+                    .Select(d => (IAdditionalDocument)new AdditionalDocument { ObjectId = i.Id, BrandId = (short)i.Brand, DocVirtualPathName = d[0], Description = d.ElementAtOrDefault(1),
+                        IconVirtualPathName = System.IO.Path.GetExtension(d[0]).TrimStart('.') + ".png", IsDefaultIcon = true })).ToList(),
                 ProductDescriptionBullets = new Dictionary<long, List<string>>(), CanBePurchased = new List<long>()
             };
         }
