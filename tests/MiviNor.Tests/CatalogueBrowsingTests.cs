@@ -30,6 +30,7 @@ namespace MiviNor.Tests
                 "choose GridView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
                 "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
+                "choose SidebarHandle 2", "wait 4", "screen",
                 "choose SidebarHandle 1", "wait 5", "screen",
                 "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
                 "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
@@ -54,6 +55,11 @@ namespace MiviNor.Tests
             Assert.Contains("[HeaderText] TextView \"Hamburg\"", availability);
             Assert.Contains("[HeaderText] TextView \"Dallas\"", availability);
             Assert.Contains("#0 TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [android:text1] TextView \"Global availability not available\"\n  #2 LinearLayout\n    [android:text1] TextView \"Global availability available\"", availability);
+            // The Information tab: the documents of the selected 10 mm mill, each with its default icon, and the download of them all.
+            var documents = screens.Substring(screens.IndexOf("> choose SidebarHandle 2"));
+            documents = documents.Substring(0, documents.IndexOf("> choose SidebarHandle 1"));
+            Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"\n    #1 LinearLayout tag \"1\"\n      TextView \"3D model (IX-EM-1000-4.stp)\"", documents);
+            Assert.Contains("[downloadText] TextView \"Download all\"", documents);
             // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
             // narrow the table to those mills, and the tab's quick search then to one item.
             Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
@@ -104,6 +110,27 @@ namespace MiviNor.Tests
             filter.SetOperator("<=");
             filter.Value = 10;
             Assert.Equal("[70] <= 10", filter.ToString().Trim());
+        }
+
+        [Fact]
+        public void TheDocumentsTabListsTheSelectedItemsDocumentsOnceAndOnlyWhenSelected()
+        {
+            MiviNor.DataContractsInterface.IAdditionalDocument Document(long item, string path, string description) =>
+                new MiviNor.DataContracts.AdditionalDocument { ObjectId = item, BrandId = (short)Brand.Ixrivik, DocVirtualPathName = path, Description = description, IconVirtualPathName = "pdf.png", IsDefaultIcon = true };
+            var tab = new MiviNor.Client.Infrastructure.View_Models.Workbench.SidePanelDocumentsTabViewModel(new ApplicationContext(new MiviNor.Common.Core.ApplicationObjectsProvider()),
+                new List<MiviNor.DataContractsInterface.IAdditionalDocument> { Document(110002, "a.pdf", "Data sheet"), Document(110002, "a.pdf", "Data sheet"), Document(110001, "b.pdf", null) });
+
+            tab.ShowDocsByObjectIds(new[] { 110002L });
+            // Not the selected tab: the badge counts the item's documents, the list waits.
+            Assert.Equal("2", tab.Badge);
+            Assert.Null(tab.DocumentItems);
+
+            tab.IsSelected = true;
+            tab.RefreshDocs();
+            var document = Assert.Single(tab.DocumentItems);
+            Assert.Equal("Data sheet (a.pdf)", document.DisplayText);
+            // A default icon is MiviNor's, not the item's brand's.
+            Assert.Equal(Brand.MiviNor, document.BrandedImage.Brand);
         }
 
         [Fact]
