@@ -685,8 +685,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             var prop = materialProp.Property;
             var adapter = new DropDownListMaterialFeatureAdapter(
                                                     prop.Materials,
-                                                    prop.SelectedMaterialInfo,
-                                                    Brand.Pace)
+                                                    prop.SelectedMaterialInfo)
             {
                 ShowAdvancedMaterial = prop.ShowAdvancedMaterial,
                 SupportsMultiselect = false
