@@ -59,7 +59,9 @@ namespace MiviNorServer
             }));
             router.Add("Job", "ListJobsToolAssemblies", call => Locked(state, call, user =>
             {
-                var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
+                // The app's temporary job (the one a new assembly starts in) is listed as well.
+                var job = state.Jobs.FirstOrDefault(j => j.Owner == user && j.IsTemp && !j.Purged && j.Info.Id == call.Long(ArgumentNames.JobId))
+                          ?? FindJob(state, user, call.Long(ArgumentNames.JobId));
                 return Assemblies(state, job).Select(a => ServerState.Copy(a.Info)).ToList();
             }));
             // No feature is ever added to a job here, so a job's feature list is empty.

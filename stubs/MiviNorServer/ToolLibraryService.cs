@@ -29,7 +29,7 @@ namespace MiviNorServer
                 {
                     Tools = tools.Select(t => (IToolAssemblyInfo)ServerState.Copy(t.Info)).ToList(),
                     Items = tools.SelectMany(t => t.Items).GroupBy(i => i.ObjectId)
-                        .Select(g => (IToolLibraryItemInfo)new ToolLibraryItemInfo { ProductInfo = g.First().ProductInfo }).ToList(),
+                        .Select(g => (IToolLibraryItemInfo)new ToolLibraryItemInfo { ProductInfo = g.First().ProductInfo, Sources = new List<ToolLibraryItemSource> { ToolLibraryItemSource.Assembly } }).ToList(),
                     Inventories = new List<IInventoryInfo>(),
                     ToolsFolderInfos = new List<IFolderInfo>()
                 };
@@ -57,6 +57,7 @@ namespace MiviNorServer
                     {
                         var tool = NewAssembly(state, user, 0, request.ToolLibraryType, entry.Name, "");
                         tool.Items.Add(ToolAssemblyService.NewItem(state, entry));
+                        tool.Info.Brands = new List<Brand> { tool.Items[0].Brand };
                         return tool.Info.Id;
                     }).ToList();
                 }
@@ -71,6 +72,16 @@ namespace MiviNorServer
                 var copy = Copy(state, source, user, 0, Type(call));
                 return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = copy.Info.Id };
             }));
+            router.Add("ToolLibrary", "CopyToolsFromJob", call => Locked(state, () =>
+            {
+                var user = state.RequireUser(call);
+                return (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).Select(id =>
+                {
+                    var source = Tool(state, user, id, a => a.Library == null);
+                    return source == null ? new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Failure, ToolAssemblyId = id }
+                        : new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = Copy(state, source, user, 0, Type(call)).Info.Id };
+                }).ToList();
+            }));
             router.Add("ToolLibrary", "RemoveTool", call => Locked(state, () => Remove(state, call, new List<long> { Long(call, Args.ToolAssemblyId) }).Single()));
             router.Add("ToolLibrary", "RemoveTools", call => Locked(state, () =>
                 Remove(state, call, (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList())));
@@ -84,7 +95,10 @@ namespace MiviNorServer
 
         private static long Long(Call call, string name) => long.TryParse(call.Arg(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : 0;
 
-        private static ToolLibraryType Type(Call call) => Enum.TryParse<ToolLibraryType>(call.Arg(Args.ToolLibraryType), out var type) ? type : ToolLibraryType.ToolLibrary;
+        /// <summary>The library the call names: the client names the user's tools (and workholdings) library by several types.</summary>
+        private static ToolLibraryType Type(Call call) => !Enum.TryParse<ToolLibraryType>(call.Arg(Args.ToolLibraryType), out var type) ? ToolLibraryType.ToolLibrary
+            : type is ToolLibraryType.Tools or ToolLibraryType.MyTools or ToolLibraryType.MyToolsLibrary ? ToolLibraryType.ToolLibrary
+            : type is ToolLibraryType.Workholdings or ToolLibraryType.MyWorkholdings or ToolLibraryType.MyWorkholdingsLibrary ? ToolLibraryType.Workholding : type;
 
         private static IEnumerable<SavedToolAssembly> Library(ServerState state, UserAccount user, ToolLibraryType type) =>
             state.ToolAssemblies.Where(a => a.Owner == user && a.Library == type && !a.Purged);
@@ -107,6 +121,7 @@ namespace MiviNorServer
         private static SavedToolAssembly Copy(ServerState state, SavedToolAssembly source, UserAccount user, long jobId, ToolLibraryType? library)
         {
             var copy = NewAssembly(state, user, jobId, library, source.Info.Title, source.Info.Description);
+            copy.Info.Brands = source.Info.Brands?.ToList();
             var ids = source.Items.ToDictionary(i => i.Id, i => state.NextId());
             foreach (var item in source.Items)
             {

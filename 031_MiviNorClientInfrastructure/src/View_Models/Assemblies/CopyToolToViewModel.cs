@@ -134,6 +134,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
             // library kinds use the same handler.
             switch (_toolLibrarySource)
             {
+                case ToolLibraryType.ToolLibrary:
                 case ToolLibraryType.MyToolsLibrary:
                     results.Add(new ViewModels.MenuItemViewModel
                     {
@@ -351,6 +352,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
         {
             switch (_toolLibrarySource)
             {
+                case ToolLibraryType.ToolLibrary:
                 case ToolLibraryType.MyToolsLibrary:
                     return SelectedTarget.MyToolsLibrary;
 
