@@ -82,6 +82,24 @@ namespace MiviNorServer
                         : new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = Copy(state, source, user, 0, Type(call)).Info.Id };
                 }).ToList();
             }));
+            router.Add("ToolLibrary", "CopyTools", call => Locked(state, () =>
+            {
+                var user = state.RequireUser(call);
+                return (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).Select(id =>
+                {
+                    var source = Tool(state, user, id, a => a.Library != null);
+                    return source == null ? new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Failure, ToolAssemblyId = id }
+                        : new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = Copy(state, source, user, 0, source.Library).Info.Id };
+                }).ToList();
+            }));
+            // Job.svc's copy of assemblies into one of the caller's jobs, kept here beside the other copies.
+            router.Add("Job", "CopyToolAssemblies", call => JobService.Locked(state, call, user =>
+            {
+                var job = JobService.FindJob(state, user, Long(call, Args.CopyToJobId));
+                return (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse)
+                    .Select(id => Tool(state, user, id, a => true) ?? throw ServiceFault.Argument(Args.ToolAssembliesIds, "There is no assembly " + id + "."))
+                    .Select(a => Copy(state, a, user, job.Info.Id, null).Info.Id).ToList();
+            }));
             router.Add("ToolLibrary", "RemoveTool", call => Locked(state, () => Remove(state, call, new List<long> { Long(call, Args.ToolAssemblyId) }).Single()));
             router.Add("ToolLibrary", "RemoveTools", call => Locked(state, () =>
                 Remove(state, call, (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList())));
