@@ -118,6 +118,10 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
 
         protected bool IsWorkholdingLibrary => _toolLibraryType == ToolLibraryType.MyWorkholdings;
 
+        /// <summary>The Copy to dialog's job: the selected library tools are copied into it.</summary>
+        public override object PerformAddOrCopyOperation(IJob targetJob) =>
+            SelectedAssembliesRows.Select(a => GetUser().CopyToolToJob(a.ToolAssembly.Info.Id, targetJob.Info.Id)).ToList();
+
         protected override IList<AssemblyNodeViewModel> SelectedNodes => IsToolsView ? SelectedItems : SelectedItemsInItemsView;
 
         /// <summary>
