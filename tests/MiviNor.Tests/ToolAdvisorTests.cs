@@ -57,6 +57,11 @@ namespace MiviNor.Tests
 
             Assert.Contains("[treeViewTitle] TextView \"Holes\"", screens);
             Assert.Contains("[featureTitle] TextView \"Through hole\"", screens);
+            // The hole's group: the workpiece material (from the selected brand's materials), D and L with their defaults.
+            Assert.Contains("[headerTextView] TextView \"Hole\"\n  [featureTitle] TextView \"Material\"", screens);
+            Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens);
+            Assert.Contains("[featureTitle] TextView \"Hole diameter (D)\"\n  EditText \"8.5\"", screens);
+            Assert.Contains("[featureTitle] TextView \"Hole depth (L)\"\n  EditText \"20\"", screens);
             Assert.Contains("[Title] TextView \"Select machining strategy\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Solid drilling\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Helical milling\"", screens);
@@ -65,6 +70,46 @@ namespace MiviNor.Tests
             Assert.Contains("[HeaderText] TextView \"Rank\"", screens);
             Assert.Contains("[android:text1] TextView \"My tools library caption\"", screens);
             Assert.Contains("[MenuButtonText] TextView \"Create new\nassembly\"", screens);
+        }
+
+        /// <summary>
+        /// Through the host: a new assembly (the 10 mm end mill) is added to a new job and to My tools; My tools lists
+        /// it; Copy to, Other jobs opens the Add to dialog with Ada's job, whose Confirm waits for a job to be picked;
+        /// confirming copies the library tool into that job.
+        /// </summary>
+        [Fact]
+        public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10",
+                // Add to: New job, then Add to: My tools.
+                "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5",
+                // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
+                "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
+                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
+                "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5");
+
+            var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
+            Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
+            var state = host.Server.State;
+            var job = state.Jobs.Single(j => !j.IsTemp);
+            var library = state.ToolAssemblies.Single(a => a.Library == MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary);
+            Assert.Equal(new long[] { 110002 }, library.Items.Select(i => i.ObjectId));
+
+            // My tools lists the tool (its row with today's date); the Copy to dialog lists Ada's job.
+            var myTools = addTo.Substring(addTo.IndexOf("> choose tab_layout 1"));
+            Assert.Contains("[HeaderText] TextView \"Last Modified Date\"", myTools);
+            Assert.Contains("#7 TextView \"" + DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "\"", myTools);
+            var dialog = myTools.Substring(myTools.IndexOf("> choose taskbarSubmenu 3"));
+            Assert.Contains("-- dialog AlertDialog \"Copy to\"", dialog);
+            Assert.Contains("[AddToolTo_Header] TextView \"Copy tool user message\"", dialog);
+            Assert.Contains("#3 TextView \"ada@example.com\"", dialog);
+            // Confirm before a job is picked does nothing; once the job's row is picked it copies the tool into the job.
+            var early = dialog.Substring(dialog.IndexOf("> tap android:button_1"));
+            Assert.Contains("'android:button_1' is disabled", early.Substring(0, early.IndexOf("> wait")));
+            Assert.Equal(2, state.ToolAssemblies.Count(a => a.JobId == job.Info.Id && !a.Purged));
+            Assert.Equal(new long[] { 110002, 110002 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
         }
 
         [Fact]
