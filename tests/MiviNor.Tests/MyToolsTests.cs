@@ -65,5 +65,19 @@ namespace MiviNor.Tests
             Assert.Equal(new[] { tools[1] }, _library.GetToolLibraryInfo(_settings, ToolLibraryType.ToolLibrary).Tools.Select(t => t.Id));
             Assert.Equal(CollaborationOperationResult.Failure, _library.RemoveTool(tools[0], _settings).CollaborationOperationResult);
         }
+
+        /// <summary>
+        /// An assembly's Add to menu (031's copy view model) offers My tools when it copies into the tools library
+        /// (as the assembly page does), and not for a job's tools.
+        /// </summary>
+        [Fact]
+        public void AddToOffersMyToolsOnlyForTheToolsLibrary()
+        {
+            string[] Menu(ToolLibraryType type) => new MiviNor.Client.Infrastructure.View_Models.Assemblies.CopyToolFromJobViewModel(
+                JobViewModelsTests.Fake.Create<MiviNor.Interface.IContext>(new()), null, type, null).MenuItems.Select(m => m.UniqueId).ToArray();
+
+            Assert.Equal(new[] { "NewJobId", "MyToolsId", "OtherJobsId" }, Menu(ToolLibraryType.ToolLibrary));
+            Assert.Equal(new[] { "NewJobId", "OtherJobsId" }, Menu(ToolLibraryType.Tool));
+        }
     }
 }
