@@ -207,7 +207,12 @@ namespace MiviNorServer
                 Applications = new List<KeyValuePair<string, int>>(), GradeMaterialGroupInfo = new List<IGradeMaterialGroupInfo>(), Footnotes = new List<string>(),
                 ProductsToFlag = new Dictionary<ProductFlag, List<long>>(), CustomerPartNumbers = new Dictionary<long, ICustomerPartNumbersInfo>(), ProductsInInventory = new List<long>(),
                 ProductBrands = new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>(node.Brand.ToString(), (int)node.Brand) },
-                PublisherPropertyMapping = new Dictionary<PropId, PropId>(), AdditionalDocuments = new List<IAdditionalDocument>(),
+                // An item's part number is the number it is ordered by.
+                PublisherPropertyMapping = new Dictionary<PropId, PropId> { [PropId.AlternateOrderNumber] = PropId.PartNumber },
+                // The items' documents ("file:description", comma-separated), each with the default icon of its file type.
+                AdditionalDocuments = items.SelectMany(i => i.Values.GetValueOrDefault("documents", "").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(d => d.Split(':'))
+                    .Select(d => (IAdditionalDocument)new AdditionalDocument { ObjectId = i.Id, BrandId = (short)i.Brand, DocVirtualPathName = d[0], Description = d.ElementAtOrDefault(1),
+                        IconVirtualPathName = System.IO.Path.GetExtension(d[0]).TrimStart('.') + ".png", IsDefaultIcon = true })).ToList(),
                 ProductDescriptionBullets = new Dictionary<long, List<string>>(), CanBePurchased = new List<long>()
             };
         }
