@@ -59,9 +59,11 @@ namespace MiviNorServer
                     return new UserOperation { UserOperationResult = contacts.RemoveAll(c => c.ContactId == id) > 0 ? UserOperationResult.Success : UserOperationResult.Failed };
                 }
             });
-            // This server sets no private-label or brand options and tracks no analytics: empty settings.
+            // This server sets no private-label options and tracks no analytics: empty settings.
             router.Add("Base", "GetClientAppPrivateLabelSettings", call => new ClientAppPrivateLabelSettings { SingleStringSettings = new Dictionary<ClientAppPrivateLabelSettingType, string>() });
-            router.Add("Base", "GetBrandSettings", call => catalogue.Brands.Select(b => new BrandSettings { Brand = b, SingleStringSettings = new Dictionary<BrandSettingType, string>() }).ToList());
+            // A brand's settings are the attributes of its catalogue root that name a BrandSettingType.
+            router.Add("Base", "GetBrandSettings", call => catalogue.Nodes.Where(n => n.ParentId == 0).Select(b => new BrandSettings { Brand = b.Brand,
+                SingleStringSettings = b.Values.Where(v => !char.IsDigit(v.Key[0]) && System.Enum.TryParse<BrandSettingType>(v.Key, out _)).ToDictionary(v => System.Enum.Parse<BrandSettingType>(v.Key), v => v.Value) }).ToList());
             router.Add("Base", "GetAnalyticsSettings", call => new AnalyticsSettings());
             router.Add("Base", "GetUserSubscriptionInfo", call =>
             {

@@ -81,6 +81,22 @@ namespace MiviNorServer
                     ?? throw ServiceFault.Argument(ArgumentNames.ToolItemId, "There is no tool item " + call.Arg(ArgumentNames.ToolItemId) + ".");
                 return AddItem(order, item, OrderItemType.ToolItem, item.Values["partNumber"], 1, item.Brand, null);
             });
+            // Catalogue items by id (tool items, products); each becomes an item of the cart.
+            Add("AddItemsToOrder", (call, user) =>
+            {
+                var request = call.Read<AddItemsToOrderContext>();
+                var order = Order(state, user, request.OrderId);
+                var ids = (request.ToolItemIds ?? new List<long>()).Concat((request.ToolItems ?? new List<AddItemByIdContext>()).Concat(request.Products ?? new List<AddItemByIdContext>()).Select(i => i.Id))
+                    .Concat((request.ProductObjectIds ?? new Dictionary<Brand, List<long>>()).SelectMany(p => p.Value));
+                var added = new Dictionary<long, long>();
+                foreach (var id in ids)
+                {
+                    var item = catalogue.Items.FirstOrDefault(i => i.Id == id) ?? throw ServiceFault.Argument(ArgumentNames.ToolItemId, "There is no tool item " + id + " in the catalogue.");
+                    added[id] = AddItem(order, item, OrderItemType.ToolItem, item.Values["partNumber"], 1, item.Brand, null);
+                }
+                return new AddItemsToOrderResult { OrderId = order.OrderId, OrderTitle = order.Title, OperationResult = OrderOperationResult.Success,
+                    ToolItemIdToOrderItemId = added, OrderItemCount = order.OrderItems.Count() };
+            });
             Add("RemoveOrderItem", (call, user) => RemoveItem(state, user, long.Parse(call.Arg(ArgumentNames.OrderItemId))));
             Add("RemoveOrderItems", (call, user) => Ids(call.Arg(ArgumentNames.OrderItemIds)).Select(id => new DeleteOperationResult
                 { Id = id, OperationResultEnum = RemoveItem(state, user, id) ? DeleteOperationResultEnum.Success : DeleteOperationResultEnum.DeletionFailed }).ToList());

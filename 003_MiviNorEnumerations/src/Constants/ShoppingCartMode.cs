@@ -19,12 +19,14 @@ namespace MiviNor.Enumerations.Constants
         RequestQuote = 19,
         ShoppingCart = 20,
         OpenOrder = 21,
-        ReviewOrder = 22,
-        ConfirmOrder = 23,
+        ReviewOrder = Review,
+        ConfirmOrder = Confirmation,
         Cart = 24,
         Confirmation = 25,
-        Shopping = 26,
-        Editing = 27,
+        // The cart screens' names of the order's modes: a cart shopped in is ShoppingCart, an open
+        // order being edited is OpenOrder, as Order sets them.
+        Shopping = ShoppingCart,
+        Editing = OpenOrder,
         PurchaseOrder = 28,
     }
 }

@@ -237,7 +237,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         /// <summary>Fills MenuItems with the orders the selected products can be added to.</summary>
         public SimpleCommand AddItemToCartCommand => _addItemToCartCommand ?? (_addItemToCartCommand = new SimpleCommand(p =>
         {
-            var catalogFolder = new CatalogToolItemViewModel(ItemOriginType.Search);
+            var catalogFolder = new CatalogToolItemViewModel(ItemOriginType.Search) { Brand = Descriptions.Brand };
             foreach (var product in SelectedProducts)
             {
                 catalogFolder.Items.Add(new CatalogToolItemViewModel(product.ToolItem.Item.ID, ItemOriginType.Search) { Brand = BrandOf(product), OrderNumber = product.OrderNumber });

@@ -28,9 +28,10 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// Stand-in for the Telerik check-box selection column; it carries no data of its own.
+    /// Stand-in for the Telerik check-box selection column; it carries no data of its own, and its
+    /// callers walk it among the data columns.
     /// </summary>
-    public class GridViewSelectColumn : GridViewColumn
+    public class GridViewSelectColumn : GridViewDataColumn
     {
     }
 }
