@@ -210,6 +210,9 @@ namespace MiviNorServer
                     Price = new Price { UnitListPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture), UnitNetPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture) } }
             });
             order.OrderItems = items;
+            // A cart holds the brands of the catalogue items in it.
+            if (item != null && !order.Brands.Contains(item.Brand))
+                order.Brands = order.Brands.Append(item.Brand).ToList();
             Price(order, items);
             return id;
         }
