@@ -153,36 +153,50 @@ namespace MiviNor.Tests
         }
 
         /// <summary>
-        /// Through the host: Eve made a cart earlier (in-process, through the app's own classes); she signs in,
-        /// opens the cart menu and cart management, which lists her open cart, edits it and adds two free-form items.
+        /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
+        /// opens it from cart management, adds two free-form items (one first without a material number), proceeds
+        /// to checkout, where no purchasing account is validated, so only the quote by e-mail is offered, and asks
+        /// a distributor for a quote (first with no distributor address).
         /// </summary>
         [Fact]
-        public void CartIsOpenedFromCartManagementAndTakesTwoItemsThroughTheHost()
+        public void CartStartedFromTheProductTableGoesToCheckoutAndAQuoteFromADistributorThroughTheHost()
         {
             using var host = new Host();
-            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
-            OrderManagementHelper.CreateNewOrder(eve);
+            SignUpAndIn(host.Server, _folder, "eve@example.com");
             host.Server.State.GrantSubscription("eve@example.com");
 
             var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
-                "wait 5", "choose PartnersGrid 0", "wait 5", "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 1", "wait 3", "choose taskbarSubmenu 0", "wait 6",
+                "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
-                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen" }).ToArray());
+                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen",
+                "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 6", "screen", "tap MenuElement",
+                "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6", "screen" }).ToArray());
 
-            Assert.Contains("[headerTitleText] TextView \"Go to current cart\"", screens);
+            var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
+            Assert.Contains("[MenuButtonText] TextView \"Add item\nto cart\"", table);
+            Assert.Contains("[headerTitleText] TextView \"New cart\"", table);
             var management = screens.Substring(screens.LastIndexOf("> choose taskbarSubmenu 0"));
-            Assert.Contains("[android:text1] TextView \"Open carts\"", management);
-            Assert.Contains("[MenuButtonText] TextView \"Edit cart\"", management);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
             // The cart opens; an item without a material number cannot be confirmed, two items are added.
-            Assert.Contains("[customerContactEdit] EditText \"Eve Ng\"", screens);
             Assert.Contains("'android:button_1' is disabled", screens);
-            var cart = screens.Substring(screens.LastIndexOf("> tap MenuElement"));
+            var cart = screens.Substring(screens.IndexOf("> screen"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
             Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
-            Assert.Contains("[android:text1] EditText \"2\"", cart);
-            var items = host.Server.State.Orders.Single().OrderItems;
-            Assert.Equal(new[] { ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, items.Select(i => (i.PartNo, i.Quantity)));
+            Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
+            // Checkout: no validated purchasing account, so the quote by e-mail is the one choice.
+            var accounts = screens.Substring(screens.IndexOf("> tap MenuElement 3"), screens.IndexOf("> choose ListView 0") - screens.IndexOf("> tap MenuElement 3"));
+            Assert.Contains("[ListView] MvxGridView (1 items)", accounts);
+            Assert.Contains("[MainCaption] TextView \"Request for quote by email\"", accounts);
+            var quote = screens.Substring(screens.IndexOf("> choose ListView 0"));
+            Assert.Contains("[headerTitleText] TextView \"Account selection\"", quote);
+            Assert.Contains("[DistributorEmail] MultiAutoCompleteTextView \"\"", quote);
+            Assert.Contains("'MenuElement' is disabled", quote);
+            var order = host.Server.State.Orders.Single();
+            Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, order.OrderItems.Select(i => (i.PartNo, i.Quantity)));
+            Assert.Equal(OrderStatus.QuoteRequested, order.Status);
         }
     }
 }

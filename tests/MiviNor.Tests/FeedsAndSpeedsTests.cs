@@ -190,7 +190,7 @@ namespace MiviNor.Tests
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5");
 

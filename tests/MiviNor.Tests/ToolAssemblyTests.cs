@@ -105,15 +105,15 @@ namespace MiviNor.Tests
             using var host = new Host();
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                // The order number cell of the 10 mm end mill's row (the third cell of that id in the table).
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10",
+                // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap viewerSeparator", "wait 10",
                 // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
                 // then 80 mm, beyond the 46 mm the clamp allows, is refused.
                 "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", screens);
+            Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
             var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 2"));
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
