@@ -115,7 +115,7 @@ namespace MiviNor.Tests
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
             Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
-            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 2"));
+            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
             // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
             var assembly = host.Server.State.ToolAssemblies.Single();
