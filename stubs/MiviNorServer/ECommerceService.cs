@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml.
-// No payment can be taken here: no order is ever submitted, and no purchasing account is ever validated.
+// No payment can be taken here: no order is ever submitted, and no purchasing account is validated unless a test's own call (ServerState.ValidatePurchasingAccount) takes it as valid.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -141,11 +141,11 @@ namespace MiviNorServer
             Add("SavePurchasingAccountsForCurrentUser", (call, user) =>
             {
                 var accounts = call.Read<PurchasingAccounts>();
-                // Saved as given but never validated: no account system is reachable from here.
+                // Saved as given but not validated (no account system is reachable from here), unless a test took its name as valid.
                 foreach (var account in accounts.JaldetiaCustomerAccounts ?? new List<IJaldetiaCustomerAccountInfo>())
-                    ((JaldetiaCustomerAccountInfo)account).IsValid = false;
+                    ((JaldetiaCustomerAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
                 foreach (var account in accounts.JaldetiaUserAccounts ?? new List<IJaldetiaUserAccountInfo>())
-                    ((JaldetiaUserAccountInfo)account).IsValid = false;
+                    ((JaldetiaUserAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
                 user.PurchasingAccounts = accounts;
                 return ServerState.Copy(accounts);
             });
@@ -156,12 +156,12 @@ namespace MiviNorServer
                      + (user.PurchasingAccounts.JaldetiaUserAccounts?.RemoveAll(a => a.Id == id) ?? 0) > 0;
             });
             foreach (var method in new[] { "ValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
-                Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false));
+                Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
             Add("SaveAndValidateJaldetiaUserAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaUserAccounts,
-                NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false)));
-            Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false));
+                NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
+            Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
             Add("SaveAndValidateJaldetiaCustomerAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaCustomerAccounts,
-                NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false)));
+                NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
             Add("LinkPurchasingAccountToOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
                 "The purchasing account cannot be validated, so it is not linked to the cart."));
         }

@@ -38,6 +38,8 @@ namespace MiviNorServer
             JaldetiaCustomerAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IJaldetiaCustomerAccountInfo>(),
             DistributorAccounts = new List<MiviNor.DataContractsInterface.PurchasingAccount.IDistributorAccountInfo>()
         };
+        /// <summary>Names of the user's purchasing accounts taken as valid; only ServerState.ValidatePurchasingAccount (a test's call) adds one.</summary>
+        public HashSet<string> ValidPurchasingAccounts = new HashSet<string>();
         /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
         public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
@@ -179,6 +181,23 @@ namespace MiviNorServer
                 var user = FindByEmail(emailAddress);
                 user.Subscribed = true;
                 NotificationMessageService.Send(this, user, MiviNor.Enumerations.User.NotificationType.SubscriptionUpdate, new NotificationText("Your subscription is active."));
+            }
+        }
+
+        /// <summary>
+        /// Test-only, like GrantSubscription: the one way a purchasing account of the user's (by name) is
+        /// ever taken as valid. No web method reaches it.
+        /// </summary>
+        public void ValidatePurchasingAccount(string emailAddress, string accountName)
+        {
+            lock (this)
+            {
+                var user = FindByEmail(emailAddress);
+                user.ValidPurchasingAccounts.Add(accountName);
+                foreach (var account in user.PurchasingAccounts.JaldetiaUserAccounts.Where(a => a.Name == accountName))
+                    ((MiviNor.DataContracts.PurchasingAccount.JaldetiaUserAccountInfo)account).IsValid = true;
+                foreach (var account in user.PurchasingAccounts.JaldetiaCustomerAccounts.Where(a => a.Name == accountName))
+                    ((MiviNor.DataContracts.PurchasingAccount.JaldetiaCustomerAccountInfo)account).IsValid = true;
             }
         }
 
