@@ -176,6 +176,8 @@ namespace MiviNorServer
         /// <summary>Keeps the account among the user's own, in place of one of its id.</summary>
         private static T Saved<TList, T>(List<TList> accounts, T account) where T : TList, IPurchasingAccountInfo where TList : IPurchasingAccountInfo
         {
+            // A named account has all the input it needs.
+            ((PurchasingAccountInfo)(object)account).IsUserInputComplete = !string.IsNullOrWhiteSpace(account.Name);
             accounts.RemoveAll(a => a.Id == account.Id);
             accounts.Add(account);
             return account;

@@ -155,15 +155,18 @@ namespace MiviNor.Tests
         /// <summary>
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
         /// opens it from cart management, adds two free-form items (one first without a material number), proceeds
-        /// to checkout, where no purchasing account is validated, so only the quote by e-mail is offered, and asks
-        /// a distributor for a quote (first with no distributor address).
+        /// to checkout, signs in to her purchasing account (validated by the test's own call) to see the checkout
+        /// methods, goes back and asks a distributor for a quote (first with no distributor address).
         /// </summary>
         [Fact]
         public void CartStartedFromTheProductTableGoesToCheckoutAndAQuoteFromADistributorThroughTheHost()
         {
             using var host = new Host();
-            SignUpAndIn(host.Server, _folder, "eve@example.com");
+            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
+            eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
+                new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = 7, Name = "Eve's shop", Type = PurchasingAccountType.RalteVia });
             host.Server.State.GrantSubscription("eve@example.com");
+            host.Server.State.ValidatePurchasingAccount("eve@example.com", "Eve's shop");
 
             var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
                 "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
@@ -172,7 +175,8 @@ namespace MiviNor.Tests
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
                 "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen",
-                "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 6", "screen", "tap MenuElement",
+                "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
+                "tap MenuElement", "wait 6", "choose ListView 1", "wait 6", "screen", "tap MenuElement",
                 "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6", "screen" }).ToArray());
 
             var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
@@ -186,11 +190,18 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
             Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
             Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
-            // Checkout: no validated purchasing account, so the quote by e-mail is the one choice.
-            var accounts = screens.Substring(screens.IndexOf("> tap MenuElement 3"), screens.IndexOf("> choose ListView 0") - screens.IndexOf("> tap MenuElement 3"));
-            Assert.Contains("[ListView] MvxGridView (1 items)", accounts);
+            // Checkout: Eve's purchasing account, validated by the test's own call, and the quote by e-mail; her account
+            // asks for its password, then offers the checkout methods; back to the account selection for a distributor's quote.
+            var accounts = screens.Substring(screens.IndexOf("> tap MenuElement 3"), screens.IndexOf("> type PasswordEdit") - screens.IndexOf("> tap MenuElement 3"));
+            Assert.Contains("[ListView] MvxGridView (2 items)", accounts);
+            Assert.Contains("[MainCaption] TextView \"Eve's shop\"", accounts);
             Assert.Contains("[MainCaption] TextView \"Request for quote by email\"", accounts);
-            var quote = screens.Substring(screens.IndexOf("> choose ListView 0"));
+            Assert.Contains("-- dialog AlertDialog \"Login\"", accounts);
+            var methods = screens.Substring(screens.IndexOf("> type PasswordEdit"), screens.IndexOf("> choose ListView 1") - screens.IndexOf("> type PasswordEdit"));
+            Assert.Contains("[MainCaption] TextView \"Place quote\"", methods);
+            Assert.Contains("[MainCaption] TextView \"Submit the order\"", methods);
+            Assert.Contains("[MenuButtonText] TextView \"Return to\naccount selection\"", methods);
+            var quote = screens.Substring(screens.IndexOf("> choose ListView 1"));
             Assert.Contains("[headerTitleText] TextView \"Account selection\"", quote);
             Assert.Contains("[DistributorEmail] MultiAutoCompleteTextView \"\"", quote);
             Assert.Contains("'MenuElement' is disabled", quote);
