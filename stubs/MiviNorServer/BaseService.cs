@@ -63,7 +63,7 @@ namespace MiviNorServer
             // attributes of its catalogue entry named as settings (CanCheckAvailabilityForBrand="true" ...).
             router.Add("Base", "GetClientAppPrivateLabelSettings", call => new ClientAppPrivateLabelSettings { SingleStringSettings = new Dictionary<ClientAppPrivateLabelSettingType, string>() });
             router.Add("Base", "GetBrandSettings", call => catalogue.Nodes.Where(n => n.ParentId == 0).Select(b => new BrandSettings { Brand = b.Brand,
-                SingleStringSettings = b.Values.Where(v => Enum.TryParse<BrandSettingType>(v.Key, out _)).ToDictionary(v => Enum.Parse<BrandSettingType>(v.Key), v => v.Value) }).ToList());
+                SingleStringSettings = b.Values.Where(v => !char.IsDigit(v.Key[0]) && System.Enum.TryParse<BrandSettingType>(v.Key, out _)).ToDictionary(v => System.Enum.Parse<BrandSettingType>(v.Key), v => v.Value) }).ToList());
             router.Add("Base", "GetAnalyticsSettings", call => new AnalyticsSettings());
             router.Add("Base", "GetUserSubscriptionInfo", call =>
             {

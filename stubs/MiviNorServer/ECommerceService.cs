@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml.
-// No payment can be taken here: no order is ever submitted, and no purchasing account is ever validated.
+// No payment can be taken here: no order is ever submitted, and no purchasing account is validated unless a test's own call (ServerState.ValidatePurchasingAccount) takes it as valid.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,6 +86,22 @@ namespace MiviNorServer
                     ?? throw ServiceFault.Argument(ArgumentNames.ToolItemId, "There is no tool item " + call.Arg(ArgumentNames.ToolItemId) + ".");
                 return AddItem(order, item, OrderItemType.ToolItem, item.Values["partNumber"], 1, item.Brand, null);
             });
+            // Catalogue items by id (tool items, products); each becomes an item of the cart.
+            Add("AddItemsToOrder", (call, user) =>
+            {
+                var request = call.Read<AddItemsToOrderContext>();
+                var order = Order(state, user, request.OrderId);
+                var ids = (request.ToolItemIds ?? new List<long>()).Concat((request.ToolItems ?? new List<AddItemByIdContext>()).Concat(request.Products ?? new List<AddItemByIdContext>()).Select(i => i.Id))
+                    .Concat((request.ProductObjectIds ?? new Dictionary<Brand, List<long>>()).SelectMany(p => p.Value));
+                var added = new Dictionary<long, long>();
+                foreach (var id in ids)
+                {
+                    var item = catalogue.Items.FirstOrDefault(i => i.Id == id) ?? throw ServiceFault.Argument(ArgumentNames.ToolItemId, "There is no tool item " + id + " in the catalogue.");
+                    added[id] = AddItem(order, item, OrderItemType.ToolItem, item.Values["partNumber"], 1, item.Brand, null);
+                }
+                return new AddItemsToOrderResult { OrderId = order.OrderId, OrderTitle = order.Title, OperationResult = OrderOperationResult.Success,
+                    ToolItemIdToOrderItemId = added, OrderItemCount = order.OrderItems.Count() };
+            });
             Add("RemoveOrderItem", (call, user) => RemoveItem(state, user, long.Parse(call.Arg(ArgumentNames.OrderItemId))));
             Add("RemoveOrderItems", (call, user) => Ids(call.Arg(ArgumentNames.OrderItemIds)).Select(id => new DeleteOperationResult
                 { Id = id, OperationResultEnum = RemoveItem(state, user, id) ? DeleteOperationResultEnum.Success : DeleteOperationResultEnum.DeletionFailed }).ToList());
@@ -130,11 +146,11 @@ namespace MiviNorServer
             Add("SavePurchasingAccountsForCurrentUser", (call, user) =>
             {
                 var accounts = call.Read<PurchasingAccounts>();
-                // Saved as given but never validated: no account system is reachable from here.
+                // Saved as given but not validated (no account system is reachable from here), unless a test took its name as valid.
                 foreach (var account in accounts.JaldetiaCustomerAccounts ?? new List<IJaldetiaCustomerAccountInfo>())
-                    ((JaldetiaCustomerAccountInfo)account).IsValid = false;
+                    ((JaldetiaCustomerAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
                 foreach (var account in accounts.JaldetiaUserAccounts ?? new List<IJaldetiaUserAccountInfo>())
-                    ((JaldetiaUserAccountInfo)account).IsValid = false;
+                    ((JaldetiaUserAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
                 user.PurchasingAccounts = accounts;
                 return ServerState.Copy(accounts);
             });
@@ -145,12 +161,12 @@ namespace MiviNorServer
                      + (user.PurchasingAccounts.JaldetiaUserAccounts?.RemoveAll(a => a.Id == id) ?? 0) > 0;
             });
             foreach (var method in new[] { "ValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
-                Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false));
+                Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
             Add("SaveAndValidateJaldetiaUserAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaUserAccounts,
-                NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = false)));
-            Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false));
+                NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
+            Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
             Add("SaveAndValidateJaldetiaCustomerAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaCustomerAccounts,
-                NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = false)));
+                NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
             Add("LinkPurchasingAccountToOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
                 "The purchasing account cannot be validated, so it is not linked to the cart."));
         }
@@ -165,6 +181,8 @@ namespace MiviNorServer
         /// <summary>Keeps the account among the user's own, in place of one of its id.</summary>
         private static T Saved<TList, T>(List<TList> accounts, T account) where T : TList, IPurchasingAccountInfo where TList : IPurchasingAccountInfo
         {
+            // A named account has all the input it needs.
+            ((PurchasingAccountInfo)(object)account).IsUserInputComplete = !string.IsNullOrWhiteSpace(account.Name);
             accounts.RemoveAll(a => a.Id == account.Id);
             accounts.Add(account);
             return account;
@@ -199,6 +217,9 @@ namespace MiviNorServer
                     Price = new Price { UnitListPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture), UnitNetPrice = decimal.Parse(item.Values["listPrice"], CultureInfo.InvariantCulture) } }
             });
             order.OrderItems = items;
+            // A cart holds the brands of the catalogue items in it.
+            if (item != null && !order.Brands.Contains(item.Brand))
+                order.Brands = order.Brands.Append(item.Brand).ToList();
             Price(order, items);
             return id;
         }

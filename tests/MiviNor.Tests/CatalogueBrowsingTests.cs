@@ -29,7 +29,7 @@ namespace MiviNor.Tests
                 "choose listView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
                 "choose GridView 0", "wait 5", "screen",
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
                 "choose SidebarHandle 2", "wait 4", "screen",
                 "choose SidebarHandle 1", "wait 5", "screen",
                 "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
@@ -68,8 +68,8 @@ namespace MiviNor.Tests
             Assert.Contains("[dropdownlist] ListView (3 items)", picked);
             picked = picked.Substring(picked.IndexOf("> tap b_dd_apply"));
             picked = picked.Substring(0, picked.IndexOf("> choose SidebarHandle 1"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", picked);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1200-3\"", picked);
+            Assert.Contains("TextView \"IX-EM-0600-4\"", picked);
+            Assert.Contains("TextView \"IX-EM-1200-3\"", picked);
             Assert.DoesNotContain("IX-EM-1000-4", picked);
             var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
             narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));

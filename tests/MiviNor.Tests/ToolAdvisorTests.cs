@@ -82,7 +82,7 @@ namespace MiviNor.Tests
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
                 // Add to: New job, then Add to: My tools.
                 "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5",
                 // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.

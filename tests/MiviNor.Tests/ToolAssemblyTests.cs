@@ -105,13 +105,13 @@ namespace MiviNor.Tests
             using var host = new Host();
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                // The order number cell of the 10 mm end mill's row (the third cell of that id in the table).
-                "tap SpreadSheetViewRowText 2", "wait 3", "tap MenuElement", "wait 10",
+                // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
                 // Free form asked for, then "Add additional items" (the sixth menu button) opens the catalogue on this
                 // assembly: the 10 mm shrink fit chuck is added and the page comes back with both; its free-form link
                 // lists the connection. The assembly is named.
                 "check switch_freeform", "wait 2", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
-                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 6", "tap freeform_warning", "wait 2", "tap android:button_1",
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6", "tap freeform_warning", "wait 2", "tap android:button_1",
                 "type edittext_name Roughing 10 mm", "key edittext_name done", "wait 3",
                 // A thread mill whose length the catalogue lacks: the viewer downloads and shows the model, the thread
                 // mill missing from it, and its problem is reported (Send stays off until a subject is chosen).
@@ -125,9 +125,9 @@ namespace MiviNor.Tests
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", screens);
+            Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
-            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 2"));
+            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
             // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
             var assembly = host.Server.State.ToolAssemblies.Single();
