@@ -570,6 +570,8 @@ namespace Android.Content.Res
 								if (k == "dimen") k = "dimension";
 								_values[k + "/" + n] = e.Value;
 							}
+					// The framework's own colours (@android:color/...), as the device holds them.
+					_values["color/android:transparent"] = "#00000000"; _values["color/android:white"] = "#ffffffff"; _values["color/android:black"] = "#ff000000";
 				}
 				return _values.TryGetValue(kind + "/" + name, out var v) ? v : null;
 			}

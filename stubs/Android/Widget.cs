@@ -1081,7 +1081,8 @@ namespace Android.Widget
 			if (v == null) return;
 			if (v.Parent is ViewGroup g) g.RemoveView(v);
 			AddView(v);
-			v.SetOnClickListener(new View.ClickListener(x => PerformItemClick(x, position, _adapter?.GetItemId(position) ?? position)));
+			// A row that takes its own taps keeps them, as on a device; the others are the list's item clicks.
+			if (!v.HasOnClickListeners) v.SetOnClickListener(new View.ClickListener(x => PerformItemClick(x, position, _adapter?.GetItemId(position) ?? position)));
 		}
 
 		internal override (int w, int h) ContentSize(int widthMeasureSpec, int heightMeasureSpec) => (0, 0);

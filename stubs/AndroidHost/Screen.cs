@@ -42,7 +42,7 @@ namespace AndroidHost
 		/// <summary>The shown view of that id name (the index-th of them) on the top dialog, a popup or else the activity; null with a message if none.</summary>
 		public static View Find(string name, int index = 0)
 		{
-			if (ResourceRegistry.GetId("id", name) == 0)
+			if (ResourceRegistry.GetId("id", name) == 0 && !int.TryParse(name, out _))
 			{
 				Console.WriteLine("unknown id '" + name + "': the app has no view id of that name");
 				return null;
@@ -65,7 +65,8 @@ namespace AndroidHost
 
 		static IEnumerable<View> Popups() => PopupWindow.OpenPopups.Where(p => p.IsShowing && p.ContentView != null).Select(p => p.ContentView).ToList();
 
-		static string Name(View v) => v.Id == View.NoId || v.Id == 0 ? null : ResourceRegistry.GetName(v.Id);
+		// A view that the app's code numbers itself (not from a resource) goes by its number.
+		static string Name(View v) => v.Id == View.NoId || v.Id == 0 ? null : ResourceRegistry.GetName(v.Id) ?? v.Id.ToString();
 
 		static IEnumerable<View> FindIn(View v, string name)
 		{

@@ -11,17 +11,16 @@ namespace MiviNorServer
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
             // groupIdFilterOrNull: only the materials of that ISO group, when given. Each ISO group is a major
-            // group (its own MajorMaterialGroup) listed before its materials, which are its minor groups P1, P2 ...
+            // group (its own MajorMaterialGroup) listed before its materials, which are its minor groups P1, P2 ... (groups, not materials of a standard: no MaterialId)
             router.Add("Material", "ListMaterialDescription", call =>
             {
                 state.RequireSession(call);
                 var group = call.Arg("groupIdFilterOrNull");
                 return catalogue.Materials.Where(m => string.IsNullOrEmpty(group) || m.Values["isoGroup"] == group)
                     .GroupBy(m => m.Values["isoGroup"])
-                    .SelectMany(iso => new[] { new MaterialDescription { MaterialId = "0", MaterialName = iso.Key, MaterialGroup = iso.Key, MajorMaterialGroup = iso.Key, Description = iso.Key } }
+                    .SelectMany(iso => new[] { new MaterialDescription { MaterialName = iso.Key, MaterialGroup = iso.Key, MajorMaterialGroup = iso.Key, Description = iso.Key } }
                         .Concat(iso.Select((m, i) => new MaterialDescription
                         {
-                            MaterialId = m.Id.ToString(),
                             MaterialName = m.Name,
                             MaterialGroup = iso.Key + (i + 1),
                             MajorMaterialGroup = iso.Key,
