@@ -45,6 +45,9 @@ namespace MiviNorServer
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryInfo> Inventories = new List<MiviNor.DataContracts.InventoryServices.InventoryInfo>();
         public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
+        /// <summary>The server tasks the user queued (job exports), and when the user last exported with each export setting.</summary>
+        public List<TaskInformation> Tasks = new List<TaskInformation>();
+        public Dictionary<long, DateTime> ExportSettingsUsedUtc = new Dictionary<long, DateTime>();
         private byte[] _salt;
         private byte[] _passwordHash;
 

@@ -42,6 +42,8 @@ namespace MiviNorServer
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
             ToolLibraryService.Register(Router, State, Catalogue);
+            ExportJobService.Register(Router, State, Catalogue);
+            ReportService.Register(Router, State, Catalogue);
         }
 
         public void Start()

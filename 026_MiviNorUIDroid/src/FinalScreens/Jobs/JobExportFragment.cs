@@ -128,7 +128,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
             OutputFormatTitle.Text = Resource.OutputFormat;
 
             var packagePath = $"{exportOuputPath}ExportPackageFormat.";
-            set.Bind(OutputFormatHeader).For(v => v.Text).To($"{packagePath}Title");
+            set.Bind(OutputFormatHeader).For(v => v.Text).To($"{packagePath}Name");
             BindSpinner(set, $"{packagePath}Control.", OutputFormatSpinner);
 
             // TOOL ASSEMBLIES
@@ -173,14 +173,14 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
         }
 
         /// <summary>
-        /// Every export option on the view model exposes Title, IsSelected and IsEnabled under the
+        /// Every export option on the view model exposes Name, IsSelected and IsEnabled under the
         /// given prefix. If a spinner is passed, its Control sub-object is bound too. The prefix
         /// must end with a dot, because member names are appended to it directly.
         /// </summary>
         private void BindCheckbox(MvxFluentBindingDescriptionSet<JobExportFragment, ExportJobCustomMobileViewModel> set,
             string basePath, CheckBox box, MvxSpinner spinner = null)
         {
-            set.Bind(box).For(v => v.Text).To(basePath + "Title");
+            set.Bind(box).For(v => v.Text).To(basePath + "Name");
             set.Bind(box).For(v => v.Checked).To(basePath + "IsSelected");
             set.Bind(box).For(v => v.Enabled).To(basePath + "IsEnabled");
             if (spinner != null)
@@ -190,14 +190,14 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
         }
 
         /// <summary>
-        /// The prefix must point at an object with ItemCollection, SelectedItem and IsEnabled, and
+        /// The prefix must point at an object with Items, SelectedItem and IsEnabled, and
         /// it must end with a dot. The source paths are strings, so a misspelt path fails at
         /// runtime, not at build time.
         /// </summary>
         private void BindSpinner(MvxFluentBindingDescriptionSet<JobExportFragment, ExportJobCustomMobileViewModel> set,
             string basePath, MvxSpinner spinner)
         {
-            set.Bind(spinner).For(v => v.ItemsSource).To(basePath + "ItemCollection");
+            set.Bind(spinner).For(v => v.ItemsSource).To(basePath + "Items");
             set.Bind(spinner).For(v => v.SelectedItem).To(basePath + "SelectedItem");
             set.Bind(spinner).For(v => v.Enabled).To(basePath + "IsEnabled");
         }
