@@ -31,7 +31,7 @@ namespace MiviNorServer
                 {
                     TaskId = (int)state.NextId(),
                     TaskTitle = job.Info.Title,
-                    TaskMessage = settings.Name + ": " + assemblies + " tool assemblies, " + Format(request),
+                    TaskMessage = settings.Name + ": " + assemblies + " tool assemblies, " + Format(request, settings),
                     TaskType = McTaskType.ExportJob,
                     TaskStatus = McTaskStatus.Queued,
                     CreatedUtc = DateTime.UtcNow,
@@ -43,10 +43,11 @@ namespace MiviNorServer
             }));
         }
 
-        /// <summary>What the package holds, as the request asks: its format and the files of each assembly.</summary>
-        private static string Format(ExportJobRequest request)
+        /// <summary>What the package holds, as the request asks: its format and the files of each assembly (named as the settings name them).</summary>
+        private static string Format(ExportJobRequest request, ExportJobSettings settings)
         {
-            var files = new[] { request.AntiCollisionModel3D, request.RenderedModel3D, request.EngineeringDrawing }.Where(f => f != null).Select(f => f.ToString());
+            var files = new[] { request.AntiCollisionModel3D, request.RenderedModel3D, request.EngineeringDrawing }.Where(f => f != null)
+                .Select(f => settings.Options.SelectMany(o => o.FileTypes ?? new List<IFileTypeOption>()).First(t => t.FileType == (int)f).Name);
             return request.ExportPackageFormat + (files.Any() ? " (" + string.Join(", ", files) + ")" : "");
         }
 

@@ -41,7 +41,7 @@ namespace MiviNor.Tests
             var output = host.StandardOutput.ReadToEndAsync();
             host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             host.StandardInput.Close();
-            if (!host.WaitForExit(180000)) host.Kill(true);
+            if (!host.WaitForExit(360000)) host.Kill(true);
             return output.Result;
         }
 

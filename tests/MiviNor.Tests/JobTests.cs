@@ -33,6 +33,7 @@ namespace MiviNor.Tests
         private readonly MiviNorServer.StandInServer _server;
         private readonly string _folder = Directory.CreateTempSubdirectory("mivinor-jobs").FullName;
         private readonly IUser _user;
+        private readonly IToolSelectionClient _client;
 
         public JobTests()
         {
@@ -71,7 +72,8 @@ namespace MiviNor.Tests
             var signIn = new SignInViewModel(new SignInWindowView(null)) { UserName = Email, Password = "s3cret!" };
             _user = new SessionManager(sessionHandler).OpenSession(signIn).Info.User;
             // As UserAccountController does once a user is signed in, without loading the catalogue data.
-            objects.Get<IToolSelectionClient>().Initialize(config.CurrentSettings, true, skipInitforTest: true);
+            _client = objects.Get<IToolSelectionClient>();
+            _client.Initialize(config.CurrentSettings, true, skipInitforTest: true);
         }
 
         public void Dispose()
@@ -88,7 +90,7 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void TwoJobsAreMadeOpenedRenamedCopiedDeletedAndSentAndANamelessMachineIsNotSavedThroughTheHost()
+        public void JobsAreMadeSentRenamedCopiedDeletedMachinesNamedAndAJobGetsAMaterialAMachineAndExportsThroughTheHost()
         {
             using var host = new Host();
             var output = host.SignedIn(
@@ -105,7 +107,19 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6", "screen",
                 "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 8", "wait 6",
                 "tap MenuButtonText 1", "wait 5", "type popup_input_txt_value Fixtures", "tap android:button_1", "wait 6", "screen",
-                "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen");
+                "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen",
+                // The machine's inputs are numbered by FeatureGroupsController (900000 the name, 900002 the cost per hour).
+                "type 900000 Mill 5-axis", "type 900002 80", "tap MenuButtonText 1", "wait 8",
+                "choose MenuLayoutTop 0", "wait 8", "type 900000 Lathe", "tap MenuButtonText 1", "wait 8", "screen",
+                // Bracket (the third row, after the folder and Flange) gets a material of group P and a machine.
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
+                "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
+                "tap Material 2", "wait 2", "tap SelectMachineSpinner", "wait 3", "tap android:text1 2", "wait 4", "screen",
+                // Exported with the custom settings (STL models), then with a partner's.
+                "tap MenuButtonText 2", "wait 8", "screen",
+                "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
+                "tap export", "wait 8", "tap main_taskManagerButton", "wait 4", "screen",
+                "back", "tap MenuButtonText 2", "wait 8", "screen", "choose partnersGrid 0", "wait 8");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -132,7 +146,51 @@ namespace MiviNor.Tests
             Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
             Assert.Contains("[ErrorTextView] TextView \"Name is mandatory\"", machine);
             Assert.Contains("tag \"1\" (disabled)\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Save\"", machine);
-            Assert.Empty(host.Server.State.Users.Single().Machines);
+
+            Assert.Contains("[treeViewTitle] TextView \"Lathe\"", screens[8]);
+            Assert.Contains("[treeViewTitle] TextView \"Mill 5-axis\"", screens[8]);
+            Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens[9]);
+            Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", screens[9]);
+            Assert.Contains("[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"", screens[10]);
+            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[10]);
+            Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[10]);
+            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[11]);
+            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[11]);
+            Assert.Contains("LinearLayout tag \"Request new software\"", screens[11]);
+            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[12]);
+            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[12]);
+            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[12]);
+            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[12]);
+            Assert.Contains("[ListView] MvxListView (1 items)", screens[13]);
+            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[14]);
+
+            var user = host.Server.State.Users.Single();
+            var bracket = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket").Info;
+            Assert.Equal("P2", bracket.MaterialGroup);
+            Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
+            Assert.Equal(new[] { "Custom: 0 tool assemblies, SingleToolFile (STL, DXF)", "Shop floor viewer: 0 tool assemblies, SingleToolFile" },
+                user.Tasks.Select(t => t.TaskMessage));
+            Assert.All(user.Tasks, t => Assert.Equal(("Bracket", "Bracket.zip"), (t.TaskTitle, t.Filename)));
+        }
+
+        [Fact]
+        public void OneFileForAllToolsTurnsTheCustomExportsOptionsOffAndAnotherUsersJobIsNotExported()
+        {
+            var exports = _client.MiviNorClient.ExportJobServiceClient;
+            var custom = new MiviNor.Client.Infrastructure.ViewModels.Export.ExportCustomSettingsViewModel(null,
+                exports.GetExportJobSettings(_client.ApplicationSettings).ToDictionary(s => s.SettingsId), new MiviNor.Data.Export.ExportJobModel(null));
+            custom.InitializeView();
+            Assert.True(custom.ToolAssemblySettings.EngineeringDrawing.IsEnabled);
+            custom.ExportPackageFormatSettings.ExportPackageFormat.Control.SelectItemByKey(MiviNor.Enumerations.Shop.ExportJobOptionEnumValueDefinition.MultiToolFile);
+            Assert.False(custom.ToolAssemblySettings.EngineeringDrawing.IsEnabled);
+            Assert.False(custom.ToolItemSettings.ProductImageAndArtwork.IsEnabled);
+
+            custom.OnExport = () => { };
+            custom.ExportCommand.Execute(null);
+            Assert.Equal(MiviNor.Enumerations.Shop.ExportJobOptionEnumValueDefinition.MultiToolFile, custom.CurrentExportModel.Options.ExportPackageFormat);
+            var job = _user.AddJob(new JobInfo("Bracket", "", "", null));
+            Assert.ThrowsAny<Exception>(() => exports.QueueExportJob(job.Info.Id + 1000, custom.CurrentExportModel.Options, _client.ApplicationSettings));
+            Assert.Equal(MiviNor.Enumerations.User.McTaskStatus.Queued, exports.QueueExportJob(job.Info.Id, custom.CurrentExportModel.Options, _client.ApplicationSettings).TaskStatus);
         }
 
         [Fact]
