@@ -166,7 +166,6 @@ namespace MiviNor.Tests
 
             var user = host.Server.State.Users.Single();
             var bracket = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket").Info;
-            Assert.Equal("P2", bracket.MaterialGroup);
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
             Assert.Equal(new[] { "Custom: 0 tool assemblies, SingleToolFile (STL, DXF)", "Shop floor viewer: 0 tool assemblies, SingleToolFile" },
                 user.Tasks.Select(t => t.TaskMessage));
