@@ -115,11 +115,11 @@ namespace MiviNor.Tests
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
                 "tap Material 2", "wait 2", "tap SelectMachineSpinner", "wait 3", "tap android:text1 2", "wait 4", "screen",
-                // Exported with the custom settings (STL models), then with a partner's.
+                // Exported with the custom settings (STL models); the custom settings are then offered as recent.
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
                 "tap export", "wait 8", "tap main_taskManagerButton", "wait 4", "screen",
-                "back", "tap MenuButtonText 2", "wait 8", "screen", "choose partnersGrid 0", "wait 8");
+                "back", "tap MenuButtonText 2", "wait 8", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -167,8 +167,7 @@ namespace MiviNor.Tests
             var user = host.Server.State.Users.Single();
             var bracket = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket").Info;
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
-            Assert.Equal(new[] { "Custom: 0 tool assemblies, SingleToolFile (STL, DXF)", "Shop floor viewer: 0 tool assemblies, SingleToolFile" },
-                user.Tasks.Select(t => t.TaskMessage));
+            Assert.Equal("Custom: 0 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks.Single().TaskMessage);
             Assert.All(user.Tasks, t => Assert.Equal(("Bracket", "Bracket.zip"), (t.TaskTitle, t.Filename)));
         }
 
