@@ -49,6 +49,9 @@ namespace MiviNorServer
         public List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo> InventoryItems = new List<MiviNor.DataContracts.InventoryServices.InventoryItemInfo>();
         /// <summary>The workgroup the user made by inviting someone or joined by accepting an invitation; null while in none.</summary>
         public MiviNor.DataContracts.WorkgroupInfo Workgroup;
+        /// <summary>The server tasks the user queued (job exports), and when the user last exported with each export setting.</summary>
+        public List<TaskInformation> Tasks = new List<TaskInformation>();
+        public Dictionary<long, DateTime> ExportSettingsUsedUtc = new Dictionary<long, DateTime>();
         private byte[] _salt;
         private byte[] _passwordHash;
 
