@@ -94,10 +94,14 @@ namespace AndroidHost
 			if (parts.Length < 2) { Console.WriteLine(command + " needs an id name; " + Help); return; }
 			// "tap <id> <n>" taps the n-th shown view of that id (from 0), e.g. a cell of a table's n-th row.
 			// "type <id>#<n> <text>" (and key) acts on the n-th one.
-			var named = parts[1].Split('#');
-			if (named.Length > 1) parts[1] = named[0];
+			// "type <id>.0.1 <text>" (and tap, key, check) acts on the view at child 1 of child 0 of that view, for fields without ids.
+			var path = parts[1].Split('.');
+			var named = path[0].Split('#');
+			parts[1] = named[0];
 			var view = Screen.Find(parts[1], command == "tap" && parts.Length > 2 && int.TryParse(parts[2], out var nth) ? nth
 				: named.Length > 1 && int.TryParse(named[1], out nth) ? nth : 0);
+			foreach (var step in path.Skip(1))
+				view = view is ViewGroup inside && int.TryParse(step, out var at) && at < inside.ChildCount ? inside.GetChildAt(at) : view;
 			if (view == null) return;
 			if (!view.Enabled) { Console.WriteLine("'" + parts[1] + "' is disabled"); return; }
 			switch (command)

@@ -1,6 +1,7 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // RuleEngine.svc — the tool advisor: a brand's machining features, their parameters, the sequences whose every
-// operation finds a tool, and each operation's tools, all from the <toolAdvisor> part of catalogue.xml.
+// operation finds a tool, and each operation's tools; the machine adapter advisor's parameters and ranked adapters;
+// all from the <toolAdvisor> part of catalogue.xml.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,21 +35,7 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 var units = Units(call);
-                return Feature(advisor, call, Args.FeatureId).Elements("group").Select(g => (MachiningFeaturePropertyGroup)new MachiningFeaturePropertyGroupOfProperties
-                {
-                    FeaturePropertyGroupId = (int)g.Attribute("id"),
-                    FeaturePropertyGroupName = (string)g.Attribute("name"),
-                    FeatureProperties = g.Elements("numeric").Select(p => (IMachiningFeatureProperty)new MachiningFeatureNumericProperty
-                    {
-                        PropertyId = (int)p.Attribute("property"),
-                        Caption = (string)p.Attribute("caption"),
-                        ShortDescription = (string)p.Attribute("caption"),
-                        DisplaySymbol = (string)p.Attribute("symbol"),
-                        IsMandatory = true,
-                        ValidRange = new MachiningNumericRange { LowRangeLimit = Length(p, "min", units), HighRangeLimit = Length(p, "max", units), IsLowRangeInclusive = true, IsHighRangeInclusive = true },
-                        DefaultValue = new MachiningNumericDefaultValue { Value = Length(p, "default", units) }
-                    }).ToList()
-                }).ToList();
+                return Feature(advisor, call, Args.FeatureId).Elements("group").Select(g => Group(g, units)).ToList();
             });
             router.Add("RuleEngine", "ListDataForSequenceWithAllOperationsHaveAtLeastOneHit", call =>
             {
@@ -100,15 +87,66 @@ namespace MiviNorServer
                     {
                         OperationId = (long)operation.Attribute("id"),
                         SequenceId = (long)operation.Parent.Attribute("id"),
-                        ResultToolAssemblies = tools.Select(t => (IRuleEvaluationResultToolAssembly)new RuleEvaluationResultToolAssembly
-                        {
-                            ResultToolItems = new List<IRuleEvaluationResultToolItem> { new RuleEvaluationResultToolItem { ObjectPropertyValues = Values(catalogue, t) } },
-                            ResultRankingInformation = new RankingResultRecord { ObjectIds = new List<long> { t.Id }, RankingScore = tools.Count - tools.IndexOf(t), RowSourceBrand = t.Brand }
-                        }).ToList()
+                        ResultToolAssemblies = Ranked(catalogue, tools)
                     }
                 };
             });
+            // The machine adapter advisor of a tool with a shank: the adapter's parameters, then the adapters under the
+            // advisor's product node whose bore takes the shank and whose gauge length is at most the one entered, shortest first.
+            var adapterAdvisor = advisor.Element("adapterAdvisor");
+            router.Add("RuleEngine", "ListFeaturePropertyGroupsForAdapterAdvisor", call =>
+            {
+                state.RequireSession(call);
+                Shank(catalogue, call);
+                return new List<MachiningFeaturePropertyGroup> { Group(adapterAdvisor, Units(call)) };
+            });
+            router.Add("RuleEngine", "EvaluateAndRankAdapters", call =>
+            {
+                state.RequireSession(call);
+                var shank = Shank(catalogue, call);
+                var parameters = Parameters(call, Units(call));
+                var adapters = ToolProductService.ItemsUnder(catalogue, (long)adapterAdvisor.Attribute("node"))
+                    .Where(i => i.Values.TryGetValue("bore", out var bore) && decimal.Parse(bore, CultureInfo.InvariantCulture) == shank)
+                    .Select(i => (item: i, length: decimal.Parse(i.Values["length"], CultureInfo.InvariantCulture)))
+                    .Where(a => parameters.TryGetValue("UseLength", out var most) && a.length <= most)
+                    .OrderBy(a => a.length).Select(a => a.item).ToList();
+                return new List<RuleEvaluationResultRecord> { new RuleEvaluationResultRecord { ResultToolAssemblies = Ranked(catalogue, adapters) } };
+            });
         }
+
+        /// <summary>The items ranked in the order given, each a result assembly of its own.</summary>
+        private static List<IRuleEvaluationResultToolAssembly> Ranked(Catalogue catalogue, List<CatalogueEntry> items) =>
+            items.Select(t => (IRuleEvaluationResultToolAssembly)new RuleEvaluationResultToolAssembly
+            {
+                ResultToolItems = new List<IRuleEvaluationResultToolItem> { new RuleEvaluationResultToolItem { ObjectPropertyValues = Values(catalogue, t) } },
+                ResultRankingInformation = new RankingResultRecord { ObjectIds = new List<long> { t.Id }, RankingScore = items.Count - items.IndexOf(t), RowSourceBrand = t.Brand }
+            }).ToList();
+
+        /// <summary>The shank diameter (mm) of the catalogue item that the adapter advisor is asked about.</summary>
+        private static decimal Shank(Catalogue catalogue, Call call)
+        {
+            long.TryParse(call.Arg(Args.MsObjectId), out var id);
+            var item = catalogue.Items.FirstOrDefault(i => i.Id == id && i.Values.ContainsKey("shank"))
+                ?? throw ServiceFault.Argument(Args.MsObjectId, "The item " + call.Arg(Args.MsObjectId) + " has no shank to take an adapter.");
+            return decimal.Parse(item.Values["shank"], CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A group of numeric parameters (lengths in mm in the catalogue), in the units asked for.</summary>
+        private static MachiningFeaturePropertyGroup Group(XElement g, Units units) => new MachiningFeaturePropertyGroupOfProperties
+        {
+            FeaturePropertyGroupId = (int)g.Attribute("id"),
+            FeaturePropertyGroupName = (string)g.Attribute("name"),
+            FeatureProperties = g.Elements("numeric").Select(p => (IMachiningFeatureProperty)new MachiningFeatureNumericProperty
+            {
+                PropertyId = (int)p.Attribute("property"),
+                Caption = (string)p.Attribute("caption"),
+                ShortDescription = (string)p.Attribute("caption"),
+                DisplaySymbol = (string)p.Attribute("symbol"),
+                IsMandatory = true,
+                ValidRange = new MachiningNumericRange { LowRangeLimit = Length(p, "min", units), HighRangeLimit = Length(p, "max", units), IsLowRangeInclusive = true, IsHighRangeInclusive = true },
+                DefaultValue = new MachiningNumericDefaultValue { Value = Length(p, "default", units) }
+            }).ToList()
+        };
 
         /// <summary>A feature node and the features below it; a feature with none below it is a leaf.</summary>
         private static MachiningFeatureNode Node(XElement feature) => new MachiningFeatureNode

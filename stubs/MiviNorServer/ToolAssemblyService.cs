@@ -227,7 +227,9 @@ namespace MiviNorServer
             ProductInfo = new ToolProductInfo
             {
                 ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, CanBePurchased = true,
-                CatalogNumber = Value(entry, "partNumber"), MaterialNumber = Value(entry, "partNumber"), Description = entry.Name
+                CatalogNumber = Value(entry, "partNumber"), MaterialNumber = Value(entry, "partNumber"), Description = entry.Name,
+                // An item with a shank is clamped in an adapter, which the machine adapter advisor finds.
+                SupportsMachineAdapterAdvisor = Value(entry, "shank") != null
             }
         };
 

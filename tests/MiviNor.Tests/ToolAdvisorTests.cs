@@ -125,6 +125,22 @@ namespace MiviNor.Tests
             Assert.Equal(new long[] { 110002, 110001 }, tools.Single().ResultToolAssemblies.Select(a => a.ResultRankingInformation.ObjectIds.Single()));
         }
 
+        private long[] Adapters(long tool, string gaugeLength) =>
+            _rules.EvaluateAndRankAdapters(_settings, Units.Metric, tool, new List<long>(), null, new Dictionary<string, string> { { "UseLength", gaugeLength } }, new Dictionary<string, string>(), 100)
+                .Single().ResultToolAssemblies.Select(a => a.ResultRankingInformation.ObjectIds.Single()).ToArray();
+
+        [Fact]
+        public void AdaptersTakeTheToolsShankUpToTheGaugeLengthShortestFirst()
+        {
+            // The 6 mm end mill's shank: the 80 mm and the 120 mm chucks of 6 mm bore, not the 10 mm one.
+            Assert.Equal(new long[] { 130001, 130003 }, Adapters(110001, "150"));
+            Assert.Equal(new long[] { 130001 }, Adapters(110001, "100"));
+            Assert.Empty(Adapters(110001, "60"));
+            // The drill has no shank an adapter takes: the advisor has no parameters for it.
+            var ex = Assert.Throws<ClientWebServiceException>(() => _rules.ListFeaturePropertyGroupsForAdapterAdvisor(_settings, Units.Metric, 210001, new Dictionary<string, string>()));
+            Assert.Contains("ListFeaturePropertyGroupsForAdapterAdvisor", ex.Message);
+        }
+
         [Fact]
         public void FeatureParametersComeInTheUnitsAskedFor()
         {

@@ -84,7 +84,9 @@ namespace MiviNor.MobilePresenters.Presenters.ToolAdvisor
                 {
                     DalViewModel.UpdateData(out var exceptionMessage, new System.Threading.CancellationTokenSource());
                     ExceptionMessage = exceptionMessage;
-                    SpreadSheet = _preAssembliesToSpreadSheetConverter.Convert(DalViewModel.AssembliesDataViewModel);
+                    // With no results the table stays empty and the no-results message stands.
+                    if (DalViewModel.AssembliesDataViewModel != null)
+                        SpreadSheet = _preAssembliesToSpreadSheetConverter.Convert(DalViewModel.AssembliesDataViewModel);
                     var firstRow = SpreadSheet?.AllRowsIncludingHidden?.FirstOrDefault();
                     if (firstRow != null)
                     {
