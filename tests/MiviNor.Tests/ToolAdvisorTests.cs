@@ -112,6 +112,43 @@ namespace MiviNor.Tests
             Assert.Equal(new long[] { 110002, 110002 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
         }
 
+        /// <summary>
+        /// Through the host: the 6 mm end mill's assembly page offers the machine adapter advisor; its gauge length beyond
+        /// the range keeps Continue off, one no adapter reaches shows the no-results message, and the default one ranks
+        /// the shortest chuck that takes the shank first, which Add to tool assembly puts into the assembly.
+        /// </summary>
+        [Fact]
+        public void TheAdapterAdvisorRanksTheChucksForTheToolsShankAndAddsOneThroughTheHost()
+        {
+            using var host = new Host();
+            var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 8",
+                "type groupfeaturesLayout.0.1.0 500", "wait 1", "tap MenuElement 0", "wait 2",
+                "type groupfeaturesLayout.0.1.0 60", "wait 1", "tap MenuElement 0", "wait 8", "back", "wait 3",
+                "type groupfeaturesLayout.0.1.0 150", "wait 1", "tap MenuElement 0", "wait 8", "tap MenuElement 0", "wait 10");
+
+            var page = screens.Substring(screens.IndexOf("> tap MenuElement\n"));
+            Assert.Contains("[MenuButtonText] TextView \"Machine to Assembly\nAdapter Advisor\"", page);
+            var advisor = page.Substring(page.IndexOf("> tap MenuElement 6"));
+            Assert.Contains("[headerTextView] TextView \"Adapter\"\n  [featureTitle] TextView \"Gauge length, maximum (LU)\"\n  EditText \"150\"", advisor);
+            // 500 mm lies beyond the advisor's range: Continue stays off.
+            var beyond = advisor.Substring(advisor.IndexOf("> type groupfeaturesLayout.0.1.0 500"));
+            Assert.Contains("'MenuElement' is disabled", beyond.Substring(0, beyond.IndexOf("> type groupfeaturesLayout.0.1.0 60")));
+            // No 6 mm chuck is as short as 60 mm: the results page says there are none.
+            var none = beyond.Substring(beyond.IndexOf("> type groupfeaturesLayout.0.1.0 60"));
+            Assert.Contains("[tv_NotificationMessage] TextView \"Notify of available notification\"", none.Substring(0, none.IndexOf("> back")));
+            // Up to 150 mm both chucks of 6 mm bore fit; the shorter one ranks first and goes into the assembly.
+            var results = none.Substring(none.IndexOf("> type groupfeaturesLayout.0.1.0 150"));
+            var ranked = results.Substring(0, results.LastIndexOf("> tap MenuElement 0"));
+            Assert.Contains("[HeaderText] TextView \"Rank\"", ranked);
+            Assert.Contains("#1 TextView \"1\"", ranked);
+            Assert.Contains("TextView \"IX-SF-HSK63-06\"", ranked);
+            Assert.DoesNotContain("IX-SF-HSK63-06L", ranked);
+            var added = results.Substring(results.LastIndexOf("> tap MenuElement 0"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"", added);
+            Assert.Equal(new long[] { 110001, 130001 }, host.Server.State.ToolAssemblies.Single().Items.Select(i => i.ObjectId));
+        }
+
         [Fact]
         public void ASequenceIsOfferedOnlyWhenEveryOperationFindsATool()
         {
