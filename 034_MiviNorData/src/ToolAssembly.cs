@@ -379,6 +379,7 @@ namespace MiviNor.Data
                 : new RelatedItemsWorkpieceSideSourceInfo(relatedItemsGroup.ToolItemId, brand, relatedItemsGroup.Tools?.Count() ?? 0, relatedItemsGroup.Name,
                     relatedItemsGroup.ImageName, relatedItemsGroup.ArtworkImageName, relatedItemsGroup.Tools, filterList, relatedItemsGroup.RelatedAssemblyItemId,
                     relatedItemsGroup.PortNumber, relatedItemsGroup.ItemGroup);
+            ((IItemsSourceInfo)page).RelatedItemsGroupInfo = relatedItemsGroup;
             if (clearNavigationHistory)
             {
                 StartNewHistory(page);

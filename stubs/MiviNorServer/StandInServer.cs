@@ -42,6 +42,7 @@ namespace MiviNorServer
             RuleEngineService.Register(Router, State, Catalogue);
             ToolAssemblyService.Register(Router, State, Catalogue);
             ToolLibraryService.Register(Router, State, Catalogue);
+            InsertRankingService.Register(Router, State, Catalogue);
         }
 
         public void Start()

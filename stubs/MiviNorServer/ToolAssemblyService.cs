@@ -84,6 +84,11 @@ namespace MiviNorServer
                     info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
                 var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
                 info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
+                // The insert group of each item whose pockets are still empty (nothing is connected on its workpiece side).
+                info.WorkpieceConnectableItemsInfo = assembly.Items.Where(i => assembly.Items.All(c => c.MsToolItemId != i.Id))
+                    .Select(i => (i.Id, Group: InsertRankingService.InsertGroup(catalogue, i.ObjectId))).Where(g => g.Group != null)
+                    .ToDictionary(g => g.Id, g => (IConnectableItemsGroupInformation)g.Group);
+                info.MachineConnectableItemsInfo = new Dictionary<long, IConnectableItemsGroupInformation>();
                 return info;
             }));
             router.Add("Job", "ReportAssemblyProblem", call =>

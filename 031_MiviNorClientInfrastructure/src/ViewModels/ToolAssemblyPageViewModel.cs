@@ -14,6 +14,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Menu;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
+using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.Infrastructure.View_Models.Generic;
@@ -448,6 +449,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                     {
                         rows.Add(AssemblyHelper.CreateAssemblyToolItemViewModel(_context, assembly, toolItem, unit, null, ItemOriginType.Search));
                     }
+                    // The groups of items that can be added to it (inserts for a body's pockets ...).
+                    rows.AddRange(assembly.RelatedItems.Select(group => new AddRelatedItemViewModel(assembly, group, ItemOriginType.Search)));
 
                     var miscItems = assembly.GetMiscItems();
                     if (miscItems != null && miscItems.Any())
