@@ -198,7 +198,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                             // result is only read at click time.
                             result.LoadingTask = TaskHelper.StartNewLongRunning(() =>
                             {
-                                dalViewModel.ViewType = FindView.Smart;
+                                dalViewModel.ViewType = FindView.RankView;
                                 topPanel.SetCurrentView(dalViewModel.ViewType);
                             }, true);
                         });
