@@ -25,6 +25,13 @@ namespace MiviNorServer
             // The items are kept here, so there is nothing to fetch again from an outside inventory system.
             router.Add("InventorySystem", "RefreshCurrentUserInventoryItems", call => { lock (state) return state.RequireUser(call) != null; });
             router.Add("InventorySystem", "GetAllInventoryItemsForCurrentUser", call => Items(state, call));
+            // The user's items among the asked catalogue items (by brand: object ids or order numbers).
+            router.Add("InventorySystem", "GetMcInventoryItemsForCurrentUser", call =>
+            {
+                var request = call.Read<McInventoryRequest>();
+                return Items(state, call).Where(i => (request.ObjectIdsPerBrand?.GetValueOrDefault(i.Brand)?.Contains(i.ObjectId) ?? false)
+                    || (request.OrderNumbersPerBrand?.GetValueOrDefault(i.Brand)?.Contains(i.OrderNumber) ?? false)).ToList();
+            });
             // ToolBOSS is an outside system whose accounts this server does not know, so no token of it is valid here.
             router.Add("InventorySystem", "ValidateToolBossToken", call =>
             {
