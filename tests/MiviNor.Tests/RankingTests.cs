@@ -37,11 +37,12 @@ namespace MiviNor.Tests
             Assert.Contains("[headerTextView] TextView \"Cutting conditions\"\n  [featureTitle] TextView \"Depth of cut\"\n  EditText \"2\"", inputs);
             Assert.Contains("[featureTitle] TextView \"Machine\"", inputs);
             Assert.DoesNotContain("Unable to retrieve ranking input parameters", inputs);
-            // Continue: both inserts, ranked.
+            // Continue: both inserts ranked for 2 mm, the finishing insert (up to 2 mm) before the medium one (1 to 6 mm).
             var ranked = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("TextView \"Tool items by rank\"", ranked);
             Assert.Contains("#0 TextView \"1\"", ranked);
-            Assert.Contains("#5 TextView \"2\"", ranked);
+            Assert.Contains("#5 TextView \"IX-SE-1204-F\"\n  #6 TextView \"2\"", ranked);
+            Assert.Contains("#11 TextView \"IX-SE-1204-M\"", ranked);
             Assert.DoesNotContain("tv_ErrorMessage", ranked);
         }
     }
