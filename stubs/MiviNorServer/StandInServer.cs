@@ -44,6 +44,7 @@ namespace MiviNorServer
             ToolLibraryService.Register(Router, State, Catalogue);
             ExportJobService.Register(Router, State, Catalogue);
             ReportService.Register(Router, State, Catalogue);
+            InsertRankingService.Register(Router, State, Catalogue);
         }
 
         public void Start()
