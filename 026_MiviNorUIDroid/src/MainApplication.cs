@@ -43,8 +43,6 @@ namespace MiviNor.UI.Droid
 			// An exception that no code caught shows the error screen through the error handler Setup registers.
 			AndroidEnvironment.UnhandledExceptionRaiser += (sender, e) =>
 			{
-				if (MiviNor.CommonMobile.Bootstrapper.Container == null)
-					return;
 				MiviNor.CommonMobile.Bootstrapper.Container.Resolve<IErrorHandler>().ShowException(e.Exception);
 				e.Handled = true;
 			};
