@@ -34,7 +34,7 @@ namespace MiviNor.Tests
             var inputs = screens.Substring(screens.IndexOf("> check ViewSwitch"));
             inputs = inputs.Substring(0, inputs.IndexOf("> tap MenuElement 0"));
             Assert.Contains("TextView \"Ranking properties\"", inputs);
-            Assert.Matches(System.Text.RegularExpressions.Regex.Escape("[headerTextView] TextView \"Cutting conditions\"\n  [featureTitle] TextView \"Depth of cut\"\n  ") + @"(\[\d+\] )?" + System.Text.RegularExpressions.Regex.Escape("EditText \"2\""), inputs);  // the field goes by the number the app gives it
+            Assert.Matches(@"\[headerTextView\] TextView ""Cutting conditions""\n  \[featureTitle\] TextView ""Depth of cut""\n  (\[\d+\] )?EditText ""2""", inputs);  // the field goes by the number the app gives it
             Assert.Contains("[featureTitle] TextView \"Machine\"", inputs);
             Assert.DoesNotContain("Unable to retrieve ranking input parameters", inputs);
             // Continue: both inserts ranked for 2 mm, the finishing insert (up to 2 mm) before the medium one (1 to 6 mm).
