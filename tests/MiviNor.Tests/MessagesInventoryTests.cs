@@ -67,7 +67,9 @@ namespace MiviNor.Tests
                 "type android:text1#8 abc", "key android:text1#8 done", "wait 2",
                 // Managing the inventories: a ToolBOSS inventory added, validated once its user id is typed.
                 "choose MenuLayout 6", "wait 5", "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 0",
-                "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4"
+                "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
+                // The Matrix inventory deleted: asked first, kept on No, gone on Yes.
+                "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6"
             };
             var shown = host.Run(commands).Split("\n> ");
             // What the screens showed after the nth use (from 0) of a command.
@@ -152,11 +154,18 @@ namespace MiviNor.Tests
             var validated = At("wait 4", 1);
             Assert.Contains("[UserIdEdit] EditText \"shop:abc123\"", validated);
             Assert.Contains("[ValidationStatus] TextView \"Not connected\"", validated);
+            Assert.Contains("-- dialog AlertDialog \"Delete inventory system configuration\"", At("wait 1"));
+            Assert.Contains("[InventoryName] TextView \"Matrix crib\"", At("wait 1", 1));
+            Assert.DoesNotContain("-- dialog", At("wait 1", 1));
+            var deleted = At("wait 6");
+            Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (2 items)", deleted);
+            Assert.DoesNotContain("Matrix crib", deleted);
+            Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", deleted);
             lock (host.Server.State)
             {
                 var inventories = host.Server.State.FindByEmail("ada@example.com").Inventories;
-                Assert.Equal(new[] { "My inventory", "Matrix crib", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
-                Assert.Equal(("shop", "abc123"), (inventories[2].UserName, inventories[2].UserToken));
+                Assert.Equal(new[] { "My inventory", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
+                Assert.Equal(("shop", "abc123"), (inventories[1].UserName, inventories[1].UserToken));
             }
         }
 

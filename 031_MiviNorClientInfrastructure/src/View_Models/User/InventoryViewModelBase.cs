@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.DataContractsInterface.InventoryServices;
@@ -20,6 +21,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         private bool _displayItemsInWorkshop;
         private bool _isConnected;
         private string _validationStatus;
+        private SimpleCommand _deleteCommand;
 
         /// <summary>Raised when IsPrimary changes.</summary>
         public event EventHandler PrimaryInventoryChanged;
@@ -51,6 +53,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         public bool IsDeletable { get; protected set; }
 
         public bool CanDeleteMobile => IsDeletable;
+
+        /// <summary>Asks the owner to delete this inventory (DeleteNotification), off the UI thread: the owner asks the user first.</summary>
+        public SimpleCommand DeleteCommand => _deleteCommand ?? (_deleteCommand = new SimpleCommand(o => Task.Run(() => DeleteNotification?.Invoke(this))));
 
         public string InventoryName
         {
