@@ -41,6 +41,12 @@ namespace MiviNor.Tests
                     InventoryName = "Matrix crib", InstallPath = @"C:\Matrix"
                 }
             }, Settings);
+            // On her desktop Ada had two jobs exported; the server keeps the tasks, which the tablet's task manager lists.
+            var adasDesktop = SignedInClient(host, "ada@example.com");
+            foreach (var (title, settingsId) in new[] { ("Bracket", 1L), ("Housing", 2L) })
+                new ExportJobServiceClient(adasDesktop).QueueExportJob(new JobServiceClient(adasDesktop).CreateJob("", title, "", null, null, Settings),
+                    new MiviNor.Data.Export.ExportOptions(MiviNor.Enumerations.Shop.ExportJobOptionEnumValueDefinition.SingleToolFile, null, false, null, false, null, false,
+                        null, null, false, false, false, settingsId), Settings);
             // Alan, then Grace, each on a device of their own, sign up and invite Ada to their workgroup.
             foreach (var (first, last) in new[] { ("Alan", "Turing"), ("Grace", "Hopper") })
             {
@@ -55,7 +61,7 @@ namespace MiviNor.Tests
             {
                 "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 5", "choose taskbarSubmenu 0", "wait 2", "tap aboutOkButton",
-                "tap main_taskManagerButton", "wait 2", "back",
+                "tap main_taskManagerButton", "wait 2", "tap RemoveTaskButton 0", "wait 2", "back",
                 // The messaging centre opens on the requests while one is unread: accept Grace's, then Alan's (refused while in
                 // Grace's workgroup), remove the refusal, decline Alan's; then the notifications: remove one, mark all read.
                 "tap main_activityNotificationsImageButton", "wait 4", "tap system_message_acceptbutton", "wait 3",
@@ -78,7 +84,13 @@ namespace MiviNor.Tests
             Assert.Contains("-- dialog Dialog \"About tool selector\"", At("wait 2"));
             Assert.Contains("[aboutOkButton] Button \"OK\"", At("wait 2"));
             Assert.DoesNotContain("About tool selector", At("tap aboutOkButton"));
-            Assert.Contains("[NoDownloads] TextView \"No downloads\"", At("wait 2", 1));
+            // The task manager: Ada's two exports, the newest first; the Housing one removed.
+            var tasks = At("wait 2", 1);
+            Assert.Contains("[ListView] MvxListView (2 items)", tasks);
+            Assert.Matches("\\[TaskTitle\\] TextView \"Housing\"\\n\\s+\\[TaskMessage\\] TextView \"CAM programming: 0 tool assemblies, SingleToolFile\"[^>]*\\[TaskTitle\\] TextView \"Bracket\"\\n\\s+\\[TaskMessage\\] TextView \"Shop floor viewer: 0 tool assemblies, SingleToolFile\"", tasks);
+            var removedTask = At("wait 2", 2);
+            Assert.Contains("[ListView] MvxListView (1 items)", removedTask);
+            Assert.DoesNotContain("Housing", removedTask);
 
             // Two unread notifications (the welcome of the sign-up and the subscription the test granted) and the two requests.
             var requests = At("wait 4");
@@ -89,22 +101,24 @@ namespace MiviNor.Tests
             var accepted = At("wait 3", 1);
             Assert.DoesNotContain("Grace Hopper invites", accepted);
             Assert.Contains("[system_message_acceptbutton] Button \"Accept\"", accepted);
-            var refused = At("wait 2", 2);
+            var refused = At("wait 2", 3);
             Assert.Contains("[system_message_text] TextView \"You are already a member of Grace Hopper's workgroup.\"", refused);
             Assert.DoesNotContain("system_message_acceptbutton", refused);
-            Assert.Contains("Alan Turing invites you", At("wait 2", 3));
+            Assert.Contains("Alan Turing invites you", At("wait 2", 4));
             Assert.DoesNotContain("system_message_text", At("wait 3", 2));
             var notifications = At("wait 3", 3);
             Assert.Contains("[system_message_text] TextView \"Your subscription is active.\"", notifications);
             Assert.Contains("[system_message_text] TextView \"Welcome, Ada! Watch the tutorials\"", notifications);
-            var removed = At("wait 2", 4);
+            var removed = At("wait 2", 5);
             Assert.DoesNotContain("Your subscription is active.", removed);
             Assert.Contains("Welcome, Ada!", removed);
             // Once all are read and the requests answered, the count is gone from the header.
-            Assert.DoesNotContain("main_activityNotificationEllipse", At("wait 2", 5));
+            Assert.DoesNotContain("main_activityNotificationEllipse", At("wait 2", 6));
             lock (host.Server.State)
             {
                 var ada = host.Server.State.FindByEmail("ada@example.com");
+                Assert.Equal(new[] { ("Bracket", MiviNor.Enumerations.User.McTaskStatus.Completed), ("Housing", MiviNor.Enumerations.User.McTaskStatus.Dismissed) },
+                    ada.Tasks.Select(t => (t.TaskTitle, t.TaskStatus)));
                 var kept = Assert.Single(ada.Messages);
                 Assert.Equal(MiviNor.Enumerations.User.NotificationType.Welcome, kept.NotificationType);
                 Assert.True(kept.IsRead);
@@ -121,11 +135,11 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"IX-SD-0850-5D\"", inventory);
             // Delete asks first; answering No keeps both.
             Assert.Contains("-- dialog AlertDialog \"Delete inventory items\"", At("choose MenuLayout 2"));
-            var afterNo = At("wait 2", 6);
+            var afterNo = At("wait 2", 7);
             Assert.Contains("IX-EM-1000-4", afterNo);
             Assert.Contains("IX-SD-0850-5D", afterNo);
             // The drill's quantity and part number are saved; the end mill's "abc" is no quantity and stays on screen only.
-            var edited = At("wait 2", 7);
+            var edited = At("wait 2", 8);
             Assert.Contains("[android:text1] EditText \"7\"", edited);
             Assert.Contains("[android:text1] EditText \"PN-77\"", edited);
             Assert.Contains("[android:text1] EditText \"abc\"", edited);
