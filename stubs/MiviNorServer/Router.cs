@@ -42,7 +42,8 @@ namespace MiviNorServer
             {
                 var call = new Call(context.Request);
                 Handler handler;
-                if (!_handlers.TryGetValue(call.Service + "/" + call.WebMethod, out handler))
+                // A service's "*" handler takes the methods it has no handler of its own for (File.svc/{publisher}/{id}).
+                if (!_handlers.TryGetValue(call.Service + "/" + call.WebMethod, out handler) && !_handlers.TryGetValue(call.Service + "/*", out handler))
                     throw new ServiceFault(HttpStatusCode.NotFound, new EndpointNotFoundException(uri),
                         "The web method " + call.Service + ".svc/" + call.WebMethod + " is not served.");
 

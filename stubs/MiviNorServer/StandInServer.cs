@@ -45,6 +45,7 @@ namespace MiviNorServer
             ExportJobService.Register(Router, State, Catalogue);
             ReportService.Register(Router, State, Catalogue);
             InsertRankingService.Register(Router, State, Catalogue);
+            FileService.Register(Router, State, Catalogue);
         }
 
         public void Start()

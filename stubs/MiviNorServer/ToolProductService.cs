@@ -83,6 +83,22 @@ namespace MiviNorServer
             // Customer part numbers and inventory items of a node's products: the stand-in keeps neither, and no class of the
             // contract exists on the client, so the reply is empty (none).
             router.Add("ToolProduct", "GetNodeMutableValuesForChildren", call => { state.RequireSession(call); return null; });
+            // An item's files: its documents (File.svc serves each by its file id), a model file (.stp) as a 3D one.
+            router.Add("ToolProduct", "ListObjectFiles", call =>
+            {
+                state.RequireSession(call);
+                var objectId = call.Long(MiviNor.Common.Core.ArgumentNames.ObjectId);
+                return new ObjectFilesInfo
+                {
+                    ObjectId = objectId,
+                    FilesInformation = FileService.Documents(catalogue).Where(d => d.Item.Id == objectId).Select(d => (IObjectFileInformation)new ObjectFileInformation
+                    {
+                        FileId = d.FileId, FileName = d.Path,
+                        FileType = System.Enum.TryParse<FileType>(System.IO.Path.GetExtension(d.Path).TrimStart('.'), true, out var type) ? type : FileType.Undefined,
+                        ModelDimension = type == FileType.STP ? ModelDimension._3D : ModelDimension.Undefined
+                    }).ToList()
+                };
+            });
         }
 
         /// <summary>The tree under the brand root of that name: every node below it, with its count of items.</summary>
