@@ -83,7 +83,7 @@ namespace MiviNorServer
             // Customer part numbers and inventory items of a node's products: the stand-in keeps neither, and no class of the
             // contract exists on the client, so the reply is empty (none).
             router.Add("ToolProduct", "GetNodeMutableValuesForChildren", call => { state.RequireSession(call); return null; });
-            // An item's files: its documents (File.svc serves each by its file id), a model file (.stp) as a 3D one.
+            // An item's model files: its documents that are 3D models (.stp), each served by File.svc under its file id.
             router.Add("ToolProduct", "ListObjectFiles", call =>
             {
                 state.RequireSession(call);
@@ -91,12 +91,8 @@ namespace MiviNorServer
                 return new ObjectFilesInfo
                 {
                     ObjectId = objectId,
-                    FilesInformation = FileService.Documents(catalogue).Where(d => d.Item.Id == objectId).Select(d => (IObjectFileInformation)new ObjectFileInformation
-                    {
-                        FileId = d.FileId, FileName = d.Path,
-                        FileType = System.Enum.TryParse<FileType>(System.IO.Path.GetExtension(d.Path).TrimStart('.'), true, out var type) ? type : FileType.Undefined,
-                        ModelDimension = type == FileType.STP ? ModelDimension._3D : ModelDimension.Undefined
-                    }).ToList()
+                    FilesInformation = FileService.Documents(catalogue).Where(d => d.Item.Id == objectId && System.IO.Path.GetExtension(d.Path) == ".stp")
+                        .Select(d => (IObjectFileInformation)new ObjectFileInformation { FileId = d.FileId, FileName = d.Path, FileType = FileType.STP, ModelDimension = ModelDimension._3D }).ToList()
                 };
             });
         }

@@ -121,7 +121,11 @@ namespace MiviNor.Tests
                 "tap android:button_1", "wait 4",
                 // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
                 // then 80 mm, beyond the 46 mm the clamp allows, is refused.
-                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
+                "tap SpreadSheetViewRowText 0", "wait 2",
+                // Its model downloaded from the row's "Download model" (the ninth menu button): OK stays off until a file is chosen.
+                "tap MenuElement 8", "wait 4", "tap android:button_1", "choose OptionListView 0", "tap android:button_1", "wait 5",
+                "tap main_taskManagerButton", "wait 2", "back", "wait 2",
+                "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
@@ -157,6 +161,11 @@ namespace MiviNor.Tests
             var problem = assembly.Problems.Single();
             Assert.Equal(ReportProblemEnum.Request3dModel, problem.ReportProblemEnumItem);
             Assert.Equal(new[] { "IX-ITM-2000-1" }, problem.AdditionalInformation);
+            // The end mill's model file, as the server lists it for the item, downloaded and listed by the task manager.
+            var model = viewer.Substring(viewer.IndexOf("> tap MenuElement 8"));
+            Assert.Contains("-- dialog AlertDialog \"Download model\"\n  [android:title] TextView \"Download model\"\n  [OptionListView] ListView (1 items)\n    #0 TextView \"3D Model STP\"", model);
+            Assert.Contains("'android:button_1' is disabled", model.Substring(0, model.IndexOf("> choose OptionListView 0")));
+            Assert.Contains("TextView \"Model Solid end mill 10 mm, 4 flutes for Model downloaded successfully.\"", model.Substring(model.IndexOf("> tap main_taskManagerButton")));
             // The projection length dialog shows the end mill's range and its default; 40 mm is kept as 4 mm over the
             // default, 80 mm is refused by the server: the failure takes the page's place, and the closing dialog, whose
             // page is gone, crashes the app (ModelDialogNonFragment.Hide): its error screen shows.
