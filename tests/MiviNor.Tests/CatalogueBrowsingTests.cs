@@ -31,7 +31,7 @@ namespace MiviNor.Tests
                 "choose GridView 0", "wait 5", "screen",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
                 "choose SidebarHandle 2", "wait 4", "screen",
-                "tap downloadDocumentsLayout", "wait 6", "tap main_taskManagerButton", "wait 2", "back", "wait 2",
+                "tap downloadDocumentsLayout", "wait 6", "tap technicalInformationList.0", "wait 6", "tap main_taskManagerButton", "wait 2", "back", "wait 2",
                 "choose SidebarHandle 1", "wait 5", "screen",
                 "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
                 "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
@@ -61,9 +61,10 @@ namespace MiviNor.Tests
             documents = documents.Substring(0, documents.IndexOf("> choose SidebarHandle 1"));
             Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"\n    #1 LinearLayout tag \"1\"\n      TextView \"3D model (IX-EM-1000-4.stp)\"", documents);
             Assert.Contains("[downloadText] TextView \"Download all\"", documents);
-            // "Download all": both documents come as one zip, which the task manager lists as downloaded.
+            // "Download all": both documents come as one zip; a tap on the data sheet, that one as it is. The task manager lists both, the last first.
             var downloaded = documents.Substring(documents.IndexOf("> tap main_taskManagerButton"));
-            Assert.Contains("[ListView] MvxListView (1 items)\n    #0 MvxListItemView\n      TextView \"Additional documents.zip\"\n      TextView \"Model Additional documents.zip for Document downloaded successfully.\"", downloaded);
+            Assert.Contains("[ListView] MvxListView (2 items)\n    #0 MvxListItemView\n      TextView \"IX-EM-1000-4.pdf\"\n      TextView \"Model Data sheet for Document downloaded successfully.\"\n"
+                + "    #1 MvxListItemView\n      TextView \"Additional documents.zip\"\n      TextView \"Model Additional documents.zip for Document downloaded successfully.\"", downloaded);
             // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
             // narrow the table to those mills, and the tab's quick search then to one item.
             Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
