@@ -83,6 +83,18 @@ namespace MiviNorServer
             // Customer part numbers and inventory items of a node's products: the stand-in keeps neither, and no class of the
             // contract exists on the client, so the reply is empty (none).
             router.Add("ToolProduct", "GetNodeMutableValuesForChildren", call => { state.RequireSession(call); return null; });
+            // An item's model files: its documents that are 3D models (.stp), each served by File.svc under its file id.
+            router.Add("ToolProduct", "ListObjectFiles", call =>
+            {
+                state.RequireSession(call);
+                var objectId = call.Long(MiviNor.Common.Core.ArgumentNames.ObjectId);
+                return new ObjectFilesInfo
+                {
+                    ObjectId = objectId,
+                    FilesInformation = FileService.Documents(catalogue).Where(d => d.Item.Id == objectId && System.IO.Path.GetExtension(d.Path) == ".stp")
+                        .Select(d => (IObjectFileInformation)new ObjectFileInformation { FileId = d.FileId, FileName = d.Path, FileType = FileType.STP, ModelDimension = ModelDimension._3D }).ToList()
+                };
+            });
         }
 
         /// <summary>The tree under the brand root of that name: every node below it, with its count of items.</summary>
