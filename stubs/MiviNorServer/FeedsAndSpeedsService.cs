@@ -57,9 +57,10 @@ namespace MiviNorServer
         private static Brand Brand(Call call) =>
             Enum.TryParse<Brand>(call.Arg(MiviNor.Common.Core.ArgumentNames.BrandList)?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
 
+        /// <summary>A material with cutting data: its ISO group and description, as the material groups carry them (no MaterialId).</summary>
         private static MaterialDescription Material(CatalogueEntry m, Brand brand) => new MaterialDescription
         {
-            MaterialId = m.Id.ToString(), MaterialGroup = m.Values["isoGroup"], MajorMaterialGroup = m.Values["isoGroup"],
+            MaterialGroup = m.Values["isoGroup"], MajorMaterialGroup = m.Values["isoGroup"],
             MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,
         };
 

@@ -89,7 +89,14 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
 
         public bool IsDryMachiningAvailable => ModelInfo.IsDryMachiningAvailable;
 
-        public List<ISelectableObject<IMaterialInfo>> Materials => WorkpieceMaterialHelper.CreateMaterialInfos(ModelInfo.Materials);
+        /// <summary>
+        /// One list for the materials the model loaded, so the selected entry is one of the entries listed.
+        /// </summary>
+        public List<ISelectableObject<IMaterialInfo>> Materials => _materialsOf == ModelInfo.Materials && _materials != null ? _materials
+            : _materials = WorkpieceMaterialHelper.CreateMaterialInfos(_materialsOf = ModelInfo.Materials);
+
+        private IList<IMaterialDescriptionExt> _materialsOf;
+        private List<ISelectableObject<IMaterialInfo>> _materials;
 
         public Brand FeedSpeedBrand => ModelInfo.Material?.Info?.Brand ?? default(Brand);
 
