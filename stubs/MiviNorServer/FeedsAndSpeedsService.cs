@@ -46,6 +46,10 @@ namespace MiviNorServer
                 defaults.IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap;
                 defaults.WorkpieceDiameter = Value(tool, "workpieceDiameter");
                 defaults.ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m));
+                // One Coolant row for each coolant the tool is made for, its code as the value.
+                foreach (var coolant in tool != null && tool.Values.TryGetValue("coolants", out var coolants) ? coolants.Split(',') : Array.Empty<string>())
+                    defaults.ObjectPropertyValues.Add(new ObjectPropertyValue { ObjectId = tool.Id, PropertyId = PropertyIdOf(catalogue, "Coolant"),
+                        NumericValue = (int)Enum.Parse<Coolant>(coolant), StringValue = ((int)Enum.Parse<Coolant>(coolant)).ToString() });
                 return new Reply(defaults, typeof(FeedAndSpeedDefaults));
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info
