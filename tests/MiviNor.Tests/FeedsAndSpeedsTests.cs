@@ -73,6 +73,7 @@ namespace MiviNor.Tests
             AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
             Assert.Equal(477.4648m, Result(vm, "Spindle speed"));
             Assert.Equal(229.1831m, Result(vm, "Feed rate"));
+            Assert.Equal(15m, Result(vm, "Cutting speed"));
             Assert.Null(vm.Message);
 
             // Outside the material's range: the range goes back to the recommended speed and its results.
@@ -81,6 +82,7 @@ namespace MiviNor.Tests
             AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 477.4648m);
             Assert.Equal(12m, vm.Speed.Value);
             Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+            Assert.Equal(12m, Result(vm, "Cutting speed"));
             Assert.Null(vm.Message);
         }
 

@@ -292,9 +292,19 @@ namespace MiviNor.Data.FeedAndSpeed
         }
 
         /// <summary>
+        /// The loads of the person's changed speed or feed, by the names the families' recalculations give them
+        /// (end mill, reamer, generic, indexable mill).
+        /// </summary>
+        private static readonly FeedsAndSpeedsLoadType[] KeptInputLoads =
+        {
+            FeedsAndSpeedsLoadType.CuttingSpeedAndManual, FeedsAndSpeedsLoadType.PartialParent, FeedsAndSpeedsLoadType.Partial,
+            FeedsAndSpeedsLoadType.RecalculatePartialFreeDataResults,
+        };
+
+        /// <summary>
         /// Applies one answer of the provider. A partial update merges into the loaded Info; any other
         /// load replaces it and shows the default results unless saved input was restored or the person's speed and feed
-        /// were kept (CuttingSpeedAndManual).
+        /// were kept (KeptInputLoads).
         /// </summary>
         protected void ApplyData(IList<IFeedAndSpeedInfo> data)
         {
@@ -311,7 +321,7 @@ namespace MiviNor.Data.FeedAndSpeed
 
                 if (Info?.ObjectPropertyValues != null)
                 {
-                    var isDefault = !isPartial && LoadType != FeedsAndSpeedsLoadType.CuttingSpeedAndManual && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
+                    var isDefault = !isPartial && !KeptInputLoads.Contains(LoadType) && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
                     RebuildResultsFromData(Info.ObjectPropertyValues.OfType<IObjectPropertyValueExtended>().ToList(), isDefault);
                 }
             }
