@@ -119,6 +119,7 @@ namespace MiviNor.Tests
             var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(220002);
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
+            Assert.Contains(vm.SelectedMaterialInfo, vm.Materials);
             vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
             AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
 
@@ -300,7 +301,7 @@ namespace MiviNor.Tests
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
                 "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
+                "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
                 "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5");
             // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
             var drill = Shown(screens, "wait 10", 1);
@@ -318,6 +319,8 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"748.9644\"", drillFaster);
             Assert.Contains("TextView \"42.5000\"", drillFaster);
             Assert.Contains("[messageText] TextView \"\"", drillFaster);
+            // Flood coolant, chosen before, stays chosen through the recalculations.
+            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", drillFaster);
             // 0.3 mm lies beyond the material's 0.15..0.25: the screen says so and the rate stays the recommended feed's.
             var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
             Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);

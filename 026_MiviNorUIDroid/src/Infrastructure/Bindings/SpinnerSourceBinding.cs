@@ -62,7 +62,7 @@ namespace MiviNor.UI.Droid.Infrastructure.Bindings
                 {
                     // The selection is restored by matching the text; if that text is gone, the
                     // spinner keeps its default position.
-                    var position = Array.IndexOf(displayValues, selectedItemText);
+                    var position = Array.IndexOf(displayValues.Select(v => v?.ToString()).ToArray(), selectedItemText);
                     if (position > -1)
                     {
                         Spinner.SetSelection(position);
