@@ -73,6 +73,7 @@ namespace MiviNor.Tests
             AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 381.9719m);
             Assert.Equal(477.4648m, Result(vm, "Spindle speed"));
             Assert.Equal(229.1831m, Result(vm, "Feed rate"));
+            Assert.Equal(15m, Result(vm, "Cutting speed"));
             Assert.Null(vm.Message);
 
             // Outside the material's range: the range goes back to the recommended speed and its results.
@@ -81,6 +82,7 @@ namespace MiviNor.Tests
             AwaitResults(vm.ModelInfo, () => Result(vm, "Spindle speed") != 477.4648m);
             Assert.Equal(12m, vm.Speed.Value);
             Assert.Equal(381.9719m, Result(vm, "Spindle speed"));
+            Assert.Equal(12m, Result(vm, "Cutting speed"));
             Assert.Null(vm.Message);
         }
 
@@ -117,6 +119,7 @@ namespace MiviNor.Tests
             var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(220002);
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
+            Assert.Contains(vm.SelectedMaterialInfo, vm.Materials);
             vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
             AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
 
@@ -202,6 +205,20 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void ADrillOffersTheCoolantsItIsMadeForAndKeepsTheOneChosenThroughTheRecalculation()
+        {
+            var (vm, assembly) = Open<DrillFeedsSpeedsViewModel>(210001);
+            new SolidDrillsFeedsAndSpeedsPresenter(JobViewModelsTests.Fake.Create<IWorkflowAggregator>(new())).CreateModel(assembly, vm);
+            Assert.Equal(new[] { Enumerations.Pub.Coolant.Through, Enumerations.Pub.Coolant.Flood }, vm.Coolants);
+            Assert.Equal(Enumerations.Pub.Coolant.Through, vm.SelectedCoolant);
+
+            vm.SelectedCoolant = Enumerations.Pub.Coolant.Flood;
+            AwaitResults(vm.ModelInfo, () => true);
+            Assert.Equal(Enumerations.Pub.Coolant.Flood, vm.SelectedCoolant);
+            Assert.Equal(3370.3400m, Result(vm, "Spindle speed"));
+        }
+
+        [Fact]
         public void EndMillSlottingTakesTheRadialWidthOutOfTheOperationAndItsRangeCheck()
         {
             var (vm, assembly) = Open<EndMillFeedsSpeedsViewModel>(110002);
@@ -239,7 +256,7 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
-                "tap slottingButton", "wait 5");
+                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 1", "wait 5");
 
             // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
             var opened = Shown(screens, "wait 10", 1);
@@ -266,16 +283,31 @@ namespace MiviNor.Tests
             Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
             Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
             Assert.DoesNotContain("Radial width of cut", slotting);
+            // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M) is chosen:
+            // 60..100 m/min, 80 recommended, n = 80000/(pi*10), vf = 0.05*4*n (0.05 mm lies in M's range too).
+            var materials = Shown(screens, "tap materialSpinner");
+            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", materials);
+            Assert.Contains("[dropdownlist] ListView (4 items)", materials);
+            Assert.Contains("[Material] TextView \"M\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
+            Assert.Contains("[Material] TextView \"N\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
+            var stainless = Shown(screens, "wait 5", 8);
+            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M\"", stainless);
+            Assert.Contains("[TextViewSliderMinValue] TextView \"60\"\n  [TextViewSliderMaxValue] TextView \"100\"\n  [TextViewSliderTitle] TextView \"Cutting speed\"", stainless);
+            Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
+            Assert.Contains("TextView \"2546.4791\"", stainless);
+            Assert.Contains("TextView \"509.2958\"", stainless);
 
             // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
                 "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
+                "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
                 "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5");
             // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
             var drill = Shown(screens, "wait 10", 1);
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
+            // The drill's coolants, the recommended one first.
+            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"Through\"", drill);
             Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
             Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"", drill);
             Assert.Contains("TextView \"3370.3400\"", drill);
@@ -287,6 +319,8 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"748.9644\"", drillFaster);
             Assert.Contains("TextView \"42.5000\"", drillFaster);
             Assert.Contains("[messageText] TextView \"\"", drillFaster);
+            // Flood coolant, chosen before, stays chosen through the recalculations.
+            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", drillFaster);
             // 0.3 mm lies beyond the material's 0.15..0.25: the screen says so and the rate stays the recommended feed's.
             var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
             Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
