@@ -26,7 +26,7 @@ namespace MiviNorServer
             router.Add("Material", "ListFeedAndSpeedMaterialDescription", call =>
             {
                 lock (state) state.RequireUser(call);
-                return catalogue.Materials.Select(m => Material(m, Brand(call))).ToList();
+                return catalogue.Materials.Select(m => Material(catalogue, m, Brand(call))).ToList();
             });
             router.Add("Material", "GetFeedAndSpeedCalculationInfo", call =>
             {
@@ -61,12 +61,16 @@ namespace MiviNorServer
         private static Brand Brand(Call call) =>
             Enum.TryParse<Brand>(call.Arg(MiviNor.Common.Core.ArgumentNames.BrandList)?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
 
-        /// <summary>A material with cutting data: its ISO group and description, as the material groups carry them (no MaterialId).</summary>
-        private static MaterialDescription Material(CatalogueEntry m, Brand brand) => new MaterialDescription
+        /// <summary>A material with cutting data: its minor group and description, as the material groups carry them (no MaterialId).</summary>
+        private static MaterialDescription Material(Catalogue catalogue, CatalogueEntry m, Brand brand) => new MaterialDescription
         {
-            MaterialGroup = m.Values["isoGroup"], MajorMaterialGroup = m.Values["isoGroup"],
+            MaterialGroup = MinorGroup(catalogue, m), MajorMaterialGroup = m.Values["isoGroup"],
             MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,
         };
+
+        /// <summary>A material's minor group as Material.svc numbers them: its ISO group and its place among that group's materials (P1, P2 ...).</summary>
+        private static string MinorGroup(Catalogue catalogue, CatalogueEntry m) =>
+            m.Values["isoGroup"] + (catalogue.Materials.Where(o => o.Values["isoGroup"] == m.Values["isoGroup"]).ToList().IndexOf(m) + 1);
 
         /// <summary>The cutting tool of the caller's assembly.</summary>
         private static CatalogueEntry Tool(ServerState state, Catalogue catalogue, Call call, long assemblyId)
@@ -118,7 +122,7 @@ namespace MiviNorServer
         {
             var group = Group(tool);
             var groups = catalogue.Materials.Where(m => CuttingData(catalogue, group, m.Values["isoGroup"]) != null)
-                .Select(m => m.Values["isoGroup"]).Distinct().ToList();
+                .Select(m => MinorGroup(catalogue, m)).ToList();
             // A tool with a feed/speed class of its own is calculated by the generic calculation.
             var info = tool != null && tool.Values.TryGetValue("feedSpeedClass", out var feedSpeedClass)
                 ? new GenericFeedAndSpeedCalculationInfo { FeedSpeedClass = Enum.Parse<FeedSpeedClass>(feedSpeedClass), CutterObjectId = tool.Id }
@@ -151,7 +155,7 @@ namespace MiviNorServer
                         ?? throw ServiceFault.Argument("FeedAndSpeedCalculationInput", "The request carries no calculation input.");
             var tool = Tool(state, catalogue, call, input.ToolAssemblyId);
             var group = Group(tool);
-            var material = catalogue.Materials.FirstOrDefault(m => m.Values["isoGroup"] == input.MaterialGroup)
+            var material = catalogue.Materials.FirstOrDefault(m => MinorGroup(catalogue, m) == input.MaterialGroup)
                            ?? catalogue.Materials.First();
             var data = CuttingData(catalogue, group, material.Values["isoGroup"]);
             if (tool == null || data == null)

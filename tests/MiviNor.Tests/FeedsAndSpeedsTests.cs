@@ -120,7 +120,7 @@ namespace MiviNor.Tests
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
             Assert.Contains(vm.SelectedMaterialInfo, vm.Materials);
-            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N");
+            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N1");
             AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
 
             // Aluminium: 20..30 m/min; 16 mm: n = 25*1000/(pi*16).
@@ -256,7 +256,7 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
-                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 1", "wait 5");
+                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5");
 
             // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
             var opened = Shown(screens, "wait 10", 1);
@@ -283,15 +283,16 @@ namespace MiviNor.Tests
             Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
             Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
             Assert.DoesNotContain("Radial width of cut", slotting);
-            // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M) is chosen:
+            // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M1) is chosen:
             // 60..100 m/min, 80 recommended, n = 80000/(pi*10), vf = 0.05*4*n (0.05 mm lies in M's range too).
             var materials = Shown(screens, "tap materialSpinner");
-            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", materials);
-            Assert.Contains("[dropdownlist] ListView (4 items)", materials);
-            Assert.Contains("[Material] TextView \"M\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
-            Assert.Contains("[Material] TextView \"N\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
+            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", materials);
+            Assert.Contains("[dropdownlist] ListView (5 items)", materials);
+            Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", materials);
+            Assert.Contains("[Material] TextView \"M1\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
+            Assert.Contains("[Material] TextView \"N1\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
             var stainless = Shown(screens, "wait 5", 8);
-            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M\"", stainless);
+            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M1\"", stainless);
             Assert.Contains("[TextViewSliderMinValue] TextView \"60\"\n  [TextViewSliderMaxValue] TextView \"100\"\n  [TextViewSliderTitle] TextView \"Cutting speed\"", stainless);
             Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
             Assert.Contains("TextView \"2546.4791\"", stainless);
@@ -306,7 +307,8 @@ namespace MiviNor.Tests
             // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
             var drill = Shown(screens, "wait 10", 1);
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
-            // The drill's coolants, the recommended one first.
+            // The drill's materials (its brand lists minor groups only) and coolants, the recommended one first.
+            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"", drill);
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"Through\"", drill);
             Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
             Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"", drill);
