@@ -41,8 +41,10 @@ namespace MiviNorServer
                 var tool = Tool(state, catalogue, call, request.ToolAssemblyId);
                 // A tool of the generic calculation (a feed/speed class of its own) gets the generic defaults.
                 var defaults = tool != null && tool.Values.ContainsKey("feedSpeedClass") ? new GenericFeedAndSpeedDefaults() : new FeedAndSpeedDefaults();
-                defaults.DefaultCuttingSpeedMachiningStyle = MachiningStyle.General;
-                defaults.DefaultFeedPerToothMachiningStyle = MachiningStyle.General;
+                // The general level; the indexable mills' calculation names its levels by operation (roughing and finishing).
+                var style = Group(tool) == ProductGroup.IndexableEndMill ? MachiningStyle.RoughingAndFinishing : MachiningStyle.General;
+                defaults.DefaultCuttingSpeedMachiningStyle = style;
+                defaults.DefaultFeedPerToothMachiningStyle = style;
                 defaults.IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap;
                 defaults.WorkpieceDiameter = Value(tool, "workpieceDiameter");
                 defaults.ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m));
