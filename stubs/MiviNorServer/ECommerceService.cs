@@ -1,6 +1,7 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml.
-// No payment can be taken here: no order is ever submitted, and no purchasing account is validated unless a test's own call (ServerState.ValidatePurchasingAccount) takes it as valid.
+// No payment can be taken here: no purchasing account is validated unless a test's own call (ServerState.ValidatePurchasingAccount) takes it as valid,
+// and only an order signed in with such an account (sold-to and ship-to from it) is placed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -113,9 +114,17 @@ namespace MiviNorServer
             Add("GetOrderInfo", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), true));
             Add("GetOrderInfoForReview", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), true));
             Add("PopulatePriceAndAvailability", (call, user) => Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId) != null);
-            // Nothing can be paid here, so no order is ever placed.
-            Add("SubmitOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
-                "No payment can be taken, so the order is not placed."));
+            // Nothing can be paid here, so an order is placed only on a purchasing account the test took as valid, to its sold-to account.
+            Add("SubmitOrder", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                var order = Order(state, user, request.OrderId);
+                if (SignedInAccount(request, user) == null || order.RecipientInfo == null || !order.OrderItems.Any())
+                    return Result(order, false, "No payment can be taken, so the order is not placed.");
+                order.Status = OrderStatus.OrderPlaced;
+                order.DateModified = DateTime.UtcNow;
+                return Result(order, true);
+            });
             Add("RequestQuote", (call, user) =>
             {
                 var request = call.Read<ECommerceServiceRequestContext>();
@@ -126,11 +135,26 @@ namespace MiviNorServer
                 order.ConfirmationEmail = request.EmailAddressToSendDocTo ?? user.Info.EmailAddress;
                 return Result(order, true);
             });
-            // Sold-to accounts, ship-to addresses and carriers come from a purchasing account; the
-            // stand-in validates none, so it has none to offer.
-            Add("GetRecipients", (call, user) => new List<RecipientInfo>());
-            Add("GetShippingAddresses", (call, user) => new List<ShippingAddress>());
-            Add("GetCarriers", (call, user) => new List<CarrierInfo>());
+            // Sold-to accounts come from a purchasing account: signed in with one the test took as valid, the sold-to
+            // accounts are the user's validated accounts; each ships to the user's own address; carriers are the brand's (catalogue.xml).
+            Add("GetRecipients", (call, user) => SignedInAccount(call.Read<ECommerceServiceRequestContext>(), user) == null ? new List<RecipientInfo>()
+                : user.PurchasingAccounts.JaldetiaUserAccounts.Cast<IPurchasingAccountInfo>().Concat(user.PurchasingAccounts.JaldetiaCustomerAccounts)
+                    .Where(a => user.ValidPurchasingAccounts.Contains(a.Name))
+                    .Select(a => new RecipientInfo { RecipientId = a.Id.ToString(CultureInfo.InvariantCulture), Name = a.Name, IsDefault = a.IsDefault, EmailAddress = user.Info.EmailAddress }).ToList());
+            Add("GetShippingAddresses", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                var address = user.Info.PrimaryAddress;
+                return SignedInAccount(request, user) == null || request.RecipientInfo == null ? new List<ShippingAddress>() : new List<ShippingAddress> { new ShippingAddress
+                    { ShippingAddressId = request.RecipientInfo.RecipientId + "-1", Name = user.Info.DisplayName, Street = address?.StreetAddress, City = address?.City, ZipCode = address?.Zip, Country = address?.Country?.Name } };
+            });
+            Add("GetCarriers", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                return SignedInAccount(request, user) == null || request.ShippingAddress == null ? new List<CarrierInfo>() : catalogue.Nodes.Where(b => b.ParentId == 0 && (request.QueryContextFields?.Brands ?? new List<Brand>()).Contains(b.Brand))
+                    .SelectMany(b => b.Values.GetValueOrDefault("carriers", "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    .Select((name, i) => new CarrierInfo { CarrierId = (i + 1).ToString(CultureInfo.InvariantCulture), Name = name, IsDefault = i == 0 }).ToList();
+            });
             Add("GetCustomers", (call, user) => new List<RecipientInfo>());
             Add("UpdateOrderRecipientDetails", (call, user) =>
             {
@@ -187,6 +211,10 @@ namespace MiviNorServer
             accounts.Add(account);
             return account;
         }
+
+        /// <summary>The validated purchasing account the request signs in with (by its name and any password); null when none.</summary>
+        private static string SignedInAccount(ECommerceServiceRequestContext request, UserAccount user) =>
+            request.CredentialsBase?.UserName != null && user.ValidPurchasingAccounts.Contains(request.CredentialsBase.UserName) ? request.CredentialsBase.UserName : null;
 
         private static List<Brand> Brands(Call call) =>
             (call.Query["Brands"] ?? "").Split(new[] { ',', '\'', ' ' }, StringSplitOptions.RemoveEmptyEntries)

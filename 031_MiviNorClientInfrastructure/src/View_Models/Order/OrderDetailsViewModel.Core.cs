@@ -61,10 +61,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         private string _carrierAccountNumber;
         private string _description;
 
-        private IList<IRecipientInfo> _recipients;
-        private IRecipientInfo _selectedRecipient;
-        private IList<IShippingAddress> _shippingAddresses;
-        private IShippingAddress _selectedShippingAddress;
+        private List<RecipientInfoViewModel> _recipients;
+        private RecipientInfoViewModel _selectedRecipient;
+        private List<ShippingAddressViewModel> _shippingAddresses;
+        private ShippingAddressViewModel _selectedShippingAddress;
         private IList<ICarrierInfo> _carrierShippingOptions;
         private ICarrierInfo _selectedCarrierShippingOption;
 
@@ -383,30 +383,30 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
         public decimal TotalGrossPriceInDecimal => _totalGrossPriceInDecimal;
         public string PaymentTerms => _paymentTerms;
 
-        public IList<IRecipientInfo> Recipients { get { return _recipients; } private set { SetProperty(ref _recipients, value, nameof(Recipients)); } }
+        public List<RecipientInfoViewModel> Recipients { get { return _recipients; } private set { SetProperty(ref _recipients, value, nameof(Recipients)); } }
 
-        public IRecipientInfo SelectedRecipient
+        public RecipientInfoViewModel SelectedRecipient
         {
             get { return _selectedRecipient; }
             set
             {
                 if (!SetProperty(ref _selectedRecipient, value, nameof(SelectedRecipient)))
                     return;
-                ShippingAddresses = value == null ? null : Order.GetShippingAddresses(value);
+                ShippingAddresses = value == null ? null : Order.GetShippingAddresses(value.Model)?.Select(a => new ShippingAddressViewModel(a)).ToList();
                 SelectedShippingAddress = ShippingAddresses?.FirstOrDefault();
             }
         }
 
-        public IList<IShippingAddress> ShippingAddresses { get { return _shippingAddresses; } private set { SetProperty(ref _shippingAddresses, value, nameof(ShippingAddresses)); } }
+        public List<ShippingAddressViewModel> ShippingAddresses { get { return _shippingAddresses; } private set { SetProperty(ref _shippingAddresses, value, nameof(ShippingAddresses)); } }
 
-        public IShippingAddress SelectedShippingAddress
+        public ShippingAddressViewModel SelectedShippingAddress
         {
             get { return _selectedShippingAddress; }
             set
             {
                 if (!SetProperty(ref _selectedShippingAddress, value, nameof(SelectedShippingAddress)))
                     return;
-                CarrierShippingOptions = value == null || SelectedRecipient == null ? null : Order.GetCarrierShippingOptions(SelectedRecipient, value);
+                CarrierShippingOptions = value == null || SelectedRecipient == null ? null : Order.GetCarrierShippingOptions(SelectedRecipient.Model, value.Model);
                 SelectedCarrierShippingOption = CarrierShippingOptions?.FirstOrDefault(c => c.IsDefault) ?? CarrierShippingOptions?.FirstOrDefault();
             }
         }
@@ -486,7 +486,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             LoadBrandCatalogs(Order.Info.Brands, true);
             if (IsUserLoggedToECommerce && !CanAddNewToolItems)
             {
-                Recipients = Order.GetAllRecipients();
+                Recipients = Order.GetAllRecipients()?.Select(r => new RecipientInfoViewModel(r)).ToList();
                 SelectedRecipient = Recipients?.FirstOrDefault(r => r.RecipientId == Order.Info.RecipientInfo?.RecipientId) ?? Recipients?.FirstOrDefault();
             }
             ShoppingCartNodes = CreateShopingCartNodes();
@@ -772,7 +772,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             info.VoucherCode = VoucherCode;
             info.Description = Description;
             if (SelectedRecipient != null)
-                Order.UpdateOrderRecipientDetails(SelectedRecipient, SelectedShippingAddress, SelectedCarrierShippingOption);
+                Order.UpdateOrderRecipientDetails(SelectedRecipient.Model, SelectedShippingAddress?.Model, SelectedCarrierShippingOption);
             _context.GetUserECommerce().UpdateOrder(Order, info);
         }
 
