@@ -121,7 +121,7 @@ namespace MiviNorServer
                 var order = Order(state, user, request.OrderId);
                 if (SignedInAccount(request, user) == null || order.RecipientInfo == null || !order.OrderItems.Any())
                     return Result(order, false, "No payment can be taken, so the order is not placed.");
-                order.Status = OrderStatus.OrderPlaced;
+                order.Status = OrderStatus.Submitted;
                 order.DateModified = DateTime.UtcNow;
                 return Result(order, true);
             });

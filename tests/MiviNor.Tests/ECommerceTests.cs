@@ -154,60 +154,91 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
-        /// opens it from cart management, adds two free-form items (one first without a material number), proceeds
-        /// to checkout, signs in to her purchasing account (validated by the test's own call) to see the checkout
-        /// methods, goes back and asks a distributor for a quote (first with no distributor address).
+        /// copies it in cart management, adds two free-form items to the first (one first without a material number),
+        /// proceeds to checkout, signs in to her purchasing account (her two accounts validated by the test's own call),
+        /// submits the order (first without a purchase order number) to the second sold-to account with the shipping
+        /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
+        /// order shows under "Placed orders".
         /// </summary>
         [Fact]
-        public void CartStartedFromTheProductTableGoesToCheckoutAndAQuoteFromADistributorThroughTheHost()
+        public void CartStartedFromTheProductTableIsPlacedAndItsCopyQuotedByADistributorThroughTheHost()
         {
             using var host = new Host();
             var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
-            eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
-                new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = 7, Name = "Eve's shop", Type = PurchasingAccountType.RalteVia });
+            foreach (var (id, name) in new[] { (7, "Eve's shop"), (8, "Eve's works") })
+            {
+                eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
+                    new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = id, Name = name, Type = PurchasingAccountType.RalteVia });
+                host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
+            }
             host.Server.State.GrantSubscription("eve@example.com");
-            host.Server.State.ValidatePurchasingAccount("eve@example.com", "Eve's shop");
 
             var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
                 "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
                 "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen",
                 "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
-                "tap MenuElement", "wait 6", "choose ListView 1", "wait 6", "screen", "tap MenuElement",
-                "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6", "screen" }).ToArray());
+                "choose ListView 1", "wait 8", "screen", "choose soldToAccountSpinner 1", "wait 4", "tap MenuElement 4", "wait 6", "screen",
+                "tap shippingOptionsButton", "wait 3", "tap android:button_1", "type purchaseOrderEdit PO-77", "tap MenuElement 4", "wait 10", "screen",
+                "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
+                "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6",
+                "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen" }).ToArray());
 
+            string Between(string from, string to) => screens.Substring(screens.IndexOf(from), screens.IndexOf(to, screens.IndexOf(from)) - screens.IndexOf(from));
             var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
             Assert.Contains("[MenuButtonText] TextView \"Add item\nto cart\"", table);
             Assert.Contains("[headerTitleText] TextView \"New cart\"", table);
-            var management = screens.Substring(screens.LastIndexOf("> choose taskbarSubmenu 0"));
+            var management = Between("> tap MenuElement 6", "> choose SpreadSheetLayout 0.1.0");
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", management);
             // The cart opens; an item without a material number cannot be confirmed, two items are added.
             Assert.Contains("'android:button_1' is disabled", screens);
-            var cart = screens.Substring(screens.IndexOf("> screen"));
+            var cart = Between("> type edit_materialNumber IX-SD-0850-5D", "> tap MenuElement 3");
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
             Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
             Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
-            // Checkout: Eve's purchasing account, validated by the test's own call, and the quote by e-mail; her account
-            // asks for its password, then offers the checkout methods; back to the account selection for a distributor's quote.
-            var accounts = screens.Substring(screens.IndexOf("> tap MenuElement 3"), screens.IndexOf("> type PasswordEdit") - screens.IndexOf("> tap MenuElement 3"));
-            Assert.Contains("[ListView] MvxGridView (2 items)", accounts);
-            Assert.Contains("[MainCaption] TextView \"Eve's shop\"", accounts);
+            // Checkout: Eve's two purchasing accounts, validated by the test's own call, and the quote by e-mail; an account
+            // asks for its password, then offers the checkout methods.
+            var accounts = Between("> tap MenuElement 3", "> type PasswordEdit");
+            Assert.Contains("[ListView] MvxGridView (3 items)", accounts);
+            Assert.Contains("[MainCaption] TextView \"Eve's works\"", accounts);
             Assert.Contains("[MainCaption] TextView \"Request for quote by email\"", accounts);
             Assert.Contains("-- dialog AlertDialog \"Login\"", accounts);
-            var methods = screens.Substring(screens.IndexOf("> type PasswordEdit"), screens.IndexOf("> choose ListView 1") - screens.IndexOf("> type PasswordEdit"));
+            var methods = Between("> type PasswordEdit", "> choose ListView 1");
             Assert.Contains("[MainCaption] TextView \"Place quote\"", methods);
             Assert.Contains("[MainCaption] TextView \"Submit the order\"", methods);
-            Assert.Contains("[MenuButtonText] TextView \"Return to\naccount selection\"", methods);
-            var quote = screens.Substring(screens.IndexOf("> choose ListView 1"));
-            Assert.Contains("[headerTitleText] TextView \"Account selection\"", quote);
+            // Submitting: sold-to accounts and their ship-to addresses from the accounts; without a purchase order number nothing is sent.
+            var checkout = Between("> choose ListView 1", "> choose soldToAccountSpinner 1");
+            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"7  Eve's shop\"", checkout);
+            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7-1 Eve Ng", checkout);
+            var unsent = Between("> tap MenuElement 4", "> tap shippingOptionsButton");
+            Assert.Contains("[purchaseOrderEdit] EditText \"\"", unsent);
+            Assert.DoesNotContain("Return to\ncart manager", unsent);
+            var placed = Between("> tap shippingOptionsButton", "> tap MenuElement 1");
+            Assert.Contains("-- dialog AlertDialog \"Shipping options\"", placed);
+            Assert.Contains("[displayCarrierShippingOptionTextView] TextView \"Road freight\"", placed);
+            Assert.Contains("[android:text1] TextView \"8  Eve's works\"", placed);
+            Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
+            // The copy is the one open cart left; its distributor quote needs the distributor's address.
+            var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
+            Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Cart 1\"", open);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", open);
+            var quote = Between("> choose ListView 2", "> type DistributorEmail");
             Assert.Contains("[DistributorEmail] MultiAutoCompleteTextView \"\"", quote);
             Assert.Contains("'MenuElement' is disabled", quote);
-            var order = host.Server.State.Orders.Single();
-            Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, order.OrderItems.Select(i => (i.PartNo, i.Quantity)));
-            Assert.Equal(OrderStatus.QuoteRequested, order.Status);
+            var placedOrders = screens.Substring(screens.LastIndexOf("> tap android:text1 1"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"\n  #2 TextView \"Order submitted\"", placedOrders);
+            Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
+            var orders = host.Server.State.Orders;
+            Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
+            Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's works", "8-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
+            Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
+            Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);
         }
     }
 }
