@@ -240,5 +240,39 @@ namespace MiviNor.Tests
             Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
             Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);
         }
+
+        /// <summary>
+        /// Through the host: a reamer the catalogue marks as a custom tool's base offers "Configure" in the product
+        /// table; Eve signs in to her default purchasing account (validated by the test's own call), picks its sold-to
+        /// account and ship-to address, and the custom tool configurator opens.
+        /// </summary>
+        [Fact]
+        public void CustomToolIsConfiguredFromTheProductTableThroughTheHost()
+        {
+            using var host = new Host();
+            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
+            eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
+                new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = 7, Name = "Eve's shop", Type = PurchasingAccountType.RalteVia, IsDefault = true });
+            host.Server.State.GrantSubscription("eve@example.com");
+            host.Server.State.ValidatePurchasingAccount("eve@example.com", "Eve's shop");
+
+            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
+                "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 8", "screen",
+                "type passwordEdit pw1", "tap android:button_1", "wait 8", "screen", "tap android:button_1", "wait 8", "screen" }).ToArray());
+
+            var table = screens.Substring(0, screens.IndexOf("> tap MenuElement 2"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Reamer 16 mm H7, 6 flutes\"\n  #9 TextView \"CSREAMER\"", table);
+            Assert.Contains("[MenuButtonText] TextView \"Configure\"", table);
+            var login = screens.Substring(screens.IndexOf("> tap MenuElement 2"), screens.IndexOf("> type passwordEdit") - screens.IndexOf("> tap MenuElement 2"));
+            Assert.Contains("-- dialog AlertDialog \"Please login\"", login);
+            var soldTo = screens.Substring(screens.IndexOf("> type passwordEdit"), screens.LastIndexOf("> tap android:button_1") - screens.IndexOf("> type passwordEdit"));
+            Assert.Contains("-- dialog AlertDialog \"Select sold to ship to\"", soldTo);
+            Assert.Contains("[RecipientSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7  Eve's shop\"", soldTo);
+            Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7-1 Eve Ng", soldTo);
+            var configurator = screens.Substring(screens.LastIndexOf("> tap android:button_1"));
+            Assert.DoesNotContain("Select sold to ship to", configurator);
+            Assert.Contains("[alertTitle] TextView \"Configure custom tool\"", configurator);
+        }
     }
 }
