@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send) and the lists of a job's
-// assemblies and features, kept in ServerState (the assemblies themselves: ToolAssemblyService).
+// assemblies and features (added, linked to assemblies, deleted), kept in ServerState (the assemblies themselves: ToolAssemblyService).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,11 +64,51 @@ namespace MiviNorServer
                           ?? FindJob(state, user, call.Long(ArgumentNames.JobId));
                 return Assemblies(state, job).Select(a => ServerState.Copy(a.Info)).ToList();
             }));
-            // No feature is ever added to a job here, so a job's feature list is empty.
+            // A job's features (as the tool advisor adds them), each with the assemblies linked to it.
             router.Add("Job", "ListJobsFeatures", call => Locked(state, call, user =>
             {
-                FindJob(state, user, call.Long(ArgumentNames.JobId));
-                return new List<JobFeatureInfo>();
+                var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
+                return job.Features.OrderBy(f => f.Sequence).Select(f =>
+                {
+                    var copy = ServerState.Copy(f);
+                    copy.ToolAssemblyInfos = Assemblies(state, job).Where(a => job.FeatureOfAssembly.TryGetValue(a.Info.Id, out var id) && id == f.JobFeatureId)
+                        .Select(a => (IToolAssemblyInfo)ServerState.Copy(a.Info)).ToList();
+                    return copy;
+                }).ToList();
+            }));
+            router.Add("Job", "AddFeatureToJob", call => Locked(state, call, user =>
+            {
+                var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
+                var feature = new JobFeatureInfo
+                {
+                    JobFeatureId = state.NextId(), FeatureId = (int)call.Long(ArgumentNames.FeatureId), FeatureName = call.Arg(ArgumentNames.FeatureName),
+                    FeatureParameters = call.Arg(ArgumentNames.FeatureParameters), FeatureValues = call.Arg(ArgumentNames.FeatureValues),
+                    FeatureSequenceId = (int)call.Long(ArgumentNames.FeatureSequenceId), Sequence = (int)call.Long(ArgumentNames.Sequence),
+                    UnitSystem = Enum.TryParse<Units>(call.Arg(ArgumentNames.FeatureUnits), out var units) ? units : Units.Metric,
+                    IsActive = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow
+                };
+                job.Features.Add(feature);
+                Touch(job.Info, user);
+                return feature.JobFeatureId;
+            }));
+            router.Add("Job", "LinkToolAssembliesToJobFeature", call => Locked(state, call, user =>
+            {
+                var id = call.Long(ArgumentNames.JobFeatureId);
+                var job = Jobs(state, user).FirstOrDefault(j => j.Features.Any(f => f.JobFeatureId == id))
+                          ?? throw ServiceFault.Argument(ArgumentNames.JobFeatureId, "There is no feature " + id + " in your jobs.");
+                foreach (var assemblyId in call.Longs(ArgumentNames.ToolAssemblyIdsInOrder))
+                    job.FeatureOfAssembly[assemblyId] = id;
+                return true;
+            }));
+            router.Add("Job", "DeleteJobFeature", call => Locked(state, call, user => DeleteFeature(state, user, call.Long(ArgumentNames.JobFeatureId), call.Bool(ArgumentNames.DeleteToolAssemblies))));
+            // The items of an assembly that take another on their workpiece side (a bore) and have none there.
+            router.Add("Job", "GetToolItemsWithOpenWorkpieceSidePorts", call => Locked(state, call, user =>
+            {
+                var id = call.Long(ArgumentNames.ToolAssemblyId);
+                var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user)
+                               ?? throw ServiceFault.Argument(ArgumentNames.ToolAssemblyId, "There is no tool assembly " + id + ".");
+                return assembly.Items.Where(i => catalogue.Items.Any(e => e.Id == i.ObjectId && e.Values.ContainsKey("bore")) && assembly.Items.All(c => c.MsToolItemId != i.Id))
+                    .Select(i => i.Id).ToList();
             }));
         }
 
@@ -150,6 +190,23 @@ namespace MiviNorServer
             }
             state.Jobs.Add(copy);
             return copy;
+        }
+
+        /// <summary>Removes the feature from its job, and the assemblies linked to it when asked.</summary>
+        private static bool DeleteFeature(ServerState state, UserAccount user, long id, bool deleteToolAssemblies)
+        {
+            var job = Jobs(state, user).FirstOrDefault(j => j.Features.Any(f => f.JobFeatureId == id));
+            if (job == null)
+                return false;
+            job.Features.RemoveAll(f => f.JobFeatureId == id);
+            foreach (var assemblyId in job.FeatureOfAssembly.Where(l => l.Value == id).Select(l => l.Key).ToList())
+            {
+                job.FeatureOfAssembly.Remove(assemblyId);
+                if (deleteToolAssemblies)
+                    state.ToolAssemblies.RemoveAll(a => a.Info.Id == assemblyId);
+            }
+            Touch(job.Info, user);
+            return true;
         }
 
         /// <summary>Removes the user's job with its assemblies and machine link.</summary>

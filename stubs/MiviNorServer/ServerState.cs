@@ -79,6 +79,9 @@ namespace MiviNorServer
         public UserAccount Owner;
         public bool IsTemp;
         public bool Purged;
+        public List<JobFeatureInfo> Features = new List<JobFeatureInfo>();
+        /// <summary>Tool assembly id -> the id of the job feature it is linked to.</summary>
+        public Dictionary<long, long> FeatureOfAssembly = new Dictionary<long, long>();
     }
 
     /// <summary>A tool assembly as the client built it: its catalogue items, their projection length changes (mm), the problems reported.</summary>
