@@ -39,7 +39,7 @@ namespace MiviNorServer
                 {
                     JobId = job.Info.Id, Owner = user, IsTemp = Bool(call, Args.IsTemp),
                     Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = ToolProductService.Brands(call),
-                        DefaultToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary }
+                        DefaultToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary, TargetLibraryType = MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary }
                 };
                 state.ToolAssemblies.Add(assembly);
                 return assembly.Info.Id;

@@ -129,7 +129,7 @@ namespace MiviNorServer
             var assembly = new SavedToolAssembly
             {
                 JobId = jobId, Library = library, Owner = user,
-                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, IsOwnedByCurrentUser = true }
+                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, IsOwnedByCurrentUser = true, TargetLibraryType = ToolLibraryType.ToolLibrary }
             };
             state.ToolAssemblies.Add(assembly);
             return assembly;
