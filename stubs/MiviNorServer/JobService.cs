@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send) and the lists of a job's
-// assemblies and features (added, linked to assemblies, deleted), kept in ServerState (the assemblies themselves: ToolAssemblyService).
+// assemblies and features (added, linked to assemblies, renamed, deleted), kept in ServerState (the assemblies themselves: ToolAssemblyService).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +98,23 @@ namespace MiviNorServer
                           ?? throw ServiceFault.Argument(ArgumentNames.JobFeatureId, "There is no feature " + id + " in your jobs.");
                 foreach (var assemblyId in call.Longs(ArgumentNames.ToolAssemblyIdsInOrder))
                     job.FeatureOfAssembly[assemblyId] = id;
+                return true;
+            }));
+            router.Add("Job", "UpdateJobFeature", call => Locked(state, call, user =>
+            {
+                var id = call.Long(ArgumentNames.JobFeatureId);
+                var job = Jobs(state, user).FirstOrDefault(j => j.Features.Any(f => f.JobFeatureId == id))
+                          ?? throw ServiceFault.Argument(ArgumentNames.JobFeatureId, "There is no feature " + id + " in your jobs.");
+                var feature = job.Features.Single(f => f.JobFeatureId == id);
+                if (string.IsNullOrWhiteSpace(call.Arg(ArgumentNames.FeatureName)))
+                    throw ServiceFault.Argument(ArgumentNames.FeatureName, "A feature needs a name.");
+                feature.FeatureName = call.Arg(ArgumentNames.FeatureName);
+                feature.FeatureId = (int)call.Long(ArgumentNames.FeatureId);
+                feature.FeatureSequenceId = (int)call.Long(ArgumentNames.FeatureSequenceId);
+                if (call.Arg(ArgumentNames.FeatureParameters) != null)
+                    (feature.FeatureParameters, feature.FeatureValues) = (call.Arg(ArgumentNames.FeatureParameters), call.Arg(ArgumentNames.FeatureValues));
+                feature.DateModified = DateTime.UtcNow;
+                Touch(job.Info, user);
                 return true;
             }));
             router.Add("Job", "DeleteJobFeature", call => Locked(state, call, user => DeleteFeature(state, user, call.Long(ArgumentNames.JobFeatureId), call.Bool(ArgumentNames.DeleteToolAssemblies))));

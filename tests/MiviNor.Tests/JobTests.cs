@@ -82,6 +82,9 @@ namespace MiviNor.Tests
             Directory.Delete(_folder, true);
         }
 
+        private static readonly MiviNor.Client.Services.Compatibility.QueryContextWrapper Settings =
+            new MiviNor.Client.Services.Compatibility.QueryContextWrapper(new MiviNor.Common.DrateDex.QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));
+
         private class InlineDispatcher : DispatcherContextBase
         {
             protected override void DoInvoke(Action method) => method();
@@ -90,17 +93,24 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void JobsAreMadeSentRenamedCopiedDeletedMachinesNamedAndAJobGetsAMaterialAMachineAndExportsThroughTheHost()
+        public void JobsAreMadeSentRenamedCopiedDeletedMachinesNamedAndAJobGetsAMaterialAMachineFeaturesAndExportsThroughTheHost()
         {
             using var host = new Host();
+            // Grace signs up on a device of her own, so that a copy of a job can be sent to her.
+            var grace = new MiviNor.Client.Services.Remote.MiviNorClient(Settings, new List<Uri> { new Uri(host.Server.BaseUri + "WebServices") });
+            ((MiviNor.Client.Services.Remote.ServicesSession)grace.Session).BeginWebSession(new MiviNor.DataContracts.BeginWebSession());
+            new MiviNor.Client.Services.Remote.BaseServiceClient(grace).CreateUser(new MiviNor.DataContracts.CreateUser
+            {
+                UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = "grace@example.com", FirstName = "Grace", LastName = "Hopper" }, UserPassword = "secret1"
+            });
             var output = host.SignedIn(
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Housing", "tap layout_nav_bar_back", "wait 6", "screen",
-                // Bracket (the second row) is opened, its tabs shown, and a copy sent to an address of no user.
+                // Bracket (the second row) is opened, its tabs shown, and a copy sent to an address of no user and to Grace.
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen",
                 "tap android:text1 1", "wait 6", "screen", "tap android:text1 2", "wait 6", "screen",
-                "tap android:text1 0", "wait 5", "tap MenuButtonText 0", "wait 5", "type email nobody@example.com", "tap android:button_1", "wait 6", "screen",
+                "tap android:text1 0", "wait 5", "tap MenuButtonText 0", "wait 5", "type email nobody@example.com;grace@example.com", "tap android:button_1", "wait 6", "screen",
                 "tap android:button_2", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
                 // The open job comes first: Housing (second) is renamed and copied, the copy (first) deleted, a folder made.
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 3", "wait 4", "type editText Flange", "tap android:button_1", "wait 5",
@@ -114,7 +124,18 @@ namespace MiviNor.Tests
                 // Bracket (the third row, after the folder and Flange) gets a material of group P and a machine.
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
-                "tap Material 2", "wait 2", "tap SelectMachineSpinner", "wait 3", "tap android:text1 2", "wait 4", "screen",
+                "tap Material 2", "wait 2", "tap SelectMachineSpinner", "wait 3", "tap android:text1 2", "wait 4", "screen");
+            // A second start (one run would outlast the host's time): Ada signs in again and opens Bracket.
+            output += host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
+                // The tool advisor adds the through hole's solid drilling, then its helical milling, to the open job (Bracket):
+                // its Features tab lists both; the second is renamed (an empty name is not taken); its Tools tab lists both assemblies.
+                "choose taskbarList 0", "wait 3", "choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3", "tap MenuElement", "wait 4",
+                "choose GridView 0", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 8",
+                "choose taskbarList 0", "wait 3", "choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3", "tap MenuElement", "wait 4",
+                "choose GridView 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 8", "screen",
+                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 3", "type editText", "screen",
+                "type editText Helical bore", "tap android:button_1", "wait 5", "screen", "tap android:text1 1", "wait 8", "screen", "tap android:text1 0", "wait 5",
                 // Exported with the custom settings (STL models); the custom settings are then offered as recent.
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
@@ -139,8 +160,10 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Fixtures\"", screens[6]);
             Assert.Single(screens[6].Split("[SpreadSheetViewRowText] TextView \"Flange\"").Skip(1));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[6]);
-            Assert.Equal(new[] { "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Title).OrderBy(t => t));
-            Assert.Equal("Fixtures", host.Server.State.Users.Single().JobFolders.Single().Name);
+            var user = host.Server.State.FindByEmail("ada@example.com");
+            Assert.Equal(new[] { "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp && j.Owner == user).Select(j => j.Info.Title).OrderBy(t => t));
+            Assert.Equal("Fixtures", user.JobFolders.Single().Name);
+            Assert.Equal("Bracket", host.Server.State.Jobs.Single(j => j.Owner == host.Server.State.FindByEmail("grace@example.com")).Info.Title);
 
             var machine = screens[7];
             Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
@@ -154,20 +177,32 @@ namespace MiviNor.Tests
             Assert.Contains("[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"", screens[10]);
             Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[10]);
             Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[10]);
-            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[11]);
-            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[11]);
-            Assert.Contains("LinearLayout tag \"Request new software\"", screens[11]);
-            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[12]);
-            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[12]);
-            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[12]);
-            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[12]);
-            Assert.Contains("[ListView] MvxListView (1 items)", screens[13]);
-            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[14]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Through hole\"\n  #2 TextView", screens[11]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Drilling\"", screens[11]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical milling\"", screens[11]);
+            Assert.Equal(2, screens[11].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Length - 1);
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Feature name\"\n  [editText] EditText \"\"", screens[12]);
+            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[12]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical bore\"", screens[13]);
+            Assert.Single(screens[13].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Skip(1));
+            Assert.Contains("TextView \"Tool list\"", screens[14]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[14]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[14]);
+            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[15]);
+            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[15]);
+            Assert.Contains("LinearLayout tag \"Request new software\"", screens[15]);
+            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[16]);
+            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[16]);
+            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[16]);
+            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[16]);
+            Assert.Contains("[ListView] MvxListView (1 items)", screens[17]);
+            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[18]);
 
-            var user = host.Server.State.Users.Single();
-            var bracket = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket").Info;
+            var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
+            var bracket = job.Info;
+            Assert.Equal(new[] { "Through hole", "Helical bore" }, job.Features.OrderBy(f => f.Sequence).ThenBy(f => f.JobFeatureId).Select(f => f.FeatureName));
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
-            Assert.Equal("Custom: 0 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks.Single().TaskMessage);
+            Assert.Equal("Custom: 2 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks.Single().TaskMessage);
             Assert.All(user.Tasks, t => Assert.Equal(("Bracket", "Bracket.zip"), (t.TaskTitle, t.Filename)));
         }
 
