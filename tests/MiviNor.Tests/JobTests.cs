@@ -177,10 +177,9 @@ namespace MiviNor.Tests
             Assert.Contains("[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"", screens[10]);
             Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[10]);
             Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[10]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Through hole\"\n  #2 TextView", screens[11]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Drilling\"", screens[11]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical milling\"", screens[11]);
-            Assert.Equal(2, screens[11].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Length - 1);
+            // Each feature's row, then its assembly's.
+            Assert.Equal(new[] { "Through hole", "Drilling", "Through hole", "Helical milling" },
+                screens[11].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
             Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Feature name\"\n  [editText] EditText \"\"", screens[12]);
             Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[12]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical bore\"", screens[13]);
