@@ -43,11 +43,14 @@ namespace MiviNorServer
             }));
         }
 
-        /// <summary>What the package holds, as the request asks: its format and the files of each assembly (named as the settings name them).</summary>
+        /// <summary>
+        /// What the package holds, as the request asks: its format and the files of each assembly (named as the settings name them);
+        /// a file type the settings do not offer (a partner's settings offer few) is not packed.
+        /// </summary>
         private static string Format(ExportJobRequest request, ExportJobSettings settings)
         {
             var files = new[] { request.AntiCollisionModel3D, request.RenderedModel3D, request.EngineeringDrawing }.Where(f => f != null)
-                .Select(f => settings.Options.SelectMany(o => o.FileTypes ?? new List<IFileTypeOption>()).First(t => t.FileType == (int)f).Name);
+                .Select(f => settings.Options.SelectMany(o => o.FileTypes ?? new List<IFileTypeOption>()).FirstOrDefault(t => t.FileType == (int)f)?.Name).Where(n => n != null);
             return request.ExportPackageFormat + (files.Any() ? " (" + string.Join(", ", files) + ")" : "");
         }
 

@@ -140,7 +140,9 @@ namespace MiviNor.Tests
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
                 "tap export", "wait 8", "tap main_taskManagerButton", "wait 4", "screen",
-                "back", "tap MenuButtonText 2", "wait 8", "screen");
+                "back", "tap MenuButtonText 2", "wait 8", "screen",
+                // Then with a partner's tile (the shop floor viewer's), which queues the export at once.
+                "choose partnersGrid 0", "wait 6");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -201,7 +203,9 @@ namespace MiviNor.Tests
             var bracket = job.Info;
             Assert.Equal(new[] { "Through hole", "Helical bore" }, job.Features.OrderBy(f => f.Sequence).ThenBy(f => f.JobFeatureId).Select(f => f.FeatureName));
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
-            Assert.Equal("Custom: 2 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks.Single().TaskMessage);
+            Assert.Equal(2, user.Tasks.Count);
+            Assert.Equal("Custom: 2 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks[0].TaskMessage);
+            Assert.StartsWith("Shop floor viewer: 2 tool assemblies, ", user.Tasks[1].TaskMessage);
             Assert.All(user.Tasks, t => Assert.Equal(("Bracket", "Bracket.zip"), (t.TaskTitle, t.Filename)));
         }
 
