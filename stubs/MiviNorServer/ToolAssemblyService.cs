@@ -55,6 +55,7 @@ namespace MiviNorServer
                 assembly.Info.Description = call.Arg(Args.Description);
                 assembly.Info.IsCollapsed = Bool(call, Args.IsCollapsed);
                 assembly.Info.DateModified = DateTime.UtcNow;
+                assembly.Info.ModifiedBy = state.RequireUser(call).Info.EmailAddress;
                 assembly.Purged = assembly.IsTemp = false;
                 return true;
             }));

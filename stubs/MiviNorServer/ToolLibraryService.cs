@@ -129,7 +129,8 @@ namespace MiviNorServer
             var assembly = new SavedToolAssembly
             {
                 JobId = jobId, Library = library, Owner = user,
-                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, IsOwnedByCurrentUser = true }
+                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, IsOwnedByCurrentUser = true,
+                    CreatedBy = user.Info.EmailAddress, ModifiedBy = user.Info.EmailAddress, TargetLibraryType = library ?? ToolLibraryType.Undefined }
             };
             state.ToolAssemblies.Add(assembly);
             return assembly;

@@ -73,21 +73,25 @@ namespace MiviNor.Tests
         }
 
         /// <summary>
-        /// Through the host: a new assembly (the 10 mm end mill) is added to a new job and to My tools; My tools lists
-        /// it; Copy to, Other jobs opens the Add to dialog with Ada's job, whose Confirm waits for a job to be picked;
-        /// confirming copies the library tool into that job.
+        /// Through the host: a new assembly (the 10 mm end mill), named, is added to a new job and to My tools; My tools
+        /// lists it; its Details dialog keeps the notes typed; Export shows its dialog; Copy to, Other jobs opens the Add
+        /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "type edittext_name Finishing 10 mm", "key edittext_name done", "wait 3",
                 // Add to: New job, then Add to: My tools.
                 "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5",
                 // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
-                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
+                "tap SpreadSheetViewRowOffset 0", "wait 2",
+                // Details: the tool's notes typed and kept; Export: its dialog with a partner's settings, cancelled.
+                "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5",
+                "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap cancel", "wait 2", "back", "wait 2",
+                "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
                 "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
@@ -101,6 +105,18 @@ namespace MiviNor.Tests
             var myTools = addTo.Substring(addTo.IndexOf("> choose tab_layout 1"));
             Assert.Contains("[HeaderText] TextView \"Last Modified Date\"", myTools);
             Assert.Contains("#7 TextView \"" + DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "\"", myTools);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"", myTools);
+            // Its details: the library's caption, who made and changed it, the notes as typed, which the library keeps.
+            var details = myTools.Substring(myTools.IndexOf("> tap MenuElement 5"), myTools.IndexOf("> tap MenuElement 8") - myTools.IndexOf("> tap MenuElement 5"));
+            Assert.Contains("-- dialog AlertDialog \"Tool assembly detail caption\"", details);
+            Assert.Contains("[createdByValue] TextView \"ada@example.com\"\n  [lastModifiedByLabel] TextView \"Last Modified By :\"\n  [lastModifiedByValue] TextView \"ada@example.com\"", details);
+            Assert.Contains("[notesValue] EditText \"Roughing, 2 flutes\"", details);
+            Assert.Equal(("Finishing 10 mm", "Roughing, 2 flutes"), (library.Info.Title, library.Info.Description));
+            // Export: the dialog for the tool, then the chosen partner's settings.
+            var export = myTools.Substring(myTools.IndexOf("> tap MenuElement 8"), myTools.IndexOf("> tap cancel") - myTools.IndexOf("> tap MenuElement 8"));
+            Assert.Contains("-- dialog Dialog \"Export - Finishing 10 mm\"", export);
+            Assert.Contains("[outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", export);
+            Assert.Contains("[assemblyEngineeredDrawingCheckbox] CheckBox \"Engineering drawing\" (on)", export);
             var dialog = myTools.Substring(myTools.IndexOf("> choose taskbarSubmenu 3"));
             Assert.Contains("-- dialog AlertDialog \"Copy to\"", dialog);
             Assert.Contains("[AddToolTo_Header] TextView \"Copy tool user message\"", dialog);

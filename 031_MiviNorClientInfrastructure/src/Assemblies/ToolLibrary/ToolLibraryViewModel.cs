@@ -8,6 +8,7 @@ using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.Managers;
+using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
 using MiviNor.Client.Infrastructure.ViewModels;
@@ -123,6 +124,17 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
             SelectedAssembliesRows.Select(a => GetUser().CopyToolToJob(a.ToolAssembly.Info.Id, targetJob.Info.Id)).ToList();
 
         protected override IList<AssemblyNodeViewModel> SelectedNodes => IsToolsView ? SelectedItems : SelectedItemsInItemsView;
+
+        /// <summary>Details of one picked assembly of the library: its detail dialog (notes, authors); of an item, the item's.</summary>
+        protected override bool CanDetailsTool(object obj) => (IsToolsView && SelectedAssembly != null) || base.CanDetailsTool(obj);
+
+        protected override void OnDetailsTool(object obj)
+        {
+            if (IsToolsView && SelectedAssembly != null)
+                _context.Get<IWindowPopupService>().ShowDialog(new ToolAssemblyDetailViewModel(_context, SelectedAssembly));
+            else
+                base.OnDetailsTool(obj);
+        }
 
         /// <summary>
         /// Runs action once the assembly is locked for this user. Only a shared assembly of a user
