@@ -1,8 +1,10 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ExportJob.svc — the export partners of catalogue.xml (those the user exported with lately marked recent) and a
-// job's export queued as one of the user's server tasks (its progress: ReportService).
+// job's export queued as one of the user's server tasks (its progress: ReportService); library tools exported as a zip.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
 using MiviNor.Common.Core;
@@ -41,6 +43,24 @@ namespace MiviNorServer
                 user.Tasks.Add(task);
                 return ServerState.Copy(task);
             }));
+            // Library tools exported as one zip: a file per tool (named by its title) with the package's format and its items' catalogue numbers.
+            router.Add("ExportJob", "ExportLibraryToolAssembliesAsStream", call => JobService.Locked(state, call, user =>
+            {
+                var request = call.Read<ExportJobRequest>();
+                var settings = Settings(catalogue, user).FirstOrDefault(s => s.SettingsId == request.ExportJobSettingsId)
+                               ?? throw ServiceFault.Argument(ArgumentNames.ExportJobSettingsId, "There is no export setting " + request.ExportJobSettingsId + ".");
+                var tools = (request.ToolAssemblyIds ?? new List<long>()).Select(id => state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user && a.Library != null && !a.Purged)
+                    ?? throw ServiceFault.Argument("ToolAssemblyIds", "There is no tool " + id + " in your libraries.")).ToList();
+                user.ExportSettingsUsedUtc[settings.SettingsId] = DateTime.UtcNow;
+                using var package = new MemoryStream();
+                using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))
+                    foreach (var tool in tools)
+                        using (var file = new StreamWriter(zip.CreateEntry(tool.Info.Title + ".txt").Open()))
+                            file.Write(settings.Name + ": " + Format(request, settings) + "\n" + string.Join("\n", tool.Items.Select(i => i.ProductInfo.CatalogNumber)) + "\n");
+                return package.ToArray();
+            }));
+            router.Add("ExportJob", "GetExportLibraryToolAssembliesWarnings", call => JobService.Locked(state, call, user =>
+                new ExportJobWarnings { ToolAssemblyWarnings = new List<IToolAssemblyWarnings>() }));
         }
 
         /// <summary>What the package holds, as the request asks: its format and the files of each assembly (named as the settings name them).</summary>

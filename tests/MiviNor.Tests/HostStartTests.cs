@@ -14,6 +14,8 @@ namespace MiviNor.Tests
         private static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
         public MiviNorServer.StandInServer Server { get; }
         private readonly string _home = Directory.CreateTempSubdirectory("mivinor-host").FullName;
+        /// <summary>The device's HOME, where the app keeps its settings and the files it saves.</summary>
+        public string Home => _home;
         /// <summary>The device's proxy (its http_proxy setting) for the runs after it is set; none by default.</summary>
         public string Proxy { get; set; }
 

@@ -74,7 +74,7 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: a new assembly (the 10 mm end mill), named, is added to a new job and to My tools; My tools
-        /// lists it; its Details dialog keeps the notes typed; Export shows its dialog; Copy to, Other jobs opens the Add
+        /// lists it; its Details dialog keeps the notes typed; Export writes its package; Copy to, Other jobs opens the Add
         /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job.
         /// </summary>
         [Fact]
@@ -88,9 +88,9 @@ namespace MiviNor.Tests
                 // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
                 "tap SpreadSheetViewRowOffset 0", "wait 2",
-                // Details: the tool's notes typed and kept; Export: its dialog with a partner's settings, cancelled.
+                // Details: the tool's notes typed and kept; Export: its dialog, a partner's settings, exported.
                 "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5",
-                "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap cancel", "wait 2", "back", "wait 2",
+                "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap export", "wait 8",
                 "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
                 "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5");
 
@@ -113,10 +113,13 @@ namespace MiviNor.Tests
             Assert.Contains("[notesValue] EditText \"Roughing, 2 flutes\"", details);
             Assert.Equal(("Finishing 10 mm", "Roughing, 2 flutes"), (library.Info.Title, library.Info.Description));
             // Export: the dialog for the tool, then the chosen partner's settings.
-            var export = myTools.Substring(myTools.IndexOf("> tap MenuElement 8"), myTools.IndexOf("> tap cancel") - myTools.IndexOf("> tap MenuElement 8"));
+            var export = myTools.Substring(myTools.IndexOf("> tap MenuElement 8"), myTools.IndexOf("> tap export") - myTools.IndexOf("> tap MenuElement 8"));
             Assert.Contains("-- dialog Dialog \"Export - Finishing 10 mm\"", export);
             Assert.Contains("[outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", export);
             Assert.Contains("[assemblyEngineeredDrawingCheckbox] CheckBox \"Engineering drawing\" (on)", export);
+            // The package the library export wrote into the device's documents, with that partner's settings.
+            using (var package = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(host.Home, "Documents", "Finishing 10 mm.zip")))
+                Assert.Equal("Custom: SingleToolFile (STP, DXF)\nIX-EM-1000-4\n", new System.IO.StreamReader(package.GetEntry("Finishing 10 mm.txt").Open()).ReadToEnd());
             var dialog = myTools.Substring(myTools.IndexOf("> choose taskbarSubmenu 3"));
             Assert.Contains("-- dialog AlertDialog \"Copy to\"", dialog);
             Assert.Contains("[AddToolTo_Header] TextView \"Copy tool user message\"", dialog);

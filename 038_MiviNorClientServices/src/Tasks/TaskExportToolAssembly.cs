@@ -73,12 +73,14 @@ namespace MiviNor.Client.Services.Tasks
                 IExportOptions exportOptions,
                 string filePath)
         {
-            // Library edits and quotes use the library export, machining jobs and current
+            // Library edits, the libraries and quotes use the library export, machining jobs and current
             // inventory use the job export, and only a single-assembly edit exports by one id.
             switch (DownloadedFileInfo.ExportActivityType)
             {
                 case ToolAssemblyActivityType.LibraryEdit:
                 case ToolAssemblyActivityType.QuoteJob:
+                case ToolAssemblyActivityType.ToolsLibrary:
+                case ToolAssemblyActivityType.WorkholdingsLibrary:
                     return ToolClient.MiviNorClient.ExportJobServiceClient.ExportLibraryToolAssemblies(toolAssemblyIds, toolLibraryType, exportOptions, filePath, AppSettings);
                 case ToolAssemblyActivityType.MachiningJob:
                 case ToolAssemblyActivityType.CurrentToolsInventory:
@@ -105,6 +107,8 @@ namespace MiviNor.Client.Services.Tasks
             {
                 case ToolAssemblyActivityType.LibraryEdit:
                 case ToolAssemblyActivityType.QuoteJob:
+                case ToolAssemblyActivityType.ToolsLibrary:
+                case ToolAssemblyActivityType.WorkholdingsLibrary:
                     return ToolClient.MiviNorClient.ExportJobServiceClient.GetExportLibraryAssembliesWarnings(toolAssemblyIds, gtmModelsRequested, lwmModelsRequested, AppSettings);
                 case ToolAssemblyActivityType.MachiningJob:
                 case ToolAssemblyActivityType.CurrentToolsInventory:
