@@ -91,7 +91,11 @@ namespace MiviNorServer
             {
                 var request = call.Read<AddItemsToOrderContext>();
                 var order = Order(state, user, request.OrderId);
-                var ids = (request.ToolItemIds ?? new List<long>()).Concat((request.ToolItems ?? new List<AddItemByIdContext>()).Concat(request.Products ?? new List<AddItemByIdContext>()).Select(i => i.Id))
+                // A tool item of one of the user's assemblies stands for its catalogue item.
+                var assemblyItems = state.ToolAssemblies.Where(a => a.Owner == user && !a.Purged).SelectMany(a => a.Items).ToList();
+                var ids = (request.ToolItemIds ?? new List<long>()).Concat((request.ToolItems ?? new List<AddItemByIdContext>()).Select(i => i.Id))
+                    .Select(id => assemblyItems.FirstOrDefault(i => i.Id == id)?.ObjectId ?? id)
+                    .Concat((request.Products ?? new List<AddItemByIdContext>()).Select(i => i.Id))
                     .Concat((request.ProductObjectIds ?? new Dictionary<Brand, List<long>>()).SelectMany(p => p.Value));
                 var added = new Dictionary<long, long>();
                 foreach (var id in ids)

@@ -92,7 +92,10 @@ namespace MiviNor.Tests
                 "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5",
                 "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap export", "wait 8",
                 "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
-                "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5");
+                "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5",
+                // Add item to cart: Other carts (Ada has none yet), then a new cart.
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap android:button_1", "tap android:button_2", "wait 2",
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
@@ -129,6 +132,12 @@ namespace MiviNor.Tests
             Assert.Contains("'android:button_1' is disabled", early.Substring(0, early.IndexOf("> wait")));
             Assert.Equal(2, state.ToolAssemblies.Count(a => a.JobId == job.Info.Id && !a.Purged));
             Assert.Equal(new long[] { 110002, 110002 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
+            // Other carts lists none, and its Confirm waits for a cart; a new cart takes the library tool's end mill.
+            var carts = dialog.Substring(dialog.IndexOf("> tap MenuElement 10"));
+            Assert.Contains("-- dialog AlertDialog \"Add item to other orders caption\"", carts);
+            Assert.Contains("[AddToolTo_Header] TextView \"Add item to other order user message\"", carts);
+            Assert.Contains("'android:button_1' is disabled", carts);
+            Assert.Equal(new long[] { 110002 }, state.Orders.Single().OrderItems.Select(i => i.AssemblyToolItemId));
         }
 
         /// <summary>

@@ -19,6 +19,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
             _context = context;
             Index = index;
             Name = toolAssembly.Info.Title;
+            Brands = toolAssembly.Info.Brands;
         }
 
         public IToolAssembly ToolAssembly { get; }
