@@ -75,7 +75,8 @@ namespace MiviNor.Tests
         /// <summary>
         /// Through the host: a new assembly (the 10 mm end mill), named, is added to a new job and to My tools; My tools
         /// lists it; its Details dialog keeps the notes typed; Export writes its package; Copy to, Other jobs opens the Add
-        /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job.
+        /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job;
+        /// Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end mill into a new cart.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
