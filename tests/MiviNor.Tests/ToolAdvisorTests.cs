@@ -73,22 +73,30 @@ namespace MiviNor.Tests
         }
 
         /// <summary>
-        /// Through the host: a new assembly (the 10 mm end mill) is added to a new job and to My tools; My tools lists
-        /// it; Copy to, Other jobs opens the Add to dialog with Ada's job, whose Confirm waits for a job to be picked;
-        /// confirming copies the library tool into that job.
+        /// Through the host: a new assembly (the 10 mm end mill), named, is added to a new job and to My tools; My tools
+        /// lists it; its Details dialog keeps the notes typed; Export writes its package; Copy to, Other jobs opens the Add
+        /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job;
+        /// Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end mill into a new cart.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "type edittext_name Finishing 10 mm", "key edittext_name done", "wait 3",
                 // Add to: New job, then Add to: My tools.
                 "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5",
                 // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
-                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
-                "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5");
+                "tap SpreadSheetViewRowOffset 0", "wait 2",
+                // Details: the tool's notes typed and kept; Export: its dialog, a partner's settings, exported.
+                "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5",
+                "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap export", "wait 8",
+                "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
+                "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5",
+                // Add item to cart: Other carts (Ada has none yet), then a new cart.
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap android:button_1", "tap android:button_2", "wait 2",
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
@@ -101,6 +109,21 @@ namespace MiviNor.Tests
             var myTools = addTo.Substring(addTo.IndexOf("> choose tab_layout 1"));
             Assert.Contains("[HeaderText] TextView \"Last Modified Date\"", myTools);
             Assert.Contains("#7 TextView \"" + DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "\"", myTools);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"", myTools);
+            // Its details: the library's caption, who made and changed it, the notes as typed, which the library keeps.
+            var details = myTools.Substring(myTools.IndexOf("> tap MenuElement 5"), myTools.IndexOf("> tap MenuElement 8") - myTools.IndexOf("> tap MenuElement 5"));
+            Assert.Contains("-- dialog AlertDialog \"Tool assembly detail caption\"", details);
+            Assert.Contains("[createdByValue] TextView \"ada@example.com\"\n  [lastModifiedByLabel] TextView \"Last Modified By :\"\n  [lastModifiedByValue] TextView \"ada@example.com\"", details);
+            Assert.Contains("[notesValue] EditText \"Roughing, 2 flutes\"", details);
+            Assert.Equal(("Finishing 10 mm", "Roughing, 2 flutes"), (library.Info.Title, library.Info.Description));
+            // Export: the dialog for the tool, then the chosen partner's settings.
+            var export = myTools.Substring(myTools.IndexOf("> tap MenuElement 8"), myTools.IndexOf("> tap export") - myTools.IndexOf("> tap MenuElement 8"));
+            Assert.Contains("-- dialog Dialog \"Export - Finishing 10 mm\"", export);
+            Assert.Contains("[outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", export);
+            Assert.Contains("[assemblyEngineeredDrawingCheckbox] CheckBox \"Engineering drawing\" (on)", export);
+            // The package the library export wrote into the device's documents, with that partner's settings.
+            using (var package = System.IO.Compression.ZipFile.OpenRead(System.IO.Path.Combine(host.Home, "Documents", "Finishing 10 mm.zip")))
+                Assert.Equal("Custom: SingleToolFile (STP, DXF)\nIX-EM-1000-4\n", new System.IO.StreamReader(package.GetEntry("Finishing 10 mm.txt").Open()).ReadToEnd());
             var dialog = myTools.Substring(myTools.IndexOf("> choose taskbarSubmenu 3"));
             Assert.Contains("-- dialog AlertDialog \"Copy to\"", dialog);
             Assert.Contains("[AddToolTo_Header] TextView \"Copy tool user message\"", dialog);
@@ -110,6 +133,12 @@ namespace MiviNor.Tests
             Assert.Contains("'android:button_1' is disabled", early.Substring(0, early.IndexOf("> wait")));
             Assert.Equal(2, state.ToolAssemblies.Count(a => a.JobId == job.Info.Id && !a.Purged));
             Assert.Equal(new long[] { 110002, 110002 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
+            // Other carts lists none, and its Confirm waits for a cart; a new cart takes the library tool's end mill.
+            var carts = dialog.Substring(dialog.IndexOf("> tap MenuElement 10"));
+            Assert.Contains("-- dialog AlertDialog \"Add item to other orders caption\"", carts);
+            Assert.Contains("[AddToolTo_Header] TextView \"Add item to other order user message\"", carts);
+            Assert.Contains("'android:button_1' is disabled", carts);
+            Assert.Equal(new long[] { 110002 }, state.Orders.Single().OrderItems.Select(i => i.AssemblyToolItemId));
         }
 
         /// <summary>
