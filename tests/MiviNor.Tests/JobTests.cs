@@ -135,7 +135,10 @@ namespace MiviNor.Tests
                 "choose taskbarList 0", "wait 3", "choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3", "tap MenuElement", "wait 4",
                 "choose GridView 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 8", "screen",
                 "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 3", "type editText", "screen",
-                "type editText Helical bore", "tap android:button_1", "wait 5", "screen", "tap android:text1 1", "wait 8", "screen", "tap android:text1 0", "wait 5",
+                "type editText Helical bore", "tap android:button_1", "wait 5", "screen", "tap android:text1 1", "wait 8", "screen",
+                // The helical milling assembly (its row's name) is renamed: an empty name is not taken.
+                "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 2", "wait 4", "type editText", "screen",
+                "type editText Helical finishing", "tap android:button_1", "wait 5", "screen", "tap android:text1 0", "wait 5",
                 // Exported with the custom settings (STL models); the custom settings are then offered as recent.
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
@@ -189,19 +192,24 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"Tool list\"", screens[14]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[14]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[14]);
-            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[15]);
-            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[15]);
-            Assert.Contains("LinearLayout tag \"Request new software\"", screens[15]);
-            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[16]);
-            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[16]);
-            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[16]);
-            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[16]);
-            Assert.Contains("[ListView] MvxListView (1 items)", screens[17]);
-            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[18]);
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Assembly name\"\n  [editText] EditText \"\"", screens[15]);
+            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[15]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical finishing\"", screens[16]);
+            Assert.DoesNotContain("\"Helical milling\"", screens[16]);
+            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[17]);
+            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[17]);
+            Assert.Contains("LinearLayout tag \"Request new software\"", screens[17]);
+            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[18]);
+            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[18]);
+            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[18]);
+            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[18]);
+            Assert.Contains("[ListView] MvxListView (1 items)", screens[19]);
+            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
 
             var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
             Assert.Equal(new[] { "Through hole", "Helical bore" }, job.Features.OrderBy(f => f.Sequence).ThenBy(f => f.JobFeatureId).Select(f => f.FeatureName));
+            Assert.Equal(new[] { "Drilling", "Helical finishing" }, host.Server.State.ToolAssemblies.Where(a => a.JobId == bracket.Id && !a.Purged && !a.IsTemp).Select(a => a.Info.Title).OrderBy(t => t));
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);
             Assert.Equal(2, user.Tasks.Count);
             Assert.Equal("Custom: 2 tool assemblies, SingleToolFile (STL, DXF)", user.Tasks[0].TaskMessage);

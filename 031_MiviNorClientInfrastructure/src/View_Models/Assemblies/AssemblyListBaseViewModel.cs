@@ -14,6 +14,7 @@ using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.View_Models.Availability;
 using MiviNor.Client.Infrastructure.View_Models.Core;
+using MiviNor.Client.Infrastructure.View_Models.Dialogs;
 using MiviNor.Client.Infrastructure.View_Models.Generic;
 using MiviNor.Client.Infrastructure.View_Models.Order;
 using MiviNor.Client.Infrastructure.ViewModels;
@@ -679,6 +680,18 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 
 		protected virtual void RenameAssembly(object obj)
 		{
+			var row = SelectedAssembliesRows.FirstOrDefault();
+			if (row == null)
+				return;
+
+			var dialog = new RenameViewModel(Resource.Rename, Resource.AssemblyName, row.ToolAssembly.Info.Title);
+			if (!dialog.ShowModal(this))
+				return;
+
+			var info = row.ToolAssembly.Info;
+			var name = dialog.NewName.Trim();
+			ExecuteAsync(() => GetUser().UpdateToolAssembly(row.ToolAssembly, new ToolAssemblyInfoExtended(name, info.Description, info.Id)),
+				() => GetDispatcherContext().Invoke(() => row.Name = name));
 		}
 
 		protected virtual void OnMoveAssemblyUp(object obj)
