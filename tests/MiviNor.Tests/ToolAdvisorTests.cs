@@ -60,8 +60,8 @@ namespace MiviNor.Tests
             // The hole's group: the workpiece material (from the selected brand's materials), D and L with their defaults.
             Assert.Contains("[headerTextView] TextView \"Hole\"\n  [featureTitle] TextView \"Material\"", screens);
             Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens);
-            Assert.Matches(System.Text.RegularExpressions.Regex.Escape("[featureTitle] TextView \"Hole diameter (D)\"\n  ") + @"(\[\d+\] )?" + System.Text.RegularExpressions.Regex.Escape("EditText \"8.5\""), screens);  // the field goes by the number the app gives it
-            Assert.Matches(System.Text.RegularExpressions.Regex.Escape("[featureTitle] TextView \"Hole depth (L)\"\n  ") + @"(\[\d+\] )?" + System.Text.RegularExpressions.Regex.Escape("EditText \"20\""), screens);  // the field goes by the number the app gives it
+            Assert.Matches(@"\[featureTitle\] TextView ""Hole diameter \(D\)""\n  (\[\d+\] )?EditText ""8\.5""", screens);  // the field goes by the number the app gives it
+            Assert.Matches(@"\[featureTitle\] TextView ""Hole depth \(L\)""\n  (\[\d+\] )?EditText ""20""", screens);  // the field goes by the number the app gives it
             Assert.Contains("[Title] TextView \"Select machining strategy\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Solid drilling\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Helical milling\"", screens);
@@ -159,7 +159,7 @@ namespace MiviNor.Tests
             var page = screens.Substring(screens.IndexOf("> tap MenuElement\n"));
             Assert.Contains("[MenuButtonText] TextView \"Machine to Assembly\nAdapter Advisor\"", page);
             var advisor = page.Substring(page.IndexOf("> tap MenuElement 6"));
-            Assert.Matches(System.Text.RegularExpressions.Regex.Escape("[headerTextView] TextView \"Adapter\"\n  [featureTitle] TextView \"Gauge length, maximum (LU)\"\n  ") + @"(\[\d+\] )?" + System.Text.RegularExpressions.Regex.Escape("EditText \"150\""), advisor);  // the field goes by the number the app gives it
+            Assert.Matches(@"\[headerTextView\] TextView ""Adapter""\n  \[featureTitle\] TextView ""Gauge length, maximum \(LU\)""\n  (\[\d+\] )?EditText ""150""", advisor);  // the field goes by the number the app gives it
             // 500 mm lies beyond the advisor's range: Continue stays off.
             var beyond = advisor.Substring(advisor.IndexOf("> type groupfeaturesLayout.0.1.0 500"));
             Assert.Contains("'MenuElement' is disabled", beyond.Substring(0, beyond.IndexOf("> type groupfeaturesLayout.0.1.0 60")));
