@@ -92,8 +92,18 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         /// <summary>
         /// One list for the materials the model loaded, so the selected entry is one of the entries listed.
         /// </summary>
-        public List<ISelectableObject<IMaterialInfo>> Materials => _materialsOf == ModelInfo.Materials && _materials != null ? _materials
-            : _materials = WorkpieceMaterialHelper.CreateMaterialInfos(_materialsOf = ModelInfo.Materials);
+        public List<ISelectableObject<IMaterialInfo>> Materials
+        {
+            get
+            {
+                if (_materials == null || _materialsOf != ModelInfo.Materials)
+                {
+                    _materialsOf = ModelInfo.Materials;
+                    _materials = WorkpieceMaterialHelper.CreateMaterialInfos(_materialsOf);
+                }
+                return _materials;
+            }
+        }
 
         private IList<IMaterialDescriptionExt> _materialsOf;
         private List<ISelectableObject<IMaterialInfo>> _materials;
