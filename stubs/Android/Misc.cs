@@ -159,6 +159,7 @@ namespace Android.Net.Http
 
 namespace Android.Webkit
 {
+	using AngleSharp;
 	public enum MixedContentHandling { AlwaysAllow = 0, NeverAllow = 1, CompatibilityMode = 2 }
 
 	[AttributeUsage(AttributeTargets.Method)]
@@ -222,12 +223,18 @@ namespace Android.Webkit
 	public class WebChromeClient : Java.Lang.Object { }
 
 	/// <summary>
-	/// A browser view without an engine: it records what it is asked to load and runs the
-	/// client's start/finish callbacks; page content is not fetched or rendered.
+	/// A browser view: LoadUrl and PostUrl fetch the page over HTTP(S), asking the client first (ShouldInterceptRequest)
+	/// and telling it of the load's start and end, of a failed load and of a certificate the device does not trust
+	/// (OnReceivedSslError: its handler's Proceed or Cancel decides). Host names resolve through the device's setting
+	/// MIVINOR_WEB_HOSTS ("name=ip:port;..."), others through DNS. AngleSharp parses the page and runs the scripts
+	/// handed to EvaluateJavascript on it (AngleSharp.Js); the page's texts, inputs and buttons show as child views
+	/// (TextView, EditText, Button), and a button posts its form with the inputs' values to the form's action.
 	/// </summary>
 	public class WebView : AbsoluteLayout
 	{
 		WebViewClient _client;
+		AngleSharp.Dom.IDocument _document;
+		System.Net.Http.HttpClient _http;
 		readonly Dictionary<string, Java.Lang.Object> _js = new Dictionary<string, Java.Lang.Object>();
 		public WebView(Context context) : base(context) { }
 		public WebView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
@@ -249,12 +256,12 @@ namespace Android.Webkit
 
 		public void LoadUrl(string url)
 		{
-			if (url.StartsWith("javascript:")) { Loaded.Add(url); return; }
+			if (url.StartsWith("javascript:")) { EvaluateJavascript(url.Substring(11), null); return; }
 			if (_client != null && _client.ShouldOverrideUrlLoading(this, url)) return;
-			Navigate(url, null);
+			Fetch(url, null);
 		}
 		public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => LoadUrl(url);
-		public void PostUrl(string url, byte[] postData) { PostedData = postData; Navigate(url, null); }
+		public void PostUrl(string url, byte[] postData) { PostedData = postData; Fetch(url, postData); }
 		public void LoadData(string data, string mimeType, string encoding) => Navigate("data:" + mimeType, data);
 		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Navigate(baseUrl ?? "about:blank", data);
 
@@ -264,15 +271,128 @@ namespace Android.Webkit
 			LoadedData = data;
 			Loaded.Add(url);
 			_client?.OnPageStarted(this, url, null);
-			StandInDevice.Post(() => _client?.OnPageFinished(this, url));
+			System.Threading.Tasks.Task.Run(async () =>
+			{
+				var document = await Parse(data ?? "", url);
+				StandInDevice.Post(() => { Show(document); _client?.OnPageFinished(this, url); });
+			});
 		}
 
-		/// <summary>No script engine here: the callback gets null, as for a script without a result.</summary>
+		/// <summary>Off the UI thread, as on a device: the client's interception, the request, the page's parsing.</summary>
+		void Fetch(string url, byte[] postData)
+		{
+			Url = url;
+			Loaded.Add(url);
+			_client?.OnPageStarted(this, url, null);
+			System.Threading.Tasks.Task.Run(async () =>
+			{
+				try
+				{
+					var method = postData == null ? "GET" : "POST";
+					var intercepted = _client?.ShouldInterceptRequest(this, new WebResourceRequest(Android.Net.Uri.Parse(url), method));
+					string page;
+					if (intercepted != null)
+						page = new StreamReader(intercepted.Data).ReadToEnd();
+					else
+					{
+						var request = new System.Net.Http.HttpRequestMessage(new System.Net.Http.HttpMethod(method), url);
+						if (postData != null)
+							request.Content = new System.Net.Http.ByteArrayContent(postData) { Headers = { { "Content-Type", "application/x-www-form-urlencoded" } } };
+						using var response = await Http().SendAsync(request);
+						page = await response.Content.ReadAsStringAsync();
+					}
+					var document = await Parse(page, url);
+					StandInDevice.Post(() => { if (Url != url) return; LoadedData = page; Show(document); _client?.OnPageFinished(this, url); });
+				}
+				catch (Exception e)
+				{
+					StandInDevice.Post(() => { _client?.OnReceivedError(this, ClientError.Connect, e.GetBaseException().Message, url); _client?.OnPageFinished(this, url); });
+				}
+			});
+		}
+
+		static System.Threading.Tasks.Task<AngleSharp.Dom.IDocument> Parse(string page, string url) =>
+			BrowsingContext.New(Configuration.Default.WithJs()).OpenAsync(r => r.Content(page).Address(url));
+
+		System.Net.Http.HttpClient Http() => _http ?? (_http = new System.Net.Http.HttpClient(new System.Net.Http.SocketsHttpHandler
+		{
+			ConnectCallback = async (context, token) =>
+			{
+				var mapped = (System.Environment.GetEnvironmentVariable("MIVINOR_WEB_HOSTS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries)
+					.Select(h => h.Split('=')).FirstOrDefault(h => h[0] == context.DnsEndPoint.Host)?[1].Split(':');
+				var socket = new System.Net.Sockets.Socket(System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+				await socket.ConnectAsync(mapped == null ? context.DnsEndPoint : new System.Net.IPEndPoint(System.Net.IPAddress.Parse(mapped[0]), int.Parse(mapped[1])), token);
+				return new System.Net.Sockets.NetworkStream(socket, true);
+			},
+			SslOptions = { RemoteCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None || AskClient(certificate, errors) }
+		}));
+
+		/// <summary>As a device: the client decides on a certificate the device does not trust, on the UI thread.</summary>
+		bool AskClient(System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Net.Security.SslPolicyErrors errors)
+		{
+			var handler = new SslErrorHandler();
+			var error = new Android.Net.Http.SslError(errors.HasFlag(System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch) ? Android.Net.Http.SslError.SslIdmismatch : Android.Net.Http.SslError.SslUntrusted,
+				new Android.Net.Http.SslCertificate(certificate.Subject, certificate.Issuer, DateTime.MinValue, DateTime.MaxValue), Url);
+			StandInDevice.Post(() => { if (_client != null) _client.OnReceivedSslError(this, handler, error); else handler.Cancel(); });
+			while (handler.Proceeded == null) System.Threading.Thread.Sleep(20);
+			return handler.Proceeded.Value;
+		}
+
+		/// <summary>The page's texts, inputs (hidden ones not) and buttons as child views.</summary>
+		void Show(AngleSharp.Dom.IDocument document)
+		{
+			_document = document;
+			Title = document.Title;
+			RemoveAllViews();
+			foreach (var element in document.Body?.QuerySelectorAll("h1, h2, p, label, input, button") ?? Enumerable.Empty<AngleSharp.Dom.IElement>())
+			{
+				var type = element.GetAttribute("type")?.ToLowerInvariant();
+				if (element.LocalName == "input" && type == "hidden") continue;
+				if (element.LocalName == "button" || type == "submit" || type == "button")
+				{
+					var button = new Button(Context) { Text = element is AngleSharp.Html.Dom.IHtmlInputElement i ? i.Value : element.TextContent.Trim() };
+					button.Click += (s, e) => Submit(element);
+					AddView(button);
+				}
+				else if (element is AngleSharp.Html.Dom.IHtmlInputElement input)
+				{
+					var edit = new EditText(Context) { Text = input.Value };
+					edit.TextChanged += (s, e) => input.Value = edit.Text;
+					AddView(edit);
+				}
+				else AddView(new TextView(Context) { Text = element.TextContent.Trim() });
+			}
+		}
+
+		void Submit(AngleSharp.Dom.IElement button)
+		{
+			var form = button.Closest("form") as AngleSharp.Html.Dom.IHtmlFormElement;
+			if (form == null) return;
+			var body = string.Join("&", form.QuerySelectorAll("input").OfType<AngleSharp.Html.Dom.IHtmlInputElement>()
+				.Where(i => !string.IsNullOrEmpty(i.Name) && (i.Type != "submit" || i == button))
+				.Select(i => System.Uri.EscapeDataString(i.Name) + "=" + System.Uri.EscapeDataString(i.Value)));
+			var action = new System.Uri(new System.Uri(Url), form.GetAttribute("action") ?? "").ToString();
+			if (form.Method.Equals("post", StringComparison.OrdinalIgnoreCase)) PostUrl(action, System.Text.Encoding.UTF8.GetBytes(body));
+			else LoadUrl(action.Split('?')[0] + "?" + body);
+		}
+
+		/// <summary>Runs the script on the loaded page; the callback gets its result JSON-encoded, as on a device.</summary>
 		public void EvaluateJavascript(string script, IValueCallback resultCallback)
 		{
 			Loaded.Add("javascript:" + script);
-			StandInDevice.Post(() => resultCallback?.OnReceiveValue(null));
+			var result = _document == null ? null : AngleSharp.Js.JsApiExtensions.ExecuteScript(_document, script);
+			StandInDevice.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String(System.Text.Json.JsonSerializer.Serialize(result))));
 		}
+
+		sealed class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
+		{
+			public WebResourceRequest(Android.Net.Uri url, string method) { Url = url; Method = method; }
+			public Android.Net.Uri Url { get; }
+			public string Method { get; }
+			public bool IsForMainFrame => true;
+			public IDictionary<string, string> RequestHeaders { get; } = new Dictionary<string, string>();
+		}
+
 		public void StopLoading() { }
 		public void Reload() { if (Url != null) Navigate(Url, LoadedData); }
 		public bool CanGoBack() => Loaded.Count(u => !u.StartsWith("javascript:")) > 1;

@@ -1,9 +1,18 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// CustomSolution.svc — custom tool requests and quotes. Both need a validated purchasing account, and the
-// stand-in validates none, so neither goes through; a custom tool's parent node comes from catalogue.xml.
+// CustomSolution.svc — custom tool requests and quotes. A request needs a purchasing account a test's own call validated:
+// it is kept as a cart holding the custom tool, with the configuration it carries, and has no price (nothing is paid here);
+// a quote is never requested, as no payment can be taken. A custom tool's parent node comes from catalogue.xml.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using MiviNor.DataContracts.CustomSolution;
+using MiviNor.DataContracts.eCommerce;
+using MiviNor.DataContractsInterface.CustomSolution;
+using MiviNor.DataContractsInterface.eCommerce;
 using MiviNor.Enumerations.Constants;
+using MiviNor.Enumerations.Shop;
 
 namespace MiviNorServer
 {
@@ -24,9 +33,27 @@ namespace MiviNorServer
             {
                 lock (state)
                 {
-                    state.RequireUser(call);
-                    call.Read<CustomToolRequestContext>();
-                    throw ServerState.NotAuthorized(UserOperationResult.UserNotAuthorized, call, "No purchasing account is validated here, so no custom tool is priced.");
+                    var user = state.RequireUser(call);
+                    var request = call.Read<CustomToolRequestContext>();
+                    if (request.CredentialsBase?.UserName == null || !user.ValidPurchasingAccounts.Contains(request.CredentialsBase.UserName))
+                        throw ServerState.NotAuthorized(UserOperationResult.UserNotAuthorized, call, "The purchasing account is not validated, so no custom tool is requested.");
+                    using var unzip = new GZipStream(new MemoryStream(request.ConfigurationData), CompressionMode.Decompress);
+                    var configuration = new StreamReader(unzip, System.Text.Encoding.Unicode).ReadToEnd();
+                    long id = state.Orders.Select(o => o.OrderId).DefaultIfEmpty(0).Max() + 1;
+                    state.Orders.Add(new OrderInfo
+                    {
+                        OrderId = id, Title = "Custom tool " + request.CustomToolType, Status = OrderStatus.Open, OwnedBy = user.Info.EmailAddress, CreatedBy = user.Info.DisplayName,
+                        IsOwnedByCurrentUser = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, RecipientInfo = request.SoldTo, ShippingAddress = request.ShipTo,
+                        OrderItems = new List<IOrderItemInfo> { new OrderItemInfo { OrderItemId = id * 1000 + 1, OrderItemType = OrderItemType.CustomTool, ItemRowNumber = 1,
+                            AssemblyToolItemId = request.CustomToolReferencedObjectId, Quantity = 1, Name = "Custom tool " + request.CustomToolType } }
+                    });
+                    state.CustomToolConfigurations[id] = configuration;
+                    return new CustomToolPriceAvailabilityInfo
+                    {
+                        ConfigurationId = state.CustomToolConfigurations.Count, OrderId = id, JobId = request.JobId, Currency = "USD", MinimumOrderQuantity = 1,
+                        PriceAvailabilityInfos = new List<ICustomToolItemPriceAvailabilityInfo>(), SoldToUsed = request.SoldTo, ShipToUsed = request.ShipTo,
+                        CustomToolType = request.CustomToolType, CustomToolConfigurateMode = request.CustomToolConfigurateMode, ParentModuleIdsOfToolMatchingConfiguration = new List<long>()
+                    };
                 }
             });
             router.Add("CustomSolution", "GetCustomToolParentNodeId", call =>

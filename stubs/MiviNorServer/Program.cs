@@ -28,6 +28,7 @@ namespace MiviNorServer
                 server.Router.Log = Console.Out;
                 server.Start();
                 Console.WriteLine("MiviNor web services stand-in listening on " + server.BaseUri);
+                Console.WriteLine("custom tool configurator stand-in: MIVINOR_WEB_HOSTS='" + server.Configurator.Hosts + "' SSL_CERT_FILE=" + server.Configurator.CertificateFile);
                 stop.Wait();
             }
             return 0;

@@ -40,14 +40,20 @@ namespace MiviNorServer
         public void Start()
         {
             _listener.Start();
+            Accept(_listener, Serve);
+        }
+
+        /// <summary>Serves each connection the listener takes, until it stops.</summary>
+        internal static void Accept(TcpListener listener, Func<TcpClient, Task> serve)
+        {
             Task.Run(async () =>
             {
                 while (true)
                 {
                     TcpClient client;
-                    try { client = await _listener.AcceptTcpClientAsync(); }
+                    try { client = await listener.AcceptTcpClientAsync(); }
                     catch (Exception) { return; }
-                    _ = Task.Run(() => Serve(client));
+                    _ = Task.Run(() => serve(client));
                 }
             });
         }
@@ -100,7 +106,7 @@ namespace MiviNorServer
             }
         }
 
-        private static string ReadHead(Stream stream)
+        internal static string ReadHead(Stream stream)
         {
             var head = new List<byte>();
             while (head.Count < 4 || head[head.Count - 4] != '\r' || head[head.Count - 3] != '\n' || head[head.Count - 2] != '\r' || head[head.Count - 1] != '\n')
@@ -113,7 +119,7 @@ namespace MiviNorServer
             return Encoding.ASCII.GetString(head.ToArray(), 0, head.Count - 4);
         }
 
-        private static void Write(Stream stream, string status, IEnumerable<string> headers, byte[] body)
+        internal static void Write(Stream stream, string status, IEnumerable<string> headers, byte[] body)
         {
             var head = "HTTP/1.1 " + status + "\r\n" + string.Concat(headers.Select(h => h + "\r\n"))
                 + "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n";

@@ -109,6 +109,8 @@ namespace MiviNorServer
         public Dictionary<int, MiviNor.DataContracts.WorkgroupInfo> Invitations { get; } = new Dictionary<int, MiviNor.DataContracts.WorkgroupInfo>();
         /// <summary>Every user's carts (OwnedBy is the owner's e-mail address), with their items.</summary>
         public List<MiviNor.DataContracts.eCommerce.OrderInfo> Orders { get; } = new List<MiviNor.DataContracts.eCommerce.OrderInfo>();
+        /// <summary>The cart of each custom tool request -> the configuration (VC data) the request carried.</summary>
+        public Dictionary<long, string> CustomToolConfigurations { get; } = new Dictionary<long, string>();
         /// <summary>Tool assembly id -> the feeds-and-speeds input last saved with it.</summary>
         public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();

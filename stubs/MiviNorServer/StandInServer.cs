@@ -20,6 +20,8 @@ namespace MiviNorServer
         public Catalogue Catalogue { get; }
         public Router Router { get; } = new Router();
         public string BaseUri { get; }
+        /// <summary>The outside web configurator of custom tools, started beside the services.</summary>
+        public ConfiguratorStandIn Configurator { get; } = new ConfiguratorStandIn();
 
         public StandInServer(int port, string catalogueFileOpt = null)
         {
@@ -51,6 +53,7 @@ namespace MiviNorServer
         public void Start()
         {
             _listener.Start();
+            Configurator.Start();
             Task.Run(AcceptLoop);
         }
 
@@ -76,6 +79,7 @@ namespace MiviNorServer
             if (_listener.IsListening)
                 _listener.Stop();
             _listener.Close();
+            Configurator.Dispose();
         }
     }
 }

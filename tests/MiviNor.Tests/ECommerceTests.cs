@@ -244,7 +244,9 @@ namespace MiviNor.Tests
         /// <summary>
         /// Through the host: a reamer the catalogue marks as a custom tool's base offers "Configure" in the product
         /// table; Eve signs in to her default purchasing account (validated by the test's own call), picks its sold-to
-        /// account and ship-to address, and the custom tool configurator opens.
+        /// account and ship-to address, and the custom tool configurator opens with the request's characteristics; it
+        /// refuses a value not allowed, takes the changed one, and its transfer sends the configuration as a custom tool
+        /// request (kept by the stand-in as a cart without a price), which opens the request dialog.
         /// </summary>
         [Fact]
         public void CustomToolIsConfiguredFromTheProductTableThroughTheHost()
@@ -259,7 +261,8 @@ namespace MiviNor.Tests
             var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
                 "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 8", "screen",
-                "type passwordEdit pw1", "tap android:button_1", "wait 8", "screen", "tap android:button_1", "wait 8", "screen" }).ToArray());
+                "type passwordEdit pw1", "tap android:button_1", "wait 8", "screen", "tap android:button_1", "wait 8", "screen",
+                "type WebView.6 maybe", "tap WebView.9", "wait 5", "type WebView.7 Y", "tap WebView.10", "wait 5", "tap WebView.1", "wait 10", "screen" }).ToArray());
 
             var table = screens.Substring(0, screens.IndexOf("> tap MenuElement 2"));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Reamer 16 mm H7, 6 flutes\"\n  #9 TextView \"CSREAMER\"", table);
@@ -270,9 +273,22 @@ namespace MiviNor.Tests
             Assert.Contains("-- dialog AlertDialog \"Select sold to ship to\"", soldTo);
             Assert.Contains("[RecipientSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7  Eve's shop\"", soldTo);
             Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7-1 Eve Ng", soldTo);
-            var configurator = screens.Substring(screens.LastIndexOf("> tap android:button_1"));
+            var configurator = screens.Substring(screens.LastIndexOf("> tap android:button_1"), screens.IndexOf("> type WebView.6") - screens.LastIndexOf("> tap android:button_1"));
             Assert.DoesNotContain("Select sold to ship to", configurator);
-            Assert.Contains("[alertTitle] TextView \"Configure custom tool\"", configurator);
+            Assert.Contains("[alertTitle] TextView \"Configure custom tool\"\n  TextView \"Configure CSREAMER\"\n  TextView \"CS_MATL_CREATE\"\n  EditText \"Y\"\n"
+                + "  TextView \"CS_PROPOSAL_DWG\"\n  EditText \"Y\"\n  TextView \"CS_WORKFLOW_REQ\"\n  EditText \"N\"\n  TextView \"XX_JALDETIA\"\n  EditText \"X\"\n  Button \"Done\"", configurator);
+            var refused = screens.Substring(screens.IndexOf("> wait 5", screens.IndexOf("> tap WebView.9")), screens.IndexOf("> type WebView.7") - screens.IndexOf("> wait 5", screens.IndexOf("> tap WebView.9")));
+            Assert.Contains("TextView \"CS_WORKFLOW_REQ: maybe is not one of Y, N.\"", refused);
+            Assert.Contains("TextView \"CSREAMER is configured.\"\n  Button \"Transfer\"", screens.Substring(screens.IndexOf("> tap WebView.10")));
+            var request = screens.Substring(screens.IndexOf("> tap WebView.1\n"));
+            Assert.DoesNotContain("Configure custom tool", request);
+            Assert.Contains("-- dialog FocusRevokingAlertDialog \"Request custom solution caption\"", request);
+            var cart = Assert.Single(host.Server.State.Orders);
+            Assert.Equal("Eve's shop", cart.RecipientInfo.Name);
+            Assert.Equal(OrderItemType.CustomTool, Assert.Single(cart.OrderItems).OrderItemType);
+            Assert.Null(cart.OrderItems.Single().PriceAndAvailability);
+            Assert.Equal("CFG-KBNAME[1]=CSREAMER\nCFG-CONSISTENT[1]=T\nCFG-COMPLETE[1]=T\nVAL-CHARC[1]=CS_MATL_CREATE\nVAL-VALUE[1]=Y\nVAL-CHARC[2]=CS_PROPOSAL_DWG\n"
+                + "VAL-VALUE[2]=Y\nVAL-CHARC[3]=CS_WORKFLOW_REQ\nVAL-VALUE[3]=Y\nVAL-CHARC[4]=XX_JALDETIA\nVAL-VALUE[4]=X\n", host.Server.State.CustomToolConfigurations[cart.OrderId]);
         }
     }
 }

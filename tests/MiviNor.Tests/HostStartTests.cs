@@ -39,6 +39,9 @@ namespace MiviNor.Tests
             start.Environment["MIVINOR_SERVER_URI"] = Server.BaseUri + "WebServices";
             start.Environment["ANDROID_RESOURCES_DIR"] = Path.Combine(Repo, "026_MiviNorUIDroid/Resources");
             start.Environment["HOME"] = _home;
+            // The device reaches the custom tool configurator's host names on this machine and trusts its certificate.
+            start.Environment["MIVINOR_WEB_HOSTS"] = Server.Configurator.Hosts;
+            start.Environment["SSL_CERT_FILE"] = Server.Configurator.CertificateFile;
             if (Proxy != null)
                 start.Environment["http_proxy"] = Proxy;
             using var host = Process.Start(start);
