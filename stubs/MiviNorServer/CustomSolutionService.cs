@@ -1,9 +1,12 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // CustomSolution.svc — custom tool requests and quotes. A request needs a purchasing account a test's own call validated:
 // it is kept as a cart holding the custom tool, with the configuration it carries, and has no price (nothing is paid here);
-// a quote is never requested, as no payment can be taken. A custom tool's parent node comes from catalogue.xml.
+// the answer prices the base tool (its listPrice in catalogue.xml) for the quantity asked (at least the minimum order quantity),
+// available in that quantity today where the catalogue stocks it (availableAt); a quote is never requested, as no payment can
+// be taken. A custom tool's parent node comes from catalogue.xml.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -48,10 +51,21 @@ namespace MiviNorServer
                             AssemblyToolItemId = request.CustomToolReferencedObjectId, Quantity = 1, Name = "Custom tool " + request.CustomToolType } }
                     });
                     state.CustomToolConfigurations[id] = configuration;
+                    const int minimumOrderQuantity = 1;
+                    var quantity = Math.Max(minimumOrderQuantity, request.Quantities?.DefaultIfEmpty(0).Max() ?? 0);
+                    var baseTool = catalogue.Items.FirstOrDefault(i => i.Id == request.CustomToolReferencedObjectId);
+                    var prices = new List<ICustomToolItemPriceAvailabilityInfo>();
+                    if (baseTool != null && baseTool.Values.TryGetValue("listPrice", out var listPrice))
+                    {
+                        var unitPrice = decimal.Parse(listPrice, CultureInfo.InvariantCulture);
+                        var stocked = baseTool.Values.GetValueOrDefault("availableAt", "") != "";
+                        prices.Add(new CustomToolItemPriceAvailabilityInfo { UnitListPrice = unitPrice, UnitNetPrice = unitPrice, TotalNetPrice = quantity * unitPrice,
+                            AvailableQuantity = stocked ? quantity : 0, AvailableOn = stocked ? DateTime.UtcNow.Date : null });
+                    }
                     return new CustomToolPriceAvailabilityInfo
                     {
-                        ConfigurationId = state.CustomToolConfigurations.Count, OrderId = id, JobId = request.JobId, Currency = "USD", MinimumOrderQuantity = 1,
-                        PriceAvailabilityInfos = new List<ICustomToolItemPriceAvailabilityInfo>(), SoldToUsed = request.SoldTo, ShipToUsed = request.ShipTo,
+                        ConfigurationId = state.CustomToolConfigurations.Count, OrderId = id, JobId = request.JobId, Currency = "USD", MinimumOrderQuantity = minimumOrderQuantity,
+                        PriceAvailabilityInfos = prices, SoldToUsed = request.SoldTo, ShipToUsed = request.ShipTo,
                         CustomToolType = request.CustomToolType, CustomToolConfigurateMode = request.CustomToolConfigurateMode, ParentModuleIdsOfToolMatchingConfiguration = new List<long>()
                     };
                 }

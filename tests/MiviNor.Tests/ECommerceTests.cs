@@ -246,7 +246,8 @@ namespace MiviNor.Tests
         /// table; Eve signs in to her default purchasing account (validated by the test's own call), picks its sold-to
         /// account and ship-to address, and the custom tool configurator opens with the request's characteristics; it
         /// refuses a value not allowed, takes the changed one, and its transfer sends the configuration as a custom tool
-        /// request (kept by the stand-in as a cart without a price), which opens the request dialog.
+        /// request (kept by the stand-in as a cart without a price), which opens the request dialog: the reamer's list
+        /// price for one, not in stock.
         /// </summary>
         [Fact]
         public void CustomToolIsConfiguredFromTheProductTableThroughTheHost()
@@ -283,6 +284,9 @@ namespace MiviNor.Tests
             var request = screens.Substring(screens.IndexOf("> tap WebView.1\n"));
             Assert.DoesNotContain("Configure custom tool", request);
             Assert.Contains("-- dialog FocusRevokingAlertDialog \"Request custom solution caption\"", request);
+            foreach (var header in new[] { "Custom tool", "Quantity", "Net price", "Total price", "Available on" })
+                Assert.Contains("[HeaderText] TextView \"" + header + "\"", request);
+            Assert.Contains("  #0 TextView \"CSREAMER IX-RM-1600-6\"\n  #1 TextView \"1\"\n  #2 TextView \"128.00 USD\"\n  #3 TextView \"128.00 USD\"\n  #4 TextView \"0  \"", request);
             var cart = Assert.Single(host.Server.State.Orders);
             Assert.Equal("Eve's shop", cart.RecipientInfo.Name);
             Assert.Equal(OrderItemType.CustomTool, Assert.Single(cart.OrderItems).OrderItemType);

@@ -1,4 +1,9 @@
+using MiviNor.Client.Infrastructure.View_Models.Search;
 using MiviNor.CommonMobile.Presenters.ProductView;
+using MiviNor.DataContracts.CustomSolution;
+using MiviNor.DataContractsInterface.CustomSolution;
+using MiviNor.Enumerations.User;
+using MiviNor.MobilePresenters.Presenters.CustomTools;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter;
 using MiviNor.MobilePresenters.Components.Spreadsheet.Filter.Descriptors;
 using Xunit;
@@ -22,6 +27,21 @@ namespace MiviNor.Tests
 
             sheet.MoveRowUpOrDown(b, true);
             Assert.Equal(new[] { b, a, a1 }, sheet.AllRowsIncludingHidden);
+        }
+
+        [Fact]
+        public void CustomToolRequestSheetHasARowPerPricedItemWithItsQuantityAndTheQuotesCurrency()
+        {
+            var quote = new CustomToolPriceAvailabilityInfo { Currency = "EUR", PriceAvailabilityInfos = new List<ICustomToolItemPriceAvailabilityInfo> {
+                new CustomToolItemPriceAvailabilityInfo { UnitNetPrice = 10.50m, TotalNetPrice = 21.00m, AvailableQuantity = 2, AvailableOn = new DateTime(2027, 1, 15) },
+                new CustomToolItemPriceAvailabilityInfo() } };
+            var request = JobViewModelsTests.Fake.Create<MiviNor.Interface.ICatalogCustomToolRequest>(new() { ["ToolType"] = UserCustomToolType.CSREAMER, ["BaseToolOrderNumber"] = "IX-RM-1600-6" });
+
+            var sheet = new RequestCustomToolMobileViewModel(new RequestCustomToolViewModel(null, quote, request)).SpreadSheet;
+
+            Assert.Equal(new[] { "Custom tool", "Quantity", "Net price", "Total price", "Available on" }, sheet.Headers);
+            Assert.Equal(new[] { "CSREAMER IX-RM-1600-6", "2", "10.50 EUR", "21.00 EUR", "2  " + new DateTime(2027, 1, 15).ToShortDateString() }, sheet.VisibleRows[0].Columns.Select(c => c.ToString()));
+            Assert.Equal(new[] { "CSREAMER IX-RM-1600-6", "", "0.00 EUR", "0.00 EUR", "0  " }, sheet.VisibleRows[1].Columns.Select(c => c.ToString()));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.DataContractsInterface.CustomSolution;
+using MiviNor.Enumerations.User;
 using MiviNor.Interface;
 
 namespace MiviNor.Client.Infrastructure.View_Models.Search
@@ -22,6 +23,14 @@ namespace MiviNor.Client.Infrastructure.View_Models.Search
             _priceAvailabilityInfo = priceAvailabilityInfo;
             _customToolRequest = customToolRequest;
         }
+
+        /// <summary>The price and availability the server answered to the uploaded configuration.</summary>
+        public ICustomToolPriceAvailabilityInfo PriceAvailabilityInfo => _priceAvailabilityInfo;
+
+        /// <summary>The custom tool's type and the order number of the catalog tool it starts from.</summary>
+        public UserCustomToolType ToolType => _customToolRequest.ToolType;
+
+        public string BaseToolOrderNumber => _customToolRequest.BaseToolOrderNumber;
 
         /// <summary>The dialog can be closed with Esc or Back.</summary>
         public bool IsCancelOnEsc => true;
