@@ -27,6 +27,7 @@ namespace MiviNor.Common
       { Brand.MiviNor, PublisherId.MiviNor },
       { Brand.ELRENOR, PublisherId.ELRENOR },
       { Brand.Ixrivik, PublisherId.KMT },
+      { Brand.Dalnovel, PublisherId.KMT },
       { Brand.Quavarix, PublisherId.KMT },
       { Brand.TALRODEX, PublisherId.ISC },
       { Brand.Eldatix, PublisherId.SVK },

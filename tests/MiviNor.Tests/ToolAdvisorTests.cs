@@ -77,6 +77,8 @@ namespace MiviNor.Tests
         /// lists it; its Details dialog keeps the notes typed; Export writes its package; Copy to, Other jobs opens the Add
         /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job;
         /// Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end mill into a new cart.
+        /// With the brand switched to Dalnovel (which sells nothing through e-commerce) the tool, opened, takes a Dalnovel
+        /// insert; a second new cart takes only the end mill, and the result messages name the insert.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
@@ -96,14 +98,20 @@ namespace MiviNor.Tests
                 "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5",
                 // Add item to cart: Other carts (Ada has none yet), then a new cart.
                 "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap android:button_1", "tap android:button_2", "wait 2",
-                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6");
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6",
+                // The brand switched to Dalnovel (no e-commerce) from the catalogue; the tool opened from My tools takes a
+                // Dalnovel insert; Add item to cart, New cart: the result messages name the insert; OK closes them.
+                "choose taskbarList 0", "wait 2", "choose listView 0", "wait 5", "tap main_brandButton", "wait 2", "choose PartnersGrid 1", "wait 8",
+                "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
+                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 2", "wait 10", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 6",
+                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8", "choose taskbarList 2", "wait 2", "choose tab_layout 1", "wait 8",
+                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 8", "tap android:button_1", "wait 2");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
             var state = host.Server.State;
             var job = state.Jobs.Single(j => !j.IsTemp);
             var library = state.ToolAssemblies.Single(a => a.Library == MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary);
-            Assert.Equal(new long[] { 110002 }, library.Items.Select(i => i.ObjectId));
 
             // My tools lists the tool (its row with today's date); the Copy to dialog lists Ada's job.
             var myTools = addTo.Substring(addTo.IndexOf("> choose tab_layout 1"));
@@ -138,7 +146,14 @@ namespace MiviNor.Tests
             Assert.Contains("-- dialog AlertDialog \"Add item to other orders caption\"", carts);
             Assert.Contains("[AddToolTo_Header] TextView \"Add item to other order user message\"", carts);
             Assert.Contains("'android:button_1' is disabled", carts);
-            Assert.Equal(new long[] { 110002 }, state.Orders.Single().OrderItems.Select(i => i.AssemblyToolItemId));
+            Assert.Equal(new long[] { 110002 }, state.Orders.First().OrderItems.Select(i => i.AssemblyToolItemId));
+            Assert.Contains("#2 TextView \"Solid end mill 10 mm, 4 flutes\"\n  #3 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"DN-CN-120408\"", carts);
+            var result = carts.Substring(carts.LastIndexOf("> choose taskbarSubmenu 1"));
+            Assert.Contains("-- dialog AlertDialog \"Operation result messages\"\n  [android:title] TextView \"Operation result messages\"\n  [listView] ListView (1 items)", result);
+            Assert.Contains("[android:text1] TextView \"Finishing 10 mm -> Turning insert 80 degrees, corner radius 0.8 mm - E commerce not supported\"", result);
+            Assert.DoesNotContain("Operation result messages", result.Substring(result.IndexOf("> tap android:button_1")));
+            Assert.Equal(new long[] { 110002, 310001 }, library.Items.Select(i => i.ObjectId));
+            Assert.Equal(new long[] { 110002 }, state.Orders.Last().OrderItems.Select(i => i.AssemblyToolItemId));
         }
 
         /// <summary>
