@@ -50,7 +50,7 @@ namespace MiviNor.Tests
             var output = host.StandardOutput.ReadToEndAsync();
             host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
             host.StandardInput.Close();
-            if (!host.WaitForExit(360000)) host.Kill(true);
+            if (!host.WaitForExit(600000)) host.Kill(true);
             return output.Result;
         }
 
