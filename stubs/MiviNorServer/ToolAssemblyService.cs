@@ -263,7 +263,7 @@ namespace MiviNorServer
             };
         }
 
-        /// <summary>Stores each item's change of projection length (in the request's unit) when the clamping length stays within its range.</summary>
+        /// <summary>Stores each item's change of projection length (in the request's unit); the client warns of a length out of its range, and keeps it.</summary>
         private static bool SetExtension(ServerState state, Catalogue catalogue, Call call, ToolExtensionInfoDictionary request)
         {
             lock (state)
@@ -276,12 +276,7 @@ namespace MiviNorServer
                     var extension = Extension(catalogue, assembly, assembly.Items.Single(i => i.Id == change.Key));
                     if (!extension.IsToolExtensionSupported)
                         throw ServiceFault.Argument(Args.ToolItemId, "The projection length of tool item " + change.Key + " cannot be changed.");
-                    var delta = request.Unit == Units.Inch ? change.Value * 25.4m : change.Value;
-                    var projection = extension.ProjectionLengthDefault + delta;
-                    if (projection < extension.ProjectionLengthMin || projection > extension.ProjectionLengthMax)
-                        throw ServiceFault.Argument("ExtensionLength", string.Format(CultureInfo.InvariantCulture,
-                            "A projection length of {0} mm is out of the range {1} to {2} mm.", projection, extension.ProjectionLengthMin, extension.ProjectionLengthMax));
-                    assembly.Deltas[change.Key] = delta;
+                    assembly.Deltas[change.Key] = request.Unit == Units.Inch ? change.Value * 25.4m : change.Value;
                 }
                 return true;
             }

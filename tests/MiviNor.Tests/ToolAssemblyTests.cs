@@ -120,7 +120,7 @@ namespace MiviNor.Tests
                 "tap viewerReportProblem", "wait 3", "tap android:button_1", "tap EnumDialog_DropDown", "wait 2", "tap android:text1 2", "wait 1",
                 "tap android:button_1", "wait 4",
                 // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
-                // then 80 mm, beyond the 46 mm the clamp allows, is refused.
+                // then 80 mm, beyond the 46 mm the clamp allows, is warned of and kept.
                 "tap SpreadSheetViewRowText 0", "wait 2",
                 // Its model downloaded from the row's "Download model" (the ninth menu button): OK stays off until a file is chosen.
                 "tap MenuElement 8", "wait 4", "tap android:button_1", "choose OptionListView 0", "tap android:button_1", "wait 5",
@@ -149,6 +149,9 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  [android:button_1] Button \"OK\"", added);
             Assert.Equal(ToolItemConnectionMode.FreeForm, assembly.Items[1].ToolItemConnectionMode);
             Assert.Equal("Roughing 10 mm", assembly.Info.Title);
+            var renamed = added.Substring(added.IndexOf("> key edittext_name done"));
+            renamed = renamed.Substring(renamed.IndexOf("> wait"));
+            Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", renamed.Substring(0, renamed.IndexOf("> tap")));
             // Opening the 3D viewer shows the downloaded model (the missing-component note shows only over a loaded model
             // file), the thread mill missing from it, and the report button.
             var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
@@ -166,15 +169,17 @@ namespace MiviNor.Tests
             Assert.Contains("-- dialog AlertDialog \"Download model\"\n  [android:title] TextView \"Download model\"\n  [OptionListView] ListView (1 items)\n    #0 TextView \"3D Model STP\"", model);
             Assert.Contains("'android:button_1' is disabled", model.Substring(0, model.IndexOf("> choose OptionListView 0")));
             Assert.Contains("TextView \"Model Solid end mill 10 mm, 4 flutes for Model downloaded successfully.\"", model.Substring(model.IndexOf("> tap main_taskManagerButton")));
-            // The projection length dialog shows the end mill's range and its default; 40 mm is kept as 4 mm over the
-            // default, 80 mm is refused by the server: the failure takes the page's place, and the closing dialog, whose
-            // page is gone, crashes the app (ModelDialogNonFragment.Hide): its error screen shows.
+            // The projection length dialog shows the end mill's range and its default; 40 mm is saved and shown on
+            // reopening; 80 mm draws the range warning, and OK keeps it as 44 mm over the default.
             var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
             Assert.Contains("[ProjectionMin] TextView \"27\"\n  [ProjectionMax] TextView \"46\"", edit);
             Assert.Contains("[ProjectionEdit] EditText \"36\"", edit);
-            Assert.Equal(4m, assembly.Deltas.Values.Single());
-            var refused = edit.Substring(edit.IndexOf("> type ProjectionEdit 80"));
-            Assert.Contains("== ExceptionActivity", refused);
+            var reopened = edit.Substring(edit.IndexOf("> tap MenuElement 4", 1));
+            Assert.Contains("[ProjectionEdit] EditText \"40\"", reopened.Substring(0, reopened.IndexOf("> type ProjectionEdit 80")));
+            var outOfRange = reopened.Substring(reopened.IndexOf("> type ProjectionEdit 80"));
+            Assert.Contains("TextView \"Projection length is out of the min/max range.\nClamping length is out of the min/max range.", outOfRange);
+            Assert.DoesNotContain("== ExceptionActivity", outOfRange);
+            Assert.Equal(44m, assembly.Deltas.Values.Single());
         }
 
         [Fact]
@@ -189,7 +194,7 @@ namespace MiviNor.Tests
         }
 
         [Fact]
-        public void ProjectionLengthIsSavedWithinItsRangeAndRefusedOutsideIt()
+        public void ProjectionLengthChangeIsSavedAndReadBack()
         {
             var assembly = Build((130001, 1300), (110001, 1100));
             var mill = assembly.GetToolTreeRoot(false).WorkpieceSideToolItemNeighbors.Single().Info;
@@ -198,10 +203,6 @@ namespace MiviNor.Tests
             var extension = assembly.GetToolItemsExtensionInfo()[mill.Id];
             Assert.Equal(29m, extension.ProjectionLengthDefault);
             tree.SetToolItemExtensionLengthDelta(mill, 5m, Units.Metric);
-            Assert.Equal(5m, tree.GetToolItemExtensionLengthDelta(mill, Units.Metric));
-
-            // The clamp holds at least 20 mm of the 57 mm end mill: 37 mm is the longest projection.
-            Assert.ThrowsAny<Exception>(() => { tree.SetToolItemExtensionLengthDelta(mill, 10m, Units.Metric); });
             Assert.Equal(5m, tree.GetToolItemExtensionLengthDelta(mill, Units.Metric));
         }
 
