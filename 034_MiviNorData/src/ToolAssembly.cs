@@ -256,7 +256,9 @@ namespace MiviNor.Data
         public void GoToQuickSearchSelectedItem(long nodeId, Brand brand)
         {
             ResetPointer();
-            CurrentNavigationHistory.AddHistoryPage(new TreeItemsNodeSourceInfo(nodeId, brand));
+            // A terminal node (a product family) opens as its product view, any other as its tree page.
+            CurrentNavigationHistory.AddHistoryPage((IHistoryPage)Owner.DataProvider.GetProvider<IToolItemsProvider>(brand)
+                .GetLeafNodeToolSourceInfo(new BrandedNodeId(nodeId, brand), false) ?? new TreeItemsNodeSourceInfo(nodeId, brand));
         }
 
         public void StartQuickSearch()

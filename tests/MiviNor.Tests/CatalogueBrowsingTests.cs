@@ -37,7 +37,9 @@ namespace MiviNor.Tests
                 "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
                 "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
                 "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
-                "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen");
+                "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen",
+                "choose quickSearchResultList 0", "wait 5", "back", "wait 2",
+                "choose quickSearchResultList 2", "wait 5", "choose SidebarHandle 2", "wait 3", "tap SpreadSheetViewRowText 0", "wait 3");
 
             // The brand's root: its families with the count of items under each.
             Assert.Contains("[treeViewTitle] TextView \"Milling\"", screens);
@@ -84,6 +86,17 @@ namespace MiviNor.Tests
             Assert.Contains("CheckedTextView \"0 results for \"zzz-nothing\"\"", screens);
             Assert.Contains("CheckedTextView \"4 results for \"end mill\"\"", screens);
             Assert.Contains("[quickSearchItemOrderNumberText] TextView \"IX-EM-1000-4\"", screens);
+            // The family found opens its product table.
+            var family = screens.Substring(screens.IndexOf("> choose quickSearchResultList 0"));
+            family = family.Substring(0, family.IndexOf("> back"));
+            Assert.Contains("[Title] TextView \"Solid end mills\"", family);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 12 mm, 3 flutes\"", family);
+            // The 10 mm mill found opens that table with it selected: the Information tab lists its documents,
+            // and follows the selection to the 6 mm mill, which has none.
+            var product = screens.Substring(screens.LastIndexOf("> choose SidebarHandle 2"));
+            var reselected = product.Substring(product.IndexOf("> tap SpreadSheetViewRowText 0"));
+            Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"", product.Substring(0, product.Length - reselected.Length));
+            Assert.Contains("[technicalInformationList] ListView (0 items)", reselected);
         }
 
         [Fact]

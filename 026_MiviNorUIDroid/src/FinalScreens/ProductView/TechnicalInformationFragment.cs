@@ -87,7 +87,15 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
                 // The handler is removed in OnDestroyViewSpecific. Without that, each rebind would
                 // add another handler and one click would start several downloads.
                 DownloadDocumentsLayout.Click += OnDownloadAll;
+                // The list follows the documents of each new selection.
+                sidePanelDocumentsTabViewModel.PropertyChanged += OnDocumentItemsChanged;
             }
+        }
+
+        private void OnDocumentItemsChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(SidePanelDocumentsTabViewModel.DocumentItems))
+                TechnicalInformationList.Adapter = new DocumentAdapter(((SidePanelDocumentsTabViewModel)sender).DocumentItems);
         }
 
         private void OnDestroyViewSpecific()
@@ -98,6 +106,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
             {
                 DownloadDocumentsLayout.Click-= OnDownloadAll;
             }
+            if (DataContext != null) DataContext.PropertyChanged -= OnDocumentItemsChanged;
             DataContext = null;
         }
 
