@@ -36,6 +36,7 @@ namespace MiviNor.Data
         private IGroupedFilters _currentFilters;
         private IToolsSourceInfo _currentFiltersSource;
         private bool _isModelAvailable;
+        private readonly object _feedsAndSpeedsRequest = new object();
 
         /// <summary>
         /// The item picked by a swap; the next added tool takes its place instead of being connected.
@@ -216,14 +217,21 @@ namespace MiviNor.Data
 
         #region Feeds and speeds
 
+        /// <summary>
+        /// One request at a time: the assembly page starts several at once (CanShowFeedsAndSpeeds), and each loads
+        /// the model it made.
+        /// </summary>
         public bool RequestFeedsAndSpeedsData()
         {
-            Info.UpdateAssemblyInfo(ToolsTreeDataProvider.GetToolAssemblyInfo(this));
-            FeedsAndSpeedsDataModel = FeedAndSpeedHelper.GetFeedAndSpeedDataModel(this, Info.FeedAndSpeedCalculationInfo);
-            if (FeedsAndSpeedsDataModel == null) return false;
-            FeedsAndSpeedsDataModel.InitializeDefaults();
-            FeedsAndSpeedsDataModel.ResetToDefaults();
-            return true;
+            lock (_feedsAndSpeedsRequest)
+            {
+                Info.UpdateAssemblyInfo(ToolsTreeDataProvider.GetToolAssemblyInfo(this));
+                FeedsAndSpeedsDataModel = FeedAndSpeedHelper.GetFeedAndSpeedDataModel(this, Info.FeedAndSpeedCalculationInfo);
+                if (FeedsAndSpeedsDataModel == null) return false;
+                FeedsAndSpeedsDataModel.InitializeDefaults();
+                FeedsAndSpeedsDataModel.ResetToDefaults();
+                return true;
+            }
         }
 
         public void StartFeedsAndSpeeds()

@@ -327,6 +327,19 @@ namespace MiviNor.Tests
             var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
             Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
             Assert.Contains("TextView \"748.9644\"", drillBeyond);
+
+            // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
+            // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
+            screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done");
+            var faceMill = Shown(screens, "key EditTextSliderValue#3 done");
+            Assert.Contains("[ResultListView] ListView (8 items)", faceMill);
+            foreach (var row in new[] { "(FeedPerToothGeneral)\"\n      TextView \"0.18\"", "(CuttingSpeedGeneral)\"\n      TextView \"240\"",
+                "(FeedRateDefault)\"\n      TextView \"1375.0987\"", "(SpindleSpeedDefault)\"\n      TextView \"1527.8875\"", "(MRRDefault)",
+                "(AdvanceDefault)\"\n      TextView \"1375.0987\"", "(NoOfEffectiveCuttingEdge)\"\n      TextView \"5\"", "(WorkingDiameter)\"\n      TextView \"50\"" })
+                Assert.Contains("TextView \"" + row, faceMill);
         }
     }
 }
