@@ -36,12 +36,16 @@ namespace MiviNorServer
                 if (user.Workgroup != null && user.Workgroup != workgroup)
                     return new MessageRequestResult { ErrorMessage = "You are already a member of " + user.Workgroup.WorkgroupName + "." };
                 if (user.Workgroup == null)
-                    workgroup.Members.Add(WorkgroupService.Member(user));
+                    workgroup.Members[workgroup.Members.FindIndex(m => m.UserId == user.Info.Id)] = WorkgroupService.Member(user, WorkgroupUserStatus.Accepted);
                 user.Workgroup = workgroup;
                 user.Messages.Remove(request);
                 return new MessageRequestResult { Success = true };
             }));
-            router.Add("NotificationMessage", "DeclineMessageRequestForCurrentUser", call => Answer(state, call, (user, request, workgroup) => user.Messages.Remove(request)));
+            router.Add("NotificationMessage", "DeclineMessageRequestForCurrentUser", call => Answer(state, call, (user, request, workgroup) =>
+            {
+                workgroup.Members.RemoveAll(m => m.UserId == user.Info.Id && m.Status == WorkgroupUserStatus.Confirmed);
+                return user.Messages.Remove(request);
+            }));
             router.Add("NotificationMessage", "DeleteMessageForCurrentUser", call =>
             {
                 var id = MessageId(call, ArgumentNames.MessageId);

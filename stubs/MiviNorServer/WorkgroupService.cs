@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Workgroup.svc — the signed-in user's workgroup: made when its owner first invites someone, joined by accepting the invitation.
+// Workgroup.svc — the signed-in user's workgroup: made when its owner first invites someone, who is listed as pending until
+// accepting the invitation joins it (declining drops the pending entry).
 using System.Collections.Generic;
 using System.Linq;
 using MiviNor.Common.Core;
@@ -29,8 +30,11 @@ namespace MiviNorServer
                 {
                     Id = state.Users.Select(u => u.Workgroup?.Id ?? 0).Max() + 1,
                     WorkgroupName = user.Info.DisplayName + "'s workgroup",
-                    Members = new List<IWorkgroupMemberInfo> { Member(user) }
+                    Members = new List<IWorkgroupMemberInfo> { Member(user, WorkgroupUserStatus.Owner) }
                 };
+                // Until answered, the invited user is listed as pending (the client shows a Confirmed member so).
+                if (!user.Workgroup.Members.Any(m => m.UserId == invited.Info.Id))
+                    user.Workgroup.Members.Add(Member(invited, WorkgroupUserStatus.Confirmed));
                 var texts = new List<INotificationText> { new NotificationText(user.Info.DisplayName + " invites you to join " + user.Workgroup.WorkgroupName + ".") };
                 if (!string.IsNullOrWhiteSpace(call.Arg(ArgumentNames.UserMessage)))
                     texts.Add(new NotificationText(" " + call.Arg(ArgumentNames.UserMessage).Trim()));
@@ -40,7 +44,7 @@ namespace MiviNorServer
             }));
         }
 
-        public static WorkgroupMemberInfo Member(UserAccount user) =>
-            new WorkgroupMemberInfo { UserId = user.Info.Id, DisplayName = user.Info.DisplayName, EmailAddress = user.Info.EmailAddress };
+        public static WorkgroupMemberInfo Member(UserAccount user, WorkgroupUserStatus status) =>
+            new WorkgroupMemberInfo { UserId = user.Info.Id, DisplayName = user.Info.DisplayName, EmailAddress = user.Info.EmailAddress, Status = status };
     }
 }

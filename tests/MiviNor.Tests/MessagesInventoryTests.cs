@@ -47,7 +47,7 @@ namespace MiviNor.Tests
                 new ExportJobServiceClient(adasDesktop).QueueExportJob(new JobServiceClient(adasDesktop).CreateJob("", title, "", null, null, Settings),
                     new MiviNor.Data.Export.ExportOptions(MiviNor.Enumerations.Shop.ExportJobOptionEnumValueDefinition.SingleToolFile, null, false, null, false, null, false,
                         null, null, false, false, false, settingsId), Settings);
-            // Alan, then Grace, each on a device of their own, sign up and invite Ada to their workgroup.
+            // Alan, then Grace, each on a device of their own, sign up; Alan invites Ada to his workgroup.
             foreach (var (first, last) in new[] { ("Alan", "Turing"), ("Grace", "Hopper") })
             {
                 var email = first.ToLowerInvariant() + "@example.com";
@@ -55,11 +55,23 @@ namespace MiviNor.Tests
                 {
                     UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = email, FirstName = first, LastName = last }, UserPassword = "secret1"
                 });
-                Assert.True(new WorkgroupServiceClient(SignedInClient(host, email)).InviteUserToCurrentUserWorkgroup("ada@example.com", "Join us!", Settings).Success);
+                host.Server.State.GrantSubscription(email);
             }
+            Assert.True(new WorkgroupServiceClient(SignedInClient(host, "alan@example.com")).InviteUserToCurrentUserWorkgroup("ada@example.com", "Join us!", Settings).Success);
+            // On the tablet Grace invites Ada and Alan from her account's Workgroup tab (an address nobody signed up with is
+            // refused there) and signs out; Alan signs in and declines her request; then Ada signs in.
+            var invites = new[]
+            {
+                "wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 2", "wait 3", "tap MenuElement", "type email nobody@example.com",
+                "tap android:button_1", "wait 2", "type email ada@example.com", "tap android:button_1", "wait 2", "tap MenuElement", "type email alan@example.com",
+                "tap android:button_1", "wait 2", "tap main_userButton", "choose taskbarSubmenu 1", "wait 5",
+                "type edit_email alan@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                "tap main_activityNotificationsImageButton", "wait 4", "tap system_message_decline_button", "wait 3", "back", "tap main_userButton", "choose taskbarSubmenu 1", "wait 5"
+            };
             var commands = new[]
             {
-                "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
                 "choose taskbarList 5", "choose taskbarSubmenu 0", "wait 2", "tap aboutOkButton",
                 "tap main_taskManagerButton", "wait 2", "tap RemoveTaskButton 0", "wait 2", "back",
                 // The messaging centre opens on the requests while one is unread: accept Grace's, then Alan's (refused while in
@@ -75,11 +87,32 @@ namespace MiviNor.Tests
                 "choose MenuLayout 6", "wait 5", "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 0",
                 "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
                 // The Matrix inventory deleted: asked first, kept on No, gone on Yes.
-                "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6"
+                "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6",
+                // Her account's Workgroup tab: she is in Grace's.
+                "choose tab_layout 2", "wait 4"
             };
-            var shown = host.Run(commands).Split("\n> ");
-            // What the screens showed after the nth use (from 0) of a command.
-            string At(string command, int nth = 0) => shown[1 + Enumerable.Range(0, commands.Length).Where(i => commands[i] == command).ElementAt(nth)];
+            var shown = host.Run(invites.Concat(commands).ToArray()).Split("\n> "); 
+            // What the screens showed after the nth use (from 0) of a command of Ada's (At) or of the invites (Invites).
+            string In(string[] part, int skip, string command, int nth) => shown[1 + skip + Enumerable.Range(0, part.Length).Where(i => part[i] == command).ElementAt(nth)];
+            string At(string command, int nth = 0) => In(commands, invites.Length, command, nth);
+            string Invites(string command, int nth = 0) => In(invites, 0, command, nth);
+
+            string Member(string name, bool pending = false) => "[accountPrefs_pcaccount_listitem_header] TextView \"" + name + (pending ? Common.ClientLocalizableResources.Resource.Pending : "") + "\"";
+            Assert.Contains("[android:text1] TextView \"" + Common.ClientLocalizableResources.Resource.Workgroup + "\"", Invites("wait 4"));
+            Assert.Contains("[UserPreferences_Workgroup_ListView] MvxListView (0 items)", Invites("wait 3", 1));
+            Assert.Contains("-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.InviteNewContactToMyWorkGroup + "\"", Invites("tap MenuElement"));
+            var unknown = Invites("wait 2");
+            Assert.Contains("[error] TextView \"" + Common.ClientLocalizableResources.Resource.UserNotRegistered + "\"", unknown);
+            Assert.Contains("[InviteUserToWorkgroup_InviteToRegister] Button", unknown);
+            var invited = Invites("wait 2", 2);
+            Assert.DoesNotContain("-- dialog", invited);
+            Assert.Contains("[UserPreferences_Workgroup_ListView] MvxListView (3 items)", invited);
+            Assert.Contains(Member("Grace Hopper (grace@example.com)"), invited);
+            Assert.Contains(Member("Ada Lovelace (ada@example.com)", true), invited);
+            Assert.Contains(Member("Alan Turing (alan@example.com)", true), invited);
+            Assert.DoesNotContain("[MenuButtonText] TextView \"Leave", invited);
+            Assert.Contains("[system_message_text] TextView \"Grace Hopper invites you to join Grace Hopper's workgroup.\"", Invites("wait 4", 1));
+            Assert.DoesNotContain("Grace Hopper invites", Invites("wait 3", 2));
 
             Assert.Contains("-- dialog Dialog \"About tool selector\"", At("wait 2"));
             Assert.Contains("[aboutOkButton] Button \"OK\"", At("wait 2"));
@@ -95,7 +128,7 @@ namespace MiviNor.Tests
             // Two unread notifications (the welcome of the sign-up and the subscription the test granted) and the two requests.
             var requests = At("wait 4");
             Assert.Contains("[main_activityNotificationEllipse] TextView \"4\"", requests);
-            Assert.Contains("[system_message_text] TextView \"Grace Hopper invites you to join Grace Hopper's workgroup. Join us!\"", requests);
+            Assert.Contains("[system_message_text] TextView \"Grace Hopper invites you to join Grace Hopper's workgroup.\"", requests);
             Assert.Contains("[system_message_text] TextView \"Alan Turing invites you to join Alan Turing's workgroup. Join us!\"", requests);
             Assert.Contains("[system_message_decline_button] Button \"Decline\"", requests);
             var accepted = At("wait 3", 1);
@@ -125,9 +158,15 @@ namespace MiviNor.Tests
                 Assert.Equal(new[] { "Grace Hopper", "Ada Lovelace" }, ada.Workgroup.Members.Select(m => m.DisplayName));
                 Assert.Null(host.Server.State.FindByEmail("alan@example.com").Workgroup.Members.SingleOrDefault(m => m.DisplayName == "Ada Lovelace"));
             }
+            // Grace's workgroup as Ada sees it: Alan, who declined, is gone; Ada, a member who does not own it, may leave it.
+            var workgroup = At("wait 4", 2);
+            Assert.Contains("[UserPreferences_Workgroup_ListView] MvxListView (2 items)", workgroup);
+            Assert.Contains(Member("Grace Hopper (grace@example.com)"), workgroup);
+            Assert.Contains(Member("Ada Lovelace (ada@example.com)"), workgroup);
+            Assert.Contains("[MenuButtonText] TextView \"Leave", workgroup);
 
             // The two products Ada put in her inventory elsewhere, one row each.
-            var inventory = At("wait 5", 3);
+            var inventory = At("wait 5", 2);
             Assert.Contains("[android:text1] TextView \"Inventory\"", inventory);
             Assert.Contains("[MenuButtonText] TextView \"ManageMyInventory\"", inventory);
             Assert.Contains("[HeaderText] TextView \"Quantity\"", inventory);
@@ -153,7 +192,7 @@ namespace MiviNor.Tests
             }
 
             // The inventory systems: Ada's own, then a ToolBOSS one that can be validated only once its user id is given.
-            var manage = At("wait 5", 4);
+            var manage = At("wait 5", 3);
             Assert.Contains("[nav_bar_new_ui_text] TextView \"User account\"", manage);
             Assert.Contains("[Title] TextView \"Add new inventory system\"", manage);
             Assert.Contains("[InventoryName] TextView \"My inventory\"", manage);

@@ -41,7 +41,7 @@ namespace MiviNor.Tests
         {
             using var host = new Host();
             var screens = host.SignedIn("tap main_userButton", "choose taskbarSubmenu 0", "wait 4",
-                "type accountEmailOrSignInField Augusta", "choose tab_layout 3", "wait 3",
+                "type accountEmailOrSignInField Augusta", "choose tab_layout 4", "wait 3",
                 "tap MenuElement", "wait 2", "type popup_input_txt_value charles@example.com", "tap android:button_1", "wait 3",
                 "tap MenuElement", "wait 2", "type popup_input_txt_value mary@example.com", "tap android:button_1", "wait 3",
                 "choose tab_layout 0", "wait 3", "tap changePasswordButton", "wait 2", "type edit_oldPassword wrong1",

@@ -8,6 +8,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         GeneralInformation,
         InventorySystem,
         PurchasingAccounts,
-        UserContactList
+        UserContactList,
+        WorkGroup
     }
 }

@@ -1,5 +1,6 @@
 using MiviNor.Client.ImageResources;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 using System.Windows.Media;
 using MiviNor.Client.ImageResources;
 using MiviNor.Client.Infrastructure.Activities;
@@ -7,6 +8,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.View_Models;
 using MiviNor.Client.Infrastructure.View_Models.User;
 using MiviNor.Client.Infrastructure.ViewModels.User;
+using MiviNor.Client.Infrastructure.ViewModels.Client;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Interface;
 
@@ -33,6 +35,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             {
                 CreateMenuBarItem(Resource.GeneralInformation, StaticImageResource.BlackUserSettings, UserManagementPane.GeneralInformation),
                 CreateMenuBarItem(Resource.InventorySystem, StaticImageResource.BlackInventorySystem, UserManagementPane.InventorySystem),
+                CreateMenuBarItem(Resource.Workgroup, StaticImageResource.BlackMyGroupIcon, UserManagementPane.WorkGroup),
                 CreateMenuBarItem(Resource.PurchasingAccountCaption, StaticImageResource.BlackShippingAccountIcon, UserManagementPane.PurchasingAccounts),
                 CreateMenuBarItem(Resource.ContactInformation, StaticImageResource.ContactListIcon, UserManagementPane.UserContactList)
             };
@@ -71,7 +74,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
         private void ShowPane(UserManagementPane pane)
         {
-            Leave();
+            // The pane left may wait for its save (the inventories do), whose changes are shown on the UI
+            // thread, so it leaves on a worker thread.
+            var left = CurrentViewModel as IViewEnterOrLeave;
+            if (left != null)
+                Task.Run(left.Leave);
             foreach (var item in MenuBarItems)
                 item.IsSelected = item.UniqueId == pane.ToString();
 
@@ -83,6 +90,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                     break;
                 case UserManagementPane.PurchasingAccounts:
                     CurrentViewModel = new PurchasingAccountsViewModel(_context, activity, _comingFromObject);
+                    break;
+                case UserManagementPane.WorkGroup:
+                    CurrentViewModel = new UserWorkGroupViewModel(activity, _context);
                     break;
                 case UserManagementPane.UserContactList:
                     CurrentViewModel = new UserContactListViewModel(_context);

@@ -21,7 +21,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Client
     /// The current user's workgroup: its members, inviting someone and leaving it. Entering the
     /// page loads the workgroup in the background.
     /// </summary>
-    public class UserWorkGroupViewModel : AsyncEnabledViewModel
+    public class UserWorkGroupViewModel : AsyncEnabledViewModel, IViewEnterOrLeave
     {
         private readonly IActivity _activity;
         private readonly IContext _context;
@@ -72,6 +72,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Client
         public void Enter(object obj)
         {
             LoadWorkGroup();
+        }
+
+        public void Leave()
+        {
         }
 
         private IWorkgroupDataProvider Provider
