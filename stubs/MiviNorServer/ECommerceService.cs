@@ -174,13 +174,13 @@ namespace MiviNorServer
             Add("SavePurchasingAccountsForCurrentUser", (call, user) =>
             {
                 var accounts = call.Read<PurchasingAccounts>();
-                // Saved as given but not validated (no account system is reachable from here), unless a test took its name as valid.
+                // Each one saved as given (new or in place of its id) but not validated (no account system is reachable from
+                // here), unless a test took its name as valid; the answer is all of the user's accounts.
                 foreach (var account in accounts.JaldetiaCustomerAccounts ?? new List<IJaldetiaCustomerAccountInfo>())
-                    ((JaldetiaCustomerAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
+                    Saved(user, user.PurchasingAccounts.JaldetiaCustomerAccounts, (JaldetiaCustomerAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
                 foreach (var account in accounts.JaldetiaUserAccounts ?? new List<IJaldetiaUserAccountInfo>())
-                    ((JaldetiaUserAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
-                user.PurchasingAccounts = accounts;
-                return ServerState.Copy(accounts);
+                    Saved(user, user.PurchasingAccounts.JaldetiaUserAccounts, (JaldetiaUserAccountInfo)account).IsValid = user.ValidPurchasingAccounts.Contains(account.Name);
+                return ServerState.Copy(user.PurchasingAccounts);
             });
             Add("DeletePurchasingAccount", (call, user) =>
             {
@@ -190,10 +190,10 @@ namespace MiviNorServer
             });
             foreach (var method in new[] { "ValidateJaldetiaUserAccount", "AuthenticateJaldetiaUserAccount" })
                 Add(method, (call, user) => NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
-            Add("SaveAndValidateJaldetiaUserAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaUserAccounts,
+            Add("SaveAndValidateJaldetiaUserAccount", (call, user) => Saved(user, user.PurchasingAccounts.JaldetiaUserAccounts,
                 NotValidated((JaldetiaUserAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaUserAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
             Add("ValidateJaldetiaCustomerAccount", (call, user) => NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name)));
-            Add("SaveAndValidateJaldetiaCustomerAccount", (call, user) => Saved(user.PurchasingAccounts.JaldetiaCustomerAccounts,
+            Add("SaveAndValidateJaldetiaCustomerAccount", (call, user) => Saved(user, user.PurchasingAccounts.JaldetiaCustomerAccounts,
                 NotValidated((JaldetiaCustomerAccountInfo)call.Read<ECommerceServiceRequestContext>().JaldetiaCustomerAccountInfo, a => a.IsValid = user.ValidPurchasingAccounts.Contains(a.Name))));
             Add("LinkPurchasingAccountToOrder", (call, user) => Result(Order(state, user, call.Read<ECommerceServiceRequestContext>().OrderId), false,
                 "The purchasing account cannot be validated, so it is not linked to the cart."));
@@ -206,11 +206,14 @@ namespace MiviNorServer
             return account;
         }
 
-        /// <summary>Keeps the account among the user's own, in place of one of its id.</summary>
-        private static T Saved<TList, T>(List<TList> accounts, T account) where T : TList, IPurchasingAccountInfo where TList : IPurchasingAccountInfo
+        /// <summary>Keeps the account among the user's own, in place of one of its id; a new one (id 0) gets the next id.</summary>
+        private static T Saved<TList, T>(UserAccount user, List<TList> accounts, T account) where T : PurchasingAccountInfo, TList where TList : IPurchasingAccountInfo
         {
+            if (account.Id == 0)
+                account.Id = user.PurchasingAccounts.JaldetiaUserAccounts.Cast<IPurchasingAccountInfo>().Concat(user.PurchasingAccounts.JaldetiaCustomerAccounts)
+                    .Select(a => a.Id).DefaultIfEmpty(0).Max() + 1;
             // A named account has all the input it needs.
-            ((PurchasingAccountInfo)(object)account).IsUserInputComplete = !string.IsNullOrWhiteSpace(account.Name);
+            account.IsUserInputComplete = !string.IsNullOrWhiteSpace(account.Name);
             accounts.RemoveAll(a => a.Id == account.Id);
             accounts.Add(account);
             return account;

@@ -85,6 +85,12 @@ namespace MiviNor.Tests
             Directory.Delete(_folder, true);
         }
 
+        /// <summary>Signs Eve in (the licence accepted) and chooses the first brand.</summary>
+        private static readonly string[] SignIn = { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5" };
+        /// <summary>A purchasing account row's name field, default check box and Validate button in the account preferences.</summary>
+        private const string NameField = "accountPrefs_pacccount_mvxlistitem_universalidfield_edit", DefaultBox = "accountPrefs_pacccount_mvxlistitem_useasdefault_chk",
+            ValidateButton = "accountPrefs_pacccount_mvxlistitem_validatestatus_btnRefresh";
+
         private IECommerceDataProvider Provider => _user.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik);
 
         [Fact]
@@ -155,7 +161,8 @@ namespace MiviNor.Tests
         /// <summary>
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
         /// copies it in cart management, adds two free-form items to the first (one first without a material number),
-        /// proceeds to checkout, signs in to her purchasing account (her two accounts validated by the test's own call),
+        /// proceeds to checkout, signs in to her purchasing account (her two accounts added, named, one made her default and
+        /// one validated in vain, in her account preferences before; then validated by the test's own call),
         /// submits the order (first without a purchase order number) to the second sold-to account with the shipping
         /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
         /// order shows under "Placed orders".
@@ -164,17 +171,16 @@ namespace MiviNor.Tests
         public void CartStartedFromTheProductTableIsPlacedAndItsCopyQuotedByADistributorThroughTheHost()
         {
             using var host = new Host();
-            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
-            foreach (var (id, name) in new[] { (7, "Eve's shop"), (8, "Eve's works") })
-            {
-                eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
-                    new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = id, Name = name, Type = PurchasingAccountType.RalteVia });
-                host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
-            }
+            SignUpAndIn(host.Server, _folder, "eve@example.com");
             host.Server.State.GrantSubscription("eve@example.com");
+            var prefs = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(new[] { "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 2", "wait 4",
+                "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0",
+                "type " + NameField + " Eve's shop", "type " + NameField + "#1 Eve's works", "check " + DefaultBox, "check " + DefaultBox + "#1", "check " + DefaultBox,
+                "tap " + ValidateButton + " 1", "wait 3", "choose tab_layout 0", "wait 4", "choose tab_layout 2", "wait 4" }).ToArray());
+            foreach (var name in new[] { "Eve's shop", "Eve's works" })
+                host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
-            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
-                "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+            var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(new[] { "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
@@ -188,6 +194,19 @@ namespace MiviNor.Tests
                 "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
                 "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen" }).ToArray());
+
+            // Eve names two Soltetor accounts in her account preferences and makes the first her default (the second's box
+            // takes it, and gives it back); the second's Validate saves it (the server's first id) and has it validated, which
+            // the server does not; leaving the tab saves the first. Reloaded, the rows keep their names and default.
+            Assert.Contains("[ProgressBar_LoadingMessage] TextView \"" + Common.ClientLocalizableResources.Resource.ValidatingPurchasingAccount + "\"",
+                prefs.Substring(prefs.IndexOf("> tap " + ValidateButton)));
+            Assert.Equal(new[] { (1, "Eve's works", false), (2, "Eve's shop", true) },
+                host.Server.State.FindByEmail("eve@example.com").PurchasingAccounts.JaldetiaUserAccounts.Select(a => (a.Id, a.Name, a.IsDefault)));
+            var reloaded = prefs.Substring(prefs.LastIndexOf("> wait 4"));
+            Assert.Contains("#0 PurchasingAccountView\n      [accountPrefs_pcaccount_listitem_header] TextView \"Eve's shop\"", reloaded);
+            foreach (var (name, box) in new[] { ("Eve's shop", "on"), ("Eve's works", "off") })
+                Assert.Contains("[" + NameField + "] EditText \"" + name + "\"\n      [" + ValidateButton + "] Button \"Validate\"\n      [" + DefaultBox
+                    + "] CheckBox \"Use as my default account\" (" + box + ")", reloaded);
 
             string Between(string from, string to) => screens.Substring(screens.IndexOf(from), screens.IndexOf(to, screens.IndexOf(from)) - screens.IndexOf(from));
             var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
@@ -214,15 +233,15 @@ namespace MiviNor.Tests
             Assert.Contains("[MainCaption] TextView \"Submit the order\"", methods);
             // Submitting: sold-to accounts and their ship-to addresses from the accounts; without a purchase order number nothing is sent.
             var checkout = Between("> choose ListView 1", "> choose soldToAccountSpinner 1");
-            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"7  Eve's shop\"", checkout);
-            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7-1 Eve Ng", checkout);
+            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"1  Eve's works\"", checkout);
+            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1-1 Eve Ng", checkout);
             var unsent = Between("> tap MenuElement 4", "> tap shippingOptionsButton");
             Assert.Contains("[purchaseOrderEdit] EditText \"\"", unsent);
             Assert.DoesNotContain("Return to\ncart manager", unsent);
             var placed = Between("> tap shippingOptionsButton", "> tap MenuElement 1");
             Assert.Contains("-- dialog AlertDialog \"Shipping options\"", placed);
             Assert.Contains("[displayCarrierShippingOptionTextView] TextView \"Road freight\"", placed);
-            Assert.Contains("[android:text1] TextView \"8  Eve's works\"", placed);
+            Assert.Contains("[android:text1] TextView \"2  Eve's shop\"", placed);
             Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
             // The copy is the one open cart left; its distributor quote needs the distributor's address.
             var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
@@ -236,14 +255,16 @@ namespace MiviNor.Tests
             Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
             var orders = host.Server.State.Orders;
             Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
-            Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's works", "8-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
+            Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's shop", "2-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
             Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
             Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);
         }
 
         /// <summary>
         /// Through the host: a reamer the catalogue marks as a custom tool's base offers "Configure" in the product
-        /// table; Eve signs in to her default purchasing account (validated by the test's own call), picks its sold-to
+        /// table; with no purchasing account yet, its login offers to add one in the account preferences, where Eve adds and
+        /// names her default account; next time she picks it from the login's list and signs in to it (validated by the
+        /// test's own call), picks its sold-to
         /// account and ship-to address, and the custom tool configurator opens with the request's characteristics; it
         /// refuses a value not allowed, takes the changed one, and its transfer sends the configuration as a custom tool
         /// request (kept by the stand-in as a cart without a price), which opens the request dialog: the reamer's list
@@ -253,27 +274,36 @@ namespace MiviNor.Tests
         public void CustomToolIsConfiguredFromTheProductTableThroughTheHost()
         {
             using var host = new Host();
-            var eve = SignUpAndIn(host.Server, _folder, "eve@example.com").Info.User;
-            eve.DataProvider.GetProvider<IECommerceDataProvider>(Brand.Ixrivik).SaveAndValidatePurchasingAccount(
-                new MiviNor.Data.PurchasingAccount.RalteViaAccountInfoExt { Id = 7, Name = "Eve's shop", Type = PurchasingAccountType.RalteVia, IsDefault = true });
+            SignUpAndIn(host.Server, _folder, "eve@example.com");
             host.Server.State.GrantSubscription("eve@example.com");
+            var reamer = new[] { "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 8" };
+            var added = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(reamer).Concat(new[] { "tap addAccount", "wait 5",
+                "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "type " + NameField + " Eve's shop", "check " + DefaultBox, "choose tab_layout 0", "wait 4" }).ToArray());
             host.Server.State.ValidatePurchasingAccount("eve@example.com", "Eve's shop");
 
-            var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
-                "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 8", "screen",
+            var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(reamer).Concat(new[] { "tap accountDropDown.1", "choose dropdownlist 0",
                 "type passwordEdit pw1", "tap android:button_1", "wait 8", "screen", "tap android:button_1", "wait 8", "screen",
                 "type WebView.6 maybe", "tap WebView.9", "wait 5", "type WebView.7 Y", "tap WebView.10", "wait 5", "tap WebView.1", "wait 10", "screen" }).ToArray());
 
             var table = screens.Substring(0, screens.IndexOf("> tap MenuElement 2"));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Reamer 16 mm H7, 6 flutes\"\n  #9 TextView \"CSREAMER\"", table);
             Assert.Contains("[MenuButtonText] TextView \"Configure\"", table);
+            // With no purchasing account yet, the login offers to add one, which opens the account preferences' purchasing
+            // accounts; there Eve adds her default account.
+            var none = added.Substring(added.IndexOf("> wait 8"), added.IndexOf("> tap addAccount") - added.IndexOf("> wait 8"));
+            Assert.Contains("-- dialog AlertDialog \"Please login\"", none);
+            Assert.Contains("[addAccount] Button \"" + Common.ClientLocalizableResources.Resource.ClickToAddPurchasingAccount + "\"", none);
+            Assert.DoesNotContain("[passwordEdit]", none);
+            Assert.Contains("[Title] TextView \"" + Common.ClientLocalizableResources.Resource.PurchasingAccountCaption + "\"", added.Substring(added.IndexOf("> tap addAccount")));
             var login = screens.Substring(screens.IndexOf("> tap MenuElement 2"), screens.IndexOf("> type passwordEdit") - screens.IndexOf("> tap MenuElement 2"));
             Assert.Contains("-- dialog AlertDialog \"Please login\"", login);
+            Assert.Contains("[android:title] TextView \"Please login\"\n  EditText \"Eve's shop\"", login);
+            Assert.Contains("[dropdownlist] ListView (1 items)\n    #0 [android:text1] TextView \"Eve's shop\"", login);
+            Assert.DoesNotContain("[addAccount]", login);
             var soldTo = screens.Substring(screens.IndexOf("> type passwordEdit"), screens.LastIndexOf("> tap android:button_1") - screens.IndexOf("> type passwordEdit"));
             Assert.Contains("-- dialog AlertDialog \"Select sold to ship to\"", soldTo);
-            Assert.Contains("[RecipientSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7  Eve's shop\"", soldTo);
-            Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"7-1 Eve Ng", soldTo);
+            Assert.Contains("[RecipientSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1  Eve's shop\"", soldTo);
+            Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1-1 Eve Ng", soldTo);
             var configurator = screens.Substring(screens.LastIndexOf("> tap android:button_1"), screens.IndexOf("> type WebView.6") - screens.LastIndexOf("> tap android:button_1"));
             Assert.DoesNotContain("Select sold to ship to", configurator);
             Assert.Contains("[alertTitle] TextView \"Configure custom tool\"\n  TextView \"Configure CSREAMER\"\n  TextView \"CS_MATL_CREATE\"\n  EditText \"Y\"\n"

@@ -175,13 +175,12 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
 
         public ICommand OnLoginCommand => _onLoginCommand ?? (_onLoginCommand = new SimpleCommand(OnLogin));
 
-        public bool IsPELRITOCustomerAccount => SelectedPurchasingAccount != null && (SelectedPurchasingAccount.PurchasingAccountInfoExt.Type == PurchasingAccountType.Customer ||
-                    SelectedPurchasingAccount.PurchasingAccountInfoExt.Type == PurchasingAccountType.RegionalCustomer);
-        public bool IsPELRITOSoltetorAccount => SelectedPurchasingAccount != null && SelectedPurchasingAccount.PurchasingAccountInfoExt.Type == PurchasingAccountType.Soltetor;
+        public bool IsPELRITOCustomerAccount => SelectedPurchasingAccount is PELRITOCustomerAccountViewModel;
+        public bool IsPELRITOSoltetorAccount => SelectedPurchasingAccount is PELRITOSoltetorAccountViewModel;
 
         public bool IsLoginSuccess { get; set; }
 
-        public bool IsDalnovelCenterAccount => SelectedPurchasingAccount != null && SelectedPurchasingAccount.PurchasingAccountInfoExt.Type == PurchasingAccountType.DalnovelCenter;
+        public bool IsDalnovelCenterAccount => SelectedPurchasingAccount is DalnovelCenterAccountViewModel;
 
         public ICommand AddNewPurchasingAccountCommand => _addNewPurchasingAccountCommand ?? (_addNewPurchasingAccountCommand = new SimpleCommand(OnAddNewPurchasingAccount));
         #endregion

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Input;
 using System.Windows.Media;
 using MiviNor.Client.Infrastructure.Activities;
+using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
@@ -103,6 +105,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
 
         public Action<PurchasingAccountBaseViewModel> ValidateAction { get; set; }
 
+        private ICommand _validateCommand;
+        /// <summary>The row's Validate button: runs ValidateAction on this account.</summary>
+        public ICommand ValidateCommand => _validateCommand ?? (_validateCommand = new SimpleCommand(o => ValidateAction.Invoke(this)));
+
         public virtual string MainCaption => AccountName;
 
         public virtual string SubCaption => null;
@@ -110,8 +116,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         /// <summary>The account's list entry is headed by its main caption.</summary>
         public string HeaderText => MainCaption;
 
-        /// <summary>Logo of the first brand the account is restricted to.</summary>
-        public ImageSource Logo => ClientBranding.Instance.Brands.FirstOrDefault(b => PurchasingAccountInfoExt?.RestrictedToBrands?.Contains(b.Brand) == true)?.Image;
+        /// <summary>Logo of the first brand the account is restricted to; an account for every brand shows the selected one's.</summary>
+        public ImageSource Logo => (ClientBranding.Instance.Brands.FirstOrDefault(b => PurchasingAccountInfoExt?.RestrictedToBrands?.Contains(b.Brand) == true)
+            ?? ClientBranding.Instance.SelectedBrand)?.Image;
 
         public abstract string AccountName { get; set; }
 
