@@ -151,6 +151,11 @@ namespace MiviNorServer
         public static string Value(CatalogueEntry property, CatalogueEntry item) =>
             item.Values.GetValueOrDefault(property.Values.GetValueOrDefault("item") ?? char.ToLowerInvariant(property.Name[0]) + property.Name.Substring(1));
 
+        /// <summary>The item's value of a property in the units asked for: a length the catalogue holds in millimetres is given in inches (to 4 places) for Imperial.</summary>
+        public static string Value(CatalogueEntry property, CatalogueEntry item, Units? units) =>
+            units == Units.Imperial && property.Values.GetValueOrDefault("units") == "mm" && decimal.TryParse(Value(property, item), NumberStyles.Float, CultureInfo.InvariantCulture, out var mm)
+                ? System.Math.Round(mm / 25.4m, 4).ToString(CultureInfo.InvariantCulture) : Value(property, item);
+
         /// <summary>
         /// Whether the item passes a where clause as the client's filters write it, clauses joined by " AND ":
         /// "[70] = 10", "[70] in (6, 10)", "[70] &lt;= 10", "[70] between 6 and 12", "10 between [70,L] and [70,H]",
@@ -210,10 +215,11 @@ namespace MiviNorServer
                 PropertiesExt = columns.ToDictionary(p => (PropId)p.Id, p => (ITypedPropertyExt)new TypedPropertyExt { TypedProperty = catalogue.Properties.First(t => t.PropertyId == (PropId)p.Id) }),
                 PropertyCallouts = new Dictionary<PropId, string>(),
                 PropertyToolTips = new Dictionary<PropId, string>(),
+                // In the units the query asks for.
                 ObjectPropertyValues = items.SelectMany(i => columns.Where(p => Value(p, i) != null).Select(p => (IObjectPropertyValue)new ObjectPropertyValue
                 {
-                    ObjectId = i.Id, PropertyId = (PropId)p.Id, StringValue = Value(p, i),
-                    NumericValue = decimal.TryParse(Value(p, i), NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && catalogue.Properties.First(t => t.PropertyId == (PropId)p.Id).PropertyType != PropertyType.String ? number : null
+                    ObjectId = i.Id, PropertyId = (PropId)p.Id, StringValue = Value(p, i, context.QueryContextFields?.Unit),
+                    NumericValue = decimal.TryParse(Value(p, i, context.QueryContextFields?.Unit), NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && catalogue.Properties.First(t => t.PropertyId == (PropId)p.Id).PropertyType != PropertyType.String ? number : null
                 })).ToList(),
                 ProductImagePropertyValues = new List<IObjectPropertyValue>(), NodeMcTypes = new List<INodeMcTypeInfo>(), ModuleArtTools = new List<string>(),
                 Applications = new List<KeyValuePair<string, int>>(), GradeMaterialGroupInfo = new List<IGradeMaterialGroupInfo>(), Footnotes = new List<string>(),

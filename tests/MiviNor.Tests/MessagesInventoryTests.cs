@@ -18,7 +18,7 @@ namespace MiviNor.Tests
 {
     /// <summary>
     /// Issue 22's screens: About, the task manager, the messaging centre, My workshop's inventory with its
-    /// management pane, and the crash reports' log attachment.
+    /// management pane, a product table in inches and a product added to an inventory from it, and the crash reports' log attachment.
     /// </summary>
     [Collection("WebServices")]
     public class MessagesInventoryTests
@@ -32,13 +32,19 @@ namespace MiviNor.Tests
             var adasInventories = new InventoryServiceClient(SignedInClient(host, "ada@example.com"));
             Assert.Equal(2, adasInventories.AddProductsToInventory(new long[] { 110002, 210001 }.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(),
                 adasInventories.GetCurrentUserInventories(Settings).Single().UserInventoryId, Settings));
-            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop.
+            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop, and a MiviNor DB one
+            // (the app's own list of inventory systems offers only ToolBOSS to add).
             adasInventories.AddOrUpdateCurrentUserInventories(new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>
             {
                 new MiviNor.DataContracts.InventoryServices.InventoryInfo
                 {
                     InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.MatrixProductCenter),
                     InventoryName = "Matrix crib", InstallPath = @"C:\Matrix"
+                },
+                new MiviNor.DataContracts.InventoryServices.InventoryInfo
+                {
+                    InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.Mcdb),
+                    InventoryName = "Shop DB"
                 }
             }, Settings);
             // On her desktop Ada had two jobs exported; the server keeps the tasks, which the tablet's task manager lists.
@@ -75,7 +81,10 @@ namespace MiviNor.Tests
                 "choose MenuLayout 6", "wait 5", "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 0",
                 "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
                 // The Matrix inventory deleted: asked first, kept on No, gone on Yes.
-                "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6"
+                "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6",
+                // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to".
+                "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
+                "tap UnitsSwitch", "wait 6", "tap SpreadSheetViewRowText 0", "tap MenuElement 1", "wait 2", "choose taskbarSubmenu 0", "wait 5"
             };
             var shown = host.Run(commands).Split("\n> ");
             // What the screens showed after the nth use (from 0) of a command.
@@ -145,7 +154,7 @@ namespace MiviNor.Tests
             Assert.Contains("[android:text1] EditText \"abc\"", edited);
             lock (host.Server.State)
             {
-                var items = host.Server.State.FindByEmail("ada@example.com").InventoryItems;
+                var items = host.Server.State.FindByEmail("ada@example.com").InventoryItems.Where(i => i.InventoryName == "My inventory").ToList();
                 Assert.Equal(2, items.Count);
                 var drill = items.Single(i => i.CatalogNumber == "IX-SD-0850-5D");
                 Assert.Equal((7, "PN-77"), (drill.Quantity, drill.ItemNumber));
@@ -172,14 +181,25 @@ namespace MiviNor.Tests
             Assert.Contains("[InventoryName] TextView \"Matrix crib\"", At("wait 1", 1));
             Assert.DoesNotContain("-- dialog", At("wait 1", 1));
             var deleted = At("wait 6");
-            Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (2 items)", deleted);
+            Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (3 items)", deleted);
             Assert.DoesNotContain("Matrix crib", deleted);
+            Assert.Contains("[InventoryName] TextView \"Shop DB\"", deleted);
             Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", deleted);
+
+            // The reamers' diameters in millimetres, then in inches (calculated from them); "Add to" offers the MiviNor DB inventory.
+            Assert.Contains("#4 TextView \"10\"", At("wait 5", 7));
+            var inches = At("wait 6", 1);
+            Assert.Contains("[CalculatedWarning] TextView \"Calculated values\"", inches);
+            Assert.Contains("#4 TextView \"0.3937\"", inches);
+            Assert.Contains("#10 TextView \"0.6299\"", inches);
+            Assert.Matches("-- popup\\n\\s+\\[taskbarSubmenu\\] ListView \\(1 items\\)[^>]*\\[headerTitleText\\] TextView \"Shop DB\"", At("wait 2", 9));
+            Assert.Contains("[tv_NotificationMessage] TextView \"Added items to inventory Shop DB.\"", At("wait 5", 8));
             lock (host.Server.State)
             {
-                var inventories = host.Server.State.FindByEmail("ada@example.com").Inventories;
-                Assert.Equal(new[] { "My inventory", "Tool BOSS" }, inventories.Select(i => i.InventoryName));
-                Assert.Equal(("shop", "abc123"), (inventories[1].UserName, inventories[1].UserToken));
+                var ada = host.Server.State.FindByEmail("ada@example.com");
+                Assert.Equal(new[] { "My inventory", "Shop DB", "Tool BOSS" }, ada.Inventories.Select(i => i.InventoryName));
+                Assert.Equal(("shop", "abc123"), (ada.Inventories[2].UserName, ada.Inventories[2].UserToken));
+                Assert.Equal("IX-RM-1000-6", Assert.Single(ada.InventoryItems, i => i.InventoryName == "Shop DB").CatalogNumber);
             }
         }
 

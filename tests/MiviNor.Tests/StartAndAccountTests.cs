@@ -32,16 +32,20 @@ namespace MiviNor.Tests
         }
     
         /// <summary>
-        /// Through the host: the user button's menu opens My account; a changed name is saved on leaving its tab, two
-        /// contacts are added, the password is refused once with a wrong old one and then changed, the e-mail address
-        /// is changed, and Sign Out from the same menu brings back the sign-in dialog with the new address.
+        /// Through the host: the user button's menu opens My account; a changed name, job, company, address, phone, fax,
+        /// country and industry (the drop-downs show their names; the language list offers the app's English) are saved
+        /// on leaving its tab and shown again on return, two contacts are added, the password is refused once with a wrong
+        /// old one and then changed, the e-mail address is changed, and Sign Out from the same menu brings back the sign-in
+        /// dialog with the new address.
         /// </summary>
         [Fact]
         public void MyAccountSavesPreferencesContactsPasswordAndEmailThenSignsOut()
         {
             using var host = new Host();
             var screens = host.SignedIn("tap main_userButton", "choose taskbarSubmenu 0", "wait 4",
-                "type accountEmailOrSignInField Augusta", "choose tab_layout 3", "wait 3",
+                "type accountEmailOrSignInField Augusta", "type jobField Analyst", "type companyField Engines Ltd", "type addressField 12 St James Square",
+                "type cityField London", "type zipField SW1Y 4LE", "type phoneField 555-0100", "type faxField 555-0101", "choose countryValue 1",
+                "choose industryValue 1", "choose languageValue 0", "choose tab_layout 3", "wait 3",
                 "tap MenuElement", "wait 2", "type popup_input_txt_value charles@example.com", "tap android:button_1", "wait 3",
                 "tap MenuElement", "wait 2", "type popup_input_txt_value mary@example.com", "tap android:button_1", "wait 3",
                 "choose tab_layout 0", "wait 3", "tap changePasswordButton", "wait 2", "type edit_oldPassword wrong1",
@@ -57,6 +61,12 @@ namespace MiviNor.Tests
             var contacts = screens.Substring(screens.LastIndexOf("> choose tab_layout 0"));
             Assert.Contains("[Title] TextView \"mary@example.com\"", screens.Substring(0, screens.Length - contacts.Length));
             Assert.Contains("[accountEmailOrSignInField] EditText \"Augusta\"", contacts);
+            Assert.Contains("[jobField] EditText \"Analyst\"", contacts);
+            Assert.Contains("[faxField] EditText \"555-0101\"", contacts);
+            var details = screens.Substring(screens.IndexOf("> choose languageValue 0"));
+            Assert.Contains("[industryValue] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Automotive\"", details);
+            Assert.Contains("[countryValue] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Germany\"", details);
+            Assert.Contains("[languageValue] MvxSpinner (1 items, #0 chosen)\n    TextView \"en\"", details);
             var password = screens.Substring(screens.IndexOf("> type edit_oldPassword secret1"));
             Assert.Contains("[textView_errorMessage] TextView \"" + Common.ClientLocalizableResources.Resource.IncorrectPasswordChange + "\"",
                 screens.Substring(screens.IndexOf("> tap android:button_1", screens.IndexOf("> type edit_confirmNewPassword"))));
@@ -66,7 +76,10 @@ namespace MiviNor.Tests
             Assert.Contains("[edit_email] EditText \"ada2@example.com\"", signedOut);
 
             var ada = host.Server.State.FindByEmail("ada2@example.com");
-            Assert.Equal("Augusta", ada.Info.FirstName);
+            Assert.Equal(("Augusta", "Analyst", "Engines Ltd", "Automotive"), (ada.Info.FirstName, ada.Info.JobTitle, ada.Info.CompanyName, ada.Info.Industry.Name));
+            var address = ada.Info.PrimaryAddress;
+            Assert.Equal(("12 St James Square", "London", "SW1Y 4LE", "Germany", "555-0100", "555-0101"),
+                (address.StreetAddress, address.City, address.Zip, address.Country.Name, address.PhoneNumber, address.FaxNumber));
             Assert.Equal(new[] { "charles@example.com", "mary@example.com" }, ada.Contacts.Select(c => c.EmailAddress));
             Assert.True(ada.PasswordMatches("secret2"));
         }
@@ -132,6 +145,7 @@ namespace MiviNor.Tests
             Assert.DoesNotContain(dialog, through);
             Assert.Contains("-- dialog AlertDialog \"Sign in\"", through);
             Assert.Contains("-- dialog AlertDialog \"Create a new account\"", through);
+            Assert.Contains("[spinner_countryValue] MvxSpinner (3 items, #0 chosen)\n    [android:text1] TextView \"United States\"", through);
             Assert.Equal("Lovelace", host.Server.State.FindByEmail("ada@example.com").Info.LastName);
         }
 }

@@ -140,6 +140,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                             case InventorySystemType.MatrixProductCenter:
                                 result.Add(new MatrixInventoryViewModel(inventoryInfo, _context));
                                 break;
+                            case InventorySystemType.Mcdb:
                             case InventorySystemType.MiviNor:
                             case InventorySystemType.MiviNorInventory:
                                 result.Add(new MiviNorDbInventoryViewModel(inventoryInfo, _context));

@@ -249,14 +249,17 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             RaisePropertyChanged(() => MenuItems);
         }, p => IsAddToCartAllowed && SelectedProducts.Any()));
 
-        /// <summary>Fills MenuItems with the inventories the selected products can be added to.</summary>
+        /// <summary>
+        /// Fills MenuItems with the inventories the selected products can be added to. A catalogue row carries no
+        /// product info of its own, so it goes as its catalogue item.
+        /// </summary>
         public SimpleCommand AddItemToCommand => _addItemToCommand ?? (_addItemToCommand = new SimpleCommand(p =>
         {
             var inventoryViewModel = (CopyToolsToInventoryViewModel)CopyToolsToInventoryViewModel;
-            inventoryViewModel.ToolProductsToCopy = SelectedProducts.Select(x => x.Info?.ProductInfo).Where(x => x != null).ToList();
+            inventoryViewModel.ToolProductsToCopy = SelectedProducts.Select(x => x.Info?.ProductInfo ?? new MiviNor.DataContracts.ToolProductInfo { ObjectId = x.ToolItem.Item.ID, Brand = BrandOf(x) }).ToList();
             _menuItems = inventoryViewModel.MenuItems;
             RaisePropertyChanged(() => MenuItems);
-        }, p => SelectedProducts.Any(x => x.Info?.ProductInfo != null)));
+        }, p => SelectedProducts.Any()));
 
         /// <summary>Adds the selected product to the assembly being built.</summary>
         public SimpleCommand AddToConfiguratorCommand => _addToConfiguratorCommand ?? (_addToConfiguratorCommand = new SimpleCommand(p =>

@@ -18,7 +18,7 @@ using MiviNor.Interface;
 namespace MiviNor.Client.Infrastructure.ViewModels.User
 {
     /// <summary>
-    /// General-information pane of user management: the signed-in user's name, with the account's
+    /// General-information pane of user management: the signed-in user's profile, with the account's
     /// password and e-mail changes. Enter reads the user again.
     /// </summary>
     public class GeneralInformationViewModel : AsyncEnabledViewModel, IViewEnterOrLeave
@@ -28,6 +28,13 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
         private ICommand _changeEmailAddressCommand;
         private string _firstName;
         private string _lastName;
+        private string _jobTitle;
+        private string _companyName;
+        private string _streetAddress;
+        private string _city;
+        private string _zip;
+        private string _phoneNumber;
+        private string _faxNumber;
         private IIndustryInfo _selectedIndustry;
         private ICountryInfo _selectedCountry;
         private IStateRegionInfo _selectedState;
@@ -49,6 +56,48 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
         {
             get { return _lastName; }
             set { SetProperty(ref _lastName, value, nameof(LastName)); }
+        }
+
+        public string JobTitle
+        {
+            get { return _jobTitle; }
+            set { SetProperty(ref _jobTitle, value, nameof(JobTitle)); }
+        }
+
+        public string CompanyName
+        {
+            get { return _companyName; }
+            set { SetProperty(ref _companyName, value, nameof(CompanyName)); }
+        }
+
+        public string StreetAddress
+        {
+            get { return _streetAddress; }
+            set { SetProperty(ref _streetAddress, value, nameof(StreetAddress)); }
+        }
+
+        public string City
+        {
+            get { return _city; }
+            set { SetProperty(ref _city, value, nameof(City)); }
+        }
+
+        public string Zip
+        {
+            get { return _zip; }
+            set { SetProperty(ref _zip, value, nameof(Zip)); }
+        }
+
+        public string PhoneNumber
+        {
+            get { return _phoneNumber; }
+            set { SetProperty(ref _phoneNumber, value, nameof(PhoneNumber)); }
+        }
+
+        public string FaxNumber
+        {
+            get { return _faxNumber; }
+            set { SetProperty(ref _faxNumber, value, nameof(FaxNumber)); }
         }
 
         private IUserProfileOptions ProfileOptions => _context.GetSession()?.Info?.UserProfileOptions;
@@ -126,6 +175,13 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
             var userInfo = _context.GetUser()?.Info;
             FirstName = userInfo?.FirstName;
             LastName = userInfo?.LastName;
+            JobTitle = userInfo?.JobTitle;
+            CompanyName = userInfo?.CompanyName;
+            StreetAddress = userInfo?.PrimaryAddress?.StreetAddress;
+            City = userInfo?.PrimaryAddress?.City;
+            Zip = userInfo?.PrimaryAddress?.Zip;
+            PhoneNumber = userInfo?.PrimaryAddress?.PhoneNumber;
+            FaxNumber = userInfo?.PrimaryAddress?.FaxNumber;
             RaisePropertyChanged(nameof(Industries));
             RaisePropertyChanged(nameof(Countries));
             SelectedIndustry = Industries?.FirstOrDefault(x => x.Id == userInfo?.Industry?.Id);
@@ -134,21 +190,31 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
             RaisePropertyChanged(nameof(ProfileImageUri));
         }
 
-        /// <summary>Sends the edited names, industry, country and state to the server when any changed.</summary>
+        /// <summary>Sends the edited profile (names, job, company, industry, address with its country and state, phone and fax) to the server when any of it changed.</summary>
         public void Leave()
         {
             var user = _context.GetUser();
             var info = user?.Info;
-            if (info == null || (info.FirstName == FirstName && info.LastName == LastName && info.Industry?.Id == SelectedIndustry?.Id
-                                 && info.PrimaryAddress?.Country?.Id == SelectedCountry?.Id && info.PrimaryAddress?.StateRegion?.Id == SelectedState?.Id))
+            var primary = info?.PrimaryAddress;
+            if (info == null || (info.FirstName == FirstName && info.LastName == LastName && info.JobTitle == JobTitle && info.CompanyName == CompanyName
+                                 && info.Industry?.Id == SelectedIndustry?.Id && primary?.StreetAddress == StreetAddress && primary?.City == City && primary?.Zip == Zip
+                                 && primary?.PhoneNumber == PhoneNumber && primary?.FaxNumber == FaxNumber
+                                 && primary?.Country?.Id == SelectedCountry?.Id && primary?.StateRegion?.Id == SelectedState?.Id))
                 return;
             var newInfo = info.CopyPropertiesTo(new UserInfo());
             var address = info.PrimaryAddress?.CopyPropertiesTo(new AddressInfo()) ?? new AddressInfo();
             newInfo.FirstName = FirstName;
             newInfo.LastName = LastName;
+            newInfo.JobTitle = JobTitle;
+            newInfo.CompanyName = CompanyName;
             newInfo.Industry = SelectedIndustry;
             address.Country = SelectedCountry;
             address.StateRegion = SelectedState;
+            address.StreetAddress = StreetAddress;
+            address.City = City;
+            address.Zip = Zip;
+            address.PhoneNumber = PhoneNumber;
+            address.FaxNumber = FaxNumber;
             newInfo.PrimaryAddress = address;
             ExecuteAsync(() => _context.GetSession().UpdateUser(user, newInfo));
         }

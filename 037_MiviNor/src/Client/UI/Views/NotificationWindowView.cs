@@ -1,3 +1,4 @@
+using System.Linq;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Interfaces;
@@ -5,7 +6,7 @@ using MiviNor.CommonMobile.Interfaces;
 namespace MiviNor.Client.UI.Views
 {
     /// <summary>
-    /// Shows the notification window's message as the mobile notification screen.
+    /// Shows the notification window's message (or the text of its hyperlink message) as the mobile notification screen.
     /// </summary>
     public class NotificationWindowView : ViewBase<INotificationWindowView, NotificationWindowViewModel>, INotificationWindowView
     {
@@ -21,7 +22,8 @@ namespace MiviNor.Client.UI.Views
 
         protected override void ShowViewImplementation()
         {
-            WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message));
+            // A message with hyperlinks is shown as its text.
+            WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message ?? string.Concat(ViewModel.HyperlinkMessage?.Select(t => t.Text) ?? new string[0])));
         }
     }
 }
