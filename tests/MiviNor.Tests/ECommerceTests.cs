@@ -173,10 +173,10 @@ namespace MiviNor.Tests
             using var host = new Host();
             SignUpAndIn(host.Server, _folder, "eve@example.com");
             host.Server.State.GrantSubscription("eve@example.com");
-            var prefs = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(new[] { "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 2", "wait 4",
+            var prefs = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(new[] { "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 3", "wait 4",
                 "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0",
                 "type " + NameField + " Eve's shop", "type " + NameField + "#1 Eve's works", "check " + DefaultBox, "check " + DefaultBox + "#1", "check " + DefaultBox,
-                "tap " + ValidateButton + " 1", "wait 3", "choose tab_layout 0", "wait 4", "choose tab_layout 2", "wait 4" }).ToArray());
+                "tap " + ValidateButton + " 1", "wait 3", "choose tab_layout 0", "wait 4", "choose tab_layout 3", "wait 4" }).ToArray());
             foreach (var name in new[] { "Eve's shop", "Eve's works" })
                 host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
