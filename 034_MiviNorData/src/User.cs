@@ -396,7 +396,11 @@ namespace MiviNor.Data
 
         public void UpdateToolAssembly(IToolAssembly toolAssembly, IToolAssemblyInfoExtended newAssemblyInfoExtended)
         {
-            _toolAssemblyManager.UpdateToolAssemblyForJob(toolAssembly, newAssemblyInfoExtended);
+            // Once stored, the assembly's info is read again, as a job reloads its assembly after an update.
+            if (_toolAssemblyManager.UpdateToolAssemblyForJob(toolAssembly, newAssemblyInfoExtended))
+            {
+                toolAssembly.Info.UpdateAssemblyInfo(_toolAssemblyManager.GetToolAssemblyById(toolAssembly.Info.JobOwner, toolAssembly.Info.Id)?.Info);
+            }
         }
 
         public ICollaborationServiceResult DeleteToolAssembly(IToolAssemblyInfoExtended toolAssemblyInfoExtended)

@@ -46,14 +46,14 @@ namespace MiviNorServer
                 var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
                 return (call.Arg(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(email =>
                 {
-                    // A copy goes to the registered user of that address (not back to the sender); an address of no user is "user not found", as the client sorts it into its invite list.
+                    // A copy goes to the registered user of that address (not back to the sender), confirmed as the client counts it delivered; an address of no user is "user not found", as the client sorts it into its invite list.
                     var receiver = state.FindByEmail(email);
                     if (receiver != null && receiver != user)
                         Copy(state, job, user, receiver).Info.ParentFolderId = 0;
                     return new SendJobResult
                     {
                         SendJobToEmailAddress = email, JobId = job.Info.Id,
-                        JobOperationResult = receiver != null && receiver != user ? JobOperationResult.Success : JobOperationResult.UserNotFoundError
+                        JobOperationResult = receiver != null && receiver != user ? JobOperationResult.Confirmed : JobOperationResult.UserNotFoundError
                     };
                 }).ToList();
             }));

@@ -175,7 +175,7 @@ namespace MiviNor.Tests
 
             var screens = host.Run(Host.AcceptLicence.Concat(new[] { "type edit_email eve@example.com", "type edit_password secret1", "tap android:button_1",
                 "wait 5", "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6", "tap android:button_1",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",

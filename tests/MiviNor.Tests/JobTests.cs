@@ -160,6 +160,9 @@ namespace MiviNor.Tests
             Assert.Contains("[MenuButtonText] TextView \"Details\"", screens[3]);
             Assert.Contains("[tv_UserNotFound]", screens[4]);
             Assert.Contains("TextView \"nobody@example.com\"", screens[4]);
+            // The copy Grace received counts as delivered, and no error is shown.
+            Assert.Contains("[lv_suceeded] ListView (1 items)\n    #0 LinearLayout\n      [android:icon1] ImageViewEx\n      [android:text1] TextView \"grace@example.com: ", screens[4]);
+            Assert.DoesNotContain("Errors occurred", screens[4]);
             Assert.Equal(2, screens[5].Split("[SpreadSheetViewRowText] TextView \"Flange\"").Length - 1);
             Assert.DoesNotContain("\"Housing\"", screens[5]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Fixtures\"", screens[6]);

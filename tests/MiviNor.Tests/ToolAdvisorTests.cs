@@ -53,7 +53,7 @@ namespace MiviNor.Tests
         {
             using var host = new Host();
             var screens = host.SignedIn("choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3",
-                "tap MenuElement", "wait 4", "choose GridView 0", "wait 5", "choose taskbarList 2", "wait 4", "choose tab_layout 1", "wait 5");
+                "type 900000 50", "wait 1", "tap MenuElement", "type 900000 8.5", "wait 1", "tap MenuElement", "wait 4", "choose GridView 0", "wait 5", "choose taskbarList 2", "wait 4", "choose tab_layout 1", "wait 5");
 
             Assert.Contains("[treeViewTitle] TextView \"Holes\"", screens);
             Assert.Contains("[featureTitle] TextView \"Through hole\"", screens);
@@ -62,6 +62,10 @@ namespace MiviNor.Tests
             Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens);
             Assert.Matches(@"\[featureTitle\] TextView ""Hole diameter \(D\)""\n  (\[\d+\] )?EditText ""8\.5""", screens);  // the field goes by the number the app gives it
             Assert.Matches(@"\[featureTitle\] TextView ""Hole depth \(L\)""\n  (\[\d+\] )?EditText ""20""", screens);  // the field goes by the number the app gives it
+            // D beyond its range keeps Continue off with the range message; D corrected lets it on at once.
+            var beyond = screens.Substring(screens.IndexOf("> type 900000 50"), screens.IndexOf("> type 900000 8.5") - screens.IndexOf("> type 900000 50"));
+            Assert.Contains("[errorTextView] TextView \"Hole diameter is out of the min/max range.\"", beyond);
+            Assert.Contains("'MenuElement' is disabled", beyond);
             Assert.Contains("[Title] TextView \"Select machining strategy\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Solid drilling\"", screens);
             Assert.Contains("[treeViewTitle] TextView \"Helical milling\"", screens);
@@ -74,11 +78,12 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: a new assembly (the 10 mm end mill), named, is added to a new job and to My tools; My tools
-        /// lists it; its Details dialog keeps the notes typed; Export writes its package; Copy to, Other jobs opens the Add
-        /// to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the library tool into that job;
-        /// Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end mill into a new cart.
-        /// With the brand switched to Dalnovel (which sells nothing through e-commerce) the tool, opened, takes a Dalnovel
-        /// insert; a second new cart takes only the end mill, and the result messages name the insert.
+        /// lists it; its Details dialog keeps the notes typed and shows them when opened again; Export writes its package; Copy
+        /// to, Other jobs opens the Add to dialog with Ada's job, whose Confirm waits for a job to be picked; confirming copies the
+        /// library tool into that job; Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end
+        /// mill into a new cart, named in a message over My tools. With the brand switched to Dalnovel (which sells nothing
+        /// through e-commerce) the tool, opened, returns to My tools, and opened again takes a Dalnovel insert; a second new
+        /// cart takes only the end mill, and the result messages name the insert.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
@@ -91,21 +96,21 @@ namespace MiviNor.Tests
                 // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
                 "tap SpreadSheetViewRowOffset 0", "wait 2",
-                // Details: the tool's notes typed and kept; Export: its dialog, a partner's settings, exported.
-                "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5",
+                // Details: the tool's notes typed and kept, opened again; Export: its dialog, a partner's settings, exported.
+                "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5", "tap MenuElement 5", "wait 3", "back",
                 "tap MenuElement 8", "wait 6", "choose partnersGrid 2", "wait 6", "tap export", "wait 8",
                 "tap MenuElement 3", "wait 2", "choose taskbarSubmenu 3", "wait 5",
                 "tap android:button_1", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 2", "tap android:button_1", "wait 5",
-                // Add item to cart: Other carts (Ada has none yet), then a new cart.
+                // Add item to cart: Other carts (Ada has none yet), then a new cart, whose message OK closes.
                 "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap android:button_1", "tap android:button_2", "wait 2",
-                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6",
-                // The brand switched to Dalnovel (no e-commerce) from the catalogue; the tool opened from My tools takes a
-                // Dalnovel insert; Add item to cart, New cart: the result messages name the insert; OK closes them.
+                "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 0", "wait 6", "tap android:button_1", "wait 1",
+                // The brand switched to Dalnovel (no e-commerce) from the catalogue; the tool opened from My tools returns there,
+                // opened again takes a Dalnovel insert; Add item to cart, New cart: the result messages name the insert; OK closes them.
                 "choose taskbarList 0", "wait 2", "choose listView 0", "wait 5", "tap main_brandButton", "wait 2", "choose PartnersGrid 1", "wait 8",
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
-                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 2", "wait 10", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 6",
-                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8", "choose taskbarList 2", "wait 2", "choose tab_layout 1", "wait 8",
-                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 8", "tap android:button_1", "wait 2");
+                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 2", "wait 10", "tap MenuElement 0", "wait 8", "tap MenuElement 2", "wait 10",
+                "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8",
+                "choose taskbarList 2", "wait 2", "choose tab_layout 1", "wait 8", "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 8", "tap android:button_1", "wait 2");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
@@ -118,11 +123,11 @@ namespace MiviNor.Tests
             Assert.Contains("[HeaderText] TextView \"Last Modified Date\"", myTools);
             Assert.Contains("#7 TextView \"" + DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "\"", myTools);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"", myTools);
-            // Its details: the library's caption, who made and changed it, the notes as typed, which the library keeps.
+            // Its details: the library's caption, who made and changed it, the notes as typed, which the library keeps and the dialog opened again shows.
             var details = myTools.Substring(myTools.IndexOf("> tap MenuElement 5"), myTools.IndexOf("> tap MenuElement 8") - myTools.IndexOf("> tap MenuElement 5"));
             Assert.Contains("-- dialog AlertDialog \"Tool assembly detail caption\"", details);
             Assert.Contains("[createdByValue] TextView \"ada@example.com\"\n  [lastModifiedByLabel] TextView \"Last Modified By :\"\n  [lastModifiedByValue] TextView \"ada@example.com\"", details);
-            Assert.Contains("[notesValue] EditText \"Roughing, 2 flutes\"", details);
+            Assert.Contains("[notesValue] EditText \"Roughing, 2 flutes\"", details.Substring(details.LastIndexOf("> tap MenuElement 5")));
             Assert.Equal(("Finishing 10 mm", "Roughing, 2 flutes"), (library.Info.Title, library.Info.Description));
             // Export: the dialog for the tool, then the chosen partner's settings.
             var export = myTools.Substring(myTools.IndexOf("> tap MenuElement 8"), myTools.IndexOf("> tap export") - myTools.IndexOf("> tap MenuElement 8"));
@@ -147,7 +152,19 @@ namespace MiviNor.Tests
             Assert.Contains("[AddToolTo_Header] TextView \"Add item to other order user message\"", carts);
             Assert.Contains("'android:button_1' is disabled", carts);
             Assert.Equal(new long[] { 110002 }, state.Orders.First().OrderItems.Select(i => i.AssemblyToolItemId));
+            // The message names the new cart over My tools, which stays once OK closes it.
+            var added = carts.Substring(carts.IndexOf("> choose taskbarSubmenu 0"), carts.IndexOf("> choose taskbarList 0") - carts.IndexOf("> choose taskbarSubmenu 0"));
+            Assert.Contains("-- dialog AlertDialog \"Add item to cart\"\n  [android:title] TextView \"Add item to cart\"\n  TextViewFixingLinks \"Added item to cart Cart 1.\"", added);
+            var closed = added.Substring(added.IndexOf("> tap android:button_1"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"", closed);
+            Assert.DoesNotContain("-- dialog AlertDialog", closed);
             Assert.Contains("#2 TextView \"Solid end mill 10 mm, 4 flutes\"\n  #3 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"DN-CN-120408\"", carts);
+            // Return to my tools leaves the tool's page for My tools.
+            Assert.Contains("[MenuButtonText] TextView \"Return to\nmy tools\"", carts);
+            var returned = carts.Substring(carts.LastIndexOf("> tap MenuElement 0"));
+            returned = returned.Substring(0, returned.IndexOf("> tap MenuElement 2"));
+            Assert.Contains("[nav_bar_new_ui_text] TextView \"My workshop\"", returned);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"", returned);
             var result = carts.Substring(carts.LastIndexOf("> choose taskbarSubmenu 1"));
             Assert.Contains("-- dialog AlertDialog \"Operation result messages\"\n  [android:title] TextView \"Operation result messages\"\n  [listView] ListView (1 items)", result);
             Assert.Contains("[android:text1] TextView \"Finishing 10 mm -> Turning insert 80 degrees, corner radius 0.8 mm - E commerce not supported\"", result);

@@ -211,6 +211,7 @@ namespace MiviNor.Tests
             var assembly = Build((110002, 1100));
 
             _user.UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended("Roughing 10 mm", "side milling", assembly.Info.Id));
+            Assert.Equal(("Roughing 10 mm", "side milling"), (assembly.Info.Title, assembly.Info.Description));
             Assert.ThrowsAny<Exception>(() => _user.UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended("  ", "", assembly.Info.Id)));
 
             var saved = _server.State.ToolAssemblies.Single();

@@ -386,12 +386,21 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         }
 
         /// <summary>
-        /// Stores the assembly in the current job (once) and returns to the assemblies of the job
-        /// or library it belongs to.
+        /// Stores the assembly in the current job (once) and returns to the assemblies of the job;
+        /// a tool of a library (its own MyToolJob) returns to that library.
         /// </summary>
         public Task AddToolToJobAsync()
         {
             var assembly = _toolAssembly;
+            if (GetCurrentJob() is MyToolJob)
+            {
+                GetUser().MakeCurrentJobNull();
+                if (assembly.Info.TargetLibraryType == ToolLibraryType.Workholding)
+                    _activity.MyShopActions.StartMyWorkholdings(assembly.Info.Id);
+                else
+                    _activity.MyShopActions.StartMyTools(assembly.Info.Id, true);
+                return Task.CompletedTask;
+            }
             _cancellationTokenSource = new CancellationTokenSource();
             return ExecuteAsync(_cancellationTokenSource.Token,
                 () =>

@@ -10,7 +10,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
     /// <summary>
     /// One group of feature properties. A changed drop down selection becomes the group's
     /// selected property and is announced as DropDownSelectedValue; a changed enum choice also
-    /// announces NeedsRefresh, because the visible child properties change with it.
+    /// announces NeedsRefresh, because the visible child properties change with it. A property's
+    /// changed validity is announced as IsValid, so the page checks its own again.
     /// </summary>
     public class MachiningFeatureGroupOfPropertiesViewModel : NotifyObject, IMachiningFeaturePropertyGroupViewModel<IMachiningFeaturePropertyGroupOfProperties>
     {
@@ -49,6 +50,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
 
         private void OnFeaturePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == nameof(IMachiningFeaturePropertyViewModel<IMachiningFeatureProperty>.IsValid))
+            {
+                RaisePropertyChanged(e.PropertyName);
+            }
             if (e.PropertyName != "SelectedValue")
             {
                 return;

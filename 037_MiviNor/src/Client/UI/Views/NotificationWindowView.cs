@@ -5,7 +5,7 @@ using MiviNor.CommonMobile.Interfaces;
 namespace MiviNor.Client.UI.Views
 {
     /// <summary>
-    /// Shows the notification window's message as the mobile notification screen.
+    /// Shows the notification window's message as the mobile notification screen, or its message with links as a dialog.
     /// </summary>
     public class NotificationWindowView : ViewBase<INotificationWindowView, NotificationWindowViewModel>, INotificationWindowView
     {
@@ -21,6 +21,12 @@ namespace MiviNor.Client.UI.Views
 
         protected override void ShowViewImplementation()
         {
+            // A message with links (an item added to a cart ...) shows as a dialog over the page, closed by OK or a link.
+            if (ViewModel.HyperlinkMessage != null)
+            {
+                WorkflowAggregator.Container.Resolve<CommonMobile.Interfaces.IMessageBox>().ShowMessageBox(ViewModel.Title, ViewModel.HyperlinkMessage, ViewModel.ClosePopupWindowTaskCompletionSource);
+                return;
+            }
             WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message));
         }
     }
