@@ -181,7 +181,7 @@ namespace MiviNor.Tests
                 host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
             var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(new[] { "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6",
+                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6", "tap android:button_1",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",

@@ -1,4 +1,3 @@
-using System.Linq;
 using MiviNor.Client.Infrastructure.View;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.CommonMobile.Interfaces;
@@ -6,7 +5,7 @@ using MiviNor.CommonMobile.Interfaces;
 namespace MiviNor.Client.UI.Views
 {
     /// <summary>
-    /// Shows the notification window's message (or the text of its hyperlink message) as the mobile notification screen.
+    /// Shows the notification window's message as the mobile notification screen, or its message with links as a dialog.
     /// </summary>
     public class NotificationWindowView : ViewBase<INotificationWindowView, NotificationWindowViewModel>, INotificationWindowView
     {
@@ -22,8 +21,13 @@ namespace MiviNor.Client.UI.Views
 
         protected override void ShowViewImplementation()
         {
-            // A message with hyperlinks is shown as its text.
-            WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message ?? string.Concat(ViewModel.HyperlinkMessage?.Select(t => t.Text) ?? new string[0])));
+            // A message with links (an item added to a cart ...) shows as a dialog over the page, closed by OK or a link.
+            if (ViewModel.HyperlinkMessage != null)
+            {
+                WorkflowAggregator.Container.Resolve<CommonMobile.Interfaces.IMessageBox>().ShowMessageBox(ViewModel.Title, ViewModel.HyperlinkMessage, ViewModel.ClosePopupWindowTaskCompletionSource);
+                return;
+            }
+            WorkflowAggregator.ShowNotification(new NotificationMessageViewModel(ViewModel.Message));
         }
     }
 }
