@@ -232,7 +232,7 @@ namespace MiviNor.Tests
             Assert.Contains("#4 TextView \"0.3937\"", inches);
             Assert.Contains("#10 TextView \"0.6299\"", inches);
             Assert.Matches("-- popup\\n\\s+\\[taskbarSubmenu\\] ListView \\(1 items\\)[^>]*\\[headerTitleText\\] TextView \"Shop DB\"", At("wait 2", 9));
-            Assert.Contains("[tv_NotificationMessage] TextView \"Added items to inventory Shop DB.\"", At("wait 5", 7));
+            Assert.Contains("-- dialog AlertDialog \"Add to inventory\"\n  [android:title] TextView \"Add to inventory\"\n  TextViewFixingLinks \"Added items to inventory Shop DB.\"", At("wait 5", 7));
             lock (host.Server.State)
             {
                 var ada = host.Server.State.FindByEmail("ada@example.com");

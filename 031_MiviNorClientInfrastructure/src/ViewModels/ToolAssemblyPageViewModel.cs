@@ -108,7 +108,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 }
 
                 var assembly = _toolAssembly;
-                ExecuteAsync(() => Save(assembly, new ToolAssemblyInfoExtended(value, assembly.Info.Description, assembly.Info.Id)),
+                ExecuteAsync(() => GetUser().UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended(value, assembly.Info.Description, assembly.Info.Id)),
                     () => RaisePropertyChanged(() => ToolAssemblyTitle));
             }
         }
@@ -151,7 +151,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 }
 
                 var assembly = _toolAssembly;
-                ExecuteAsync(() => Save(assembly, new ToolAssemblyInfoExtended(assembly.Info.Title, value, assembly.Info.Id)),
+                ExecuteAsync(() => GetUser().UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended(assembly.Info.Title, value, assembly.Info.Id)),
                     () => RaisePropertyChanged(() => Description));
             }
         }
@@ -453,13 +453,6 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         #endregion
 
         #region Private methods
-
-        /// <summary>Stores the assembly's title and notes, then takes its info back as the server now holds it.</summary>
-        private void Save(IToolAssembly assembly, IToolAssemblyInfoExtended info)
-        {
-            GetUser().UpdateToolAssembly(assembly, info);
-            assembly.Info.UpdateAssemblyInfo(GetProvider<IToolsTreeDataProvider>().GetToolAssemblyInfo(assembly));
-        }
 
         private void LoadAssembly()
         {
