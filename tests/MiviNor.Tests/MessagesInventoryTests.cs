@@ -32,19 +32,13 @@ namespace MiviNor.Tests
             var adasInventories = new InventoryServiceClient(SignedInClient(host, "ada@example.com"));
             Assert.Equal(2, adasInventories.AddProductsToInventory(new long[] { 110002, 210001 }.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(),
                 adasInventories.GetCurrentUserInventories(Settings).Single().UserInventoryId, Settings));
-            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop, and a MiviNor DB one
-            // (the app's own list of inventory systems offers only ToolBOSS to add).
+            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop.
             adasInventories.AddOrUpdateCurrentUserInventories(new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>
             {
                 new MiviNor.DataContracts.InventoryServices.InventoryInfo
                 {
                     InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.MatrixProductCenter),
                     InventoryName = "Matrix crib", InstallPath = @"C:\Matrix"
-                },
-                new MiviNor.DataContracts.InventoryServices.InventoryInfo
-                {
-                    InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.Mcdb),
-                    InventoryName = "Shop DB"
                 }
             }, Settings);
             // On her desktop Ada had two jobs exported; the server keeps the tasks, which the tablet's task manager lists.
@@ -94,6 +88,8 @@ namespace MiviNor.Tests
                 "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
                 // The Matrix inventory deleted: asked first, kept on No, gone on Yes.
                 "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6",
+                // A MiviNor DB inventory added (kept once she leaves the tab).
+                "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 1", "wait 2",
                 // Her account's Workgroup tab: she is in Grace's.
                 "choose tab_layout 2", "wait 4",
                 // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to".
@@ -220,10 +216,12 @@ namespace MiviNor.Tests
             Assert.Contains("[InventoryName] TextView \"Matrix crib\"", At("wait 1", 1));
             Assert.DoesNotContain("-- dialog", At("wait 1", 1));
             var deleted = At("wait 6");
-            Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (3 items)", deleted);
+            Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (2 items)", deleted);
             Assert.DoesNotContain("Matrix crib", deleted);
-            Assert.Contains("[InventoryName] TextView \"Shop DB\"", deleted);
             Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", deleted);
+            // The add menu offers ToolBOSS and MiviNor DB; the MiviNor DB inventory is named after the system's first free name.
+            Assert.Matches("\\[taskbarSubmenu\\] ListView \\(2 items\\)[^>]*\"ToolBoss\"[^>]*\"MiviNor DB\"", At("tap UserPreferences_Inventories_AddLayout", 1));
+            Assert.Contains("[InventoryName] TextView \"Inventory\"", At("wait 2", 9));
 
             // The reamers' diameters in millimetres, then in inches (calculated from them); "Add to" offers the MiviNor DB inventory.
             Assert.Contains("#4 TextView \"10\"", At("wait 5", 6));
@@ -231,14 +229,14 @@ namespace MiviNor.Tests
             Assert.Contains("[CalculatedWarning] TextView \"Calculated values\"", inches);
             Assert.Contains("#4 TextView \"0.3937\"", inches);
             Assert.Contains("#10 TextView \"0.6299\"", inches);
-            Assert.Matches("-- popup\\n\\s+\\[taskbarSubmenu\\] ListView \\(1 items\\)[^>]*\\[headerTitleText\\] TextView \"Shop DB\"", At("wait 2", 9));
-            Assert.Contains("-- dialog AlertDialog \"Add to inventory\"\n  [android:title] TextView \"Add to inventory\"\n  TextViewFixingLinks \"Added items to inventory Shop DB.\"", At("wait 5", 7));
+            Assert.Matches("-- popup\\n\\s+\\[taskbarSubmenu\\] ListView \\(1 items\\)[^>]*\\[headerTitleText\\] TextView \"Inventory\"", At("wait 2", 10));
+            Assert.Contains("-- dialog AlertDialog \"Add to inventory\"\n  [android:title] TextView \"Add to inventory\"\n  TextViewFixingLinks \"Added items to inventory Inventory.\"", At("wait 5", 7));
             lock (host.Server.State)
             {
                 var ada = host.Server.State.FindByEmail("ada@example.com");
-                Assert.Equal(new[] { "My inventory", "Shop DB", "Tool BOSS" }, ada.Inventories.Select(i => i.InventoryName));
-                Assert.Equal(("shop", "abc123"), (ada.Inventories[2].UserName, ada.Inventories[2].UserToken));
-                Assert.Equal("IX-RM-1000-6", Assert.Single(ada.InventoryItems, i => i.InventoryName == "Shop DB").CatalogNumber);
+                Assert.Equal(new[] { "My inventory", "Tool BOSS", "Inventory" }, ada.Inventories.Select(i => i.InventoryName));
+                Assert.Equal(("shop", "abc123"), (ada.Inventories[1].UserName, ada.Inventories[1].UserToken));
+                Assert.Equal("IX-RM-1000-6", Assert.Single(ada.InventoryItems, i => i.InventoryName == "Inventory").CatalogNumber);
             }
         }
 

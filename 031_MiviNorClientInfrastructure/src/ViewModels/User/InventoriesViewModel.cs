@@ -139,9 +139,6 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
             var items = new List<MenuItemViewModel>();
             foreach (var inventoryType in allInventoryTypes)
             {
-                //Only ToolBOSS inventory types are offered
-                if (inventoryType.Type != InventorySystemType.ToolBoss) continue;
-
                 var menuItem = new MenuItemViewModel
                 {
                     Name = inventoryType.Name,
@@ -160,6 +157,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
                         menuItem.SelectedCommand = new SimpleCommand(AddMatrixInventoryAction);
                         items.Add(menuItem);
                         break;
+                    case InventorySystemType.Mcdb:
                     case InventorySystemType.MiviNorDb:
                         menuItem.SelectedCommand = new SimpleCommand(AddMcdbInventoryAction);
                         items.Add(menuItem);
