@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // Workgroup.svc — the signed-in user's workgroup: made when its owner first invites someone, who is listed as pending until
-// accepting the invitation joins it (declining drops the pending entry).
+// accepting the invitation joins it (declining drops the pending entry); a member who does not own it may leave it.
 using System.Collections.Generic;
 using System.Linq;
 using MiviNor.Common.Core;
@@ -41,6 +41,14 @@ namespace MiviNorServer
                 NotificationMessageService.Send(state, invited, NotificationType.WorkGroupUserInvite, texts.ToArray());
                 state.Invitations[invited.Messages.Last().MessageId] = user.Workgroup;
                 return new WorkgroupServiceResult { Success = true, WorkgroupOperationResult = WorkgroupOperationResult.Success, WorkgroupInfo = ServerState.Copy(user.Workgroup) };
+            }));
+            // A member who does not own the workgroup leaves it.
+            router.Add("Workgroup", "LeaveWorkgroup", call => JobService.Locked(state, call, user =>
+            {
+                if (user.Workgroup == null || user.Workgroup.Members.RemoveAll(m => m.UserId == user.Info.Id && m.Status != WorkgroupUserStatus.Owner) == 0)
+                    return new WorkgroupServiceResult { WorkgroupOperationResult = WorkgroupOperationResult.WorkgroupNotFound };
+                user.Workgroup = null;
+                return new WorkgroupServiceResult { Success = true, WorkgroupOperationResult = WorkgroupOperationResult.Success };
             }));
         }
 

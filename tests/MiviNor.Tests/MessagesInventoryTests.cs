@@ -90,8 +90,8 @@ namespace MiviNor.Tests
                 "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6",
                 // A MiviNor DB inventory added (kept once she leaves the tab).
                 "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 1", "wait 2",
-                // Her account's Workgroup tab: she is in Grace's.
-                "choose tab_layout 2", "wait 4",
+                // Her account's Workgroup tab: she is in Grace's, and leaves it (asked first).
+                "choose tab_layout 2", "wait 4", "tap MenuButtonText 1", "wait 1", "tap android:button_1", "wait 4",
                 // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to".
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
                 "tap UnitsSwitch", "wait 6", "tap SpreadSheetViewRowText 0", "tap MenuElement 1", "wait 2", "choose taskbarSubmenu 0", "wait 5"
@@ -160,7 +160,8 @@ namespace MiviNor.Tests
                 var kept = Assert.Single(ada.Messages);
                 Assert.Equal(MiviNor.Enumerations.User.NotificationType.Welcome, kept.NotificationType);
                 Assert.True(kept.IsRead);
-                Assert.Equal(new[] { "Grace Hopper", "Ada Lovelace" }, ada.Workgroup.Members.Select(m => m.DisplayName));
+                Assert.Null(ada.Workgroup);
+                Assert.Equal(new[] { "Grace Hopper" }, host.Server.State.FindByEmail("grace@example.com").Workgroup.Members.Select(m => m.DisplayName));
                 Assert.Null(host.Server.State.FindByEmail("alan@example.com").Workgroup.Members.SingleOrDefault(m => m.DisplayName == "Ada Lovelace"));
             }
             // Grace's workgroup as Ada sees it: Alan, who declined, is gone; Ada, a member who does not own it, may leave it.
@@ -169,6 +170,10 @@ namespace MiviNor.Tests
             Assert.Contains(Member("Grace Hopper (grace@example.com)"), workgroup);
             Assert.Contains(Member("Ada Lovelace (ada@example.com)"), workgroup);
             Assert.Contains("[MenuButtonText] TextView \"Leave", workgroup);
+            Assert.Contains("-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.Workgroup + "\"", At("wait 1", 3));
+            var left = At("wait 4", 3);
+            Assert.Contains("[UserPreferences_Workgroup_ListView] MvxListView (0 items)", left);
+            Assert.DoesNotContain("[MenuButtonText] TextView \"Leave", left);
 
             // The two products Ada put in her inventory elsewhere, one row each.
             var inventory = At("wait 5", 2);
