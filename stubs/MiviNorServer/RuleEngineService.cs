@@ -188,7 +188,10 @@ namespace MiviNorServer
             return units == MiviNor.Enumerations.Constants.Units.Imperial ? Math.Round(mm.Value / 25.4m, 4) : mm;
         }
 
-        /// <summary>The feature's numeric parameter values by symbol, in millimetres (others, such as the material, choose no tool here).</summary>
+        /// <summary>
+        /// The feature's numeric parameter values by symbol, in millimetres (others, such as the material, choose no tool here);
+        /// inches, which Length gives to 4 places, are read back to 0.01 mm, so that a length given in inches matches its own.
+        /// </summary>
         private static Dictionary<string, decimal> Parameters(Call call, Units units)
         {
             var names = (call.Arg(Args.FeatureParameters) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
@@ -196,7 +199,7 @@ namespace MiviNorServer
             var parameters = new Dictionary<string, decimal>();
             for (int i = 0; i < names.Length && i < values.Length; i++)
                 if (decimal.TryParse(values[i], NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
-                    parameters[names[i]] = units == MiviNor.Enumerations.Constants.Units.Imperial ? value * 25.4m : value;
+                    parameters[names[i]] = units == MiviNor.Enumerations.Constants.Units.Imperial ? Math.Round(value * 25.4m, 2) : value;
             return parameters;
         }
 

@@ -120,7 +120,8 @@ namespace MiviNor.Tests
                 "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen",
                 // The machine's inputs are numbered by FeatureGroupsController (900000 the name, 900002 the cost per hour).
                 "type 900000 Mill 5-axis", "type 900002 80", "tap MenuButtonText 1", "wait 8",
-                "choose MenuLayoutTop 0", "wait 8", "type 900000 Lathe", "tap MenuButtonText 1", "wait 8", "screen",
+                // The Lathe's units switched to inch, which makes inch the user's base unit.
+                "choose MenuLayoutTop 0", "wait 8", "tap UnitsSwitch", "type 900000 Lathe", "tap MenuButtonText 1", "wait 8", "screen",
                 // Bracket (the third row, after the folder and Flange) gets a material of group P and a machine.
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
@@ -128,7 +129,7 @@ namespace MiviNor.Tests
             // A second start (one run would outlast the host's time): Ada signs in again and opens Bracket.
             output += host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
-                // The tool advisor adds the through hole's solid drilling, then its helical milling, to the open job (Bracket):
+                // The tool advisor (in inches now) adds the through hole's solid drilling, then its helical milling, to the open job (Bracket):
                 // its Features tab lists both; the second is renamed (an empty name is not taken); its Tools tab lists both assemblies.
                 "choose taskbarList 0", "wait 3", "choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3", "tap MenuElement", "wait 4",
                 "choose GridView 0", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 8",
@@ -145,7 +146,9 @@ namespace MiviNor.Tests
                 "tap export", "wait 8", "tap main_taskManagerButton", "wait 4", "screen",
                 "back", "tap MenuButtonText 2", "wait 8", "screen",
                 // Then with a partner's tile (the shop floor viewer's), which queues the export at once.
-                "choose partnersGrid 0", "wait 6");
+                "choose partnersGrid 0", "wait 6",
+                // The base unit kept over the restart: the reamers' table opens in inches.
+                "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -208,6 +211,8 @@ namespace MiviNor.Tests
             Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[18]);
             Assert.Contains("[ListView] MvxListView (1 items)", screens[19]);
             Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
+            Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
+            Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
 
             var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
