@@ -256,7 +256,8 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
-                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5");
+                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
+                "back", "tap layout_nav_bar_back", "wait 5", "tap SpreadSheetViewRowText 0", "tap MenuElement", "wait 10");
 
             // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
             var opened = Shown(screens, "wait 10", 1);
@@ -297,6 +298,11 @@ namespace MiviNor.Tests
             Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
             Assert.Contains("TextView \"2546.4791\"", stainless);
             Assert.Contains("TextView \"509.2958\"", stainless);
+            // Back from the screen and the page to the product table, the 6 mm end mill is added: the page shows again with both.
+            var added = Shown(screens, "wait 10", 2);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", added);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", added);
+            Assert.DoesNotContain("== ExceptionActivity", screens);
 
             // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",

@@ -154,8 +154,9 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 
         protected List<FeedsAndSpeedsRange> SuspendableViews = new List<FeedsAndSpeedsRange>();
 
+        // A popup over the assembly page, not a new screen: the page stays the current model, closed when left.
         protected FeedsAndSpeedsFragmentBase(Task<T> modelTask)
-            : base(modelTask)
+            : base(modelTask, null, false)
         {
         }
 
