@@ -126,7 +126,10 @@ namespace MiviNor.Tests
                 "tap MenuElement 8", "wait 4", "tap android:button_1", "choose OptionListView 0", "tap android:button_1", "wait 5",
                 "tap main_taskManagerButton", "wait 2", "back", "wait 2",
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
-                "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8");
+                "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8",
+                // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
+                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
+                "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
             Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
@@ -134,7 +137,7 @@ namespace MiviNor.Tests
             var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
             // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
-            var assembly = host.Server.State.ToolAssemblies.Single();
+            var assembly = host.Server.State.ToolAssemblies.First();
             Assert.Equal(new long[] { 110002, 130002, 140002 }, assembly.Items.Select(i => i.ObjectId));
             var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
@@ -180,6 +183,12 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"Projection length is out of the min/max range.\nClamping length is out of the min/max range.", outOfRange);
             Assert.DoesNotContain("== ExceptionActivity", outOfRange);
             Assert.Equal(44m, assembly.Deltas.Values.Single());
+            // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
+            var second = outOfRange.Substring(outOfRange.LastIndexOf("> tap MenuElement"));
+            Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
+            Assert.DoesNotContain("== ExceptionActivity", second);
+            Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies[1].Items.Select(i => i.ObjectId));
         }
 
         [Fact]

@@ -269,13 +269,15 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             if (info != null && assembly != null)
             {
                 // A temporary assembly is the client's own: the first product starts an assembly in a job of the user's
-                // (a new job for a temporary one), on the page the temporary assembly was at, as CreateToolAssemblyTask does.
+                // (a new job for a temporary one), on the page the temporary assembly was at, as CreateToolAssemblyTask does;
+                // that page is only put in the history, not shown again: the product page's presenter would restart the
+                // history from its node once the assembly page below is on top of it.
                 if (assembly is ITempToolAssembly)
                 {
                     var job = IsCurrentJobTempOrNullOrInactive() ? (GetUser().CurrentJob = GetUser().AddJob(new MiviNor.Data.JobInfo(), true)) : GetCurrentJob();
                     var page = assembly.CurrentToolsSourceInfo;
                     assembly = job.CurrentToolAssembly = job.AddToolAssembly(new MiviNor.Data.ToolAssemblyInfoExtended(), true);
-                    assembly.CurrentNavigationHistory.ReplaceCurrentPage(page);
+                    assembly.CurrentNavigationHistory.ReplaceCurrentPages(new List<IHistoryPage> { page });
                 }
                 assembly.AddToolItem(info, true, true);
                 // The assembly page shows the assembly with the product in it.
