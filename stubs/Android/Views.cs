@@ -1422,14 +1422,15 @@ namespace Android.Views
 		internal override View FindViewTraversal(int id)
 		{
 			if (Id == id) return this;
-			foreach (var c in _children) { var v = c.FindViewTraversal(id); if (v != null) return v; }
+			// By index, as Android walks its child array: a lookup from another thread meets no enumerator version check.
+			for (var i = 0; i < ChildCount; i++) { var v = GetChildAt(i)?.FindViewTraversal(id); if (v != null) return v; }
 			return null;
 		}
 		internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
 		{
 			var me = base.FindViewWithTagTraversal(tag);
 			if (me != null) return me;
-			foreach (var c in _children) { var v = c.FindViewWithTagTraversal(tag); if (v != null) return v; }
+			for (var i = 0; i < ChildCount; i++) { var v = GetChildAt(i)?.FindViewWithTagTraversal(tag); if (v != null) return v; }
 			return null;
 		}
 		internal override void DispatchAttached(bool attached)
