@@ -32,15 +32,6 @@ namespace MiviNor.Tests
             var adasInventories = new InventoryServiceClient(SignedInClient(host, "ada@example.com"));
             Assert.Equal(2, adasInventories.AddProductsToInventory(new long[] { 110002, 210001 }.Select(id => (IToolProductInfo)new ToolProductInfo { ObjectId = id }).ToList(),
                 adasInventories.GetCurrentUserInventories(Settings).Single().UserInventoryId, Settings));
-            // and keeps her Matrix tool crib's inventory, whose program is installed on her desktop.
-            adasInventories.AddOrUpdateCurrentUserInventories(new List<MiviNor.DataContractsInterface.InventoryServices.IInventoryInfo>
-            {
-                new MiviNor.DataContracts.InventoryServices.InventoryInfo
-                {
-                    InventorySystemInfo = adasInventories.GetInventorySystemTypes(Settings).Single(t => t.Type == MiviNor.Enumerations.User.InventorySystemType.MatrixProductCenter),
-                    InventoryName = "Matrix crib", InstallPath = @"C:\Matrix"
-                }
-            }, Settings);
             // On her desktop Ada had two jobs exported; the server keeps the tasks, which the tablet's task manager lists.
             var adasDesktop = SignedInClient(host, "ada@example.com");
             foreach (var (title, settingsId) in new[] { ("Bracket", 1L), ("Housing", 2L) })
@@ -82,14 +73,14 @@ namespace MiviNor.Tests
                 // My workshop's inventory: delete answered No; a quantity and a customer part number edited, a quantity that is no number.
                 "choose taskbarList 2", "wait 5", "choose tab_layout 3", "wait 5", "choose MenuLayout 2", "tap android:button_2", "wait 2",
                 "type android:text1#5 7", "key android:text1#5 done", "type android:text1#4 PN-77", "key android:text1#4 done",
-                "type android:text1#8 abc", "key android:text1#8 done", "wait 2",
-                // Managing the inventories: a ToolBOSS inventory added, validated once its user id is typed.
+                "type android:text1#7 abc", "key android:text1#7 done", "wait 2",
+                // Managing the inventories: a ToolBOSS and a Matrix inventory added, validated once the ToolBOSS user id is typed.
                 "choose MenuLayout 6", "wait 5", "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 0",
-                "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
+                "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 1", "type UserIdEdit shop:abc123", "tap ValidateButton", "wait 4",
                 // The Matrix inventory deleted: asked first, kept on No, gone on Yes.
                 "tap DeleteButton 0", "wait 1", "tap android:button_2", "wait 1", "tap DeleteButton 0", "wait 1", "tap android:button_1", "wait 6",
                 // A MiviNor DB inventory added (kept once she leaves the tab).
-                "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 1", "wait 2",
+                "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 2", "wait 2",
                 // Her account's Workgroup tab: she is in Grace's, and leaves it (asked first).
                 "choose tab_layout 2", "wait 4", "tap MenuButtonText 1", "wait 1", "tap android:button_1", "wait 4",
                 // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to".
@@ -182,6 +173,8 @@ namespace MiviNor.Tests
             Assert.Contains("[HeaderText] TextView \"Quantity\"", inventory);
             Assert.Contains("TextView \"IX-EM-1000-4\"", inventory);
             Assert.Contains("TextView \"IX-SD-0850-5D\"", inventory);
+            // Its Inventory column shows the inventory's name, read-only.
+            Assert.Contains("#9 TextView \"My inventory\"", inventory);
             // Delete asks first; answering No keeps both.
             Assert.Contains("-- dialog AlertDialog \"Delete inventory items\"", At("choose MenuLayout 2"));
             var afterNo = At("wait 2", 7);
@@ -192,6 +185,7 @@ namespace MiviNor.Tests
             Assert.Contains("[android:text1] EditText \"7\"", edited);
             Assert.Contains("[android:text1] EditText \"PN-77\"", edited);
             Assert.Contains("[android:text1] EditText \"abc\"", edited);
+            Assert.Contains("#9 TextView \"My inventory\"", edited);
             lock (host.Server.State)
             {
                 var items = host.Server.State.FindByEmail("ada@example.com").InventoryItems.Where(i => i.InventoryName == "My inventory").ToList();
@@ -201,31 +195,31 @@ namespace MiviNor.Tests
                 Assert.Null(items.Single(i => i.CatalogNumber == "IX-EM-1000-4").Quantity);
             }
 
-            // The inventory systems: Ada's own, then a ToolBOSS one that can be validated only once its user id is given.
+            // The inventory systems: Ada's own; the add menu offers ToolBOSS, Matrix and MiviNor DB.
             var manage = At("wait 5", 3);
             Assert.Contains("[nav_bar_new_ui_text] TextView \"User account\"", manage);
             Assert.Contains("[Title] TextView \"Add new inventory system\"", manage);
             Assert.Contains("[InventoryName] TextView \"My inventory\"", manage);
-            // The app's Matrix agent finds no program to run for the Matrix inventory (the server names none to the tablet).
-            Assert.Contains("[InventoryName] TextView \"Matrix crib\"", manage);
-            Assert.Contains("[ValidationStatus] TextView \"Not connected: Matrix installation path empty\"", manage);
-            Assert.Contains("[headerTitleText] TextView \"ToolBoss\"", At("tap UserPreferences_Inventories_AddLayout"));
+            Assert.Matches("\\[taskbarSubmenu\\] ListView \\(3 items\\)[^>]*\"ToolBoss\"[^>]*\"Matrix\"[^>]*\"MiviNor DB\"", At("tap UserPreferences_Inventories_AddLayout"));
+            // A ToolBOSS one can be validated only once its user id is given.
             var added = At("choose taskbarSubmenu 0", 1);
             Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", added);
             Assert.Contains("[ValidateButton] Button \"\" (disabled)", added);
             Assert.Contains("[ValidationStatus] TextView \"Not connected\"", added);
+            Assert.Contains("[InventoryName] TextView \"Matrix\"", At("choose taskbarSubmenu 1"));
             var validated = At("wait 4", 1);
             Assert.Contains("[UserIdEdit] EditText \"shop:abc123\"", validated);
             Assert.Contains("[ValidationStatus] TextView \"Not connected\"", validated);
+            // Validating saves both; the app's Matrix agent then finds no program to run for the Matrix inventory (the server names none to the tablet).
+            Assert.Contains("[ValidationStatus] TextView \"Not connected: Matrix installation path empty\"", validated);
             Assert.Contains("-- dialog AlertDialog \"Delete inventory system configuration\"", At("wait 1"));
-            Assert.Contains("[InventoryName] TextView \"Matrix crib\"", At("wait 1", 1));
+            Assert.Contains("[InventoryName] TextView \"Matrix\"", At("wait 1", 1));
             Assert.DoesNotContain("-- dialog", At("wait 1", 1));
             var deleted = At("wait 6");
             Assert.Contains("[UserPreferences_Inventories_ListView] MvxListView (2 items)", deleted);
-            Assert.DoesNotContain("Matrix crib", deleted);
+            Assert.DoesNotContain("[InventoryName] TextView \"Matrix\"", deleted);
             Assert.Contains("[InventoryName] EditText \"Tool BOSS\"", deleted);
-            // The add menu offers ToolBOSS and MiviNor DB; the MiviNor DB inventory is named after the system's first free name.
-            Assert.Matches("\\[taskbarSubmenu\\] ListView \\(2 items\\)[^>]*\"ToolBoss\"[^>]*\"MiviNor DB\"", At("tap UserPreferences_Inventories_AddLayout", 1));
+            // The MiviNor DB inventory is named after the system's first free name.
             Assert.Contains("[InventoryName] TextView \"Inventory\"", At("wait 2", 9));
 
             // The reamers' diameters in millimetres, then in inches (calculated from them); "Add to" offers the MiviNor DB inventory.

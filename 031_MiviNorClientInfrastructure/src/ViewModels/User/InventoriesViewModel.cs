@@ -153,6 +153,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.User
                         menuItem.SelectedCommand = new SimpleCommand(AddToolBossInventoryAction);
                         items.Add(menuItem);
                         break;
+                    case InventorySystemType.MatrixProductCenter:
                     case InventorySystemType.Matrix:
                         menuItem.SelectedCommand = new SimpleCommand(AddMatrixInventoryAction);
                         items.Add(menuItem);

@@ -379,7 +379,7 @@ namespace MiviNor.MobilePresenters.Presenters.Inventory
                 IsVisible = true,
                 IsSortable = true,
                 IsFilterable = true,
-                CellTemplateSelector = new CustomerPartNumberTemplateSelector(this)
+                CellTemplateSelector = new StringCellTemplateSelector()
             });
             return list;
         }
