@@ -162,7 +162,8 @@ namespace MiviNor.Tests
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
         /// copies it in cart management, adds two free-form items to the first (one first without a material number),
         /// proceeds to checkout, signs in to her purchasing account (her two accounts added, named, one made her default and
-        /// one validated in vain, in her account preferences before; then validated by the test's own call),
+        /// one validated in vain, in her account preferences before, the default then moved to the other after a reload;
+        /// then validated by the test's own call),
         /// submits the order (first without a purchase order number) to the second sold-to account with the shipping
         /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
         /// order shows under "Placed orders".
@@ -176,7 +177,8 @@ namespace MiviNor.Tests
             var prefs = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(new[] { "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 3", "wait 4",
                 "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0",
                 "type " + NameField + " Eve's shop", "type " + NameField + "#1 Eve's works", "check " + DefaultBox, "check " + DefaultBox + "#1", "check " + DefaultBox,
-                "tap " + ValidateButton + " 1", "wait 3", "choose tab_layout 0", "wait 4", "choose tab_layout 3", "wait 4" }).ToArray());
+                "tap " + ValidateButton + " 1", "wait 3", "choose tab_layout 0", "wait 4", "choose tab_layout 3", "wait 4",
+                "check " + DefaultBox + "#1", "choose tab_layout 0", "wait 4", "choose tab_layout 3", "wait 4" }).ToArray());
             foreach (var name in new[] { "Eve's shop", "Eve's works" })
                 host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
@@ -197,16 +199,20 @@ namespace MiviNor.Tests
 
             // Eve names two Soltetor accounts in her account preferences and makes the first her default (the second's box
             // takes it, and gives it back); the second's Validate saves it (the server's first id) and has it validated, which
-            // the server does not; leaving the tab saves the first. Reloaded, the rows keep their names and default.
+            // the server does not; leaving the tab saves the first. Reloaded, the rows keep their names and default; there the
+            // second's box takes the default from the first, and after leaving and reloading again only the second is default.
             Assert.Contains("[ProgressBar_LoadingMessage] TextView \"" + Common.ClientLocalizableResources.Resource.ValidatingPurchasingAccount + "\"",
                 prefs.Substring(prefs.IndexOf("> tap " + ValidateButton)));
-            Assert.Equal(new[] { (1, "Eve's works", false), (2, "Eve's shop", true) },
-                host.Server.State.FindByEmail("eve@example.com").PurchasingAccounts.JaldetiaUserAccounts.Select(a => (a.Id, a.Name, a.IsDefault)));
-            var reloaded = prefs.Substring(prefs.LastIndexOf("> wait 4"));
+            Assert.Equal(new[] { (1, "Eve's works", true), (2, "Eve's shop", false) },
+                host.Server.State.FindByEmail("eve@example.com").PurchasingAccounts.JaldetiaUserAccounts.Select(a => (a.Id, a.Name, a.IsDefault)).OrderBy(a => a.Id));
+            var moved = prefs.LastIndexOf("> check ");
+            var reloaded = prefs.Substring(prefs.LastIndexOf("> wait 4", moved), moved - prefs.LastIndexOf("> wait 4", moved));
             Assert.Contains("#0 PurchasingAccountView\n      [accountPrefs_pcaccount_listitem_header] TextView \"Eve's shop\"", reloaded);
-            foreach (var (name, box) in new[] { ("Eve's shop", "on"), ("Eve's works", "off") })
-                Assert.Contains("[" + NameField + "] EditText \"" + name + "\"\n      [" + ValidateButton + "] Button \"Validate\"\n      [" + DefaultBox
-                    + "] CheckBox \"Use as my default account\" (" + box + ")", reloaded);
+            foreach (var (screen, shop, works) in new[] { (reloaded, "on", "off"), (prefs.Substring(moved, prefs.IndexOf("> choose", moved) - moved), "off", "on"),
+                (prefs.Substring(prefs.LastIndexOf("> wait 4")), "off", "on") })
+                foreach (var (name, box) in new[] { ("Eve's shop", shop), ("Eve's works", works) })
+                    Assert.Contains("[" + NameField + "] EditText \"" + name + "\"\n      [" + ValidateButton + "] Button \"Validate\"\n      [" + DefaultBox
+                        + "] CheckBox \"Use as my default account\" (" + box + ")", screen);
 
             string Between(string from, string to) => screens.Substring(screens.IndexOf(from), screens.IndexOf(to, screens.IndexOf(from)) - screens.IndexOf(from));
             var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
@@ -233,15 +239,15 @@ namespace MiviNor.Tests
             Assert.Contains("[MainCaption] TextView \"Submit the order\"", methods);
             // Submitting: sold-to accounts and their ship-to addresses from the accounts; without a purchase order number nothing is sent.
             var checkout = Between("> choose ListView 1", "> choose soldToAccountSpinner 1");
-            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"1  Eve's works\"", checkout);
-            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1-1 Eve Ng", checkout);
+            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"2  Eve's shop\"", checkout);
+            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"2-1 Eve Ng", checkout);
             var unsent = Between("> tap MenuElement 4", "> tap shippingOptionsButton");
             Assert.Contains("[purchaseOrderEdit] EditText \"\"", unsent);
             Assert.DoesNotContain("Return to\ncart manager", unsent);
             var placed = Between("> tap shippingOptionsButton", "> tap MenuElement 1");
             Assert.Contains("-- dialog AlertDialog \"Shipping options\"", placed);
             Assert.Contains("[displayCarrierShippingOptionTextView] TextView \"Road freight\"", placed);
-            Assert.Contains("[android:text1] TextView \"2  Eve's shop\"", placed);
+            Assert.Contains("[android:text1] TextView \"1  Eve's works\"", placed);
             Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
             // The copy is the one open cart left; its distributor quote needs the distributor's address.
             var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
@@ -255,7 +261,7 @@ namespace MiviNor.Tests
             Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
             var orders = host.Server.State.Orders;
             Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
-            Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's shop", "2-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
+            Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's works", "1-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
             Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
             Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);
         }

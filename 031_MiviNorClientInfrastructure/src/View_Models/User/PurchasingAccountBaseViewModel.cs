@@ -38,6 +38,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
         {
             PurchasingAccountInfoExt = purchasingAccountInfoExt;
             _isDefaultAccount = purchasingAccountInfoExt?.IsDefault ?? false;
+            if (_isDefaultAccount)
+                purchasingAccountsViewModel?.SetDefaultAccount(this);
         }
 
         /// <summary>
