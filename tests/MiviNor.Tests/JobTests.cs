@@ -148,7 +148,9 @@ namespace MiviNor.Tests
                 // Then with a partner's tile (the shop floor viewer's), which queues the export at once.
                 "choose partnersGrid 0", "wait 6",
                 // The base unit kept over the restart: the reamers' table opens in inches.
-                "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen");
+                "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen",
+                // A reamer's assembly page: its feeds and speeds offer Ada's machines by name.
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10", "choose MachineSpinner 1", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -213,6 +215,7 @@ namespace MiviNor.Tests
             Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
             Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
             Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
+            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[22]);
 
             var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
