@@ -146,7 +146,7 @@ namespace MiviNorServer
             data.Values[name].Split(',').Select(v => decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
         /// <summary>
-        /// n = vc*1000/(pi*D) (inch: vc*12/(pi*D)); milling and reaming: vf = fz*z*n, MRR = ap*ae*vf;
+        /// n = vc*1000/(pi*D) (inch: vc*12/(pi*D)); milling and reaming: vf = fz*z*n, MRR = ap*ae*vf (slotting: ae = D);
         /// drilling, tapping and thread cutting: vf = fn*n; turning (D the workpiece): MRR = vc*ap*fn.
         /// A diameter below zero is refused; a speed or feed outside the material's range gives way to the recommended one.
         /// </summary>
@@ -183,7 +183,7 @@ namespace MiviNorServer
             decimal feedRate = f * perRev * rpm;
             var milling = input as FeedAndSpeedCalculationInputForMilling;
             decimal ap = milling?.AxialDepthOfCut ?? (input as FeedAndSpeedCalculationInputForTurning)?.AxialDepthOfCut ?? 0m;
-            decimal ae = milling?.RadialDepthOfCut ?? 0m;
+            decimal ae = milling?.OperationType == MillOperationType.Slotting ? diameter : milling?.RadialDepthOfCut ?? 0m;
             decimal mrr = turning ? vc * ap * f * (inch ? 12m : 1m)
                 : milling != null ? ap * ae * feedRate / (inch ? 1m : 1000m)
                 : (decimal)Math.PI * diameter * diameter / 4m * feedRate / (inch ? 1m : 1000m);

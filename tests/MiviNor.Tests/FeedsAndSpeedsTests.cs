@@ -120,6 +120,13 @@ namespace MiviNor.Tests
             Assert.True(SpinWait.SpinUntil(() => vm.ModelInfo.DataReady, 10000));
 
             Assert.Contains(vm.SelectedMaterialInfo, vm.Materials);
+            // Grey cast iron (K1): 12..18 m/min, 15 recommended; the speed and feed in use are kept, their rows show them.
+            vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "K1");
+            AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 15m);
+            Assert.Equal(12m, Result(vm, "Cutting speed"));
+            Assert.Equal(0.08m, Result(vm, "Feed per tooth"));
+            Assert.Equal(238.7324m, Result(vm, "Spindle speed"));
+
             vm.SelectedMaterialInfo = vm.Materials.Single(m => m.ObjectData.GroupName == "N1");
             AwaitResults(vm.ModelInfo, () => vm.ModelInfo.Speed.Default == 25m);
 
@@ -256,6 +263,7 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
+                "type EditTextSliderValue#0 5", "key EditTextSliderValue#0 done", "wait 2",
                 "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
                 "back", "tap layout_nav_bar_back", "wait 5", "tap SpreadSheetViewRowText 0", "tap MenuElement", "wait 10");
 
@@ -284,6 +292,10 @@ namespace MiviNor.Tests
             Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
             Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
             Assert.DoesNotContain("Radial width of cut", slotting);
+            // 5 mm deep, side milling with no width chosen removes nothing; slotting takes the tool's 10 mm: MRR = 5*10*vf.
+            Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"0\"", Shown(screens, "key EditTextSliderValue#0 done"));
+            Assert.Contains("TextView \"(FeedRateDefault)\"\n      TextView \"954.9297\"", slotting);
+            Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"47.7465\"", slotting);
             // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M1) is chosen:
             // 60..100 m/min, 80 recommended, n = 80000/(pi*10), vf = 0.05*4*n (0.05 mm lies in M's range too).
             var materials = Shown(screens, "tap materialSpinner");
@@ -309,7 +321,8 @@ namespace MiviNor.Tests
                 "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                 "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
-                "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5");
+                "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5",
+                "tap materialSpinner", "choose dropdownlist 3", "wait 5");
             // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
             var drill = Shown(screens, "wait 10", 1);
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
@@ -333,6 +346,13 @@ namespace MiviNor.Tests
             var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
             Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
             Assert.Contains("TextView \"748.9644\"", drillBeyond);
+            // Grey cast iron (K1) takes its recommended 100 m/min and 0.25 mm, and the results are theirs: vf = 0.25*n, MRR = pi*8.5^2/4*vf.
+            var castIron = Shown(screens, "wait 5", 8);
+            Assert.Contains("[EditTextSliderValue] EditText \"100\"", castIron);
+            Assert.Contains("[EditTextSliderValue] EditText \"0.25\"", castIron);
+            foreach (var row in new[] { "(AdvanceGeneral)\"\n      TextView \"0.25\"", "(CuttingSpeedGeneral)\"\n      TextView \"100\"",
+                "(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", "(PenetrationRateDefault)\"\n      TextView \"936.2055\"", "(MRRDefault)\"\n      TextView \"53.1250\"" })
+                Assert.Contains("TextView \"" + row, castIron);
 
             // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
             // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.

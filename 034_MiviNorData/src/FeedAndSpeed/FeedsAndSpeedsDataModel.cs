@@ -304,10 +304,12 @@ namespace MiviNor.Data.FeedAndSpeed
         /// <summary>
         /// Applies one answer of the provider. A partial update merges into the loaded Info; any other
         /// load replaces it and shows the default results unless saved input was restored or the person's speed and feed
-        /// were kept (KeptInputLoads).
+        /// were kept (KeptInputLoads). The family applies its defaults only with the answer, after the inputs were sent:
+        /// default results are therefore followed by a partial update of the inputs then shown.
         /// </summary>
         protected void ApplyData(IList<IFeedAndSpeedInfo> data)
         {
+            var recalculate = false;
             try
             {
                 var information = data?.FirstOrDefault();
@@ -323,13 +325,22 @@ namespace MiviNor.Data.FeedAndSpeed
                 {
                     var isDefault = !isPartial && !KeptInputLoads.Contains(LoadType) && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
                     RebuildResultsFromData(Info.ObjectPropertyValues.OfType<IObjectPropertyValueExtended>().ToList(), isDefault);
+                    recalculate = isDefault;
                 }
             }
             finally
             {
                 UpdateDataRequested = false;
                 IsBusy = false;
-                DataReady = Info != null;
+                if (recalculate)
+                {
+                    LoadType = FeedsAndSpeedsLoadType.PartialUpdateCuttingDataAndDefaults;
+                    UpdateDataAsync();
+                }
+                else
+                {
+                    DataReady = Info != null;
+                }
             }
         }
 
