@@ -115,6 +115,8 @@ namespace MiviNorServer
         public Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput> SavedFeedsAndSpeeds { get; } = new Dictionary<long, MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInput>();
         public List<SavedJob> Jobs { get; } = new List<SavedJob>();
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
+        /// <summary>NC machine id -> the session that locked it for editing (Collaboration.svc).</summary>
+        public Dictionary<long, Session> MachineLocks { get; } = new Dictionary<long, Session>();
         private long _lastId;
 
         /// <summary>A new id for a job, tool assembly, tool item, folder, machine or machine part.</summary>

@@ -33,6 +33,7 @@ namespace MiviNorServer
             FolderService.Register(Router, State, Catalogue);
             NcMachineService.Register(Router, State, Catalogue);
             WorkgroupService.Register(Router, State, Catalogue);
+            CollaborationService.Register(Router, State, Catalogue);
             FeedsAndSpeedsService.Register(Router, State, Catalogue);
             DataService.Register(Router, State, Catalogue);
             ToolProductService.Register(Router, State, Catalogue);

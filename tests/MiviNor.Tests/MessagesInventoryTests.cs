@@ -79,8 +79,11 @@ namespace MiviNor.Tests
                 "tap main_activityNotificationsImageButton", "wait 4", "tap system_message_acceptbutton", "wait 3",
                 "tap system_message_acceptbutton 0", "wait 2", "tap system_message_remove_button", "wait 2", "tap system_message_decline_button", "wait 3",
                 "tap text 0", "wait 3", "tap system_message_remove_button 0", "wait 2", "tap markAllAsReadBtn", "wait 3", "back", "wait 2",
+                // My machines: a machine saved, then (as a workgroup member, given its lock) edited with a new cost.
+                "choose taskbarList 2", "wait 5", "choose MenuLayoutTop 0", "wait 7", "type 900000 Haas ST-20Y", "type 900002 80", "tap MenuButtonText 1", "wait 7",
+                "tap MenuElement 1", "wait 7", "type 900002 95", "tap MenuButtonText 1", "wait 7", "screen",
                 // My workshop's inventory: delete answered No; a quantity and a customer part number edited, a quantity that is no number.
-                "choose taskbarList 2", "wait 5", "choose tab_layout 3", "wait 5", "choose MenuLayout 2", "tap android:button_2", "wait 2",
+                "choose tab_layout 3", "wait 5", "choose MenuLayout 2", "tap android:button_2", "wait 2",
                 "type android:text1#5 7", "key android:text1#5 done", "type android:text1#4 PN-77", "key android:text1#4 done",
                 "type android:text1#8 abc", "key android:text1#8 done", "wait 2",
                 // Managing the inventories: a ToolBOSS inventory added, validated once its user id is typed.
@@ -174,6 +177,10 @@ namespace MiviNor.Tests
             var left = At("wait 4", 3);
             Assert.Contains("[UserPreferences_Workgroup_ListView] MvxListView (0 items)", left);
             Assert.DoesNotContain("[MenuButtonText] TextView \"Leave", left);
+
+            // Edit opens her machine's editor, and the machine is listed with its new cost.
+            Assert.Contains("[900002] EditText \"80\"", At("wait 7", 2));
+            Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"95\"", At("screen"));
 
             // The two products Ada put in her inventory elsewhere, one row each.
             var inventory = At("wait 5", 2);
