@@ -191,7 +191,7 @@ namespace MiviNorServer
                    ?? throw ServiceFault.Argument(ArgumentNames.JobId, "The job " + jobId + " is not one of your jobs.");
         }
 
-        /// <summary>A copy of the job, with copies of its assemblies, for the receiver.</summary>
+        /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver.</summary>
         private static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
         {
             var copy = new SavedJob { Owner = receiver, Info = ServerState.Copy(job.Info) };
@@ -199,10 +199,16 @@ namespace MiviNorServer
             copy.Info.CreatedBy = sender.Info.EmailAddress;
             copy.Info.DateCreated = DateTime.UtcNow;
             Touch(copy.Info, sender);
+            copy.Features = job.Features.Select(ServerState.Copy).ToList();
+            var featureCopies = new Dictionary<long, long>();
+            foreach (var feature in copy.Features)
+                featureCopies[feature.JobFeatureId] = feature.JobFeatureId = state.NextId();
             foreach (var assembly in Assemblies(state, job).ToList())
             {
                 var assemblyCopy = new SavedToolAssembly { JobId = copy.Info.Id, Owner = receiver, Info = ServerState.Copy(assembly.Info), Items = assembly.Items.Select(ServerState.Copy).ToList(), Deltas = new Dictionary<long, decimal>(assembly.Deltas) };
                 assemblyCopy.Info.Id = state.NextId();
+                if (job.FeatureOfAssembly.TryGetValue(assembly.Info.Id, out var featureId))
+                    copy.FeatureOfAssembly[assemblyCopy.Info.Id] = featureCopies[featureId];
                 state.ToolAssemblies.Add(assemblyCopy);
             }
             state.Jobs.Add(copy);

@@ -103,6 +103,7 @@ namespace MiviNor.Tests
             {
                 UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = "grace@example.com", FirstName = "Grace", LastName = "Hopper" }, UserPassword = "secret1"
             });
+            host.Server.State.GrantSubscription("grace@example.com");
             var output = host.SignedIn(
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
@@ -140,6 +141,8 @@ namespace MiviNor.Tests
                 // The helical milling assembly (its row's name) is renamed: an empty name is not taken.
                 "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 2", "wait 4", "type editText", "screen",
                 "type editText Helical finishing", "tap android:button_1", "wait 5", "screen", "tap android:text1 0", "wait 5",
+                // A copy of Bracket, now with its features, sent to Grace.
+                "tap MenuButtonText 0", "wait 5", "type email grace@example.com", "tap android:button_1", "wait 6", "tap android:button_2",
                 // Exported with the custom settings (STL models); the custom settings are then offered as recent.
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
@@ -149,6 +152,9 @@ namespace MiviNor.Tests
                 "choose partnersGrid 0", "wait 6",
                 // The base unit kept over the restart: the reamers' table opens in inches.
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen");
+            // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab.
+            output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -174,7 +180,7 @@ namespace MiviNor.Tests
             var user = host.Server.State.FindByEmail("ada@example.com");
             Assert.Equal(new[] { "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp && j.Owner == user).Select(j => j.Info.Title).OrderBy(t => t));
             Assert.Equal("Fixtures", user.JobFolders.Single().Name);
-            Assert.Equal("Bracket", host.Server.State.Jobs.Single(j => j.Owner == host.Server.State.FindByEmail("grace@example.com")).Info.Title);
+            Assert.Equal(new[] { "Bracket", "Bracket" }, host.Server.State.Jobs.Where(j => j.Owner == host.Server.State.FindByEmail("grace@example.com")).Select(j => j.Info.Title));
 
             var machine = screens[7];
             Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
@@ -213,6 +219,9 @@ namespace MiviNor.Tests
             Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
             Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
             Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
+            // Grace's copy holds Bracket's features, each with its copied assembly.
+            Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" },
+                screens[22].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
 
             var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
