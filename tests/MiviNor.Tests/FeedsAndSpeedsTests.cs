@@ -356,16 +356,22 @@ namespace MiviNor.Tests
 
             // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
             // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
+            // Before it, My machines' new Mill is given a spindle (Add spindle), and the face mill's screen then chooses Mill.
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
-                "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
+                "choose PartnersGrid 0", "wait 5", "choose taskbarList 2", "wait 3", "choose MenuLayoutTop 0", "wait 3", "type 900000 Mill",
+                "tap MenuButtonText 0", "type 900005 Main spindle", "tap MenuButtonText 1", "wait 5", "choose taskbarList 0", "wait 3",
+                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
                 "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done");
+                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done",
+                "choose MachineSpinner 1");
             var faceMill = Shown(screens, "key EditTextSliderValue#3 done");
             Assert.Contains("[ResultListView] ListView (8 items)", faceMill);
             foreach (var row in new[] { "(FeedPerToothGeneral)\"\n      TextView \"0.18\"", "(CuttingSpeedGeneral)\"\n      TextView \"240\"",
                 "(FeedRateDefault)\"\n      TextView \"1375.0987\"", "(SpindleSpeedDefault)\"\n      TextView \"1527.8875\"", "(MRRDefault)",
                 "(AdvanceDefault)\"\n      TextView \"1375.0987\"", "(NoOfEffectiveCuttingEdge)\"\n      TextView \"5\"", "(WorkingDiameter)\"\n      TextView \"50\"" })
                 Assert.Contains("TextView \"" + row, faceMill);
+            // The Turret / spindle drop-down lists Mill's spindle by its name.
+            Assert.Contains("[SpindleSpinner] MvxSpinner (1 items, #0 chosen)\n    [android:text1] TextView \"Main spindle\"", Shown(screens, "choose MachineSpinner 1"));
         }
     }
 }
