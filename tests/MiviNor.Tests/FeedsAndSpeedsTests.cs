@@ -356,10 +356,16 @@ namespace MiviNor.Tests
 
             // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
             // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
+            // Before it, Ada makes a machine without spindles in My machines; chosen on the screen, it is still chosen when the screen opens again.
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
-                "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
+                "choose PartnersGrid 0", "wait 5", "choose taskbarList 2", "choose MenuLayoutTop 0", "wait 3", "type 900000 Index G220", "tap MenuButtonText 1", "wait 3",
+                "choose taskbarList 0", "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
                 "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done");
+                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done",
+                "choose MachineSpinner 1", "back", "tap MenuElement 6", "wait 5");
+            Assert.DoesNotContain("-- dialog", Shown(screens, "back"));
+            var reopened = screens.Substring(screens.LastIndexOf("> wait", StringComparison.Ordinal));
+            Assert.Contains("[MachineSpinner] MvxSpinner (2 items, #1 chosen)\n    [android:text1] TextView \"Index G220\"\n  [SpindleTitle]", reopened);
             var faceMill = Shown(screens, "key EditTextSliderValue#3 done");
             Assert.Contains("[ResultListView] ListView (8 items)", faceMill);
             foreach (var row in new[] { "(FeedPerToothGeneral)\"\n      TextView \"0.18\"", "(CuttingSpeedGeneral)\"\n      TextView \"240\"",

@@ -268,11 +268,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         }
 
         /// <summary>
-        /// The chosen spindle goes to the model; None gives ids 0.
+        /// The chosen machine and spindle go to the model (a machine without spindles too); None gives ids 0.
         /// </summary>
         private void OnMachineOptionPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(MachineOptionsSelectionViewModel.SelectedComponent))
+            if (e.PropertyName != nameof(MachineOptionsSelectionViewModel.SelectedComponent)
+                && e.PropertyName != nameof(MachineOptionsSelectionViewModel.SelectedMachine))
             {
                 return;
             }
