@@ -382,7 +382,10 @@ namespace MiviNor.Data
             }
 
             LastSelectedRelatedItemsGroup = relatedItemsGroup;
-            IToolsSourceInfo page = relatedItemsGroup.Side == AssemblyToolItemSide.Machine || relatedItemsGroup.Side == AssemblyToolItemSide.FreeFormMachine
+            // Insert above lists the items that fit between the group's two assembly items.
+            IToolsSourceInfo page = relatedItemsGroup.Side == AssemblyToolItemSide.WorkpieceSideMachineNeighbor
+                ? new RelatedInsertAboveItemSourceInfo(relatedItemsGroup, brand, relatedItemsGroup.Tools?.Count() ?? 0, relatedItemsGroup.Name, filterList)
+                : relatedItemsGroup.Side == AssemblyToolItemSide.Machine || relatedItemsGroup.Side == AssemblyToolItemSide.FreeFormMachine
                 ? (IToolsSourceInfo)new RelatedItemsMachineSideSourceInfo(relatedItemsGroup.ToolItemId, brand, relatedItemsGroup.Tools?.Count() ?? 0, relatedItemsGroup.Name,
                     relatedItemsGroup.ImageName, relatedItemsGroup.ArtworkImageName, relatedItemsGroup.Tools, filterList, relatedItemsGroup.RelatedAssemblyItemId,
                     relatedItemsGroup.PortNumber, relatedItemsGroup.ItemGroup)
@@ -487,10 +490,16 @@ namespace MiviNor.Data
 
         /// <summary>
         /// Connects the item to the last selected related group, or to the assembly itself when
-        /// there is none.
+        /// there is none; the one pick after Insert above goes between that group's two items.
         /// </summary>
         public IList<long> AddToolItem(IToolItemInfoExtended toolItemInfoExtended, bool deleteReplacingItems = false, bool updateTree = true)
         {
+            if (LastSelectedRelatedItemsGroup?.Side == AssemblyToolItemSide.WorkpieceSideMachineNeighbor)
+            {
+                var group = LastSelectedRelatedItemsGroup;
+                LastSelectedRelatedItemsGroup = null;
+                return new List<long> { InsertToolItem(toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended, group) };
+            }
             if (deleteReplacingItems)
             {
                 foreach (var replacingItem in AllToolItems().Where(IsReplacingItem).ToList())

@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
 // ToolAssembly.svc (projection lengths, the assembly's 3D model) and the tool assembly calls of Job.svc
-// (a job's assemblies, adding and removing catalogue items, the item tree, title, problem reports),
+// (a job's assemblies, adding, inserting and removing catalogue items, the item tree, title, problem reports),
 // answered from the assemblies kept in ServerState and the items of catalogue.xml.
 using System;
 using System.Collections.Generic;
@@ -60,6 +60,42 @@ namespace MiviNorServer
                 return true;
             }));
             router.Add("Job", "AddToolItemExt", call => AddToolItem(state, catalogue, call, call.Read<ClientAddToolItemContext>()));
+            // The items that fit between an assembly item and its machine-side neighbour: the neighbour's bore takes
+            // their shank and their bore takes the item's shank (none fitting: no group).
+            router.Add("Job", "GetConnectableItemsInformationForInserting", call =>
+            {
+                var request = call.Read<GetConnectableItemsForInsertingContext>();
+                return Locked(state, () =>
+                {
+                    var items = state.ToolAssemblies.Where(a => a.Owner == state.RequireUser(call)).SelectMany(a => a.Items).ToList();
+                    CatalogueEntry Of(long id) => catalogue.Items.FirstOrDefault(e => items.Any(i => i.Id == id && i.ObjectId == e.Id));
+                    bool Takes(CatalogueEntry outer, CatalogueEntry inner) => outer != null && inner != null && Number(outer, "bore") is decimal bore && bore == Number(inner, "shank");
+                    return new ConnectableItemsGroupInformation
+                    {
+                        ConnectableItems = catalogue.Items.Where(e => Takes(Of(request.MsAssemblyToolItemId), e) && Takes(e, Of(request.WpsAssemblyToolItemId))).GroupBy(e => e.Brand).ToDictionary(
+                            g => (IRelatedItemsGroupKey)new RelatedItemsGroupKey { Brand = g.Key, GroupId = (int)MiviNor.Enumerations.Pub.AssemblyItemGroup.AdapterOrRiser, GroupDescription = "Extension" },
+                            g => (IItemsInformation)new ItemsInformation { Items = g.Select(e => (IParentChildObject)new ParentChildObject { ObjectId = e.Id, ParentObjId = e.ParentId }).ToList() })
+                    };
+                });
+            });
+            // The picked item goes between the workpiece-side item and its machine-side neighbour.
+            router.Add("Job", "InsertToolItem", call =>
+            {
+                var request = call.Read<ClientInsertToolItemContext>();
+                return Locked(state, () =>
+                {
+                    var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == request.ToolAssemblyId && a.Owner == state.RequireUser(call))
+                        ?? throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + request.ToolAssemblyId + ".");
+                    var next = assembly.Items.FirstOrDefault(i => i.Id == request.WpsToolItemIdToConnectTo && (i.MsToolItemId ?? 0) == request.MsToolItemIdToConnectTo)
+                        ?? throw ServiceFault.Argument("WpsToolItemIdToConnectTo", "The tool item " + request.WpsToolItemIdToConnectTo + " is not connected to " + request.MsToolItemIdToConnectTo + ".");
+                    var item = NewItem(state, catalogue.Items.FirstOrDefault(i => i.Id == request.ObjectId)
+                        ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + request.ObjectId + "."));
+                    (item.MsToolItemId, item.MsPortNumber, item.ToolItemConnectionMode, next.MsToolItemId) = (next.MsToolItemId, request.MsPortNumberToConnectTo, ToolItemConnectionMode.Connected, item.Id);
+                    assembly.Items.Insert(assembly.Items.IndexOf(next), item);
+                    assembly.Info.DateModified = DateTime.UtcNow;
+                    return item.Id;
+                });
+            });
             router.Add("Job", "RemoveToolItem", call => Locked(state, () =>
             {
                 var id = Long(call, Args.ToolItemId);

@@ -129,7 +129,13 @@ namespace MiviNor.Tests
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8",
                 // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
-                "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10");
+                "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10",
+                // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
+                // offers the extension that fits between them, which is put there.
+                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 1", "wait 3",
+                "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2",
+                "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6");
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
             Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
@@ -184,11 +190,22 @@ namespace MiviNor.Tests
             Assert.DoesNotContain("== ExceptionActivity", outOfRange);
             Assert.Equal(44m, assembly.Deltas.Values.Single());
             // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
-            var second = outOfRange.Substring(outOfRange.LastIndexOf("> tap MenuElement"));
+            var third = outOfRange.Substring(outOfRange.LastIndexOf("> back"));
+            var second = outOfRange.Substring(0, outOfRange.Length - third.Length);
+            second = second.Substring(second.LastIndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
             Assert.DoesNotContain("== ExceptionActivity", second);
             Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies[1].Items.Select(i => i.ObjectId));
+            // Insert above lists the extension's family; picked, its row stands between the chuck's and the tap's, as the stand-in keeps it.
+            var inserted = third.Substring(third.IndexOf("> tap MenuElement 10"));
+            Assert.Contains("[treeViewTitle] TextView \"Extensions\"", inserted);
+            Assert.Contains("TextView \"Extension, shank 10 mm, bore 10 mm\"\n  #6 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-TP-M10\"",
+                inserted.Substring(inserted.LastIndexOf("> tap MenuElement")));
+            Assert.DoesNotContain("== ExceptionActivity", inserted);
+            var items = host.Server.State.ToolAssemblies[2].Items;
+            Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
+            Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
         }
 
         [Fact]

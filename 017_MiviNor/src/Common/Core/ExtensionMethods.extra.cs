@@ -1473,6 +1473,7 @@ namespace MiviNor.Common.Core {
 				case AssemblyToolItemSide.Spindle:
 				case AssemblyToolItemSide.Flange:
 				case AssemblyToolItemSide.Clamp:
+				case AssemblyToolItemSide.WorkpieceSideMachineNeighbor:
 					return true;
 				case AssemblyToolItemSide.Insert:
 				case AssemblyToolItemSide.Tool:
