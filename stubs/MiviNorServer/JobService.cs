@@ -191,7 +191,7 @@ namespace MiviNorServer
                    ?? throw ServiceFault.Argument(ArgumentNames.JobId, "The job " + jobId + " is not one of your jobs.");
         }
 
-        /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver.</summary>
+        /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver; a copy the user keeps keeps the job's machine.</summary>
         private static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
         {
             var copy = new SavedJob { Owner = receiver, Info = ServerState.Copy(job.Info) };
@@ -211,6 +211,8 @@ namespace MiviNorServer
                     copy.FeatureOfAssembly[assemblyCopy.Info.Id] = featureCopies[featureId];
                 state.ToolAssemblies.Add(assemblyCopy);
             }
+            if (receiver == sender && sender.MachineOfJob.TryGetValue(job.Info.Id, out var machineId))
+                sender.MachineOfJob[copy.Info.Id] = machineId;
             state.Jobs.Add(copy);
             return copy;
         }

@@ -153,7 +153,10 @@ namespace MiviNor.Tests
                 // The base unit kept over the restart: the reamers' table opens in inches.
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen",
                 // A reamer's assembly page: its feeds and speeds offer Ada's machines by name.
-                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10", "choose MachineSpinner 1", "screen");
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10", "choose MachineSpinner 1", "screen",
+                // The dialog closed and the assembly page left, Bracket (the open job, first after the folder) copied; the copy (now first after the folder, the original second) opened shows Bracket's machine.
+                "back", "choose taskbarList 1", "choose taskbarSubmenu 0", "tap android:button_1", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6",
+                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen");
             // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen");
@@ -180,7 +183,7 @@ namespace MiviNor.Tests
             Assert.Single(screens[6].Split("[SpreadSheetViewRowText] TextView \"Flange\"").Skip(1));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[6]);
             var user = host.Server.State.FindByEmail("ada@example.com");
-            Assert.Equal(new[] { "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp && j.Owner == user).Select(j => j.Info.Title).OrderBy(t => t));
+            Assert.Equal(new[] { "Bracket", "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp && j.Owner == user).Select(j => j.Info.Title).OrderBy(t => t));
             Assert.Equal("Fixtures", user.JobFolders.Single().Name);
             Assert.Equal(new[] { "Bracket", "Bracket" }, host.Server.State.Jobs.Where(j => j.Owner == host.Server.State.FindByEmail("grace@example.com")).Select(j => j.Info.Title));
 
@@ -222,11 +225,13 @@ namespace MiviNor.Tests
             Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
             Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
             Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[22]);
-            // Grace's copy holds Bracket's features, each with its copied assembly.
+            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[23]);
+            // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers).
+            Assert.Empty(host.Server.State.FindByEmail("grace@example.com").MachineOfJob);
             Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" },
-                screens[23].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+                screens[24].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
 
-            var job = host.Server.State.Jobs.Single(j => j.Info.Title == "Bracket" && j.Owner == user);
+            var job = host.Server.State.Jobs.First(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
             Assert.Equal(new[] { "Through hole", "Helical bore" }, job.Features.OrderBy(f => f.Sequence).ThenBy(f => f.JobFeatureId).Select(f => f.FeatureName));
             Assert.Equal(new[] { "Drilling", "Helical finishing" }, host.Server.State.ToolAssemblies.Where(a => a.JobId == bracket.Id && !a.Purged && !a.IsTemp).Select(a => a.Info.Title).OrderBy(t => t));
