@@ -494,11 +494,13 @@ namespace MiviNor.Data
         /// </summary>
         public IList<long> AddToolItem(IToolItemInfoExtended toolItemInfoExtended, bool deleteReplacingItems = false, bool updateTree = true)
         {
+            // An item that belongs to no assembly yet (as CreateToolAssemblyTask makes it) is added as this assembly's.
+            var info = toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended;
             if (LastSelectedRelatedItemsGroup?.Side == AssemblyToolItemSide.WorkpieceSideMachineNeighbor)
             {
                 var group = LastSelectedRelatedItemsGroup;
                 LastSelectedRelatedItemsGroup = null;
-                return new List<long> { InsertToolItem(toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended, group) };
+                return new List<long> { InsertToolItem(info, group) };
             }
             if (deleteReplacingItems)
             {
@@ -508,8 +510,7 @@ namespace MiviNor.Data
                 }
             }
 
-            // An item that belongs to no assembly yet (as CreateToolAssemblyTask makes it) is added as this assembly's.
-            var ids = _toolItemManager.AddToolItemToToolTree(toolItemInfoExtended.Owner == null ? new ToolItemInfo(toolItemInfoExtended, this) : toolItemInfoExtended, CurrentFilters, FilterUnit,
+            var ids = _toolItemManager.AddToolItemToToolTree(info, CurrentFilters, FilterUnit,
                 LastSelectedRelatedItemsGroup?.RelatedAssemblyItemId ?? 0, ToolItemConnectionMode, LastSelectedRelatedItemsGroup?.PortNumber ?? 0);
             if (updateTree)
             {
