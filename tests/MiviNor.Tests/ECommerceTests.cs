@@ -227,6 +227,7 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
             Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
             Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
+            Assert.Contains("[descriptionTitle] TextView \"Description:\"", cart);
             // Checkout: Eve's two purchasing accounts, validated by the test's own call, and the quote by e-mail; an account
             // asks for its password, then offers the checkout methods.
             var accounts = Between("> tap MenuElement 3", "> type PasswordEdit");
