@@ -1021,7 +1021,10 @@ namespace Android.Widget
 			ScheduleSelectionNotify();
 		}
 
-		/// <summary>Selection changes are told to the listeners later on the UI queue, once per change.</summary>
+		/// <summary>
+		/// Selection changes are told to the listeners once per change, as a device tells them after the next frame's
+		/// layout (16 ms on): a selection set before it (an adapter set, then SetSelection) is told, its first item is not.
+		/// </summary>
 		internal void ScheduleSelectionNotify()
 		{
 			if (_selectionNotifyPosted) return;
@@ -1042,7 +1045,7 @@ namespace Android.Widget
 					OnItemSelectedListener?.OnNothingSelected(this);
 					NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
 				}
-			});
+			}, 16);
 		}
 
 		/// <summary>Taps the item at the position.</summary>

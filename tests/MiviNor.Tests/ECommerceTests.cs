@@ -164,7 +164,7 @@ namespace MiviNor.Tests
         /// proceeds to checkout, signs in to her purchasing account (her two accounts added, named, one made her default and
         /// one validated in vain, in her account preferences before, the default then moved to the other after a reload;
         /// then validated by the test's own call),
-        /// submits the order (first without a purchase order number) to the second sold-to account with the shipping
+        /// submits the order (first without a purchase order number) to her default sold-to account with the shipping
         /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
         /// order shows under "Placed orders".
         /// </summary>
@@ -190,7 +190,7 @@ namespace MiviNor.Tests
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
                 "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen",
                 "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
-                "choose ListView 1", "wait 8", "screen", "choose soldToAccountSpinner 1", "wait 4", "tap MenuElement 4", "wait 6", "screen",
+                "choose ListView 1", "wait 8", "screen", "tap MenuElement 4", "wait 6", "screen",
                 "tap shippingOptionsButton", "wait 3", "tap android:button_1", "type purchaseOrderEdit PO-77", "tap MenuElement 4", "wait 10", "screen",
                 "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
@@ -238,9 +238,9 @@ namespace MiviNor.Tests
             Assert.Contains("[MainCaption] TextView \"Place quote\"", methods);
             Assert.Contains("[MainCaption] TextView \"Submit the order\"", methods);
             // Submitting: sold-to accounts and their ship-to addresses from the accounts; without a purchase order number nothing is sent.
-            var checkout = Between("> choose ListView 1", "> choose soldToAccountSpinner 1");
-            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #0 chosen)\n    [android:text1] TextView \"2  Eve's shop\"", checkout);
-            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"2-1 Eve Ng", checkout);
+            var checkout = Between("> choose ListView 1", "> tap MenuElement 4");
+            Assert.Contains("[soldToAccountSpinner] DropDownList (2 items, #1 chosen)\n    [android:text1] TextView \"1  Eve's works\"", checkout);
+            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1-1 Eve Ng", checkout);
             var unsent = Between("> tap MenuElement 4", "> tap shippingOptionsButton");
             Assert.Contains("[purchaseOrderEdit] EditText \"\"", unsent);
             Assert.DoesNotContain("Return to\ncart manager", unsent);
@@ -269,9 +269,9 @@ namespace MiviNor.Tests
         /// <summary>
         /// Through the host: a reamer the catalogue marks as a custom tool's base offers "Configure" in the product
         /// table; with no purchasing account yet, its login offers to add one in the account preferences, where Eve adds and
-        /// names her default account; next time she picks it from the login's list and signs in to it (validated by the
-        /// test's own call), picks its sold-to
-        /// account and ship-to address, and the custom tool configurator opens with the request's characteristics; it
+        /// names two, the second her default; next time she picks it from the login's list and signs in to it (both validated
+        /// by the test's own call), keeps the sold-to account preselected, her default (not the server's first), and its
+        /// ship-to address, and the custom tool configurator opens with the request's characteristics; it
         /// refuses a value not allowed, takes the changed one, and its transfer sends the configuration as a custom tool
         /// request (kept by the stand-in as a cart without a price), which opens the request dialog: the reamer's list
         /// price for one, not in stock.
@@ -284,10 +284,12 @@ namespace MiviNor.Tests
             host.Server.State.GrantSubscription("eve@example.com");
             var reamer = new[] { "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 8" };
             var added = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(reamer).Concat(new[] { "tap addAccount", "wait 5",
-                "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "type " + NameField + " Eve's shop", "check " + DefaultBox, "choose tab_layout 0", "wait 4" }).ToArray());
-            host.Server.State.ValidatePurchasingAccount("eve@example.com", "Eve's shop");
+                "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0", "tap UserPreferences_PurchasingAccounts_AddLayout", "choose taskbarSubmenu 0",
+                "type " + NameField + " Eve's shop", "type " + NameField + "#1 Eve's works", "check " + DefaultBox + "#1", "choose tab_layout 0", "wait 4" }).ToArray());
+            foreach (var name in new[] { "Eve's shop", "Eve's works" })
+                host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
-            var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(reamer).Concat(new[] { "tap accountDropDown.1", "choose dropdownlist 0",
+            var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(reamer).Concat(new[] { "tap accountDropDown.1", "choose dropdownlist 1",
                 "type passwordEdit pw1", "tap android:button_1", "wait 8", "screen", "tap android:button_1", "wait 8", "screen",
                 "type WebView.6 maybe", "tap WebView.9", "wait 5", "type WebView.7 Y", "tap WebView.10", "wait 5", "tap WebView.1", "wait 10", "screen" }).ToArray());
 
@@ -303,13 +305,13 @@ namespace MiviNor.Tests
             Assert.Contains("[Title] TextView \"" + Common.ClientLocalizableResources.Resource.PurchasingAccountCaption + "\"", added.Substring(added.IndexOf("> tap addAccount")));
             var login = screens.Substring(screens.IndexOf("> tap MenuElement 2"), screens.IndexOf("> type passwordEdit") - screens.IndexOf("> tap MenuElement 2"));
             Assert.Contains("-- dialog AlertDialog \"Please login\"", login);
-            Assert.Contains("[android:title] TextView \"Please login\"\n  EditText \"Eve's shop\"", login);
-            Assert.Contains("[dropdownlist] ListView (1 items)\n    #0 [android:text1] TextView \"Eve's shop\"", login);
+            Assert.Contains("[android:title] TextView \"Please login\"\n  EditText \"Eve's works\"", login);
+            Assert.Contains("[dropdownlist] ListView (2 items)\n    #0 [android:text1] TextView \"Eve's shop\"\n    #1 [android:text1] TextView \"Eve's works\"", login);
             Assert.DoesNotContain("[addAccount]", login);
             var soldTo = screens.Substring(screens.IndexOf("> type passwordEdit"), screens.LastIndexOf("> tap android:button_1") - screens.IndexOf("> type passwordEdit"));
             Assert.Contains("-- dialog AlertDialog \"Select sold to ship to\"", soldTo);
-            Assert.Contains("[RecipientSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1  Eve's shop\"", soldTo);
-            Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"1-1 Eve Ng", soldTo);
+            Assert.Contains("[RecipientSpinner] DropDownList (2 items, #1 chosen)\n    [android:text1] TextView \"2  Eve's works\"", soldTo);
+            Assert.Contains("[ShippingSpinner] DropDownList (1 items, #0 chosen)\n    [android:text1] TextView \"2-1 Eve Ng", soldTo);
             var configurator = screens.Substring(screens.LastIndexOf("> tap android:button_1"), screens.IndexOf("> type WebView.6") - screens.LastIndexOf("> tap android:button_1"));
             Assert.DoesNotContain("Select sold to ship to", configurator);
             Assert.Contains("[alertTitle] TextView \"Configure custom tool\"\n  TextView \"Configure CSREAMER\"\n  TextView \"CS_MATL_CREATE\"\n  EditText \"Y\"\n"
@@ -324,7 +326,7 @@ namespace MiviNor.Tests
                 Assert.Contains("[HeaderText] TextView \"" + header + "\"", request);
             Assert.Contains("  #0 TextView \"CSREAMER IX-RM-1600-6\"\n  #1 TextView \"1\"\n  #2 TextView \"128.00 USD\"\n  #3 TextView \"128.00 USD\"\n  #4 TextView \"0  \"", request);
             var cart = Assert.Single(host.Server.State.Orders);
-            Assert.Equal("Eve's shop", cart.RecipientInfo.Name);
+            Assert.Equal("Eve's works", cart.RecipientInfo.Name);
             Assert.Equal(OrderItemType.CustomTool, Assert.Single(cart.OrderItems).OrderItemType);
             Assert.Null(cart.OrderItems.Single().PriceAndAvailability);
             Assert.Equal("CFG-KBNAME[1]=CSREAMER\nCFG-CONSISTENT[1]=T\nCFG-COMPLETE[1]=T\nVAL-CHARC[1]=CS_MATL_CREATE\nVAL-VALUE[1]=Y\nVAL-CHARC[2]=CS_PROPOSAL_DWG\n"

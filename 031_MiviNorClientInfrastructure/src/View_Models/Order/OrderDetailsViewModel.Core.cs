@@ -487,7 +487,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             if (IsUserLoggedToECommerce && !CanAddNewToolItems)
             {
                 Recipients = Order.GetAllRecipients()?.Select(r => new RecipientInfoViewModel(r)).ToList();
-                SelectedRecipient = Recipients?.FirstOrDefault(r => r.RecipientId == Order.Info.RecipientInfo?.RecipientId) ?? Recipients?.FirstOrDefault();
+                SelectedRecipient = Recipients?.FirstOrDefault(r => r.RecipientId == Order.Info.RecipientInfo?.RecipientId) ?? Recipients?.FirstOrDefault(r => r.IsDefault) ?? Recipients?.FirstOrDefault();
             }
             ShoppingCartNodes = CreateShopingCartNodes();
             UpdateOrderFieldsAndTotals(Order.Info);
