@@ -112,6 +112,21 @@ namespace MiviNorServer
                 { Id = id, OperationResultEnum = RemoveItem(state, user, id) ? DeleteOperationResultEnum.Success : DeleteOperationResultEnum.DeletionFailed }).ToList());
             Add("UpdateOrderItemQuantity", (call, user) => UpdateItem(state, user, call, null));
             Add("UpdateOrderItem", (call, user) => UpdateItem(state, user, call, call.Arg(ArgumentNames.PartNo)));
+            // The items of one cart row (one order number) together take the quantity: the first takes what the others do not hold.
+            Add("UpdateOrderItemsTotalQuantity", (call, user) =>
+            {
+                var ids = Ids(call.Arg(ArgumentNames.OrderItemIds)).ToList();
+                int quantity = int.Parse(call.Arg(ArgumentNames.Quantity), CultureInfo.InvariantCulture);
+                var order = state.Orders.FirstOrDefault(o => o.OwnedBy == user.Info.EmailAddress && o.OrderItems.Any(i => ids.Contains(i.OrderItemId)))
+                    ?? throw ServiceFault.Argument(ArgumentNames.OrderItemIds, "There is no cart item " + string.Join(", ", ids) + " of this user.");
+                var items = order.OrderItems.Where(i => ids.Contains(i.OrderItemId)).ToList();
+                var others = items.Skip(1).Sum(i => i.Quantity);
+                if (quantity - others < 1)
+                    throw ServiceFault.Argument(ArgumentNames.Quantity, "The quantity must be at least " + (others + 1).ToString(CultureInfo.InvariantCulture) + ".");
+                items[0].Quantity = quantity - others;
+                Price(order, order.OrderItems.ToList());
+                return Result(order, true);
+            });
             Add("GetOrderItemCount", (call, user) => Order(state, call, user, call.Arg(ArgumentNames.OrderId)).OrderItems.Count());
             Add("GetToolItemsInOrder", (call, user) => Order(state, call, user, call.Arg(ArgumentNames.OrderId)).OrderItems
                 .Where(i => i.OrderItemType == OrderItemType.ToolItem).Select(i => i.AssemblyToolItemId).ToList());

@@ -188,14 +188,15 @@ namespace MiviNor.Tests
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
-                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen",
+                "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen", "type android:text1#1 2", "key android:text1#1 done", "wait 4",
                 "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
                 "choose ListView 1", "wait 8", "screen", "choose soldToAccountSpinner 1", "wait 4", "tap MenuElement 4", "wait 6", "screen",
                 "tap shippingOptionsButton", "wait 3", "tap android:button_1", "type purchaseOrderEdit PO-77", "tap MenuElement 4", "wait 10", "screen",
                 "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
                 "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6",
-                "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen" }).ToArray());
+                "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6" }).ToArray());
 
             // Eve names two Soltetor accounts in her account preferences and makes the first her default (the second's box
             // takes it, and gives it back); the second's Validate saves it (the server's first id) and has it validated, which
@@ -227,6 +228,8 @@ namespace MiviNor.Tests
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
             Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
             Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
+            // A row's quantity typed and sent with the keyboard's done key: the row shows it; the checkout's total follows it.
+            Assert.Contains("#5 TextView \"IX-EM-1000-4\"\n  #6 LinearLayout\n    [android:text1] EditText \"2\"", Between("> key android:text1#1 done", "> tap MenuElement 3"));
             // Checkout: Eve's two purchasing accounts, validated by the test's own call, and the quote by e-mail; an account
             // asks for its password, then offers the checkout methods.
             var accounts = Between("> tap MenuElement 3", "> type PasswordEdit");
@@ -249,6 +252,7 @@ namespace MiviNor.Tests
             Assert.Contains("[displayCarrierShippingOptionTextView] TextView \"Road freight\"", placed);
             Assert.Contains("[android:text1] TextView \"1  Eve's works\"", placed);
             Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
+            Assert.Contains("[totalPriceValue] TextView \"265.90 \"", placed);
             // The copy is the one open cart left; its distributor quote needs the distributor's address.
             var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
             Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Cart 1\"", open);
@@ -259,8 +263,13 @@ namespace MiviNor.Tests
             var placedOrders = screens.Substring(screens.LastIndexOf("> tap android:text1 1"));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"\n  #2 TextView \"Order submitted\"", placedOrders);
             Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
+            // Its details show the sold-to account, ship-to address and total it was placed with.
+            var details = screens.Substring(screens.LastIndexOf("> tap MenuElement"));
+            Assert.Contains("[soldToAccountSpinner] DropDownList (1 items, #0 chosen) (disabled)\n    [android:text1] TextView \"1  Eve's works\"", details);
+            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen) (disabled)\n    [android:text1] TextView \"1-1 Eve Ng", details);
+            Assert.Contains("[totalPriceValue] TextView \"265.90 \"", details);
             var orders = host.Server.State.Orders;
-            Assert.Equal(new[] { ("IX-EM-1000-4", 1.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
+            Assert.Equal(new[] { ("IX-EM-1000-4", 2.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
             Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's works", "1-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
             Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
             Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);

@@ -489,6 +489,15 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                 Recipients = Order.GetAllRecipients()?.Select(r => new RecipientInfoViewModel(r)).ToList();
                 SelectedRecipient = Recipients?.FirstOrDefault(r => r.RecipientId == Order.Info.RecipientInfo?.RecipientId) ?? Recipients?.FirstOrDefault();
             }
+            else if (IsReadOnly)
+            {
+                // A placed order shows what it was placed with: its own sold-to account, ship-to address and totals, from its full info.
+                Order.UpdateOrderInfoWithoutIncludingPricing();
+                _selectedRecipient = new RecipientInfoViewModel(Order.Info.RecipientInfo);
+                _selectedShippingAddress = new ShippingAddressViewModel(Order.Info.ShippingAddress);
+                Recipients = new List<RecipientInfoViewModel> { _selectedRecipient };
+                ShippingAddresses = new List<ShippingAddressViewModel> { _selectedShippingAddress };
+            }
             ShoppingCartNodes = CreateShopingCartNodes();
             UpdateOrderFieldsAndTotals(Order.Info);
             RefreshWarningAndErrors(Order);
