@@ -157,9 +157,10 @@ namespace MiviNor.Tests
                 // The dialog closed and the assembly page left, Bracket (the open job, first after the folder) copied; the copy (now first after the folder, the original second) opened shows Bracket's machine.
                 "back", "choose taskbarList 1", "choose taskbarSubmenu 0", "tap android:button_1", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6",
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen");
-            // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab.
+            // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab, then its Drilling assembly from its Tools tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
-                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen");
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
+                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 30", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -230,6 +231,8 @@ namespace MiviNor.Tests
             Assert.Empty(host.Server.State.FindByEmail("grace@example.com").MachineOfJob);
             Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" },
                 screens[24].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+            // A job's assembly returns to its job, not to My tools.
+            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[25]);
 
             var job = host.Server.State.Jobs.First(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;

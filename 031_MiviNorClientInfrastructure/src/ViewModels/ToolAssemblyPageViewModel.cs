@@ -240,7 +240,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         {
             get
             {
-                switch (_toolAssembly?.Info.TargetLibraryType)
+                switch (GetCurrentJob() is MyToolJob ? _toolAssembly?.Info.TargetLibraryType : null)
                 {
                     case ToolLibraryType.ToolLibrary:
                         return StaticImageResource.ReturnToMyToolsIcon;
@@ -256,7 +256,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         {
             get
             {
-                switch (_toolAssembly?.Info.TargetLibraryType)
+                switch (GetCurrentJob() is MyToolJob ? _toolAssembly?.Info.TargetLibraryType : null)
                 {
                     case ToolLibraryType.ToolLibrary:
                         return Resource.ReturnToMyTools;
