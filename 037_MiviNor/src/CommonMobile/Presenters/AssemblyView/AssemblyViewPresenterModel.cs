@@ -600,8 +600,9 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
                 // Close also runs _unsubscribePropertyChanged, so it releases the current
                 // collection subscription.
                 _unsubscribePropertyChanged += _unsubscribeSpreadsheet;
-                // This handler is added on every regeneration, but Close removes it only once.
-                // After several regenerations, extra copies stay attached.
+                // Attached once over the regenerations (Close removes it): each copy's query starts a
+                // feeds-and-speeds request while the assembly's data is missing.
+                DalModel.ShowFeedSpeedsCommand.CanExecuteChanged -= ShowFeedSpeedsCommandCanExecuteChanged;
                 DalModel.ShowFeedSpeedsCommand.CanExecuteChanged += ShowFeedSpeedsCommandCanExecuteChanged;
             }
         }

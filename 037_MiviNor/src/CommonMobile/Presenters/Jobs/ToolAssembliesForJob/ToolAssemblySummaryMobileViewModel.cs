@@ -45,6 +45,14 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
         public ButtonWithImageModel FeedsAndSpeedsButton { get; private set; }
         public ButtonWithImageModel AddAdditionalItemsButton { get; private set; }
         #endregion
+
+        private System.EventHandler _feedsAndSpeedsCanExecuteChanged;
+
+        public override System.Threading.Tasks.Task Close()
+        {
+            DalViewModel.FeedsAndSpeedsCommand.CanExecuteChanged -= _feedsAndSpeedsCanExecuteChanged;
+            return base.Close();
+        }
         
         #region Protected Methods
         /// <summary>
@@ -76,10 +84,13 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
                         return TaskHelper.CompletedTask;
                     })
             {
-                // The button starts disabled. Only the CanExecuteChanged handler added in
-                // RefreshButtonEnableStates turns it on.
+                // The button starts disabled. Only the command's CanExecuteChanged handler turns it on.
                 Enabled = false
             };
+            // Feeds-and-speeds is enabled from the command's change event, passing the selected assembly; attached once
+            // and removed on Close, as each handler's query starts a feeds-and-speeds request while the assembly's data is missing.
+            _feedsAndSpeedsCanExecuteChanged = (sender, args) => FeedsAndSpeedsButton.Enabled = DalViewModel.FeedsAndSpeedsCommand.CanExecute(DalViewModel.SelectedAssembly);
+            DalViewModel.FeedsAndSpeedsCommand.CanExecuteChanged += _feedsAndSpeedsCanExecuteChanged;
             AddAdditionalItemsButton = GetAdditionalItemsButton();
 
             return new List<ButtonWithImageModel>
@@ -113,10 +124,6 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
             RenameButton.Enabled = DalViewModel.RenameAssemblyCommand.CanExecute(null);
             DetailsButton.Enabled = DalViewModel.DetailsToolCommand.CanExecute(null);
             AddAdditionalItemsButton.Enabled = DalViewModel.AddMiscellaneousItemsCommand.CanExecute(null);
-            // Feeds-and-speeds is enabled from the command's change event, passing the selected
-            // assembly. A new handler is attached on every refresh and earlier ones are never
-            // removed, so handlers pile up over repeated refreshes.
-            DalViewModel.FeedsAndSpeedsCommand.CanExecuteChanged += (sender, args) => FeedsAndSpeedsButton.Enabled = DalViewModel.FeedsAndSpeedsCommand.CanExecute(DalViewModel.SelectedAssembly);
         }
 
         /// <summary>
