@@ -160,7 +160,7 @@ namespace MiviNor.Tests
             // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab, then its Drilling assembly from its Tools tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
-                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 30", "screen");
+                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 10", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
