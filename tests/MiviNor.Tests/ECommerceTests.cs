@@ -264,10 +264,11 @@ namespace MiviNor.Tests
             var placedOrders = screens.Substring(screens.LastIndexOf("> tap android:text1 1"));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"\n  #2 TextView \"Order submitted\"", placedOrders);
             Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
-            // Its details show the sold-to account, ship-to address and total it was placed with.
+            // Its details show, as text (a placed order is not changed), the sold-to account, ship-to address and total it was placed with.
             var details = screens.Substring(screens.LastIndexOf("> tap MenuElement"));
-            Assert.Contains("[soldToAccountSpinner] DropDownList (1 items, #0 chosen) (disabled)\n    [android:text1] TextView \"1  Eve's works\"", details);
-            Assert.Contains("[shipToAddressSpinner] DropDownList (1 items, #0 chosen) (disabled)\n    [android:text1] TextView \"1-1 Eve Ng", details);
+            Assert.Contains("[soldToAccountValueLabel] TextView \"1  Eve's works\"", details);
+            Assert.Contains("[shipToAddressValueLabel] TextView \"1-1 Eve Ng", details);
+            Assert.DoesNotContain("[soldToAccountSpinner]", details);
             Assert.Contains("[totalPriceValue] TextView \"265.90 \"", details);
             var orders = host.Server.State.Orders;
             Assert.Equal(new[] { ("IX-EM-1000-4", 2.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));

@@ -182,8 +182,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             get { return !IsReadOnly; }
         }
 
-        /// <summary>Neither reviewing nor confirming: the order fields are shown as inputs.</summary>
-        public bool IsEditMode => !IsConfirmMode && !IsReviewMode;
+        /// <summary>An order that can still be changed (not reviewed, confirmed or placed): the order fields are shown as inputs.</summary>
+        public bool IsEditMode => !IsReadOnly;
 
         /// <summary>The order can be changed and no operation is running.</summary>
         public bool IsEnabled => IsEditable && IsInputEnabled;
