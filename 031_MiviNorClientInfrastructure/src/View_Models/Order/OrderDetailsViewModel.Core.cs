@@ -182,8 +182,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             get { return !IsReadOnly; }
         }
 
-        /// <summary>An order that can still be changed (not reviewed, confirmed or placed): the order fields are shown as inputs.</summary>
-        public bool IsEditMode => !IsReadOnly;
+        /// <summary>The order can still be changed (not reviewed, confirmed or placed): its fields are shown as inputs.</summary>
+        public bool IsEditMode => IsEditable;
 
         /// <summary>The order can be changed and no operation is running.</summary>
         public bool IsEnabled => IsEditable && IsInputEnabled;
