@@ -941,9 +941,19 @@ namespace Android.Support.V4.App
 
 		internal void Run(FragmentTransaction t, bool reverse)
 		{
-			foreach (var op in reverse ? Enumerable.Reverse(t.Ops) : t.Ops)
+			for (int i = 0; i < t.Ops.Count; i++)
 			{
+				var op = t.Ops[reverse ? t.Ops.Count - 1 - i : i];
 				var kind = op.kind;
+				// A replace takes off what its container holds when it runs, not when it was queued: it becomes those
+				// removes and its add, which a reversal undoes.
+				if (kind == Op.Replace)
+				{
+					t.Ops.RemoveAt(i);
+					t.Ops.InsertRange(i, _added.Where(f => f.Id == op.fragment.Id && f != op.fragment).Select(f => (Op.Remove, f)).Append((Op.Add, op.fragment)));
+					i--;
+					continue;
+				}
 				if (reverse) kind = kind == Op.Add ? Op.Remove : kind == Op.Remove ? Op.Add : kind == Op.Show ? Op.Hide : kind == Op.Hide ? Op.Show : kind;
 				switch (kind)
 				{
@@ -1020,7 +1030,7 @@ namespace Android.Support.V4.App
 			int Id { get; }
 		}
 
-		internal enum Op { Add, Remove, Show, Hide, Attach, Detach }
+		internal enum Op { Add, Remove, Show, Hide, Attach, Detach, Replace }
 	}
 
 	public class FragmentTransaction : Java.Lang.Object, FragmentManager.IBackStackEntry
@@ -1032,7 +1042,7 @@ namespace Android.Support.V4.App
 
 		public const int TransitNone = 0, TransitFragmentOpen = 4097, TransitFragmentClose = 8194, TransitFragmentFade = 4099;
 		internal FragmentTransaction(FragmentManager manager) { _manager = manager; }
-		internal IEnumerable<Fragment> Adds => Ops.Where(o => o.kind == FragmentManager.Op.Add).Select(o => o.fragment);
+		internal IEnumerable<Fragment> Adds => Ops.Where(o => o.kind == FragmentManager.Op.Add || o.kind == FragmentManager.Op.Replace).Select(o => o.fragment);
 
 		public string Name => BackStackName;
 		public int Id => GetHashCode();
@@ -1050,8 +1060,10 @@ namespace Android.Support.V4.App
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
 		{
-			foreach (var f in _manager.Fragments.Where(f => f.Id == containerViewId && f != fragment)) Ops.Add((FragmentManager.Op.Remove, f));
-			return Add(containerViewId, fragment, tag);
+			fragment.Id = containerViewId;
+			if (tag != null) fragment.Tag = tag;
+			Ops.Add((FragmentManager.Op.Replace, fragment));
+			return this;
 		}
 		public FragmentTransaction Remove(Fragment fragment) { Ops.Add((FragmentManager.Op.Remove, fragment)); return this; }
 		public FragmentTransaction Show(Fragment fragment) { Ops.Add((FragmentManager.Op.Show, fragment)); return this; }

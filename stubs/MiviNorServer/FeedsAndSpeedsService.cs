@@ -64,7 +64,7 @@ namespace MiviNorServer
             Enum.TryParse<Brand>(call.Arg(MiviNor.Common.Core.ArgumentNames.BrandList)?.Split(',')[0], out var brand) ? brand : MiviNor.Enumerations.Enum.Brand.Undefined;
 
         /// <summary>A material with cutting data: its minor group and description, as the material groups carry them (no MaterialId).</summary>
-        private static MaterialDescription Material(Catalogue catalogue, CatalogueEntry m, Brand brand) => new MaterialDescription
+        public static MaterialDescription Material(Catalogue catalogue, CatalogueEntry m, Brand brand) => new MaterialDescription
         {
             MaterialGroup = MinorGroup(catalogue, m), MajorMaterialGroup = m.Values["isoGroup"],
             MaterialName = m.Name, MaterialStandard = "ISO", Description = m.Name + ", " + m.Values["hardness"], Brand = brand,

@@ -192,7 +192,7 @@ namespace MiviNorServer
         }
 
         /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver; a copy the user keeps keeps the job's machine.</summary>
-        private static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
+        public static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
         {
             var copy = new SavedJob { Owner = receiver, Info = ServerState.Copy(job.Info) };
             copy.Info.Id = state.NextId();

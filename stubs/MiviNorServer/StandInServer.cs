@@ -49,6 +49,7 @@ namespace MiviNorServer
             ReportService.Register(Router, State, Catalogue);
             InsertRankingService.Register(Router, State, Catalogue);
             FileService.Register(Router, State, Catalogue);
+            IndustrySolutionService.Register(Router, State, Catalogue);
         }
 
         public void Start()
