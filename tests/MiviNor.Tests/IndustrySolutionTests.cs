@@ -47,7 +47,7 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"Airframe parts\"\n  TextView \"»\"\n  TextView \"Wing rib\"\n", screens[5]);
             Assert.Equal(new[] { "1", "Rivet hole drilling", "2", "Flange milling" }, Texts(screens[5], "SpreadSheetViewRowText"));
             Assert.Equal(wingRib, Texts(screens[6], "SpreadSheetViewRowText"));
-            Assert.Contains("-- dialog AlertDialog \"Search by industry\"\n  [android:title] TextView \"Search by industry\"\n  [android:message] TextView \"Template job leave warning\"\n" +
+            Assert.Contains("-- dialog AlertDialog \"Search by industry\"\n  [android:title] TextView \"Search by industry\"\n  [android:message] TextView \"This job was made from a template. Do you want to keep it in your jobs?\"\n" +
                 "  [android:button_3] Button \"No\"\n  [android:button_2] Button \"Cancel\"\n  [android:button_1] Button \"Yes\"", screens[7]);
             Assert.Contains("TextView \"Automotive\"\n  TextView \"»\"\n  TextView \"Gearbox housing\"\n", screens[8]);
             Assert.Equal(new[] { "1", "Face shoulder milling" }, Texts(screens[8], "SpreadSheetViewRowText"));
