@@ -37,7 +37,7 @@ namespace MiviNorServer
                 var machine = FindMachine(user, context.UserNcMachineId);
                 var group = new UserNcMachPropGroupInstData { ObjectId = state.NextId(), Units = context.QueryContextFields?.Unit ?? default };
                 machine.NcMachinePropertyGroupInstData.Add(group);
-                SetValues(catalogue, machine, group, context.GroupPropertyValues);
+                SetValues(catalogue, machine, group, context.GroupPropertyValues, user);
                 return group.ObjectId;
             }));
             router.Add("NcMachine", "UpdateUserNcMachinePropertyGroupInstance", call => JobService.Locked(state, call, user =>
@@ -47,7 +47,7 @@ namespace MiviNorServer
                 var group = machine.NcMachinePropertyGroupInstData.FirstOrDefault(g => g.ObjectId == context.UserNcMachinePropertyGroupInstId)
                             ?? throw ServiceFault.Argument("UserNcMachinePropertyGroupInstId", "The machine has no part " + context.UserNcMachinePropertyGroupInstId + ".");
                 group.Units = context.QueryContextFields?.Unit ?? group.Units;
-                SetValues(catalogue, machine, (UserNcMachPropGroupInstData)group, context.GroupPropertyValues);
+                SetValues(catalogue, machine, (UserNcMachPropGroupInstData)group, context.GroupPropertyValues, user);
                 return Success();
             }));
             router.Add("NcMachine", "GetUserNcMachineData", call => JobService.Locked(state, call, user => ServerState.Copy(FindMachine(user, call.Long(ArgumentNames.UserNcMachineId)))));
@@ -81,7 +81,8 @@ namespace MiviNorServer
                     if (receiver != null && receiver != user)
                     {
                         Clone(state, machine, receiver, user);
-                        result.NcMachineSendResult = UserNcMachineSendResult.Success;
+                        // The client counts OK (not Success) as sent (NcMachineController.ConvertToOperationResults).
+                        result.NcMachineSendResult = UserNcMachineSendResult.OK;
                     }
                     return result;
                 }).ToList();
@@ -175,9 +176,10 @@ namespace MiviNorServer
 
         /// <summary>
         /// The part's values become the given ones (numbers read from their text), each kept under the id it was sent with
-        /// and under the id of the group property that is saved as it; the base part's file name names the machine.
+        /// and under the id of the group property that is saved as it; the base part's file name names the machine,
+        /// and the saver is its last modifier.
         /// </summary>
-        private static void SetValues(Catalogue catalogue, UserNcMachineData machine, UserNcMachPropGroupInstData group, IList<IClientUserNcMachGroupPropertyValue> values)
+        private static void SetValues(Catalogue catalogue, UserNcMachineData machine, UserNcMachPropGroupInstData group, IList<IClientUserNcMachGroupPropertyValue> values, UserAccount saver)
         {
             group.NcMachineGroupPropertyValues = (values ?? new List<IClientUserNcMachGroupPropertyValue>()).SelectMany(v =>
                 new[] { (int)v.PropertyId }.Concat(catalogue.NcMachineProperties.Where(p => p.Values["savedAs"] == ((int)v.PropertyId).ToString(CultureInfo.InvariantCulture)).Select(p => (int)p.Id))
@@ -196,6 +198,7 @@ namespace MiviNorServer
             var name = group.NcMachineGroupPropertyValues.FirstOrDefault(v => v.PropertyId == PropId.MachineFileName);
             if (name != null)
                 machine.NcMachineName = name.StringValue;
+            machine.ModifiedBy = saver.Info.EmailAddress;
             machine.DateModified = DateTime.UtcNow;
         }
 

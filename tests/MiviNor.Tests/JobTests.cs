@@ -123,6 +123,8 @@ namespace MiviNor.Tests
                 "type 900000 Mill 5-axis", "type 900002 80", "tap MenuButtonText 1", "wait 8",
                 // The Lathe's units switched to inch, which makes inch the user's base unit.
                 "choose MenuLayoutTop 0", "wait 8", "tap UnitsSwitch", "type 900000 Lathe", "tap MenuButtonText 1", "wait 8", "screen",
+                // The selected machine sent to an address of no user and to Grace.
+                "tap MenuElement 4", "wait 1", "type email nobody@example.com;grace@example.com", "tap android:button_1", "wait 2", "screen", "tap android:button_2",
                 // Bracket (the third row, after the folder and Flange) gets a material of group P and a machine.
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
@@ -160,7 +162,9 @@ namespace MiviNor.Tests
             // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab, then its Drilling assembly from its Tools tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
-                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 10", "screen");
+                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 10", "screen",
+                // In My machines she picks the machine Ada sent her and edits it: its cost saved, she is its last modifier.
+                "choose taskbarList 2", "wait 4", "choose GridView 0", "tap MenuElement 1", "wait 2", "type 900002 95", "tap MenuButtonText 1", "wait 3", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -195,44 +199,51 @@ namespace MiviNor.Tests
 
             Assert.Contains("[treeViewTitle] TextView \"Lathe\"", screens[8]);
             Assert.Contains("[treeViewTitle] TextView \"Mill 5-axis\"", screens[8]);
-            Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens[9]);
-            Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", screens[9]);
-            Assert.Contains("[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"", screens[10]);
-            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[10]);
-            Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[10]);
+            // The machine reaches Grace and counts as delivered; the address of no user is offered an invitation, and no error is shown.
+            Assert.Contains("[lv_suceeded] ListView (1 items)\n    #0 LinearLayout\n      [android:icon1] ImageViewEx\n      [android:text1] TextView \"grace@example.com: ", screens[9]);
+            Assert.Contains("TextView \"nobody@example.com\"", screens[9]);
+            Assert.DoesNotContain("Errors occurred", screens[9]);
+            Assert.Contains("[Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", screens[10]);
+            Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", screens[10]);
+            Assert.Contains("[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"", screens[11]);
+            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[11]);
+            Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[11]);
             // Each feature's row, then its assembly's.
             Assert.Equal(new[] { "Through hole", "Drilling", "Through hole", "Helical milling" },
-                screens[11].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
-            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Feature name\"\n  [editText] EditText \"\"", screens[12]);
-            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[12]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical bore\"", screens[13]);
-            Assert.Single(screens[13].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Skip(1));
-            Assert.Contains("TextView \"Tool list\"", screens[14]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[14]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[14]);
-            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Assembly name\"\n  [editText] EditText \"\"", screens[15]);
-            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[15]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical finishing\"", screens[16]);
-            Assert.DoesNotContain("\"Helical milling\"", screens[16]);
-            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[17]);
-            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[17]);
-            Assert.Contains("LinearLayout tag \"Request new software\"", screens[17]);
-            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[18]);
-            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[18]);
-            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[18]);
-            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[18]);
-            Assert.Contains("[ListView] MvxListView (1 items)", screens[19]);
-            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
-            Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
-            Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
-            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[22]);
-            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[23]);
+                screens[12].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Feature name\"\n  [editText] EditText \"\"", screens[13]);
+            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[13]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical bore\"", screens[14]);
+            Assert.Single(screens[14].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Skip(1));
+            Assert.Contains("TextView \"Tool list\"", screens[15]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[15]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[15]);
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Assembly name\"\n  [editText] EditText \"\"", screens[16]);
+            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[16]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical finishing\"", screens[17]);
+            Assert.DoesNotContain("\"Helical milling\"", screens[17]);
+            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[18]);
+            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[18]);
+            Assert.Contains("LinearLayout tag \"Request new software\"", screens[18]);
+            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[19]);
+            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[19]);
+            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[19]);
+            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[19]);
+            Assert.Contains("[ListView] MvxListView (1 items)", screens[20]);
+            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[21]);
+            Assert.Contains("#4 TextView \"0.3937\"", screens[22]);
+            Assert.Contains("#10 TextView \"0.6299\"", screens[22]);
+            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[23]);
+            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[24]);
             // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers).
             Assert.Empty(host.Server.State.FindByEmail("grace@example.com").MachineOfJob);
             Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" },
-                screens[24].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+                screens[25].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
             // A job's assembly returns to its job, not to My tools.
-            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[25]);
+            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[26]);
+            // Her copy of Ada's machine, its new cost saved, was made by Ada and last modified by her.
+            Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"95\"", screens[27]);
+            Assert.Contains("TextView \"Created by:\"\n  TextView \"ada@example.com\"\n  TextView \"Last Modified By:\"\n  TextView \"grace@example.com\"", screens[27]);
 
             var job = host.Server.State.Jobs.First(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
