@@ -158,7 +158,7 @@ namespace MiviNorServer
 
         /// <summary>
         /// Whether the item passes a where clause as the client's filters write it, clauses joined by " AND ":
-        /// "[70] = 10", "[70] in (6, 10)", "[70] &lt;= 10", "[70] between 6 and 12", "10 between [70,L] and [70,H]",
+        /// "[70] = 10", "[70] in (6, 10)", "[70] &lt;= 10", "[70] &gt;= 10", "[70] Between 6 and 12" (operators in any case), "10 between [70,L] and [70,H]",
         /// "[QuickSearch] in ('text')" (part number, description or name containing the text). "All" or none passes all.
         /// </summary>
         public static bool Passes(Catalogue catalogue, CatalogueEntry item, string where)
@@ -167,7 +167,7 @@ namespace MiviNorServer
                 return true;
             foreach (var clause in where.Split(" AND "))
             {
-                var m = Regex.Match(clause.Trim(), @"^(?:(?<v>[-\d.]+) between \[(?<id>\d+),L\] and \[\k<id>,H\]|\[(?<id>\w+)\] (?<op>in all|in|=|≈|<=|>=|between) \(?(?<vs>.*?)\)?)$");
+                var m = Regex.Match(clause.Trim(), @"^(?:(?<v>[-\d.]+) between \[(?<id>\d+),L\] and \[\k<id>,H\]|\[(?<id>\w+)\] (?<op>in all|in|=|≈|<=|>=|between) \(?(?<vs>.*?)\)?)$", RegexOptions.IgnoreCase);
                 if (!m.Success)
                     throw ServiceFault.Argument("queryString", "The clause '" + clause + "' cannot be read.");
                 var values = (m.Groups["v"].Success ? m.Groups["v"].Value : m.Groups["vs"].Value)
@@ -184,7 +184,7 @@ namespace MiviNorServer
                     return false;
                 int Compare(string v) => decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var a) && decimal.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var b)
                     ? a.CompareTo(b) : string.Compare(value, v, System.StringComparison.OrdinalIgnoreCase);
-                bool passes = m.Groups["op"].Value switch
+                bool passes = m.Groups["op"].Value.ToLowerInvariant() switch
                 {
                     "<=" => Compare(values[0]) <= 0,
                     ">=" => Compare(values[0]) >= 0,
@@ -247,7 +247,8 @@ namespace MiviNorServer
                 .Where(i => Passes(catalogue, i, context.FilterContext?.QuickSearchString is { Length: > 0 } text ? "[QuickSearch] in ('" + text.Replace("'", "''") + "')" : null)).ToList();
             var states = (context.FilterContext?.GroupStates?.GroupStates ?? new List<ClientFilterGroupState>()).SelectMany(g => g.FilterStates ?? new List<ClientFilterState>()).ToList();
             var active = states.Where(f => f.IsActive && f.CurrentValue?.Count > 0).ToList();
-            string Clause(ClientFilterState f) => "[" + (int)f.FilterPropertyId + "] in (" + string.Join(", ", f.CurrentValue.Select(v => v.NumericValue?.ToString(CultureInfo.InvariantCulture) ?? v.StringValue)) + ")";
+            // An active filter's clause under its operator (≤, ≥, between); an equality lists its values.
+            string Clause(ClientFilterState f) => "[" + (int)f.FilterPropertyId + "] " + (f.CurrentOperator is "<=" or ">=" || "between".Equals(f.CurrentOperator, System.StringComparison.OrdinalIgnoreCase) ? f.CurrentOperator : "in") + " (" + string.Join(", ", f.CurrentValue.Select(v => v.NumericValue?.ToString(CultureInfo.InvariantCulture) ?? v.StringValue)) + ")";
             var offered = catalogue.PropertyEntries.Where(p => p.Values.ContainsKey("filter") && items.Any(i => Value(p, i) != null)).ToList();
             return new GroupedFiltersInformation
             {

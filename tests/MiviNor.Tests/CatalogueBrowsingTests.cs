@@ -34,7 +34,10 @@ namespace MiviNor.Tests
                 "tap downloadDocumentsLayout", "wait 6", "tap technicalInformationList.0", "wait 6", "tap main_taskManagerButton", "wait 2", "back", "wait 2",
                 "choose SidebarHandle 1", "wait 5", "screen",
                 "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
-                "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1200", "tap FiltersQuickSearchButton", "wait 6", "screen",
+                // The diameter's operator set to "≤" (which closes the panel), then 10 picked as its value.
+                "choose SidebarHandle 1", "wait 5", "choose filterNumericValue3 1", "wait 3", "choose SidebarHandle 1", "wait 4",
+                "tap filterNumericValue1", "wait 2", "choose dropdownlist 1", "wait 4",
+                "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1000", "tap FiltersQuickSearchButton", "wait 6", "screen",
                 "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
                 "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
                 "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen",
@@ -68,7 +71,7 @@ namespace MiviNor.Tests
             Assert.Contains("[ListView] MvxListView (2 items)\n    #0 MvxListItemView\n      TextView \"IX-EM-1000-4.pdf\"\n      TextView \"Model Data sheet for Document downloaded successfully.\"\n"
                 + "    #1 MvxListItemView\n      TextView \"Additional documents.zip\"\n      TextView \"Model Additional documents.zip for Document downloaded successfully.\"", downloaded);
             // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
-            // narrow the table to those mills, and the tab's quick search then to one item.
+            // narrow the table to those mills, "≤ 10" to the 6 mm and 10 mm mills, and the tab's quick search then to one item.
             Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
             Assert.Contains("[filterName] TextView \"NominalDiameter\"", screens);
             var picked = screens.Substring(screens.IndexOf("> tap filterNumericValue1"));
@@ -78,9 +81,18 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"IX-EM-0600-4\"", picked);
             Assert.Contains("TextView \"IX-EM-1200-3\"", picked);
             Assert.DoesNotContain("IX-EM-1000-4", picked);
+            var atMost = screens.Substring(screens.IndexOf("> wait", screens.IndexOf("> choose dropdownlist 1")));
+            atMost = atMost.Substring(0, atMost.IndexOf("> choose SidebarHandle 1"));
+            Assert.Contains("TextView \"IX-EM-0600-4\"", atMost);
+            Assert.Contains("TextView \"IX-EM-1000-4\"", atMost);
+            Assert.DoesNotContain("IX-EM-1200-3", atMost);
+            // The panel, opened again, shows the operator and its value.
+            var reopened = screens.Substring(screens.IndexOf("> type FiltersQuickSearchItem_Value"));
+            Assert.Contains("[filterNumericValue3] Spinner (4 items, #1 chosen)\n        [android:text1] TextView \"≤\"\n      [filterNumericValue1] DropDownList (1 items, #0 chosen)\n        [android:text1] TextView \"10.00\"",
+                reopened.Substring(0, reopened.IndexOf("> tap FiltersQuickSearchButton")));
             var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
             narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));
-            Assert.Contains("TextView \"12\"", narrowed);
+            Assert.Contains("TextView \"10\"", narrowed);
             Assert.DoesNotContain("TextView \"6\"", narrowed);
             // A search text that matches nothing, then one that matches a family and its three end mills.
             Assert.Contains("CheckedTextView \"0 results for \"zzz-nothing\"\"", screens);

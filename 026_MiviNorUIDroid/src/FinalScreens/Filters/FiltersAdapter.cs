@@ -202,11 +202,12 @@ namespace MiviNor.UI.Droid.FinalScreens.Filters
                 };
                 num2.DropDownAdapter = num2Adapter;
                 // Only the multi-select range filter shows the invalid border on the first value
-                // and allows several values there; other range filters allow one.
+                // and allows several values there while its operator is an equality (as the
+                // operator handler sets it); other range filters allow one.
                 if (filterRangeViewModel is FilterDecimalMultiSelectableViewModel)
                 {
                     num1.IsInvalid = filter.HighlightBorder;
-                    num1Adapter.SupportsMultiselect = true;
+                    num1Adapter.SupportsMultiselect = filterRangeViewModel.ShowCheckBox;
                 }
                 else
                 {
