@@ -144,7 +144,7 @@ namespace MiviNorServer
             return state.Jobs.Where(j => j.Owner == user && !j.IsTemp && !j.Purged);
         }
 
-        private static IEnumerable<SavedToolAssembly> Assemblies(ServerState state, SavedJob job)
+        internal static IEnumerable<SavedToolAssembly> Assemblies(ServerState state, SavedJob job)
         {
             return state.ToolAssemblies.Where(a => a.JobId == job.Info.Id && !a.IsTemp && !a.Purged);
         }

@@ -1,6 +1,8 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Report.svc — the signed-in user's server tasks (the job exports ExportJobService queues): listed, cancelled or dismissed.
+// Report.svc — the signed-in user's server tasks (the job exports ExportJobService queues): listed, cancelled or dismissed;
+// a job's report, as a plain PDF or Excel file (PlainFiles) of the job the stand-in holds.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MiviNor.Common.Core;
 using MiviNor.Enumerations.User;
@@ -30,6 +32,19 @@ namespace MiviNorServer
                 if (call.Bool(ArgumentNames.Dismiss))
                     task.TaskStatus = McTaskStatus.Dismissed;
                 return ServerState.Copy(task);
+            }));
+            // The job's name and material, then a row for each item of each of its tool assemblies.
+            router.Add("Report", "GenerateJobReport", call => JobService.Locked(state, call, user =>
+            {
+                var job = JobService.FindJob(state, user, call.Long(ArgumentNames.JobId));
+                var rows = new List<string[]>
+                {
+                    new[] { job.Info.Title },
+                    new[] { "Material", string.IsNullOrEmpty(job.Info.MaterialGroup) ? "None" : job.Info.MaterialGroup + " " + job.Info.MaterialDescription },
+                    new[] { "Tool assembly", "Catalog number", "Description" }
+                };
+                rows.AddRange(JobService.Assemblies(state, job).SelectMany(a => a.Items.Select(i => new[] { a.Info.Title, i.ProductInfo.CatalogNumber, i.ProductInfo.Description })));
+                return string.Equals(call.Arg(ArgumentNames.Format), "pdf", StringComparison.OrdinalIgnoreCase) ? PlainFiles.Pdf(rows) : PlainFiles.Xlsx(rows);
             }));
         }
     }

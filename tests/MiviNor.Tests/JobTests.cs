@@ -141,8 +141,9 @@ namespace MiviNor.Tests
                 // The helical milling assembly (its row's name) is renamed: an empty name is not taken.
                 "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 2", "wait 4", "type editText", "screen",
                 "type editText Helical finishing", "tap android:button_1", "wait 5", "screen", "tap android:text1 0", "wait 5",
-                // A copy of Bracket, now with its features, sent to Grace.
+                // A copy of Bracket, now with its features, sent to Grace; its report downloaded as pdf, then as excel.
                 "tap MenuButtonText 0", "wait 5", "type email grace@example.com", "tap android:button_1", "wait 6", "tap android:button_2",
+                "tap MenuButtonText 1", "choose taskbarSubmenu 0", "tap MenuButtonText 1", "choose taskbarSubmenu 1",
                 // Exported with the custom settings (STL models); the custom settings are then offered as recent.
                 "tap MenuButtonText 2", "wait 8", "screen",
                 "choose partnersGrid 2", "wait 6", "choose jobExport_assemblies3DCollisionSpinner 1", "screen",
@@ -221,7 +222,16 @@ namespace MiviNor.Tests
             Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[18]);
             Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[18]);
             Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[18]);
-            Assert.Contains("[ListView] MvxListView (1 items)", screens[19]);
+            // The task manager lists the export and the two reports, each downloaded under the job's name: the files the stand-in wrote of Bracket.
+            Assert.Contains("[ListView] MvxListView (3 items)", screens[19]);
+            foreach (var report in new[] { "Bracket.pdf", "Bracket.xlsx" })
+                Assert.Contains("TextView \"" + report + "\"\n      TextView \"" + string.Format(MiviNor.Common.ClientLocalizableResources.Resource.JobReportDownloadSuccess, "Bracket") + "\"", screens[19]);
+            var pdf = File.ReadAllText(Path.Combine(host.Home, "Documents", "Bracket.pdf"));
+            Assert.StartsWith("%PDF-", pdf);
+            Assert.Contains("(Bracket) '", pdf);
+            using (var workbook = System.IO.Compression.ZipFile.OpenRead(Path.Combine(host.Home, "Documents", "Bracket.xlsx")))
+            using (var sheet = new StreamReader(workbook.GetEntry("xl/worksheets/sheet1.xml").Open()))
+                Assert.Contains("<t>Helical finishing</t>", sheet.ReadToEnd());
             Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
             Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
             Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
