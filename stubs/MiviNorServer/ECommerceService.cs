@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml.
+// ECommerce.svc — the user's carts (orders) and their items, kept in ServerState; prices from catalogue.xml; carts exported
+// as a plain Excel file, and a quote sent as a plain PDF to an address (recorded in ServerState.Mail: no mail leaves here).
 // No payment can be taken here: no purchasing account is validated unless a test's own call (ServerState.ValidatePurchasingAccount) takes it as valid,
 // and only an order signed in with such an account (sold-to and ship-to from it) is placed.
 using System;
@@ -154,6 +155,17 @@ namespace MiviNorServer
                 order.ConfirmationEmail = request.EmailAddressToSendDocTo ?? user.Info.EmailAddress;
                 return Result(order, true);
             });
+            // The chosen carts' items as one table; the quote file of one, as a message with it attached to the address given.
+            Add("ExportOrders", (call, user) => PlainFiles.Xlsx(Rows(Ids(call.Arg(ArgumentNames.OrderIds)).Select(id => Order(state, user, id)))));
+            Add("SendQuotePdf", (call, user) =>
+            {
+                var request = call.Read<ECommerceServiceRequestContext>();
+                var order = Order(state, user, request.OrderId);
+                if (string.IsNullOrWhiteSpace(request.EmailAddressToSendDocTo))
+                    throw ServiceFault.Argument(nameof(request.EmailAddressToSendDocTo), "No address is given to send the quote to.");
+                state.Mail.Add(new SentMail(request.EmailAddressToSendDocTo, "Quote " + order.Title, PlainFiles.Pdf(Rows(new[] { order }))));
+                return Result(order, true);
+            });
             // Sold-to accounts come from a purchasing account: signed in with one the test took as valid, the sold-to
             // accounts are the user's validated accounts; each ships to the user's own address; carriers are the brand's (catalogue.xml).
             Add("GetRecipients", (call, user) => SignedInAccount(call.Read<ECommerceServiceRequestContext>(), user) == null ? new List<RecipientInfo>()
@@ -286,6 +298,14 @@ namespace MiviNorServer
             order.Subtotal = order.Total = items.Sum(i => i.Total);
             order.DateModified = DateTime.UtcNow;
         }
+
+        /// <summary>A header, then a row for each item of each cart: its cart, part number, name, quantity, unit and total list price.</summary>
+        private static IEnumerable<string[]> Rows(IEnumerable<OrderInfo> orders) =>
+            new[] { new[] { "Cart", "Part number", "Description", "Quantity", "Unit price", "Total" } }.Concat(orders.SelectMany(o => o.OrderItems.Select(i => new[]
+            {
+                o.Title, i.PartNo, i.Name, i.Quantity.ToString(CultureInfo.InvariantCulture),
+                i.PriceAndAvailability?.Price?.UnitListPrice.ToString("0.00", CultureInfo.InvariantCulture) ?? "", i.Total.ToString("0.00", CultureInfo.InvariantCulture)
+            })));
 
         private static bool RemoveItem(ServerState state, UserAccount user, long orderItemId)
         {

@@ -99,6 +99,9 @@ namespace MiviNorServer
         public List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext> Problems = new List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext>();
     }
 
+    /// <summary>A message a service sent: to whom, its subject and its attached file.</summary>
+    public sealed record SentMail(string To, string Subject, byte[] Attachment);
+
     /// <summary>Handlers lock this object while they read or change it.</summary>
     public class ServerState
     {
@@ -124,6 +127,8 @@ namespace MiviNorServer
         {
             return ++_lastId;
         }
+        /// <summary>The messages the services sent (a quote file to an address); no mail leaves this machine.</summary>
+        public List<SentMail> Mail { get; } = new List<SentMail>();
         /// <summary>The addresses a password reset was asked for (no mail is sent from here).</summary>
         public List<string> PasswordResets { get; } = new List<string>();
 

@@ -160,13 +160,14 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
-        /// copies it in cart management, adds two free-form items to the first (one first without a material number),
+        /// copies it in cart management, renames the first, adds two free-form items to it (one first without a material number),
         /// proceeds to checkout, signs in to her purchasing account (her two accounts added, named, one made her default and
         /// one validated in vain, in her account preferences before, the default then moved to the other after a reload;
         /// then validated by the test's own call),
         /// submits the order (first without a purchase order number) to her default sold-to account with the shipping
-        /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
-        /// order shows under "Placed orders".
+        /// options shown, exports the copy and asks a distributor for a quote of it (first with no distributor address); the placed
+        /// order shows under "Placed orders" by its new name (after a restart too), where its quote file is sent to an address
+        /// and it is exported.
         /// </summary>
         [Fact]
         public void CartStartedFromTheProductTableIsPlacedAndItsCopyQuotedByADistributorThroughTheHost()
@@ -186,17 +187,21 @@ namespace MiviNor.Tests
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6", "tap android:button_1",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 1", "wait 2", "type editText Shop floor", "tap android:button_1", "wait 4", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
                 "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen", "type android:text1#1 2", "key android:text1#1 done", "wait 4",
                 "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
                 "choose ListView 1", "wait 8", "screen", "tap MenuElement 4", "wait 6", "screen",
                 "tap shippingOptionsButton", "wait 3", "tap android:button_1", "type purchaseOrderEdit PO-77", "tap MenuElement 4", "wait 10", "screen",
-                "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 3", "wait 2", "tap MenuElement", "wait 6",
                 "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
                 "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen",
-                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6" }).ToArray());
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 1", "wait 2", "screen", "type popup_input_txt_value buyer@example.com", "tap android:button_1", "wait 3", "screen",
+                "tap MenuElement 2", "wait 2", "tap main_taskManagerButton", "wait 2", "screen", "back",
+                "tap MenuElement", "wait 6" }).ToArray());
+            var restarted = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(new[] { "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen" }).ToArray());
 
             // Eve names two Soltetor accounts in her account preferences and makes the first her default (the second's box
             // takes it, and gives it back); the second's Validate saves it (the server's first id) and has it validated, which
@@ -222,6 +227,14 @@ namespace MiviNor.Tests
             var management = Between("> tap MenuElement 6", "> choose SpreadSheetLayout 0.1.0");
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", management);
+            // The first is renamed in its dialog, which offers its name; the list shows the new one.
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Name\"\n  [editText] EditText \"Cart 1\"",
+                Between("> tap MenuElement 1", "> type editText Shop floor"));
+            var renamed = Between("> type editText Shop floor", "> choose SpreadSheetLayout 0.1.0");
+            renamed = renamed.Substring(renamed.IndexOf("> screen"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Shop floor\"", renamed);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", renamed);
+            Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Cart 1\"", renamed);
             // The cart opens; an item without a material number cannot be confirmed, two items are added.
             Assert.Contains("'android:button_1' is disabled", screens);
             var cart = Between("> type edit_materialNumber IX-SD-0850-5D", "> tap MenuElement 3");
@@ -255,15 +268,37 @@ namespace MiviNor.Tests
             Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
             Assert.Contains("[totalPriceValue] TextView \"265.90 \"", placed);
             // The copy is the one open cart left; its distributor quote needs the distributor's address.
-            var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
-            Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Cart 1\"", open);
+            var returned = screens.IndexOf("> tap MenuElement 1", screens.IndexOf("> tap shippingOptionsButton"));
+            var open = screens.Substring(returned, screens.IndexOf("> choose SpreadSheetLayout 0.1.0", returned) - returned);
+            Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Shop floor\"", open);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", open);
             var quote = Between("> choose ListView 2", "> type DistributorEmail");
             Assert.Contains("[DistributorEmail] MultiAutoCompleteTextView \"\"", quote);
             Assert.Contains("'MenuElement' is disabled", quote);
             var placedOrders = screens.Substring(screens.LastIndexOf("> tap android:text1 1"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"\n  #2 TextView \"Order submitted\"", placedOrders);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Shop floor\"\n  #2 TextView \"Order submitted\"", placedOrders);
             Assert.Contains("#4 TextView \"PO-77\"", placedOrders);
+            // Its quote file is sent to the address given in its dialog (Eve's offered first); the dialog closes and nothing else shows.
+            var address = placedOrders.Substring(0, placedOrders.IndexOf("> type popup_input_txt_value"));
+            Assert.Contains("-- dialog AlertDialog \"Enter an email address\"", address);
+            Assert.Contains("[popup_input_txt_caption] TextView \"" + Common.ClientLocalizableResources.Resource.PleaseEnterQuoteEmailMessage
+                + "\"\n  [popup_input_txt_value] AutoCompleteTextView \"eve@example.com\"", address);
+            Assert.DoesNotContain("-- dialog", placedOrders.Substring(placedOrders.IndexOf("> wait 3"), placedOrders.IndexOf("> tap MenuElement 2") - placedOrders.IndexOf("> wait 3")));
+            var mail = Assert.Single(host.Server.State.Mail);
+            Assert.Equal(("buyer@example.com", "Quote Shop floor"), (mail.To, mail.Subject));
+            Assert.StartsWith("%PDF-", System.Text.Encoding.Latin1.GetString(mail.Attachment));
+            Assert.Contains("(Shop floor  IX-SD-0850-5D  Solid drill 8.5 mm, 5xD  1  ", System.Text.Encoding.Latin1.GetString(mail.Attachment));
+            // The open copy (exported before its quote) and the placed order are exported: the task manager reports each file, written from the cart's items.
+            var exports = placedOrders.Substring(placedOrders.IndexOf("> tap main_taskManagerButton"));
+            foreach (var (file, item) in new[] { ("Cart 1 (copy).xlsx", "IX-EM-1000-4"), ("Shop floor.xlsx", "IX-SD-0850-5D") })
+            {
+                Assert.Contains("TextView \"" + file + "\"\n      TextView \"" + Common.ClientLocalizableResources.Resource.ExportCartsSuccess + "\"", exports);
+                using var workbook = System.IO.Compression.ZipFile.OpenRead(Path.Combine(host.Home, "Documents", file));
+                using var sheet = new StreamReader(workbook.GetEntry("xl/worksheets/sheet1.xml").Open());
+                Assert.Contains("<t>" + item + "</t>", sheet.ReadToEnd());
+            }
+            // After a restart the placed order is listed under its new name.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Shop floor\"\n  #2 TextView \"Order submitted\"", restarted.Substring(restarted.LastIndexOf("> screen")));
             // Its details show, as text (a placed order is not changed), the sold-to account, ship-to address and total it was placed with.
             var details = screens.Substring(screens.LastIndexOf("> tap MenuElement"));
             Assert.Contains("[soldToAccountValueLabel] TextView \"1  Eve's works\"", details);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using MiviNor.Client.Infrastructure.Activities;
 using MiviNor.Client.Infrastructure.AppSettings;
@@ -151,15 +152,22 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             ExecuteAsync(CancellationToken.None, change, (token, result) => LoadOrders(), waitMessage);
         }
 
+        /// <summary>
+        /// The cart list's menu runs Rename on the UI thread, where the rename dialog cannot be waited for, so the new
+        /// name is asked for in the background.
+        /// </summary>
         private void RenameCart(OrderViewModel row)
         {
-            var dialog = new RenameViewModel(Resource.Rename, Resource.Name, row.Order.Info.Title);
-            if (!dialog.ShowModal(this))
-                return;
+            Task.Run(() =>
+            {
+                var dialog = new RenameViewModel(Resource.Rename, Resource.Name, row.Order.Info.Title);
+                if (!dialog.ShowModal(this))
+                    return;
 
-            var info = row.Order.Info;
-            info.Title = dialog.NewName.Trim();
-            ExecuteAsync(() => ECommerce.UpdateOrder(row.Order, info), () => GetDispatcherContext().Invoke(row.NotifyOnRename));
+                var info = row.Order.Info;
+                info.Title = dialog.NewName.Trim();
+                ExecuteAsync(() => ECommerce.UpdateOrder(row.Order, info), () => GetDispatcherContext().Invoke(row.NotifyOnRename));
+            });
         }
 
         private void DeleteOrders(List<OrderViewModel> rows)
