@@ -130,6 +130,9 @@ namespace MiviNor.Tests
                 // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
                 "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10",
+                // Its second item, the 10 mm chuck added with Add additional items, deleted from its row (Delete, the fourth menu button, then Yes).
+                "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6",
+                "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuElement 3", "wait 1", "tap android:button_1", "wait 5", "screen",
                 // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
                 // offers the extension that fits between them, which is put there.
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
@@ -192,11 +195,20 @@ namespace MiviNor.Tests
             // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
             var third = outOfRange.Substring(outOfRange.LastIndexOf("> back"));
             var second = outOfRange.Substring(0, outOfRange.Length - third.Length);
+            var deleted = second.Substring(second.IndexOf("> tap MenuElement 5"));
+            second = second.Substring(0, second.Length - deleted.Length);
             second = second.Substring(second.LastIndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
             Assert.DoesNotContain("== ExceptionActivity", second);
             Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies[1].Items.Select(i => i.ObjectId));
+            // The chuck added is deleted after Yes: no error screen, the page shows the end mill's row alone.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"", deleted.Substring(0, deleted.IndexOf("> tap MenuElement 3")));
+            Assert.Contains("-- dialog", deleted.Substring(deleted.IndexOf("> tap MenuElement 3"), deleted.IndexOf("> tap android:button_1") - deleted.IndexOf("> tap MenuElement 3")));
+            var remaining = deleted.Substring(deleted.LastIndexOf("> screen"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"", remaining);
+            Assert.DoesNotContain("IX-SF-HSK63-10", remaining);
+            Assert.DoesNotContain("== ExceptionActivity", deleted);
             // Insert above lists the extension's family; picked, its row stands between the chuck's and the tap's, as the stand-in keeps it.
             var inserted = third.Substring(third.IndexOf("> tap MenuElement 10"));
             Assert.Contains("[treeViewTitle] TextView \"Extensions\"", inserted);

@@ -501,10 +501,18 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 },
                 (tok, result) => GetDispatcherContext().Invoke(() =>
                 {
-                    _assemblyToolItems.Clear();
-                    foreach (var row in result.rows)
+                    // Row by row in place: the page rebuilds its spreadsheet on each change and selects a row of it, so a
+                    // reload (after a delete) never shows it an emptied assembly.
+                    for (var i = 0; i < result.rows.Count; i++)
                     {
-                        _assemblyToolItems.Add(row);
+                        if (i < _assemblyToolItems.Count)
+                            _assemblyToolItems[i] = result.rows[i];
+                        else
+                            _assemblyToolItems.Add(result.rows[i]);
+                    }
+                    while (_assemblyToolItems.Count > result.rows.Count)
+                    {
+                        _assemblyToolItems.RemoveAt(_assemblyToolItems.Count - 1);
                     }
 
                     _errorAndWarningMessages = new ObservableCollection<ResultMessageViewModel>(result.messages);
