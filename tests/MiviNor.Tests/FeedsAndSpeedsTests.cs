@@ -261,7 +261,7 @@ namespace MiviNor.Tests
             using var host = new Host();
             var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5",
+                "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5", "tap buttonDefault", "wait 5",
                 "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
                 "type EditTextSliderValue#0 5", "key EditTextSliderValue#0 done", "wait 2",
                 "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
@@ -280,6 +280,12 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"5729.5780\"", faster);
             Assert.Contains("TextView \"1145.9156\"", faster);
             Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"\n      TextView \"m/min\"", faster);
+            // "Feeds and speeds default" shows and computes the family's defaults again, as the screen opened with them.
+            var defaults = Shown(screens, "wait 5", 6);
+            Assert.Contains("[EditTextSliderValue] EditText \"150\"", defaults);
+            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", defaults);
+            Assert.Contains("TextView \"4774.6483\"", defaults);
+            Assert.DoesNotContain("5729.5780", defaults);
             // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
             var beyond = Shown(screens, "key EditTextSliderValue#2 done", 1);
             Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
@@ -304,7 +310,7 @@ namespace MiviNor.Tests
             Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", materials);
             Assert.Contains("[Material] TextView \"M1\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
             Assert.Contains("[Material] TextView \"N1\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
-            var stainless = Shown(screens, "wait 5", 8);
+            var stainless = Shown(screens, "wait 5", 9);
             Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M1\"", stainless);
             Assert.Contains("[TextViewSliderMinValue] TextView \"60\"\n  [TextViewSliderMaxValue] TextView \"100\"\n  [TextViewSliderTitle] TextView \"Cutting speed\"", stainless);
             Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);

@@ -535,6 +535,7 @@ namespace MiviNor.Data.FeedAndSpeed
                     break;
                 case FeedsAndSpeedsLoadType.ToolLength:
                 case FeedsAndSpeedsLoadType.CuttingDepthAndManual:
+                case FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly:
                     Speed.Value = Speed.Default;
                     Feed.Value = Feed.Default;
                     break;

@@ -250,10 +250,14 @@ namespace MiviNor.Data.FeedAndSpeed
             CalculationInfo = calculationInfo;
         }
 
+        /// <summary>
+        /// The model's first load (the assembly's feeds and speeds opened) keeps any input saved with the assembly (Initial);
+        /// later, as "Feeds and speeds default" and a unit change ask, the person's input gives way to the family's defaults.
+        /// </summary>
         public void ResetToDefaults()
         {
             if (UpdateDataRequested) return;
-            LoadType = FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly;
+            LoadType = Info == null ? FeedsAndSpeedsLoadType.Initial : FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly;
             UpdateDataAsync();
         }
 
