@@ -42,9 +42,10 @@ namespace MiviNor.Data
     {
       get
       {
-        // Both Extremity and ExternalExtremity count as an extremity; an item without Info never
-        // does.
-        return null != Info && (AssemblyToolItemSide.Extremity == Info.Side || AssemblyToolItemSide.ExternalExtremity == Info.Side);
+        // Both Extremity and ExternalExtremity count as an extremity, and so do the machine-side and
+        // workpiece-side ends, as the assembly's tree marks them; an item without Info never does.
+        return null != Info && (AssemblyToolItemSide.Extremity == Info.Side || AssemblyToolItemSide.ExternalExtremity == Info.Side
+            || AssemblyToolItemSide.OtherModuleMachineNeighbor == Info.Side || AssemblyToolItemSide.OtherModuleWorkpieceNeighbor == Info.Side);
       }
     }
 

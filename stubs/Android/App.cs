@@ -136,6 +136,15 @@ namespace Android.App
 				PerformDestroy();
 			});
 		}
+		/// <summary>The system's answer to the newest request for a result whose intent matches, as the activity that took it returns; false when none waits.</summary>
+		public static bool AnswerRequestForResult(Func<Intent, bool> matches, Result resultCode, Intent data)
+		{
+			var request = StandInDevice.RequestsForResult.LastOrDefault(r => matches(r.Intent));
+			if (request.Caller == null) return false;
+			StandInDevice.RequestsForResult.Remove(request);
+			request.Caller.OnActivityResult(request.RequestCode, resultCode, data);
+			return true;
+		}
 		public void FinishAffinity() { foreach (var a in StandInDevice.Activities.ToList()) a.Finish(); }
 
 		/// <summary>Starts the intent's activity type on the UI queue, or records the intent as handed to the system.</summary>
@@ -144,6 +153,8 @@ namespace Android.App
 			if (intent.ComponentType == null || !typeof(Activity).IsAssignableFrom(intent.ComponentType))
 			{
 				StandInDevice.SystemIntents.Add(intent);
+				// Started for a result (a chooser, a gallery ...): the system's activity answers the caller later.
+				if (caller != null && requestCode >= 0) StandInDevice.RequestsForResult.Add((intent, caller, requestCode));
 				return;
 			}
 			StandInDevice.Post(() =>

@@ -316,10 +316,18 @@ namespace Android.Graphics
 		public void EraseColor(Color c) { for (int i = 0; i < _pixels.Length; i++) _pixels[i] = c; }
 		public void Recycle() { IsRecycled = true; _pixels = new int[0]; }
 
-		/// <summary>Writes the pixels as PNG; JPEG/WEBP encoders are not on this machine.</summary>
+		/// <summary>Writes the pixels as PNG, or as JPEG of that quality (LibJpeg.NET); a WEBP encoder is not on this machine.</summary>
 		public bool Compress(CompressFormat format, int quality, Stream stream)
 		{
-			if (format != CompressFormat.Png) throw new NotSupportedException("Only PNG encoding is available on this machine");
+			if (format == CompressFormat.Jpeg)
+			{
+				var rows = Enumerable.Range(0, Height).Select(y => new BitMiracle.LibJpeg.SampleRow(Enumerable.Range(0, Width)
+					.SelectMany(x => new[] { (byte)(_pixels[y * Width + x] >> 16), (byte)(_pixels[y * Width + x] >> 8), (byte)_pixels[y * Width + x] }).ToArray(), Width, 8, 3)).ToArray();
+				using (var jpeg = new BitMiracle.LibJpeg.JpegImage(rows, BitMiracle.LibJpeg.Colorspace.RGB))
+					jpeg.WriteJpeg(stream, new BitMiracle.LibJpeg.CompressionParameters { Quality = quality });
+				return true;
+			}
+			if (format != CompressFormat.Png) throw new NotSupportedException("Only PNG and JPEG encoding are available on this machine");
 			using (var ms = new MemoryStream())
 			{
 				using (var z = new System.IO.Compression.ZLibStream(ms, System.IO.Compression.CompressionLevel.Optimal, true))
@@ -489,25 +497,27 @@ namespace Android.Graphics.Drawables
 		public override string ToString() => "ColorDrawable(" + Color + ")";
 	}
 
-	/// <summary>An image: a bitmap, or a named resource whose pixels are not loaded.</summary>
+	/// <summary>An image: a bitmap, or a named resource whose pixels are not loaded (its bitmap a blank pixel, the app's drawables being placeholders).</summary>
 	public class BitmapDrawable : Drawable
 	{
+		readonly Bitmap _bitmap;
+		Bitmap _placeholder;
 		public BitmapDrawable() { }
-		public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
-		public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
+		public BitmapDrawable(Bitmap bitmap) { _bitmap = bitmap; }
+		public BitmapDrawable(Resources res, Bitmap bitmap) { _bitmap = bitmap; }
 		public BitmapDrawable(Resources res, string filepath) { ResourceName = filepath; }
-		public Bitmap Bitmap { get; }
+		public Bitmap Bitmap => _bitmap ?? (ResourceName == null ? null : _placeholder ??= Bitmap.CreateBitmap(1, 1, Bitmap.Config.Argb8888));
 		public string ResourceName { get; set; }
 		public int ResourceId { get; set; }
-		public override int IntrinsicWidth => Bitmap?.Width ?? -1;
-		public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+		public override int IntrinsicWidth => _bitmap?.Width ?? -1;
+		public override int IntrinsicHeight => _bitmap?.Height ?? -1;
 		public Shader.TileMode TileModeX { get; set; }
 		public Shader.TileMode TileModeY { get; set; }
 		public Android.Views.GravityFlags Gravity { get; set; }
 		public void SetTargetDensity(int density) { }
 		public void SetTargetDensity(Android.Util.DisplayMetrics metrics) { }
 		public void SetAntiAlias(bool aa) { }
-		public override string ToString() => "BitmapDrawable(" + (ResourceName ?? (Bitmap != null ? Bitmap.Width + "x" + Bitmap.Height : "")) + ")";
+		public override string ToString() => "BitmapDrawable(" + (ResourceName ?? (_bitmap != null ? _bitmap.Width + "x" + _bitmap.Height : "")) + ")";
 	}
 
 

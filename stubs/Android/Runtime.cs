@@ -358,6 +358,8 @@ namespace Android.Runtime
 		public static List<Android.Widget.Toast> ShownToasts { get; } = new List<Android.Widget.Toast>();
 		/// <summary>Intents the app asked the system to handle that no activity type answered (browser, mail ...).</summary>
 		public static List<Android.Content.Intent> SystemIntents { get; } = new List<Android.Content.Intent>();
+		/// <summary>Those of them started for a result, with the activity waiting for it and its request code, until answered.</summary>
+		public static List<(Android.Content.Intent Intent, Android.App.Activity Caller, int RequestCode)> RequestsForResult { get; } = new List<(Android.Content.Intent, Android.App.Activity, int)>();
 		public static Android.App.Application Application { get; internal set; }
 
 		/// <summary>Presses the back key on the top dialog or activity.</summary>

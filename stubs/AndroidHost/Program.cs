@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, pick <image file> (picked in the camera/gallery chooser the app opened), back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -86,6 +86,7 @@ namespace AndroidHost
 		static void Do(string command, string[] parts)
 		{
 			if (command == "back") { StandInDevice.Back(); return; }
+			if (command == "pick") { Pick(string.Join(" ", parts.Skip(1))); return; }
 			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "key")
 			{
 				Console.WriteLine("unknown command '" + command + "'; " + Help);
@@ -139,6 +140,18 @@ namespace AndroidHost
 					Choose(parts[1], view, index);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// The gallery's part in the camera/gallery chooser the app started for a result: the image file the person
+		/// picks goes back to the app as the chosen content (its uri), as a gallery returns it.
+		/// </summary>
+		static void Pick(string file)
+		{
+			if (!File.Exists(file)) { Console.WriteLine("no image file '" + file + "' to pick"); return; }
+			var picked = new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(Path.GetFullPath(file))));
+			if (!Activity.AnswerRequestForResult(i => i.Action == Intent.ActionChooser || i.Action == Intent.ActionGetContent, Result.Ok, picked))
+				Console.WriteLine("no camera/gallery chooser is open to pick '" + file + "' in");
 		}
 
 		/// <summary>Picks an item of a spinner, or taps a row of a list (or of any view group) by its index.</summary>

@@ -1,6 +1,6 @@
 // A stand-in for Android's part in running the app: it is the device's launcher and the person's screen.
 // This part is the screen: it prints what the person would see (the top activity's shown views with their
-// id names and texts, open popups and dialogs, new toasts and what the app handed to the system) and finds
+// id names and texts, the pictures they show, open popups and dialogs, new toasts and what the app handed to the system) and finds
 // the shown view a command names; while a dialog is open, the activity behind it cannot be touched.
 using System;
 using System.Collections.Generic;
@@ -91,6 +91,9 @@ namespace AndroidHost
 				if (text != null) line += " \"" + text + "\"";
 				else if (v.HasOnClickListeners && v.Tag != null) line += " tag \"" + v.Tag + "\"";
 				if (v is EditText edit && text == "" && edit.Hint != null) line += " hint \"" + edit.Hint + "\"";
+				// A picture: one the app set from the device (its size), or one it loads from an address (the address).
+				if (v is ImageView picture && picture.Drawable is Android.Graphics.Drawables.BitmapDrawable { ResourceName: null, Bitmap: Android.Graphics.Bitmap bitmap }) line += " bitmap " + bitmap.Width + "x" + bitmap.Height;
+				else if (v is FFImageLoading.Views.ImageViewAsync loaded && loaded.LoadedRequest?.Source == FFImageLoading.Work.ImageSource.Url) line += " image \"" + loaded.LoadedRequest.Path + "\"";
 				if (v is ICheckable box) line += box.Checked ? " (on)" : " (off)";
 				if (v is AdapterView list) line += " (" + list.Count + " items" + (v is AbsSpinner && list.SelectedItemPosition >= 0 ? ", #" + list.SelectedItemPosition + " chosen" : "") + ")";
 				if (!v.Enabled) line += " (disabled)";

@@ -42,6 +42,8 @@ namespace MiviNorServer
                     return new UserInfoComplete { UserInfo = ServerState.Copy(user.Info), UserPreferences = ServerState.Copy(user.Preferences), UserProfileOptions = catalogue.ProfileOptions };
                 }
             });
+            // The picture the user uploaded (File.svc) becomes the user's.
+            router.Add("Base", "SetCurrentUserImage", call => JobService.Locked(state, call, user => { user.Info.ImageId = JobService.UploadedImage(state, user, call); return true; }));
             router.Add("Base", "GetUserInformation", call => { lock (state) return ServerState.Copy(state.RequireUser(call).Info); });
             router.Add("Base", "UpdateUserInfo", call => UpdateUserInfo(state, call, call.Read<UserInfo>()));
             router.Add("Base", "ResetUserPassword", call => ResetUserPassword(state, call.Arg(MiviNor.Common.ArgumentNames.EmailAddress)));

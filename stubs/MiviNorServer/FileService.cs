@@ -1,6 +1,7 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// File.svc — the documents catalogue.xml lists for its items ("documents": "file:description", comma-separated). The
-// stand-in holds no file contents: a document's bytes are a plain text it writes from the item's catalogue entry.
+// File.svc — the documents catalogue.xml lists for its items ("documents": "file:description", comma-separated), and the
+// files users upload (pictures), kept in ServerState. The stand-in holds no contents of the catalogue's documents: a
+// document's bytes are a plain text it writes from the item's catalogue entry.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +10,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using MiviNor.DataContracts;
 
 namespace MiviNorServer
@@ -36,11 +38,26 @@ namespace MiviNorServer
                     }
                 return zip.ToArray();
             });
-            // One document by the file id ToolProduct.svc/ListObjectFiles gives it: "File.svc/{publisher}/{id}".
+            // One document by the file id ToolProduct.svc/ListObjectFiles gives it, or a file a user uploaded by its document id:
+            // "File.svc/{publisher}/{id}". A file posted (or put) to "File.svc/{publisher folder}/{name}" is kept under a new
+            // document id, which the reply gives.
             router.Add("File", "*", call =>
             {
+                if (call.HttpMethod == "POST" || call.HttpMethod == "PUT")
+                    lock (state)
+                    {
+                        var owner = state.RequireUser(call);
+                        var documentId = checked((int)state.NextId());
+                        state.Files[documentId] = new UploadedFile(owner, call.WebMethod, call.Body);
+                        var publisher = System.Enum.Parse<MiviNor.Enumerations.Config.PublisherId>(Regex.Replace(call.WebMethod.Split('/')[0], "Staging$", ""));
+                        return new DocumentInformation(publisher, MiviNor.Enumerations.Constants.FileDatabaseType.Main, documentId, call.WebMethod,
+                            Convert.ToHexString(System.Security.Cryptography.MD5.HashData(call.Body)), call.Body.Length, DateTime.UtcNow, DateTime.UtcNow);
+                    }
                 state.RequireSession(call);
                 var id = call.WebMethod.Split('/').Last();
+                lock (state)
+                    if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out var uploaded) && state.Files.TryGetValue(uploaded, out var file))
+                        return file.Content;
                 var document = Documents(catalogue).FirstOrDefault(d => d.FileId.ToString(CultureInfo.InvariantCulture) == id)
                     ?? throw new ServiceFault(HttpStatusCode.NotFound, new FileNotFoundException("No file " + id + "."), "The file " + id + " is not known.");
                 return Content(document);

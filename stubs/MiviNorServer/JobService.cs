@@ -22,6 +22,14 @@ namespace MiviNorServer
                 FolderInfos = user.JobFolders.Select(f => (MiviNor.DataContractsInterface.FolderOrganization.IFolderInfo)ServerState.Copy(f)).ToList(),
                 PrivateLabelViolatingJobIds = new List<long>()
             }));
+            // The picture the user uploaded (File.svc) becomes the job's.
+            router.Add("Job", "SetJobImage", call => Locked(state, call, user =>
+            {
+                var job = FindJob(state, user, call.Long(ArgumentNames.JobId)).Info;
+                job.ImageId = UploadedImage(state, user, call);
+                Touch(job, user);
+                return true;
+            }));
             router.Add("Job", "GetJobInfo", call => Locked(state, call, user => ServerState.Copy(FindJob(state, user, call.Long(ArgumentNames.JobId)).Info)));
             router.Add("Job", "UpdateJobExt", call => Locked(state, call, user =>
             {
@@ -130,6 +138,14 @@ namespace MiviNorServer
         }
 
         /// <summary>Runs the handler for the signed-in user with the state locked.</summary>
+        /// <summary>The call's imageId: a file the user uploaded.</summary>
+        public static int UploadedImage(ServerState state, UserAccount user, Call call)
+        {
+            var id = (int)call.Long(ArgumentNames.ImageId);
+            return state.Files.TryGetValue(id, out var file) && file.Owner == user ? id
+                : throw ServiceFault.Argument(ArgumentNames.ImageId, "You uploaded no file " + id + ".");
+        }
+
         public static object Locked(ServerState state, Call call, Func<UserAccount, object> handler)
         {
             lock (state)

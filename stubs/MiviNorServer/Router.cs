@@ -94,6 +94,8 @@ namespace MiviNorServer
         public string WebMethod { get; }
         public NameValueCollection Query { get; }
         public string SessionToken { get; }
+        /// <summary>GET, POST or PUT (a file is uploaded by POST or PUT, its bytes the body).</summary>
+        public string HttpMethod { get; }
         private readonly byte[] _body;
 
         public Call(HttpListenerRequest request)
@@ -106,6 +108,7 @@ namespace MiviNorServer
             Service = segments[svc].Substring(0, segments[svc].Length - 4);
             WebMethod = string.Join("/", segments.Skip(svc + 1));
             Query = request.QueryString;
+            HttpMethod = request.HttpMethod;
             SessionToken = request.Headers[MiviNor.Enumerations.Constants.Constants.SessionTokenHeaderName]
                            ?? Query[MiviNor.Common.Core.ArgumentNames.MiviNorSessionToken];
             using (var ms = new MemoryStream())
@@ -123,6 +126,9 @@ namespace MiviNorServer
                 ? value.Substring(1, value.Length - 2).Replace("''", "'")
                 : value;
         }
+
+        /// <summary>The body as it came: an uploaded file's bytes.</summary>
+        public byte[] Body => _body;
 
         /// <summary>The posted data contract; a fault names T when the body is missing or unreadable.</summary>
         public T Read<T>() where T : class

@@ -99,6 +99,9 @@ namespace MiviNorServer
         public List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext> Problems = new List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext>();
     }
 
+    /// <summary>A file a user uploaded: where it was put (its publisher folder and name) and its bytes.</summary>
+    public sealed record UploadedFile(UserAccount Owner, string VirtualPath, byte[] Content);
+
     /// <summary>Handlers lock this object while they read or change it.</summary>
     public class ServerState
     {
@@ -117,6 +120,8 @@ namespace MiviNorServer
         public List<SavedToolAssembly> ToolAssemblies { get; } = new List<SavedToolAssembly>();
         /// <summary>NC machine id -> the session that locked it for editing (Collaboration.svc).</summary>
         public Dictionary<long, Session> MachineLocks { get; } = new Dictionary<long, Session>();
+        /// <summary>The files users uploaded (the pictures of jobs, machines and users), by document id.</summary>
+        public Dictionary<int, UploadedFile> Files { get; } = new Dictionary<int, UploadedFile>();
         private long _lastId;
 
         /// <summary>A new id for a job, tool assembly, tool item, folder, machine or machine part.</summary>

@@ -266,6 +266,8 @@ namespace MiviNorServer
         {
             Id = state.NextId(), ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, Quantity = 1,
             IsDeletable = true, IsEditable = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow,
+            // An item the catalogue marks obsolete, with the replacement it names.
+            ToolStatus = Value(entry, "obsolete") == "true" ? ToolStatus.Obsolete : ToolStatus.Active, HasReplacement = Value(entry, "replacement") != null,
             ProductInfo = new ToolProductInfo
             {
                 ObjectId = entry.Id, ParentNodeId = entry.ParentId, Brand = entry.Brand, CanBePurchased = true,

@@ -74,9 +74,28 @@ namespace MiviNorServer
                     Products = catalogue.Items.Where(i => brands.Contains(i.Brand) && Passes(catalogue, i, where)).Select(i => (IQuickSearchProductResult)new QuickSearchProductResult
                     {
                         ObjectId = i.Id, OrderNumber = i.Values.GetValueOrDefault("partNumber"), ISOCatalogNumber = i.Values.GetValueOrDefault("partNumber"),
-                        ModuleObjectId = i.ParentId, ModuleDescription = catalogue.Nodes.First(n => n.Id == i.ParentId).Name, IsActive = i.Values.GetValueOrDefault("obsolete") != "true"
+                        ModuleObjectId = i.ParentId, ModuleDescription = catalogue.Nodes.First(n => n.Id == i.ParentId).Name, IsActive = i.Values.GetValueOrDefault("obsolete") != "true",
+                        HasReplacement = i.Values.ContainsKey("replacement")
                     }).ToList()
                 };
+            });
+            // The replacements the catalogue names for an assembly's item (its "replacement" ids), each fitting where it is.
+            router.Add("ToolProduct", "FindToolReplacements", call =>
+            {
+                var request = call.Read<GetReplacementItemsContext>();
+                lock (state)
+                {
+                    var user = state.RequireUser(call);
+                    var item = state.ToolAssemblies.Where(a => a.Owner == user).SelectMany(a => a.Items).FirstOrDefault(i => i.Id == request.ReplacingAssemblyItemInfo?.Id)
+                        ?? throw ServiceFault.Argument("ReplacingAssemblyItemInfo", "There is no tool item " + request.ReplacingAssemblyItemInfo?.Id + " in your assemblies.");
+                    var entry = catalogue.Items.First(i => i.Id == item.ObjectId);
+                    return new ToolProductReplacements
+                    {
+                        ConnectableReplacements = Ids(entry.Values.GetValueOrDefault("replacement")).Select(id => catalogue.Items.First(i => i.Id == id))
+                            .Select(r => (IParentChildObject)new ParentChildObject { ObjectId = r.Id, ParentObjId = r.ParentId }).ToList(),
+                        NonConnectableReplacements = new List<IParentChildObject>()
+                    };
+                }
             });
             // No class of the preferred-items contract exists on the client, so none can be written: the reply is empty (no preferred items).
             router.Add("ToolProduct", "GetPreferredToolObjectIds", call => { state.RequireSession(call); return null; });
@@ -116,6 +135,7 @@ namespace MiviNorServer
                     NodeName = n.Name,
                     NodeNameEnglish = n.Name,
                     NodeNameUnique = n.Name,
+                    ExtendedNodeName = n.Name,
                     NodeType = NodeType.Node,
                     IsTerminalNode = catalogue.Nodes.All(c => c.ParentId != n.Id),
                     ToolItemCount = ItemsUnder(catalogue, n.Id).Count(),

@@ -76,6 +76,31 @@ namespace MiviNor.Tests
                 "wait 5", "choose PartnersGrid 0", "wait 5" }.Concat(commands).ToArray());
         }
 
+        /// <summary>An image file (PNG, width x height, a colour gradient) in the device's HOME, for the person to pick in a gallery.</summary>
+        public string Picture(string name, int width, int height)
+        {
+            static byte[] Chunk(string type, byte[] data)
+            {
+                var body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+                uint crc = 0xffffffff;
+                foreach (var b in body)
+                {
+                    crc ^= b;
+                    for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1;
+                }
+                return BigEndian(data.Length).Concat(body).Concat(BigEndian((int)~crc)).ToArray();
+            }
+            static byte[] BigEndian(int value) => new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+            using var pixels = new MemoryStream();
+            using (var z = new System.IO.Compression.ZLibStream(pixels, System.IO.Compression.CompressionLevel.Optimal, true))
+                for (int y = 0; y < height; y++)
+                    z.Write(new byte[] { 0 }.Concat(Enumerable.Range(0, width).SelectMany(x => new[] { (byte)(x * 4), (byte)(y * 5), (byte)128 })).ToArray());
+            var path = Path.Combine(_home, name);
+            File.WriteAllBytes(path, new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }.Concat(Chunk("IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray()))
+                .Concat(Chunk("IDAT", pixels.ToArray())).Concat(Chunk("IEND", new byte[0])).ToArray());
+            return path;
+        }
+
         public void Dispose()
         {
             Server.Dispose();

@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using MiviNor.API;
 using MiviNor.Client.Infrastructure.Controllers;
 using MiviNor.Client.Infrastructure.Managers;
@@ -104,10 +105,16 @@ namespace MiviNor.Tests
                 UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = "grace@example.com", FirstName = "Grace", LastName = "Hopper" }, UserPassword = "secret1"
             });
             host.Server.State.GrantSubscription("grace@example.com");
+            // The picture the person picks in the camera/gallery chooser (a gallery's image file, made here).
+            var picture = host.Picture("bracket.png", 64, 48);
             var output = host.SignedIn(
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
-                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
-                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Housing", "tap layout_nav_bar_back", "wait 6", "screen",
+                // Bracket gets a picture from the gallery; Housing a material by its standard: DIN's C15.
+                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap ImageSelectorLayout", "pick " + picture, "wait 3",
+                "tap layout_nav_bar_back", "wait 6",
+                "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Housing", "tap MaterialSpinner", "wait 2", "choose dropdownlist 6", "wait 2", "tap StandardTabButton", "wait 2",
+                "choose StandardsSpinner 0", "wait 2", "tap MaterialsSpinner", "wait 2", "choose dropdownlist 1", "wait 2", "tap android:button_1", "wait 2",
+                "tap layout_nav_bar_back", "wait 6", "screen",
                 // Bracket (the second row) is opened, its tabs shown, and a copy sent to an address of no user and to Grace.
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen",
                 "tap android:text1 1", "wait 6", "screen", "tap android:text1 2", "wait 6", "screen",
@@ -120,15 +127,17 @@ namespace MiviNor.Tests
                 "tap MenuButtonText 1", "wait 5", "type popup_input_txt_value Fixtures", "tap android:button_1", "wait 6", "screen",
                 "choose taskbarList 2", "wait 6", "choose MenuLayoutTop 0", "wait 8", "screen",
                 // The machine's inputs are numbered by FeatureGroupsController (900000 the name, 900002 the cost per hour).
-                "type 900000 Mill 5-axis", "type 900002 80", "tap MenuButtonText 1", "wait 8",
+                "type 900000 Mill 5-axis", "type 900002 80", "tap ChooseImageLayout", "pick " + picture, "wait 3", "tap MenuButtonText 1", "wait 8",
                 // The Lathe's units switched to inch, which makes inch the user's base unit.
                 "choose MenuLayoutTop 0", "wait 8", "tap UnitsSwitch", "type 900000 Lathe", "tap MenuButtonText 1", "wait 8", "screen",
                 // Bracket (the third row, after the folder and Flange) gets a material of group P and a machine.
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "tap MaterialSpinner", "wait 3", "tap android:icon 0", "wait 2", "screen",
                 "tap Material 2", "wait 2", "tap SelectMachineSpinner", "wait 3", "tap android:text1 2", "wait 4", "screen");
-            // A second start (one run would outlast the host's time): Ada signs in again and opens Bracket.
-            output += host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+            // A second start (one run would outlast the host's time): Ada signs in again, opens Mill 5-axis in My machines, then Flange and Bracket.
+            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 2", "wait 5", "choose GridView 1", "wait 2", "tap MenuElement 1", "wait 7",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8",
                 // The tool advisor (in inches now) adds the through hole's solid drilling, then its helical milling, to the open job (Bracket):
                 // its Features tab lists both; the second is renamed (an empty name is not taken); its Tools tab lists both assemblies.
@@ -157,6 +166,7 @@ namespace MiviNor.Tests
                 // The dialog closed and the assembly page left, Bracket (the open job, first after the folder) copied; the copy (now first after the folder, the original second) opened shows Bracket's machine.
                 "back", "choose taskbarList 1", "choose taskbarSubmenu 0", "tap android:button_1", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6",
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen");
+            output += restarted;
             // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab, then its Drilling assembly from its Tools tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
@@ -234,8 +244,40 @@ namespace MiviNor.Tests
             // A job's assembly returns to its job, not to My tools.
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[25]);
 
+            // Housing's material by standard: DIN (of two standards) lists its four materials; C15 is P1's, of 125 HB; it is
+            // the job's material, and Flange's (Housing renamed) after the restart.
+            var standard = output.Substring(output.IndexOf("> choose StandardsSpinner 0"));
+            Assert.Contains("[StandardsSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"DIN\"", standard);
+            var designations = standard.Substring(standard.IndexOf("> tap MaterialsSpinner"));
+            Assert.Contains("[dropdownlist] ListView (4 items)", designations);
+            Assert.Equal(new[] { "42CrMo4", "C15", "GG-25", "X5CrNi18-10" }, Regex.Matches(designations.Substring(0, designations.IndexOf("> choose dropdownlist 1")),
+                "#\\d LinearLayout\n      \\[android:text1\\] TextView \"([^\"]*)\"").Select(m => m.Groups[1].Value));
+            var specified = designations.Substring(designations.IndexOf("> choose dropdownlist 1"));
+            Assert.Contains("[HardnessSpinner] Spinner (1 items, #0 chosen)\n    [android:text1] TextView \"125 - 125\"", specified);
+            Assert.Contains("[MaterialGroup] TextView \"P\"", specified);
+            Assert.Contains("[MaterialSubGroup] TextView \"P1\"", specified);
+            const string c15 = "[MaterialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"\n      [android:text1] TextView \"DIN - C15\"";
+            Assert.Contains(c15, specified.Substring(specified.IndexOf("> tap android:button_1")));
+            var flange = restarted.Substring(restarted.IndexOf("> tap MenuButtonText 2"));
+            flange = flange.Substring(0, flange.IndexOf("> choose taskbarList 1"));
+            Assert.Contains("[JobNameEdit] EditText \"Flange\"", flange);
+            Assert.Contains(c15, flange);
+            Assert.Equal(("DIN", 1), (host.Server.State.Jobs.Single(j => j.Info.Title == "Flange" && j.Owner == user).Info.MaterialStandard, host.Server.State.Jobs.Single(j => j.Info.Title == "Flange" && j.Owner == user).Info.MaterialId));
+
+            // The pictures picked from the gallery: Bracket's shows at once, and after the restart as the picture the server keeps
+            // for it (its JPEG, as big); Mill 5-axis shows the one kept for it in its editor, also after the restart.
             var job = host.Server.State.Jobs.First(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
+            Assert.Contains("[JobImage] ImageViewEx bitmap 64x48", output.Substring(output.IndexOf("> pick ")));
+            var reopened = restarted.Substring(restarted.LastIndexOf("> tap MenuButtonText 2", restarted.IndexOf("> choose taskbarList 0")));
+            Assert.Contains("[JobImage] ImageViewEx image \"" + host.Server.BaseUri + "WebServices/File.svc/User/" + bracket.ImageId + "\"", reopened);
+            var kept = host.Server.State.Files[bracket.ImageId].Content;
+            Assert.Equal((64, 48), (Android.Graphics.BitmapFactory.DecodeByteArray(kept, 0, kept.Length).Width, Android.Graphics.BitmapFactory.DecodeByteArray(kept, 0, kept.Length).Height));
+            var mill = user.Machines.Single(m => m.NcMachineName == "Mill 5-axis").ImageId;
+            var machineImage = "\\[Image\\] ImageViewEx image \"" + host.Server.BaseUri + "WebServices/File.svc/\\w+/" + mill + "\\?";
+            Assert.Matches(machineImage, output.Substring(output.LastIndexOf("> pick ")));
+            Assert.Matches(machineImage, restarted.Substring(restarted.IndexOf("> tap MenuElement 1"), restarted.IndexOf("> choose taskbarList 1") - restarted.IndexOf("> tap MenuElement 1")));
+            Assert.Equal(new[] { bracket.ImageId, mill.Value }, host.Server.State.Files.Keys.Take(2));
             Assert.Equal(new[] { "Through hole", "Helical bore" }, job.Features.OrderBy(f => f.Sequence).ThenBy(f => f.JobFeatureId).Select(f => f.FeatureName));
             Assert.Equal(new[] { "Drilling", "Helical finishing" }, host.Server.State.ToolAssemblies.Where(a => a.JobId == bracket.Id && !a.Purged && !a.IsTemp).Select(a => a.Info.Title).OrderBy(t => t));
             Assert.Equal("Mill 5-axis", user.Machines.Single(m => m.ObjectId == user.MachineOfJob[bracket.Id]).NcMachineName);

@@ -42,7 +42,9 @@ namespace MiviNor.Tests
         public void MyAccountSavesPreferencesContactsPasswordAndEmailThenSignsOut()
         {
             using var host = new Host();
-            var screens = host.SignedIn("tap main_userButton", "choose taskbarSubmenu 0", "wait 4",
+            // A picture from the gallery for General information, then the account's fields.
+            var picture = host.Picture("ada.png", 40, 30);
+            var screens = host.SignedIn("tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "tap chooseImageLayout", "pick " + picture, "wait 3",
                 "type accountEmailOrSignInField Augusta", "type jobField Analyst", "type companyField Engines Ltd", "type addressField 12 St James Square",
                 "type cityField London", "type zipField SW1Y 4LE", "type phoneField 555-0100", "type faxField 555-0101", "choose countryValue 1",
                 "choose industryValue 1", "choose languageValue 0", "choose tab_layout 4", "wait 3",
@@ -82,6 +84,14 @@ namespace MiviNor.Tests
                 (address.StreetAddress, address.City, address.Zip, address.Country.Name, address.PhoneNumber, address.FaxNumber));
             Assert.Equal(new[] { "charles@example.com", "mary@example.com" }, ada.Contacts.Select(c => c.EmailAddress));
             Assert.True(ada.PasswordMatches("secret2"));
+
+            // The picked picture shows at once; after a restart General information shows the picture the server keeps for Ada (its JPEG, as big).
+            Assert.Contains("[userProfileImage] ImageViewEx bitmap 40x30", screens.Substring(screens.IndexOf("> pick ")));
+            var restarted = host.Run("wait 3", "type edit_email ada2@example.com", "type edit_password secret2", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "tap main_userButton", "choose taskbarSubmenu 0", "wait 4");
+            Assert.Matches("\\[userProfileImage\\] ImageViewEx image \"" + host.Server.BaseUri + "WebServices/File.svc/\\w+/" + ada.Info.ImageId + "\\?", restarted.Substring(restarted.LastIndexOf("> wait 4")));
+            var kept = Android.Graphics.BitmapFactory.DecodeByteArray(host.Server.State.Files[ada.Info.ImageId].Content, 0, host.Server.State.Files[ada.Info.ImageId].Content.Length);
+            Assert.Equal((40, 30), (kept.Width, kept.Height));
         }
 
         /// <summary>

@@ -135,7 +135,14 @@ namespace MiviNor.Tests
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 1", "wait 3",
                 "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2",
-                "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6");
+                "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6",
+                // A fourth: the long 6 mm chuck, which is obsolete; its Status cell's "Find replacement" lists the chuck that
+                // replaces it, which is put in its place.
+                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 8", "tap android:button_1", "wait 5", "choose GridView 0", "wait 5",
+                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8");
+            var replaced = screens.Substring(screens.LastIndexOf("> back"));
+            screens = screens.Substring(0, screens.Length - replaced.Length);
 
             // The product table shows every column of the rows; picking a row offers adding it to an assembly.
             Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
@@ -206,6 +213,20 @@ namespace MiviNor.Tests
             var items = host.Server.State.ToolAssemblies[2].Items;
             Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
             Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
+            // The obsolete chuck's page shows its status and offers its replacement; found, the replacement alone is listed
+            // under its family, and picked, it stands in the assembly in the obsolete one's place.
+            var obsolete = replaced.Substring(replaced.IndexOf("> tap MenuElement"));
+            Assert.Contains("[HeaderText] TextView \"Status\"", obsolete.Substring(0, obsolete.IndexOf("> tap android:button_1")));
+            Assert.Contains("#2 TextView \"Shrink fit chuck HSK63, bore 6 mm, long\"\n  #3 LinearLayout\n    [android:icon] ImageViewEx\n    [android:text1] TextView \"Product obsolete\"\n    [android:button_1] Button \"Find replacement\"", obsolete);
+            var found = obsolete.Substring(obsolete.IndexOf("> tap android:button_1"));
+            Assert.Contains("[treeViewTitle] TextView \"Shrink fit chucks\"\n      [treeViewCount] TextView \"1\"", found.Substring(0, found.IndexOf("> choose GridView 0")));
+            var listed = found.Substring(found.IndexOf("> choose GridView 0"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Shrink fit chuck HSK63, bore 6 mm\"", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
+            Assert.DoesNotContain("bore 6 mm, long", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
+            var replacement = listed.Substring(listed.IndexOf("> tap MenuElement"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"", replacement);
+            Assert.DoesNotContain("Product obsolete", replacement);
+            Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies[3].Items.Select(i => i.ObjectId));
         }
 
         [Fact]
