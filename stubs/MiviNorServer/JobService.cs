@@ -42,6 +42,8 @@ namespace MiviNorServer
                 job.MaterialDescription = update.MaterialDescription;
                 job.MaterialId = update.MaterialId;
                 job.MaterialStandard = update.MaterialStandard;
+                // A material of a standard is named by its designation under it, as the catalogue gives it.
+                job.MaterialName = catalogue.Materials.FirstOrDefault(m => m.Id == update.MaterialId)?.Values.GetValueOrDefault(update.MaterialStandard ?? "");
                 job.MaterialBrand = update.MaterialBrand;
                 Touch(job, user);
                 return true;

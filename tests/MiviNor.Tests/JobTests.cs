@@ -249,8 +249,8 @@ namespace MiviNor.Tests
             var standard = output.Substring(output.IndexOf("> choose StandardsSpinner 0"));
             Assert.Contains("[StandardsSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"DIN\"", standard);
             var designations = standard.Substring(standard.IndexOf("> tap MaterialsSpinner"));
-            Assert.Contains("[dropdownlist] ListView (4 items)", designations);
-            Assert.Equal(new[] { "42CrMo4", "C15", "GG-25", "X5CrNi18-10" }, Regex.Matches(designations.Substring(0, designations.IndexOf("> choose dropdownlist 1")),
+            var list = designations.Substring(designations.IndexOf("[dropdownlist] ListView (4 items)"));
+            Assert.Equal(new[] { "42CrMo4", "C15", "GG-25", "X5CrNi18-10" }, Regex.Matches(list.Substring(0, list.IndexOf("\n> ")),
                 "#\\d LinearLayout\n      \\[android:text1\\] TextView \"([^\"]*)\"").Select(m => m.Groups[1].Value));
             var specified = designations.Substring(designations.IndexOf("> choose dropdownlist 1"));
             Assert.Contains("[HardnessSpinner] Spinner (1 items, #0 chosen)\n    [android:text1] TextView \"125 - 125\"", specified);
