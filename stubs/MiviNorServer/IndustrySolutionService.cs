@@ -20,9 +20,9 @@ namespace MiviNorServer
     {
         public static void Register(Router router, ServerState state, Catalogue catalogue)
         {
-            // The templates of each node: jobs of no user, made once from the file.
-            var templates = catalogue.Root.Elements("industrySolutions").Descendants("template")
-                .ToLookup(t => (long)t.Parent.Attribute("id"), t => Template(state, catalogue, t));
+            // The templates of each node: jobs of no user, made from the file once, when first asked for.
+            var templates = new Lazy<ILookup<long, SavedJob>>(() => catalogue.Root.Elements("industrySolutions").Descendants("template")
+                .ToLookup(t => (long)t.Parent.Attribute("id"), t => Template(state, catalogue, t)));
             router.Add("IndustrySolution", "GetIndustrySolutionTree", call =>
             {
                 state.RequireSession(call);
@@ -47,12 +47,12 @@ namespace MiviNorServer
             {
                 state.RequireSession(call);
                 lock (state)
-                    return templates[call.Long(Args.NodeId)].Select(t => ServerState.Copy(t.Info)).ToList();
+                    return templates.Value[call.Long(Args.NodeId)].Select(t => ServerState.Copy(t.Info)).ToList();
             });
             router.Add("IndustrySolution", "CopyTemplateJobToCurrentUser", call => JobService.Locked(state, call, user =>
             {
                 var id = call.Long(Args.JobId);
-                var template = templates.SelectMany(t => t).FirstOrDefault(t => t.Info.Id == id)
+                var template = templates.Value.SelectMany(t => t).FirstOrDefault(t => t.Info.Id == id)
                     ?? throw ServiceFault.Argument(Args.JobId, "There is no template job " + id + ".");
                 return JobService.Copy(state, template, user, user).Info.Id;
             }));
