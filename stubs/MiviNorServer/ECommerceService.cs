@@ -28,15 +28,52 @@ namespace MiviNorServer
             Add("ListCurrentUserOrders", (call, user) => state.Orders.Where(o => o.OwnedBy == user.Info.EmailAddress).Select(Base).ToList());
             Add("CreateOrder", (call, user) =>
             {
-                long id = state.Orders.Select(o => o.OrderId).DefaultIfEmpty(0).Max() + 1;
-                state.Orders.Add(new OrderInfo
+                var cart = NewCart(state, user, call.Arg(ArgumentNames.Description), Brands(call));
+                cart.Description = call.Arg(ArgumentNames.Description);
+                cart.PurchaseOrderNo = call.Arg(ArgumentNames.PurchaseOrderNo);
+                cart.CustomerContact = call.Arg(ArgumentNames.CustomerContact);
+                return cart.OrderId;
+            });
+            // One new cart holds the items of the carts merged (in the order given); they are removed only when asked.
+            Add("MergeOrders", (call, user) =>
+            {
+                var carts = Ids(call.Arg(ArgumentNames.OrderIds)).Select(id => Order(state, user, id)).ToList();
+                var merged = NewCart(state, user, null, carts.SelectMany(c => c.Brands).Distinct().ToList());
+                Take(merged, carts.SelectMany(c => c.OrderItems));
+                RemoveIfAsked(state, call, carts);
+                return merged.OrderId;
+            });
+            // Each brand's items of each cart go to a new cart of their own, named after the cart and the brand (as the catalogue names it).
+            Add("SplitOrders", (call, user) =>
+            {
+                var carts = Ids(call.Arg(ArgumentNames.OrderIds)).Select(id => Order(state, user, id)).ToList();
+                var split = carts.SelectMany(cart => cart.OrderItems.GroupBy(i => i.Brand).Select(brand =>
                 {
-                    OrderId = id, Title = call.Arg(ArgumentNames.Description) ?? "Cart " + id, Description = call.Arg(ArgumentNames.Description),
-                    PurchaseOrderNo = call.Arg(ArgumentNames.PurchaseOrderNo), CustomerContact = call.Arg(ArgumentNames.CustomerContact),
-                    Status = OrderStatus.Open, Brands = Brands(call), OwnedBy = user.Info.EmailAddress, CreatedBy = user.Info.DisplayName,
-                    IsOwnedByCurrentUser = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, OrderItems = new List<IOrderItemInfo>()
-                });
-                return id;
+                    var name = catalogue.Nodes.FirstOrDefault(b => b.ParentId == 0 && b.Brand == brand.Key)?.Name ?? brand.Key.ToString();
+                    var part = NewCart(state, user, cart.Title + " (" + name + ")", new List<Brand> { brand.Key });
+                    Take(part, brand);
+                    return part.OrderId;
+                }).ToList()).ToList();
+                RemoveIfAsked(state, call, carts);
+                return split;
+            });
+            // Each cart goes, as a new open cart with its items, to the registered user of the address, who finds it among
+            // their carts; an address of no user is "user not found", as the client lists it to be invited. The client's cart
+            // management sends in its own mode (McmTab, its Transfer button, after which it closes the sender's current cart):
+            // the cart moves to the receiver; only a plain copy (SendCopy) leaves it with the sender too.
+            Add("SendOrders", (call, user) =>
+            {
+                var receiver = state.FindByEmail(call.Arg(ArgumentNames.EmailAddress));
+                var copyOnly = call.Arg(ArgumentNames.SendOrderMode) == SendOrderMode.SendCopy.ToString();
+                return Ids(call.Arg(ArgumentNames.OrderIds)).Select(id => Order(state, user, id)).Select(cart =>
+                {
+                    if (receiver == null)
+                        return new SendOrderResult { SentOrderId = cart.OrderId, OrderOperationResult = OrderOperationResult.UserNotFound };
+                    var sent = Copied(state, cart, receiver, cart.Title);
+                    if (!copyOnly)
+                        state.Orders.Remove(cart);
+                    return new SendOrderResult { SentOrderId = cart.OrderId, OrderId = sent.OrderId, OrderOperationResult = OrderOperationResult.Success };
+                }).ToList();
             });
             Add("UpdateOrder", (call, user) =>
             {
@@ -61,12 +98,8 @@ namespace MiviNorServer
             }).ToList());
             Add("CopyOrder", (call, user) =>
             {
-                var copy = ServerState.Copy(Order(state, call, user, call.Arg(ArgumentNames.OrderId)));
-                copy.OrderId = state.Orders.Max(o => o.OrderId) + 1;
-                copy.Title += " (copy)";
-                copy.Status = OrderStatus.Open;
-                state.Orders.Add(copy);
-                return copy.OrderId;
+                var order = Order(state, call, user, call.Arg(ArgumentNames.OrderId));
+                return Copied(state, order, user, order.Title + " (copy)").OrderId;
             });
             Add("AddMaterialNumberToOrder", (call, user) =>
             {
@@ -125,6 +158,17 @@ namespace MiviNorServer
                     throw ServiceFault.Argument(ArgumentNames.Quantity, "The quantity must be at least " + (others + 1).ToString(CultureInfo.InvariantCulture) + ".");
                 items[0].Quantity = quantity - others;
                 Price(order, order.OrderItems.ToList());
+                return Result(order, true);
+            });
+            // The customer's own part number of a cart row's items (none when the client sends none).
+            Add("UpdateOrderItems", (call, user) =>
+            {
+                var ids = Ids(call.Arg(ArgumentNames.OrderItemIds)).ToList();
+                var order = state.Orders.FirstOrDefault(o => o.OwnedBy == user.Info.EmailAddress && o.OrderItems.Any(i => ids.Contains(i.OrderItemId)))
+                    ?? throw ServiceFault.Argument(ArgumentNames.OrderItemIds, "There is no cart item " + string.Join(", ", ids) + " of this user.");
+                foreach (var item in order.OrderItems.Where(i => ids.Contains(i.OrderItemId)))
+                    item.PartNo = call.Arg(ArgumentNames.PartNo);
+                order.DateModified = DateTime.UtcNow;
                 return Result(order, true);
             });
             Add("GetOrderItemCount", (call, user) => Order(state, call, user, call.Arg(ArgumentNames.OrderId)).OrderItems.Count());
@@ -253,6 +297,53 @@ namespace MiviNorServer
         private static OrderInfo Order(ServerState state, Call call, UserAccount user, string orderId) =>
             Order(state, user, long.TryParse(orderId, out var id) ? id : 0);
 
+        /// <summary>A new open cart of the user, without items; titled "Cart" and its id when no title is given.</summary>
+        private static OrderInfo NewCart(ServerState state, UserAccount user, string title, List<Brand> brands)
+        {
+            long id = state.Orders.Select(o => o.OrderId).DefaultIfEmpty(0).Max() + 1;
+            var cart = new OrderInfo
+            {
+                OrderId = id, Title = title ?? "Cart " + id, Status = OrderStatus.Open, Brands = brands, OwnedBy = user.Info.EmailAddress, CreatedBy = user.Info.DisplayName,
+                IsOwnedByCurrentUser = true, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, OrderItems = new List<IOrderItemInfo>()
+            };
+            state.Orders.Add(cart);
+            return cart;
+        }
+
+        /// <summary>A copy of the cart as a new open cart of the owner, its items numbered as its own.</summary>
+        private static OrderInfo Copied(ServerState state, OrderInfo cart, UserAccount owner, string title)
+        {
+            var copy = ServerState.Copy(cart);
+            copy.OrderId = state.Orders.Max(o => o.OrderId) + 1;
+            (copy.Title, copy.Status, copy.OwnedBy, copy.OrderItems) = (title, OrderStatus.Open, owner.Info.EmailAddress, new List<IOrderItemInfo>());
+            state.Orders.Add(copy);
+            Take(copy, cart.OrderItems);
+            // The copy keeps the cart's time of change, so the cart lists stay in their order.
+            copy.DateModified = cart.DateModified;
+            return copy;
+        }
+
+        /// <summary>Copies of the items become the cart's next items, numbered as its own; the cart is priced again.</summary>
+        private static void Take(OrderInfo cart, IEnumerable<IOrderItemInfo> items)
+        {
+            var all = cart.OrderItems.ToList();
+            foreach (var item in items.Select(i => ServerState.Copy((OrderItemInfo)i)))
+            {
+                item.OrderItemId = cart.OrderId * 1000 + all.Select(i => i.OrderItemId % 1000).DefaultIfEmpty(0).Max() + 1;
+                item.ItemRowNumber = all.Count + 1;
+                all.Add(item);
+            }
+            cart.OrderItems = all;
+            Price(cart, all);
+        }
+
+        /// <summary>Removes the source carts of a merge or split when the client asks for it.</summary>
+        private static void RemoveIfAsked(ServerState state, Call call, List<OrderInfo> carts)
+        {
+            if (bool.TryParse(call.Arg(ArgumentNames.DeleteSourceOrders), out var delete) && delete)
+                carts.ForEach(c => state.Orders.Remove(c));
+        }
+
         private static long AddItem(OrderInfo order, CatalogueEntry item, OrderItemType type, string number, int quantity, Brand brand, string otherBrandDescription)
         {
             var items = order.OrderItems.ToList();
@@ -260,7 +351,7 @@ namespace MiviNorServer
             items.Add(new OrderItemInfo
             {
                 OrderItemId = id, OrderItemType = type, ItemOriginType = ItemOriginType.Manual, ItemRowNumber = items.Count + 1,
-                AssemblyToolItemId = item?.Id ?? 0, PartNo = number, OrderNumber = number, CatalogNumber = number, Quantity = quantity,
+                AssemblyToolItemId = item?.Id ?? 0, OrderNumber = number, CatalogNumber = number, Quantity = quantity,
                 Name = item?.Name ?? otherBrandDescription ?? number, Description = item?.Name ?? otherBrandDescription,
                 Brand = item?.Brand ?? brand, OtherBrandDescription = otherBrandDescription,
                 PriceAndAvailability = item == null ? null : new PriceAndAvailability { ItemRowNumber = items.Count + 1, OrderNumber = number,

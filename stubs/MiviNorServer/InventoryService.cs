@@ -32,6 +32,17 @@ namespace MiviNorServer
                 return Items(state, call).Where(i => (request.ObjectIdsPerBrand?.GetValueOrDefault(i.Brand)?.Contains(i.ObjectId) ?? false)
                     || (request.OrderNumbersPerBrand?.GetValueOrDefault(i.Brand)?.Contains(i.OrderNumber) ?? false)).ToList();
             });
+            // The asked catalogue items (by object id, or the products' ids) as the user's inventories hold them, whichever system
+            // the request names (the rows kept here are all this server knows): one entry per inventory row, its quantity as new stock.
+            router.Add("InventorySystem", "GetLocalAvailability", call =>
+            {
+                var request = call.Read<LocalAvailabilityRequest>();
+                var ids = (request.ObjectIds ?? new List<long>()).Concat((request.ProductInfos ?? new List<MiviNor.DataContracts.ToolProductInfo>()).Select(p => p.ObjectId)).ToList();
+                return Items(state, call).Where(i => ids.Contains(i.ObjectId)).Select(i => new ItemLocalAvailability
+                {
+                    Item = i, LocalAvailabilities = new List<MiviNor.DataContractsInterface.InventoryServices.ILocalAvailability> { new LocalAvailability(i.InventoryName, i.Quantity ?? 0, 0, null, 0) { Quantity = i.Quantity } }
+                }).ToList();
+            });
             // ToolBOSS is an outside system whose accounts this server does not know, so no token of it is valid here.
             router.Add("InventorySystem", "ValidateToolBossToken", call =>
             {

@@ -46,7 +46,7 @@ namespace MiviNor.Tests
         }
 
         /// <summary>Signs a new user up and in as the app's SessionManager does, and makes the session the app's own.</summary>
-        public static ISession SignUpAndIn(MiviNorServer.StandInServer server, string folder, string email)
+        public static ISession SignUpAndIn(MiviNorServer.StandInServer server, string folder, string email, string firstName = "Eve", string lastName = "Ng")
         {
             Bootstrapper.SetFilePathHandler(new LocalFilePathHandler(folder, folder, folder));
             Common.Core.ApplicationObjectsProvider.Instance.Set<IAppIdGenerator>(new AppIdGenerator());
@@ -65,7 +65,7 @@ namespace MiviNor.Tests
                 config.DefaultSecondsBetweenServerRequestRetries, config.RuleDatabaseSourceOverride, config.CurrentSettings,
                 config.AppIdentity.PrivateLabel, config.AppIdentity.ApplicationType, plugins);
             var form = new CreateAccountViewModel(new CreateAccountWindowView(null), true, null, () => null)
-                { UserName = email, RetypedUserName = email, Password = "secret1", RetypedPassword = "secret1", FirstName = "Eve", LastName = "Ng" };
+                { UserName = email, RetypedUserName = email, Password = "secret1", RetypedPassword = "secret1", FirstName = firstName, LastName = lastName };
             new SessionManager(handler).OpenSession(form);
             var session = new SessionManager(handler).OpenSession(new SignInViewModel(new SignInWindowView(null)) { UserName = email, Password = "secret1" });
             Common.Core.ApplicationObjectsProvider.Instance.Set<ISession>(session);
@@ -160,18 +160,22 @@ namespace MiviNor.Tests
 
         /// <summary>
         /// Through the host: Eve signs in, starts a cart from the product table ("Add item to cart", "New cart"),
-        /// copies it in cart management, adds two free-form items to the first (one first without a material number),
-        /// proceeds to checkout, signs in to her purchasing account (her two accounts added, named, one made her default and
-        /// one validated in vain, in her account preferences before, the default then moved to the other after a reload;
-        /// then validated by the test's own call),
+        /// copies it in cart management and merges the two, adds two free-form items to the first (one first without a material
+        /// number) and types its end mill's customer part number, proceeds to checkout, signs in to her purchasing account (her
+        /// two accounts added, named, one made her default and one validated in vain, in her account preferences before, the
+        /// default then moved to the other after a reload; then validated by the test's own call),
         /// submits the order (first without a purchase order number) to her default sold-to account with the shipping
         /// options shown, and asks a distributor for a quote of the copy (first with no distributor address); the placed
-        /// order shows under "Placed orders".
+        /// order shows under "Placed orders". After a restart the merged cart takes a Dalnovel item, is split by brand from its
+        /// page and once more from the cart list, and its Dalnovel part is transferred to Dan, who finds it among his carts.
         /// </summary>
         [Fact]
         public void CartStartedFromTheProductTableIsPlacedAndItsCopyQuotedByADistributorThroughTheHost()
         {
             using var host = new Host();
+            // Dan, on a device of his own, signs up too, so that a cart can be sent to him.
+            SignUpAndIn(host.Server, _folder, "dan@example.com", "Dan", "Ho");
+            host.Server.State.GrantSubscription("dan@example.com");
             SignUpAndIn(host.Server, _folder, "eve@example.com");
             host.Server.State.GrantSubscription("eve@example.com");
             var prefs = host.Run(Host.AcceptLicence.Concat(SignIn).Concat(new[] { "tap main_userButton", "choose taskbarSubmenu 0", "wait 4", "choose tab_layout 3", "wait 4",
@@ -182,21 +186,35 @@ namespace MiviNor.Tests
             foreach (var name in new[] { "Eve's shop", "Eve's works" })
                 host.Server.State.ValidatePurchasingAccount("eve@example.com", name);
 
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
             var screens = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(new[] { "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 2", "wait 3", "choose taskbarSubmenu 0", "wait 6", "tap android:button_1",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
-                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen",
-                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 6", "wait 6", "screen", "check HeaderCheck", "tap MenuElement 5", "wait 6",
+                "choose SpreadSheetLayout 0.1.6", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement", "wait 3", "type edit_quantity 2", "tap android:button_1", "type edit_materialNumber IX-EM-0600-4", "tap android:button_1", "wait 4",
                 "tap MenuElement", "wait 3", "type edit_materialNumber IX-SD-0850-5D", "tap android:button_1", "wait 4", "screen", "type android:text1#1 2", "key android:text1#1 done", "wait 4",
+                "type android:text1 PN-10", "key android:text1 done", "wait 4",
                 "tap MenuElement 3", "wait 6", "screen", "choose ListView 0", "wait 4", "type PasswordEdit pw1", "tap android:button_1", "wait 8", "screen",
                 "choose ListView 1", "wait 8", "screen", "tap MenuElement 4", "wait 6", "screen",
                 "tap shippingOptionsButton", "wait 3", "tap android:button_1", "type purchaseOrderEdit PO-77", "tap MenuElement 4", "wait 10", "screen",
-                "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "tap MenuElement 1", "wait 6", "screen", "choose SpreadSheetLayout 0.1.6", "wait 1", "tap MenuElement", "wait 6",
                 "tap MenuElement 3", "wait 6", "choose ListView 2", "wait 6", "screen", "tap MenuElement",
                 "type DistributorEmail dist@example.com", "wait 1", "tap MenuElement", "wait 6",
                 "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5", "tap android:text1 1", "wait 5", "screen",
                 "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6" }).ToArray());
+            // After a restart: Eve's merged cart takes a Dalnovel item by its number, and the cart page splits it by brand; the
+            // Dalnovel part is transferred to Dan; the cart list splits the merged cart once more; the placed order's details
+            // are opened again. Then Dan signs in on the tablet and opens his carts.
+            var restarted = host.Run(new[] { "wait 3" }.Concat(SignIn).Concat(new[] { "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6", "tap MenuElement", "wait 3", "type edit_materialNumber DN-EM-0800-3",
+                "tap android:button_1", "wait 5", "tap MenuElement 3", "wait 6",
+                "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement 4", "wait 3", "type email dan@example.com", "tap android:button_1", "wait 6",
+                "choose SpreadSheetLayout 0.1.6", "wait 1", "tap MenuElement 7", "wait 6",
+                "tap android:text1 1", "wait 5", "choose SpreadSheetLayout 0.1.0", "wait 1", "tap MenuElement", "wait 6",
+                "tap main_userButton", "choose taskbarSubmenu 1", "wait 5", "type edit_email dan@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                "choose taskbarList 4", "wait 2", "choose taskbarSubmenu 0", "wait 5" }).ToArray());
 
             // Eve names two Soltetor accounts in her account preferences and makes the first her default (the second's box
             // takes it, and gives it back); the second's Validate saves it (the server's first id) and has it validated, which
@@ -219,14 +237,14 @@ namespace MiviNor.Tests
             var table = screens.Substring(0, screens.IndexOf("> choose taskbarSubmenu 0"));
             Assert.Contains("[MenuButtonText] TextView \"Add item\nto cart\"", table);
             Assert.Contains("[headerTitleText] TextView \"New cart\"", table);
-            var management = Between("> tap MenuElement 6", "> choose SpreadSheetLayout 0.1.0");
+            var management = Between("> tap MenuElement 6", "> check HeaderCheck");
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1\"", management);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", management);
             // The cart opens; an item without a material number cannot be confirmed, two items are added.
             Assert.Contains("'android:button_1' is disabled", screens);
             var cart = Between("> type edit_materialNumber IX-SD-0850-5D", "> tap MenuElement 3");
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", cart);
-            Assert.Contains("[android:text1] EditText \"IX-SD-0850-5D\"", cart);
+            Assert.Contains("TextView \"IX-SD-0850-5D\"", cart);
             Assert.Contains("[MenuButtonText] TextView \"Proceed to\ncheckout\"", cart);
             Assert.Contains("[descriptionTitle] TextView \"Description:\"", cart);
             // A row's quantity typed and sent with the keyboard's done key: the row shows it; the checkout's total follows it.
@@ -255,7 +273,7 @@ namespace MiviNor.Tests
             Assert.Contains("[MenuButtonText] TextView \"Return to\ncart manager\"", placed);
             Assert.Contains("[totalPriceValue] TextView \"265.90 \"", placed);
             // The copy is the one open cart left; its distributor quote needs the distributor's address.
-            var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.0");
+            var open = Between("> tap MenuElement 1", "> choose SpreadSheetLayout 0.1.6");
             Assert.DoesNotContain("[SpreadSheetViewRowText] TextView \"Cart 1\"", open);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 1 (copy)\"", open);
             var quote = Between("> choose ListView 2", "> type DistributorEmail");
@@ -271,10 +289,53 @@ namespace MiviNor.Tests
             Assert.DoesNotContain("[soldToAccountSpinner]", details);
             Assert.Contains("[totalPriceValue] TextView \"265.90 \"", details);
             var orders = host.Server.State.Orders;
-            Assert.Equal(new[] { ("IX-EM-1000-4", 2.0), ("IX-EM-0600-4", 2.0), ("IX-SD-0850-5D", 1.0) }, orders[0].OrderItems.Select(i => (i.PartNo, i.Quantity)));
+            Assert.Equal(new[] { ("IX-EM-1000-4", 2.0, "PN-10"), ("IX-EM-0600-4", 2.0, null), ("IX-SD-0850-5D", 1.0, null) }, orders[0].OrderItems.Select(i => (i.CatalogNumber, i.Quantity, i.PartNo)));
             Assert.Equal((OrderStatus.Submitted, "PO-77", "Eve's works", "1-1"), (orders[0].Status, orders[0].PurchaseOrderNo, orders[0].RecipientInfo.Name, orders[0].ShippingAddress.ShippingAddressId));
             Assert.Equal("Road freight", orders[0].CarrierInfo.Name);
             Assert.Equal(OrderStatus.QuoteRequested, orders[1].Status);
+
+            // Both open carts checked and merged: a new cart, Cart 3, holds the end mill of each.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 3\"", Between("> tap MenuElement 5", "> choose SpreadSheetLayout 0.1.6"));
+            // The end mill's customer part number, typed on its row and sent with the done key, is there when the placed order's
+            // details open, and after the restart.
+            const string partNumber = "[android:text1] EditText \"PN-10\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"";
+            Assert.Contains(partNumber, details);
+            string After(string from, string to, int start = 0) => restarted.Substring(restarted.IndexOf(from, start), restarted.IndexOf(to, restarted.IndexOf(from, start)) - restarted.IndexOf(from, start));
+            Assert.Contains(partNumber, restarted.Substring(restarted.LastIndexOf("> tap MenuElement\n"), restarted.IndexOf("> tap main_userButton") - restarted.LastIndexOf("> tap MenuElement\n")));
+            // After the restart Cart 3 is open; its page offers Split carts once a Dalnovel item joins its end mills.
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 3\"", After("> choose taskbarSubmenu 0", "> choose SpreadSheetLayout 0.1.0"));
+            var opened = restarted.IndexOf("> tap MenuElement\n", restarted.IndexOf("> tap MenuElement\n") + 1);
+            Assert.DoesNotContain("Split\ncarts", restarted.Substring(opened, restarted.IndexOf("> type edit_materialNumber") - opened));
+            var twoBrands = After("> type edit_materialNumber DN-EM-0800-3", "> tap MenuElement 3");
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"End mill 8 mm, 3 flutes\"\n  #11 TextView \"DN-EM-0800-3\"", twoBrands);
+            Assert.Contains("[MenuButtonText] TextView \"Split\ncarts\"", twoBrands);
+            // The page's Split carts puts each brand's items into a cart of its own, listed beside Cart 3.
+            var split = After("> tap MenuElement 3", "> tap MenuElement 4");
+            foreach (var title in new[] { "Cart 3 (Dalnovel)", "Cart 3 (Ixrivik)", "Cart 3" })
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"" + title + "\"\n", split);
+            // Transfer asks for the address and moves the Dalnovel cart to Dan: it leaves Eve's open carts.
+            Assert.Contains("-- dialog AlertDialog \"" + Common.ClientLocalizableResources.Resource.SendCartTo + "\"", After("> tap MenuElement 4", "> type email"));
+            // What the screen showed once the wait after that command was over, up to the next command given.
+            string Settled(string command, string next) => After("> wait 6", next, restarted.IndexOf(command));
+            var transferred = Settled("> type email dan@example.com", "> choose SpreadSheetLayout 0.1.6");
+            Assert.DoesNotContain("Cart 3 (Dalnovel)", transferred);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 3 (Ixrivik)\"", transferred);
+            // The list's Split carts on Cart 3 makes its brands' carts once more.
+            var splitAgain = Settled("> tap MenuElement 7", "> tap android:text1 1");
+            Assert.Equal(2, splitAgain.Split("[SpreadSheetViewRowText] TextView \"Cart 3 (Ixrivik)\"").Length - 1);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 3 (Dalnovel)\"", splitAgain);
+            // Dan signs in and finds the transferred cart among his open carts.
+            var dans = restarted.Substring(restarted.LastIndexOf("> choose taskbarSubmenu 0"));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Cart 3 (Dalnovel)\"", dans);
+            Assert.DoesNotContain("TextView \"Cart 3 (Ixrivik)\"", dans);
+            lock (host.Server.State)
+            {
+                var carts = host.Server.State.Orders.Where(o => o.Status == OrderStatus.Open).ToList();
+                var dan = Assert.Single(carts, o => o.OwnedBy == "dan@example.com");
+                Assert.Equal(("Cart 3 (Dalnovel)", "DN-EM-0800-3"), (dan.Title, string.Join(",", dan.OrderItems.Select(i => i.CatalogNumber))));
+                Assert.Equal(new[] { "IX-EM-1000-4,IX-EM-1000-4,DN-EM-0800-3" }, carts.Where(o => o.Title == "Cart 3").Select(o => string.Join(",", o.OrderItems.Select(i => i.CatalogNumber))));
+            }
+            Assert.DoesNotContain("404 ", log.ToString());
         }
 
         /// <summary>

@@ -86,10 +86,16 @@ namespace MiviNor.Tests
                 "tap UserPreferences_Inventories_AddLayout", "choose taskbarSubmenu 2", "wait 2",
                 // Her account's Workgroup tab: she is in Grace's, and leaves it (asked first).
                 "choose tab_layout 2", "wait 4", "tap MenuButtonText 1", "wait 1", "tap android:button_1", "wait 4",
-                // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to".
+                // The reamers' table switched to inches; the 10 mm reamer added to the MiviNor DB inventory with "Add to"; then, in a
+                // new assembly, to a new job, opened from the Job System: its Tools tab's Check availability, the local tab.
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
-                "tap UnitsSwitch", "wait 6", "tap SpreadSheetViewRowText 0", "tap MenuElement 1", "wait 2", "choose taskbarSubmenu 0", "wait 5"
+                "tap UnitsSwitch", "wait 6", "tap SpreadSheetViewRowText 0", "tap MenuElement 1", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "tap android:button_1", "wait 1", "tap MenuElement", "wait 10", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 2", "tap android:button_1", "wait 6", "tap SpreadSheetViewRowOffset 0", "wait 2",
+                "tap MenuButtonText 2", "wait 8", "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement 10", "wait 8", "tap available_tab_layout.1", "wait 4"
             };
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
             var shown = host.Run(invites.Concat(commands).ToArray()).Split("\n> "); 
             // What the screens showed after the nth use (from 0) of a command of Ada's (At) or of the invites (Invites).
             string In(string[] part, int skip, string command, int nth) => shown[1 + skip + Enumerable.Range(0, part.Length).Where(i => part[i] == command).ElementAt(nth)];
@@ -244,6 +250,14 @@ namespace MiviNor.Tests
                 Assert.Equal(("shop", "abc123"), (ada.Inventories[1].UserName, ada.Inventories[1].UserToken));
                 Assert.Equal("IX-RM-1000-6", Assert.Single(ada.InventoryItems, i => i.InventoryName == "Inventory").CatalogNumber);
             }
+            // With her ToolBOSS inventory the availability dialog has local tabs; the first lists the reamer under the inventory that holds it.
+            var local = shown[shown.Length - 2].Substring(shown[shown.Length - 2].LastIndexOf("-- dialog AlertDialog \"Availability header\""));
+            Assert.Contains("Button \"Global availability\"\n  Button \"" + Common.ClientLocalizableResources.Resource.LocalAvailability + "\"", local);
+            Assert.Contains("[available_dialog_text_header] TextView \"" + Common.ClientLocalizableResources.Resource.LocalAvailability + "\"", local);
+            foreach (var header in new[] { "Order number", "Customer part number", "Inventory" })
+                Assert.Contains("[HeaderText] TextView \"" + header + "\"", local);
+            Assert.Contains("#0 TextView \"IX-RM-1000-6\"", local);
+            Assert.DoesNotContain("404 ", log.ToString());
         }
 
         private static readonly QueryContextWrapper Settings = new QueryContextWrapper(new QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));
