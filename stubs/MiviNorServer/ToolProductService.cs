@@ -75,7 +75,8 @@ namespace MiviNorServer
                     {
                         ObjectId = i.Id, OrderNumber = i.Values.GetValueOrDefault("partNumber"), ISOCatalogNumber = i.Values.GetValueOrDefault("partNumber"),
                         ModuleObjectId = i.ParentId, ModuleDescription = catalogue.Nodes.First(n => n.Id == i.ParentId).Name, IsActive = i.Values.GetValueOrDefault("obsolete") != "true",
-                        HasReplacement = i.Values.ContainsKey("replacement")
+                        // The client reads any value given as "has a replacement"; an item without one is answered with none.
+                        HasReplacement = i.Values.ContainsKey("replacement") ? true : null
                     }).ToList()
                 };
             });
