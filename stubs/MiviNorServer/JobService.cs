@@ -191,7 +191,7 @@ namespace MiviNorServer
                    ?? throw ServiceFault.Argument(ArgumentNames.JobId, "The job " + jobId + " is not one of your jobs.");
         }
 
-        /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver; a copy the user keeps keeps the job's machine.</summary>
+        /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy, with its saved feeds-and-speeds input), for the receiver; a copy the user keeps keeps the job's machine.</summary>
         private static SavedJob Copy(ServerState state, SavedJob job, UserAccount sender, UserAccount receiver)
         {
             var copy = new SavedJob { Owner = receiver, Info = ServerState.Copy(job.Info) };
@@ -207,6 +207,7 @@ namespace MiviNorServer
             {
                 var assemblyCopy = new SavedToolAssembly { JobId = copy.Info.Id, Owner = receiver, Info = ServerState.Copy(assembly.Info), Items = assembly.Items.Select(ServerState.Copy).ToList(), Deltas = new Dictionary<long, decimal>(assembly.Deltas) };
                 assemblyCopy.Info.Id = state.NextId();
+                state.CopyFeedsAndSpeeds(assembly.Info.Id, assemblyCopy.Info.Id);
                 if (job.FeatureOfAssembly.TryGetValue(assembly.Info.Id, out var featureId))
                     copy.FeatureOfAssembly[assemblyCopy.Info.Id] = featureCopies[featureId];
                 state.ToolAssemblies.Add(assemblyCopy);

@@ -215,10 +215,21 @@ namespace MiviNorServer
             }
         }
 
-        /// <summary>A deep copy through the contract's own serializer, so replies never share state.</summary>
+        /// <summary>The feeds-and-speeds input saved with an assembly, saved with its copy too (under the copy's id).</summary>
+        public void CopyFeedsAndSpeeds(long assemblyId, long copyId)
+        {
+            if (SavedFeedsAndSpeeds.TryGetValue(assemblyId, out var input))
+            {
+                var kept = Copy(input);
+                kept.ToolAssemblyId = copyId;
+                SavedFeedsAndSpeeds[copyId] = kept;
+            }
+        }
+
+        /// <summary>A deep copy through the contract's own serializer (of the value's own type: a derived contract too), so replies never share state.</summary>
         public static T Copy<T>(T value)
         {
-            var serializer = new DataContractSerializer(typeof(T));
+            var serializer = new DataContractSerializer(value?.GetType() ?? typeof(T));
             using (var ms = new MemoryStream())
             {
                 serializer.WriteObject(ms, value);

@@ -136,11 +136,15 @@ namespace MiviNorServer
             return assembly;
         }
 
-        /// <summary>A copy of the assembly and its items (new ids, the same connections) in the job or library given.</summary>
+        /// <summary>
+        /// A copy of the assembly and its items (new ids, the same connections) in the job or library given, with its
+        /// connection mode, its items' projection lengths and its saved feeds-and-speeds input.
+        /// </summary>
         private static SavedToolAssembly Copy(ServerState state, SavedToolAssembly source, UserAccount user, long jobId, ToolLibraryType? library)
         {
             var copy = NewAssembly(state, user, jobId, library, source.Info.Title, source.Info.Description);
             copy.Info.Brands = source.Info.Brands?.ToList();
+            copy.Info.DefaultToolItemConnectionMode = source.Info.DefaultToolItemConnectionMode;
             var ids = source.Items.ToDictionary(i => i.Id, i => state.NextId());
             foreach (var item in source.Items)
             {
@@ -149,6 +153,8 @@ namespace MiviNorServer
                 itemCopy.MsToolItemId = item.MsToolItemId == null ? null : ids[item.MsToolItemId.Value];
                 copy.Items.Add(itemCopy);
             }
+            copy.Deltas = source.Deltas.ToDictionary(d => ids[d.Key], d => d.Value);
+            state.CopyFeedsAndSpeeds(source.Info.Id, copy.Info.Id);
             return copy;
         }
 

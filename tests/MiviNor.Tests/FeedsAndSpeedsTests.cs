@@ -379,16 +379,18 @@ namespace MiviNor.Tests
             Assert.Contains("[SpindleSpinner] MvxSpinner (1 items, #0 chosen)\n    [android:text1] TextView \"Main spindle\"", Shown(screens, "choose MachineSpinner 2"));
 
             // The drill's assembly, added to a new job at the end of its run (Add to, New job), opened after a restart from the job's
-            // Tools tab: its feeds and speeds open on the drill's screen and compute 100 m/min; the page reads the assembly a few times, not in a loop.
+            // Tools tab: its feeds and speeds open on the drill's screen with the input saved on the drill's assembly, which the copy holds (cast iron,
+            // flood coolant, 100 m/min), and compute 90 m/min; the page reads the assembly a few times, not in a loop.
             var log = new StringWriter();
             host.Server.Router.Log = TextWriter.Synchronized(log);
             screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
                 "choose PartnersGrid 0", "wait 5", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowOffset 0", "wait 2",
                 "tap MenuButtonText 2", "wait 8", "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 0", "wait 10",
-                "tap MenuElement 6", "wait 10", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5");
-            Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", Shown(screens, "wait 10", 1));
-            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3370.3400\"", Shown(screens, "wait 10", 1));
-            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", Shown(screens, "wait 5", 2));
+                "tap MenuElement 6", "wait 10", "type EditTextSliderValue#0 90", "key EditTextSliderValue#0 done", "wait 5");
+            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", Shown(screens, "wait 10", 1));
+            Assert.Contains("[Material] TextView \"K1\"", Shown(screens, "wait 10", 1));
+            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", Shown(screens, "wait 10", 1));
+            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3370.3400\"", Shown(screens, "wait 5", 2));
             Assert.DoesNotContain("== ExceptionActivity", screens);
             Assert.InRange(log.ToString().Split("Job.svc/GetToolAssemblyInfo").Length - 1, 1, 8);
             Assert.DoesNotContain("404 ", log.ToString());
