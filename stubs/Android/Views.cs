@@ -1314,7 +1314,8 @@ namespace Android.Views
 		public virtual void RemoveView(View view)
 		{
 			if (!_children.Remove(view)) return;
-			if (view.IsFocused) view.ClearFocus();
+			// As on a device, the focused view in what is removed loses the focus.
+			if (view.HasFocus) view.FindFocus().ClearFocus();
 			view.Parent = null;
 			view.DispatchAttached(false);
 			OnViewRemoved(view);

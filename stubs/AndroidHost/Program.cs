@@ -118,7 +118,8 @@ namespace AndroidHost
 					if (!view.PerformClick()) Console.WriteLine("'" + parts[1] + "' does nothing when tapped");
 					break;
 				case "type":
-					if (view is TextView text) text.Text = parts.Length > 2 ? parts[2] : "";
+					// As a person's tap into the field does, it takes the focus first (the field that had it loses it).
+					if (view is TextView text) { if (text.Focusable && text.FocusableInTouchMode) text.RequestFocus(); text.Text = parts.Length > 2 ? parts[2] : ""; }
 					else Console.WriteLine("'" + parts[1] + "' is a " + view.GetType().Name + ", not a text field");
 					break;
 				case "check":

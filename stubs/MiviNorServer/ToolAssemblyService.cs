@@ -49,9 +49,10 @@ namespace MiviNorServer
             {
                 var assembly = Assembly(state, call);
                 var title = call.Arg(Args.Title);
-                if (string.IsNullOrWhiteSpace(title))
+                // A name once given is not emptied; an assembly not named yet takes its notes without one.
+                if (string.IsNullOrWhiteSpace(title) && !string.IsNullOrWhiteSpace(assembly.Info.Title))
                     throw ServiceFault.Argument(Args.Title, "A tool assembly needs a name.");
-                assembly.Info.Title = title.Trim();
+                assembly.Info.Title = title?.Trim();
                 assembly.Info.Description = call.Arg(Args.Description);
                 assembly.Info.IsCollapsed = Bool(call, Args.IsCollapsed);
                 assembly.Info.DateModified = DateTime.UtcNow;

@@ -103,6 +103,8 @@ namespace MiviNor.Tests
         public void ProductRowIsAddedToANewAssemblyAndItsPageAndViewerShowThroughTheHost()
         {
             using var host = new Host();
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
@@ -127,9 +129,15 @@ namespace MiviNor.Tests
                 "tap main_taskManagerButton", "wait 2", "back", "wait 2",
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
                 "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8",
-                // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
+                // Left with the back key (Yes to leaving the page), a second assembly is built from the product table:
+                // its end mill's projection length set to 40 mm, its notes typed, its feeds and speeds at 165 m/min (OK),
+                // then it is named and added to a new job (Add to, New job) and to My tools (Add to, My tools).
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
                 "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10",
+                "tap MenuElement 4", "wait 2", "type ProjectionEdit 40", "tap android:button_1", "wait 1",
+                "type edittext_notes Roughing pass, flood coolant", "tap MenuElement 6", "wait 5", "type EditTextSliderValue#2 165", "key EditTextSliderValue#2 done", "wait 1",
+                "tap buttonOk", "type edittext_name Berge D10 rough", "key edittext_name done", "wait 1",
+                "tap MenuElement 0", "choose taskbarSubmenu 1", "wait 2", "tap MenuElement 0", "choose taskbarSubmenu 2", "wait 2",
                 // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
                 // offers the extension that fits between them, which is put there.
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
@@ -192,7 +200,7 @@ namespace MiviNor.Tests
             // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
             var third = outOfRange.Substring(outOfRange.LastIndexOf("> back"));
             var second = outOfRange.Substring(0, outOfRange.Length - third.Length);
-            second = second.Substring(second.LastIndexOf("> tap MenuElement"));
+            second = second.Substring(second.IndexOf("> tap MenuElement\n"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
             Assert.DoesNotContain("== ExceptionActivity", second);
@@ -203,9 +211,37 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"Extension, shank 10 mm, bore 10 mm\"\n  #6 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-TP-M10\"",
                 inserted.Substring(inserted.LastIndexOf("> tap MenuElement")));
             Assert.DoesNotContain("== ExceptionActivity", inserted);
-            var items = host.Server.State.ToolAssemblies[2].Items;
+            var items = host.Server.State.ToolAssemblies.Single(a => a.Items.Any(i => i.ObjectId == 240001)).Items;
             Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
             Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
+
+            // After a restart, the second assembly's copy in the new job (Job, its row opened, Tools tab, the assembly's row opened) and its
+            // copy in My tools (My workshop, My tools, its row opened) hold what it held: its name, its notes (saved when the name field took
+            // the focus), free form on, 40 mm in the projection length dialog, and 165 m/min in its feeds and speeds, n = 165000/(pi*10).
+            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 3", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 3",
+                "tap android:text1 1", "wait 3", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 0", "wait 5",
+                "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5", "tap buttonOk",
+                "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 0",
+                "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5");
+            var myTools = restarted.IndexOf("> choose tab_layout 1");
+            foreach (var copy in new[] { restarted.Substring(0, myTools), restarted.Substring(myTools) })
+            {
+                Assert.Contains("[edittext_name] EditText \"Berge D10 rough\"", copy);
+                Assert.Contains("[switch_freeform] Switch \"\" (on)", copy);
+                Assert.Contains("[edittext_notes] EditText \"Roughing pass, flood coolant\"", copy);
+                Assert.Contains("[ProjectionEdit] EditText \"40\"", copy);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
+                Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"5252.1131\"", copy);
+            }
+            // The job listed is the new job, whose assembly is the copy (the second assembly's own job is the app's temporary one).
+            var listed = host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Id).ToList();
+            var named = host.Server.State.ToolAssemblies.Where(a => a.Info.Title == "Berge D10 rough" && a.Library == null).OrderBy(a => a.Info.Id);
+            Assert.Equal(new[] { false, true }, named.Select(a => listed.Contains(a.JobId)));
+            Assert.DoesNotContain("== ExceptionActivity", restarted);
+            // No call of either run was refused (the notes too were taken before the assembly had a name).
+            Assert.DoesNotContain("400 ", log.ToString());
+            Assert.DoesNotContain("404 ", log.ToString());
         }
 
         [Fact]
