@@ -103,6 +103,8 @@ namespace MiviNor.Tests
         public void ProductRowIsAddedToANewAssemblyAndItsPageAndViewerShowThroughTheHost()
         {
             using var host = new Host();
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
             var screens = host.SignedIn(
                 "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
@@ -133,6 +135,12 @@ namespace MiviNor.Tests
                 // Its second item, the 10 mm chuck added with Add additional items, deleted from its row (Delete, the fourth menu button, then Yes).
                 "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6",
                 "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuElement 3", "wait 1", "tap android:button_1", "wait 5", "screen",
+                // Then its end mill's projection length set to 40 mm, its notes typed, its feeds and speeds at 165 m/min (OK),
+                // then it is named and added to a new job (Add to, New job) and to My tools (Add to, My tools).
+                "tap MenuElement 4", "wait 2", "type ProjectionEdit 40", "tap android:button_1", "wait 1",
+                "type edittext_notes Roughing pass, flood coolant", "tap MenuElement 6", "wait 5", "type EditTextSliderValue#2 165", "key EditTextSliderValue#2 done", "wait 1",
+                "tap buttonOk", "type edittext_name Berge D10 rough", "key edittext_name done", "wait 1",
+                "tap MenuElement 0", "choose taskbarSubmenu 1", "wait 2", "tap MenuElement 0", "choose taskbarSubmenu 2", "wait 2",
                 // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
                 // offers the extension that fits between them, which is put there.
                 "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
@@ -153,7 +161,8 @@ namespace MiviNor.Tests
             var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
             Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
             // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
-            var assembly = host.Server.State.ToolAssemblies.First();
+            // (The stand-in's template jobs hold assemblies of no user, listed before hers.)
+            var assembly = host.Server.State.ToolAssemblies.First(a => a.Owner != null);
             Assert.Equal(new long[] { 110002, 130002, 140002 }, assembly.Items.Select(i => i.ObjectId));
             var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
@@ -205,10 +214,12 @@ namespace MiviNor.Tests
             var deleted = second.Substring(second.IndexOf("> tap MenuElement 5"));
             second = second.Substring(0, second.Length - deleted.Length);
             second = second.Substring(second.LastIndexOf("> tap MenuElement"));
+            deleted = deleted.Substring(0, deleted.IndexOf("> tap MenuElement 4"));
             Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
             Assert.DoesNotContain("== ExceptionActivity", second);
-            Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies[1].Items.Select(i => i.ObjectId));
+            // It is the first named Berge D10 rough: its copies, made later, are listed after it.
+            Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies.First(a => a.Info.Title == "Berge D10 rough").Items.Select(i => i.ObjectId));
             // The chuck added is deleted after Yes: no error screen, the page shows the end mill's row alone.
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"", deleted.Substring(0, deleted.IndexOf("> tap MenuElement 3")));
             Assert.Contains("-- dialog", deleted.Substring(deleted.IndexOf("> tap MenuElement 3"), deleted.IndexOf("> tap android:button_1") - deleted.IndexOf("> tap MenuElement 3")));
@@ -222,7 +233,7 @@ namespace MiviNor.Tests
             Assert.Contains("TextView \"Extension, shank 10 mm, bore 10 mm\"\n  #6 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-TP-M10\"",
                 inserted.Substring(inserted.LastIndexOf("> tap MenuElement")));
             Assert.DoesNotContain("== ExceptionActivity", inserted);
-            var items = host.Server.State.ToolAssemblies[2].Items;
+            var items = host.Server.State.ToolAssemblies.Single(a => a.Items.Any(i => i.ObjectId == 240001)).Items;
             Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
             Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
             // The obsolete chuck's page shows its status and offers its replacement; found, the replacement alone is listed
@@ -238,7 +249,36 @@ namespace MiviNor.Tests
             var replacement = listed.Substring(listed.IndexOf("> tap MenuElement"));
             Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"", replacement);
             Assert.DoesNotContain("Product obsolete", replacement);
-            Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies[3].Items.Select(i => i.ObjectId));
+            Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies.Single(a => a.Owner != null && a.Items.Any(i => i.ObjectId == 130001)).Items.Select(i => i.ObjectId));
+
+            // After a restart, the second assembly's copy in the new job (Job, its row opened, Tools tab, the assembly's row opened) and its
+            // copy in My tools (My workshop, My tools, its row opened) hold what it held: its name, its notes (saved when the name field took
+            // the focus), free form on, 40 mm in the projection length dialog, and 165 m/min in its feeds and speeds, n = 165000/(pi*10).
+            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 3", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 3",
+                "tap android:text1 1", "wait 3", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 0", "wait 5",
+                "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5", "tap buttonOk",
+                "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 0",
+                "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5");
+            var myTools = restarted.IndexOf("> choose tab_layout 1");
+            foreach (var copy in new[] { restarted.Substring(0, myTools), restarted.Substring(myTools) })
+            {
+                Assert.Contains("[edittext_name] EditText \"Berge D10 rough\"", copy);
+                Assert.Contains("[switch_freeform] Switch \"\" (on)", copy);
+                Assert.Contains("[edittext_notes] EditText \"Roughing pass, flood coolant\"", copy);
+                Assert.Contains("[ProjectionEdit] EditText \"40\"", copy);
+                // The cutting speed is the [m/min] slider (the sliders' titles come only with default results, not with saved input restored).
+                Assert.Contains("[TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
+                Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"5252.1131\"", copy);
+            }
+            // The job listed is the new job, whose assembly is the copy (the second assembly's own job is the app's temporary one).
+            var listedJobs = host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Id).ToList();
+            var named = host.Server.State.ToolAssemblies.Where(a => a.Info.Title == "Berge D10 rough" && a.Library == null).OrderBy(a => a.Info.Id);
+            Assert.Equal(new[] { false, true }, named.Select(a => listedJobs.Contains(a.JobId)));
+            Assert.DoesNotContain("== ExceptionActivity", restarted);
+            // No call of either run was refused (the notes too were taken before the assembly had a name).
+            Assert.DoesNotContain("400 ", log.ToString());
+            Assert.DoesNotContain("404 ", log.ToString());
         }
 
         [Fact]
@@ -249,7 +289,7 @@ namespace MiviNor.Tests
             var root = assembly.GetToolTreeRoot(false);
             Assert.Equal(130001, root.Info.ObjectId);
             Assert.Equal(110001, root.WorkpieceSideToolItemNeighbors.Single().Info.ObjectId);
-            Assert.Equal(new long[] { 130001, 110001 }, _server.State.ToolAssemblies.Single().Items.Select(i => i.ObjectId));
+            Assert.Equal(new long[] { 130001, 110001 }, _server.State.ToolAssemblies.Single(a => a.Owner != null).Items.Select(i => i.ObjectId));
         }
 
         [Fact]
@@ -274,7 +314,7 @@ namespace MiviNor.Tests
             Assert.Equal(("Roughing 10 mm", "side milling"), (assembly.Info.Title, assembly.Info.Description));
             Assert.ThrowsAny<Exception>(() => _user.UpdateToolAssembly(assembly, new ToolAssemblyInfoExtended("  ", "", assembly.Info.Id)));
 
-            var saved = _server.State.ToolAssemblies.Single();
+            var saved = _server.State.ToolAssemblies.Single(a => a.Owner != null);
             Assert.Equal("Roughing 10 mm", saved.Info.Title);
             Assert.False(saved.IsTemp);
         }
@@ -287,7 +327,7 @@ namespace MiviNor.Tests
 
             Assert.True(job.ReportAssemblyProblem(assembly, ReportProblemEnum.Request3dModel, "no holder model", new List<string> { "IX-EM-0600-4" }));
             Assert.ThrowsAny<Exception>(() => job.ReportAssemblyProblem(assembly, ReportProblemEnum.NotSelected, "?", new List<string>()));
-            Assert.Equal("no holder model", _server.State.ToolAssemblies.Single().Problems.Single().ProblemDescription);
+            Assert.Equal("no holder model", _server.State.ToolAssemblies.Single(a => a.Owner != null).Problems.Single().ProblemDescription);
         }
 
         [Fact]
