@@ -395,6 +395,8 @@ namespace MiviNor.Tests
                 "tap MenuElement 6", "wait 10", "type EditTextSliderValue#0 90", "key EditTextSliderValue#0 done", "wait 5");
             Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", Shown(screens, "wait 10", 1));
             Assert.Contains("[Material] TextView \"K1\"", Shown(screens, "wait 10", 1));
+            // The saved input's first load shows the sliders' titles, as a first load without saved input does.
+            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"100\"", Shown(screens, "wait 10", 1));
             Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", Shown(screens, "wait 10", 1));
             Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3370.3400\"", Shown(screens, "wait 5", 2));
             Assert.DoesNotContain("== ExceptionActivity", screens);

@@ -267,8 +267,7 @@ namespace MiviNor.Tests
                 Assert.Contains("[switch_freeform] Switch \"\" (on)", copy);
                 Assert.Contains("[edittext_notes] EditText \"Roughing pass, flood coolant\"", copy);
                 Assert.Contains("[ProjectionEdit] EditText \"40\"", copy);
-                // The cutting speed is the [m/min] slider (the sliders' titles come only with default results, not with saved input restored).
-                Assert.Contains("[TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
                 Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"5252.1131\"", copy);
             }
             // The job listed is the new job, whose assembly is the copy (the second assembly's own job is the app's temporary one).

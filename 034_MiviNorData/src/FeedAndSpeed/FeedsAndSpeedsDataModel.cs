@@ -307,9 +307,9 @@ namespace MiviNor.Data.FeedAndSpeed
 
         /// <summary>
         /// Applies one answer of the provider. A partial update merges into the loaded Info; any other
-        /// load replaces it and shows the default results unless saved input was restored or the person's speed and feed
+        /// load replaces it and shows the default results (the rows and the inputs' titles) unless the person's speed and feed
         /// were kept (KeptInputLoads). The family applies its defaults only with the answer, after the inputs were sent:
-        /// default results are therefore followed by a partial update of the inputs then shown.
+        /// default results are therefore followed by a partial update of the inputs then shown (on the first load, the saved input).
         /// </summary>
         protected void ApplyData(IList<IFeedAndSpeedInfo> data)
         {
@@ -327,7 +327,7 @@ namespace MiviNor.Data.FeedAndSpeed
 
                 if (Info?.ObjectPropertyValues != null)
                 {
-                    var isDefault = !isPartial && !KeptInputLoads.Contains(LoadType) && !(LoadType == FeedsAndSpeedsLoadType.Initial && HasSavedData);
+                    var isDefault = !isPartial && !KeptInputLoads.Contains(LoadType);
                     RebuildResultsFromData(Info.ObjectPropertyValues.OfType<IObjectPropertyValueExtended>().ToList(), isDefault);
                     recalculate = isDefault;
                 }
