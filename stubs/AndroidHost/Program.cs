@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, drag <id>[#n] <id>[#m], back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -86,7 +86,7 @@ namespace AndroidHost
 		static void Do(string command, string[] parts)
 		{
 			if (command == "back") { StandInDevice.Back(); return; }
-			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "key")
+			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "key" && command != "drag")
 			{
 				Console.WriteLine("unknown command '" + command + "'; " + Help);
 				return;
@@ -130,6 +130,13 @@ namespace AndroidHost
 					if (view is TextView field && parts.Length > 2 && Enum.TryParse<Android.Views.InputMethods.ImeAction>(parts[2], true, out var action)) field.OnEditorAction(action);
 					else Console.WriteLine("key needs a text field and an action: key <id> done");
 					break;
+				case "drag":
+					// "drag <id>#n <id>#m": the finger rests on the first view until it is long-pressed, slides onto the upper part of the second and lifts there.
+					var to = parts.Length > 2 ? parts[2].Split('#') : null;
+					var target = to == null ? null : Screen.Find(to[0], to.Length > 1 && int.TryParse(to[1], out nth) ? nth : 0);
+					if (target == null) { Console.WriteLine("drag needs the view to drop on: drag <id>[#n] <id>[#m]"); return; }
+					Drag(view, target);
+					break;
 				case "choose":
 					// "choose <id> 0.1.2": item 2 of the view group at child 1 of child 0, for rows nested without ids.
 					var steps = parts.Length > 2 ? parts[2].Split('.') : new[] { "" };
@@ -139,6 +146,37 @@ namespace AndroidHost
 					Choose(parts[1], view, index);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// A touch gesture on the window: down on the view, held until the device long-presses the view under the finger that
+		/// takes long presses, a slide past the touch slop, a move onto the upper quarter of the target and the finger lifted.
+		/// </summary>
+		static void Drag(View from, View to)
+		{
+			var window = StandInDevice.CurrentActivity;
+			var (x, y) = At(from, 0.5f);
+			var (toX, toY) = At(to, 0.25f);
+			var down = Android.OS.SystemClock.UptimeMillis();
+			var held = down + ViewConfiguration.LongPressTimeout;
+			window.DispatchTouchEvent(MotionEvent.Obtain(down, down, MotionEventActions.Down, x, y, 0));
+			for (var pressed = from; pressed != null; pressed = pressed.Parent as View)
+				if (pressed.LongClickable) { pressed.PerformLongClick(); break; }
+			window.DispatchTouchEvent(MotionEvent.Obtain(down, held, MotionEventActions.Move, x + 4 * ViewConfiguration.Get(from.Context).ScaledTouchSlop, y, 0));
+			window.DispatchTouchEvent(MotionEvent.Obtain(down, held + 100, MotionEventActions.Move, toX, toY, 0));
+			window.DispatchTouchEvent(MotionEvent.Obtain(down, held + 200, MotionEventActions.Up, toX, toY, 0));
+		}
+
+		/// <summary>A point of the view (across its middle, at the height given as a share of it) in its window's coordinates.</summary>
+		static (float x, float y) At(View view, float down)
+		{
+			float x = view.Width / 2f, y = view.Height * down;
+			for (var v = view; v.Parent is View parent; v = parent)
+			{
+				x += v.Left - parent.ScrollX;
+				y += v.Top - parent.ScrollY;
+			}
+			return (x, y);
 		}
 
 		/// <summary>Picks an item of a spinner, or taps a row of a list (or of any view group) by its index.</summary>

@@ -1,6 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send) and the lists of a job's
-// assemblies and features (added, linked to assemblies, renamed, deleted), kept in ServerState (the assemblies themselves: ToolAssemblyService).
+// Job.svc — the signed-in user's jobs (create, list, read, update, copy, delete, send, made from what Send copy to sends) and the lists of a job's
+// assemblies (deleted, reordered) and features (added, linked to assemblies, renamed, copied, deleted), kept in ServerState (the assemblies themselves: ToolAssemblyService).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,25 +44,33 @@ namespace MiviNorServer
             router.Add("Job", "SendJob", call => Locked(state, call, user =>
             {
                 var job = FindJob(state, user, call.Long(ArgumentNames.JobId));
-                return (call.Arg(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(email =>
-                {
-                    // A copy goes to the registered user of that address (not back to the sender), confirmed as the client counts it delivered; an address of no user is "user not found", as the client sorts it into its invite list.
-                    var receiver = state.FindByEmail(email);
-                    if (receiver != null && receiver != user)
-                        Copy(state, job, user, receiver).Info.ParentFolderId = 0;
-                    return new SendJobResult
-                    {
-                        SendJobToEmailAddress = email, JobId = job.Info.Id,
-                        JobOperationResult = receiver != null && receiver != user ? JobOperationResult.Confirmed : JobOperationResult.UserNotFoundError
-                    };
-                }).ToList();
+                return Send(state, user, (call.Arg(ArgumentNames.EmailAddressesCsv) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries),
+                    job.Info.Id, receiver => Copy(state, job, user, receiver));
             }));
+            // Send copy to (a job's assembly rows and tool rows, an assembly page, the product table's rows): a new job for each receiver.
+            router.Add("Job", "CreateAndSendJob", call => CreateAndSend(state, catalogue, call));
             router.Add("Job", "ListJobsToolAssemblies", call => Locked(state, call, user =>
             {
-                // The app's temporary job (the one a new assembly starts in) is listed as well.
-                var job = state.Jobs.FirstOrDefault(j => j.Owner == user && j.IsTemp && !j.Purged && j.Info.Id == call.Long(ArgumentNames.JobId))
-                          ?? FindJob(state, user, call.Long(ArgumentNames.JobId));
+                var job = FindJobOrTemp(state, user, call.Long(ArgumentNames.JobId));
                 return Assemblies(state, job).Select(a => ServerState.Copy(a.Info)).ToList();
+            }));
+            // The Tools tab's Delete: the assemblies are kept purged, as PurgeToolAssembly keeps one.
+            router.Add("Job", "DeleteToolAssemblies", call => Locked(state, call, user => call.Longs(ArgumentNames.ToolAssembliesIds).Select(id =>
+            {
+                var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user && a.Library == null && !a.Purged);
+                if (assembly != null)
+                    assembly.Purged = true;
+                return Deleted(id, assembly != null);
+            }).ToList()));
+            // The Tools tab's Up, Down and drag: the assemblies take the places of the state's list that they held, in the order given, which ListJobsToolAssemblies follows.
+            router.Add("Job", "ReorderToolAssemblies", call => Locked(state, call, user =>
+            {
+                var ordered = call.Longs(ArgumentNames.ToolAssemblyIdsInOrder).Select(id => state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == id && a.Owner == user && a.Library == null))
+                    .Where(a => a != null).ToList();
+                var places = ordered.Select(a => state.ToolAssemblies.IndexOf(a)).OrderBy(i => i).ToList();
+                for (var i = 0; i < ordered.Count; i++)
+                    state.ToolAssemblies[places[i]] = ordered[i];
+                return true;
             }));
             // A job's features (as the tool advisor adds them), each with the assemblies linked to it.
             router.Add("Job", "ListJobsFeatures", call => Locked(state, call, user =>
@@ -118,6 +126,25 @@ namespace MiviNorServer
                 return true;
             }));
             router.Add("Job", "DeleteJobFeature", call => Locked(state, call, user => DeleteFeature(state, user, call.Long(ArgumentNames.JobFeatureId), call.Bool(ArgumentNames.DeleteToolAssemblies))));
+            router.Add("Job", "DeleteJobFeatures", call => Locked(state, call, user => call.Longs(ArgumentNames.JobFeatureIds)
+                .Select(id => Deleted(id, DeleteFeature(state, user, id, call.Bool(ArgumentNames.DeleteToolAssemblies)))).ToList()));
+            // The Features tab's Copy: a copy of each feature in the job given, with copies of its assemblies linked to it; the copies' ids.
+            router.Add("Job", "CopyJobFeatures", call => Locked(state, call, user =>
+            {
+                var target = FindJob(state, user, call.Long(ArgumentNames.CopyToJobId));
+                return call.Longs(ArgumentNames.CopyFromJobFeatureIds).Select(id =>
+                {
+                    var job = Jobs(state, user).FirstOrDefault(j => j.Features.Any(f => f.JobFeatureId == id))
+                              ?? throw ServiceFault.Argument(ArgumentNames.CopyFromJobFeatureIds, "There is no feature " + id + " in your jobs.");
+                    var copy = ServerState.Copy(job.Features.Single(f => f.JobFeatureId == id));
+                    copy.JobFeatureId = state.NextId();
+                    target.Features.Add(copy);
+                    foreach (var assembly in Assemblies(state, job).Where(a => job.FeatureOfAssembly.TryGetValue(a.Info.Id, out var linked) && linked == id).ToList())
+                        target.FeatureOfAssembly[ToolLibraryService.Copy(state, assembly, user, target.Info.Id, null).Info.Id] = copy.JobFeatureId;
+                    Touch(target.Info, user);
+                    return copy.JobFeatureId;
+                }).ToList();
+            }));
             // The items of an assembly that take another on their workpiece side (a bore) and have none there.
             router.Add("Job", "GetToolItemsWithOpenWorkpieceSidePorts", call => Locked(state, call, user =>
             {
@@ -151,32 +178,90 @@ namespace MiviNorServer
 
         private static JobInfo CreateJob(ServerState state, UserAccount user, Call call)
         {
+            var job = NewJob(state, user, user, call.Arg(ArgumentNames.Title));
+            job.IsTemp = call.Bool(ArgumentNames.IsTemp);
+            job.Info.Number = call.Arg(ArgumentNames.Number);
+            job.Info.Description = call.Arg(ArgumentNames.Description);
+            job.Info.MaterialGroup = call.Arg(ArgumentNames.MaterialGroup);
+            job.Info.MaterialDescription = call.Arg(ArgumentNames.MaterialDescription);
+            job.Info.ParentFolderId = (int)(long.TryParse(call.Arg(ArgumentNames.ParentFolderId), out var folder) ? folder : 0);
+            return call.Bool(ArgumentNames.ReturnJobIdOnly) ? new JobInfo { Id = job.Info.Id } : ServerState.Copy(job.Info);
+        }
+
+        /// <summary>A new job of the owner's, made by the creator (the owner, or the sender of what it holds).</summary>
+        private static SavedJob NewJob(ServerState state, UserAccount owner, UserAccount creator, string title)
+        {
             var job = new SavedJob
             {
-                Owner = user,
-                IsTemp = call.Bool(ArgumentNames.IsTemp),
+                Owner = owner,
                 Info = new JobInfo
                 {
                     Id = state.NextId(),
-                    Number = call.Arg(ArgumentNames.Number),
-                    Title = call.Arg(ArgumentNames.Title),
-                    Description = call.Arg(ArgumentNames.Description),
-                    MaterialGroup = call.Arg(ArgumentNames.MaterialGroup),
-                    MaterialDescription = call.Arg(ArgumentNames.MaterialDescription),
-                    ParentFolderId = (int)(long.TryParse(call.Arg(ArgumentNames.ParentFolderId), out var folder) ? folder : 0),
+                    Title = title,
                     IsActive = true,
                     IsShared = false,
                     IsOwnedByCurrentUser = true,
                     CompatibilityVersion = MiviNor.Enumerations.Constants.Constants.ClientServerCompatibilityVersion,
                     SendJobMessages = new List<ISendJobMessage>(),
-                    CreatedBy = user.Info.EmailAddress,
+                    CreatedBy = creator.Info.EmailAddress,
                     DateCreated = DateTime.UtcNow
                 }
             };
-            Touch(job.Info, user);
+            Touch(job.Info, creator);
             state.Jobs.Add(job);
-            return call.Bool(ArgumentNames.ReturnJobIdOnly) ? new JobInfo { Id = job.Info.Id } : ServerState.Copy(job.Info);
+            return job;
         }
+
+        /// <summary>
+        /// A job for each receiver, named after what it holds: copies of the sender's assemblies that the request names, and a tool
+        /// for each item it names (an item of the sender's assemblies, or a catalogue item: My tools' items, the product table's rows).
+        /// </summary>
+        public static List<SendJobResult> CreateAndSend(ServerState state, Catalogue catalogue, Call call)
+        {
+            var request = call.Read<CreateAndSendJobContext>();
+            lock (state)
+            {
+                var user = state.RequireUser(call);
+                var owned = state.ToolAssemblies.Where(a => a.Owner == user && !a.Purged).ToList();
+                var assemblies = (request.ToolAssemblyIds ?? new List<long>()).Select(id => owned.FirstOrDefault(a => a.Info.Id == id)
+                    ?? throw ServiceFault.Argument("ToolAssemblyIds", "There is no tool assembly " + id + ".")).ToList();
+                // Item ids that are no item of the sender's assemblies (the product table sends its rows' catalogue ids) go by their contexts.
+                var entries = (request.ToolItemIds ?? new List<long>()).Select(id => owned.SelectMany(a => a.Items).FirstOrDefault(i => i.Id == id)?.ObjectId).OfType<long>()
+                    .Concat((request.ClientAddToolItemContexts ?? new List<ClientAddToolItemContext>()).Select(c => c.ObjectId))
+                    .Select(id => catalogue.Items.FirstOrDefault(e => e.Id == id) ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + id + ".")).ToList();
+                var title = string.Join(", ", assemblies.Select(a => a.Info.Title).Concat(entries.Select(e => e.Name)).Where(t => !string.IsNullOrEmpty(t)));
+                return Send(state, user, request.EmailAddresses ?? new List<string>(), 0, receiver =>
+                {
+                    var job = NewJob(state, receiver, user, title);
+                    assemblies.ForEach(a => ToolLibraryService.Copy(state, a, receiver, job.Info.Id, null));
+                    entries.ForEach(e => ToolLibraryService.NewTool(state, receiver, job.Info.Id, null, e));
+                    return job;
+                });
+            }
+        }
+
+        /// <summary>
+        /// For each address, a job made for the registered user of it (not the sender), confirmed as the client counts it
+        /// delivered; an address of no user is "user not found", as the client sorts it into its invite list.
+        /// </summary>
+        private static List<SendJobResult> Send(ServerState state, UserAccount user, IEnumerable<string> emails, long jobId, Func<UserAccount, SavedJob> makeFor)
+        {
+            return emails.Select(email =>
+            {
+                var receiver = state.FindByEmail(email);
+                var sent = receiver != null && receiver != user ? makeFor(receiver) : null;
+                if (sent != null)
+                    sent.Info.ParentFolderId = 0;
+                return new SendJobResult
+                {
+                    SendJobToEmailAddress = email, JobId = sent?.Info.Id ?? jobId,
+                    JobOperationResult = sent != null ? JobOperationResult.Confirmed : JobOperationResult.UserNotFoundError
+                };
+            }).ToList();
+        }
+
+        private static DeleteOperationResult Deleted(long id, bool done) =>
+            new DeleteOperationResult { Id = id, OperationResultEnum = done ? DeleteOperationResultEnum.Success : DeleteOperationResultEnum.Failed };
 
         private static void Touch(JobInfo job, UserAccount user)
         {
@@ -189,6 +274,12 @@ namespace MiviNorServer
         {
             return Jobs(state, user).FirstOrDefault(j => j.Info.Id == jobId)
                    ?? throw ServiceFault.Argument(ArgumentNames.JobId, "The job " + jobId + " is not one of your jobs.");
+        }
+
+        /// <summary>The user's job of that id, or the app's temporary job of that id (the one a new assembly starts in, which the app takes as its current job).</summary>
+        public static SavedJob FindJobOrTemp(ServerState state, UserAccount user, long jobId)
+        {
+            return state.Jobs.FirstOrDefault(j => j.Owner == user && j.IsTemp && !j.Purged && j.Info.Id == jobId) ?? FindJob(state, user, jobId);
         }
 
         /// <summary>A copy of the job, with copies of its features and assemblies (each linked to its feature's copy), for the receiver; a copy the user keeps keeps the job's machine.</summary>

@@ -112,10 +112,11 @@ namespace MiviNorServer
                 user.MachineOfJob.Remove(JobService.FindJob(state, user, call.Long(ArgumentNames.JobId)).Info.Id);
                 return Success();
             }));
+            // The app's temporary job (Job > Go to current job while no job of the list is open) is linked to none.
             router.Add("NcMachine", "FindUserNcMachineIdLinkToJobId", call => JobService.Locked(state, call, user =>
             {
                 long machineId;
-                return user.MachineOfJob.TryGetValue(JobService.FindJob(state, user, call.Long(ArgumentNames.JobId)).Info.Id, out machineId) ? machineId : 0L;
+                return user.MachineOfJob.TryGetValue(JobService.FindJobOrTemp(state, user, call.Long(ArgumentNames.JobId)).Info.Id, out machineId) ? machineId : 0L;
             }));
             router.Add("NcMachine", "ListJobIdsLinkToUserNcMachineId", call => JobService.Locked(state, call, user =>
             {

@@ -1,5 +1,5 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// ToolLibrary.svc (each user's tool library: its tools made from catalogue items, copied to and from jobs, removed),
+// ToolLibrary.svc (each user's tool library: its tools made from catalogue items, copied to and from jobs, sent, removed),
 // answered from the assemblies kept in ServerState (a library tool has no job and names its library) and catalogue.xml.
 using System;
 using System.Collections.Generic;
@@ -53,13 +53,7 @@ namespace MiviNorServer
                     var user = state.RequireUser(call);
                     var entries = request.ClientAddToolItemContexts.Select(c => catalogue.Items.FirstOrDefault(i => i.Id == c.ObjectId)
                         ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + c.ObjectId + ".")).ToList();
-                    return entries.Select(entry =>
-                    {
-                        var tool = NewAssembly(state, user, 0, request.ToolLibraryType, entry.Name, "");
-                        tool.Items.Add(ToolAssemblyService.NewItem(state, entry));
-                        tool.Info.Brands = new List<Brand> { tool.Items[0].Brand };
-                        return tool.Info.Id;
-                    }).ToList();
+                    return entries.Select(entry => NewTool(state, user, 0, request.ToolLibraryType, entry).Info.Id).ToList();
                 }
             });
             router.Add("ToolLibrary", "CopyToolToJob", call => Locked(state, () => CopyToJob(state, call)));
@@ -92,14 +86,18 @@ namespace MiviNorServer
                         : new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, ToolAssemblyId = Copy(state, source, user, 0, source.Library).Info.Id };
                 }).ToList();
             }));
-            // Job.svc's copy of assemblies into one of the caller's jobs, kept here beside the other copies.
+            // Job.svc's copy of assemblies into one of the caller's jobs, kept here beside the other copies. An assembly page's
+            // Add to > Current job names the app's current job, which is its temporary job while no job of the list is open.
             router.Add("Job", "CopyToolAssemblies", call => JobService.Locked(state, call, user =>
             {
-                var job = JobService.FindJob(state, user, Long(call, Args.CopyToJobId));
+                var job = JobService.FindJobOrTemp(state, user, Long(call, Args.CopyToJobId));
                 return (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse)
                     .Select(id => Tool(state, user, id, a => true) ?? throw ServiceFault.Argument(Args.ToolAssembliesIds, "There is no assembly " + id + "."))
                     .Select(a => Copy(state, a, user, job.Info.Id, null).Info.Id).ToList();
             }));
+            // My tools' Send copy to: Job.svc's job for each receiver, each result with the collaboration results of none.
+            router.Add("ToolLibrary", "CreateAndSendJob", call => JobService.CreateAndSend(state, catalogue, call)
+                .Select(r => new CollaborationSendJobResult { SendJobResult = r, CollaborationResults = new List<ICollaborationServiceResult>() }).ToList());
             router.Add("ToolLibrary", "RemoveTool", call => Locked(state, () => Remove(state, call, new List<long> { Long(call, Args.ToolAssemblyId) }).Single()));
             router.Add("ToolLibrary", "RemoveTools", call => Locked(state, () =>
                 Remove(state, call, (call.Arg(Args.ToolAssembliesIds) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList())));
@@ -136,8 +134,17 @@ namespace MiviNorServer
             return assembly;
         }
 
+        /// <summary>A tool of the catalogue item alone, in the job or library given.</summary>
+        public static SavedToolAssembly NewTool(ServerState state, UserAccount user, long jobId, ToolLibraryType? library, CatalogueEntry entry)
+        {
+            var tool = NewAssembly(state, user, jobId, library, entry.Name, "");
+            tool.Items.Add(ToolAssemblyService.NewItem(state, entry));
+            tool.Info.Brands = new List<Brand> { tool.Items[0].Brand };
+            return tool;
+        }
+
         /// <summary>A copy of the assembly and its items (new ids, the same connections) in the job or library given.</summary>
-        private static SavedToolAssembly Copy(ServerState state, SavedToolAssembly source, UserAccount user, long jobId, ToolLibraryType? library)
+        public static SavedToolAssembly Copy(ServerState state, SavedToolAssembly source, UserAccount user, long jobId, ToolLibraryType? library)
         {
             var copy = NewAssembly(state, user, jobId, library, source.Info.Title, source.Info.Description);
             copy.Info.Brands = source.Info.Brands?.ToList();

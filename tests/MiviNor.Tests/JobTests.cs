@@ -104,6 +104,8 @@ namespace MiviNor.Tests
                 UserInformation = new MiviNor.DataContracts.User.UserInfo { EmailAddress = "grace@example.com", FirstName = "Grace", LastName = "Hopper" }, UserPassword = "secret1"
             });
             host.Server.State.GrantSubscription("grace@example.com");
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
             var output = host.SignedIn(
                 "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6",
                 "choose MenuLayoutTop 0", "wait 8", "type JobNameEdit Bracket", "type NotesEdit Steel flange", "tap layout_nav_bar_back", "wait 6",
@@ -137,10 +139,21 @@ namespace MiviNor.Tests
                 "choose taskbarList 0", "wait 3", "choose listView 2", "wait 3", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3", "tap MenuElement", "wait 4",
                 "choose GridView 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 8", "screen",
                 "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 3", "type editText", "screen",
-                "type editText Helical bore", "tap android:button_1", "wait 5", "screen", "tap android:text1 1", "wait 8", "screen",
+                "type editText Helical bore", "tap android:button_1", "wait 5", "screen",
+                // Copy makes a second Helical bore, with a copy of its assembly.
+                "tap SpreadSheetViewRowText 2", "wait 1", "tap MenuButtonText 1", "wait 5", "screen", "tap android:text1 1", "wait 8", "screen",
                 // The helical milling assembly (its row's name) is renamed: an empty name is not taken.
                 "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 2", "wait 4", "type editText", "screen",
-                "type editText Helical finishing", "tap android:button_1", "wait 5", "screen", "tap android:text1 0", "wait 5",
+                "type editText Helical finishing", "tap android:button_1", "wait 5", "screen",
+                // Drilling one down; the copy dragged onto the top row, then deleted; Helical finishing sent to Grace from its row (Send copy to).
+                "tap SpreadSheetViewRowText 1", "wait 1", "tap JobToolAssembliesDownButton", "wait 3", "screen",
+                "tap SpreadSheetViewRowText 5", "wait 1", "drag SpreadSheetViewRowText#5 SpreadSheetViewRowText#1", "wait 3", "screen",
+                "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuButtonText 4", "wait 2", "tap android:button_1", "wait 5", "screen",
+                "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuButtonText 11", "wait 3", "type email grace@example.com", "tap android:button_1", "wait 3", "screen",
+                // Drilling opened sends itself to Grace (Send assembly to) and returns to the job, whose Features tab deletes the second Helical bore.
+                "tap SpreadSheetViewRowText 3", "wait 1", "tap MenuButtonText 0", "wait 10", "tap MenuElement 10", "wait 3", "type email grace@example.com", "tap android:button_1", "wait 3", "screen",
+                "tap MenuElement 0", "wait 6", "tap android:text1 2", "wait 6", "tap SpreadSheetViewRowText 4", "wait 1", "tap MenuButtonText 4", "wait 2", "tap android:button_1", "wait 5", "screen",
+                "tap android:text1 0", "wait 5",
                 // A copy of Bracket, now with its features, sent to Grace.
                 "tap MenuButtonText 0", "wait 5", "type email grace@example.com", "tap android:button_1", "wait 6", "tap android:button_2",
                 // Exported with the custom settings (STL models); the custom settings are then offered as recent.
@@ -152,15 +165,26 @@ namespace MiviNor.Tests
                 "choose partnersGrid 0", "wait 6",
                 // The base unit kept over the restart: the reamers' table opens in inches.
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5", "screen",
-                // A reamer's assembly page: its feeds and speeds offer Ada's machines by name.
-                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10", "choose MachineSpinner 1", "screen",
-                // The dialog closed and the assembly page left, Bracket (the open job, first after the folder) copied; the copy (now first after the folder, the original second) opened shows Bracket's machine.
-                "back", "choose taskbarList 1", "choose taskbarSubmenu 0", "tap android:button_1", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6",
+                // The 10 mm reamer's row sent to Grace (Send copy to); its assembly page: its feeds and speeds offer Ada's machines by name.
+                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement 5", "wait 3", "type email grace@example.com", "tap android:button_1", "wait 3", "screen",
+                "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10", "choose MachineSpinner 1", "screen",
+                // The dialog closed, the assembly added to My tools and the page left (Yes); there, named Reamer kit and sent to Grace (Send copy to).
+                "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5", "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
+                "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 4", "wait 3", "type editText Reamer kit", "tap android:button_1", "wait 5",
+                "tap MenuElement 12", "wait 3", "type email grace@example.com", "tap android:button_1", "wait 3", "screen",
+                // Bracket (the open job, first after the folder) copied; the copy (now first after the folder, the original second) opened shows Bracket's machine.
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 5", "wait 6",
                 "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen");
-            // Grace signs in on that device and opens her newest copy of Bracket (the first row) on its Features tab, then its Drilling assembly from its Tools tab.
+            // Grace signs in on that device. With no job open, the 10 mm end mill's new assembly, named, goes to the current job
+            // (Add to > Current job): Job > Go to current job shows it on its Tools tab.
             output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
-                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
-                "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 0", "wait 10", "screen");
+                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5", "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
+                "type edittext_name Rud D10", "key edittext_name done", "wait 3", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 6", "tap android:text1 1", "wait 6", "screen",
+                // Her job list: what Ada sent, newest first; her newest copy of Bracket (the third row) on its Features tab, its Tools tab, then its Drilling assembly from there.
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "screen",
+                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
+                "tap android:text1 1", "wait 8", "screen", "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 0", "wait 10", "screen");
             // What each "screen" printed, up to the next command.
             var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -186,7 +210,10 @@ namespace MiviNor.Tests
             var user = host.Server.State.FindByEmail("ada@example.com");
             Assert.Equal(new[] { "Bracket", "Bracket", "Flange" }, host.Server.State.Jobs.Where(j => !j.IsTemp && j.Owner == user).Select(j => j.Info.Title).OrderBy(t => t));
             Assert.Equal("Fixtures", user.JobFolders.Single().Name);
-            Assert.Equal(new[] { "Bracket", "Bracket" }, host.Server.State.Jobs.Where(j => j.Owner == host.Server.State.FindByEmail("grace@example.com")).Select(j => j.Info.Title));
+            // Grace's jobs: her copies of Bracket and a job for each thing sent to her, named after it and holding it.
+            var received = host.Server.State.Jobs.Where(j => j.Owner == host.Server.State.FindByEmail("grace@example.com") && !j.IsTemp).ToList();
+            Assert.Equal(new[] { "Bracket", "Helical finishing", "Drilling", "Bracket", "Reamer 10 mm H7, 6 flutes", "Reamer kit" }, received.Select(j => j.Info.Title));
+            Assert.Equal(new long[] { 220001 }, host.Server.State.ToolAssemblies.Where(a => a.JobId == received[4].Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
 
             var machine = screens[7];
             Assert.Contains("[headerTextView] TextView \"General machine information\"", machine);
@@ -201,38 +228,61 @@ namespace MiviNor.Tests
             Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[10]);
             Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"80\"", screens[10]);
             // Each feature's row, then its assembly's.
-            Assert.Equal(new[] { "Through hole", "Drilling", "Through hole", "Helical milling" },
-                screens[11].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+            Assert.Equal(new[] { "Through hole", "Drilling", "Through hole", "Helical milling" }, Rows(screens[11]));
             Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Feature name\"\n  [editText] EditText \"\"", screens[12]);
             Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[12]);
             Assert.Contains("[SpreadSheetViewRowText] TextView \"Helical bore\"", screens[13]);
             Assert.Single(screens[13].Split("[SpreadSheetViewRowText] TextView \"Through hole\"").Skip(1));
-            Assert.Contains("TextView \"Tool list\"", screens[14]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[14]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[14]);
-            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Assembly name\"\n  [editText] EditText \"\"", screens[15]);
-            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[15]);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical finishing\"", screens[16]);
-            Assert.DoesNotContain("\"Helical milling\"", screens[16]);
-            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[17]);
-            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[17]);
-            Assert.Contains("LinearLayout tag \"Request new software\"", screens[17]);
-            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[18]);
-            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[18]);
-            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[18]);
-            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[18]);
-            Assert.Contains("[ListView] MvxListView (1 items)", screens[19]);
-            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[20]);
-            Assert.Contains("#4 TextView \"0.3937\"", screens[21]);
-            Assert.Contains("#10 TextView \"0.6299\"", screens[21]);
-            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[22]);
-            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[23]);
+            // The Features tab's Copy: a second Helical bore with its assembly's copy.
+            Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical milling", "Helical bore", "Helical milling" }, Rows(screens[14]));
+            Assert.Contains("TextView \"Tool list\"", screens[15]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"1\"\n  #2 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Drilling\"", screens[15]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical milling\"", screens[15]);
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Assembly name\"\n  [editText] EditText \"\"", screens[16]);
+            Assert.Contains("[android:button_1] Button \"OK\" (disabled)", screens[16]);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"2\"\n  #11 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"Helical finishing\"", screens[17]);
+            Assert.Single(screens[17].Split("\"Helical milling\"").Skip(1));
+            // Down, drag and Delete on the Tools tab, each shown in the stored order with its numbers; a row's Send copy to closes its dialog there.
+            Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling", "3", "Helical milling" }, Rows(screens[18]));
+            Assert.Equal(new[] { "1", "Helical milling", "2", "Helical finishing", "3", "Drilling" }, Rows(screens[19]));
+            Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling" }, Rows(screens[20]));
+            Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling" }, Rows(screens[21]));
+            Assert.DoesNotContain("-- dialog AlertDialog \"Send copy to\"", screens[21]);
+            // The assembly page's Send assembly to, Drilling's, closes its dialog and the page stays; the Features tab's Delete takes the second Helical bore.
+            Assert.Contains("[edittext_name] EditText \"Drilling\"", screens[22]);
+            Assert.DoesNotContain("-- dialog AlertDialog \"Send copy to\"", screens[22]);
+            Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" }, Rows(screens[23]));
+            Assert.Contains("-- dialog Dialog \"Export - Bracket\"", screens[24]);
+            Assert.Contains("LinearLayout tag \"901\"\n    [itemIsNew] ImageView", screens[24]);
+            Assert.Contains("LinearLayout tag \"Request new software\"", screens[24]);
+            Assert.Contains("[outputFormat_Header] TextView \"Package format\"\n  [outputFormat_Spinner] MvxSpinner (2 items, #0 chosen)\n    TextView \"One file per tool\"", screens[25]);
+            Assert.Contains("[jobExport_assemblies3DCollisionSpinner] MvxSpinner (2 items, #1 chosen)\n    TextView \"STL\"", screens[25]);
+            Assert.Contains("[jobExport_assemblies3DCollisionCheckbox] CheckBox \"3D anti-collision model\" (on)", screens[25]);
+            Assert.Contains("[jobExport_itemsDrawing] CheckBox \"2D drawing\" (off)", screens[25]);
+            Assert.Contains("[ListView] MvxListView (1 items)", screens[26]);
+            Assert.Contains("[titleRecent] TextView \"Export job recent partners\"\n  LinearLayout tag \"903\"", screens[27]);
+            Assert.Contains("#4 TextView \"0.3937\"", screens[28]);
+            Assert.Contains("#10 TextView \"0.6299\"", screens[28]);
+            // The product table's Send copy to leaves the table as it was; so does My tools' for the reamer's tool, named Reamer kit.
+            Assert.Contains("== MainActivity", screens[29]);
+            Assert.Contains("[Title] TextView \"Reamers\"", screens[29]);
+            Assert.DoesNotContain("-- dialog AlertDialog \"Send copy to\"", screens[29]);
+            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Lathe\"", screens[30]);
+            Assert.Equal(new[] { "Reamer kit" }, Rows(screens[31]));
+            Assert.DoesNotContain("-- dialog AlertDialog \"Send copy to\"", screens[31]);
+            Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[32]);
+            // Grace's current job (the app's temporary one, no job being open) holds the named assembly and, added to it, its copy; her job
+            // list holds what Ada sent, newest first; her copy of Bracket has its assemblies in the order Ada left them.
+            Assert.Equal(new[] { "1", "Rud D10", "2", "Rud D10" }, Rows(screens[33]));
+            Assert.Equal(new[] { "Reamer kit", "Reamer 10 mm H7, 6 flutes", "Bracket", "Drilling", "Helical finishing", "Bracket" }, Rows(screens[34]));
+            Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling" }, Rows(screens[36]));
             // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers).
             Assert.Empty(host.Server.State.FindByEmail("grace@example.com").MachineOfJob);
-            Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" },
-                screens[24].Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))));
+            Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" }, Rows(screens[35]));
+            // No call on these paths is refused or unknown to the stand-in.
+            Assert.DoesNotMatch(@"\n4\d\d ", "\n" + log);
             // A job's assembly returns to its job, not to My tools.
-            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[25]);
+            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n    [MenuButtonImage] ImageViewEx\n    [MenuButtonText] TextView \"Return\nto job\"", screens[37]);
 
             var job = host.Server.State.Jobs.First(j => j.Info.Title == "Bracket" && j.Owner == user);
             var bracket = job.Info;
@@ -244,6 +294,10 @@ namespace MiviNor.Tests
             Assert.StartsWith("Shop floor viewer: 2 tool assemblies, ", user.Tasks[1].TaskMessage);
             Assert.All(user.Tasks, t => Assert.Equal(("Bracket", "Bracket.zip"), (t.TaskTitle, t.Filename)));
         }
+
+        /// <summary>The texts of a screen's rows (SpreadSheetViewRowText), top to bottom.</summary>
+        private static string[] Rows(string screen) =>
+            screen.Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))).ToArray();
 
         [Fact]
         public void OneFileForAllToolsTurnsTheCustomExportsOptionsOffAndAnotherUsersJobIsNotExported()

@@ -149,7 +149,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
         private void AssemblyMovedHandler(object sender, System.EventArgs e)
         {
             var ids = _assembliesCollection.Select(a => a.ToolAssembly.Info.Id).ToList();
-            ExecuteAsync(() => GetCurrentJob().ReorderToolAssemblies(ids, _toolLibraryType));
+            StoreOrder(() => GetCurrentJob().ReorderToolAssemblies(ids, _toolLibraryType));
         }
 
         private void MoveSelectedAssembly(int offset)
@@ -161,7 +161,24 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             }
 
             var newIndex = _assembliesCollection.IndexOf(row) + offset;
-            ExecuteAsync(() => UpateAssemblyToolItemCollectionIndex(row, newIndex));
+            StoreOrder(() => UpateAssemblyToolItemCollectionIndex(row, newIndex));
+        }
+
+        /// <summary>
+        /// Stores the job's order in the background, then reads the list again, as after a delete, so that its rows
+        /// show in the stored order with their new numbers.
+        /// </summary>
+        private void StoreOrder(System.Action store)
+        {
+            _cancellationTokenSource = new CancellationTokenSource();
+            ExecuteAsync(_cancellationTokenSource.Token,
+                () =>
+                {
+                    store();
+                    return true;
+                },
+                (tok, stored) => GetDispatcherContext().BeginInvoke(() => LoadAssemblies()),
+                Resource.ReorderingAssemblies);
         }
 
         private void CopyAssemblies(object obj)
