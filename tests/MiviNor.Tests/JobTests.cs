@@ -363,29 +363,6 @@ namespace MiviNor.Tests
         private static string[] Rows(string screen) =>
             screen.Split("[SpreadSheetViewRowText] TextView \"").Skip(1).Select(r => r.Substring(0, r.IndexOf('"'))).ToArray();
 
-        // SCRATCH-BEGIN
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void ScratchFeaturesRace(bool viaAssemblyPage)
-        {
-            using var host = new Host();
-            var cmds = new List<string> {
-                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5", "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
-                "type edittext_name Rud D10", "key edittext_name done", "wait 3", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 5",
-                "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 6", "tap android:text1 1", "wait 6", "screen" };
-            for (var i = 0; i < (viaAssemblyPage ? 14 : 40); i++)
-            {
-                if (viaAssemblyPage) cmds.AddRange(new[] { "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuButtonText 0", "wait 10", "tap MenuElement 0", "wait 6" });
-                cmds.AddRange(new[] { "tap android:text1 2", "wait 3", "screen", "tap android:text1 1", "wait 6" });
-            }
-            var output = host.SignedIn(cmds.ToArray());
-            File.WriteAllText("/tmp/m56a_scratch_" + viaAssemblyPage + ".txt", output);
-            var screens = output.Split("> screen").Skip(1).ToArray();
-            Assert.Equal(-1, Array.FindIndex(screens, x => x.Contains("ExceptionActivity")));
-        }
-        // SCRATCH-END
-
         [Fact]
         public void OneFileForAllToolsTurnsTheCustomExportsOptionsOffAndAnotherUsersJobIsNotExported()
         {
