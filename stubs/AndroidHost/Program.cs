@@ -19,7 +19,7 @@ namespace AndroidHost
 {
 	static class Program
 	{
-		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, back, screen, wait [seconds], quit";
+		const string Help = "commands: tap <id> [index], type <id>[#n] <text>, key <id> <action> (the keyboard's action key: done, next, go ...), choose <id> <index> (or i.j.k), check <id>, drag <id> <from> <to>, back, screen, wait [seconds], quit";
 
 		static int Main()
 		{
@@ -86,6 +86,7 @@ namespace AndroidHost
 		static void Do(string command, string[] parts)
 		{
 			if (command == "back") { StandInDevice.Back(); return; }
+			if (command == "drag") { Drag(parts); return; }
 			if (command != "tap" && command != "type" && command != "choose" && command != "check" && command != "key")
 			{
 				Console.WriteLine("unknown command '" + command + "'; " + Help);
@@ -139,6 +140,31 @@ namespace AndroidHost
 					Choose(parts[1], view, index);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// "drag <id> <from> <to>": the finger held on the from-th view of that id until it is long-pressed, moved onto the
+		/// to-th one and lifted there. The view held gets the gesture until it is long-pressed and moves away; from then on
+		/// the events go to the screen at the finger, as a view that takes over a drag (a table's rows) gets them.
+		/// </summary>
+		static void Drag(string[] parts)
+		{
+			var at = parts.Length > 2 ? parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+			if (at.Length != 2 || !int.TryParse(at[0], out var from) || !int.TryParse(at[1], out var to)) { Console.WriteLine("drag needs an id and two indexes: drag <id> <from> <to>"); return; }
+			View held = Screen.Find(parts[1], from), target = Screen.Find(parts[1], to);
+			if (held == null || target == null) return;
+			while (held != null && !held.LongClickable) held = held.Parent as View;
+			if (held == null) { Console.WriteLine("'" + parts[1] + "' does nothing when held"); return; }
+			int[] heldAt = new int[2], targetAt = new int[2];
+			held.GetLocationOnScreen(heldAt);
+			target.GetLocationOnScreen(targetAt);
+			float x = targetAt[0] + target.Width / 2f, y = targetAt[1] + target.Height / 2f;
+			MotionEvent Touch(MotionEventActions action, float atX, float atY) => MotionEvent.Obtain(0, 0, action, atX, atY, MetaKeyStates.None);
+			held.DispatchTouchEvent(Touch(MotionEventActions.Down, held.Width / 2f, held.Height / 2f));
+			held.PerformLongClick();
+			held.DispatchTouchEvent(Touch(MotionEventActions.Move, x - heldAt[0], y - heldAt[1]));
+			StandInDevice.CurrentActivity.DispatchTouchEvent(Touch(MotionEventActions.Move, x, y));
+			StandInDevice.CurrentActivity.DispatchTouchEvent(Touch(MotionEventActions.Up, x, y));
 		}
 
 		/// <summary>Picks an item of a spinner, or taps a row of a list (or of any view group) by its index.</summary>

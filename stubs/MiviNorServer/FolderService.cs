@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// Folder.svc — the folders of the signed-in user's job list (create, rename or collapse, move into, delete), kept in ServerState.
+// Folder.svc — the folders of the signed-in user's job list (create, rename or collapse, move into, delete) and of the
+// user's tool libraries (create, rename or collapse, move tools into), kept in ServerState.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,8 +19,8 @@ namespace MiviNorServer
         {
             router.Add("Folder", "CreateFolder", call => JobService.Locked(state, call, user =>
             {
-                if (call.Arg(ArgumentNames.FolderLocationType) != FolderLocationType.JobManagement.ToString())
-                    throw ServiceFault.Argument(ArgumentNames.FolderLocationType, "Only folders of the job list are kept here.");
+                if (!Enum.TryParse<FolderLocationType>(call.Arg(ArgumentNames.FolderLocationType), out var location) || location == FolderLocationType.Undefined)
+                    throw ServiceFault.Argument(ArgumentNames.FolderLocationType, "A folder is kept in the job list or in a tool library.");
                 var folder = new FolderInfo
                 {
                     FolderId = (int)state.NextId(),
@@ -30,12 +31,12 @@ namespace MiviNorServer
                     ModifiedBy = user.Info.EmailAddress,
                     DateModified = DateTime.UtcNow
                 };
-                user.JobFolders.Add(folder);
+                Folders(user, location).Add(folder);
                 return ServerState.Copy(folder);
             }));
             router.Add("Folder", "UpdateFolder", call => JobService.Locked(state, call, user =>
             {
-                var folder = user.JobFolders.FirstOrDefault(f => f.FolderId == call.Long(ArgumentNames.FolderId));
+                var folder = user.JobFolders.Concat(user.LibraryFolders.Values.SelectMany(f => f)).FirstOrDefault(f => f.FolderId == call.Long(ArgumentNames.FolderId));
                 if (folder == null)
                     return new UpdateFolderResult { FolderOperationResult = FolderOperationResult.FolderNotFound };
                 folder.Name = call.Arg(ArgumentNames.FolderName) ?? folder.Name;
@@ -56,10 +57,23 @@ namespace MiviNorServer
                 var jobIds = call.Longs(ArgumentNames.JobIds);
                 var folderIds = call.Longs(ArgumentNames.FolderIds);
                 // A folder cannot go into itself or into one of its own subfolders.
-                if (folderIds.Any(id => id == to || Inside(user, to, (int)id)))
+                if (folderIds.Any(id => id == to || Inside(user.JobFolders, to, (int)id)))
                     return false;
                 state.Jobs.Where(j => j.Owner == user && jobIds.Contains(j.Info.Id)).ToList().ForEach(j => j.Info.ParentFolderId = to);
                 user.JobFolders.Where(f => folderIds.Contains(f.FolderId)).ToList().ForEach(f => f.ParentFolderId = to);
+                return true;
+            }));
+            // Rows of My tools (or My workholdings) moved into one of the library's folders, or to its top (folder 0).
+            router.Add("Folder", "MoveSiblingToolsAndFoldersToFolder", call => JobService.Locked(state, call, user =>
+            {
+                int to = (int)call.Long(ArgumentNames.ToFolderId);
+                var toolIds = call.Longs(ArgumentNames.ToolAssemblyIds);
+                var folderIds = call.Longs(ArgumentNames.FolderIds);
+                var folders = user.LibraryFolders.Values.FirstOrDefault(l => l.Any(f => f.FolderId == to || folderIds.Contains(f.FolderId)));
+                if ((folders == null && (to != 0 || folderIds.Count > 0)) || folderIds.Any(id => id == to || Inside(folders, to, (int)id)))
+                    return false;
+                state.ToolAssemblies.Where(a => a.Owner == user && a.Library != null && toolIds.Contains(a.Info.Id)).ToList().ForEach(a => a.Info.ParentFolderId = to);
+                folders?.Where(f => folderIds.Contains(f.FolderId)).ToList().ForEach(f => f.ParentFolderId = to);
                 return true;
             }));
             router.Add("Job", "ExpandCollapseAllFolders", call => JobService.Locked(state, call, user =>
@@ -69,11 +83,21 @@ namespace MiviNorServer
             }));
         }
 
-        /// <summary>Whether the folder is below the given one.</summary>
-        private static bool Inside(UserAccount user, int folderId, int aboveId)
+        /// <summary>The user's folders of the job list, or of the library the location names.</summary>
+        public static List<FolderInfo> Folders(UserAccount user, FolderLocationType location)
         {
-            var folder = user.JobFolders.FirstOrDefault(f => f.FolderId == folderId);
-            return folder != null && (folder.ParentFolderId == aboveId || Inside(user, folder.ParentFolderId, aboveId));
+            if (location == FolderLocationType.JobManagement)
+                return user.JobFolders;
+            if (!user.LibraryFolders.TryGetValue(location, out var folders))
+                user.LibraryFolders[location] = folders = new List<FolderInfo>();
+            return folders;
+        }
+
+        /// <summary>Whether the folder is below the given one.</summary>
+        private static bool Inside(List<FolderInfo> folders, int folderId, int aboveId)
+        {
+            var folder = folders.FirstOrDefault(f => f.FolderId == folderId);
+            return folder != null && (folder.ParentFolderId == aboveId || Inside(folders, folder.ParentFolderId, aboveId));
         }
 
         /// <summary>Removes the folder with the jobs and folders in it.</summary>

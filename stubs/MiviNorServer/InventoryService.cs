@@ -1,5 +1,6 @@
 // Stand-in of the MiviNor web services, for running and testing the client on this machine:
-// InventorySystem.svc — the inventory systems of catalogue.xml, the signed-in user's inventories and their items, kept in ServerState.
+// InventorySystem.svc — the inventory systems of catalogue.xml, the signed-in user's inventories and their items (with the
+// customer part numbers typed for catalogue items), kept in ServerState.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +75,32 @@ namespace MiviNorServer
                     return true;
                 }
             });
+            // A customer part number typed in a tool's cell (My tools, a job's Tools list): the catalogue item of the user's
+            // MiviNor inventory takes it, added there when it is not in it yet; the cell cleared deletes the item from it.
+            router.Add("InventorySystem", "AddItemToMcInventoryForCurrentUser", call =>
+            {
+                var partNumber = call.Arg(MiviNor.Common.Core.ArgumentNames.PartNumber)?.Trim();
+                if (string.IsNullOrEmpty(partNumber))
+                    throw ServiceFault.Argument(MiviNor.Common.Core.ArgumentNames.PartNumber, "A customer part number is needed.");
+                lock (state)
+                {
+                    var (user, inventory, entry) = McInventoryItemOf(state, catalogue, call);
+                    var item = user.InventoryItems.FirstOrDefault(i => i.UserInventoryId == inventory.UserInventoryId && i.ObjectId == entry.Id);
+                    if (item == null)
+                        user.InventoryItems.Add(item = NewItem(state, inventory, entry));
+                    item.ItemNumber = partNumber;
+                    item.ModifiedUtc = DateTime.UtcNow;
+                    return true;
+                }
+            });
+            router.Add("InventorySystem", "DeleteItemFromMcInventoryForCurrentUser", call =>
+            {
+                lock (state)
+                {
+                    var (user, inventory, entry) = McInventoryItemOf(state, catalogue, call);
+                    return user.InventoryItems.RemoveAll(i => i.UserInventoryId == inventory.UserInventoryId && i.ObjectId == entry.Id) > 0;
+                }
+            });
             router.Add("InventorySystem", "DeleteInventoryItems", call =>
             {
                 var ids = (call.Read<DeleteInventoryItemsRequest>().InventoryItems ?? new List<InventoryItemInfo>()).Select(i => i.InventoryItemId).ToList();
@@ -124,6 +151,40 @@ namespace MiviNorServer
             }
         }
 
+        /// <summary>A new item of the inventory: the catalogue entry's (the catalogue holds tooling only, no workholding).</summary>
+        static InventoryItemInfo NewItem(ServerState state, InventoryInfo inventory, CatalogueEntry entry) => new InventoryItemInfo
+        {
+            TargetLibraryType = ToolLibraryType.Tooling,
+            InventoryItemId = state.Users.SelectMany(u => u.InventoryItems).Select(i => i.InventoryItemId).DefaultIfEmpty().Max() + 1,
+            UserInventoryId = inventory.UserInventoryId,
+            InventoryName = inventory.InventoryName,
+            InventorySystemType = inventory.InventorySystemInfo.Type,
+            ObjectId = entry.Id,
+            ParentNodeId = entry.ParentId,
+            Brand = entry.Brand,
+            CatalogNumber = entry.Values["partNumber"],
+            Description = entry.Name,
+            IsInCatalog = true,
+            Status = ToolStatus.Active,
+            DisplayInWorkshop = inventory.DisplayItemsInWorkshop ?? true,
+            ModifiedUtc = DateTime.UtcNow
+        };
+
+        /// <summary>The customer part number the user gave the catalogue item in a MiviNor inventory of hers; null when she gave none.</summary>
+        public static string CustomerPartNumber(UserAccount user, long objectId, MiviNor.Enumerations.Enum.Brand brand) =>
+            user?.InventoryItems.FirstOrDefault(i => i.ObjectId == objectId && i.Brand == brand && i.InventorySystemType == InventorySystemType.MiviNor && !string.IsNullOrEmpty(i.ItemNumber))?.ItemNumber;
+
+        /// <summary>The signed-in user, her MiviNor inventory and the catalogue item the call names (of the call's brand, when it names one).</summary>
+        static (UserAccount, InventoryInfo, CatalogueEntry) McInventoryItemOf(ServerState state, Catalogue catalogue, Call call)
+        {
+            var user = state.RequireUser(call);
+            var brands = ToolProductService.Brands(call);
+            var objectId = call.Long(MiviNor.Common.Core.ArgumentNames.ObjectId);
+            var entry = catalogue.Items.FirstOrDefault(i => i.Id == objectId && (brands.Count == 0 || brands.Contains(i.Brand)))
+                ?? throw ServiceFault.Argument(MiviNor.Common.Core.ArgumentNames.ObjectId, "There is no catalogue item " + objectId + ".");
+            return (user, Inventories(state, catalogue, user).First(i => i.InventorySystemInfo.Type == InventorySystemType.MiviNor), entry);
+        }
+
         /// <summary>Adds the catalogue's items of the given products to one of the user's inventories; the count of items added (one already there is not added again).</summary>
         static int AddProducts(ServerState state, Catalogue catalogue, Call call, AddProductsToInventoryRequest request)
         {
@@ -139,22 +200,7 @@ namespace MiviNorServer
                         ?? throw ServiceFault.Argument("ProductInfos", "There is no catalogue item " + product.ObjectId + ".");
                     if (user.InventoryItems.Any(i => i.UserInventoryId == inventory.UserInventoryId && i.ObjectId == entry.Id))
                         continue;
-                    user.InventoryItems.Add(new InventoryItemInfo
-                    {
-                        InventoryItemId = state.Users.SelectMany(u => u.InventoryItems).Select(i => i.InventoryItemId).DefaultIfEmpty().Max() + 1,
-                        UserInventoryId = inventory.UserInventoryId,
-                        InventoryName = inventory.InventoryName,
-                        InventorySystemType = inventory.InventorySystemInfo.Type,
-                        ObjectId = entry.Id,
-                        ParentNodeId = entry.ParentId,
-                        Brand = entry.Brand,
-                        CatalogNumber = entry.Values["partNumber"],
-                        Description = entry.Name,
-                        IsInCatalog = true,
-                        Status = ToolStatus.Active,
-                        DisplayInWorkshop = inventory.DisplayItemsInWorkshop ?? true,
-                        ModifiedUtc = DateTime.UtcNow
-                    });
+                    user.InventoryItems.Add(NewItem(state, inventory, entry));
                     added++;
                 }
                 return added;

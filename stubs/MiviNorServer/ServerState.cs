@@ -42,6 +42,9 @@ namespace MiviNorServer
         public HashSet<string> ValidPurchasingAccounts = new HashSet<string>();
         /// <summary>What the job screens save besides the jobs: the job list's folders and NC machines (with the job each machine is linked to).</summary>
         public List<MiviNor.DataContracts.FolderOrganization.FolderInfo> JobFolders = new List<MiviNor.DataContracts.FolderOrganization.FolderInfo>();
+        /// <summary>The folders of the user's tool libraries, by the location the client names (MyTools, MyWorkholdings).</summary>
+        public Dictionary<MiviNor.Enumerations.Shop.FolderLocationType, List<MiviNor.DataContracts.FolderOrganization.FolderInfo>> LibraryFolders =
+            new Dictionary<MiviNor.Enumerations.Shop.FolderLocationType, List<MiviNor.DataContracts.FolderOrganization.FolderInfo>>();
         public List<MiviNor.DataContracts.NcMachine.UserNcMachineData> Machines = new List<MiviNor.DataContracts.NcMachine.UserNcMachineData>();
         public Dictionary<long, long> MachineOfJob = new Dictionary<long, long>();
         public List<UserNotificationMessage> Messages = new List<UserNotificationMessage>();
@@ -96,6 +99,8 @@ namespace MiviNorServer
         public bool Purged;
         public List<ToolItemInfo> Items = new List<ToolItemInfo>();
         public Dictionary<long, decimal> Deltas = new Dictionary<long, decimal>();
+        /// <summary>Tool item id -> the ranking inputs (and machine parameters) by name that the item was chosen with from a ranked list.</summary>
+        public Dictionary<long, Dictionary<string, string>> RankingData = new Dictionary<long, Dictionary<string, string>>();
         public List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext> Problems = new List<MiviNor.DataContracts.Models.ReportToolAssemblyProblemRequestContext>();
     }
 

@@ -31,18 +31,39 @@ namespace MiviNorServer
                 return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success };
             }));
             router.Add("Job", "CreateToolAssembly", call => Locked(state, () =>
+                NewAssembly(state, call, Long(call, Args.JobId), Bool(call, Args.IsTemp), call.Arg(Args.Title), call.Arg(Args.Description), ToolProductService.Brands(call)).Info.Id));
+            // My inventory's Add to: one new assembly in the job for each item, named after it.
+            router.Add("Job", "CreateToolAssembliesWithEachItemExt", call =>
             {
-                var user = state.RequireUser(call);
-                var job = state.Jobs.FirstOrDefault(j => j.Info.Id == Long(call, Args.JobId) && j.Owner == user)
-                    ?? throw ServiceFault.Argument(Args.JobId, "There is no job " + call.Arg(Args.JobId) + ".");
-                var assembly = new SavedToolAssembly
+                var request = call.Read<ClientCreateToolAssembliesWithEachItemContext>();
+                return Locked(state, () => (request.ClientAddToolItemContexts ?? new List<ClientAddToolItemContext>()).Select(c => Entry(catalogue, c.ObjectId)).ToList()
+                    .Select(entry => WithItems(state, NewAssembly(state, call, request.JobId, false, entry.Name, null, new List<Brand> { entry.Brand }), new[] { entry }).Info.Id).ToList());
+            });
+            // An assembly made of the items given, each connected to the one before it (the machine side first), e.g. My inventory's Open.
+            router.Add("Job", "CreateToolAssemblyWithItems", call =>
+            {
+                var request = call.Read<ClientCreateToolAssemblyWithItemsContext>();
+                return Locked(state, () =>
                 {
-                    JobId = job.Info.Id, Owner = user, IsTemp = Bool(call, Args.IsTemp),
-                    Info = new ToolAssemblyInfo { Id = state.NextId(), Title = call.Arg(Args.Title), Description = call.Arg(Args.Description), DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = ToolProductService.Brands(call),
-                        DefaultToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary, TargetLibraryType = MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary }
-                };
-                state.ToolAssemblies.Add(assembly);
-                return assembly.Info.Id;
+                    var entries = (request.ToolItemsMsToWpsOrder ?? new List<ClientAddToolItemContext>()).Select(c => Entry(catalogue, c.ObjectId)).ToList();
+                    var assembly = NewAssembly(state, call, request.JobId, request.IsAssemblyTemp, request.AssemblyTitle, request.AssemblyDescription,
+                        entries.Select(e => e.Brand).Distinct().DefaultIfEmpty(Brand.Ixrivik).ToList());
+                    return Info(catalogue, WithItems(state, assembly, entries));
+                });
+            });
+            // The ranking inputs (and machine parameters) a ranked list's item was chosen with, kept with the assembly's item.
+            router.Add("Job", "LinkToolAssemblyToRankingData", call => Locked(state, () =>
+            {
+                var assembly = Assembly(state, call);
+                var item = assembly.Items.FirstOrDefault(i => i.Id == Long(call, Args.ToolItemId))
+                    ?? throw ServiceFault.Argument(Args.ToolItemId, "There is no tool item " + call.Arg(Args.ToolItemId) + " in tool assembly " + assembly.Info.Id + ".");
+                string[] Csv(string name) => (call.Arg(name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                var names = Csv(Args.RankingInputParameters).Concat(Csv(Args.NcMachParmNamesCsv)).ToList();
+                var values = Csv(Args.RankingInputValues).Concat(Csv(Args.NcMachParmValuesCsv)).ToList();
+                if (names.Count == 0 || names.Count != values.Count)
+                    throw ServiceFault.Argument(Args.RankingInputParameters, "Each ranking input needs one value.");
+                assembly.RankingData[item.Id] = names.Zip(values).ToDictionary(p => p.First, p => p.Second);
+                return true;
             }));
             router.Add("Job", "PurgeToolAssembly", call => Locked(state, () => Assembly(state, call).Purged = true));
             router.Add("Job", "UpdateToolAssembly", call => Locked(state, () =>
@@ -112,24 +133,7 @@ namespace MiviNorServer
             router.Add("Job", "GetToolItemTree", call => Locked(state, () => Tree(state, call)));
             router.Add("Job", "GetToolAssemblyItems", call => Locked(state, () => new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() }));
             router.Add("Job", "GetMiscItems", call => Locked(state, () => { Assembly(state, call); return new List<IMiscItemInfo>(); }));
-            router.Add("Job", "GetToolAssemblyInfo", call => Locked(state, () =>
-            {
-                var assembly = Assembly(state, call);
-                var info = ServerState.Copy(assembly.Info);
-                info.ToolAssemblyItems = new ToolAssemblyItems { ToolItemTree = Tree(state, call), MiscItems = new List<IMiscItemInfo>() };
-                // The brands of its items; an empty assembly keeps the brands it was created in.
-                if (assembly.Items.Count > 0)
-                    info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
-                info.ModelComplexities = Complexities(catalogue, assembly);
-                var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
-                info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
-                // The insert group of each item whose pockets are still empty (nothing is connected on its workpiece side).
-                info.WorkpieceConnectableItemsInfo = assembly.Items.Where(i => assembly.Items.All(c => c.MsToolItemId != i.Id))
-                    .Select(i => (i.Id, Group: InsertRankingService.InsertGroup(catalogue, i.ObjectId))).Where(g => g.Group != null)
-                    .ToDictionary(g => g.Id, g => (IConnectableItemsGroupInformation)g.Group);
-                info.MachineConnectableItemsInfo = new Dictionary<long, IConnectableItemsGroupInformation>();
-                return info;
-            }));
+            router.Add("Job", "GetToolAssemblyInfo", call => Locked(state, () => Info(catalogue, Assembly(state, call))));
             router.Add("Job", "ReportAssemblyProblem", call =>
             {
                 var report = call.Read<ReportToolAssemblyProblemRequestContext>();
@@ -202,6 +206,56 @@ namespace MiviNorServer
                 return handler();
         }
 
+        /// <summary>The assembly's information as the client reads it: its item tree, brands, models, feeds and speeds, insert groups.</summary>
+        private static ToolAssemblyInfo Info(Catalogue catalogue, SavedToolAssembly assembly)
+        {
+            var info = ServerState.Copy(assembly.Info);
+            info.ToolAssemblyItems = new ToolAssemblyItems { ToolItemTree = Tree(assembly), MiscItems = new List<IMiscItemInfo>() };
+            // The brands of its items; an empty assembly keeps the brands it was created in.
+            if (assembly.Items.Count > 0)
+                info.Brands = assembly.Items.Select(i => i.Brand).Distinct().ToList();
+            info.ModelComplexities = Complexities(catalogue, assembly);
+            var tool = FeedsAndSpeedsService.ToolOf(catalogue, assembly);
+            info.FeedAndSpeedCalculationInfo = tool == null ? null : FeedsAndSpeedsService.CalculationInfo(catalogue, tool);
+            // The insert group of each item whose pockets are still empty (nothing is connected on its workpiece side).
+            info.WorkpieceConnectableItemsInfo = assembly.Items.Where(i => assembly.Items.All(c => c.MsToolItemId != i.Id))
+                .Select(i => (i.Id, Group: InsertRankingService.InsertGroup(catalogue, i.ObjectId))).Where(g => g.Group != null)
+                .ToDictionary(g => g.Id, g => (IConnectableItemsGroupInformation)g.Group);
+            info.MachineConnectableItemsInfo = new Dictionary<long, IConnectableItemsGroupInformation>();
+            return info;
+        }
+
+        /// <summary>A new assembly in the caller's job (or the app's temporary one).</summary>
+        private static SavedToolAssembly NewAssembly(ServerState state, Call call, long jobId, bool isTemp, string title, string description, List<Brand> brands)
+        {
+            var user = state.RequireUser(call);
+            var job = state.Jobs.FirstOrDefault(j => j.Info.Id == jobId && j.Owner == user)
+                ?? throw ServiceFault.Argument(Args.JobId, "There is no job " + jobId + ".");
+            var assembly = new SavedToolAssembly
+            {
+                JobId = job.Info.Id, Owner = user, IsTemp = isTemp,
+                Info = new ToolAssemblyInfo { Id = state.NextId(), Title = title, Description = description, DateCreated = DateTime.UtcNow, DateModified = DateTime.UtcNow, Brands = brands,
+                    DefaultToolItemConnectionMode = ToolItemConnectionMode.ConnectOrFreeFormWhenNecessary, TargetLibraryType = MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary }
+            };
+            state.ToolAssemblies.Add(assembly);
+            return assembly;
+        }
+
+        /// <summary>The catalogue items added to the assembly, each connected to the one before it.</summary>
+        private static SavedToolAssembly WithItems(ServerState state, SavedToolAssembly assembly, IEnumerable<CatalogueEntry> entries)
+        {
+            foreach (var entry in entries)
+            {
+                var item = NewItem(state, entry);
+                (item.MsToolItemId, item.ToolItemConnectionMode) = (assembly.Items.LastOrDefault()?.Id, ToolItemConnectionMode.Connected);
+                assembly.Items.Add(item);
+            }
+            return assembly;
+        }
+
+        private static CatalogueEntry Entry(Catalogue catalogue, long objectId) =>
+            catalogue.Items.FirstOrDefault(i => i.Id == objectId) ?? throw ServiceFault.Argument("ObjectId", "There is no catalogue item " + objectId + ".");
+
         private static long Long(Call call, string name) => long.TryParse(call.Arg(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : 0;
 
         private static bool Bool(Call call, string name) => bool.TryParse(call.Arg(name), out var value) && value;
@@ -219,15 +273,24 @@ namespace MiviNorServer
         /// The item tree: the machine-side item first, each item connected to the one given by MsToolItemId.
         /// An assembly not created yet (id 0, the app's temporary one) has no items.
         /// </summary>
-        private static ToolItemTree Tree(ServerState state, Call call)
+        private static ToolItemTree Tree(ServerState state, Call call) => Long(call, Args.ToolAssemblyId) == 0 ? Tree(new SavedToolAssembly()) : Tree(Assembly(state, call));
+
+        /// <summary>The assembly's item tree; each item's product names the customer part number its owner gave it in her MiviNor inventory.</summary>
+        private static ToolItemTree Tree(SavedToolAssembly assembly)
         {
-            var items = Long(call, Args.ToolAssemblyId) == 0 ? new List<ToolItemInfo>() : Assembly(state, call).Items;
+            var items = assembly.Items;
             return new ToolItemTree
             {
                 MachineSideToolItemId = items.FirstOrDefault(i => i.MsToolItemId == null)?.Id ?? 0,
                 WorkpieceSideToolItemIds = items.Where(i => items.All(c => c.MsToolItemId != i.Id)).Select(i => i.Id).ToList(),
                 MachineToWorkpiece = items.Where(i => i.MsToolItemId != null).Select(i => (IToolItemIdPair)new ToolItemIdPair { ParentId = i.MsToolItemId.Value, ChildId = i.Id }).ToList(),
-                ToolItems = items.Select(i => (IToolItemInfo)ServerState.Copy(i)).ToList()
+                ToolItems = items.Select(i =>
+                {
+                    var item = ServerState.Copy(i);
+                    if (item.ProductInfo is ToolProductInfo product)
+                        product.McPartNumber = InventoryService.CustomerPartNumber(assembly.Owner, i.ObjectId, i.Brand);
+                    return (IToolItemInfo)item;
+                }).ToList()
             };
         }
 

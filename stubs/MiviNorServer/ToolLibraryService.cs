@@ -13,6 +13,7 @@ using MiviNor.DataContractsInterface.FolderOrganization;
 using MiviNor.DataContractsInterface.ToolLibrary;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
+using MiviNor.Enumerations.Shop;
 using MiviNor.Enumerations.User;
 using Args = MiviNor.Common.Core.ArgumentNames;
 
@@ -24,14 +25,16 @@ namespace MiviNorServer
         {
             router.Add("ToolLibrary", "GetToolLibraryInfo", call => Locked(state, () =>
             {
-                var tools = Library(state, state.RequireUser(call), Type(call)).ToList();
+                var user = state.RequireUser(call);
+                var tools = Library(state, user, Type(call)).ToList();
                 return new ToolLibraryInfo
                 {
                     Tools = tools.Select(t => (IToolAssemblyInfo)ServerState.Copy(t.Info)).ToList(),
                     Items = tools.SelectMany(t => t.Items).GroupBy(i => i.ObjectId)
                         .Select(g => (IToolLibraryItemInfo)new ToolLibraryItemInfo { ProductInfo = g.First().ProductInfo, Sources = new List<ToolLibraryItemSource> { ToolLibraryItemSource.Assembly } }).ToList(),
                     Inventories = new List<IInventoryInfo>(),
-                    ToolsFolderInfos = new List<IFolderInfo>()
+                    ToolsFolderInfos = FolderService.Folders(user, Type(call) == ToolLibraryType.Workholding ? FolderLocationType.MyWorkholdings : FolderLocationType.MyTools)
+                        .Select(f => (IFolderInfo)ServerState.Copy(f)).ToList()
                 };
             }));
             router.Add("ToolLibrary", "GetToolLibraryItemsForCurrentUser", call =>
@@ -62,7 +65,10 @@ namespace MiviNorServer
                     }).ToList();
                 }
             });
-            router.Add("ToolLibrary", "CopyToolToJob", call => Locked(state, () => CopyToJob(state, call)));
+            router.Add("ToolLibrary", "CopyToolToJob", call => Locked(state, () =>
+                CopyToJob(state, state.RequireUser(call), Long(call, Args.CopyToJobId), Long(call, Args.ToolAssemblyId), call.Arg(Args.IsTemp) == "True" || call.Arg(Args.IsTemp) == "true")));
+            router.Add("ToolLibrary", "CopyToolsToJob", call => Locked(state, () => call.Longs(Args.ToolAssembliesIds)
+                .Select(id => CopyToJob(state, state.RequireUser(call), Long(call, Args.CopyToJobId), id, false)).ToList()));
             router.Add("ToolLibrary", "CopyToolFromJob", call => Locked(state, () =>
             {
                 var user = state.RequireUser(call);
@@ -152,18 +158,19 @@ namespace MiviNorServer
             return copy;
         }
 
-        /// <summary>The library tool copied into the caller's job: JobNotFound, or Failure when the tool is not the caller's.</summary>
-        private static CollaborationServiceResult CopyToJob(ServerState state, Call call)
+        /// <summary>
+        /// The library tool copied into the caller's job (the copy's id): JobNotFound, or Failure when the tool is not the
+        /// caller's (the tool's id, by which the client names what failed).
+        /// </summary>
+        private static CollaborationServiceResult CopyToJob(ServerState state, UserAccount user, long jobId, long toolId, bool isTemp)
         {
-            var user = state.RequireUser(call);
-            var jobId = Long(call, Args.CopyToJobId);
-            var source = Tool(state, user, Long(call, Args.ToolAssemblyId), a => a.Library != null);
+            var source = Tool(state, user, toolId, a => a.Library != null);
             var fault = state.Jobs.Any(j => j.Info.Id == jobId && j.Owner == user && !j.Purged) ? (source == null ? CollaborationOperationResult.Failure : (CollaborationOperationResult?)null)
                 : CollaborationOperationResult.JobNotFound;
             if (fault != null)
-                return new CollaborationServiceResult { CollaborationOperationResult = fault.Value, JobId = jobId };
+                return new CollaborationServiceResult { CollaborationOperationResult = fault.Value, JobId = jobId, ToolAssemblyId = toolId };
             var copy = Copy(state, source, user, jobId, null);
-            copy.IsTemp = call.Arg(Args.IsTemp) == "True" || call.Arg(Args.IsTemp) == "true";
+            copy.IsTemp = isTemp;
             return new CollaborationServiceResult { CollaborationOperationResult = CollaborationOperationResult.Success, JobId = jobId, ToolAssemblyId = copy.Info.Id };
         }
 

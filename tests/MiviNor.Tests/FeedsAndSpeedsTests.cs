@@ -8,6 +8,7 @@ using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Interface;
 using Xunit;
+using static MiviNor.Tests.Host;
 
 namespace MiviNor.Tests
 {
@@ -242,17 +243,6 @@ namespace MiviNor.Tests
             Assert.False(vm.IsSideMillingOperation);
             Assert.Equal(vm.RadialWidthOfCut.Default, vm.RadialWidthOfCut.Value);
             Assert.Contains(Common.ClientLocalizableResources.Resource.AxialDepthOfCut, vm.Message.Message);
-        }
-
-        /// <summary>What the screens showed for the nth (from 0) command of that text, up to the next command.</summary>
-        private static string Shown(string screens, string command, int nth = 0)
-        {
-            var at = -1;
-            for (var i = 0; i <= nth; i++)
-                at = screens.IndexOf("> " + command + "\n", at + 1, StringComparison.Ordinal);
-            Assert.True(at >= 0, command);
-            var next = screens.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
-            return next < 0 ? screens.Substring(at) : screens.Substring(at, next - at);
         }
 
         [Fact]

@@ -76,6 +76,17 @@ namespace MiviNor.Tests
                 "wait 5", "choose PartnersGrid 0", "wait 5" }.Concat(commands).ToArray());
         }
 
+        /// <summary>What the screens showed for the nth (from 0) command of that text, up to the next command.</summary>
+        public static string Shown(string screens, string command, int nth = 0)
+        {
+            var at = -1;
+            for (var i = 0; i <= nth; i++)
+                at = screens.IndexOf("> " + command + "\n", at + 1, StringComparison.Ordinal);
+            Assert.True(at >= 0, command);
+            var next = screens.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
+            return next < 0 ? screens.Substring(at) : screens.Substring(at, next - at);
+        }
+
         public void Dispose()
         {
             Server.Dispose();

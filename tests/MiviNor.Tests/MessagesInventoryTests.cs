@@ -13,6 +13,7 @@ using MiviNor.Interface;
 using MiviNor.Interface.Provider;
 using Microsoft.AppCenter.Crashes;
 using Xunit;
+using static MiviNor.Tests.Host;
 
 namespace MiviNor.Tests
 {
@@ -90,7 +91,24 @@ namespace MiviNor.Tests
                 "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
                 "tap UnitsSwitch", "wait 6", "tap SpreadSheetViewRowText 0", "tap MenuElement 1", "wait 2", "choose taskbarSubmenu 0", "wait 5"
             };
-            var shown = host.Run(invites.Concat(commands).ToArray()).Split("\n> "); 
+            // Housing opened from the job list; in the inventory the reamer (the first row) is added to it (Add to, Current job), to a new
+            // job and to another job (the new one: Housing, open, is not offered), and opened on an assembly page, which leaves for Housing's Tools tab.
+            var addTo = new[]
+            {
+                "tap android:button_1", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 4", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 2", "wait 4",
+                "choose taskbarList 2", "wait 1", "choose tab_layout 3", "wait 4", "tap SpreadSheetViewRowText 0", "wait 1",
+                "choose MenuLayout 4", "choose taskbarSubmenu 0", "wait 3", "tap android:button_1",
+                "choose MenuLayout 4", "choose taskbarSubmenu 1", "wait 3", "tap android:button_1",
+                "choose MenuLayout 4", "choose taskbarSubmenu 3", "wait 2", "tap SpreadSheetViewRowImage 0", "wait 1", "tap android:button_1", "wait 3", "tap android:button_1",
+                "choose MenuLayout 0", "wait 5", "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 2", "tap android:button_1", "wait 4"
+            };
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
+            var output = host.Run(invites.Concat(commands).Concat(addTo).ToArray());
+            var shown = output.Split("\n> ");
+            // After a restart the new job (first in the job list) is opened on its Tools tab.
+            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 4", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 4", "tap android:text1 1", "wait 3");
             // What the screens showed after the nth use (from 0) of a command of Ada's (At) or of the invites (Invites).
             string In(string[] part, int skip, string command, int nth) => shown[1 + skip + Enumerable.Range(0, part.Length).Where(i => part[i] == command).ElementAt(nth)];
             string At(string command, int nth = 0) => In(commands, invites.Length, command, nth);
@@ -244,6 +262,29 @@ namespace MiviNor.Tests
                 Assert.Equal(("shop", "abc123"), (ada.Inventories[1].UserName, ada.Inventories[1].UserToken));
                 Assert.Equal("IX-RM-1000-6", Assert.Single(ada.InventoryItems, i => i.InventoryName == "Inventory").CatalogNumber);
             }
+
+            // Add to, Current job puts the reamer into Housing, named in the message; New job into a new job; Other jobs (offering
+            // Bracket and the new job, not Housing) into the new job; Open shows it on an assembly page, which leaves for Housing's Tools tab.
+            var jobs = "> " + string.Join("\n> ", shown.Skip(1 + invites.Length + commands.Length));
+            Assert.Contains("-- dialog AlertDialog \"Add to\"\n  [android:title] TextView \"Add to\"\n  TextViewFixingLinks \"Added to current job messageHousing.\"", Shown(jobs, "wait 3", 0));
+            Assert.Contains("TextViewFixingLinks \"Added to new job message.\"", Shown(jobs, "wait 3", 1));
+            var others = Shown(jobs, "choose taskbarSubmenu 3");
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", others);
+            Assert.DoesNotContain("Housing", others.Substring(others.IndexOf("-- dialog AlertDialog")));
+            Assert.Contains("TextViewFixingLinks \"Added to other job message.\"", Shown(jobs, "wait 3", 2));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-RM-1000-6\"", Shown(jobs, "wait 5"));
+            Assert.Single(Shown(jobs, "wait 4", 3).Split("[SpreadSheetViewRowText] TextView \"Reamer 10 mm H7, 6 flutes\"").Skip(1));
+            Assert.Equal(2, Shown(restarted, "wait 3", 1).Split("[SpreadSheetViewRowText] TextView \"Reamer 10 mm H7, 6 flutes\"").Length - 1);
+            lock (host.Server.State)
+            {
+                string[] Assemblies(string job) => host.Server.State.ToolAssemblies.Where(a => !a.IsTemp && a.JobId == host.Server.State.Jobs.Last(j => !j.IsTemp && (j.Info.Title ?? "") == job).Info.Id)
+                    .Select(a => string.Join(",", a.Items.Select(i => i.ProductInfo.CatalogNumber))).ToArray();
+                Assert.Equal(new[] { "IX-RM-1000-6" }, Assemblies("Housing"));
+                Assert.Equal(new[] { "IX-RM-1000-6", "IX-RM-1000-6" }, Assemblies(""));
+                Assert.Empty(Assemblies("Bracket"));
+            }
+            Assert.DoesNotContain("404 ", log.ToString());
+            Assert.DoesNotContain("400 ", log.ToString());
         }
 
         private static readonly QueryContextWrapper Settings = new QueryContextWrapper(new QueryContext(new List<MiviNor.Enumerations.Enum.Brand> { MiviNor.Enumerations.Enum.Brand.Ixrivik }));

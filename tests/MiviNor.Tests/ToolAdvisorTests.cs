@@ -11,6 +11,7 @@ using MiviNor.DataContractsInterface.MachiningFeature;
 using MiviNor.Enumerations.Constants;
 using MiviNor.Enumerations.Enum;
 using Xunit;
+using static MiviNor.Tests.Host;
 
 namespace MiviNor.Tests
 {
@@ -83,18 +84,25 @@ namespace MiviNor.Tests
         /// library tool into that job; Add item to cart offers no other carts yet (Confirm waits for one) and puts the tool's end
         /// mill into a new cart, named in a message over My tools. With the brand switched to Dalnovel (which sells nothing
         /// through e-commerce) the tool, opened, returns to My tools, and opened again takes a Dalnovel insert; a second new
-        /// cart takes only the end mill, and the result messages name the insert.
+        /// cart takes only the end mill, and the result messages name the insert. A second copy of the tool in My tools is deleted
+        /// (asked first). With Ada's job opened, Copy to puts the tool into it (Current job) and into a new job; a new folder,
+        /// renamed, takes the tool dragged onto it; the end mill's customer part number is typed. After a restart My tools keeps
+        /// them (the part number, cleared, is gone), and the two jobs' Tools tabs list the copies.
         /// </summary>
         [Fact]
         public void AnAssemblyGoesIntoMyToolsAndFromThereIntoAnotherJobThroughTheHost()
         {
             using var host = new Host();
-            var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+            var log = new StringWriter();
+            host.Server.Router.Log = TextWriter.Synchronized(log);
+            var all = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
                 "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "type edittext_name Finishing 10 mm", "key edittext_name done", "wait 3",
-                // Add to: New job, then Add to: My tools.
+                // Add to: New job, then Add to: My tools, twice.
                 "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 2", "wait 5",
-                // My workshop (leaving the assembly page), My tools; the tool's row picked, Copy to, Other jobs.
+                "tap MenuElement 0", "wait 1", "choose taskbarSubmenu 2", "wait 4",
+                // My workshop (leaving the assembly page), My tools: the second tool deleted (No keeps it, Yes deletes it); the tool's row picked, Copy to, Other jobs.
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
+                "tap SpreadSheetViewRowOffset 0", "wait 1", "tap MenuElement 6", "wait 1", "tap android:button_2", "wait 1", "tap MenuElement 6", "wait 1", "tap android:button_1", "wait 4",
                 "tap SpreadSheetViewRowOffset 0", "wait 2",
                 // Details: the tool's notes typed and kept, opened again; Export: its dialog, a partner's settings, exported.
                 "tap MenuElement 5", "wait 3", "type notesValue Roughing, 2 flutes", "tap android:button_1", "wait 5", "tap MenuElement 5", "wait 3", "back",
@@ -110,14 +118,34 @@ namespace MiviNor.Tests
                 "choose taskbarList 2", "wait 2", "tap android:button_1", "wait 4", "choose tab_layout 1", "wait 8",
                 "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 2", "wait 10", "tap MenuElement 0", "wait 8", "tap MenuElement 2", "wait 10",
                 "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 6", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8",
-                "choose taskbarList 2", "wait 2", "choose tab_layout 1", "wait 8", "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 8", "tap android:button_1", "wait 2");
+                "choose taskbarList 2", "wait 2", "choose tab_layout 1", "wait 8", "tap SpreadSheetViewRowOffset 0", "wait 2", "tap MenuElement 10", "wait 2", "choose taskbarSubmenu 1", "wait 8", "tap android:button_1", "wait 2",
+                // Ada's job opened from the job list; back in My tools the tool copied to it (Copy to, Current job) and to a new job;
+                // a new folder renamed, the tool dragged onto it; its end mill's customer part number typed.
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 4", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 4",
+                "choose taskbarList 2", "wait 1", "choose tab_layout 1", "wait 5", "tap SpreadSheetViewRowOffset 0", "wait 1",
+                "tap MenuElement 3", "choose taskbarSubmenu 0", "wait 3", "tap MenuElement 3", "choose taskbarSubmenu 1", "wait 3",
+                "tap MenuElement 1", "wait 3", "tap SpreadSheetViewRowOffset 0", "tap MenuElement 4", "wait 1", "type editText End mills", "tap android:button_1", "wait 2",
+                "drag SpreadSheetViewRowText 1 0", "wait 3", "type android:text1#4 PN-10", "key android:text1#4 done", "wait 2");
+            var screens = all.Substring(0, all.IndexOf("> choose taskbarList 1"));
+            var mine = all.Substring(screens.Length);
+            // After a restart: My tools (its folder, the part number, which is cleared, the folder collapsed), then the new job's and Ada's job's Tools tabs.
+            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                "choose taskbarList 2", "wait 1", "choose tab_layout 1", "wait 5",
+                "type android:text1#4", "key android:text1#4 done", "wait 2", "tap SpreadSheetViewRowExpandable 0", "wait 1",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 4", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 4", "tap android:text1 1", "wait 3",
+                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 4", "tap SpreadSheetViewRowOffset 1", "tap MenuButtonText 2", "wait 4", "tap android:text1 1", "wait 3");
 
             var addTo = screens.Substring(screens.IndexOf("> tap MenuElement 0"));
             Assert.Contains("[headerTitleText] TextView \"New job\"\n    #2 LinearLayout\n      [icon] ImageViewEx\n      [headerTitleText] TextView \"My tools library caption\"", addTo);
             var state = host.Server.State;
-            var job = state.Jobs.Single(j => !j.IsTemp);
-            var library = state.ToolAssemblies.Single(a => a.Library == MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary);
+            var job = state.Jobs.First(j => !j.IsTemp);
+            var library = state.ToolAssemblies.Single(a => a.Library == MiviNor.Enumerations.User.ToolLibraryType.ToolLibrary && !a.Purged);
 
+            // My tools lists the two tools; Delete asks first: No keeps both, Yes deletes the one picked.
+            Assert.Equal(2, Shown(screens, "wait 8").Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Length - 1);
+            Assert.Contains("-- dialog AlertDialog \"Delete assembly\"", Shown(screens, "tap MenuElement 6"));
+            Assert.Equal(2, Shown(screens, "tap android:button_2").Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Length - 1);
+            Assert.Equal(1, Shown(screens, "wait 4", 2).Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Length - 1);
             // My tools lists the tool (its row with today's date); the Copy to dialog lists Ada's job.
             var myTools = addTo.Substring(addTo.IndexOf("> choose tab_layout 1"));
             Assert.Contains("[HeaderText] TextView \"Last Modified Date\"", myTools);
@@ -144,8 +172,9 @@ namespace MiviNor.Tests
             // Confirm before a job is picked does nothing; once the job's row is picked it copies the tool into the job.
             var early = dialog.Substring(dialog.IndexOf("> tap android:button_1"));
             Assert.Contains("'android:button_1' is disabled", early.Substring(0, early.IndexOf("> wait")));
-            Assert.Equal(2, state.ToolAssemblies.Count(a => a.JobId == job.Info.Id && !a.Purged));
-            Assert.Equal(new long[] { 110002, 110002 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
+            // (Copy to, Current job adds a third at the end, with the Dalnovel insert the tool has by then.)
+            Assert.Equal(3, state.ToolAssemblies.Count(a => a.JobId == job.Info.Id && !a.Purged));
+            Assert.Equal(new long[] { 110002, 110002, 110002, 310001 }, state.ToolAssemblies.Where(a => a.JobId == job.Info.Id).SelectMany(a => a.Items).Select(i => i.ObjectId));
             // Other carts lists none, and its Confirm waits for a cart; a new cart takes the library tool's end mill.
             var carts = dialog.Substring(dialog.IndexOf("> tap MenuElement 10"));
             Assert.Contains("-- dialog AlertDialog \"Add item to other orders caption\"", carts);
@@ -171,6 +200,34 @@ namespace MiviNor.Tests
             Assert.DoesNotContain("Operation result messages", result.Substring(result.IndexOf("> tap android:button_1")));
             Assert.Equal(new long[] { 110002, 310001 }, library.Items.Select(i => i.ObjectId));
             Assert.Equal(new long[] { 110002 }, state.Orders.Last().OrderItems.Select(i => i.AssemblyToolItemId));
+
+            // The new folder, renamed, is listed first; the tool dragged onto it stands in it; the end mill takes the customer part number.
+            Assert.Matches("\\[SpreadSheetViewRowText\\] TextView \"New folder\"[^>]*\\[SpreadSheetViewRowText\\] TextView \"Finishing 10 mm\"", Shown(mine, "wait 3", 2));
+            Assert.Contains("-- dialog AlertDialog \"Rename\"\n  [android:title] TextView \"Rename\"\n  [captionText] TextView \"Name\"\n  [editText] EditText \"New folder\"", Shown(mine, "wait 1", 2));
+            Assert.Matches("\\[SpreadSheetViewRowText\\] TextView \"End mills\"[^>]*\\[SpreadSheetViewRowText\\] TextView \"Finishing 10 mm\"", Shown(mine, "wait 2", 0));
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", Shown(mine, "wait 3", 3));
+            Assert.Contains("[android:text1] EditText \"PN-10\"", Shown(mine, "wait 2", 1));
+            // After the restart My tools keeps the folder with the tool in it (the deleted tool is gone) and the part number;
+            // cleared, it is gone from the inventory; the folder collapsed hides the tool.
+            var kept = Shown(restarted, "wait 5", 2);
+            Assert.Matches("\\[SpreadSheetViewRowText\\] TextView \"End mills\"[^>]*\\[SpreadSheetViewRowText\\] TextView \"Finishing 10 mm\"[^>]*\\[SpreadSheetViewRowText\\] TextView \"Solid end mill 10 mm, 4 flutes\"[^>]*\\[android:text1\\] EditText \"PN-10\"", kept);
+            Assert.Single(kept.Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Skip(1));
+            Assert.DoesNotContain("PN-10", Shown(restarted, "wait 2", 0));
+            var collapsed = Shown(restarted, "wait 1", 1);
+            Assert.Contains("[SpreadSheetViewRowText] TextView \"End mills\"", collapsed);
+            Assert.DoesNotContain("Finishing 10 mm", collapsed);
+            // The new job (first in the list) holds the tool's copy; Ada's job its three.
+            Assert.Single(Shown(restarted, "wait 3", 1).Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Skip(1));
+            Assert.Equal(3, Shown(restarted, "wait 3", 2).Split("[SpreadSheetViewRowText] TextView \"Finishing 10 mm\"").Length - 1);
+            lock (state)
+            {
+                var folder = state.FindByEmail("ada@example.com").LibraryFolders[MiviNor.Enumerations.Shop.FolderLocationType.MyTools].Single();
+                Assert.Equal(("End mills", folder.FolderId, true), (folder.Name, library.Info.ParentFolderId, folder.IsCollapsed));
+                Assert.Empty(state.FindByEmail("ada@example.com").InventoryItems);
+                Assert.Equal(new long[] { 110002, 310001 }, state.ToolAssemblies.Single(a => a.JobId == state.Jobs.Last(j => !j.IsTemp).Info.Id).Items.Select(i => i.ObjectId));
+            }
+            Assert.DoesNotContain("404 ", log.ToString());
+            Assert.DoesNotContain("400 ", log.ToString());
         }
 
         /// <summary>

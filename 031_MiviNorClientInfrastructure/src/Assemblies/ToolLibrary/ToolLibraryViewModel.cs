@@ -11,6 +11,7 @@ using MiviNor.Client.Infrastructure.Managers;
 using MiviNor.Client.Infrastructure.Services;
 using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Models.Assemblies;
+using MiviNor.Client.Infrastructure.View_Models.Dialogs;
 using MiviNor.Client.Infrastructure.ViewModels;
 using MiviNor.Common.ClientLocalizableResources;
 using MiviNor.Common.Core;
@@ -196,6 +197,48 @@ namespace MiviNor.Client.Infrastructure.Assemblies.ToolLibrary
                     moved.OfType<AssemblyFolderViewModel>().Select(f => f.FolderInfo.FolderId).ToList(), toFolderId),
                 () => GetDispatcherContext().BeginInvoke(() => LoadToolLibraryAssembliesAsyc(true, Resource.RefreshingList)));
             return true;
+        }
+
+        /// <summary>
+        /// The selected tools are removed from the library as a job's Tools tab deletes its assemblies: asked first, then
+        /// the library read again.
+        /// </summary>
+        protected override void DeleteAssembly(object obj)
+        {
+            var infos = SelectedAssembliesRows.Select(a => a.ToolAssembly.Info).ToList();
+            if (!infos.Any() || !MessageHelper.ConfirmUserRequest(Resource.DeleteMultipleAssembliesFromJobWarning, Resource.DeleteAssembly))
+            {
+                return;
+            }
+
+            ExecuteAsync(() => GetUser().DeleteToolAssemblies(infos),
+                () => GetDispatcherContext().BeginInvoke(() => LoadToolLibraryAssembliesAsyc(true, Resource.RefreshingList)));
+        }
+
+        /// <summary>A folder row is renamed in the library; an assembly row as the base renames it.</summary>
+        protected override void RenameAssembly(object obj)
+        {
+            if (!(SelectedAssemblyItem is AssemblyFolderViewModel folder))
+            {
+                base.RenameAssembly(obj);
+                return;
+            }
+
+            var dialog = new RenameViewModel(Resource.Rename, Resource.Name, folder.Name);
+            if (!dialog.ShowModal(this))
+                return;
+
+            var name = dialog.NewName.Trim();
+            ExecuteAsync(() =>
+                {
+                    var result = GetProvider<IFolderDataProvider>().UpdateFolder(folder.FolderInfo.FolderId, name, !folder.IsExpanded);
+                    if (result?.FolderOperationResult == FolderOperationResult.Success)
+                        GetDispatcherContext().Invoke(() =>
+                        {
+                            folder.UpdateFolderInfo(result.FolderInfo);
+                            folder.RefreshName(name);
+                        });
+                });
         }
 
         /// <summary>
