@@ -21,94 +21,98 @@ namespace MiviNor.Tests
     [Collection("WebServices")]
     public class CatalogueBrowsingTests
     {
-        [Fact]
-        public void TreeLeadsToTheProductTableAndQuickSearchFindsProductsThroughTheHost()
+        /// <summary>The app through the host, in a collection of its own (see AssemblyInfo.cs).</summary>
+        public class ThroughTheHost
         {
-            using var host = new Host();
-            var screens = host.SignedIn(
-                "choose listView 0", "wait 5", "screen",
-                "choose GridView 0", "wait 5", "screen",
-                "choose GridView 0", "wait 5", "screen",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
-                "choose SidebarHandle 2", "wait 4", "screen",
-                "tap downloadDocumentsLayout", "wait 6", "tap technicalInformationList.0", "wait 6", "tap main_taskManagerButton", "wait 2", "back", "wait 2",
-                "choose SidebarHandle 1", "wait 5", "screen",
-                "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
-                // The diameter's operator set to "≤" (which closes the panel), then 10 picked as its value.
-                "choose SidebarHandle 1", "wait 5", "choose filterNumericValue3 1", "wait 3", "choose SidebarHandle 1", "wait 4",
-                "tap filterNumericValue1", "wait 2", "choose dropdownlist 1", "wait 4",
-                "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1000", "tap FiltersQuickSearchButton", "wait 6", "screen",
-                "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
-                "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
-                "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen",
-                "choose quickSearchResultList 0", "wait 5", "back", "wait 2",
-                "choose quickSearchResultList 2", "wait 5", "choose SidebarHandle 2", "wait 3", "tap SpreadSheetViewRowText 0", "wait 3");
+            [HostFact]
+            public void TreeLeadsToTheProductTableAndQuickSearchFindsProductsThroughTheHost()
+            {
+                using var host = new Host();
+                var screens = host.SignedIn(
+                    "choose listView 0", "wait 5", "screen",
+                    "choose GridView 0", "wait 5", "screen",
+                    "choose GridView 0", "wait 5", "screen",
+                    "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement 1", "wait 8", "screen", "tap android:button_1", "wait 2",
+                    "choose SidebarHandle 2", "wait 4", "screen",
+                    "tap downloadDocumentsLayout", "wait 6", "tap technicalInformationList.0", "wait 6", "tap main_taskManagerButton", "wait 2", "back", "wait 2",
+                    "choose SidebarHandle 1", "wait 5", "screen",
+                    "tap filterNumericValue1", "wait 3", "choose dropdownlist 0", "choose dropdownlist 2", "tap b_dd_apply", "wait 6", "screen",
+                    // The diameter's operator set to "≤" (which closes the panel), then 10 picked as its value.
+                    "choose SidebarHandle 1", "wait 5", "choose filterNumericValue3 1", "wait 3", "choose SidebarHandle 1", "wait 4",
+                    "tap filterNumericValue1", "wait 2", "choose dropdownlist 1", "wait 4",
+                    "choose SidebarHandle 1", "wait 5", "type FiltersQuickSearchItem_Value 1000", "tap FiltersQuickSearchButton", "wait 6", "screen",
+                    "choose taskbarList 3", "wait 2", "choose taskbarSubmenu 2", "wait 3",
+                    "type quickSearchText zzz-nothing", "tap quickSearchButton", "wait 4", "screen",
+                    "type quickSearchText end mill", "tap quickSearchButton", "wait 4", "screen",
+                    "choose quickSearchResultList 0", "wait 5", "back", "wait 2",
+                    "choose quickSearchResultList 2", "wait 5", "choose SidebarHandle 2", "wait 3", "tap SpreadSheetViewRowText 0", "wait 3");
 
-            // The brand's root: its families with the count of items under each.
-            Assert.Contains("[treeViewTitle] TextView \"Milling\"", screens);
-            Assert.Contains("[treeViewTitle] TextView \"Drilling\"", screens);
-            // Milling's product families.
-            Assert.Contains("[treeViewTitle] TextView \"Solid end mills\"", screens);
-            Assert.Contains("[treeViewTitle] TextView \"Face mills\"", screens);
-            // The product view of the solid end mills: a column per property they carry, a row per item.
-            Assert.Contains("[Title] TextView \"Solid end mills\"", screens);
-            Assert.Contains("[HeaderText] TextView \"NominalDiameter\"", screens);
-            Assert.Contains("TextView \"12\"", screens);
-            // The 10 mm mill's availability: the brand checks it at its warehouses, a column each.
-            var availability = screens.Substring(screens.IndexOf("> tap MenuElement 1"));
-            availability = availability.Substring(0, availability.IndexOf("> tap android:button_1"));
-            Assert.Contains("-- dialog AlertDialog \"Availability header\"", availability);
-            Assert.Contains("[HeaderText] TextView \"Hamburg\"", availability);
-            Assert.Contains("[HeaderText] TextView \"Dallas\"", availability);
-            Assert.Contains("#0 TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [android:text1] TextView \"Global availability not available\"\n  #2 LinearLayout\n    [android:text1] TextView \"Global availability available\"", availability);
-            // The Information tab: the documents of the selected 10 mm mill, each with its default icon, and the download of them all.
-            var documents = screens.Substring(screens.IndexOf("> choose SidebarHandle 2"));
-            documents = documents.Substring(0, documents.IndexOf("> choose SidebarHandle 1"));
-            Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"\n    #1 LinearLayout tag \"1\"\n      TextView \"3D model (IX-EM-1000-4.stp)\"", documents);
-            Assert.Contains("[downloadText] TextView \"Download all\"", documents);
-            // "Download all": both documents come as one zip; a tap on the data sheet, that one as it is. The task manager lists both, the last first.
-            var downloaded = documents.Substring(documents.IndexOf("> tap main_taskManagerButton"));
-            Assert.Contains("[ListView] MvxListView (2 items)\n    #0 MvxListItemView\n      TextView \"IX-EM-1000-4.pdf\"\n      TextView \"Model Data sheet for Document downloaded successfully.\"\n"
-                + "    #1 MvxListItemView\n      TextView \"Additional documents.zip\"\n      TextView \"Model Additional documents.zip for Document downloaded successfully.\"", downloaded);
-            // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
-            // narrow the table to those mills, "≤ 10" to the 6 mm and 10 mm mills, and the tab's quick search then to one item.
-            Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
-            Assert.Contains("[filterName] TextView \"NominalDiameter\"", screens);
-            var picked = screens.Substring(screens.IndexOf("> tap filterNumericValue1"));
-            Assert.Contains("[dropdownlist] ListView (3 items)", picked);
-            picked = picked.Substring(picked.IndexOf("> tap b_dd_apply"));
-            picked = picked.Substring(0, picked.IndexOf("> choose SidebarHandle 1"));
-            Assert.Contains("TextView \"IX-EM-0600-4\"", picked);
-            Assert.Contains("TextView \"IX-EM-1200-3\"", picked);
-            Assert.DoesNotContain("IX-EM-1000-4", picked);
-            var atMost = screens.Substring(screens.IndexOf("> wait", screens.IndexOf("> choose dropdownlist 1")));
-            atMost = atMost.Substring(0, atMost.IndexOf("> choose SidebarHandle 1"));
-            Assert.Contains("TextView \"IX-EM-0600-4\"", atMost);
-            Assert.Contains("TextView \"IX-EM-1000-4\"", atMost);
-            Assert.DoesNotContain("IX-EM-1200-3", atMost);
-            // The panel, opened again, shows the operator and its value.
-            var reopened = screens.Substring(screens.IndexOf("> type FiltersQuickSearchItem_Value"));
-            Assert.Contains("[filterNumericValue3] Spinner (4 items, #1 chosen)\n        [android:text1] TextView \"≤\"\n      [filterNumericValue1] DropDownList (1 items, #0 chosen)\n        [android:text1] TextView \"10.00\"",
-                reopened.Substring(0, reopened.IndexOf("> tap FiltersQuickSearchButton")));
-            var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
-            narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));
-            Assert.Contains("TextView \"10\"", narrowed);
-            Assert.DoesNotContain("TextView \"6\"", narrowed);
-            // A search text that matches nothing, then one that matches a family and its three end mills.
-            Assert.Contains("CheckedTextView \"0 results for \"zzz-nothing\"\"", screens);
-            Assert.Contains("CheckedTextView \"4 results for \"end mill\"\"", screens);
-            Assert.Contains("[quickSearchItemOrderNumberText] TextView \"IX-EM-1000-4\"", screens);
-            // The family found opens its product table.
-            var family = screens.Substring(screens.IndexOf("> choose quickSearchResultList 0"));
-            family = family.Substring(0, family.IndexOf("> back"));
-            Assert.Contains("[Title] TextView \"Solid end mills\"", family);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 12 mm, 3 flutes\"", family);
-            // The 10 mm mill found opens that table with it selected: the Information tab lists its documents,
-            // and follows the selection to the 6 mm mill, which has none.
-            var product = screens.Substring(screens.LastIndexOf("> choose SidebarHandle 2"));
-            var reselected = product.Substring(product.IndexOf("> tap SpreadSheetViewRowText 0"));
-            Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"", product.Substring(0, product.Length - reselected.Length));
-            Assert.Contains("[technicalInformationList] ListView (0 items)", reselected);
+                // The brand's root: its families with the count of items under each.
+                Assert.Contains("[treeViewTitle] TextView \"Milling\"", screens);
+                Assert.Contains("[treeViewTitle] TextView \"Drilling\"", screens);
+                // Milling's product families.
+                Assert.Contains("[treeViewTitle] TextView \"Solid end mills\"", screens);
+                Assert.Contains("[treeViewTitle] TextView \"Face mills\"", screens);
+                // The product view of the solid end mills: a column per property they carry, a row per item.
+                Assert.Contains("[Title] TextView \"Solid end mills\"", screens);
+                Assert.Contains("[HeaderText] TextView \"NominalDiameter\"", screens);
+                Assert.Contains("TextView \"12\"", screens);
+                // The 10 mm mill's availability: the brand checks it at its warehouses, a column each.
+                var availability = screens.Substring(screens.IndexOf("> tap MenuElement 1"));
+                availability = availability.Substring(0, availability.IndexOf("> tap android:button_1"));
+                Assert.Contains("-- dialog AlertDialog \"Availability header\"", availability);
+                Assert.Contains("[HeaderText] TextView \"Hamburg\"", availability);
+                Assert.Contains("[HeaderText] TextView \"Dallas\"", availability);
+                Assert.Contains("#0 TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [android:text1] TextView \"Global availability not available\"\n  #2 LinearLayout\n    [android:text1] TextView \"Global availability available\"", availability);
+                // The Information tab: the documents of the selected 10 mm mill, each with its default icon, and the download of them all.
+                var documents = screens.Substring(screens.IndexOf("> choose SidebarHandle 2"));
+                documents = documents.Substring(0, documents.IndexOf("> choose SidebarHandle 1"));
+                Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"\n    #1 LinearLayout tag \"1\"\n      TextView \"3D model (IX-EM-1000-4.stp)\"", documents);
+                Assert.Contains("[downloadText] TextView \"Download all\"", documents);
+                // "Download all": both documents come as one zip; a tap on the data sheet, that one as it is. The task manager lists both, the last first.
+                var downloaded = documents.Substring(documents.IndexOf("> tap main_taskManagerButton"));
+                Assert.Contains("[ListView] MvxListView (2 items)\n    #0 MvxListItemView\n      TextView \"IX-EM-1000-4.pdf\"\n      TextView \"Model Data sheet for Document downloaded successfully.\"\n"
+                    + "    #1 MvxListItemView\n      TextView \"Additional documents.zip\"\n      TextView \"Model Additional documents.zip for Document downloaded successfully.\"", downloaded);
+                // The Filters tab: the filters the server offers for the family, grouped; two diameters picked in its drop-down
+                // narrow the table to those mills, "≤ 10" to the 6 mm and 10 mm mills, and the tab's quick search then to one item.
+                Assert.Contains("[textView1] TextView \"Dimensions\"", screens);
+                Assert.Contains("[filterName] TextView \"NominalDiameter\"", screens);
+                var picked = screens.Substring(screens.IndexOf("> tap filterNumericValue1"));
+                Assert.Contains("[dropdownlist] ListView (3 items)", picked);
+                picked = picked.Substring(picked.IndexOf("> tap b_dd_apply"));
+                picked = picked.Substring(0, picked.IndexOf("> choose SidebarHandle 1"));
+                Assert.Contains("TextView \"IX-EM-0600-4\"", picked);
+                Assert.Contains("TextView \"IX-EM-1200-3\"", picked);
+                Assert.DoesNotContain("IX-EM-1000-4", picked);
+                var atMost = screens.Substring(screens.IndexOf("> wait", screens.IndexOf("> choose dropdownlist 1")));
+                atMost = atMost.Substring(0, atMost.IndexOf("> choose SidebarHandle 1"));
+                Assert.Contains("TextView \"IX-EM-0600-4\"", atMost);
+                Assert.Contains("TextView \"IX-EM-1000-4\"", atMost);
+                Assert.DoesNotContain("IX-EM-1200-3", atMost);
+                // The panel, opened again, shows the operator and its value.
+                var reopened = screens.Substring(screens.IndexOf("> type FiltersQuickSearchItem_Value"));
+                Assert.Contains("[filterNumericValue3] Spinner (4 items, #1 chosen)\n        [android:text1] TextView \"≤\"\n      [filterNumericValue1] DropDownList (1 items, #0 chosen)\n        [android:text1] TextView \"10.00\"",
+                    reopened.Substring(0, reopened.IndexOf("> tap FiltersQuickSearchButton")));
+                var narrowed = screens.Substring(screens.IndexOf("> tap FiltersQuickSearchButton"));
+                narrowed = narrowed.Substring(0, narrowed.IndexOf("> choose taskbarList"));
+                Assert.Contains("TextView \"10\"", narrowed);
+                Assert.DoesNotContain("TextView \"6\"", narrowed);
+                // A search text that matches nothing, then one that matches a family and its three end mills.
+                Assert.Contains("CheckedTextView \"0 results for \"zzz-nothing\"\"", screens);
+                Assert.Contains("CheckedTextView \"4 results for \"end mill\"\"", screens);
+                Assert.Contains("[quickSearchItemOrderNumberText] TextView \"IX-EM-1000-4\"", screens);
+                // The family found opens its product table.
+                var family = screens.Substring(screens.IndexOf("> choose quickSearchResultList 0"));
+                family = family.Substring(0, family.IndexOf("> back"));
+                Assert.Contains("[Title] TextView \"Solid end mills\"", family);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 12 mm, 3 flutes\"", family);
+                // The 10 mm mill found opens that table with it selected: the Information tab lists its documents,
+                // and follows the selection to the 6 mm mill, which has none.
+                var product = screens.Substring(screens.LastIndexOf("> choose SidebarHandle 2"));
+                var reselected = product.Substring(product.IndexOf("> tap SpreadSheetViewRowText 0"));
+                Assert.Contains("[technicalInformationList] ListView (2 items)\n    #0 LinearLayout tag \"0\"\n      TextView \"Data sheet (IX-EM-1000-4.pdf)\"", product.Substring(0, product.Length - reselected.Length));
+                Assert.Contains("[technicalInformationList] ListView (0 items)", reselected);
+            }
         }
 
         [Fact]

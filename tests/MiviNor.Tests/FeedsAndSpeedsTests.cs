@@ -245,153 +245,157 @@ namespace MiviNor.Tests
             Assert.Contains(Common.ClientLocalizableResources.Resource.AxialDepthOfCut, vm.Message.Message);
         }
 
-        [Fact]
-        public void EndMillAndDrillScreensOpenFromTheAssemblyPageRecomputeChangedInputsAndRefuseOnesOutOfRangeThroughTheHost()
+        /// <summary>The app through the host, in a collection of its own (see AssemblyInfo.cs).</summary>
+        public class ThroughTheHost
         {
-            using var host = new Host();
-            var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5", "tap buttonDefault", "wait 5",
-                "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
-                "type EditTextSliderValue#0 5", "key EditTextSliderValue#0 done", "wait 2",
-                "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
-                "back", "tap layout_nav_bar_back", "wait 5", "tap SpreadSheetViewRowText 0", "tap MenuElement", "wait 10");
+            [HostFact]
+            public void EndMillAndDrillScreensOpenFromTheAssemblyPageRecomputeChangedInputsAndRefuseOnesOutOfRangeThroughTheHost()
+            {
+                using var host = new Host();
+                var screens = host.SignedIn("choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                    "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                    "type EditTextSliderValue#2 180", "key EditTextSliderValue#2 done", "wait 5", "tap buttonDefault", "wait 5",
+                    "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
+                    "type EditTextSliderValue#0 5", "key EditTextSliderValue#0 done", "wait 2",
+                    "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
+                    "back", "tap layout_nav_bar_back", "wait 5", "tap SpreadSheetViewRowText 0", "tap MenuElement", "wait 10");
 
-            // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
-            var opened = Shown(screens, "wait 10", 1);
-            Assert.Contains("-- dialog FocusRevokingAlertDialog \"Feeds and speeds\"", opened);
-            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"", opened);
-            Assert.Contains("TextView \"4774.6483\"", opened);
-            Assert.Contains("[slottingButton] ToggleButton \"\" (off)", opened);
-            Assert.Contains("[sideMillingButton] ToggleButton \"\" (on)", opened);
-            Assert.Contains("[TextViewSliderTitle] TextView \"Radial width of cut\"", opened);
-            // 180 m/min is taken: the results follow it, and the cutting speed result shows it.
-            var faster = Shown(screens, "key EditTextSliderValue#2 done");
-            Assert.Contains("TextView \"5729.5780\"", faster);
-            Assert.Contains("TextView \"1145.9156\"", faster);
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"\n      TextView \"m/min\"", faster);
-            // "Feeds and speeds default" shows and computes the family's defaults again, as the screen opened with them.
-            var defaults = Shown(screens, "wait 5", 6);
-            Assert.Contains("[EditTextSliderValue] EditText \"150\"", defaults);
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", defaults);
-            Assert.Contains("TextView \"4774.6483\"", defaults);
-            Assert.DoesNotContain("5729.5780", defaults);
-            // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
-            var beyond = Shown(screens, "key EditTextSliderValue#2 done", 1);
-            Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
-            Assert.Contains("TextView \"4774.6483\"", beyond);
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", beyond);
-            Assert.DoesNotContain("5729.5780", beyond);
-            // Slotting: the radial width of cut is the tool's diameter, so its range and its message go.
-            var slotting = Shown(screens, "tap slottingButton");
-            Assert.Contains("[slottingButton] ToggleButton \"\" (on)", slotting);
-            Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
-            Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
-            Assert.DoesNotContain("Radial width of cut", slotting);
-            // 5 mm deep, side milling with no width chosen removes nothing; slotting takes the tool's 10 mm: MRR = 5*10*vf.
-            Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"0\"", Shown(screens, "key EditTextSliderValue#0 done"));
-            Assert.Contains("TextView \"(FeedRateDefault)\"\n      TextView \"954.9297\"", slotting);
-            Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"47.7465\"", slotting);
-            // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M1) is chosen:
-            // 60..100 m/min, 80 recommended, n = 80000/(pi*10), vf = 0.05*4*n (0.05 mm lies in M's range too).
-            var materials = Shown(screens, "tap materialSpinner");
-            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", materials);
-            Assert.Contains("[dropdownlist] ListView (5 items)", materials);
-            Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", materials);
-            Assert.Contains("[Material] TextView \"M1\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
-            Assert.Contains("[Material] TextView \"N1\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
-            var stainless = Shown(screens, "wait 5", 9);
-            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M1\"", stainless);
-            Assert.Contains("[TextViewSliderMinValue] TextView \"60\"\n  [TextViewSliderMaxValue] TextView \"100\"\n  [TextViewSliderTitle] TextView \"Cutting speed\"", stainless);
-            Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
-            Assert.Contains("TextView \"2546.4791\"", stainless);
-            Assert.Contains("TextView \"509.2958\"", stainless);
-            // Back from the screen and the page to the product table, the 6 mm end mill is added: the page shows again with both.
-            var added = Shown(screens, "wait 10", 2);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", added);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", added);
-            Assert.DoesNotContain("== ExceptionActivity", screens);
+                // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
+                var opened = Shown(screens, "wait 10", 1);
+                Assert.Contains("-- dialog FocusRevokingAlertDialog \"Feeds and speeds\"", opened);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"", opened);
+                Assert.Contains("TextView \"4774.6483\"", opened);
+                Assert.Contains("[slottingButton] ToggleButton \"\" (off)", opened);
+                Assert.Contains("[sideMillingButton] ToggleButton \"\" (on)", opened);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Radial width of cut\"", opened);
+                // 180 m/min is taken: the results follow it, and the cutting speed result shows it.
+                var faster = Shown(screens, "key EditTextSliderValue#2 done");
+                Assert.Contains("TextView \"5729.5780\"", faster);
+                Assert.Contains("TextView \"1145.9156\"", faster);
+                Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"180\"\n      TextView \"m/min\"", faster);
+                // "Feeds and speeds default" shows and computes the family's defaults again, as the screen opened with them.
+                var defaults = Shown(screens, "wait 5", 6);
+                Assert.Contains("[EditTextSliderValue] EditText \"150\"", defaults);
+                Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", defaults);
+                Assert.Contains("TextView \"4774.6483\"", defaults);
+                Assert.DoesNotContain("5729.5780", defaults);
+                // 200 m/min lies beyond the material's range: the speed goes back to the recommended one.
+                var beyond = Shown(screens, "key EditTextSliderValue#2 done", 1);
+                Assert.Contains("[EditTextSliderValue] EditText \"150\"", beyond);
+                Assert.Contains("TextView \"4774.6483\"", beyond);
+                Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"150\"\n      TextView \"m/min\"", beyond);
+                Assert.DoesNotContain("5729.5780", beyond);
+                // Slotting: the radial width of cut is the tool's diameter, so its range and its message go.
+                var slotting = Shown(screens, "tap slottingButton");
+                Assert.Contains("[slottingButton] ToggleButton \"\" (on)", slotting);
+                Assert.Contains("[sideMillingButton] ToggleButton \"\" (off)", slotting);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Axial depth of cut\"", slotting);
+                Assert.DoesNotContain("Radial width of cut", slotting);
+                // 5 mm deep, side milling with no width chosen removes nothing; slotting takes the tool's 10 mm: MRR = 5*10*vf.
+                Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"0\"", Shown(screens, "key EditTextSliderValue#0 done"));
+                Assert.Contains("TextView \"(FeedRateDefault)\"\n      TextView \"954.9297\"", slotting);
+                Assert.Contains("TextView \"(MRRDefault)\"\n      TextView \"47.7465\"", slotting);
+                // The material drop-down lists the materials with cutting data for the mill; the stainless steel (M1) is chosen:
+                // 60..100 m/min, 80 recommended, n = 80000/(pi*10), vf = 0.05*4*n (0.05 mm lies in M's range too).
+                var materials = Shown(screens, "tap materialSpinner");
+                Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"\n      [android:text1] TextView \"Low carbon steel, 125 HB\"", materials);
+                Assert.Contains("[dropdownlist] ListView (5 items)", materials);
+                Assert.Contains("[Material] TextView \"P2\"\n      [android:text1] TextView \"Alloy steel, hardened and tempered, 300 HB\"", materials);
+                Assert.Contains("[Material] TextView \"M1\"\n      [android:text1] TextView \"Austenitic stainless steel, 180 HB\"", materials);
+                Assert.Contains("[Material] TextView \"N1\"\n      [android:text1] TextView \"Wrought aluminium alloy, 75 HB\"", materials);
+                var stainless = Shown(screens, "wait 5", 9);
+                Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"M1\"", stainless);
+                Assert.Contains("[TextViewSliderMinValue] TextView \"60\"\n  [TextViewSliderMaxValue] TextView \"100\"\n  [TextViewSliderTitle] TextView \"Cutting speed\"", stainless);
+                Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
+                Assert.Contains("TextView \"2546.4791\"", stainless);
+                Assert.Contains("TextView \"509.2958\"", stainless);
+                // Back from the screen and the page to the product table, the 6 mm end mill is added: the page shows again with both.
+                var added = Shown(screens, "wait 10", 2);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", added);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", added);
+                Assert.DoesNotContain("== ExceptionActivity", screens);
 
-            // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
-            screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
-                "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
-                "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5",
-                "tap materialSpinner", "choose dropdownlist 3", "wait 5", "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5");
-            // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
-            var drill = Shown(screens, "wait 10", 1);
-            Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
-            // The drill's materials (its brand lists minor groups only) and coolants, the recommended one first.
-            Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"", drill);
-            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"Through\"", drill);
-            Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
-            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"", drill);
-            Assert.Contains("TextView \"3370.3400\"", drill);
-            Assert.Contains("TextView \"674.0680\"", drill);
-            // 100 m/min: n, vf and the removal rate (pi*8.5^2/4*vf) follow it.
-            var drillFaster = Shown(screens, "key EditTextSliderValue#0 done");
-            Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"100\"\n      TextView \"m/min\"", drillFaster);
-            Assert.Contains("TextView \"3744.8222\"", drillFaster);
-            Assert.Contains("TextView \"748.9644\"", drillFaster);
-            Assert.Contains("TextView \"42.5000\"", drillFaster);
-            Assert.Contains("[messageText] TextView \"\"", drillFaster);
-            // Flood coolant, chosen before, stays chosen through the recalculations.
-            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", drillFaster);
-            // 0.3 mm lies beyond the material's 0.15..0.25: the screen says so and the rate stays the recommended feed's.
-            var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
-            Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
-            Assert.Contains("TextView \"748.9644\"", drillBeyond);
-            // Grey cast iron (K1) takes its recommended 100 m/min and 0.25 mm, and the results are theirs: vf = 0.25*n, MRR = pi*8.5^2/4*vf.
-            var castIron = Shown(screens, "wait 5", 8);
-            Assert.Contains("[EditTextSliderValue] EditText \"100\"", castIron);
-            Assert.Contains("[EditTextSliderValue] EditText \"0.25\"", castIron);
-            foreach (var row in new[] { "(AdvanceGeneral)\"\n      TextView \"0.25\"", "(CuttingSpeedGeneral)\"\n      TextView \"100\"",
-                "(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", "(PenetrationRateDefault)\"\n      TextView \"936.2055\"", "(MRRDefault)\"\n      TextView \"53.1250\"" })
-                Assert.Contains("TextView \"" + row, castIron);
+                // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
+                screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                    "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                    "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
+                    "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5",
+                    "tap materialSpinner", "choose dropdownlist 3", "wait 5", "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5");
+                // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
+                var drill = Shown(screens, "wait 10", 1);
+                Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
+                // The drill's materials (its brand lists minor groups only) and coolants, the recommended one first.
+                Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P1\"", drill);
+                Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"Through\"", drill);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Feed per revolution\"", drill);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"", drill);
+                Assert.Contains("TextView \"3370.3400\"", drill);
+                Assert.Contains("TextView \"674.0680\"", drill);
+                // 100 m/min: n, vf and the removal rate (pi*8.5^2/4*vf) follow it.
+                var drillFaster = Shown(screens, "key EditTextSliderValue#0 done");
+                Assert.Contains("TextView \"(CuttingSpeedGeneral)\"\n      TextView \"100\"\n      TextView \"m/min\"", drillFaster);
+                Assert.Contains("TextView \"3744.8222\"", drillFaster);
+                Assert.Contains("TextView \"748.9644\"", drillFaster);
+                Assert.Contains("TextView \"42.5000\"", drillFaster);
+                Assert.Contains("[messageText] TextView \"\"", drillFaster);
+                // Flood coolant, chosen before, stays chosen through the recalculations.
+                Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", drillFaster);
+                // 0.3 mm lies beyond the material's 0.15..0.25: the screen says so and the rate stays the recommended feed's.
+                var drillBeyond = Shown(screens, "key EditTextSliderValue#1 done");
+                Assert.Contains("[messageText] TextView \"" + string.Format(Common.ClientLocalizableResources.Resource.OutOfRangeFeedsAndSpeedsParameters, "Feed per revolution") + "\"", drillBeyond);
+                Assert.Contains("TextView \"748.9644\"", drillBeyond);
+                // Grey cast iron (K1) takes its recommended 100 m/min and 0.25 mm, and the results are theirs: vf = 0.25*n, MRR = pi*8.5^2/4*vf.
+                var castIron = Shown(screens, "wait 5", 8);
+                Assert.Contains("[EditTextSliderValue] EditText \"100\"", castIron);
+                Assert.Contains("[EditTextSliderValue] EditText \"0.25\"", castIron);
+                foreach (var row in new[] { "(AdvanceGeneral)\"\n      TextView \"0.25\"", "(CuttingSpeedGeneral)\"\n      TextView \"100\"",
+                    "(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", "(PenetrationRateDefault)\"\n      TextView \"936.2055\"", "(MRRDefault)\"\n      TextView \"53.1250\"" })
+                    Assert.Contains("TextView \"" + row, castIron);
 
-            // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
-            // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
-            // Before it, My machines' new Mill is given a spindle (Add spindle), and Index G220 is made without one; the face mill's
-            // screen chooses Mill, then Index G220, which is still chosen when the screen opens again.
-            screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
-                "choose PartnersGrid 0", "wait 5", "choose taskbarList 2", "wait 3", "choose MenuLayoutTop 0", "wait 3", "type 900000 Mill",
-                "tap MenuButtonText 0", "type 900005 Main spindle", "tap MenuButtonText 1", "wait 5", "choose MenuLayoutTop 0", "wait 3",
-                "type 900000 Index G220", "tap MenuButtonText 1", "wait 3", "choose taskbarList 0", "wait 3",
-                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
-                "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
-                "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done",
-                "choose MachineSpinner 2", "choose MachineSpinner 1", "back", "tap MenuElement 6", "wait 5");
-            Assert.DoesNotContain("-- dialog", Shown(screens, "back"));
-            var reopened = screens.Substring(screens.LastIndexOf("> wait", StringComparison.Ordinal));
-            Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Index G220\"\n  [SpindleTitle]", reopened);
-            var faceMill = Shown(screens, "key EditTextSliderValue#3 done");
-            Assert.Contains("[ResultListView] ListView (8 items)", faceMill);
-            foreach (var row in new[] { "(FeedPerToothGeneral)\"\n      TextView \"0.18\"", "(CuttingSpeedGeneral)\"\n      TextView \"240\"",
-                "(FeedRateDefault)\"\n      TextView \"1375.0987\"", "(SpindleSpeedDefault)\"\n      TextView \"1527.8875\"", "(MRRDefault)",
-                "(AdvanceDefault)\"\n      TextView \"1375.0987\"", "(NoOfEffectiveCuttingEdge)\"\n      TextView \"5\"", "(WorkingDiameter)\"\n      TextView \"50\"" })
-                Assert.Contains("TextView \"" + row, faceMill);
-            // The Turret / spindle drop-down lists Mill's spindle by its name.
-            Assert.Contains("[SpindleSpinner] MvxSpinner (1 items, #0 chosen)\n    [android:text1] TextView \"Main spindle\"", Shown(screens, "choose MachineSpinner 2"));
+                // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
+                // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
+                // Before it, My machines' new Mill is given a spindle (Add spindle), and Index G220 is made without one; the face mill's
+                // screen chooses Mill, then Index G220, which is still chosen when the screen opens again.
+                screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                    "choose PartnersGrid 0", "wait 5", "choose taskbarList 2", "wait 3", "choose MenuLayoutTop 0", "wait 3", "type 900000 Mill",
+                    "tap MenuButtonText 0", "type 900005 Main spindle", "tap MenuButtonText 1", "wait 5", "choose MenuLayoutTop 0", "wait 3",
+                    "type 900000 Index G220", "tap MenuButtonText 1", "wait 3", "choose taskbarList 0", "wait 3",
+                    "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                    "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done",
+                    "choose MachineSpinner 2", "choose MachineSpinner 1", "back", "tap MenuElement 6", "wait 5");
+                Assert.DoesNotContain("-- dialog", Shown(screens, "back"));
+                var reopened = screens.Substring(screens.LastIndexOf("> wait", StringComparison.Ordinal));
+                Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Index G220\"\n  [SpindleTitle]", reopened);
+                var faceMill = Shown(screens, "key EditTextSliderValue#3 done");
+                Assert.Contains("[ResultListView] ListView (8 items)", faceMill);
+                foreach (var row in new[] { "(FeedPerToothGeneral)\"\n      TextView \"0.18\"", "(CuttingSpeedGeneral)\"\n      TextView \"240\"",
+                    "(FeedRateDefault)\"\n      TextView \"1375.0987\"", "(SpindleSpeedDefault)\"\n      TextView \"1527.8875\"", "(MRRDefault)",
+                    "(AdvanceDefault)\"\n      TextView \"1375.0987\"", "(NoOfEffectiveCuttingEdge)\"\n      TextView \"5\"", "(WorkingDiameter)\"\n      TextView \"50\"" })
+                    Assert.Contains("TextView \"" + row, faceMill);
+                // The Turret / spindle drop-down lists Mill's spindle by its name.
+                Assert.Contains("[SpindleSpinner] MvxSpinner (1 items, #0 chosen)\n    [android:text1] TextView \"Main spindle\"", Shown(screens, "choose MachineSpinner 2"));
 
-            // The drill's assembly, added to a new job at the end of its run (Add to, New job), opened after a restart from the job's
-            // Tools tab: its feeds and speeds open on the drill's screen with the input saved on the drill's assembly, which the copy holds (cast iron,
-            // flood coolant, 100 m/min), and compute 90 m/min; the page reads the assembly a few times, not in a loop.
-            var log = new StringWriter();
-            host.Server.Router.Log = TextWriter.Synchronized(log);
-            screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
-                "choose PartnersGrid 0", "wait 5", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowOffset 0", "wait 2",
-                "tap MenuButtonText 2", "wait 8", "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 0", "wait 10",
-                "tap MenuElement 6", "wait 10", "type EditTextSliderValue#0 90", "key EditTextSliderValue#0 done", "wait 5");
-            Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", Shown(screens, "wait 10", 1));
-            Assert.Contains("[Material] TextView \"K1\"", Shown(screens, "wait 10", 1));
-            // The saved input's first load shows the sliders' titles, as a first load without saved input does.
-            Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"100\"", Shown(screens, "wait 10", 1));
-            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", Shown(screens, "wait 10", 1));
-            Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3370.3400\"", Shown(screens, "wait 5", 2));
-            Assert.DoesNotContain("== ExceptionActivity", screens);
-            Assert.InRange(log.ToString().Split("Job.svc/GetToolAssemblyInfo").Length - 1, 1, 8);
-            Assert.DoesNotContain("404 ", log.ToString());
+                // The drill's assembly, added to a new job at the end of its run (Add to, New job), opened after a restart from the job's
+                // Tools tab: its feeds and speeds open on the drill's screen with the input saved on the drill's assembly, which the copy holds (cast iron,
+                // flood coolant, 100 m/min), and compute 90 m/min; the page reads the assembly a few times, not in a loop.
+                var log = new StringWriter();
+                host.Server.Router.Log = TextWriter.Synchronized(log);
+                screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
+                    "choose PartnersGrid 0", "wait 5", "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowOffset 0", "wait 2",
+                    "tap MenuButtonText 2", "wait 8", "tap android:text1 1", "wait 8", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuButtonText 0", "wait 10",
+                    "tap MenuElement 6", "wait 10", "type EditTextSliderValue#0 90", "key EditTextSliderValue#0 done", "wait 5");
+                Assert.Contains("[feedsSpeedsSolidDrillsCoolantSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Flood\"", Shown(screens, "wait 10", 1));
+                Assert.Contains("[Material] TextView \"K1\"", Shown(screens, "wait 10", 1));
+                // The saved input's first load shows the sliders' titles, as a first load without saved input does.
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"100\"", Shown(screens, "wait 10", 1));
+                Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", Shown(screens, "wait 10", 1));
+                Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"3370.3400\"", Shown(screens, "wait 5", 2));
+                Assert.DoesNotContain("== ExceptionActivity", screens);
+                Assert.InRange(log.ToString().Split("Job.svc/GetToolAssemblyInfo").Length - 1, 1, 8);
+                Assert.DoesNotContain("404 ", log.ToString());
+            }
         }
     }
 }

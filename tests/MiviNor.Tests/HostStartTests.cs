@@ -2,6 +2,8 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 namespace MiviNor.Tests
 {
@@ -119,10 +121,37 @@ namespace MiviNor.Tests
         }
     }
 
+    /// <summary>A test that drives the app through a <see cref="Host"/> of its own and touches no client state of this process.</summary>
+    public sealed class HostFactAttribute : FactAttribute
+    {
+    }
+
+    /// <summary>The test classes' collections (see AssemblyInfo.cs): one for all, and one for each class of host tests.</summary>
+    public sealed class TestCollections : IXunitTestCollectionFactory
+    {
+        private readonly ITestAssembly _assembly;
+        private readonly ITestCollection _shared;
+        private readonly System.Collections.Concurrent.ConcurrentDictionary<string, ITestCollection> _hosts = new();
+
+        public TestCollections(ITestAssembly testAssembly, IMessageSink diagnosticMessageSink)
+        {
+            _assembly = testAssembly;
+            _shared = new TestCollection(testAssembly, null, "MiviNor.Tests", Guid.Empty);
+        }
+
+        public string DisplayName => "one collection, and one for each class of host tests";
+
+        public ITestCollection Get(ITypeInfo testClass) =>
+            testClass.GetMethods(false).Any(m => m.GetCustomAttributes(typeof(HostFactAttribute)).Any())
+                ? _hosts.GetOrAdd(testClass.Name, name => new TestCollection(_assembly, null, name,
+                    new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(name)))))
+                : _shared;
+    }
+
     [Collection("WebServices")]
     public class HostStartTests
     {
-        [Fact]
+        [HostFact]
         public void AppAsksForTheLicenceThenOffersSignInAndSignUpThroughTheHost()
         {
             using var host = new Host();
@@ -137,7 +166,7 @@ namespace MiviNor.Tests
             Assert.Contains("[spinner_countryValue] MvxSpinner (3 items)", start);
         }
 
-        [Fact]
+        [HostFact]
         public void UnsubscribedUserIsNotLetIn()
         {
             using var host = new Host();

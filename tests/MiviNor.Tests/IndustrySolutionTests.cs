@@ -9,7 +9,7 @@ namespace MiviNor.Tests
     [Collection("WebServices")]
     public class IndustrySolutionTests
     {
-        [Fact]
+        [HostFact]
         public void IndustriesOpenTheirNodesAndTemplatesAndATemplateLeftIsKeptWithYesAndDeletedWithNoThroughTheHost()
         {
             using var host = new Host();

@@ -10,7 +10,7 @@ namespace MiviNor.Tests
     [Collection("WebServices")]
     public class RankingTests
     {
-        [Fact]
+        [HostFact]
         public void ABodysInsertsAreRankedFromItsAssemblyPageThroughTheHost()
         {
             using var host = new Host();

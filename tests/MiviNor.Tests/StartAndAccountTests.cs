@@ -10,7 +10,7 @@ namespace MiviNor.Tests
         /// Through the host: a wrong password is refused in the sign-in dialog, the right one signs in, the brand is
         /// chosen, and the start screen, navigation bar and task bar (with its Help menu) show the signed-in user's app.
         /// </summary>
-        [Fact]
+        [HostFact]
         public void SignInRefusesAWrongPasswordThenReachesTheStartScreenAndTaskBar()
         {
             using var host = new Host();
@@ -38,7 +38,7 @@ namespace MiviNor.Tests
         /// old one and then changed, the e-mail address is changed, and Sign Out from the same menu brings back the sign-in
         /// dialog with the new address.
         /// </summary>
-        [Fact]
+        [HostFact]
         public void MyAccountSavesPreferencesContactsPasswordAndEmailThenSignsOut()
         {
             using var host = new Host();
@@ -99,7 +99,7 @@ namespace MiviNor.Tests
         /// address is refused there, Ada's gets the reset (the keyboard's action key sends it), the success message,
         /// and the sign-in dialog back with her address.
         /// </summary>
-        [Fact]
+        [HostFact]
         public void ForgotPasswordRefusesAnUnknownAddressThenResetsAdas()
         {
             using var host = new Host();
@@ -125,7 +125,7 @@ namespace MiviNor.Tests
         /// server, which offers sign-in and takes Ada's sign-up through the proxy.
         /// (The HTTP layer picks up changed proxy credentials at most every 10 seconds, hence the waits.)
         /// </summary>
-        [Fact]
+        [HostFact]
         public void ProxyAuthenticationRefusesAWrongPasswordThenTheRightOneReachesTheServer()
         {
             using var host = new Host();

@@ -99,185 +99,189 @@ namespace MiviNor.Tests
             return assembly;
         }
 
-        [Fact]
-        public void ProductRowIsAddedToANewAssemblyAndItsPageAndViewerShowThroughTheHost()
+        /// <summary>The app through the host, in a collection of its own (see AssemblyInfo.cs).</summary>
+        public class ThroughTheHost
         {
-            using var host = new Host();
-            var log = new StringWriter();
-            host.Server.Router.Log = TextWriter.Synchronized(log);
-            var screens = host.SignedIn(
-                "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
-                // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
-                "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
-                // Free form asked for, then "Add additional items" (the sixth menu button) opens the catalogue on this
-                // assembly: the 10 mm shrink fit chuck is added and the page comes back with both; its free-form link
-                // lists the connection. The assembly is named.
-                "check switch_freeform", "wait 2", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
-                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6", "tap freeform_warning", "wait 2", "tap android:button_1",
-                "type edittext_name Roughing 10 mm", "key edittext_name done", "wait 3",
-                // A thread mill whose length the catalogue lacks: the viewer downloads and shows the model, the thread
-                // mill missing from it, and its problem is reported (Send stays off until a subject is chosen).
-                "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 2", "wait 3",
-                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap viewerSeparator", "wait 8",
-                "tap viewerReportProblem", "wait 3", "tap android:button_1", "tap EnumDialog_DropDown", "wait 2", "tap android:text1 2", "wait 1",
-                "tap android:button_1", "wait 4",
-                // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
-                // then 80 mm, beyond the 46 mm the clamp allows, is warned of and kept.
-                "tap SpreadSheetViewRowText 0", "wait 2",
-                // Its model downloaded from the row's "Download model" (the ninth menu button): OK stays off until a file is chosen.
-                "tap MenuElement 8", "wait 4", "tap android:button_1", "choose OptionListView 0", "tap android:button_1", "wait 5",
-                "tap main_taskManagerButton", "wait 2", "back", "wait 2",
-                "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
-                "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8",
-                // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
-                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
-                "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10",
-                // Its second item, the 10 mm chuck added with Add additional items, deleted from its row (Delete, the fourth menu button, then Yes).
-                "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6",
-                "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuElement 3", "wait 1", "tap android:button_1", "wait 5", "screen",
-                // Then its end mill's projection length set to 40 mm, its notes typed, its feeds and speeds at 165 m/min (OK),
-                // then it is named and added to a new job (Add to, New job) and to My tools (Add to, My tools).
-                "tap MenuElement 4", "wait 2", "type ProjectionEdit 40", "tap android:button_1", "wait 1",
-                "type edittext_notes Roughing pass, flood coolant", "tap MenuElement 6", "wait 5", "type EditTextSliderValue#2 165", "key EditTextSliderValue#2 done", "wait 1",
-                "tap buttonOk", "type edittext_name Berge D10 rough", "key edittext_name done", "wait 1",
-                "tap MenuElement 0", "choose taskbarSubmenu 1", "wait 2", "tap MenuElement 0", "choose taskbarSubmenu 2", "wait 2",
-                // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
-                // offers the extension that fits between them, which is put there.
-                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
-                "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 1", "wait 3",
-                "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2",
-                "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6",
-                // A fourth: the long 6 mm chuck, which is obsolete; its Status cell's "Find replacement" lists the chuck that
-                // replaces it, which is put in its place.
-                "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
-                "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 8", "tap android:button_1", "wait 5", "choose GridView 0", "wait 5",
-                "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8");
-            var replaced = screens.Substring(screens.LastIndexOf("> back"));
-            screens = screens.Substring(0, screens.Length - replaced.Length);
-
-            // The product table shows every column of the rows; picking a row offers adding it to an assembly.
-            Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
-            var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
-            Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
-            // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
-            // (The stand-in's template jobs hold assemblies of no user, listed before hers.)
-            var assembly = host.Server.State.ToolAssemblies.First(a => a.Owner != null);
-            Assert.Equal(new long[] { 110002, 130002, 140002 }, assembly.Items.Select(i => i.ObjectId));
-            var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
-            Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
-            Assert.Contains("[HeaderText] TextView \"Catalog number\"", page);
-            // The table shows the assembly's item.
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"\n  #2 TextView \"Solid end mill 10 mm, 4 flutes\"", page);
-            Assert.Contains("[viewerSeparatorText] TextView \"Viewer 3 d\"", page);
-            // Back from the catalogue the page holds the chuck too; the free-form connection is listed.
-            var added = page.Substring(page.IndexOf("> tap freeform_warning"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  #4 TextView \"IX-SF-HSK63-10\"", added.Substring(0, added.IndexOf("-- dialog")));
-            Assert.Contains("-- dialog AlertDialog \"Free form connections\"", added);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  [android:button_1] Button \"OK\"", added);
-            Assert.Equal(ToolItemConnectionMode.FreeForm, assembly.Items[1].ToolItemConnectionMode);
-            Assert.Equal("Roughing 10 mm", assembly.Info.Title);
-            var renamed = added.Substring(added.IndexOf("> key edittext_name done"));
-            renamed = renamed.Substring(renamed.IndexOf("> wait"));
-            Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", renamed.Substring(0, renamed.IndexOf("> tap")));
-            // Opening the 3D viewer shows the downloaded model (the missing-component note shows only over a loaded model
-            // file), the thread mill missing from it, and the report button.
-            var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
-            Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", viewer);
-            Assert.Contains("[viewerPaintingView] PaintingView", viewer);
-            Assert.Contains("[ItemMessage] TextView \"Component missing\"\n  [viewerReportProblem] Button", viewer);
-            var report = viewer.Substring(viewer.IndexOf("> tap viewerReportProblem"));
-            Assert.Contains("[EnumDialog_AdditionalInfo] EditText \"IX-ITM-2000-1\"", report);
-            Assert.Contains("'android:button_1' is disabled", report.Substring(0, report.IndexOf("> tap EnumDialog_DropDown")));
-            var problem = assembly.Problems.Single();
-            Assert.Equal(ReportProblemEnum.Request3dModel, problem.ReportProblemEnumItem);
-            Assert.Equal(new[] { "IX-ITM-2000-1" }, problem.AdditionalInformation);
-            // The end mill's model file, as the server lists it for the item, downloaded and listed by the task manager.
-            var model = viewer.Substring(viewer.IndexOf("> tap MenuElement 8"));
-            Assert.Contains("-- dialog AlertDialog \"Download model\"\n  [android:title] TextView \"Download model\"\n  [OptionListView] ListView (1 items)\n    #0 TextView \"3D Model STP\"", model);
-            Assert.Contains("'android:button_1' is disabled", model.Substring(0, model.IndexOf("> choose OptionListView 0")));
-            Assert.Contains("TextView \"Model Solid end mill 10 mm, 4 flutes for Model downloaded successfully.\"", model.Substring(model.IndexOf("> tap main_taskManagerButton")));
-            // The projection length dialog shows the end mill's range and its default; 40 mm is saved and shown on
-            // reopening; 80 mm draws the range warning, and OK keeps it as 44 mm over the default.
-            var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
-            Assert.Contains("[ProjectionMin] TextView \"27\"\n  [ProjectionMax] TextView \"46\"", edit);
-            Assert.Contains("[ProjectionEdit] EditText \"36\"", edit);
-            var reopened = edit.Substring(edit.IndexOf("> tap MenuElement 4", 1));
-            Assert.Contains("[ProjectionEdit] EditText \"40\"", reopened.Substring(0, reopened.IndexOf("> type ProjectionEdit 80")));
-            var outOfRange = reopened.Substring(reopened.IndexOf("> type ProjectionEdit 80"));
-            Assert.Contains("TextView \"Projection length is out of the min/max range.\nClamping length is out of the min/max range.", outOfRange);
-            Assert.DoesNotContain("== ExceptionActivity", outOfRange);
-            Assert.Equal(44m, assembly.Deltas.Values.Single());
-            // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
-            var third = outOfRange.Substring(outOfRange.LastIndexOf("> back"));
-            var second = outOfRange.Substring(0, outOfRange.Length - third.Length);
-            var deleted = second.Substring(second.IndexOf("> tap MenuElement 5"));
-            second = second.Substring(0, second.Length - deleted.Length);
-            second = second.Substring(second.LastIndexOf("> tap MenuElement"));
-            deleted = deleted.Substring(0, deleted.IndexOf("> tap MenuElement 4"));
-            Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
-            Assert.DoesNotContain("== ExceptionActivity", second);
-            // It is the first named Berge D10 rough: its copies, made later, are listed after it.
-            Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies.First(a => a.Info.Title == "Berge D10 rough").Items.Select(i => i.ObjectId));
-            // The chuck added is deleted after Yes: no error screen, the page shows the end mill's row alone.
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"", deleted.Substring(0, deleted.IndexOf("> tap MenuElement 3")));
-            Assert.Contains("-- dialog", deleted.Substring(deleted.IndexOf("> tap MenuElement 3"), deleted.IndexOf("> tap android:button_1") - deleted.IndexOf("> tap MenuElement 3")));
-            var remaining = deleted.Substring(deleted.LastIndexOf("> screen"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"", remaining);
-            Assert.DoesNotContain("IX-SF-HSK63-10", remaining);
-            Assert.DoesNotContain("== ExceptionActivity", deleted);
-            // Insert above lists the extension's family; picked, its row stands between the chuck's and the tap's, as the stand-in keeps it.
-            var inserted = third.Substring(third.IndexOf("> tap MenuElement 10"));
-            Assert.Contains("[treeViewTitle] TextView \"Extensions\"", inserted);
-            Assert.Contains("TextView \"Extension, shank 10 mm, bore 10 mm\"\n  #6 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-TP-M10\"",
-                inserted.Substring(inserted.LastIndexOf("> tap MenuElement")));
-            Assert.DoesNotContain("== ExceptionActivity", inserted);
-            var items = host.Server.State.ToolAssemblies.Single(a => a.Items.Any(i => i.ObjectId == 240001)).Items;
-            Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
-            Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
-            // The obsolete chuck's page shows its status and offers its replacement; found, the replacement alone is listed
-            // under its family, and picked, it stands in the assembly in the obsolete one's place.
-            var obsolete = replaced.Substring(replaced.IndexOf("> tap MenuElement"));
-            Assert.Contains("[HeaderText] TextView \"Status\"", obsolete.Substring(0, obsolete.IndexOf("> tap android:button_1")));
-            Assert.Contains("#2 TextView \"Shrink fit chuck HSK63, bore 6 mm, long\"\n  #3 LinearLayout\n    [android:icon] ImageViewEx\n    [android:text1] TextView \"Product obsolete\"\n    [android:button_1] Button \"Find replacement\"", obsolete);
-            var found = obsolete.Substring(obsolete.IndexOf("> tap android:button_1"));
-            Assert.Contains("[treeViewTitle] TextView \"Shrink fit chucks\"\n      [treeViewCount] TextView \"1\"", found.Substring(0, found.IndexOf("> choose GridView 0")));
-            var listed = found.Substring(found.IndexOf("> choose GridView 0"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"Shrink fit chuck HSK63, bore 6 mm\"", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
-            Assert.DoesNotContain("bore 6 mm, long", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
-            var replacement = listed.Substring(listed.IndexOf("> tap MenuElement"));
-            Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"", replacement);
-            Assert.DoesNotContain("Product obsolete", replacement);
-            Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies.Single(a => a.Owner != null && a.Items.Any(i => i.ObjectId == 130001)).Items.Select(i => i.ObjectId));
-
-            // After a restart, the second assembly's copy in the new job (Job, its row opened, Tools tab, the assembly's row opened) and its
-            // copy in My tools (My workshop, My tools, its row opened) hold what it held: its name, its notes (saved when the name field took
-            // the focus), free form on, 40 mm in the projection length dialog, and 165 m/min in its feeds and speeds, n = 165000/(pi*10).
-            var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
-                "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 3", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 3",
-                "tap android:text1 1", "wait 3", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 0", "wait 5",
-                "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5", "tap buttonOk",
-                "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 0",
-                "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5");
-            var myTools = restarted.IndexOf("> choose tab_layout 1");
-            foreach (var copy in new[] { restarted.Substring(0, myTools), restarted.Substring(myTools) })
+            [HostFact]
+            public void ProductRowIsAddedToANewAssemblyAndItsPageAndViewerShowThroughTheHost()
             {
-                Assert.Contains("[edittext_name] EditText \"Berge D10 rough\"", copy);
-                Assert.Contains("[switch_freeform] Switch \"\" (on)", copy);
-                Assert.Contains("[edittext_notes] EditText \"Roughing pass, flood coolant\"", copy);
-                Assert.Contains("[ProjectionEdit] EditText \"40\"", copy);
-                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
-                Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"5252.1131\"", copy);
+                using var host = new Host();
+                var log = new StringWriter();
+                host.Server.Router.Log = TextWriter.Synchronized(log);
+                var screens = host.SignedIn(
+                    "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5",
+                    // The 10 mm end mill's row (Ixrivik sells, so the table starts with its select column and the row texts are the descriptions).
+                    "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
+                    // Free form asked for, then "Add additional items" (the sixth menu button) opens the catalogue on this
+                    // assembly: the 10 mm shrink fit chuck is added and the page comes back with both; its free-form link
+                    // lists the connection. The assembly is named.
+                    "check switch_freeform", "wait 2", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                    "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6", "tap freeform_warning", "wait 2", "tap android:button_1",
+                    "type edittext_name Roughing 10 mm", "key edittext_name done", "wait 3",
+                    // A thread mill whose length the catalogue lacks: the viewer downloads and shows the model, the thread
+                    // mill missing from it, and its problem is reported (Send stays off until a subject is chosen).
+                    "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 2", "wait 3",
+                    "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap viewerSeparator", "wait 8",
+                    "tap viewerReportProblem", "wait 3", "tap android:button_1", "tap EnumDialog_DropDown", "wait 2", "tap android:text1 2", "wait 1",
+                    "tap android:button_1", "wait 4",
+                    // The end mill's row selected, Edit projection length (the fifth menu button): 40 mm is saved,
+                    // then 80 mm, beyond the 46 mm the clamp allows, is warned of and kept.
+                    "tap SpreadSheetViewRowText 0", "wait 2",
+                    // Its model downloaded from the row's "Download model" (the ninth menu button): OK stays off until a file is chosen.
+                    "tap MenuElement 8", "wait 4", "tap android:button_1", "choose OptionListView 0", "tap android:button_1", "wait 5",
+                    "tap main_taskManagerButton", "wait 2", "back", "wait 2",
+                    "tap MenuElement 4", "wait 5", "type ProjectionEdit 40", "tap android:button_1", "wait 8",
+                    "tap MenuElement 4", "wait 5", "type ProjectionEdit 80", "tap android:button_1", "wait 8",
+                    // Left with the back key (Yes to leaving the page), a second assembly is built from the product table.
+                    "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3",
+                    "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 10",
+                    // Its second item, the 10 mm chuck added with Add additional items, deleted from its row (Delete, the fourth menu button, then Yes).
+                    "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3", "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 6",
+                    "tap SpreadSheetViewRowText 1", "wait 1", "tap MenuElement 3", "wait 1", "tap android:button_1", "wait 5", "screen",
+                    // Then its end mill's projection length set to 40 mm, its notes typed, its feeds and speeds at 165 m/min (OK),
+                    // then it is named and added to a new job (Add to, New job) and to My tools (Add to, My tools).
+                    "tap MenuElement 4", "wait 2", "type ProjectionEdit 40", "tap android:button_1", "wait 1",
+                    "type edittext_notes Roughing pass, flood coolant", "tap MenuElement 6", "wait 5", "type EditTextSliderValue#2 165", "key EditTextSliderValue#2 done", "wait 1",
+                    "tap buttonOk", "type edittext_name Berge D10 rough", "key edittext_name done", "wait 1",
+                    "tap MenuElement 0", "choose taskbarSubmenu 1", "wait 2", "tap MenuElement 0", "choose taskbarSubmenu 2", "wait 2",
+                    // A third: the 10 mm chuck, the tap added; Insert above (the eleventh menu button) on the tap's row
+                    // offers the extension that fits between them, which is put there.
+                    "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                    "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 1", "wait 3",
+                    "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2",
+                    "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6",
+                    // A fourth: the long 6 mm chuck, which is obsolete; its Status cell's "Find replacement" lists the chuck that
+                    // replaces it, which is put in its place.
+                    "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
+                    "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 8", "tap android:button_1", "wait 5", "choose GridView 0", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8");
+                var replaced = screens.Substring(screens.LastIndexOf("> back"));
+                screens = screens.Substring(0, screens.Length - replaced.Length);
+
+                // The product table shows every column of the rows; picking a row offers adding it to an assembly.
+                Assert.Contains("TextView \"IX-EM-1000-4\"", screens);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"Solid end mill 10 mm, 4 flutes\"", screens);
+                var picked = screens.Substring(screens.IndexOf("> tap SpreadSheetViewRowText 1"));
+                Assert.Contains("[MenuElement] LinearLayout tag \"0\"\n", picked.Substring(0, picked.IndexOf("> tap MenuElement")));
+                // The temporary assembly gave way to one in a new job of Ada's, holding the end mill; its page opens.
+                // (The stand-in's template jobs hold assemblies of no user, listed before hers.)
+                var assembly = host.Server.State.ToolAssemblies.First(a => a.Owner != null);
+                Assert.Equal(new long[] { 110002, 130002, 140002 }, assembly.Items.Select(i => i.ObjectId));
+                var page = picked.Substring(picked.IndexOf("> tap MenuElement"));
+                Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", page);
+                Assert.Contains("[HeaderText] TextView \"Catalog number\"", page);
+                // The table shows the assembly's item.
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"\n  #2 TextView \"Solid end mill 10 mm, 4 flutes\"", page);
+                Assert.Contains("[viewerSeparatorText] TextView \"Viewer 3 d\"", page);
+                // Back from the catalogue the page holds the chuck too; the free-form connection is listed.
+                var added = page.Substring(page.IndexOf("> tap freeform_warning"));
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  #4 TextView \"IX-SF-HSK63-10\"", added.Substring(0, added.IndexOf("-- dialog")));
+                Assert.Contains("-- dialog AlertDialog \"Free form connections\"", added);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"\n  [android:button_1] Button \"OK\"", added);
+                Assert.Equal(ToolItemConnectionMode.FreeForm, assembly.Items[1].ToolItemConnectionMode);
+                Assert.Equal("Roughing 10 mm", assembly.Info.Title);
+                var renamed = added.Substring(added.IndexOf("> key edittext_name done"));
+                renamed = renamed.Substring(renamed.IndexOf("> wait"));
+                Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", renamed.Substring(0, renamed.IndexOf("> tap")));
+                // Opening the 3D viewer shows the downloaded model (the missing-component note shows only over a loaded model
+                // file), the thread mill missing from it, and the report button.
+                var viewer = page.Substring(page.IndexOf("> tap viewerSeparator"));
+                Assert.Contains("[edittext_name] EditText \"Roughing 10 mm\"", viewer);
+                Assert.Contains("[viewerPaintingView] PaintingView", viewer);
+                Assert.Contains("[ItemMessage] TextView \"Component missing\"\n  [viewerReportProblem] Button", viewer);
+                var report = viewer.Substring(viewer.IndexOf("> tap viewerReportProblem"));
+                Assert.Contains("[EnumDialog_AdditionalInfo] EditText \"IX-ITM-2000-1\"", report);
+                Assert.Contains("'android:button_1' is disabled", report.Substring(0, report.IndexOf("> tap EnumDialog_DropDown")));
+                var problem = assembly.Problems.Single();
+                Assert.Equal(ReportProblemEnum.Request3dModel, problem.ReportProblemEnumItem);
+                Assert.Equal(new[] { "IX-ITM-2000-1" }, problem.AdditionalInformation);
+                // The end mill's model file, as the server lists it for the item, downloaded and listed by the task manager.
+                var model = viewer.Substring(viewer.IndexOf("> tap MenuElement 8"));
+                Assert.Contains("-- dialog AlertDialog \"Download model\"\n  [android:title] TextView \"Download model\"\n  [OptionListView] ListView (1 items)\n    #0 TextView \"3D Model STP\"", model);
+                Assert.Contains("'android:button_1' is disabled", model.Substring(0, model.IndexOf("> choose OptionListView 0")));
+                Assert.Contains("TextView \"Model Solid end mill 10 mm, 4 flutes for Model downloaded successfully.\"", model.Substring(model.IndexOf("> tap main_taskManagerButton")));
+                // The projection length dialog shows the end mill's range and its default; 40 mm is saved and shown on
+                // reopening; 80 mm draws the range warning, and OK keeps it as 44 mm over the default.
+                var edit = viewer.Substring(viewer.IndexOf("> tap MenuElement 4"));
+                Assert.Contains("[ProjectionMin] TextView \"27\"\n  [ProjectionMax] TextView \"46\"", edit);
+                Assert.Contains("[ProjectionEdit] EditText \"36\"", edit);
+                var reopened = edit.Substring(edit.IndexOf("> tap MenuElement 4", 1));
+                Assert.Contains("[ProjectionEdit] EditText \"40\"", reopened.Substring(0, reopened.IndexOf("> type ProjectionEdit 80")));
+                var outOfRange = reopened.Substring(reopened.IndexOf("> type ProjectionEdit 80"));
+                Assert.Contains("TextView \"Projection length is out of the min/max range.\nClamping length is out of the min/max range.", outOfRange);
+                Assert.DoesNotContain("== ExceptionActivity", outOfRange);
+                Assert.Equal(44m, assembly.Deltas.Values.Single());
+                // The second assembly's page opens (not the catalogue's root, nor the end mill's node as a tree), holding the end mill.
+                var third = outOfRange.Substring(outOfRange.LastIndexOf("> back"));
+                var second = outOfRange.Substring(0, outOfRange.Length - third.Length);
+                var deleted = second.Substring(second.IndexOf("> tap MenuElement 5"));
+                second = second.Substring(0, second.Length - deleted.Length);
+                second = second.Substring(second.LastIndexOf("> tap MenuElement"));
+                deleted = deleted.Substring(0, deleted.IndexOf("> tap MenuElement 4"));
+                Assert.Contains("[MenuButtonText] TextView \"Edit projection\nlength\"", second);
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", second);
+                Assert.DoesNotContain("== ExceptionActivity", second);
+                // It is the first named Berge D10 rough: its copies, made later, are listed after it.
+                Assert.Equal(new long[] { 110002 }, host.Server.State.ToolAssemblies.First(a => a.Info.Title == "Berge D10 rough").Items.Select(i => i.ObjectId));
+                // The chuck added is deleted after Yes: no error screen, the page shows the end mill's row alone.
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-10\"", deleted.Substring(0, deleted.IndexOf("> tap MenuElement 3")));
+                Assert.Contains("-- dialog", deleted.Substring(deleted.IndexOf("> tap MenuElement 3"), deleted.IndexOf("> tap android:button_1") - deleted.IndexOf("> tap MenuElement 3")));
+                var remaining = deleted.Substring(deleted.LastIndexOf("> screen"));
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"\n  #1 TextView \"IX-EM-1000-4\"", remaining);
+                Assert.DoesNotContain("IX-SF-HSK63-10", remaining);
+                Assert.DoesNotContain("== ExceptionActivity", deleted);
+                // Insert above lists the extension's family; picked, its row stands between the chuck's and the tap's, as the stand-in keeps it.
+                var inserted = third.Substring(third.IndexOf("> tap MenuElement 10"));
+                Assert.Contains("[treeViewTitle] TextView \"Extensions\"", inserted);
+                Assert.Contains("TextView \"Extension, shank 10 mm, bore 10 mm\"\n  #6 LinearLayout\n    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-TP-M10\"",
+                    inserted.Substring(inserted.LastIndexOf("> tap MenuElement")));
+                Assert.DoesNotContain("== ExceptionActivity", inserted);
+                var items = host.Server.State.ToolAssemblies.Single(a => a.Items.Any(i => i.ObjectId == 240001)).Items;
+                Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
+                Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
+                // The obsolete chuck's page shows its status and offers its replacement; found, the replacement alone is listed
+                // under its family, and picked, it stands in the assembly in the obsolete one's place.
+                var obsolete = replaced.Substring(replaced.IndexOf("> tap MenuElement"));
+                Assert.Contains("[HeaderText] TextView \"Status\"", obsolete.Substring(0, obsolete.IndexOf("> tap android:button_1")));
+                Assert.Contains("#2 TextView \"Shrink fit chuck HSK63, bore 6 mm, long\"\n  #3 LinearLayout\n    [android:icon] ImageViewEx\n    [android:text1] TextView \"Product obsolete\"\n    [android:button_1] Button \"Find replacement\"", obsolete);
+                var found = obsolete.Substring(obsolete.IndexOf("> tap android:button_1"));
+                Assert.Contains("[treeViewTitle] TextView \"Shrink fit chucks\"\n      [treeViewCount] TextView \"1\"", found.Substring(0, found.IndexOf("> choose GridView 0")));
+                var listed = found.Substring(found.IndexOf("> choose GridView 0"));
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"Shrink fit chuck HSK63, bore 6 mm\"", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
+                Assert.DoesNotContain("bore 6 mm, long", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
+                var replacement = listed.Substring(listed.IndexOf("> tap MenuElement"));
+                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"", replacement);
+                Assert.DoesNotContain("Product obsolete", replacement);
+                Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies.Single(a => a.Owner != null && a.Items.Any(i => i.ObjectId == 130001)).Items.Select(i => i.ObjectId));
+
+                // After a restart, the second assembly's copy in the new job (Job, its row opened, Tools tab, the assembly's row opened) and its
+                // copy in My tools (My workshop, My tools, its row opened) hold what it held: its name, its notes (saved when the name field took
+                // the focus), free form on, 40 mm in the projection length dialog, and 165 m/min in its feeds and speeds, n = 165000/(pi*10).
+                var restarted = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                    "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 3", "tap SpreadSheetViewRowOffset 0", "tap MenuButtonText 2", "wait 3",
+                    "tap android:text1 1", "wait 3", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 0", "wait 5",
+                    "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5", "tap buttonOk",
+                    "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 0",
+                    "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5");
+                var myTools = restarted.IndexOf("> choose tab_layout 1");
+                foreach (var copy in new[] { restarted.Substring(0, myTools), restarted.Substring(myTools) })
+                {
+                    Assert.Contains("[edittext_name] EditText \"Berge D10 rough\"", copy);
+                    Assert.Contains("[switch_freeform] Switch \"\" (on)", copy);
+                    Assert.Contains("[edittext_notes] EditText \"Roughing pass, flood coolant\"", copy);
+                    Assert.Contains("[ProjectionEdit] EditText \"40\"", copy);
+                    Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"165\"", copy);
+                    Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"5252.1131\"", copy);
+                }
+                // The job listed is the new job, whose assembly is the copy (the second assembly's own job is the app's temporary one).
+                var listedJobs = host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Id).ToList();
+                var named = host.Server.State.ToolAssemblies.Where(a => a.Info.Title == "Berge D10 rough" && a.Library == null).OrderBy(a => a.Info.Id);
+                Assert.Equal(new[] { false, true }, named.Select(a => listedJobs.Contains(a.JobId)));
+                Assert.DoesNotContain("== ExceptionActivity", restarted);
+                // No call of either run was refused (the notes too were taken before the assembly had a name).
+                Assert.DoesNotContain("400 ", log.ToString());
+                Assert.DoesNotContain("404 ", log.ToString());
             }
-            // The job listed is the new job, whose assembly is the copy (the second assembly's own job is the app's temporary one).
-            var listedJobs = host.Server.State.Jobs.Where(j => !j.IsTemp).Select(j => j.Info.Id).ToList();
-            var named = host.Server.State.ToolAssemblies.Where(a => a.Info.Title == "Berge D10 rough" && a.Library == null).OrderBy(a => a.Info.Id);
-            Assert.Equal(new[] { false, true }, named.Select(a => listedJobs.Contains(a.JobId)));
-            Assert.DoesNotContain("== ExceptionActivity", restarted);
-            // No call of either run was refused (the notes too were taken before the assembly had a name).
-            Assert.DoesNotContain("400 ", log.ToString());
-            Assert.DoesNotContain("404 ", log.ToString());
         }
 
         [Fact]
