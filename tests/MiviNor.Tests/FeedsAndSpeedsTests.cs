@@ -258,6 +258,8 @@ namespace MiviNor.Tests
                     "type EditTextSliderValue#2 200", "key EditTextSliderValue#2 done", "wait 5",
                     "type EditTextSliderValue#0 5", "key EditTextSliderValue#0 done", "wait 2",
                     "tap slottingButton", "wait 5", "tap materialSpinner", "wait 2", "choose dropdownlist 2", "wait 5",
+                    "tap materialSpinner", "choose dropdownlist 4", "wait 3", "tap StandardTabButton", "wait 2", "choose StandardsSpinner 0", "wait 2",
+                    "tap MaterialsSpinner", "wait 2", "choose dropdownlist 0", "wait 2", "tap android:button_1", "wait 6",
                     "back", "tap layout_nav_bar_back", "wait 5", "tap SpreadSheetViewRowText 0", "tap MenuElement", "wait 10");
 
                 // The 10 mm, 4 flute end mill at 150 m/min: n = 150000/(pi*10), vf = 0.05*4*n; side milling is chosen.
@@ -309,6 +311,11 @@ namespace MiviNor.Tests
                 Assert.Contains("[EditTextSliderValue] EditText \"80\"", stainless);
                 Assert.Contains("TextView \"2546.4791\"", stainless);
                 Assert.Contains("TextView \"509.2958\"", stainless);
+                // Advanced > Standards: DIN's 42CrMo4 (P2) is listed and chosen, and computed with P's cutting data (150 m/min).
+                var standard = Shown(screens, "wait 6");
+                Assert.Contains("[materialSpinner] DropDownList (1 items, #0 chosen)\n    LinearLayout\n      [Material] TextView \"P2\"\n      [android:text1] TextView \"DIN - 42CrMo4\"", standard);
+                Assert.Contains("[EditTextSliderValue] EditText \"150\"", standard);
+                Assert.Contains("TextView \"4774.6483\"", standard);
                 // Back from the screen and the page to the product table, the 6 mm end mill is added: the page shows again with both.
                 var added = Shown(screens, "wait 10", 2);
                 Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-1000-4\"", added);

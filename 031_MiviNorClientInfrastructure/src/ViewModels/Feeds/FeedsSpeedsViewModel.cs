@@ -112,7 +112,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
 
         /// <summary>
         /// The entry of Materials for the model's material. A material not among them (picked in
-        /// the advanced dialog) is made into one for the model.
+        /// the advanced dialog) joins them and the model's, so it stays listed and chosen when the
+        /// drop-down is made again after the calculation.
         /// </summary>
         public ISelectableObject<IMaterialInfo> SelectedMaterialInfo
         {
@@ -121,8 +122,13 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
             {
                 var materials = Materials;
                 var index = materials.IndexOf(WorkpieceMaterialHelper.FindMatchedSelectableMaterialInfo(materials, value?.ObjectData));
-                ModelInfo.Material = index >= 0 ? ModelInfo.Materials[index]
-                    : value?.ObjectData == null ? null : WorkpieceMaterialHelper.CreateMaterialDescriptionExtByMaterialInfo(value.ObjectData);
+                if (index < 0 && value?.ObjectData != null)
+                {
+                    ModelInfo.Materials.Add(WorkpieceMaterialHelper.CreateMaterialDescriptionExtByMaterialInfo(value.ObjectData));
+                    materials.Add(value);
+                    index = materials.Count - 1;
+                }
+                ModelInfo.Material = index >= 0 ? ModelInfo.Materials[index] : null;
                 RaisePropertyChanged(() => SelectedMaterialInfo);
             }
         }
