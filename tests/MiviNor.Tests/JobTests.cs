@@ -205,7 +205,6 @@ namespace MiviNor.Tests
                     "choose taskbarList 2", "wait 4", "choose GridView 0", "tap MenuElement 1", "wait 2", "type 900002 95", "tap MenuButtonText 1", "wait 3", "screen");
                 // What each "screen" printed, up to the next command.
                 var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-                File.WriteAllText("/tmp/m56a_host_output_" + Environment.ProcessId + ".txt", output); // TEMP
 
                 Assert.Contains("[SpreadSheetViewRowText] TextView \"Bracket\"", screens[0]);
                 Assert.Contains("[SpreadSheetViewRowText] TextView \"Housing\"", screens[0]);
