@@ -60,7 +60,7 @@ namespace MiviNorServer
                 }
             });
             router.Add("ToolLibrary", "CopyToolToJob", call => Locked(state, () =>
-                CopyToJob(state, state.RequireUser(call), Long(call, Args.CopyToJobId), Long(call, Args.ToolAssemblyId), call.Arg(Args.IsTemp) == "True" || call.Arg(Args.IsTemp) == "true")));
+                CopyToJob(state, state.RequireUser(call), Long(call, Args.CopyToJobId), Long(call, Args.ToolAssemblyId), call.Bool(Args.IsTemp))));
             router.Add("ToolLibrary", "CopyToolsToJob", call => Locked(state, () => call.Longs(Args.ToolAssembliesIds)
                 .Select(id => CopyToJob(state, state.RequireUser(call), Long(call, Args.CopyToJobId), id, false)).ToList()));
             router.Add("ToolLibrary", "CopyToolFromJob", call => Locked(state, () =>
