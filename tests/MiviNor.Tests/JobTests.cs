@@ -307,9 +307,11 @@ namespace MiviNor.Tests
                 Assert.Equal(new[] { "1", "Rud D10", "2", "Rud D10" }, Rows(screens[34]));
                 Assert.Equal(new[] { "Reamer kit", "Reamer 10 mm H7, 6 flutes", "Bracket", "Drilling", "Helical finishing", "Bracket" }, Rows(screens[35]));
                 Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling" }, Rows(screens[37]));
-                // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers).
+                // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers); its Features tab,
+                // opened right after the job, is not the error screen, nor is any other screen of these runs.
                 Assert.Empty(host.Server.State.FindByEmail("grace@example.com").MachineOfJob);
                 Assert.Equal(new[] { "Through hole", "Drilling", "Helical bore", "Helical finishing" }, Rows(screens[36]));
+                Assert.DoesNotContain("== ExceptionActivity", output);
                 // No call on these paths is refused or unknown to the stand-in.
                 Assert.DoesNotMatch(@"\n4\d\d ", "\n" + log);
                 // A job's assembly returns to its job, not to My tools.

@@ -117,7 +117,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
                     break;
                 case JobDetailsPane.Features:
                     __jobFeatureListItemViewModel.IsSelected = true;
-                    CurrentViewModel = new JobFeaturesViewModel(this, activity, Job);
+                    // Shown once its features are loaded: its page (FeaturesForJobPresenter) builds its spreadsheet
+                    // from them and must not be handed a new list of them before it has.
+                    var features = new JobFeaturesViewModel(this, activity, Job);
+                    features.ExecuteAsyncTask.ContinueWith(t => CurrentViewModel = features);
                     break;
                 default:
                     __jobInformationItemViewModel.IsSelected = true;
