@@ -490,7 +490,8 @@ namespace MiviNor.Data
 
         /// <summary>
         /// Connects the item to the last selected related group, or to the assembly itself when
-        /// there is none; the one pick after Insert above goes between that group's two items.
+        /// there is none; the one pick after Insert above goes between that group's two items. With deleteReplacingItems it
+        /// takes the place of the first item marked as replacing, connected as that one was; any other marked is deleted.
         /// </summary>
         public IList<long> AddToolItem(IToolItemInfoExtended toolItemInfoExtended, bool deleteReplacingItems = false, bool updateTree = true)
         {
@@ -504,9 +505,15 @@ namespace MiviNor.Data
             }
             if (deleteReplacingItems)
             {
-                foreach (var replacingItem in AllToolItems().Where(IsReplacingItem).ToList())
+                var replacingItems = AllToolItems().Where(IsReplacingItem).ToList();
+                foreach (var replacingItem in replacingItems.Skip(1))
                 {
                     _toolItemManager.DeleteToolItemFromToolTree(replacingItem.Info, ToolItemConnectionMode);
+                }
+                if (replacingItems.Count > 0)
+                {
+                    _toolItemToSwap = replacingItems[0];
+                    return AddToolItemCore(info);
                 }
             }
 

@@ -118,6 +118,27 @@ namespace MiviNorServer
                     return item.Id;
                 });
             });
+            // The picked item takes the swapped-out item's place: connected where that one was, and what was connected to it to the new one.
+            router.Add("Job", "SwapToolItem", call =>
+            {
+                var request = call.Read<ClientSwapToolItemContext>();
+                return Locked(state, () =>
+                {
+                    var assembly = state.ToolAssemblies.FirstOrDefault(a => a.Info.Id == request.ToolAssemblyId && a.Owner == state.RequireUser(call))
+                        ?? throw ServiceFault.Argument("ToolAssemblyId", "There is no tool assembly " + request.ToolAssemblyId + ".");
+                    var old = assembly.Items.FirstOrDefault(i => i.Id == request.ToolItemIdToSwapOut)
+                        ?? throw ServiceFault.Argument("ToolItemIdToSwapOut", "There is no tool item " + request.ToolItemIdToSwapOut + " in this assembly.");
+                    var item = NewItem(state, Entry(catalogue, request.ObjectId));
+                    (item.MsToolItemId, item.MsPortNumber) = (old.MsToolItemId, request.MsPortNumberToConnectTo);
+                    item.ToolItemConnectionMode = request.ToolItemConnectionMode == ToolItemConnectionMode.AlwaysFreeForm ? ToolItemConnectionMode.FreeForm : ToolItemConnectionMode.Connected;
+                    foreach (var child in assembly.Items.Where(i => i.MsToolItemId == old.Id))
+                        child.MsToolItemId = item.Id;
+                    assembly.Items[assembly.Items.IndexOf(old)] = item;
+                    assembly.Deltas.Remove(old.Id);
+                    assembly.Info.DateModified = DateTime.UtcNow;
+                    return item.Id;
+                });
+            });
             router.Add("Job", "RemoveToolItem", call => Locked(state, () =>
             {
                 var id = Long(call, Args.ToolItemId);

@@ -150,11 +150,12 @@ namespace MiviNor.Tests
                     "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 1", "wait 3",
                     "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6", "tap SpreadSheetViewRowText 1", "wait 2",
                     "tap MenuElement 10", "wait 5", "choose GridView 0", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 6",
-                    // A fourth: the long 6 mm chuck, which is obsolete; its Status cell's "Find replacement" lists the chuck that
-                    // replaces it, which is put in its place.
+                    // A fourth: the long 6 mm chuck, which is obsolete, the 6 mm end mill added below it; the chuck's Status cell's "Find replacement"
+                    // lists the chuck that replaces it, which is put in its place; the assembly is added to My tools.
                     "back", "wait 2", "tap android:button_1", "wait 3", "choose listView 0", "wait 5", "choose GridView 0", "wait 3", "choose GridView 1", "wait 3",
-                    "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 8", "tap android:button_1", "wait 5", "choose GridView 0", "wait 5",
-                    "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8");
+                    "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 5", "wait 5", "choose GridView 0", "wait 3", "choose GridView 0", "wait 3",
+                    "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8", "tap android:button_1", "wait 5", "choose GridView 0", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8", "tap MenuElement 0", "choose taskbarSubmenu 2", "wait 2");
                 var replaced = screens.Substring(screens.LastIndexOf("> back"));
                 screens = screens.Substring(0, screens.Length - replaced.Length);
 
@@ -240,7 +241,7 @@ namespace MiviNor.Tests
                 Assert.Equal(new long[] { 130002, 160001, 240001 }, items.Select(i => i.ObjectId));
                 Assert.Equal(new long?[] { null, items[0].Id, items[1].Id }, items.Select(i => i.MsToolItemId));
                 // The obsolete chuck's page shows its status and offers its replacement; found, the replacement alone is listed
-                // under its family, and picked, it stands in the assembly in the obsolete one's place.
+                // under its family, and picked, it stands in the assembly in the obsolete one's place, above the end mill.
                 var obsolete = replaced.Substring(replaced.IndexOf("> tap MenuElement"));
                 Assert.Contains("[HeaderText] TextView \"Status\"", obsolete.Substring(0, obsolete.IndexOf("> tap android:button_1")));
                 Assert.Contains("#2 TextView \"Shrink fit chuck HSK63, bore 6 mm, long\"\n  #3 LinearLayout\n    [android:icon] ImageViewEx\n    [android:text1] TextView \"Product obsolete\"\n    [android:button_1] Button \"Find replacement\"", obsolete);
@@ -250,9 +251,11 @@ namespace MiviNor.Tests
                 Assert.Contains("[SpreadSheetViewRowText] TextView \"Shrink fit chuck HSK63, bore 6 mm\"", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
                 Assert.DoesNotContain("bore 6 mm, long", listed.Substring(0, listed.IndexOf("> tap MenuElement")));
                 var replacement = listed.Substring(listed.IndexOf("> tap MenuElement"));
-                Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"", replacement);
+                var inPlace = "[SpreadSheetViewRowText] TextView \"IX-SF-HSK63-06\"\n  #1 TextView \"IX-SF-HSK63-06\"\n  #2 TextView \"Shrink fit chuck HSK63, bore 6 mm\"\n  #3 LinearLayout\n"
+                    + "    [SpreadSheetViewRowOffset] View\n    [SpreadSheetViewRowExpandable] ImageViewEx\n    [SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"";
+                Assert.Contains(inPlace, replacement);
                 Assert.DoesNotContain("Product obsolete", replacement);
-                Assert.Equal(new long[] { 130001 }, host.Server.State.ToolAssemblies.Single(a => a.Owner != null && a.Items.Any(i => i.ObjectId == 130001)).Items.Select(i => i.ObjectId));
+                Assert.Equal(new long[] { 130001, 110001 }, host.Server.State.ToolAssemblies.First(a => a.Owner != null && a.Items.Any(i => i.ObjectId == 130001)).Items.Select(i => i.ObjectId));
 
                 // After a restart, the second assembly's copy in the new job (Job, its row opened, Tools tab, the assembly's row opened) and its
                 // copy in My tools (My workshop, My tools, its row opened) hold what it held: its name, its notes (saved when the name field took
@@ -262,7 +265,10 @@ namespace MiviNor.Tests
                     "tap android:text1 1", "wait 3", "tap SpreadSheetViewRowText 0", "tap MenuButtonText 0", "wait 5",
                     "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5", "tap buttonOk",
                     "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 0",
-                    "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5");
+                    "tap MenuElement 2", "wait 5", "tap MenuElement 4", "wait 2", "tap android:button_2", "tap MenuElement 6", "wait 5",
+                    // The fourth assembly's copy in My tools holds the replacement above the end mill.
+                    "tap buttonOk", "choose taskbarList 2", "tap android:button_1", "wait 2", "choose tab_layout 1", "wait 3", "tap SpreadSheetViewRowOffset 2", "tap MenuElement 2", "wait 5");
+                Assert.Contains(inPlace, restarted.Substring(restarted.LastIndexOf("> tap MenuElement 2")));
                 var myTools = restarted.IndexOf("> choose tab_layout 1");
                 foreach (var copy in new[] { restarted.Substring(0, myTools), restarted.Substring(myTools) })
                 {
