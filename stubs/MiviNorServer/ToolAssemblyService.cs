@@ -78,7 +78,6 @@ namespace MiviNorServer
                 assembly.Info.IsCollapsed = Bool(call, Args.IsCollapsed);
                 assembly.Info.DateModified = DateTime.UtcNow;
                 assembly.Info.ModifiedBy = state.RequireUser(call).Info.EmailAddress;
-                assembly.Purged = assembly.IsTemp = false;
                 return true;
             }));
             router.Add("Job", "AddToolItemExt", call => AddToolItem(state, catalogue, call, call.Read<ClientAddToolItemContext>()));

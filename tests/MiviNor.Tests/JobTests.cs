@@ -192,17 +192,24 @@ namespace MiviNor.Tests
                     "tap SpreadSheetViewRowText 1", "wait 2", "tap MenuButtonText 2", "wait 8", "screen");
                 output += restarted;
                 // Grace signs in on that device. With no job open, the 10 mm end mill's new assembly, named, goes to the current job
-                // (Add to > Current job): Job > Go to current job shows it on its Tools tab.
+                // (Add to > Current job); the page left (Yes), Job > Go to current job shows it on its Tools tab.
                 output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
                     "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 0", "wait 5", "tap SpreadSheetViewRowText 1", "wait 3", "tap MenuElement", "wait 10",
                     "type edittext_name Rud D10", "key edittext_name done", "wait 3", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 5",
-                    "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 6", "tap android:text1 1", "wait 6", "screen",
+                    "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 3", "tap android:button_1", "wait 6", "tap android:text1 1", "wait 6", "screen",
                     // Her job list: what Ada sent, newest first; her newest copy of Bracket (the third row) on its Features tab, its Tools tab, then its Drilling assembly from there.
                     "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "screen",
                     "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 2", "wait 6", "screen",
                     "tap android:text1 1", "wait 8", "screen", "tap SpreadSheetViewRowText 3", "wait 2", "tap MenuButtonText 0", "wait 10", "screen",
                     // In My machines she picks the machine Ada sent her and edits it: its cost saved, she is its last modifier.
-                    "choose taskbarList 2", "wait 4", "choose GridView 0", "tap MenuElement 1", "wait 2", "type 900002 95", "tap MenuButtonText 1", "wait 3", "screen");
+                    "choose taskbarList 2", "wait 4", "choose GridView 0", "tap MenuElement 1", "wait 2", "type 900002 95", "tap MenuButtonText 1", "wait 3", "screen",
+                    // With that copy open, the tap's new assembly, named, goes to it (Add to > Current job); the page left (Yes), Job > Go to current job.
+                    "choose taskbarList 0", "wait 3", "choose listView 0", "wait 5", "choose GridView 1", "wait 3", "choose GridView 4", "wait 3", "tap SpreadSheetViewRowText 0", "wait 2", "tap MenuElement", "wait 8",
+                    "type edittext_name Kvamme M10 tapping", "key edittext_name done", "wait 3", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 0", "wait 5",
+                    "choose taskbarList 1", "choose taskbarSubmenu 1", "wait 3", "tap android:button_1", "wait 6", "tap android:text1 1", "wait 6", "screen");
+                // After a restart, the copy opened from her job list: its Tools tab.
+                output += host.Run("wait 3", "type edit_email grace@example.com", "type edit_password secret1", "tap android:button_1", "wait 5", "choose PartnersGrid 0", "wait 5",
+                    "choose taskbarList 1", "choose taskbarSubmenu 0", "wait 6", "tap SpreadSheetViewRowText 2", "wait 2", "tap MenuButtonText 2", "wait 8", "tap android:text1 1", "wait 6", "screen");
                 // What each "screen" printed, up to the next command.
                 var screens = output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
@@ -302,9 +309,9 @@ namespace MiviNor.Tests
                 Assert.Equal(new[] { "Reamer kit" }, Rows(screens[32]));
                 Assert.DoesNotContain("-- dialog AlertDialog \"Send copy to\"", screens[32]);
                 Assert.Contains("[SelectMachineSpinner] DropDownList (3 items, #2 chosen)\n    [android:text1] TextView \"Mill 5-axis\"", screens[33]);
-                // Grace's current job (the app's temporary one, no job being open) holds the named assembly and, added to it, its copy; her job
+                // Grace's current job (the app's temporary one, no job being open) holds the assembly added to it once; her job
                 // list holds what Ada sent, newest first; her copy of Bracket has its assemblies in the order Ada left them.
-                Assert.Equal(new[] { "1", "Rud D10", "2", "Rud D10" }, Rows(screens[34]));
+                Assert.Equal(new[] { "1", "Rud D10" }, Rows(screens[34]));
                 Assert.Equal(new[] { "Reamer kit", "Reamer 10 mm H7, 6 flutes", "Bracket", "Drilling", "Helical finishing", "Bracket" }, Rows(screens[35]));
                 Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling" }, Rows(screens[37]));
                 // Grace's copy holds Bracket's features, each with its copied assembly, and no machine (Ada's is not hers).
@@ -317,6 +324,8 @@ namespace MiviNor.Tests
                 // Her copy of Ada's machine, its new cost saved, was made by Ada and last modified by her.
                 Assert.Contains("TextView \" Machine Hourly Cost:\"\n  TextView \"95\"", screens[39]);
                 Assert.Contains("TextView \"Created by:\"\n  TextView \"ada@example.com\"\n  TextView \"Last Modified By:\"\n  TextView \"grace@example.com\"", screens[39]);
+                // Her copy of Bracket, open, holds the tap's assembly added to it once, also after a restart.
+                Assert.All(screens[40..], tools => Assert.Equal(new[] { "1", "Helical finishing", "2", "Drilling", "3", "Kvamme M10 tapping" }, Rows(tools)));
 
                 // Housing's material by standard: DIN (of two standards) lists its four materials; C15 is P1's, of 125 HB; it is
                 // the job's material, and Flange's (Housing renamed) after the restart.

@@ -319,7 +319,6 @@ namespace MiviNor.Tests
 
             var saved = _server.State.ToolAssemblies.Single(a => a.Owner != null);
             Assert.Equal("Roughing 10 mm", saved.Info.Title);
-            Assert.False(saved.IsTemp);
         }
 
         [Fact]
