@@ -322,13 +322,19 @@ namespace MiviNor.Tests
                 Assert.Contains("[SpreadSheetViewRowText] TextView \"IX-EM-0600-4\"", added);
                 Assert.DoesNotContain("== ExceptionActivity", screens);
 
-                // The 8.5 mm solid drill, in a run of its own (leaving the assembly page is another job's).
+                // The 8.5 mm solid drill, in a run of its own; then from Search by product family (leaving the assembly page) the tap and the reamer.
                 screens = host.Run("wait 3", "type edit_email ada@example.com", "type edit_password secret1", "tap android:button_1", "wait 5",
                     "choose PartnersGrid 0", "wait 5", "choose listView 0", "wait 5", "choose GridView 1", "wait 5", "choose GridView 0", "wait 5",
                     "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                     "choose feedsSpeedsSolidDrillsCoolantSpinner 1", "wait 5", "type EditTextSliderValue#0 100", "key EditTextSliderValue#0 done", "wait 5",
                     "type EditTextSliderValue#1 0.3", "key EditTextSliderValue#1 done", "wait 5",
-                    "tap materialSpinner", "choose dropdownlist 3", "wait 5", "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5");
+                    "tap materialSpinner", "choose dropdownlist 3", "wait 5", "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5",
+                    "choose taskbarList 3", "choose taskbarSubmenu 0", "tap android:button_1", "wait 5", "choose GridView 1", "wait 5", "choose GridView 4", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 7", "wait 10",
+                    "type EditTextSliderValue#0 15", "key EditTextSliderValue#0 done", "tap buttonDefault",
+                    "back", "choose taskbarList 3", "choose taskbarSubmenu 0", "tap android:button_1", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
+                    "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
+                    "type EditTextSliderValue#0 14", "key EditTextSliderValue#0 done", "tap buttonDefault");
                 // 90 m/min, 0.2 mm per revolution: n = 90000/(pi*8.5), vf = 0.2*n.
                 var drill = Shown(screens, "wait 10", 1);
                 Assert.Contains("[feedsSpeedsSolidDrillsCoolantLabel] TextView \"Coolant\"", drill);
@@ -359,6 +365,15 @@ namespace MiviNor.Tests
                 foreach (var row in new[] { "(AdvanceGeneral)\"\n      TextView \"0.25\"", "(CuttingSpeedGeneral)\"\n      TextView \"100\"",
                     "(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", "(PenetrationRateDefault)\"\n      TextView \"936.2055\"", "(MRRDefault)\"\n      TextView \"53.1250\"" })
                     Assert.Contains("TextView \"" + row, castIron);
+                // The M10 tap in a new assembly: 15 m/min, then "Feeds and speeds default": its recommended 12 m/min again (n = 12000/(pi*10)).
+                // The 10 mm reamer in a new assembly: 14 m/min, then "Feeds and speeds default": its recommended 12 m/min again.
+                foreach (var (typed, rpm) in new[] { (1, "477.4648"), (2, "445.6338") })
+                    Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"" + rpm + "\"", Shown(screens, "key EditTextSliderValue#0 done", typed));
+                foreach (var reset in new[] { Shown(screens, "tap buttonDefault"), Shown(screens, "tap buttonDefault", 1) })
+                {
+                    Assert.Contains("[EditTextSliderValue] EditText \"12\"", reset);
+                    Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"381.9719\"", reset);
+                }
 
                 // The 50 mm face mill with 5 pockets, in a run of its own: the assembly page starts several loads at once, yet its
                 // results list, read once, holds each result once (8 rows, 8 results), with the speed and feed in use: n = 240000/(pi*50), vf = 0.18*5*n.
@@ -371,7 +386,7 @@ namespace MiviNor.Tests
                     "choose listView 0", "wait 5", "choose GridView 0", "wait 5", "choose GridView 3", "wait 5",
                     "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
                     "type EditTextSliderValue#2 240", "key EditTextSliderValue#2 done", "type EditTextSliderValue#3 0.18", "key EditTextSliderValue#3 done",
-                    "choose MachineSpinner 2", "choose MachineSpinner 1", "back", "tap MenuElement 6", "wait 5");
+                    "tap buttonDefault", "choose MachineSpinner 2", "choose MachineSpinner 1", "back", "tap MenuElement 6", "wait 5");
                 Assert.DoesNotContain("-- dialog", Shown(screens, "back"));
                 var reopened = screens.Substring(screens.LastIndexOf("> wait", StringComparison.Ordinal));
                 Assert.Contains("[MachineSpinner] MvxSpinner (3 items, #1 chosen)\n    [android:text1] TextView \"Index G220\"\n  [SpindleTitle]", reopened);
@@ -381,6 +396,9 @@ namespace MiviNor.Tests
                     "(FeedRateDefault)\"\n      TextView \"1375.0987\"", "(SpindleSpeedDefault)\"\n      TextView \"1527.8875\"", "(MRRDefault)",
                     "(AdvanceDefault)\"\n      TextView \"1375.0987\"", "(NoOfEffectiveCuttingEdge)\"\n      TextView \"5\"", "(WorkingDiameter)\"\n      TextView \"50\"" })
                     Assert.Contains("TextView \"" + row, faceMill);
+                // "Feeds and speeds default": the recommended 220 m/min and 0.15 mm again, n = 220000/(pi*50), vf = 0.15*5*n.
+                foreach (var shown in new[] { "EditText \"220\"", "EditText \"0.15\"", "(SpindleSpeedDefault)\"\n      TextView \"1400.5635\"", "(FeedRateDefault)\"\n      TextView \"1050.4226\"" })
+                    Assert.Contains(shown, Shown(screens, "tap buttonDefault"));
                 // The Turret / spindle drop-down lists Mill's spindle by its name.
                 Assert.Contains("[SpindleSpinner] MvxSpinner (1 items, #0 chosen)\n    [android:text1] TextView \"Main spindle\"", Shown(screens, "choose MachineSpinner 2"));
 

@@ -488,7 +488,7 @@ namespace MiviNor.Data.FeedAndSpeed
 					Feed.Value = Feed.Default;
 					Speed.Value = Speed.Default;
 				}
-			} else if (LoadType == FeedsAndSpeedsLoadType.RecalculatePartialDataResults || LoadType == FeedsAndSpeedsLoadType.RecalculateRefreshResults)
+			} else if (LoadType == FeedsAndSpeedsLoadType.RecalculatePartialDataResults || LoadType == FeedsAndSpeedsLoadType.RecalculateRefreshResults || LoadType == FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly)
 			{
 				Feed.Value = Feed.Default;
 				Speed.Value = Speed.Default;

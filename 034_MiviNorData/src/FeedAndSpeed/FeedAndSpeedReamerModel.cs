@@ -359,7 +359,7 @@ namespace MiviNor.Data.FeedAndSpeed
                 }
             }
 
-            else if (LoadType == FeedsAndSpeedsLoadType.Full)
+            else if (LoadType == FeedsAndSpeedsLoadType.Full || LoadType == FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly)
             {
                 _speed.Value = _speed.Default;
                 _feed.Value = _feed.Default;

@@ -236,8 +236,8 @@ namespace MiviNor.Data.FeedAndSpeed
                     break;
             }
 
-            // A defaults change keeps a saved user speed. Full and application change loads reset
-            // the value to the default, and partial loads leave it alone.
+            // A defaults change keeps a saved user speed. Full, application change and defaults loads
+            // reset the value to the default, and partial loads leave it alone.
             if (LoadType == FeedsAndSpeedsLoadType.DefaultChange)
             {
                 if (!HasSavedData)
@@ -245,7 +245,7 @@ namespace MiviNor.Data.FeedAndSpeed
                     Speed.Value = Speed.Default;
                 }
             }
-            else if (LoadType == FeedsAndSpeedsLoadType.FeedAndSpeedFull || LoadType == FeedsAndSpeedsLoadType.ApplicationTypeChange)
+            else if (LoadType == FeedsAndSpeedsLoadType.FeedAndSpeedFull || LoadType == FeedsAndSpeedsLoadType.ApplicationTypeChange || LoadType == FeedsAndSpeedsLoadType.FullUpdateDefaultsOnly)
             {
                 Speed.Value = Speed.Default;
             }
@@ -266,8 +266,9 @@ namespace MiviNor.Data.FeedAndSpeed
             IList<IObjectPropertyValueExtended> newInfoProps = information.ObjectPropertyValues.Cast<IObjectPropertyValueExtended>().ToList();
             IList<IObjectPropertyValueExtended> oldInfoProps = Info.ObjectPropertyValues.Cast<IObjectPropertyValueExtended>().ToList();
 
-            // update advanced default property result
+            // update advanced default and spindle speed property results
             UpdateInfoProperty(FixedProperties.AdvanceDefault, newInfoProps.FirstOrDefault(p => p.Info.ColumnName.Equals(FixedProperties.AdvanceDefault, StringComparison.OrdinalIgnoreCase)), oldInfoProps);
+            UpdateInfoProperty(FixedProperties.SpindleSpeedDefault, newInfoProps.FirstOrDefault(p => p.Info.ColumnName.Equals(FixedProperties.SpindleSpeedDefault, StringComparison.OrdinalIgnoreCase)), oldInfoProps);
         }
 
         /// <summary>
