@@ -41,17 +41,20 @@ namespace MiviNorServer
                 var tool = Tool(state, catalogue, call, request.ToolAssemblyId);
                 // A tool of the generic calculation (a feed/speed class of its own) gets the generic defaults.
                 var defaults = tool != null && tool.Values.ContainsKey("feedSpeedClass") ? new GenericFeedAndSpeedDefaults() : new FeedAndSpeedDefaults();
-                // The general level; the indexable mills' calculation names its levels by operation (roughing and finishing).
-                var style = Group(tool) == ProductGroup.IndexableEndMill ? MachiningStyle.RoughingAndFinishing : MachiningStyle.General;
+                // The general level; the indexable mills' calculation names its levels by operation (roughing and finishing),
+                // the taps' and solid thread mills' by duty (normal).
+                var style = Group(tool) == ProductGroup.IndexableEndMill ? MachiningStyle.RoughingAndFinishing
+                    : Group(tool) is ProductGroup.Tap3Flute or ProductGroup.SolidThreadMill ? MachiningStyle.Normal : MachiningStyle.General;
                 defaults.DefaultCuttingSpeedMachiningStyle = style;
                 defaults.DefaultFeedPerToothMachiningStyle = style;
                 defaults.IsDryMachiningAvailable = Group(tool) != ProductGroup.Tap;
                 defaults.WorkpieceDiameter = Value(tool, "workpieceDiameter");
                 defaults.ObjectPropertyValues = PropertyValues(catalogue, tool, CutDepths(tool, request.QueryContextFields?.Unit == Units.Inch ? 1m / 25.4m : 1m));
-                // One Coolant row for each coolant the tool is made for, its code as the value.
-                foreach (var coolant in tool != null && tool.Values.TryGetValue("coolants", out var coolants) ? coolants.Split(',') : Array.Empty<string>())
-                    defaults.ObjectPropertyValues.Add(new ObjectPropertyValue { ObjectId = tool.Id, PropertyId = PropertyIdOf(catalogue, "Coolant"),
-                        NumericValue = (int)Enum.Parse<Coolant>(coolant), StringValue = ((int)Enum.Parse<Coolant>(coolant)).ToString() });
+                // One Coolant row for each coolant the tool is made for, one TAP_APPLICATION row for each application, its code as the value.
+                foreach (var (names, column, codes) in new[] { ("coolants", "Coolant", typeof(Coolant)), ("applications", "TAP_APPLICATION", typeof(FeedSpeedApplicationType)) })
+                    foreach (var name in tool != null && tool.Values.TryGetValue(names, out var list) ? list.Split(',') : Array.Empty<string>())
+                        defaults.ObjectPropertyValues.Add(new ObjectPropertyValue { ObjectId = tool.Id, PropertyId = PropertyIdOf(catalogue, column),
+                            NumericValue = (int)Enum.Parse(codes, name), StringValue = ((int)Enum.Parse(codes, name)).ToString() });
                 return new Reply(defaults, typeof(FeedAndSpeedDefaults));
             });
             router.Add("Material", "ListFeedAndSpeedInfoForToolAssembly", call => Compute(state, catalogue, call, false) is FeedAndSpeedInfo info

@@ -331,6 +331,7 @@ namespace MiviNor.Tests
                     "tap materialSpinner", "choose dropdownlist 3", "wait 5", "back", "tap MenuElement 0", "wait 2", "choose taskbarSubmenu 1", "wait 5",
                     "choose taskbarList 3", "choose taskbarSubmenu 0", "tap android:button_1", "wait 5", "choose GridView 1", "wait 5", "choose GridView 4", "wait 5",
                     "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 7", "wait 10",
+                    "type EditTextSliderValue#0 15", "key EditTextSliderValue#0 done", "choose tapApplicationSpinner 1",
                     "type EditTextSliderValue#0 15", "key EditTextSliderValue#0 done", "tap buttonDefault",
                     "back", "choose taskbarList 3", "choose taskbarSubmenu 0", "tap android:button_1", "wait 5", "choose GridView 1", "wait 5", "choose GridView 5", "wait 5",
                     "tap SpreadSheetViewRowText 0", "wait 3", "tap MenuElement", "wait 10", "tap MenuElement 6", "wait 10",
@@ -365,11 +366,16 @@ namespace MiviNor.Tests
                 foreach (var row in new[] { "(AdvanceGeneral)\"\n      TextView \"0.25\"", "(CuttingSpeedGeneral)\"\n      TextView \"100\"",
                     "(SpindleSpeedDefault)\"\n      TextView \"3744.8222\"", "(PenetrationRateDefault)\"\n      TextView \"936.2055\"", "(MRRDefault)\"\n      TextView \"53.1250\"" })
                     Assert.Contains("TextView \"" + row, castIron);
-                // The M10 tap in a new assembly: 15 m/min, then "Feeds and speeds default": its recommended 12 m/min again (n = 12000/(pi*10)).
-                // The 10 mm reamer in a new assembly: 14 m/min, then "Feeds and speeds default": its recommended 12 m/min again.
-                foreach (var (typed, rpm) in new[] { (1, "477.4648"), (2, "445.6338") })
+                // The M10 tap in a new assembly: its applications listed, its speed titled; 15 m/min, then Blind, computed again at the recommended
+                // 12 m/min (n = 12000/(pi*10)); 15 again, then "Feeds and speeds default": 12 again. The 10 mm reamer in a new assembly: 14 m/min, then
+                // "Feeds and speeds default": its recommended 12 m/min again.
+                var tap = Shown(screens, "wait 10", 3);
+                Assert.Contains("[tapApplicationSpinner] Spinner (2 items, #0 chosen)\n    [android:text1] TextView \"Through\"", tap);
+                Assert.Contains("[TextViewSliderTitle] TextView \"Cutting speed\"\n  [TextViewSliderTitleUnits] TextView \"[m/min]\"\n  [EditTextSliderValue] EditText \"12\"", tap);
+                Assert.Contains("[tapApplicationSpinner] Spinner (2 items, #1 chosen)\n    [android:text1] TextView \"Blind\"", Shown(screens, "choose tapApplicationSpinner 1"));
+                foreach (var (typed, rpm) in new[] { (1, "477.4648"), (2, "477.4648"), (3, "445.6338") })
                     Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"" + rpm + "\"", Shown(screens, "key EditTextSliderValue#0 done", typed));
-                foreach (var reset in new[] { Shown(screens, "tap buttonDefault"), Shown(screens, "tap buttonDefault", 1) })
+                foreach (var reset in new[] { Shown(screens, "choose tapApplicationSpinner 1"), Shown(screens, "tap buttonDefault"), Shown(screens, "tap buttonDefault", 1) })
                 {
                     Assert.Contains("[EditTextSliderValue] EditText \"12\"", reset);
                     Assert.Contains("(SpindleSpeedDefault)\"\n      TextView \"381.9719\"", reset);

@@ -60,6 +60,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
 
         public TapFeedsSpeedsViewModel(IToolAssembly assembly) : base(assembly)
         {
+            // The model loaded its applications with its defaults, before this view model listened to it.
+            _applications = ModelInfo.Applications;
         }
 
         protected override void CheckAndHighlightOutOfRangeParameters()

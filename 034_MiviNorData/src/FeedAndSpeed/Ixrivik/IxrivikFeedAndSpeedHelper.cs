@@ -149,8 +149,9 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
         }
 
         /// <summary>
-        /// Maps Low, Medium and High to the light, general and heavy cutting speed column keys. Any
-        /// other value returns an empty string rather than throwing.
+        /// Maps Low, Medium and High (and the duties LightDuty, NormalDuty and HeavyDuty, which the tap
+        /// and the solid thread mill recommend) to the light, general and heavy cutting speed column keys.
+        /// Any other value returns an empty string rather than throwing.
         /// </summary>
         public string GetSpeedEntryByRecommendation(FeedsAndSpeedsRecommendation recommendation)
         {
@@ -158,12 +159,15 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
             switch (recommendation)
             {
                 case FeedsAndSpeedsRecommendation.Low:
+                case FeedsAndSpeedsRecommendation.LightDuty:
                     speedEntry = FixedProperties.CuttingSpeedLight;
                     break;
                 case FeedsAndSpeedsRecommendation.Medium:
+                case FeedsAndSpeedsRecommendation.NormalDuty:
                     speedEntry = FixedProperties.CuttingSpeedGeneral;
                     break;
                 case FeedsAndSpeedsRecommendation.High:
+                case FeedsAndSpeedsRecommendation.HeavyDuty:
                     speedEntry = FixedProperties.CuttingSpeedHeavy;
                     break;
             }
