@@ -25,7 +25,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // Units other than Inch or mm leave CuttingDiameter unchanged. In the mm branch, 6 ×
             // 0.03937… = 0.2362.
             if (this.Units == Units.Inch)
-                CuttingDiameter *= (decimal)2.54;
+                CuttingDiameter *= (decimal)25.4;
             else if (this.Units == Units.mm)
                 CuttingDiameter *= 0.0393700787401574803149606299m;
         }
