@@ -31,7 +31,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // In the mm branch, 12 × 0.03937… = 0.4724; other units leave CuttingDiameter as it
             // is.
             if (this.Units == Units.Inch)
-                CuttingDiameter *= (decimal)2.54;
+                CuttingDiameter *= (decimal)25.4;
             else if (this.Units == Units.mm)
                 CuttingDiameter *= 0.0393700787401574803149606299m;
         }
