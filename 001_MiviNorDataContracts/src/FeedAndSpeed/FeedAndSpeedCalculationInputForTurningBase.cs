@@ -24,7 +24,7 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // Units other than Inch or mm leave FeatureDiameter unchanged. In the mm branch, 10 ×
             // 0.03937… = 0.3937.
             if (this.Units == Units.Inch)
-                FeatureDiameter *= (decimal)2.54;
+                FeatureDiameter *= (decimal)25.4;
             else if (this.Units == Units.mm)
                 FeatureDiameter *= 0.0393700787401574803149606299m;
         }
