@@ -9,7 +9,9 @@ namespace MiviNor.DataContracts.McSubscription
     [DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
     public class McCreditTransaction : McTransaction, ZalveRoCreditTransaction
     {
+        [DataMember]
         public decimal Cost { get; set; }
+        [DataMember]
         public int OrganizationId { get; set; }
     }
 }
