@@ -11,9 +11,13 @@ namespace MiviNor.DataContracts.McSubscription
     [DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
     public class McInvoiceTransaction : McTransaction, ZalveRoInvoiceTransaction
     {
+        [DataMember]
         public decimal Cost { get; set; }
+        [DataMember]
         public InvoiceStatusType StatusType { get; set; }
+        [DataMember]
         public bool IsRefundable { get; set; }
+        [DataMember]
         public int OrganizationId { get; set; }
     }
 }
