@@ -11,14 +11,14 @@ namespace MiviNor.DataContracts.McSubscription
 	[DataContract(Namespace = "MiviNor.DataContracts.McSubscription")]
 	public class McTransaction : ZalveRoTransaction
 	{
-		public long Id { get; set; }
-		public string CurrencySymbol { get; set; }
+		[DataMember] public long Id { get; set; }
+		[DataMember] public string CurrencySymbol { get; set; }
         /// <summary>
         /// CurrencySymbol and CurrencyType are separate fields and are not kept in step here.
         /// </summary>
-        public CurrencyType CurrencyType { get; set; }
-		public string IdDescription { get; set; }
-		public string Note { get; set; }
-		public DateTime DateUtc { get; set; }
+        [DataMember] public CurrencyType CurrencyType { get; set; }
+		[DataMember] public string IdDescription { get; set; }
+		[DataMember] public string Note { get; set; }
+		[DataMember] public DateTime DateUtc { get; set; }
 	}
 }
