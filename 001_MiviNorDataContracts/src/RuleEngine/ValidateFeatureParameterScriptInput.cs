@@ -26,6 +26,7 @@ namespace MiviNor.DataContracts.RuleEngine
         public string OptOrigFeatureParameters { get; set; }
         [DataMember]
         public string OptOrigFeatureValues { get; set; }
+        [DataMember]
         public string ToolAdvisorProviderIdCsv { get; set; }
     }
 }
