@@ -94,7 +94,7 @@ namespace MiviNor.Brands.ZenneLia
     /// </summary>
     [Module(ModuleName = "ZenneLiaPluginModule", OnDemand = true)]
     [ModuleExport("ZenneLiaPluginModule", typeof(IModule), InitializationMode = InitializationMode.OnDemand)]
-    public class ZenneLiaPluginModule
+    public class ZenneLiaPluginModule : IModule
     {
         /// <summary>
         /// Nothing to set up when the module is loaded.
