@@ -82,7 +82,7 @@ namespace MiviNor.Common.Exceptions
             {
                 // Identical lines are written once, so repeated failures from one URI appear a
                 // single time.
-                var responseString = string.Format("Error: {0} '{1}' from {2}", exception.Status, exception.Message, exception.Response.ResponseUri);
+                var responseString = string.Format("Error: {0} '{1}' from {2}", exception.Status, exception.Message, exception.Response != null ? exception.Response.ResponseUri : null);
                 if (!hs.Contains(responseString))
                     hs.Add(responseString);
             }
