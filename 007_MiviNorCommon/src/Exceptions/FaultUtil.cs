@@ -109,8 +109,8 @@ namespace MiviNor.Common.Exceptions
                 }
             }
 
-            // A fault without detail returns null.
-            return ex;
+            // A fault without detail returns an untyped FaultException.
+            return ex ?? FaultException.CreateFault(fault);
         }
 
         private static bool TryNewFaultException<ParseAsType, ReturnAsType>(MessageFault fault, 

@@ -90,8 +90,8 @@ namespace MiviNor.Common.DrateDex.Exceptions {
         }
 
         /// <summary>
-        /// Returns null for a fault with no detail; throws when the detail is neither MiviNorFault
-        /// nor ExceptionDetail.
+        /// Returns an untyped FaultException for a fault with no detail; throws when the detail is
+        /// neither MiviNorFault nor ExceptionDetail.
         /// </summary>
         private static FaultException ConvertMessageToFault(Message msg) {
             FaultException newFaultException = null;
@@ -108,7 +108,7 @@ namespace MiviNor.Common.DrateDex.Exceptions {
                 }
             }
 
-            return newFaultException;
+            return newFaultException ?? FaultException.CreateFault(fault);
         }
 
         private static bool TryNewFaultException<ParseAsType, ReturnAsType>(MessageFault fault, XmlDictionaryReader faultDetailDictionaryReader, out FaultException newFaultException) {
