@@ -15,7 +15,7 @@ namespace MiviNor.Common
 		}
 
 		public LambdaEqualityComparer(Func<T, T, bool> comparer)
-			: this(comparer, t => t.GetHashCode())
+			: this(comparer, t => 0)
 		{
 		}
 

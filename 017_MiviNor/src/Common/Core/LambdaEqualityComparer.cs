@@ -15,11 +15,10 @@ namespace MiviNor.Common.Core
 			(t1, t2) => toString(t1) == toString(t2), t => toString(t).GetHashCode()) { }
 
 		/// <summary>
-		/// The object's own GetHashCode is used, so it must agree with the comparer or hashed
-		/// lookups miss equal items.
+		/// Every item hashes alike, so hashed lookups always fall back to the comparer.
 		/// </summary>
 		public LambdaEqualityComparer(Func<T, T, bool> comparer) : this (
-			comparer, t => t.GetHashCode()) { }
+			comparer, t => 0) { }
 
 		public LambdaEqualityComparer(Func<T, T, bool> comparer, Func<T, int> hash)
 		{
