@@ -184,7 +184,8 @@ namespace MiviNor.Common.Performance {
 					// Force-ended snapshots are left out of the averages but still appear under
 					// Details.
 					if(ss.IsForced == false) {
-						if(averages.Count(p => p.Name == ss.Name) == 0)
+						bool isNewName = averages.Count(p => p.Name == ss.Name) == 0;
+						if(isNewName)
 							averages.Add(new {
 								Name = ss.Name,
 								Started = ss.Started == null ? new DateTime() : (DateTime)ss.Started,
@@ -197,7 +198,7 @@ namespace MiviNor.Common.Performance {
 								count = 1
 							});
 
-						var oneItem = averages.FirstOrDefault(p => p.Name == ss.Name);
+						var oneItem = isNewName ? null : averages.FirstOrDefault(p => p.Name == ss.Name);
 						if(oneItem != null) {
 							// Anonymous types are read-only, so the entry is replaced. The
 							// WebServiceCalls list is shared with the replacement, which is why
