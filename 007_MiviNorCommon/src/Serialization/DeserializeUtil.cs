@@ -37,7 +37,7 @@ namespace MiviNor.Common.Serialization {
         public static byte[] StreamToByteArray(Stream stream) {
             byte[] streamBytes = null;
             using (var ms = new MemoryStream()) {
-                var originalPos = stream.Position;
+                var originalPos = stream.CanSeek ? stream.Position : 0L;
 
                 stream.CopyTo(ms);
                 streamBytes = new byte[ms.Length];
