@@ -92,7 +92,7 @@ namespace MiviNor.Common.Serialization
         }
 
         /// <summary>
-        /// Recursive over the tool tree: each tool writes its machine-side neighbour and all
+        /// Recursive over the tool tree: each tool writes the id of its machine-side neighbour and all
         /// workpiece-side neighbours.
         /// </summary>
         public static XElement Serialize(IToolItem tool)
@@ -104,7 +104,7 @@ namespace MiviNor.Common.Serialization
             return new XElement("Tool",
                 new XElement("ObjectId", tool.Info.ObjectId),
 
-                new XElement("MachineSide", Serialize(tool.MachineSideToolItemNeighbor)),
+                new XElement("MachineSide", tool.MachineSideToolItemNeighbor?.Info.ObjectId),
 
                 new XElement("WorkpieceSide", tool.WorkpieceSideToolItemNeighbors?.Select(Serialize).ToList())
            );
