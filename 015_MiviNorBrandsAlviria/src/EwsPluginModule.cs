@@ -12,7 +12,7 @@ namespace MiviNor.Brands.Alviria
     /// </summary>
     [ModuleExport("AlviriaPluginModule", typeof(IModule), InitializationMode = InitializationMode.OnDemand)]
     [Module(ModuleName = "AlviriaPluginModule", OnDemand = true)]   
-    public class EwsPluginModule
+    public class EwsPluginModule : IModule
     {
         public void Initialize()
         { }
