@@ -65,9 +65,8 @@ namespace MiviNor.Client.Services.Remote
             }
             catch (Exception ex)
             {
-                // Any read or decompression failure yields an empty stream instead of an
-                // exception.
-                return new MemoryStream();
+                // Any read or decompression failure is passed on to the caller.
+                throw;
             }
         }
 
