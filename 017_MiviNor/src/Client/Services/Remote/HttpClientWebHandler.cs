@@ -199,6 +199,8 @@ namespace MiviNor.Client.Services.Remote
 
         private static HttpClient GetHttpClientWithTimeout(int timeout)
         {
+            lock (HttpClientsByTimeout)
+            {
             // A proxy change drops all cached clients so new ones pick up the new settings.
             if (CheckIfProxyWasChanged())
                 HttpClientsByTimeout.Clear();
@@ -209,6 +211,7 @@ namespace MiviNor.Client.Services.Remote
             HttpClientsByTimeout[timeout] = httpClient;
 
             return httpClient;
+            }
         }
     }
 }
