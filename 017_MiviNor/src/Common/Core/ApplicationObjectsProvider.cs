@@ -68,7 +68,7 @@ namespace MiviNor.Common.Core
                     var namespaceString = ObjectToCreateType.Namespace + "." + ObjectToCreateType.Name.Substring(1);
                     // Type.GetType with a name that is not assembly-qualified searches only the
                     // calling assembly and mscorlib.
-                    Type type = Type.GetType(namespaceString);
+                    Type type = Type.GetType(namespaceString, true);
                     if (type != null)
                     {
                         var newObj = (T)Activator.CreateInstance(type, objects);
@@ -80,8 +80,7 @@ namespace MiviNor.Common.Core
             }
             catch 
             {
-                // The container is only tried when creation threw; an unresolved lookup without an
-                // exception returns default.
+                // The container is tried when creation or the type lookup threw.
                 if (Container != null)
                 {
                     var type = typeof(T);
