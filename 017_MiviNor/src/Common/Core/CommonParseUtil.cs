@@ -124,11 +124,12 @@ namespace MiviNor.Common.Core
                 int i;
                 // An integer string is taken as a raw value. For example "7" becomes (T)7 even
                 // when nothing is defined for 7, unless the flag is set. An undefined integer with
-                // the flag set falls to Enum.Parse, which also accepts numbers, so it still
-                // returns the value.
+                // the flag set is rejected.
                 if (enumString.TryParseInvariantInt32(out i)
                     && (!enumIntegerValueMustExist || Enum.IsDefined(typeof(T), i)))
                     valueOut = (T)(object)i;
+                else if (enumIntegerValueMustExist && enumString.TryParseInvariantInt32(out i))
+                    throw new ArgumentOutOfRangeException(argNameForThrow);
                 else
                     valueOut = (T)Enum.Parse(typeof(T), enumString, true);
             }
