@@ -135,7 +135,7 @@ namespace MiviNor.Common.Core
         /// <returns></returns>
         public static DateTime GetUtcGiven1970Millis(long iMillisSince1970)
         {
-            return __Utc1970.AddMinutes(iMillisSince1970 / 60000);
+            return __Utc1970.AddTicks(iMillisSince1970 * TimeSpan.TicksPerMillisecond);
         }
 
         /// <summary>
