@@ -51,8 +51,9 @@ namespace MiviNor.Common.Core {
 		public static long ToUnixTime(this DateTime date) {
 			var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			// TotalSeconds keeps the fractional part and Convert.ToInt64 rounds it to the nearest
-			// second instead of truncating. A non-UTC date is subtracted from the epoch without
-			// any conversion.
+			// second instead of truncating. A local date is converted to UTC first; an unspecified
+			// date is subtracted from the epoch without any conversion.
+			if (date.Kind == DateTimeKind.Local) date = date.ToUniversalTime();
 			return Convert.ToInt64((date - epoch).TotalSeconds);
 		}
 
@@ -62,9 +63,9 @@ namespace MiviNor.Common.Core {
 		/// with ToSortableString().
 		/// </summary>
 		public static string ToStringForSql(this DateTime dt) {
-			// This uses the current culture's calendar and separators, not the invariant culture.
-			// Readers that parse the result need to run under the same kind of culture.
-			return dt.ToString("yyyy-MM-dd HH:mm:ss");
+			// This uses the invariant culture's calendar and separators, so the text is the same
+			// under every culture.
+			return dt.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -528,7 +529,7 @@ namespace MiviNor.Common.Core {
 		}
 
 		public static string Htmlify(this string s, bool encode = true) {
-			return s.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;").Replace("\r", "").Replace("\n", "<br/>");
+			return (encode ? WebUtility.HtmlEncode(s) : s).Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;").Replace("\r", "").Replace("\n", "<br/>");
 		}
 
 		public static string RegexReplace(this string input, string pattern, string replacement, RegexOptions options = RegexOptions.None) {
@@ -893,9 +894,9 @@ namespace MiviNor.Common.Core {
 		}
 
 		public static bool AllOpt<T>(this IEnumerable<T> values, Func<T, bool> predicate, bool emptyReturnsTrue = true) {
-			// When emptyReturnsTrue is set, an empty sequence gives false, because the final test
-			// needs at least one element. When it is cleared, empty gives true.
-			return (values != null) && values.All(predicate) && (!emptyReturnsTrue || values.Any());
+			// When emptyReturnsTrue is set, an empty sequence gives true. When it is cleared, the
+			// final test needs at least one element, so empty gives false.
+			return (values != null) && values.All(predicate) && (emptyReturnsTrue || values.Any());
 		}
 
 		public static int DistinctCount<T, TResult>(this IEnumerable<T> values, Func<T, TResult> selectorOpt = null) {
