@@ -15,6 +15,9 @@ namespace MiviNor.Common.Core
 
             if (!File.Exists(path)) return path;
 
+            // Braces in the path are escaped so that only the copy number is formatted
+            path = path.Replace("{", "{{").Replace("}", "}}");
+
             // If path have extension than insert pattern before it
             if (Path.HasExtension(path))
                 return GetNextFilename(path.Insert(path.LastIndexOf(Path.GetExtension(path)), FILE_COPY_PATTERN));

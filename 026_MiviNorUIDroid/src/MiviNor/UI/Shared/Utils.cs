@@ -232,6 +232,9 @@ namespace MiviNor.UI.Shared
             if (!File.Exists(path))
                 return path;
 
+            // Braces in the path are escaped so that only the copy number is formatted
+            path = path.Replace("{", "{{").Replace("}", "}}");
+
             //if extension,multiple "." : D:\file.name.test.txt -> D:"file.name.test" " (1)" ".txt" (and skip D:\/path D:/path)
 
             if (Path.HasExtension(path))
@@ -247,8 +250,7 @@ namespace MiviNor.UI.Shared
         /// <returns>pattern (not yet existing and with the test number)</returns>
         private static string GetNextFilename(string pattern)
         {
-            // The pattern is a format string with {0}, so braces in the path would make
-            // string.Format throw.
+            // The pattern is a format string with {0}; braces from the path come escaped.
             var tmp = string.Format(pattern, 1);
             if (!File.Exists(tmp))
                 return tmp;
