@@ -123,11 +123,11 @@ namespace MiviNor.Common.Core.Serialization
         }  
 
         public static string ExtractFileNameFromContentDispositionHeader(string contentDisposition) { 
-            // Throws if more than one segment starts with "filename", for example when both
+            // Takes the first segment that starts with "filename", for example when both
             // filename and filename* are present.
             var fileString = contentDisposition
                                 ?.Split(new char[] { ';' })
-                                .SingleOrDefault(s => s.TrimStart().StartsWithIgnoreCaseOpt("filename"));
+                                .FirstOrDefault(s => s.TrimStart().StartsWithIgnoreCaseOpt("filename"));
 
             // Takes the text after the last '=', so "attachment; filename=\"a%20b.txt\"" gives
             // a%20b.txt before decoding.
@@ -148,7 +148,7 @@ namespace MiviNor.Common.Core.Serialization
             {
                 // Reads from the current position, not from the start; only the original position
                 // is restored afterwards.
-                var originalStreamPosition = stream.Position;
+                var originalStreamPosition = stream.CanSeek ? stream.Position : 0L;
                 stream.CopyTo(ms);
                 bytes = new byte[ms.Length];
 
