@@ -265,11 +265,11 @@ namespace MiviNor.Common.Core.Serialization
             var eof = false;
             while (!eof)
             {
-                var first_read = first.Read(first_bytes, 0, bufferSize);
-                var second_read = second.Read(second_bytes, 0, bufferSize);
+                var first_read = ReadFull(first, first_bytes, bufferSize);
+                var second_read = ReadFull(second, second_bytes, bufferSize);
 
-                // A short read is treated as the end, so a stream that returns fewer bytes mid-way
-                // stops the comparison early.
+                // Each read fills the buffer unless the stream ends, so a short read marks the
+                // real end.
                 eof = (first_read < bufferSize || second_read < bufferSize);
 
                 // Both buffers may still hold bytes from the previous pass beyond a short read,
@@ -290,6 +290,14 @@ namespace MiviNor.Common.Core.Serialization
             }
 
             return pass;
+        }
+
+        private static int ReadFull(Stream stream, byte[] buffer, int count)
+        {
+            int total = 0, read;
+            while (total < count && (read = stream.Read(buffer, total, count - total)) > 0)
+                total += read;
+            return total;
         }
 
         private static List<string> __zipExts = new List<string> { ".zip", ".gzip", ".zipx"};
