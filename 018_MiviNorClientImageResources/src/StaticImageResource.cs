@@ -29,6 +29,7 @@ namespace MiviNor.Client.ImageResources
                 // PNG is used because it keeps the alpha channel, so icon transparency survives
                 // the conversion.
                 bitmap.Save(memoryStream, ImageFormat.Png);
+                memoryStream.Position = 0;
 
                 BitmapImage bitmapImage = new BitmapImage();  
                 // StreamSource must be assigned between BeginInit and EndInit; BitmapImage rejects
