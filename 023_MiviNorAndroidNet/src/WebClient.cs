@@ -197,13 +197,15 @@ namespace MiviNor.AndroidNet
                                 null,
                                 LogMessageType.ExceptionError);
                         }
+
+                        response.EnsureSuccessStatusCode();
                     }
 
                     // throws if bad connection and result is null
                     Log.Debug("WebClient", "Get InputStream and copy it to file");
 
-                    // Other non-success responses fall through here and return the error body as
-                    // if it were data.
+                    // Other non-success responses have already thrown, so only success bodies
+                    // reach here.
                     return response.Content.ReadAsByteArrayAsync().Result;
 
                 }//end using httpClient
