@@ -65,12 +65,10 @@ namespace MiviNor.API.ModelVisualization
                     // kept as it is.
                     if (modelStream != null && modelStream.Length > 0)
                     {
-                        if (complexity != null && File.Exists(targetFile))  //we always will create a new file for different complexity levels
+                        if (File.Exists(targetFile))  //we always will create a new file for different complexity levels
                             File.Delete(targetFile);
 
-                        // CreateNew throws if the file still exists, which happens when complexity
-                        // is null and a cached copy is present; the catch then deletes that copy
-                        // and rethrows.
+                        // Any cached copy is removed above, so CreateNew starts from a fresh file.
                         using (FileStream str = new FileStream(targetFile, FileMode.CreateNew))
                         {
                             if (modelStream.Length == 0)
