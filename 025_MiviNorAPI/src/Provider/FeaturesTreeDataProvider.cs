@@ -145,7 +145,8 @@ namespace MiviNor.API.Provider
             // is that brand's cached root object.
             if (sourceInfo.FeatureNode == null)
             {
-                LoadFeatureTree(brand);
+                var owner = _featureTreeDataCaches.FirstOrDefault(p => p.Value != null && ReferenceEquals(p.Value.RootSourceInfo, sourceInfo));
+                LoadFeatureTree(owner.Value != null ? owner.Key : brand);
             }
 
             var features = sourceInfo.FeatureNode.FeatureSubClassNodes;
@@ -718,8 +719,8 @@ namespace MiviNor.API.Provider
                 return null;
             }
 
-            // Passes Brand.None, so any tree load it triggers uses the current brand, not the
-            // brand of the node.
+            // Passes Brand.None. A cached root is loaded for its own brand, other nodes use the
+            // current brand.
             return GetFeatures(item, Brand.None);
         }
 
