@@ -108,8 +108,7 @@ namespace MiviNor.API.Provider
                     {
                         //Typecast node to industrysolution treenode
                         IEnumerable<ClientIndustrySolutionTreeNode> clientIndustrySolutionTreeNodes =
-                            industrySolutionNodeToDisplayChildNodes.ChildNodes.Select(
-                                childNode => childNode as ClientIndustrySolutionTreeNode);
+                            industrySolutionNodeToDisplayChildNodes.ChildNodes.OfType<ClientIndustrySolutionTreeNode>();
                         // Terminal children become leaf infos and the others become plain node
                         // infos, so the caller can tell where to stop descending.
                         foreach (ClientIndustrySolutionTreeNode industrySolutionChildNode in clientIndustrySolutionTreeNodes)
