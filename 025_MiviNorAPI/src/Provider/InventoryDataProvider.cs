@@ -243,26 +243,25 @@ namespace MiviNor.API.Provider
                 _inventorySystemTypesInfosCache = _inventoryServiceClient.GetInventorySystemTypes(AppSettings);
             }
 
-            // Reassigns the cached field, so later calls filter a list that is already filtered.
-            _inventorySystemTypesInfosCache = _inventorySystemTypesInfosCache.Where(x => x.IsEnabled).ToList();
+            // Filters into a new list, so the cached field keeps every system from the service.
+            List<IInventorySystemInfo> inventorySystemTypes = _inventorySystemTypesInfosCache.Where(x => x.IsEnabled).ToList();
 
             if (!IsMatrixInventorySystemEnabled)
             {
                 // The enabled MatrixControl entry is swapped for a copy with its three flags set
                 // to false; the copy is added at the end, so that system moves to the last
                 // position in the list.
-                IInventorySystemInfo matrixSystem = _inventorySystemTypesInfosCache.FirstOrDefault(x => x.Type == InventorySystemType.MatrixControl);
+                IInventorySystemInfo matrixSystem = inventorySystemTypes.FirstOrDefault(x => x.Type == InventorySystemType.MatrixControl);
                 if (matrixSystem != null)
                 {
-                    // Added before the original is removed; both steps change the cached field, so
-                    // each later call finds the copy (its flags are false) and leaves it out at
-                    // the filter above.
-                    _inventorySystemTypesInfosCache.Add(new InventorySystemModel(matrixSystem.InventorySystemId, matrixSystem.Type, matrixSystem.Name, false, false, false));
-                    _inventorySystemTypesInfosCache.Remove(matrixSystem);
+                    // Added before the original is removed; both steps change only the returned
+                    // list, so the cached field keeps the original entry for later calls.
+                    inventorySystemTypes.Add(new InventorySystemModel(matrixSystem.InventorySystemId, matrixSystem.Type, matrixSystem.Name, false, false, false));
+                    inventorySystemTypes.Remove(matrixSystem);
                 }
             }
 
-            return _inventorySystemTypesInfosCache;
+            return inventorySystemTypes;
         }
 
         public IOperationResult<string> ValidateMatrixPath(string exePath)
