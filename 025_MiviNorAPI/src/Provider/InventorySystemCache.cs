@@ -46,7 +46,7 @@ namespace MiviNor.API.Provider
         {
             get
             {
-                lock (_matrixInventoryInfos)
+                lock (_toolBossCaches)
                 {
                     return _matrixInventoryInfos.Any();
                 }
@@ -235,10 +235,16 @@ namespace MiviNor.API.Provider
         {
             var result = new Dictionary<string, Dictionary<IInventoryInfo, IOperationResult<IAvailabilityInfo>>>();
 
+            List<IInventoryInfo> matrixInventoryInfos;
+            lock (_toolBossCaches)
+            {
+                matrixInventoryInfos = _matrixInventoryInfos.ToList();
+            }
+
             foreach (var orderNumber in orderNumbers)
             {
                 var dict = new Dictionary<IInventoryInfo, IOperationResult<IAvailabilityInfo>>();
-                foreach (var inventoryInfo in _matrixInventoryInfos)
+                foreach (var inventoryInfo in matrixInventoryInfos)
                 {
                     try
                     {
