@@ -139,10 +139,10 @@ namespace MiviNor.API.Provider
                 Task.WaitAll(_tasks.ToArray(), TaskWaitingTimeout);
 
                 _userContactsAll = new List<string>();
-                // SelectOpt is used on the contact list, while the workgroup list is passed
-                // straight to AddRange, which throws if that list is still null.
+                // SelectOpt is used on the contact list, while a workgroup list that is still null
+                // is replaced by an empty list before AddRange.
                 _userContactsAll.AddRange(_userContacts.SelectOpt(c => c.EmailAddress));
-                _userContactsAll.AddRange(_userWorkgroupContacts);
+                _userContactsAll.AddRange(_userWorkgroupContacts ?? new List<string>());
 
                 IClientAppIdentity clientAppIdentity = ApplicationObjectsProvider.Instance.Get<IClientAppIdentity>();
 
@@ -203,7 +203,7 @@ namespace MiviNor.API.Provider
 
                     // Fifty is the contact limit; since the list is not refreshed inside the loop,
                     // several new addresses can be added even when the count is near fifty.
-                    var isMaximumContactsReached = UserContacts.Count >= 50;
+                    var isMaximumContactsReached = UserContacts?.Count >= 50;
 
                     if (isMaximumContactsReached)
                     {
