@@ -114,7 +114,7 @@ namespace MiviNor.UI.Droid.FinalScreens.AssemblyView
 
 			// Dismisses the dialog once the model signals the popup should close, whatever the
 			// result.
-			DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss());
+			DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss(), TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		private void EnumAdapterOnSelectionMade(object sender, EventArgs e)
