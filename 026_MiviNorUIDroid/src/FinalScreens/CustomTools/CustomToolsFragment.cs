@@ -115,7 +115,7 @@ namespace MiviNor.UI.Droid.FinalScreens.CustomTools
             {
                 Log.Debug("CustomTools WindowOverride Injecting Javascript");
                 JavascriptTcs = new TaskCompletionSource<string[]>();
-                var javascript = "(function(){\r\nvar str='';var inputs=document.getElementsByTagName('input');\r\nfor(i=0;i<inputs.length;i++)\r\n if(inputs.item(i).attributes.getNamedItem('type').value=='hidden')\r\n  str+=inputs.item(i).outerHTML+'\\n';";
+                var javascript = "(function(){\r\nvar str='';var inputs=document.getElementsByTagName('input');\r\nfor(i=0;i<inputs.length;i++)\r\n if(inputs.item(i).getAttribute('type')=='hidden')\r\n  str+=inputs.item(i).outerHTML+'\\n';";
 
                 _parent.WebView.Post(() =>
                 {
