@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -117,8 +118,8 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
             SaleOrgLabel.Text = LocalizedResource.SaleOrganization;
             SearchButton.Text = LocalizedResource.Search;
 
-            // Spinner picks reach the view model through OnItemSelected. State has no listener
-            // here, so its selection is not pushed back through this callback.
+            // Spinner picks reach the view model through OnItemSelected.
+            StateValue.OnItemSelectedListener = this;
             CustomerClassValue.OnItemSelectedListener = this;
             CustomerGroupValue.OnItemSelectedListener = this;
             SaleOfficeValue.OnItemSelectedListener = this;
@@ -378,25 +379,30 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
             }
 
             // The dialog is dismissed only when the command may run and has been executed. If
-            // CanExecute is false, the dialog stays open. This handler is added on each OnShow, so
-            // showing the same dialog again would attach another one.
-            positiveButton.Click += (s, e) =>
-            {
-                if (ModelTask.Result.OkCommand.CanExecute(null))
-                {
-                    ModelTask.Result.OkCommand.Execute(null);
-                    Dismiss();
-                }
-            };
+            // CanExecute is false, the dialog stays open. Each handler is removed before it is
+            // added, so showing the same dialog again keeps a single one.
+            positiveButton.Click -= OnPositiveButtonClick;
+            positiveButton.Click += OnPositiveButtonClick;
+            negativeButton.Click -= OnNegativeButtonClick;
+            negativeButton.Click += OnNegativeButtonClick;
+        }
 
-            negativeButton.Click += (s, e) =>
+        private void OnPositiveButtonClick(object sender, EventArgs e)
+        {
+            if (ModelTask.Result.OkCommand.CanExecute(null))
             {
-                if (ModelTask.Result.CancelCommand.CanExecute(null))
-                {
-                    ModelTask.Result.CancelCommand.Execute(null);
-                    Dismiss();
-                }
-            };
+                ModelTask.Result.OkCommand.Execute(null);
+                Dismiss();
+            }
+        }
+
+        private void OnNegativeButtonClick(object sender, EventArgs e)
+        {
+            if (ModelTask.Result.CancelCommand.CanExecute(null))
+            {
+                ModelTask.Result.CancelCommand.Execute(null);
+                Dismiss();
+            }
         }
 
         /// <summary>
@@ -409,6 +415,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ECommerce
             _bindingSet.Bind(dialog.GetButton((int)DialogButtonType.Positive)).For(v => v.Enabled)
                 .To(m => m.IsOkEnabled);
             _bindingSet.Apply();
+            _bindingSet = null;
         }
 
         /// <summary>
