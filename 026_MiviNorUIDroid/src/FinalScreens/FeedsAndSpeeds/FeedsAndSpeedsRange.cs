@@ -509,13 +509,13 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
 			}
 
 			// Shouldn't be the case, but just in case...
-			if (range.Value < minimum)
+			if (range.Value < Math.Min(minimum, maximum))
 			{
-				return minimum;
+				return Math.Min(minimum, maximum);
 			}
-			if (range.Value > maximum)
+			if (range.Value > Math.Max(minimum, maximum))
 			{
-				return maximum;
+				return Math.Max(minimum, maximum);
 			}
 
 			return range.Value;
