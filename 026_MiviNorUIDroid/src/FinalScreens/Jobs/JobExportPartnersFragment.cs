@@ -311,6 +311,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
 			_comingSoonTitle = null;
 			_comingSoonScroll = null;
 			_comingSoonGrid = null;
+			_columns = -1;
 			base.OnDestroyView();
 		}
 	}
