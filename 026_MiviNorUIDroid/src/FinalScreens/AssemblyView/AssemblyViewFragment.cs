@@ -834,7 +834,7 @@ namespace MiviNor.UI.Droid.FinalScreens.AssemblyView
         {
             // Handlers are only removed if the model task has finished with a model, since only
             // then were they added.
-            if (ModelTask.IsCompleted && ModelTask.Result != null)
+            if (ModelTask.Status == TaskStatus.RanToCompletion && ModelTask.Result != null)
             {
                 ModelTask.Result.ShowDownloadMenu -= ModelOnShowDownloadMenu;
                 ModelTask.Result.PropertyChanged -= ModelOnPropertyChanged;

@@ -105,7 +105,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
 		{
 			// The model can only be unsubscribed when its task has finished with a result;
 			// otherwise the handlers were never attached.
-			if (ModelTask.IsCompleted && ModelTask.Result != null)
+			if (ModelTask.Status == TaskStatus.RanToCompletion && ModelTask.Result != null)
 			{
 				ModelTask.Result.PropertyChanged -= ModelOnPropertyChanged;
 				ModelTask.Result.ShowDownloadMenu -= OnShowDownloadMenu;
