@@ -110,10 +110,23 @@ namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter
         _set.Bind().For(v => v.BindingLoadingMessage).To(m => m.LoadingMessage);
         _set.Apply();
 
-        // Only the tab that was selected at this moment is subscribed. Tabs selected later do not
-        // raise this event here.
-        Model.DalModel.SelectedTab.MarkAllAsReadCommand.CanExecuteChanged += MarkAllAsReadCommand_CanExecuteChanged;
+        // The selected tab's command is observed; BindingSelectedTab moves the subscription to
+        // tabs selected later.
+        ObserveSelectedTab(Model.DalModel.SelectedTab);
       }
+    }
+
+    private UserNotificationCenterTabViewModel _observedTab;
+
+    private void ObserveSelectedTab(UserNotificationCenterTabViewModel tab)
+    {
+      if (tab == _observedTab)
+        return;
+      if (_observedTab != null)
+        _observedTab.MarkAllAsReadCommand.CanExecuteChanged -= MarkAllAsReadCommand_CanExecuteChanged;
+      _observedTab = tab;
+      if (tab != null)
+        tab.MarkAllAsReadCommand.CanExecuteChanged += MarkAllAsReadCommand_CanExecuteChanged;
     }
 
     private void MarkAllAsReadCommand_CanExecuteChanged(object sender, System.EventArgs e)
@@ -148,6 +161,8 @@ namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter
         // Bindings can fire before the dialog exists or after it is gone; skip them then.
         if (!ShowsDialog || Dialog == null)
           return;
+
+        ObserveSelectedTab(value);
 
         for (int i = 0; i < TabLayout.ChildCount; i++) //refresh the tab layouts
         {
@@ -269,14 +284,14 @@ namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter
       var layout = (RelativeLayout)sender;
       var tab = ((ObjectWrapper<IMessageCenterTab>)layout.Tag).Value;
 
+      // Setting the model's selection feeds back through BindingSelectedTab, which recolours the
+      // tabs and swaps the spreadsheet.
+      Model.DalModel.SelectedTab = tab.DalModel;
       // The handler is moved so that only one button ever has it attached. This assumes an active
       // tab was present when the tabs were added.
       CurrentMarkAsReadButton.Click -= MarkAllAsReadClick;//remove eventHandler forwhe previous tab's button
       CurrentMarkAsReadButton = layout.FindViewById<ImageButton>(Resource.Id.markAllAsReadBtn);//update reference to new button
       CurrentMarkAsReadButton.Click += MarkAllAsReadClick;// add eventhandler forthe new tab's button
-      // Setting the model's selection feeds back through BindingSelectedTab, which recolours the
-      // tabs and swaps the spreadsheet.
-      Model.DalModel.SelectedTab = tab.DalModel;
     }
 
     void OnDestroyViewSpecific()
