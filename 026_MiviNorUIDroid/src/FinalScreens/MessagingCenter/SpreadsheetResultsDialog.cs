@@ -108,7 +108,7 @@ namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter
 
 			set.Apply();
 
-			// The continuation may run off the UI thread; the checks skip Dismiss when the dialog
+			// The continuation runs on the UI thread; the checks skip Dismiss when the dialog
 			// is already gone.
 			model.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t =>
 			{
@@ -116,7 +116,7 @@ namespace MiviNor.UI.Droid.FinalScreens.MessagingCenter
 				{
 					Dismiss();
 				}
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		public override void OnDismiss(IDialogInterface dialog)
