@@ -136,8 +136,8 @@ namespace MiviNor.UI.Droid.FinalScreens.MyTools
 				.For("Visible")
 				.To("Or(Not(IsItemsSourceEmpty), DalViewModel.IsBusy)");
 
-			// Cancel runs on the continuation's thread and assumes Dialog still exists.
-			model.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(x => { Dialog.Cancel(); });
+			// Cancel runs on the UI thread and only if Dialog still exists.
+			model.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(x => { Dialog?.Cancel(); }, TaskScheduler.FromCurrentSynchronizationContext());
 
 			// Buttons may already exist if OnShow ran first; BindButtons is also called from
 			// OnShow, so whichever runs second does the binding.
