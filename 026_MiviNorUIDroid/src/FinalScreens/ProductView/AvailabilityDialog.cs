@@ -59,6 +59,8 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
             base.OnDestroyView();
         }
 
+        private int _setActiveTabRequest;
+
         public AvailabilityDialog(AvailabilityPresenter.Model model) : base(TaskHelper.FromResult(model))
         {
         }
@@ -164,6 +166,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
         /// </summary>
         private async void SetActiveTab(AvailabilityTabViewModel tab)
         {
+            var request = ++_setActiveTabRequest;
             AvailabilityDialogList.RemoveAllViews();
             if (!tab.LoadingTask.IsCompleted)
             {
@@ -177,9 +180,9 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
                 await tab.CalculatedModel;
             }
 
-            // Only the tab that is still active, in a dialog that is still showing, may touch the
-            // widgets. Stale continuations end here silently.
-            if (tab.IsActive && (Dialog?.IsShowing ?? false))
+            // Only the latest request, for a tab that is still active, in a dialog that is still
+            // showing, may touch the widgets. Stale continuations end here silently.
+            if (request == _setActiveTabRequest && tab.IsActive && (Dialog?.IsShowing ?? false))
             {
                 var model = tab.CalculatedModel.Result;
 
