@@ -596,13 +596,13 @@ namespace MiviNor.UI.Droid.FinalScreens.ProductView
             ModelTask.Result.SetUnits(units).ContinueWith((t) =>
             {
                 var result = t as Task<SpreadSheetModel>;
-                // The inner continuation has no OnlyOnRanToCompletion, so reading t2.Result
-                // rethrows if the reload faulted.
+                // The inner continuation uses OnlyOnRanToCompletion, so t2.Result is only read
+                // when the reload completed.
                 result?.ContinueWith((t2) =>
                 {
                     if(!IsAlive()) return;
                     Activity.RunOnUiThread(() => OnSpreadSheetModelLoaded(t2.Result));
-                });
+                }, TaskContinuationOptions.OnlyOnRanToCompletion);
             });
         }
 
