@@ -111,6 +111,7 @@ namespace MiviNor.UI.Droid.FinalScreens.QuickSearch
 
         private void HeaderTextOnClick(object sender, System.EventArgs eventArgs)
         {
+            if (_typedModel == null) { return; }
             if (sender == HeaderTextMain)
             {
                 HeaderTextMain.Checked = true;
@@ -327,6 +328,7 @@ namespace MiviNor.UI.Droid.FinalScreens.QuickSearch
             }
             else if (_typedModel.IsResultsAndSwitcherVisible)
             {
+                InfoFrame.Visibility = ViewStates.Gone;
                 if (_typedModel.IsResultsVisible)
                 {
                     SwitchToResultSet(results.Results);
