@@ -99,8 +99,10 @@ namespace MiviNor.UI.Droid.FinalScreens.ToolAdvisor
 			// loaded.
 			if(item.ImageId != 0){
 				Uri uri;
-				ApplicationObjectsProvider.Instance.Get<IImageCacheService>().TryFindFromLocalOrServer(item.ImageId, ImageGroup.Toolpath, out uri, Brand.Talrodex);
-				ImageHelper.SetUrlDrawable(icon, uri.AbsoluteUri);
+				if (ApplicationObjectsProvider.Instance.Get<IImageCacheService>().TryFindFromLocalOrServer(item.ImageId, ImageGroup.Toolpath, out uri, Brand.Talrodex))
+					ImageHelper.SetUrlDrawable(icon, uri.AbsoluteUri);
+				else
+					icon.Visibility = ViewStates.Gone;
 				if (imageLayoutParams != null)
 				{
 					icon.LayoutParameters = imageLayoutParams;

@@ -111,9 +111,9 @@ namespace MiviNor.MobilePresenters.Presenters.AssemblyView.ConverterToSpreadShee
                     var images = new List<ImageCellModel>();
                     foreach (var imageIdDesc in imageIdToDescription)
                     {
-                        // The lookup result is not checked, so the uri is read whatever the lookup
-                        // returned.
-                        imageService.TryFindFromLocalOrServer(imageIdDesc.Key, ImageGroup.Unknown, out var uri);
+                        // An image the lookup cannot find is left out.
+                        if (!imageService.TryFindFromLocalOrServer(imageIdDesc.Key, ImageGroup.Unknown, out var uri))
+                            continue;
                         images.Add(new ImageCellModel(uri.AbsoluteUri, (Action)null, true) { Tooltip = imageIdDesc.Value });
                     }
 
