@@ -162,6 +162,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ToolAdvisor {
             // the spreadsheet or the error only when the tab has one.
             SpreadSheetLayout.Visibility = ViewStates.Gone;
             StepDescription.Visibility = ViewStates.Gone;
+            InfoFrame.Visibility = ViewStates.Gone;
             StepProgressBar.Visibility = ViewStates.Visible;
             var tab = ModelTask.Result.ActiveTab;
             if (tab == null)
@@ -285,7 +286,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ToolAdvisor {
         {
             // Alternative choices are offered only after a successful load. A faulted, cancelled
             // or still running load ignores the click.
-            if (ModelTask.Result.ActiveTab.LoadingTask.Status == TaskStatus.RanToCompletion)
+            if (ModelTask.Result.ActiveTab?.LoadingTask?.Status == TaskStatus.RanToCompletion)
             {
                 ModelTask.Result.ActiveTab.ExecuteAlternativeChoicesButton();
             }
