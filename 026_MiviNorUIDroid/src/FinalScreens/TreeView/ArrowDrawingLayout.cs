@@ -42,6 +42,8 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
 
         private void RebuildPaths()
         {
+            if (Paths == null)
+                return;
             // Clearing first keeps BuildPaths from appending a duplicate set on every rebuild.
             Paths.Clear();
             BuildPaths();
