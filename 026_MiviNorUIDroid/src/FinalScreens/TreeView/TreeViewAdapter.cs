@@ -74,13 +74,13 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
         {
             var data = _items[position];
 
-            // Branding is applied only to newly inflated views; a recycled view keeps the branding
-            // of the item it was created for.
+            // Branding is applied on every bind, so a recycled view takes the branding of its
+            // current item.
             if (convertView == null)
             {
                 convertView = CreateView(parent);
-                BindBranding(convertView, data.Branding);
             }
+            BindBranding(convertView, data.Branding);
 
             // Row size is measured once, across every item, and reused so all tiles share the
             // height of the tallest.
@@ -224,6 +224,7 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
             }
 
             var bottomLayout = view.FindViewById<FrameLayout>(Resource.Id.treeViewBrandLayout);
+            bottomLayout.Visibility = ViewStates.Visible;
             bottomLayout.LayoutParameters.Height = _bottomHeight;
         }
 
