@@ -78,6 +78,13 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
         ((SwitchUnitsTreeViewBottomPanel) DataContext.BottomPanel).Command.Execute(null);
     }
 
+    private void ViewSwitchOnRightCheckedChanged(object sender, EventArgs eventArgs)
+    {
+      if (DataContext?.TopPanel is SmartSearchTreeViewTopPanel smartSearchModel)
+        smartSearchModel.CurrentView = ViewSwitch.RightChecked ?
+          Enumerations.Constants.FindView.HelpMeDecide : Enumerations.Constants.FindView.Tiles;
+    }
+
     private void SidebarWidthChanged(object sender, View.ScrollChangeEventArgs e)
     {
       // The main column takes the parent width minus the sidebar's scroll offset, e.g. parent 1080
@@ -165,8 +172,8 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
           Title.Visibility = ViewStates.Gone;
         }
         
-        // The adapter is created once with the first model's Items; later loads reuse it and only
-        // notify, so it keeps the first items list.
+        // The adapter is created with the current model's Items; later loads replace it so it
+        // always holds the loaded items list.
         if (_adapter == null)
         {
           _adapter = new TreeViewAdapter(model.Items);
@@ -174,8 +181,10 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
         }
         else
         {
+          var oldAdapter = _adapter;
+          _adapter = new TreeViewAdapter(model.Items);
           GridView.Adapter = _adapter;
-          _adapter.NotifyDataSetChanged();
+          oldAdapter.Dispose();
         }
 
         GridView.Visibility = ViewStates.Visible;
@@ -200,10 +209,9 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
         ViewSwitch.LeftText = Common.ClientLocalizableResources.Resource.TilesView;
         ViewSwitch.RightText = Common.ClientLocalizableResources.Resource.HelpMeDecide;
         ViewSwitch.RightChecked = smartSearchModel.CurrentView == Enumerations.Constants.FindView.HelpMeDecide;
-        // A new handler is added on every load and none is removed, so repeated loads stack
-        // handlers on the switch.
-        ViewSwitch.RightCheckedChanged += (s, e) => smartSearchModel.CurrentView = ViewSwitch.RightChecked ? 
-          Enumerations.Constants.FindView.HelpMeDecide : Enumerations.Constants.FindView.Tiles;
+        // Removed before adding, so repeated loads keep a single handler on the switch.
+        ViewSwitch.RightCheckedChanged -= ViewSwitchOnRightCheckedChanged;
+        ViewSwitch.RightCheckedChanged += ViewSwitchOnRightCheckedChanged;
       }
       
       var bottomPanel = model.BottomPanel as SwitchUnitsTreeViewBottomPanel;
@@ -217,8 +225,8 @@ namespace MiviNor.UI.Droid.FinalScreens.TreeView
         GridView.SetClipToPadding(false);
         GridView.SetOnScrollListener(this);
         HierarchicalScroll.ViewTreeObserver.AddOnScrollChangedListener(this);
-        // Also added on every load without removal, so repeated loads can run the command more
-        // than once per click.
+        // Removed before adding, so repeated loads run the command once per click.
+        BottomImage.Click -= BottomImageOnClick;
         BottomImage.Click += BottomImageOnClick;
       }
     }
