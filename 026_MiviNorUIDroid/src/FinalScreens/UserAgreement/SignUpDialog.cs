@@ -119,9 +119,9 @@ namespace MiviNor.UI.Droid.FinalScreens.UserAgreement
 		{
 			DataContext = model;
 
-			// Dismisses when the workflow completes the close source; this continuation is not
-			// marshalled to the UI thread.
-			DataContext.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dismiss(); });
+			// Dismisses when the workflow completes the close source; this continuation runs on the
+			// UI thread.
+			DataContext.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dismiss(); }, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		public void OnShow(IDialogInterface dialog)
