@@ -81,7 +81,7 @@ namespace MiviNor.UI.Droid.FragmentModels
 		protected override void OnModelLoadedOnUiThread(ISendToResultMessages model)
 		{
 			DataContext = model;
-			DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss());
+			DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss(), TaskScheduler.FromCurrentSynchronizationContext());
 			var rootSet = this.CreateBindingSet<SendToResultFragment, ISendToResultMessages>();
 
 

@@ -122,7 +122,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs
 			this.DataContext = model;
 			// When the model signals that the popup should close, the dialog is dismissed; Dialog
 			// may already be gone.
-			this.DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dialog?.Dismiss(); });
+			this.DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dialog?.Dismiss(); }, TaskScheduler.FromCurrentSynchronizationContext());
 
 			//do the data binding, it's OK since we won't bind to this.Model
 			var bindingSet = this.CreateBindingSet<SendJobToDialog, SendToModelBase>();

@@ -149,7 +149,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Splash
             #region Window Closing
 
             // Close dialog
-            _viewModel.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => dialog.Dismiss());
+            _viewModel.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => dialog.Dismiss(), TaskScheduler.FromCurrentSynchronizationContext());
 
             #endregion
             return dialog;

@@ -82,7 +82,7 @@ namespace MiviNor.UI.Droid.FinalScreens.UserPreferences
 
             // Closing from the view model, for example after a successful change, dismisses the
             // dialog.
-            DataContext.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss());
+            DataContext.DalViewModel.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => Dismiss(), TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>

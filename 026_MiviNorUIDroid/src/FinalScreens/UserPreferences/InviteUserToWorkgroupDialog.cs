@@ -74,8 +74,8 @@ namespace MiviNor.UI.Droid.FinalScreens.UserPreferences
         protected override void OnModelLoadedOnUiThread(InviteUserInWorkGroupViewModel model)
         {
             DataContext = model;
-            // The continuation may run off the UI thread; Dialog may already be gone.
-            DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dialog?.Dismiss(); });
+            // The continuation runs on the UI thread; Dialog may already be gone.
+            DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { Dialog?.Dismiss(); }, TaskScheduler.FromCurrentSynchronizationContext());
 
             var bindingSet = this.CreateBindingSet<InviteUserToWorkgroupDialog, InviteUserInWorkGroupViewModel>();
             bindingSet.Bind(Email).To(m => m.Email);
