@@ -80,6 +80,8 @@ namespace MiviNor.UI.Droid
 
         private static HttpClientHandler _httpClientHandler;
 
+        private static string _sessionId;
+
         /// <summary>
         /// Shows an image in the view from one of three sources: a desktop resource path, a bundled
         /// icon path, or a remote or service-relative address. Bundled icons are set directly.
@@ -1250,6 +1252,7 @@ namespace MiviNor.UI.Droid
         /// </summary>
         private static void UpdateSessionToken(string sessionId)
         {
+            _sessionId = sessionId;
             // The old value is removed first. Add on request headers appends instead of replacing,
             // so without this step the header would collect one value per session change.
             FFImageLoading.ImageService.Instance.Config.HttpClient.DefaultRequestHeaders.Remove("MiviNorSessionToken");
@@ -1262,7 +1265,8 @@ namespace MiviNor.UI.Droid
         /// </summary>
         private static void InitializeFFImageLoading()
         {
-            HttpClient httpClient = new HttpClient();
+            _httpClientHandler = new HttpClientHandler();
+            HttpClient httpClient = new HttpClient(_httpClientHandler);
             // MaxMemoryCacheSize is 1024 * 8000 = 8,192,000 bytes, which is about 7.8 MiB.
             ImageService.Instance.Initialize(new Configuration
             {
@@ -1273,8 +1277,11 @@ namespace MiviNor.UI.Droid
             });
 
             // The proxy step only changes the stored handler and returns early while the handler
-            // is null. The HttpClient created above is built without it.
+            // is null. The HttpClient created above is built with it.
             UpdateFFLoadingProxy();
+
+            if (_sessionId != null)
+                UpdateSessionToken(_sessionId);
 
             // The subscription keeps the session header current after initialization. Every call
             // to this method adds another handler.
