@@ -157,7 +157,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 			}
 			else
 			{
-				return value.SubGroups.Any(base.ValuePassesFilter);
+				return parentDisplayed && value.SubGroups.Any(base.ValuePassesFilter);
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
 			// In single-select mode the previous selection is cleared so only one item stays
 			// selected.
-			if (!SupportsMultiselect && item != SelectedValue)
+			if (!SupportsMultiselect && value && item != SelectedValue)
 			{
 				if (SelectedValue != null)
 				{
@@ -211,7 +211,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 		/// </summary>
 		private void ManageSubgroupSelection(ISelectableObject<T> item)
 		{
-			if (item.SubGroups.Count != 0)
+			if (IsGroup(item))
 			{
 				foreach (var itemSubGroup in item.SubGroups)
 				{
@@ -220,7 +220,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 				return;
 			}
 			
-			if (item.SubGroups.Count == 0
+			if (!IsGroup(item)
 				&& item.ParentObject != null)
 			{
 				SetItemSelected(item.ParentObject, false);
