@@ -247,9 +247,8 @@ namespace MiviNor.UI.Droid.Infrastructure
 
             lineMaxWidth += PaddingLeft + PaddingRight;
 
-            // With an Exactly width this reports the width without padding rather than the spec
-            // size, so padding is left out of the measured width.
-            SetMeasuredDimension((widthMode == MeasureSpecMode.Exactly) ? originalWidthWithoutPadding : lineMaxWidth,
+            // With an Exactly width this reports the spec size, padding included.
+            SetMeasuredDimension((widthMode == MeasureSpecMode.Exactly) ? MeasureSpec.GetSize(widthMeasureSpec) : lineMaxWidth,
                                  (heightMode == MeasureSpecMode.Exactly) ? originalHeig : maxHeight);
         }
 
@@ -257,8 +256,8 @@ namespace MiviNor.UI.Droid.Infrastructure
         {
             lineMargins.Clear();
 
-            // Width includes padding, so the alignment slack below is measured against the full
-            // view width, not the inner width.
+            // Width includes padding, so padding is subtracted below to measure the alignment
+            // slack against the inner width.
             var childrenLayoutWidth = Width;
 
             int lineWidth = 0;
@@ -287,7 +286,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
                 // Example: width 400, line 300, centered gives (100 * 0.5) + PaddingLeft = 50 +
                 // PaddingLeft.
-                lineMargins.Add((int)((childrenLayoutWidth - lineWidth) * horizontalAlignRate) + PaddingLeft);
+                lineMargins.Add((int)((childrenLayoutWidth - PaddingLeft - PaddingRight - lineWidth) * horizontalAlignRate) + PaddingLeft);
             }
 
 
@@ -329,14 +328,12 @@ namespace MiviNor.UI.Droid.Infrastructure
                     if (lp.Height == ViewGroup.LayoutParams.MatchParent)
                     {
                         var childWidthMode = MeasureSpecMode.AtMost;
-                        // lineWidth still holds the width of the last line computed in the first
-                        // loop, not of this line.
-                        var childWidthSize = lineWidth;
+                        var childWidthSize = childrenLayoutWidth - PaddingLeft - PaddingRight;
 
                         if (lp.Width == ViewGroup.LayoutParams.MatchParent)
                         {
                             childWidthMode = MeasureSpecMode.Exactly;
-
+                            childWidthSize -= lp.LeftMargin + lp.RightMargin;
                         }
                         else if (lp.Width >= 0)
                         {
@@ -359,7 +356,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                     // the line's top.
                     if (Gravity.IsVertical(childVerticalAlignment))
                     {
-                        proposedVerticalAlignment = lp.Gravity;
+                        proposedVerticalAlignment = lp.Gravity & GravityFlags.VerticalGravityMask;
 
                         switch (proposedVerticalAlignment)
                         {
