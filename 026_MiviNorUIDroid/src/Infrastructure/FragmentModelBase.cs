@@ -41,6 +41,8 @@ namespace MiviNor.UI.Droid.Infrastructure
         
         Task _bindingLoadingTask;
 
+        Task _modelLoadingContinuation;
+
         /// <summary>
         /// When set, OnModelLoadedOnUiThread is also called for a null model.
         /// </summary>
@@ -172,11 +174,11 @@ namespace MiviNor.UI.Droid.Infrastructure
             {
                 Debug("OnStart Either model is displayed or is already scheduled to load.");
             }
-            if (!_modelDisplayed && !_modelLoadingPending)
+            if (!_modelDisplayed && !_modelLoadingPending && (_modelLoadingContinuation == null || _modelLoadingContinuation.IsCompleted))
             {
                 // Cancelled tasks are skipped, so a cancelled ModelTask never displays anything or
                 // reports an error.
-                ModelTask.ContinueWith(OnModelLoadedWithExceptionHandling, TaskContinuationOptions.NotOnCanceled);
+                _modelLoadingContinuation = ModelTask.ContinueWith(OnModelLoadedWithExceptionHandling, TaskContinuationOptions.NotOnCanceled);
             }
         }
 
