@@ -69,6 +69,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                     }
                 );
                 SetImageDrawable(null);
+                _imageUrl = value;
                 RetryAndHandleExceptions(imageTask);
             }
         }
@@ -80,10 +81,11 @@ namespace MiviNor.UI.Droid.Infrastructure
         /// </summary>
         private async void RetryAndHandleExceptions(TaskParameter taskParameter, int retryCount = 0)
         {
-            _tcs = new TaskCompletionSource<bool>();
+            var tcs = new TaskCompletionSource<bool>();
+            _tcs = tcs;
 
             taskParameter.Error(ErrorHandler);
-            taskParameter.Success(SuccessHandler);
+            taskParameter.Success(() => { if (_tcs == tcs) SuccessHandler(); });
 
             do
             {
@@ -93,7 +95,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
                     // The setter cancels _tcs when a new URL arrives while this load is pending,
                     // so the late result is dropped here and its scheduled work stopped.
-                    if (_tcs.Task.IsCanceled)
+                    if (tcs.Task.IsCanceled)
                     {
                         scheduledWork.Cancel();
                         return;
@@ -101,7 +103,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
                     // SuccessHandler has already resolved _tcs as true, so no further attempt is
                     // made.
-                    if (_tcs.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
+                    if (tcs.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
                         return;
                 }
                 catch (Exception exc)
@@ -116,7 +118,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
             // Resolving as false after the last attempt leaves _tcs completed, so the next URL
             // change has nothing to cancel.
-            _tcs.TrySetResult(false);
+            tcs.TrySetResult(false);
         }
 
         /// <summary>

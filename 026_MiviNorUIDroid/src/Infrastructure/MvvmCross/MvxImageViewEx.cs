@@ -69,6 +69,7 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
                     param.Finish((x) => { OnComplete?.Invoke(this); OnComplete = null; });
 
                 SetImageDrawable(null);
+                _imageUrl = value;
                 RetryAndHandleExceptions(param);
 
             }
