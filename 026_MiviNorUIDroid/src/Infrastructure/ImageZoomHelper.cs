@@ -20,6 +20,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 		private Action _onEndAnimation;
 		private ImageView _imageView;
 		private Android.Views.View _shadeView;
+		private bool _hiding;
 
 		public static ImageZoomHelper ShowFrom(ImageView parentView, FrameLayout container)
 		{
@@ -91,6 +92,9 @@ namespace MiviNor.UI.Droid.Infrastructure
 		{
 			// Cancel fires OnAnimationEnd synchronously, so the zoom-in end action still runs
 			// before _onEndAnimation is replaced below.
+			if(_hiding)
+				return;
+			_hiding = true;
 			if(_animation?.IsRunning ?? false)
 				_animation.Cancel();
 
@@ -98,7 +102,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 			var animation = new AnimatorSet();
 			// The reverse animation starts from the current position and scale, so hiding mid-zoom
 			// reverses smoothly.
-			animation.Play(ObjectAnimator.OfFloat(view, "X", view.GetX(), _startPoint.X)).With(ObjectAnimator.OfFloat(view, "Y", view.GetY(), _startPoint.Y)).With(ObjectAnimator.OfFloat(view, "ScaleX", view.ScaleX, _startScale)).With(ObjectAnimator.OfFloat(view, "ScaleY", view.ScaleY, _startScale));
+			animation.Play(ObjectAnimator.OfFloat(view, "X", view.GetX(), _startPoint.X)).With(ObjectAnimator.OfFloat(view, "Y", view.GetY(), _startPoint.Y)).With(ObjectAnimator.OfFloat(view, "ScaleX", view.ScaleX, 1f)).With(ObjectAnimator.OfFloat(view, "ScaleY", view.ScaleY, 1f));
 			
 			animation.SetDuration(_shortAnimationDuration);
 			animation.SetInterpolator(new AccelerateInterpolator());
