@@ -168,7 +168,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
             // Any completion of the close task, including the false set in OnDismiss, dismisses
             // the popup.
-            DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { this.Dismiss(); });
+            DataContext.ClosePopupWindowTaskCompletionSource.Task.ContinueWith(t => { this.Dismiss(); }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
