@@ -137,7 +137,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             if (!view.Enabled)
                return;
             var index = GetIndexFromTag(view);
-            if (index < 0)
+            if (index < 0 || index >= _menu.Count)
                 return;
             var menuItem = _menu[index];
             if (!menuItem.Enabled)
