@@ -75,7 +75,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             builder.SetPositiveButton(LocalizableResource.OK, delegate { closeHandle.TrySetResult(true); });
             builder.SetOnCancelListener(new CancelListener(d =>
             {
-                closeHandle.SetResult(true);
+                closeHandle.TrySetResult(true);
             }));
 
             var dialog = builder.Create();
