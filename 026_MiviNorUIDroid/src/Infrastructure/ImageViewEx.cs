@@ -221,8 +221,8 @@ namespace MiviNor.UI.Droid.Infrastructure
                                     drawable.IntrinsicWidth > Width;
             else
                 IsImageDownscaled =
-                    drawable.IntrinsicHeight > LayoutParameters.Height ||
-                    drawable.IntrinsicWidth > LayoutParameters.Width;
+                    (LayoutParameters.Height > 0 && drawable.IntrinsicHeight > LayoutParameters.Height) ||
+                    (LayoutParameters.Width > 0 && drawable.IntrinsicWidth > LayoutParameters.Width);
         }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)

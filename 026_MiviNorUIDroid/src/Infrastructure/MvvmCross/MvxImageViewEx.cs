@@ -82,11 +82,12 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
         /// </summary>
         private async void RetryAndHandleExceptions(TaskParameter taskParameter, int retryCount = 0)
         {
-            _tcs = new TaskCompletionSource<bool>();
+            var tcs = new TaskCompletionSource<bool>();
+            _tcs = tcs;
 
             taskParameter.Error(ErrorHandler);
 
-            taskParameter.Success(SuccessHandler);
+            taskParameter.Success(() => tcs.TrySetResult(true));
 
             do
             {
@@ -95,13 +96,13 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
                     var task = await taskParameter.IntoAsync(this);
 
 
-                    if (_tcs.Task.IsCanceled)
+                    if (tcs.Task.IsCanceled)
                     {
                         task.Cancel();
                         break;
                     }
 
-                    if (_tcs.Task.Status == TaskStatus.RanToCompletion)
+                    if (tcs.Task.Status == TaskStatus.RanToCompletion)
                         break;
                 }
                 catch (Exception ex)
@@ -116,7 +117,7 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
 
             // This does nothing if the load already succeeded or was cancelled. Otherwise it marks
             // failure after the last attempt.
-            _tcs.TrySetResult(false);
+            tcs.TrySetResult(false);
         }
 
         /// <summary>
@@ -208,8 +209,8 @@ namespace MiviNor.UI.Droid.Infrastructure.MvvmCross
             }
             else
             {
-                IsImageDownscaled = drawable.IntrinsicHeight > LayoutParameters.Height ||
-                                    drawable.IntrinsicWidth > LayoutParameters.Width;
+                IsImageDownscaled = (LayoutParameters.Height > 0 && drawable.IntrinsicHeight > LayoutParameters.Height) ||
+                                    (LayoutParameters.Width > 0 && drawable.IntrinsicWidth > LayoutParameters.Width);
             }
         }
 
