@@ -38,12 +38,13 @@ namespace MiviNor.UI.Droid.Infrastructure.NonFragments
                     r.OnUIUnlocked();
                 }
             });
-            // Destroy tears down the view state but leaves View set; Dispose is what clears it.
+            // Destroy tears down the view state and clears View, so a later Dispose does not repeat it.
             WeakEventManager.SetAnyHandler(this, h => { lifecycleProvider.UIDestroyed += h; }, h => { lifecycleProvider.UIDestroyed -= h; }, (r, e) =>
             {
                 if (r.View != null)
                 {
                     r.OnDestroyView();
+                    r.View = null;
                 }
             });
         }
