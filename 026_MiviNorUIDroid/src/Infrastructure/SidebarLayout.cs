@@ -127,10 +127,12 @@ namespace MiviNor.UI.Droid.Infrastructure
                 if (_model != null) _model.Panels.CollectionChanged -= PanelsCollectionChanged;
                 foreach (var nonFragment in _controllers)
                 {
-                    if (nonFragment.IsValueCreated) nonFragment.Value.Dispose();
+                    if (nonFragment != null && nonFragment.IsValueCreated) nonFragment.Value.Dispose();
                     _currentController = null;
                 }
 
+                _controllers.Clear();
+                _handleLayout.RemoveViews(1, _handleLayout.ChildCount - 1);
                 _model = value;
                 if (_model == null || Model.Panels.Count == 0)
                 {
@@ -174,13 +176,14 @@ namespace MiviNor.UI.Droid.Infrastructure
             {
                 case NotifyCollectionChangedAction.Remove:
                     var nonFragment = _controllers[e.OldStartingIndex];
-                    if (nonFragment.IsValueCreated)
+                    if (nonFragment != null && nonFragment.IsValueCreated)
                     {
                         if (_currentController == nonFragment.Value) _currentController = null;
                         nonFragment.Value.Dispose();
                     }
 
                     _controllers.RemoveAt(e.OldStartingIndex);
+                    _handleLayout.RemoveViewAt(e.OldStartingIndex + 1);
                     // With no panels left the sidebar collapses and reports zero visible width.
                     if (Model.Panels.Count == 0)
                     {
@@ -201,6 +204,14 @@ namespace MiviNor.UI.Droid.Infrastructure
 
                     break;
                 case NotifyCollectionChangedAction.Reset:
+                    foreach (var oldController in _controllers)
+                    {
+                        if (oldController != null && oldController.IsValueCreated) oldController.Value.Dispose();
+                    }
+
+                    _controllers.Clear();
+                    _currentController = null;
+                    _handleLayout.RemoveViews(1, _handleLayout.ChildCount - 1);
                     for (int i = 0; i < Model.Panels.Count; i++)
                     {
                         AddTab(i);
@@ -210,6 +221,11 @@ namespace MiviNor.UI.Droid.Infrastructure
                     {
                         Visibility = ViewStates.Visible;
                         SlideoutDistance = Model.IsShown ? MaxSlideoutDistance : 0;
+                    }
+                    else
+                    {
+                        Visibility = ViewStates.Gone;
+                        OnWidthChanged(0);
                     }
 
                     break;
@@ -559,14 +575,14 @@ namespace MiviNor.UI.Droid.Infrastructure
 
         protected override void Dispose(bool disposing)
         {
-            base.Dispose(disposing);
             if (disposing && Model != null)
             {
                 foreach (var nonFragment in _controllers)
                 {
-                    if (nonFragment.IsValueCreated) nonFragment.Value.Dispose();
+                    if (nonFragment != null && nonFragment.IsValueCreated) nonFragment.Value.Dispose();
                 }
 
+                _controllers.Clear();
                 foreach (var panel in Model.Panels)
                 {
                     var notify = panel as INotifyPropertyChanged;
@@ -575,6 +591,8 @@ namespace MiviNor.UI.Droid.Infrastructure
 
                 Model = null;
             }
+
+            base.Dispose(disposing);
         }
     }
 }
