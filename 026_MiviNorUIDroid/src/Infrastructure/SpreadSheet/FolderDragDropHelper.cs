@@ -83,7 +83,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
                 
                 // The continuation runs only when the second passes uncancelled; moving to another
                 // row or dropping cancels it.
-                Task.Delay(1000, _folderExpandCts.Token).ContinueWith(ExpandFolder, TaskContinuationOptions.LazyCancellation | TaskContinuationOptions.OnlyOnRanToCompletion);
+                Task.Delay(1000, _folderExpandCts.Token).ContinueWith(ExpandFolder, _folderExpandCts.Token, TaskContinuationOptions.LazyCancellation | TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
             }
             
             var viewGroup = (ViewGroup)feedbackView;
