@@ -71,7 +71,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 		 {
 			 // Covers both the IME Done action and a hardware Enter key; only the key-down event
 			 // counts, so one Enter press saves once.
-			 if (e.ActionId == ImeAction.Done || (e.Event.Action == KeyEventActions.Down && e.Event.KeyCode == Keycode.Enter))
+			 if (e.ActionId == ImeAction.Done || (e.Event != null && e.Event.Action == KeyEventActions.Down && e.Event.KeyCode == Keycode.Enter))
 			 {
 				 Save();
 				 ((InputMethodManager) EditText.Context.GetSystemService(Context.InputMethodService))
