@@ -717,7 +717,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
             {
                 // Updates are posted to the view's UI queue, so the view is only touched from the
                 // UI thread.
-                ExpanderImage.Post(() =>
+                ExpanderImage?.Post(() =>
                 {
                     BindExpander(Model);
                 });
