@@ -53,7 +53,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 				// The badge's tag holds the supported-items text that the tooltip shows on tap; a
 				// null tag means a tap does nothing.
 				text.Tag = model.Materials[i].SupportedItems;
-				var background = (GradientDrawable)text.Background;
+				var background = (GradientDrawable)text.Background.Mutate();
 				var termsColor = (model.Materials[i].IsActive) ? MiviNor.CommonMobile.Models.Color.Black : MiviNor.CommonMobile.Models.Color.Gray;
 				var textColor = termsColor.ToAndroidColor();
 				text.SetTextColor(textColor);
