@@ -114,6 +114,8 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 		private void ImageViewOnClick(object sender, EventArgs e)
 		{
 			var imageView = (ImageView) sender;
+			if (imageView.Tag == null)
+				return;
 			// This assumes the tag was set in BindCell; only images that are clickable or carry a
 			// tooltip are given an index.
 			SpreadSheetHolderImage.HandleClick(Model[(int) imageView.Tag], imageView, ImageViewOnClick);
