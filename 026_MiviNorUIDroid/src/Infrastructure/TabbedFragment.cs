@@ -38,6 +38,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 		private TextView _shareLabel;
 		private FrameLayout _progressBar;
 		private TextView _loadingMessage;
+		private readonly List<MenuBarItemViewModel> _hookedTabs = new List<MenuBarItemViewModel>();
 		public TabbedFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 	    /// <summary>
@@ -123,17 +124,9 @@ namespace MiviNor.UI.Droid.Infrastructure
         /// </summary>
         private void ReloadTabs()
         {
-            while (TabLayout.ChildCount > 0)
-            {
-                TabLayout.GetChildAt(0).Click -= TabOnClick;
-                TabLayout.RemoveViewAt(0);
-                // After RemoveViewAt(0), ChildCount equals the index of the last remaining view,
-                // so items are unhooked from the end while views go from the front; this relies on
-                // Tabs still holding as many items as there were views.
-                Tabs[TabLayout.ChildCount].PropertyChanged -= TabOnPropertyChanged;
-            }
+            UnhookTabs();
 
-            // Nothing is left after the loop, so this only covers views added outside it.
+            // Nothing is left after UnhookTabs, so this only covers views added outside it.
             TabLayout.RemoveAllViews();
 
             for (var i = 0; i < DataContext.Tabs.Count; i++)
@@ -143,6 +136,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                 child.FindViewById<ImageViewEx>(Android.Resource.Id.Icon).SetUrlDrawable(item.Image?.Url, null, false, true);
                 child.FindViewById<TextView>(Android.Resource.Id.Text1).Text = item.Name;
                 item.PropertyChanged += TabOnPropertyChanged;
+                _hookedTabs.Add(item);
                 child.Click += TabOnClick;
                 // The tab index is kept in Tag so the click handler can find the item without a
                 // search.
@@ -213,12 +207,22 @@ namespace MiviNor.UI.Droid.Infrastructure
         }
 
         /// <summary>
-        /// Assigning null triggers ReloadTabs, which unhooks handlers from the tab items before the
-        /// view is destroyed.
+        /// Unhooks handlers from the tab views and tab items before the view is destroyed.
         /// </summary>
         private void OnDestroyViewSpecific()
         {
-            Tabs = null;
+            UnhookTabs();
+        }
+
+        private void UnhookTabs()
+        {
+            while (TabLayout.ChildCount > 0)
+            {
+                TabLayout.GetChildAt(0).Click -= TabOnClick;
+                TabLayout.RemoveViewAt(0);
+            }
+            foreach (var hooked in _hookedTabs) hooked.PropertyChanged -= TabOnPropertyChanged;
+            _hookedTabs.Clear();
         }
 
         public FrameLayout ContentFrame
