@@ -17,7 +17,7 @@ namespace MiviNor.MobilePresenters
         {
             if (obj is WrapperWithText<T>)
             {
-                return Info.Equals((obj as WrapperWithText<T>).Info);
+                return object.Equals(Info, (obj as WrapperWithText<T>).Info);
             }
             return false;
         }
