@@ -81,7 +81,7 @@ namespace MiviNor.UI.Droid
 
             // One permission is requested, so the first result is the only one. The callback may
             // bring an empty array when the request is interrupted.
-            return tcs.Task.Result[0] == Permission.Granted;
+            return tcs.Task.Result.Length > 0 && tcs.Task.Result[0] == Permission.Granted;
         }
 
         public static void OnRequestPermissionResult(int requestCode, Permission[] grantResults)
