@@ -1,6 +1,8 @@
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Threading.Tasks;
+using System.Windows;
+using MiviNor.Client.Infrastructure.View;
 using MiviNor.Interface;
 using MiviNor.Client.Infrastructure.Commands;
 using MiviNor.Data;
@@ -100,6 +102,8 @@ namespace MiviNor.Client.Infrastructure.Assemblies
                         new ToolAssemblyInfoExtended(_toolAssembly.Info.Title, Description, _toolAssembly.Info.Id));
                 }).ContinueWith(t =>
                 {
+                    _context.GetExportedService<IMessageBox>().Show(t.Exception.GetBaseException().Message, DetailCaption,
+                        MessageBoxButton.OK, MessageBoxImage.Error);
                 }, TaskContinuationOptions.OnlyOnFaulted);
             }
 
