@@ -145,8 +145,9 @@ namespace MiviNor.Client.Infrastructure.Controllers
             if (session == null)
                 return;
 
-            // An Id of 0 counts as no saved job, and a temporary job replaces it.
-            if (session.Info.User.CurrentJob != null && session.Info.User.CurrentJob.Info.Id != 0)
+            // An Id of 0 counts as no saved job, and a temporary job replaces it when the flag is set.
+            if (session.Info.User.CurrentJob != null &&
+                (session.Info.User.CurrentJob.Info.Id != 0 || !createNewIfTempJob))
                 return;
 
             _context.GetUser().CurrentJob = _context.GetUser().AddTempJob();
@@ -524,7 +525,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                     return;
 
                 // A shared job's lock is released before the job stops being current.
-                if (currentJob.Info.IsShared == true)
+                if (currentJob?.Info.IsShared == true)
                 {
                     _context.GetProvider<IWorkgroupDataProvider>().UnLockJob(currentJob.Info.Id);
                 }
