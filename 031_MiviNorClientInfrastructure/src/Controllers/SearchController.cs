@@ -948,6 +948,8 @@ namespace MiviNor.Client.Infrastructure.Controllers
         private IToolAssembly InitializeCustomToolSearch()
         {
             var assembly = GetAssemblyForSearch();
+            if (assembly == null)
+                return null;
 
             assembly.StartCustomToolSearch(_context.GetApplicationSettings().CurrentBrand);
 
@@ -988,6 +990,8 @@ namespace MiviNor.Client.Infrastructure.Controllers
         private IToolAssembly InitializeSearch(bool startBuildingNewAssembly)
         {
             var assembly = GetAssemblyForSearch();
+            if (assembly == null)
+                return null;
 
             if (startBuildingNewAssembly)
             {
