@@ -133,8 +133,8 @@ namespace MiviNor.Client.Infrastructure.Controllers.TaskMenuBarControllers
         }
 
         /// <summary>
-        /// Because the assembly is cleared first, GoToAssemblyList receives null and yields
-        /// CombinationTools.
+        /// The target library type is taken from the current assembly before the assembly is
+        /// cleared.
         /// </summary>
         void ReturnToJob()
         {
@@ -144,9 +144,10 @@ namespace MiviNor.Client.Infrastructure.Controllers.TaskMenuBarControllers
                 return;
             }
 
+            ToolLibraryType targetLibraryType = GoToAssemblyList(job.CurrentToolAssembly);
             job.CurrentToolAssembly = null; // Avoid to re-edit tool assembly
             job.StartEditing();
-            job.StartEditingAssemblies(GoToAssemblyList(job.CurrentToolAssembly), 0);
+            job.StartEditingAssemblies(targetLibraryType, 0);
         }
 
         /// <summary>
