@@ -237,7 +237,7 @@ namespace MiviNor.Client.Infrastructure.Controllers.TaskMenuBarControllers
                 return; // If we are in assembly, don't switch to the help menu.
             }
 
-            _taskMenuBarViewModel.SetActiveMenuBarItem(_searchToolsController.GetMenuBarTile());
+            _taskMenuBarViewModel.SetActiveMenuBarItem(_supportController.GetMenuBarTile());
         }
 
         public void SetActiveJobMenu()
