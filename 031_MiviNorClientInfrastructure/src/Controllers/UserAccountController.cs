@@ -1336,21 +1336,11 @@ namespace MiviNor.Client.Infrastructure.Controllers
                     if (!UserSettingsConfiguration.Instance.DisableProxyAuthentication)
                     {
                         var response = wex.Response as HttpWebResponse;
-                        // On HTTP 407 with proxy authentication allowed: if the current proxy
-                        // credential is the default network credential object, a new
-                        // connect-and-sign-in runs directly. Otherwise the user is asked for proxy
-                        // credentials, and the retry runs from that dialog.
+                        // On HTTP 407 with proxy authentication allowed, the user is asked for
+                        // proxy credentials, and the retry runs from that dialog.
                         if (response != null && response.StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
                         {
-                            if (MiviNorWebRequest.NetworkCredential == CredentialCache.DefaultNetworkCredentials)
-                            {
-                                ConnectAndSignInAsync(reinit);
-                            }
-                            else
-                            {
-                                OnProxyAuthenticationRequired(response, ex, reinit);
-                            }
-
+                            OnProxyAuthenticationRequired(response, ex, reinit);
                             return false;
                         }
                         // The mobile stack gives no HTTP response: a connection its proxy refused goes to the
