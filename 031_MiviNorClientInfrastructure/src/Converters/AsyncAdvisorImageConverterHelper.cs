@@ -30,7 +30,7 @@ namespace MiviNor.Client.Infrastructure.Converters
 
         public static int GetSourceId(DependencyObject dependencyObject)
         {
-            return (int)dependencyObject.GetValue(SourceIdProperty);
+            return (dependencyObject.GetValue(SourceIdProperty) as int?).GetValueOrDefault();
         }
 
         public static void SetSourceId(DependencyObject dependencyObject, int? value)
