@@ -75,7 +75,7 @@ namespace MiviNor.Client.Infrastructure.Converters
                 var imageCacheInstance = ApplicationObjectsProvider.Instance.Get<IImageCacheService>();
                 // Placeholder comes from the default group under the same id, with 0 used when the
                 // id is null.
-                return imageCacheInstance.FindNonCachedLocalById(DataSourceObject.GetValueOrDefault(), Enumerations.Constants.ImageGroup.DefaultGroup);
+                return imageCacheInstance != null ? imageCacheInstance.FindNonCachedLocalById(DataSourceObject.GetValueOrDefault(), Enumerations.Constants.ImageGroup.DefaultGroup) : null;
             }
         }
     }

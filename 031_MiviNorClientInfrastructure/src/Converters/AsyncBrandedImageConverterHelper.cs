@@ -58,7 +58,7 @@ namespace MiviNor.Client.Infrastructure.Converters
             get
             {
                 var imageCacheInstance = ApplicationObjectsProvider.Instance.Get<IImageCacheService>();
-                return imageCacheInstance.FindNonCachedLocalById(DataSourceObject.ImageId, ImageGroup.DefaultGroup);
+                return imageCacheInstance != null ? imageCacheInstance.FindNonCachedLocalById(DataSourceObject.ImageId, ImageGroup.DefaultGroup) : null;
             }
         }
 

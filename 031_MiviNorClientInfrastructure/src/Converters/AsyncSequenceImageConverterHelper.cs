@@ -67,7 +67,7 @@ namespace MiviNor.Client.Infrastructure.Converters
                 var imageCacheInstance = ApplicationObjectsProvider.Instance.Get<IImageCacheService>();
                 // Placeholder is taken from the wizard-sequence group, not from the default group
                 // the other image helpers use.
-                return imageCacheInstance.FindNonCachedLocalById(DataSourceObject, Enumerations.Constants.ImageGroup.WizardSequence);
+                return imageCacheInstance != null ? imageCacheInstance.FindNonCachedLocalById(DataSourceObject, Enumerations.Constants.ImageGroup.WizardSequence) : null;
             }
         }
 
