@@ -98,7 +98,7 @@ namespace MiviNor.Client.Infrastructure.Factories
 						context.GetCurrentAssembly(),
 						context.GetProvider<IToolItemsProvider>(Brand.BrandDefault)
 							.IsTreeItemNew(ClientBranding.Instance.SelectedBrand.Brand,
-								parent.HierarchicalTreeItemsNodeSourceInfo.NodeId),
+								child.NodeId),
 						actionForParent,
 						parent);
 					parent.ChildNodes.Add(group);
