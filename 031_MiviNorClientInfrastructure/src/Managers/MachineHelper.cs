@@ -39,10 +39,9 @@ namespace MiviNor.Client.Infrastructure.Managers
                 propertyMap.TryGetValue((PropId)confirmedAssignedProperty.Property.PropertyId, out existingProperty);
                 if (existingProperty == null)
                 {
-                    // The key is added only when TryGetValue found nothing or found a null entry.
-                    // A null entry under an existing key makes Add throw, because the key is
-                    // already present.
-                    propertyMap.Add((PropId)updatedProperty.Property.PropertyId, confirmedAssignedProperty.ToObjectPropertyValue());
+                    // The key is set only when TryGetValue found nothing or found a null entry.
+                    // A null entry under an existing key is replaced by the new value.
+                    propertyMap[(PropId)updatedProperty.Property.PropertyId] = confirmedAssignedProperty.ToObjectPropertyValue();
                 }
                 else
                 {
