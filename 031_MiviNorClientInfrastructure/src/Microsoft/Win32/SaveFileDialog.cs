@@ -57,10 +57,11 @@ namespace Microsoft.Win32
             catch(Exception)
             { }
 
-            // Appends a dash and a 14-digit yyyyMMddHHmmss local timestamp. The method always
-            // returns true.
+            // Appends a dash and a 14-digit yyyyMMddHHmmss local timestamp. The method returns
+            // false when no path is chosen.
             var fn = saveAsDialogService.GetFilePath(String.Format(FileName + "-{0}", DateTime.Now.ToString("yyyyMMddHHmmss")), new[] {extension}, "");
 
+            if (String.IsNullOrEmpty(fn)) return false;
             FileName = fn;
 
             return true;
