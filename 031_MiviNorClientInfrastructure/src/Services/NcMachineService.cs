@@ -106,9 +106,10 @@ namespace MiviNor.Client.Infrastructure.Services
                 spindle.Id = result.Id;
                 _machinesDataProvider.UpdateNcSpindle(spindle);
                 Session.Info.User.AddNcSpindle(machine, spindle);
+                return true;
             }
-            // Unlike AddTurretToMachine, true is returned even when the provider supplied no ID.
-            return true;
+            // As in AddTurretToMachine, false means the provider supplied no ID.
+            return false;
         }
 
         public bool DeleteSpindleFromMachine(INcMachine machine, INcSpindle spindle)
