@@ -17,24 +17,25 @@ namespace MiviNor.Client.Infrastructure.Services.Xml
 		public MachiningFeatureNode(XElement node)
 		{
 			_node = node;
-			// One reader is created per node and kept, so the parameters can be enumerated only
-			// once; a second pass finds the reader at its end and yields nothing.
-			_reader = node.CreateReader();
 		}
 
 		public IEnumerator<MachiningFeatureParamNode> GetEnumerator()
 		{
-			while (_reader.Read())
+			XmlReader reader = _node.CreateReader();
+			reader.Read();
+			while (!reader.EOF)
 			{
-				if (_reader.NodeType == XmlNodeType.Element)
+				if (reader.NodeType == XmlNodeType.Element)
 				{
-					if (_reader.Name == ParameterAttribute)
+					if (reader.Name == ParameterAttribute)
 					{
 						// ReadFrom consumes the whole parameter element, so its descendants are
 						// not visited by this loop.
-						yield return new MachiningFeatureParamNode(XNode.ReadFrom(_reader) as XElement);
+						yield return new MachiningFeatureParamNode(XNode.ReadFrom(reader) as XElement);
+						continue;
 					}
 				}
+				reader.Read();
 			}
 		}
 
@@ -91,7 +92,6 @@ namespace MiviNor.Client.Infrastructure.Services.Xml
 		private const string TypeIdAttribute = "featureId";
 		private const string ExternalFeatureIdAttribute = "externalId";
 		private readonly XElement _node;
-		private readonly XmlReader _reader;
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
 			return GetEnumerator();
@@ -111,7 +111,8 @@ namespace MiviNor.Client.Infrastructure.Services.Xml
 
 		public IEnumerator<MachiningFeatureNode> GetEnumerator()
 		{
-			while (_reader.Read())
+			_reader.Read();
+			while (!_reader.EOF)
 			{
 				if (_reader.NodeType == XmlNodeType.Element)
 				{
@@ -120,8 +121,10 @@ namespace MiviNor.Client.Infrastructure.Services.Xml
 						// ReadFrom loads the whole element into memory, so a machiningFeature
 						// nested inside another is not yielded on its own.
 						yield return new MachiningFeatureNode(XNode.ReadFrom(_reader) as XElement);
+						continue;
 					}
 				}
+				_reader.Read();
 			}
 		}
 
