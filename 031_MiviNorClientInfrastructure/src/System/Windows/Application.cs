@@ -18,9 +18,11 @@ namespace System.Windows
             Properties = new Dictionary<string, object>();
         }
 
+        private static Application current;
+
         public static Application Current
         {
-            get { return new Application(); }
+            get { return current ?? (current = new Application()); }
         }
 
         public Dictionary<string, object> Properties { get; set; }
