@@ -371,9 +371,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 
             // Prefers the DisplayText of the matching list entry and falls back to the number's
             // string form.
-            _numericValueDisplayText = (Filter as FilterDecimalSelectable)?.SelectableValues?.FirstOrDefault(x => x.ObjectData.Value == value)?.ObjectData.DisplayText ?? value.ToStringOpt();
+            var numericValueDisplayText = (Filter as FilterDecimalSelectable)?.SelectableValues?.FirstOrDefault(x => x.ObjectData.Value == value)?.ObjectData.DisplayText ?? value.ToStringOpt();
 
-            SetProperty(ref _numericValueDisplayText, _numericValueDisplayText, () => NumericValueDisplayText);
+            SetProperty(ref _numericValueDisplayText, numericValueDisplayText, () => NumericValueDisplayText);
 
         }
 
