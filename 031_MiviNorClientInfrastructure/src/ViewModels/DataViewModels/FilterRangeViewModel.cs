@@ -158,9 +158,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 
             RaisePropertyChanged(nameof(HighNumericValue));
 
-            _highNumericValueDisplayText = (Filter as FilterDecimalSelectable)?.SelectableValues?.FirstOrDefault(x => x.ObjectData.Value == value)?.ObjectData.DisplayText ?? value.ToStringOpt();
+            var displayText = (Filter as FilterDecimalSelectable)?.SelectableValues?.FirstOrDefault(x => x.ObjectData.Value == value)?.ObjectData.DisplayText ?? value.ToStringOpt();
 
-            SetProperty(ref _highNumericValueDisplayText, _highNumericValueDisplayText, () => HighNumericValueDisplayText);
+            SetProperty(ref _highNumericValueDisplayText, displayText, () => HighNumericValueDisplayText);
         }
     }
 }
