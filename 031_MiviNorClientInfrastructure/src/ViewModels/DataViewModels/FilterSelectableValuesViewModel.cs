@@ -221,6 +221,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 			if (selectableValuesProvider == null)
 				return;
 
+			selectableValuesProvider.SelectableValues.ListChanged -= NotifyListChanged;
 			selectableValuesProvider.SelectableValues.ListChanged += NotifyListChanged;
 		}
 
