@@ -218,6 +218,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 
                 parentMaterialFromServer.ParentObject = parentMaterialFromSelectableValues;
                 parentMaterialFromSelectableValues.SubGroups.Add(parentMaterialFromServer);
+                parentMaterialFromServer.SubGroups.Clear();
 
                 var materialParent = WorkpieceMaterialHelper.CreateMaterial(parentMaterial.MajorMaterialGroup, parentMaterial.Description);
 
