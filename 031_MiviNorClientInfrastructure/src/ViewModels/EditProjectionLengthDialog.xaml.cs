@@ -462,6 +462,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
             try
             {
+                IToolItemInfo toolItemInfo = _toolItemInfo;
                 Task aTask = Task.Factory.StartNew(() =>
                 {
                     // StartPlValue is updated first, so once this save finishes, _isUpdateRequired
@@ -472,7 +473,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                     // alongside it. Example: default 50 and value 55 store 5.
                     decimal diff = ProjectionLengthRange.Value - ProjectionLengthRange.Default;
                     SetPcsToMcsMessage(_pcsToMcsValue, diff);
-                    _dataProvider.SetToolItemExtensionLengthDelta(_toolItemInfo, diff, Unit);
+                    _dataProvider.SetToolItemExtensionLengthDelta(toolItemInfo, diff, Unit);
                     _assemblyModel.UpdateGraphicsViewModel(openViewer);
                     ((Commands.SimpleCommand)RefreshCommand).RaiseCanExecuteChanged();
                 });
