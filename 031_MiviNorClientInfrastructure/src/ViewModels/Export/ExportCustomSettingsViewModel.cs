@@ -168,6 +168,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Export
 
         private void DoExport(object value)
         {
+            if (_currentExportSettings == null)
+                return;
+
             // Options that have no file type are passed as plain checkbox states. File-type
             // options go through GetFileTypeValue so that unchecked entries become null.
             var exportOptions = new ExportOptions(
