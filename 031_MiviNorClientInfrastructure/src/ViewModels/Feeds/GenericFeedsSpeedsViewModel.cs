@@ -275,6 +275,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
                     _selectedMaterialSubGroupId = value;
                     RecalculateRefreshAllFeedsSpeeds(null, null);
                     RaisePropertyChanged(() => SelectedMaterilSubGroupId);
+                    RaisePropertyChanged(() => SelectedMaterialSubgroupPair);
                 }
             }
         }
@@ -574,6 +575,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
             RaisePropertyChanged(() => SelectedApplicationId);
             RaisePropertyChanged(() => SelectedThreadTypeId);
             RaisePropertyChanged(() => SelectedMaterilSubGroupId);
+            RaisePropertyChanged(() => SelectedCutTypePair);
+            RaisePropertyChanged(() => SelectedHardnessPair);
+            RaisePropertyChanged(() => SelectedApplicationIdPair);
+            RaisePropertyChanged(() => SelectedThreadTypePair);
+            RaisePropertyChanged(() => SelectedMaterialSubgroupPair);
             RaisePropertyChanged(() => CutTypeHeader);
             RaisePropertyChanged(() => HardnessHeader);
             RaisePropertyChanged(() => ApplicationHeader);
