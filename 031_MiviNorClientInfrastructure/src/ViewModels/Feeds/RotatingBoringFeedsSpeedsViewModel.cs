@@ -109,8 +109,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         {
             base.RefreshModelInput();
 
-            // UpdateFeedsAndSpeedsUnit dereferences DepthOfCut without a null check, so DepthOfCut
-            // must be set before this runs. The Refresh calls below tolerate null.
+            // UpdateFeedsAndSpeedsUnit leaves the caption unset while DepthOfCut is null. The
+            // Refresh calls below tolerate null.
             UpdateFeedsAndSpeedsUnit();
             RaisePropertyChanged(() => WorkpieceDiameter);
             RaisePropertyChanged(() => Feed);
@@ -154,7 +154,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         {
             // Only depth of cut gets the length unit caption here; speed and feed keep whatever
             // units their ranges already carry.
-            DepthOfCut.Units = UnitCaption;
+            if (DepthOfCut != null)
+            {
+                DepthOfCut.Units = UnitCaption;
+            }
         }
 
         public void RecalculateFullAllFeedsSpeeds(object o, RoutedEventArgs args)
