@@ -138,13 +138,12 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
     {
       get
       {
-        // The getter reads the model, while the setter compares against the local field. A change
-        // made directly on the model is shown, but the setter does not see it.
+        // The getter reads the model, and the setter compares against the model's current value.
         return ModelInfo.ApplicationType;
       }
       set
       {
-        if( _selectedApplication != value)
+        if( ModelInfo.ApplicationType != value)
         {
           _selectedApplication = value;
           ModelInfo.ApplicationType = _selectedApplication;

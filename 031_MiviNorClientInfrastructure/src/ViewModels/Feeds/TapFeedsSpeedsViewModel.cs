@@ -21,11 +21,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         public FeedSpeedApplicationType SelectedApplication
         {
             // The getter reads the model, so after a refresh the combo box follows
-            // ModelInfo.ApplicationType. The setter compares against the value last set here.
+            // ModelInfo.ApplicationType. The setter compares against the model's current value.
             get => ModelInfo.ApplicationType;
             set
             {
-                if (_selectedApplication != value)
+                if (ModelInfo.ApplicationType != value)
                 {
                     _selectedApplication = value;
                     ModelInfo.ApplicationType = _selectedApplication;
