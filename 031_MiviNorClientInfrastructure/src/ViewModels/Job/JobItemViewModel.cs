@@ -65,7 +65,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
 			{
 				// A user without a workgroup never sees a job as shared, whatever the job's own
 				// flag says.
-				if (!Context.GetUser().WorkgroupId.HasValue)
+				var user = Context.GetUser();
+				if (user == null || !user.WorkgroupId.HasValue)
 					return false;
 
 				return Job.Info.IsShared != null && Job.Info.IsShared.Value;
