@@ -222,6 +222,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                                                 {inventoryName, new LocalAvailabilityItemViewModel(localAvailabilityItem, inventorySystemType, orderNumber, itemNumber)}
                                             };
                                             ItemToColumnInfoKeyValuePair.Add(columnNameToLocalAvailabilityPair);
+                                            row = columnNameToLocalAvailabilityPair;
                                         }
                                         else
                                         {
