@@ -395,8 +395,8 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
             RaisePropertyChanged(() => OperationViews);
             RaisePropertyChanged(() => SelectedOperationView);
 
-            // Nothing here cancels this source except a recalculation through
-            // NewOpRecalculationRequired.
+            // Nothing here cancels this source; a recalculation through
+            // NewOpRecalculationRequired cancels only its operation's linked source.
             FetchOperationResults(new CancellationTokenSource()); //empty token...
 
         }
@@ -451,16 +451,20 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
             foreach (var o in operations)
             {
                 var op = o; //save instance for closure
+                var opTokenSource = CancellationTokenSource.CreateLinkedTokenSource(tokenSource.Token);
 
-                // All top-level operations share the one source passed in. Add throws if an
-                // operation is already registered.
-                _operationTokenMap.Add(op, tokenSource);
+                // Each top-level operation gets its own source linked to the one passed in. Add
+                // throws if an operation is already registered.
+                lock (_lockObject)
+                {
+                    _operationTokenMap.Add(op, opTokenSource);
+                }
 
                 // The task is created unstarted so that exception logging and the continuation are
                 // attached before it can run. It is started on the view model's TaskScheduler at
                 // the end of the loop.
                 var defaultOperationTask = new Task<IStandardRuleEvaluationResultInfo>(
-                    () => ComputeDefaultOperationResults(op, _rankingParameters, _featureSequence.Unit, tokenSource.Token));
+                    () => ComputeDefaultOperationResults(op, _rankingParameters, _featureSequence.Unit, opTokenSource.Token));
 
                 defaultOperationTask.LogExceptions();
 
@@ -470,14 +474,14 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                 // selection changes go through the dispatcher.
                 defaultOperationTask.ContinueWith(task =>
                 {
-                    if (tokenSource.IsCancellationRequested)
+                    if (opTokenSource.IsCancellationRequested)
                     {
                         return;
                     }
 
                     // A copy of the operation's parameters is passed into the chain, so changes
                     // made there do not reach the operation's data.
-                    RegisterExecutionResults(op, task.Result.PreToolAssemblies, false, _rankingParameters, new Dictionary<string, string>(op.OperationData.FeatureParameters), tokenSource, false, task.Result.EvaluationErrorGroups);
+                    RegisterExecutionResults(op, task.Result.PreToolAssemblies, false, _rankingParameters, new Dictionary<string, string>(op.OperationData.FeatureParameters), opTokenSource, false, task.Result.EvaluationErrorGroups);
                     // Continuations of different operations can run at the same time. The lock
                     // lets only the first operation with results take the auto-selection, once per
                     // Initialize.
@@ -494,7 +498,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                             });
                         }
                     }
-                }, tokenSource.Token, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
+                }, opTokenSource.Token, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
 
                 defaultOperationTask.Start(TaskScheduler);
             }
@@ -577,7 +581,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                 // while the result is pending.
                 var newOp = AutoGenerateNewOperation(prop.StringValue, parentOp);
 
-                _operationTokenMap.Add(newOp, cancellationTokenSource);
+                lock (_lockObject)
+                {
+                    _operationTokenMap.Add(newOp, cancellationTokenSource);
+                }
 
                 // The try only covers building and starting the task. A failure inside
                 // EvaluatePreconditionRule faults the task instead and goes to the LogExceptions
@@ -681,10 +688,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
                     // provides information
                     // about the corresponding TapPilotDrill
                     var hideOnEmpty = !abortFromStopClause;
-                    // This value goes into showEmptyResults. An empty precondition operation stays
-                    // visible unless its evaluation ended on a stop clause; in that case
-                    // UpdateOperationContent removes it with its view and token entry.
-                    UpdateOperationContent(operationViewModel, DataToViewModelFactory.CreateNoResultsRuleEvaluationNotificationMessageViewModel(errors), hideOnEmpty, errors);
+                    // Its negation goes into showEmptyResults. An empty precondition operation is
+                    // removed by UpdateOperationContent with its view and token entry unless its
+                    // evaluation ended on a stop clause; in that case it stays visible.
+                    UpdateOperationContent(operationViewModel, DataToViewModelFactory.CreateNoResultsRuleEvaluationNotificationMessageViewModel(errors), !hideOnEmpty, errors);
                 }
                 else
                 {
@@ -724,9 +731,9 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
 
         private void NewOpRecalculationRequired(MachiningOperationViewModel operation, PreAssemblyViewModel sourceAssembly)
         {
-            // Top-level operations start out sharing the source created in Initialize, and spawned
-            // operations share their parent's. Cancelling here can therefore also stop pending
-            // work of operations other than this one.
+            // Each top-level operation has its own source linked to the one created in Initialize,
+            // and spawned operations share their parent's. Cancelling here therefore stops only
+            // pending work of this operation's chain.
             var tokenSource = _operationTokenMap.GetValueOrDefault(operation);
             tokenSource?.Cancel();
 
@@ -748,7 +755,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
             var newTokenSource = new CancellationTokenSource();
             // The indexer stores the new source whether or not an entry exists; Add would throw
             // here.
-            _operationTokenMap[operation] = newTokenSource;
+            lock (_lockObject)
+            {
+                _operationTokenMap[operation] = newTokenSource;
+            }
 
             // The chain restarts from the first tool item of the assembly the user picked. That
             // item is treated as a precondition source even for a top-level operation. It uses the
