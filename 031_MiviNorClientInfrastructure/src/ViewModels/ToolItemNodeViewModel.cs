@@ -486,7 +486,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 				{
 					// The old highlight is cleared before the catalogue is rebuilt from the other
 					// unit's node.
-					var prevFirst = Nodes.FirstOrDefault(x => x.IsLastSelected);
+					var prevFirst = Nodes != null ? Nodes.FirstOrDefault(x => x.IsLastSelected) : null;
 					if (prevFirst != null)
 					{
 						SelectedNode = null;
