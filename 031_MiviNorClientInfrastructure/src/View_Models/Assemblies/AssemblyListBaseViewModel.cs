@@ -153,7 +153,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
 								// negated. This runs off the calling thread and any failure is
 								// swallowed, so the rows below still change even when the job does
 								// not store the state.
-								currentJob.ExpandCollapseAllToolAssemblies(currentJob.Info.Id, !_isExpandedAllRows);
+								currentJob.ExpandCollapseAllToolAssemblies(currentJob.Info.Id, !value);
 							}
 						}
 						catch (Exception)
