@@ -277,7 +277,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
                 _activity.ApplicationActions.EndModalMode();
                 // A deleted job has no title worth showing, so the caption falls back to the
                 // generic new-job name.
-                var assemblyCopiedSuccessful = HandleResult(t.Result, isNewJobDeleted ? Resource.NewJob : job.Info.Title);
+                var assemblyCopiedSuccessful = job != null && HandleResult(t.Result, isNewJobDeleted ? Resource.NewJob : job.Info.Title);
                 if (assemblyCopiedSuccessful)
                 {
                     dispatcher.Invoke(() =>
@@ -383,7 +383,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
                     {
                         // An assembly with no result of its own is listed as copied.
                         var result = opResults.FirstOrDefault(r => r.ToolAssemblyId == assembly.Info.Id);
-                        if (result != null)
+                        if (result != null && result.CollaborationOperationResult != CollaborationOperationResult.Success)
                         {
                             var errorMessage = DataHelper.GetCollaborationErrorMessage(result);
                             messageList.Add(new RequestResultMessageViewModel(RequestResultMessageType.Error, string.Format(Resource.AssemblyCopyFailed, assembly.Info.Title, errorMessage)));
