@@ -117,16 +117,16 @@ namespace MiviNor.Client.Infrastructure.View_Models.Generic
             var fileType = downloadFileInfo.FileType;
             var parameter = downloadFileInfo.DrawingType;
             // The extension chosen in the dialog overrides the menu's file type, for example
-            // "part.stl" gives "stl". TryParse is case sensitive, so this only takes effect when
-            // the extension's casing matches an enum name.
+            // "part.stl" gives "stl". TryParse ignores case, so the extension matches an enum
+            // name regardless of its casing.
             var fileTypeString = Path.GetExtension(fileName)?.Replace(".", "");
-            Enum.TryParse(fileTypeString, out FileType fileTypeFromFileName);
+            Enum.TryParse(fileTypeString, true, out FileType fileTypeFromFileName);
 
             // A failed parse leaves the default enum value, which is treated as Unknown, and the
-            // menu's file type is kept.
+            // menu's file type is kept. "stp" parses to STP, which is downloaded as Step.
             if (fileTypeFromFileName != FileType.Unknown)
             {
-                fileType = fileTypeFromFileName;
+                fileType = fileTypeFromFileName == FileType.STP ? FileType.Step : fileTypeFromFileName;
             }
             
             var fileDownloadService = new FileDownloadService();
