@@ -408,11 +408,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
                 {
                     // IncludeMissingData is read first, so ImportResult is not read while both
                     // filters are off.
-                    if (IncludeMissingData && ImportResult.MissingData != null && ImportResult.MissingData.Keys.Contains(item.LineNumber))
+                    if (IncludeMissingData && ImportResult?.MissingData != null && ImportResult.MissingData.Keys.Contains(item.LineNumber))
                     {
                         return true;
                     }
-                    if (IncludeIncorrectData && ImportResult.IncorrectData != null && ImportResult.IncorrectData.Keys.Contains(item.LineNumber))
+                    if (IncludeIncorrectData && ImportResult?.IncorrectData != null && ImportResult.IncorrectData.Keys.Contains(item.LineNumber))
                     {
                         return true;
                     }
