@@ -417,9 +417,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
                 ClientLocalizableResources.Resource.AddInventoryItem, GetUserMcdbInventoryInfos(), FindExistingItem);
             _addItemOrDetailsViewModel.DisplayDialog(false);
             IAddInventoryItemResult result = _addItemOrDetailsViewModel.AddItemResult;
-            // Reloads only when a result exists and is not Success, and passes the item along so
-            // the reloaded list reselects it.
-            if (result != null && result.OperationResult != InventoryOperationResult.Success)
+            // Reloads when a result exists and is not Failed (the results that close the dialog),
+            // and passes the item along so the reloaded list reselects it.
+            if (result != null && result.OperationResult != InventoryOperationResult.Failed)
             {
                 GetUserInventoriesAndItemsAsync(result.InventoryItemInfo);
             }
