@@ -211,11 +211,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Items
 
             var dispatcherContext = Get<IDispatcherContext>();
             // The property is set on the dispatcher thread. Nothing is assigned if there is no
-            // dispatcher or if cancellation was requested. Nothing is assigned either when no
-            // token source was passed, because a null source makes the comparison false.
+            // dispatcher or if cancellation was requested. When no token source was passed, the
+            // results are always assigned.
             dispatcherContext?.Invoke(() =>
             {
-                if (cancellationTokenSource?.IsCancellationRequested == false)
+                if (cancellationTokenSource?.IsCancellationRequested != true)
                 {
                     AssembliesDataViewModel = new PreAssembliesDataViewModel(assemblies);
                 }
