@@ -256,6 +256,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Job
 
         private void SelectDefaultMachine()
         {
+            _selectedMachine = null;
+
             // Matches by machine Id, because new wrapper objects are made on every load.
             if (_job.GetCurrentNcMachine() != null)
             {
