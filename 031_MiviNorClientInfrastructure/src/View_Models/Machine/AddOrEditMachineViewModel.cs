@@ -546,8 +546,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Machine
 
             task.ContinueWith(p =>
                               {
-                                  BuildAllGroups(p.Result);
-                                  IsBusy = false;
+                                  GetDispatcherContext().BeginInvoke(() =>
+                                  {
+                                      BuildAllGroups(p.Result);
+                                      IsBusy = false;
+                                  });
                               }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
             task.Start(TaskScheduler);
         }
