@@ -134,8 +134,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                     }
                 }
 
-                // The link targets whichever order is current when the UI thread runs this.
-                dispatcher.BeginInvoke(() => ShowAddToCartHyperlinkMessage(_context.GetCurrentOrder()));
+                // The link targets the order that was picked.
+                dispatcher.BeginInvoke(() => ShowAddToCartHyperlinkMessage(orderSelector.SelectedOrder));
             }, TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
