@@ -61,8 +61,8 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             get { return _selectedRecipient; }
             set
             {
-                // Addresses reload only when the selection actually changes.
-                if (SetProperty(ref _selectedRecipient, value, () => SelectedRecipient))
+                // Addresses reload only when the selection actually changes to a recipient.
+                if (SetProperty(ref _selectedRecipient, value, () => SelectedRecipient) && SelectedRecipient != null)
                     LoadShippingAddressesAsync(SelectedRecipient);
             }
         }
@@ -206,7 +206,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
             {
                 ErrorMessage = Resource.ErrorInGettingShipToAccounts;
             }
-            if(_selectedRecipient != null)
+            if(_selectedRecipient != null && _shippingAddresses != null && _shippingAddresses.Count > 0)
                 _selectedShippingAddress = _shippingAddresses.FirstOrDefault(
                 shipAdd => shipAdd.Model.ShippingAddressId == recipientInfo.Model.RecipientId) ??
                 _shippingAddresses[0];
