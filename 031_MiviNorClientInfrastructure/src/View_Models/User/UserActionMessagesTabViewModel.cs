@@ -87,8 +87,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
 
         public override List<IUserNotificationCenterMessage> GetMessages()
         {
+            var refreshTime = DateTime.UtcNow;
             var messages = Provider.GetActionMessagesForCurrentUser(_lastRefreshTime);
-            _lastRefreshTime = DateTime.UtcNow;
+            _lastRefreshTime = refreshTime;
             return messages;
         }
 

@@ -63,9 +63,10 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
                 if (_selectedMessage != null && !_selectedMessage.IsRead)
                 {
                     _selectedMessage.IsRead = true;
+                    var messageId = _selectedMessage.MessageId;
                     ExecuteAsync(() =>
                     {
-                        MarkMessageRead(_selectedMessage.MessageId);
+                        MarkMessageRead(messageId);
                     });
                 }
                 RaisePropertyChanged("SelectedMessage");
@@ -153,10 +154,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.User
 
         public override List<IUserNotificationCenterMessage> GetMessages()
         {
+            var refreshTime = DateTime.UtcNow;
             var messages = _context.GetProvider<IUserNotificationMessageDataProvider>(Brand.CurrentBrand).GetInformationMessagesForCurrentUser(_lastRefreshTime);
-            // The time is taken after the fetch returns, and the next call passes it as the
+            // The time is taken before the fetch starts, and the next call passes it as the
             // since-time.
-            _lastRefreshTime = DateTime.UtcNow;
+            _lastRefreshTime = refreshTime;
             return messages;
         }
 
