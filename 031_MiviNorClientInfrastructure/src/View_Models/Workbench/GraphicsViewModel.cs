@@ -184,11 +184,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
                     return false;
                 }
 
-                // A finished load that produced an empty path still counts as available while no
+                // A finished load that produced an empty path does not count as available while no
                 // computation runs.
                 if (_lastLoadedComplexity != null && string.IsNullOrEmpty(_lastLoadedPath) && !_computingModel)
                 {
-                    return true;
+                    return false;
                 }
 
                 return _toolAssembly.IsModelAvailable && !_computingModel;
