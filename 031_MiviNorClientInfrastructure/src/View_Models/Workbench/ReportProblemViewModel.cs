@@ -24,6 +24,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
         private string _problemDescription;
         private readonly Func<ReportProblemEnum, string, List<string>, string> _sendCommandHandler;
         private string _errorMessage;
+        private ReportProblemEnum _selectedReportProblemEnumItem;
         
         private readonly IDispatcherContext _dispatcherContext;
         private readonly IWindowPopupService _windowService;
@@ -35,8 +36,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
             get { return ReportProblemEnumItems.FirstOrDefault(x => x.Key == SelectedReportProblemEnumItem); }
             set
             {
-                // SelectedReportProblemEnumItem raises no notification itself, so its dependents
-                // are notified here.
+                // The dependents of SelectedReportProblemEnumItem are also notified here directly.
                 SelectedReportProblemEnumItem = value.Key;
                 RaisePropertyChanged(nameof(SelectedReportProblemMobile));
                 RaisePropertyChanged(nameof(SendButtonEnabled));
@@ -100,7 +100,11 @@ namespace MiviNor.Client.Infrastructure.View_Models.Workbench
         };
 
         public bool IsReportProblemEnumsVisible { get; }
-        public ReportProblemEnum SelectedReportProblemEnumItem { get; set; }
+        public ReportProblemEnum SelectedReportProblemEnumItem
+        {
+            get { return _selectedReportProblemEnumItem; }
+            set { this.SetProperty(ref this._selectedReportProblemEnumItem, value, () => SelectedReportProblemEnumItem); }
+        }
 
         public ReportProblemViewModel(
 	        List<string> additionalInfo,
