@@ -39,8 +39,8 @@ namespace MiviNor.Client.UI.Helpers {
         }
 
         /// <summary>
-        /// When both filters are active, the distinct filter result overwrites the field filter
-        /// result rather than being combined with it.
+        /// When both filters are active, the item must pass both the field filter and the
+        /// distinct filter.
         /// </summary>
         private bool CanPassCheck (T item) {
             bool flag = true;
@@ -54,7 +54,7 @@ namespace MiviNor.Client.UI.Helpers {
 
             if (distinctFilter != null && distinctFilter.IsActive) {
                 ParameterExpression parameter2 = Expression.Parameter (_dataType, "item");
-                flag = Expression.Lambda<Func<ResultItemViewModel, bool>> (((IFilterDescriptor) distinctFilter).CreateFilterExpression (parameter2), false, parameter2).Compile () (item);
+                flag = flag && Expression.Lambda<Func<ResultItemViewModel, bool>> (((IFilterDescriptor) distinctFilter).CreateFilterExpression (parameter2), false, parameter2).Compile () (item);
             }
 
             return flag;
