@@ -137,19 +137,24 @@ namespace MiviNor.Client.UI.Helpers
             {
                 if (checkbox.ParentOfType<Telerik.Windows.Controls.GridView.GridViewRow>() == null)
                 {
+                    checkbox.Checked -= CheckboxChecked;
                     checkbox.Checked += CheckboxChecked;
                 }
+            }
+
+            if (_selectedItems != null)
+            {
+                SubscribeToEvents();
             }
         }
 
         /// <summary>
-        /// Detaches the grid handlers so the grid no longer calls into this behaviour after unload.
+        /// Detaches the selection handler while the grid is unloaded; the Loaded and Unloaded
+        /// handlers stay attached so GridLoaded attaches it again when the grid is loaded again.
         /// </summary>
         private void GridUnloaded(object sender, RoutedEventArgs e)
         {
-            _grid.Loaded -= GridLoaded;
-            _grid.Unloaded -= GridUnloaded;
-            _grid.SelectedItems.CollectionChanged -= GridSelectedItemsCollectionChanged;
+            UnsubscribeEvents();
         }
 
         /// <summary>
