@@ -105,8 +105,26 @@ namespace MiviNor.Client.UI.Helpers
                 // RadTreeListView.
                 var rtlv = (RadTreeListView)depObject;
                 Initialize(rtlv);
-                // Cleanup is tied to Unloaded; a control that is unloaded and loaded again will
-                // not be re-initialized unless IsSupported changes to true again.
+                // Cleanup is tied to Unloaded; a control that is unloaded and loaded again is
+                // re-initialized on Loaded while IsSupported is still true.
+                rtlv.Unloaded += OnRadTreeListViewUnloaded;
+            }
+        }
+
+        /// <summary>
+        /// Raised when the radtreelistview is loaded again after an unload. Restores the behavior.
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
+        private static void OnRadTreeListViewLoaded(object sender, EventArgs e)
+        {
+            var rtlv = (RadTreeListView)sender;
+            rtlv.Loaded -= OnRadTreeListViewLoaded;
+            if (GetIsSupported(rtlv))
+            {
+                CleanUp(rtlv);
+                Initialize(rtlv);
+                rtlv.Unloaded -= OnRadTreeListViewUnloaded;
                 rtlv.Unloaded += OnRadTreeListViewUnloaded;
             }
         }
@@ -121,6 +139,8 @@ namespace MiviNor.Client.UI.Helpers
             var rtlv = (RadTreeListView)sender;
             CleanUp(rtlv);
             rtlv.Unloaded -= OnRadTreeListViewUnloaded;
+            rtlv.Loaded -= OnRadTreeListViewLoaded;
+            rtlv.Loaded += OnRadTreeListViewLoaded;
         }
 
         /// <summary>
@@ -282,6 +302,11 @@ namespace MiviNor.Client.UI.Helpers
             // another collection type throws here.
             var myTreeData = (ObservableCollection<AssemblyViewModel>)treeListView.ItemsSource;
             AssemblyViewModel current = GetCurrentDraggingExpando(e);
+            if (current == null)
+            {
+                return;
+            }
+
             var oldIndex = myTreeData.IndexOf(current);
             // Casting row.Item throws if the drop lands on a child row; unlike OnDragOver there is
             // no type check here.
@@ -377,9 +402,8 @@ namespace MiviNor.Client.UI.Helpers
         private static AssemblyViewModel GetCurrentDraggingExpando(DragEventArgs e)
         {
             var collection = DragDropPayloadManager.GetDataFromObject(e.Data, DataFormat) as Collection<object>;
-            // Unlike GetCurrentDraggingViewModel this does not check for null, so a payload
-            // without DataFormat throws here.
-            return collection[0] as AssemblyViewModel;
+            // Returns null when the payload has no DataFormat entry.
+            return collection != null ? collection[0] as AssemblyViewModel : null;
         }
 
         /// <summary>
