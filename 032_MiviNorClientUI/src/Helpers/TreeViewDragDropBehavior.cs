@@ -46,11 +46,15 @@ namespace MiviNor.Client.UI.Helpers
 
         public static void SetIsEnabled(DependencyObject obj, bool value)
         {
-            // Runs both from XAML property changes and from direct calls; a direct call also
-            // raises the change callback, which calls back into here once more.
-            TreeViewDragDropBehavior behavior = GetAttachedBehavior(obj as RadTreeListView);
-            behavior.AssociatedObject = obj as RadTreeListView;
-            if (value)
+            // Direct calls only set the value; the change callback attaches or detaches handlers.
+            obj.SetValue(IsEnabledProperty, value);
+        }
+
+        private static void OnIsEnabledPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
+        {
+            TreeViewDragDropBehavior behavior = GetAttachedBehavior(dependencyObject as RadTreeListView);
+            behavior.AssociatedObject = dependencyObject as RadTreeListView;
+            if ((bool)e.NewValue)
             {
                 behavior.Initialize();
             }
@@ -58,13 +62,6 @@ namespace MiviNor.Client.UI.Helpers
             {
                 behavior.CleanUp();
             }
-
-            obj.SetValue(IsEnabledProperty, value);
-        }
-
-        private static void OnIsEnabledPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
-        {
-            SetIsEnabled(dependencyObject, (bool)e.NewValue);
         }
 
         private static TreeViewDragDropBehavior GetAttachedBehavior(RadTreeListView gridview)
