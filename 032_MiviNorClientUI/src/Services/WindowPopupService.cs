@@ -34,6 +34,11 @@ namespace MiviNor.Client.UI.Services
 
         public void ShowNonModalDialog(object viewModel)
         {
+            if (!Application.Current.Dispatcher.CheckAccess())
+            {
+                Application.Current.Dispatcher.Invoke(() => ShowNonModalDialog(viewModel));
+                return;
+            }
             // An existing window is restored from minimized and shown again instead of opening a
             // second one.
             if (__currentOpenedWindows.ContainsKey(viewModel))
