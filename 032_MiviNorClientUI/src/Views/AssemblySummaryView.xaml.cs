@@ -81,12 +81,18 @@ namespace MiviNor.Client.UI.Views
 
         private void AssemblySummaryView_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Clearing the bindings on unload means the commands stop reaching this view once it
-            // leaves the tree; if it is loaded again they are not restored, since they are only
-            // added in the constructor.
+            // Clearing the bindings on unload; they are registered again when the view is loaded
+            // again.
             this.CommandBindings.Clear();
-            // Detaching the handler makes the clear run only once per instance.
             this.Unloaded -= new RoutedEventHandler(AssemblySummaryView_Unloaded);
+            this.Loaded += new RoutedEventHandler(AssemblySummaryView_Loaded);
+        }
+
+        private void AssemblySummaryView_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.Loaded -= new RoutedEventHandler(AssemblySummaryView_Loaded);
+            RegisterCommands();
+            this.Unloaded += new RoutedEventHandler(AssemblySummaryView_Unloaded);
         }
     }
 }

@@ -12,8 +12,7 @@ namespace MiviNor.Client.UI.Views
         {
             InitializeComponent();
             RegisterCommands();
-            // Bindings are removed on unload, so a view that is unloaded and loaded again loses
-            // its commands until recreated.
+            // Bindings are removed on unload and registered again when the view is loaded again.
             Unloaded += AssemblySummaryView_Unloaded;
         }
 
@@ -68,6 +67,14 @@ namespace MiviNor.Client.UI.Views
             // Clears every binding on this view, not only those added in RegisterCommands.
             CommandBindings.Clear();
             Unloaded -= AssemblySummaryView_Unloaded;
+            Loaded += AssemblySummaryView_Loaded;
+        }
+
+        private void AssemblySummaryView_Loaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= AssemblySummaryView_Loaded;
+            RegisterCommands();
+            Unloaded += AssemblySummaryView_Unloaded;
         }
     }
 }
