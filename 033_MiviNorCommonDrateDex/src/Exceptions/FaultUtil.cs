@@ -33,8 +33,8 @@ namespace MiviNor.Common.DrateDex.Exceptions {
 
             if (response == null) return ex;
 
-            // Starts as null, so an empty body or a non-fault XML body returns null.
-            Exception toReturn = webException;
+            // Starts as the original exception, so an empty body or a non-fault XML body returns it.
+            Exception toReturn = ex;
 
             using (var faultDetailStream = new MemoryStream()) {
                 using (var stream = CompressionHelper.DecompressResponseStreamIfNeeded(response)) {
@@ -76,7 +76,7 @@ namespace MiviNor.Common.DrateDex.Exceptions {
                                 // The raw body text becomes the message, for example an HTML error
                                 // page.
                                 var reason = sr.ReadToEnd();
-                                // A blank body leaves the result null.
+                                // A blank body leaves the result as the original exception.
                                 if (!string.IsNullOrWhiteSpace(reason)) {
                                     toReturn = new System.Net.WebException(reason, webException);
                                 }
