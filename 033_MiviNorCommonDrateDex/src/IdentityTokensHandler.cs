@@ -119,7 +119,7 @@ namespace MiviNor.Common.DrateDex
             {
                 // Stored names are "token_label". A token that itself holds "_" splits into more
                 // than two parts and is skipped, e.g. "a_b_7" is ignored.
-                if (p.Contains(_tokenSeparator + privateLabel.ToString()))
+                if (p.EndsWith(_tokenSeparator + privateLabel.ToString(), StringComparison.Ordinal))
                 {
                     var result = p.Split(_tokenSeparator).ToList();
 
