@@ -465,11 +465,15 @@ namespace MiviNor.Common.DrateDex
         {
             var out_ArrayOut = new List<U>();
 
-            // Every held value is added whatever its object, property or language; the arguments
-            // other than getProperty play no part, and the order is the dictionary's enumeration
-            // order.
+            // Every held value of the given object and property is added whatever its language;
+            // the order is the dictionary's enumeration order.
             foreach (var keyValuePair in _valuesByObjectProperty)
             {
+                if (keyValuePair.Value.ObjectId != objectId || keyValuePair.Value.PropertyId != propertyId)
+                {
+                    continue;
+                }
+
                 out_ArrayOut.Add(getProperty(keyValuePair.Value));
             }
 
