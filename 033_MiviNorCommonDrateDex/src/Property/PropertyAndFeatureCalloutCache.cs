@@ -117,7 +117,18 @@ namespace MiviNor.Common.DrateDex.Property
                                 }
                                 else
                                 {
-                                    cb(RebuildMaps(typedProperties, featureCalloutProperties), null);
+                                    int count;
+                                    try
+                                    {
+                                        count = RebuildMaps(typedProperties, featureCalloutProperties);
+                                    }
+                                    catch (Exception ex3)
+                                    {
+                                        cb(0, ex3);
+                                        return;
+                                    }
+
+                                    cb(count, null);
                                 }
 
                                 return;
@@ -150,13 +161,13 @@ namespace MiviNor.Common.DrateDex.Property
                 int xx = RebuildMaps(typedProperties);
 
                 StringBuilder errors = new StringBuilder();
-                _propsByFeatureCallout = new Dictionary<FeatureIdCallout, ITypedProperty>();
+                var propsByFeatureCallout = new Dictionary<FeatureIdCallout, ITypedProperty>();
 
                 featureCalloutProperties.ToList().ForEach(p =>
                 {
                     var key = new FeatureIdCallout(p.FeatureId, p.Callout);
 
-                    if (_propsByFeatureCallout.ContainsKey(key))
+                    if (propsByFeatureCallout.ContainsKey(key))
                     {
                         // Duplicates are gathered rather than thrown one by one, so a single
                         // exception reports every clash; the first entry for a key is kept.
@@ -166,11 +177,13 @@ namespace MiviNor.Common.DrateDex.Property
                     {
                         // An id missing from the catalogue maps to an UnknownTypedProperty
                         // instance rather than failing.
-                        _propsByFeatureCallout[key] = GetPropById(p.PropertyId);
+                        propsByFeatureCallout[key] = GetPropById(p.PropertyId);
  
                         // No duplicate keys found
                     }
                 });
+
+                _propsByFeatureCallout = propsByFeatureCallout;
 
                 if (errors.Length > 0)
                 {
