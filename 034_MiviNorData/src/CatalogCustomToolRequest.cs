@@ -90,7 +90,7 @@ namespace MiviNor.Data
         /// </summary>
         private void CreateConstKeywordList()
         {
-            var dateNowString = System.DateTime.Now.ToString("yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture);
+            var dateNowString = System.DateTime.Now.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
             _constKeywordDirectory.Add(PricingDate, PricingDate + dateNowString);
             _constKeywordDirectory.Add(KbDatePlaceHolder, KbDatePlaceHolder + dateNowString);
