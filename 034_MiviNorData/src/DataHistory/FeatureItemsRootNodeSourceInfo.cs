@@ -11,6 +11,7 @@ namespace MiviNor.Data.DataHistory
     {
         public FeatureItemsRootNodeSourceInfo(IMachiningFeatureNode featureNode) : base(featureNode)
         {
+            FeatureNode = featureNode;
         }
 
         public FeatureItemsRootNodeSourceInfo()
@@ -18,8 +19,7 @@ namespace MiviNor.Data.DataHistory
         }
 
         /// <summary>
-        /// Auto-property replacing the base's read-only behaviour, so the base field set by the
-        /// base constructor is not what this returns.
+        /// Auto-property replacing the base's read-only behaviour; the constructor sets it too.
         /// </summary>
         public override IMachiningFeatureNode FeatureNode { get; set; }
 
