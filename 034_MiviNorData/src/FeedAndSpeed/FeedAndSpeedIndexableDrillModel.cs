@@ -505,10 +505,10 @@ namespace MiviNor.Data.FeedAndSpeed
 
             if (cutConditions.Any())
             {
-                // Distinct compares whole property objects, so two entries with the same numeric
-                // value still make ToDictionary throw on the duplicate key. The name falls back to
+                // Entries are grouped by numeric value and the first of each is kept, so a repeated
+                // value yields a single key. The name falls back to
                 // the enum description when no language-specific name is present.
-                CuttingConditions = cutConditions.Where(p => p.NumericValue.HasValue).Distinct()
+                CuttingConditions = cutConditions.Where(p => p.NumericValue.HasValue).GroupBy(p => p.NumericValue.Value).Select(g => g.First())
                     .ToDictionary(p => (CuttingCondition)p.NumericValue.Value, 
                                   p => (p as IObjectPropertyValueWithPropertyLangSpecInfo)?.LanguageSpecificPropertyName
                                        ?? ((CuttingCondition)p.NumericValue.Value).Description());

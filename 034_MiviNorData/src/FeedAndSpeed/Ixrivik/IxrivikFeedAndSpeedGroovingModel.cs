@@ -449,7 +449,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
             }
 
             //Build up the cutting conditions
-            CuttingConditions = properties.Where(p => p.NumericValue.HasValue).Distinct()
+            CuttingConditions = properties.Where(p => p.NumericValue.HasValue).GroupBy(p => p.NumericValue.Value).Select(g => g.First())
                 .ToDictionary(p => (CuttingCondition)p.NumericValue.Value,
                     p => (p as IObjectPropertyValueWithPropertyLangSpecInfo)?.LanguageSpecificPropertyName ??
                          ((CuttingCondition)p.NumericValue.Value).Description());
@@ -481,7 +481,7 @@ namespace MiviNor.Data.FeedAndSpeed.Ixrivik
                 return;
             }
             //Build up the applications
-            Applications = properties.Where(p => p.NumericValue.HasValue).Distinct()
+            Applications = properties.Where(p => p.NumericValue.HasValue).GroupBy(p => p.NumericValue.Value).Select(g => g.First())
                 .ToDictionary(p => (FeedSpeedApplicationType)p.NumericValue.Value,
                     p => (p as IObjectPropertyValueWithPropertyLangSpecInfo)?.LanguageSpecificPropertyName ??
                          ((FeedSpeedApplicationType)p.NumericValue.Value).Description());
