@@ -281,12 +281,11 @@ namespace MiviNor.Data.FeedAndSpeed
             IList<IObjectPropertyValueExtended> applicationsDefaults = defaults.ObjectPropertyValues.Cast<IObjectPropertyValueExtended>()
                 .Where(p => p.Info.ColumnName.Equals(FixedProperties.TAP_APPLICATION, StringComparison.OrdinalIgnoreCase)).ToList();
 
-            if (applicationsDefaults.Any())
+            if (applicationsDefaults.Any(p => p.NumericValue.HasValue))
             {
-                // Entries without a numeric value are dropped. Distinct relies on object equality,
-                // so two entries with the same numeric value make ToDictionary throw
-                // ArgumentException.
-                Applications = applicationsDefaults.Where(p => p.NumericValue.HasValue).Distinct().ToDictionary(
+                // Entries without a numeric value are dropped, and of entries with the same numeric
+                // value only the first is kept.
+                Applications = applicationsDefaults.Where(p => p.NumericValue.HasValue).GroupBy(p => p.NumericValue.Value).Select(g => g.First()).ToDictionary(
                     p => (FeedSpeedApplicationType)p.NumericValue.Value, // Key, translate numeric value into its enumeration
                     p => ((p as IObjectPropertyValueWithPropertyLangSpecInfo)?.LanguageSpecificPropertyName ??
                         ((FeedSpeedApplicationType)p.NumericValue.Value).Description())); // value, use language specific property name or enumeration description by default
