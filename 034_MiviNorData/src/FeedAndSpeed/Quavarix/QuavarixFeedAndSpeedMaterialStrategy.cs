@@ -12,10 +12,10 @@ namespace MiviNor.Data.FeedAndSpeed.Quavarix
     public class QuavarixFeedAndSpeedMaterialStrategy : FeedAndSpeedMaterialStrategy
     {
         /// <summary>
-        /// This list is static, so it is built once and shared by all instances and assemblies; the
-        /// first assembly and flag to load it decide its contents.
+        /// This list is built once per instance for its assembly, and is built again when the
+        /// major-group-only flag changes.
         /// </summary>
-        private static IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
+        private IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
         private bool _showMajorMatGroupOnly;
         private IList<IMaterialDescriptionExt> FeedSpeedMaterialsDescriptions
         {
@@ -48,6 +48,8 @@ namespace MiviNor.Data.FeedAndSpeed.Quavarix
             IList<string> supportedGroups = calculationInfo.SupportedWorkpieceMaterialGroups;
             // The flag must be set before the first read of the list, because it is applied only
             // when the list is built.
+            if (_showMajorMatGroupOnly != showMajorMatGroupOnly)
+                _feedSpeedMaterialsDescriptions = null;
             _showMajorMatGroupOnly = showMajorMatGroupOnly;
             var materials = FeedSpeedMaterialsDescriptions;
 
