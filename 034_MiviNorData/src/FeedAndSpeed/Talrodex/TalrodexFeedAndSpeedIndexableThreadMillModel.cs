@@ -225,9 +225,9 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
                 return;
             }
 
-            // Saved data is restored only when it is solid thread-mill input; threading input from
-            // GetFeedAndSpeedCalculationInput does not match this check.
-            if (!(savedData is IFeedAndSpeedCalculationInputForSolidThreadMill calculationInput))
+            // Saved data is restored only when it is threading input, as produced by
+            // GetFeedAndSpeedCalculationInput.
+            if (!(savedData is IFeedAndSpeedCalculationInputForThreading calculationInput))
             {
                 return;
             }

@@ -309,9 +309,9 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
                 return;
             }
 
-            // Only saved input of the solid thread mill input type is restored; any other saved
-            // type is ignored.
-            var feedAndSpeedCalculationInput = savedData as IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInputForSolidThreadMill;
+            // Only saved input of the threading input type, as GetFeedAndSpeedCalculationInput
+            // makes it, is restored; any other saved type is ignored.
+            var feedAndSpeedCalculationInput = savedData as IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInputForThreading;
             if (feedAndSpeedCalculationInput == null)
             {
                 return;
