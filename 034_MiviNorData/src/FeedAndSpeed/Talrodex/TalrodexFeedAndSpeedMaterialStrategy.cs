@@ -16,7 +16,7 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
         /// <summary>
         /// Provides a list of the feedAndSpeed materials in this assembly cuttingtool.
         /// </summary>
-        private static IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
+        private IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
 
         /// <summary>
         /// Read by the FeedSpeedMaterialsDescriptions getter, so it must be set before that getter
@@ -32,8 +32,8 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
         {
             get
             {
-                // The list is static and built once, so the showMajorMatGroupOnly flag in force on
-                // that first build sticks for later calls until the setter replaces it. Materials
+                // The list is cached per instance and rebuilt when LoadMaterials is called with a
+                // different showMajorMatGroupOnly flag. Materials
                 // whose group equals their major group are left out.
                 return _feedSpeedMaterialsDescriptions ?? (_feedSpeedMaterialsDescriptions = Assembly.Info.JobOwner.Info.Owner.DataProvider.MaterialDataProvider
                     .GetFeedAndSpeedMaterialsForAssembly(Assembly).Where(p => p.MaterialGroup != p.MajorMaterialGroup)
@@ -50,6 +50,8 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
             var supportedGroups = calculationInfo.SupportedWorkpieceMaterialGroups;
             // Set before reading FeedSpeedMaterialsDescriptions so a first build uses the caller's
             // flag.
+            if (_showMajorMatGroupOnly != showMajorMatGroupOnly)
+                FeedSpeedMaterialsDescriptions = null;
             _showMajorMatGroupOnly = showMajorMatGroupOnly;
             var materials = FeedSpeedMaterialsDescriptions;
             // filter the Materials for Feed and Speed by those that are supported from the calculation.
