@@ -402,9 +402,9 @@ namespace MiviNor.Data.FeedAndSpeed.Talrodex
             else
             {
                 //Update the FeedAndSpeed result values based on user selected value
-                UpdateFeedResultValue(FixedProperties.AdvanceGeneral, Feed.Value);
-                // The feed is always written to the general advance entry, while the speed goes to
-                // the entry for the current recommendation.
+                UpdateFeedResultValue(GetFeedEntryByRecommendation(), Feed.Value);
+                // The feed and the speed are each written to the entry for their current
+                // recommendation.
                 UpdateFeedResultValue(GetSpeedEntryByRecommendation(), Speed.Value);
             }
 
