@@ -140,7 +140,7 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
             _speed = new FeedAndSpeedRange(unit);
             DepthOfCut = 0.0M;
             // Starting workpiece diameter for each unit. BroadcastUnitChange uses the same values.
-            _workpieceDiameter = unit == Units.English ? 100M : 4M;
+            _workpieceDiameter = unit == Units.English ? 4M : 100M;
         }
 
         #endregion
@@ -359,7 +359,7 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
         {
             // A unit change resets the workpiece diameter to the unit's starting value. It writes
             // the field directly, so no update or change notification is raised here.
-            _workpieceDiameter = (Unit == Units.English) ? 100M : 4M;
+            _workpieceDiameter = (Unit == Units.English) ? 4M : 100M;
             base.BroadcastUnitChange();
 
             // Speed and Feed are checked for null because their setters store the result of an
