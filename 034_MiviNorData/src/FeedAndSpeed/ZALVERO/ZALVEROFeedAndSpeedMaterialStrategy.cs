@@ -14,10 +14,9 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
     public class ZALVEROFeedAndSpeedMaterialStrategy : FeedAndSpeedMaterialStrategy
     {
         /// <summary>
-        /// Static, so the list is built once and shared by every instance, whichever assembly or
-        /// major-group flag asked first.
+        /// Built once per instance for its assembly, and built again when the major-group flag changes.
         /// </summary>
-        private static IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
+        private IList<IMaterialDescriptionExt> _feedSpeedMaterialsDescriptions;
         private bool _showMajorMatGroupOnly;
 
         /// <summary>
@@ -72,8 +71,13 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
         public override IList<IMaterialDescriptionExt> LoadMaterials(IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInfo calculationInfo, bool showMajorMatGroupOnly)
         {
             var supportedGroups = calculationInfo.SupportedWorkpieceMaterialGroups;
+            if (this._showMajorMatGroupOnly != showMajorMatGroupOnly)
+            {
+                FeedSpeedMaterialsDescriptions = null;
+            }
+
             this._showMajorMatGroupOnly = showMajorMatGroupOnly;
-            // The shared list itself is never filtered; filtering makes a new list each call.
+            // The cached list itself is never filtered; filtering makes a new list each call.
             var filteredFeedSpeedMaterialsDescriptions = FeedSpeedMaterialsDescriptions;
 
             // Only materials whose group the calculation supports are offered; an empty supported
