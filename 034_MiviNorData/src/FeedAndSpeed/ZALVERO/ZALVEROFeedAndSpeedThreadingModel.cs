@@ -138,9 +138,9 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
         /// </param>
         public override void RestorePersistedDefaults(IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInput savedData)
         {
-            // Saved input is restored only when it is the milling input type; otherwise nothing,
+            // Saved input is restored only when it is the threading input type; otherwise nothing,
             // including the base restore, runs.
-            var feedAndSpeedCalculationInput = savedData as IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInputForMilling;
+            var feedAndSpeedCalculationInput = savedData as IDataContracts.FeedAndSpeed.IFeedAndSpeedCalculationInputForThreading;
 
             if (feedAndSpeedCalculationInput == null)
             {
