@@ -328,9 +328,8 @@ namespace MiviNor.Data.FeedAndSpeed.ZALVERO
             }
             else
             {
-                // User feed is always stored under the general entry, whatever the feed
-                // recommendation, while speed follows its recommendation.
-                UpdateFeedResultValue(FixedProperties.AdvanceGeneral, Feed.Value);
+                // User feed and speed are each stored under the entry for their recommendation.
+                UpdateFeedResultValue(GetFeedEntryByRecommendation(), Feed.Value);
                 UpdateFeedResultValue(GetSpeedEntryByRecommendation(), Speed.Value);
             }
 
