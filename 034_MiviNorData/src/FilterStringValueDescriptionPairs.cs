@@ -23,7 +23,7 @@ namespace MiviNor.Data
         protected override object SelectedFilterValues =>
             SelectableValues.Any(selectableValue => selectableValue.IsSelected)
                 ? string.Join(", ", SelectableValues.Where(selectableValue => selectableValue.IsSelected).
-                    Select(sv => sv.ObjectData.Value).Distinct().Select(v => string.Format(CultureInfo.InvariantCulture, typeof(T) == typeof(decimal) ? @"{0}" : "'{0}'", v)))
+                    Select(sv => sv.ObjectData.Value).Distinct().Select(v => string.Format(CultureInfo.InvariantCulture, typeof(T) == typeof(decimal) ? @"{0}" : "'{0}'", typeof(T) == typeof(decimal) ? (object)v : v?.ToString().Replace("'", "''"))))
                 : null;
 
         public override IList<IPropertyValueInformationBase> CurrentValueInformation

@@ -23,7 +23,7 @@ namespace MiviNor.Data
 			// Returns null when nothing is selected, otherwise the distinct picked groups as
 			// single-quoted names joined by ", ", e.g. "'P', 'M'". Quoting uses the invariant
 			// culture so the text does not vary with the user's locale.
-			get { return SelectableValues.Any(selectableValue => selectableValue.IsSelected) ? string.Join(", ", SelectableValues.Where(selectableValue => selectableValue.IsSelected).Select(sv => sv.ObjectData.Value).Distinct().Select(v => string.Format(System.Globalization.CultureInfo.InvariantCulture, "\'{0}\'", v.GroupName))) : null; }
+			get { return SelectableValues.Any(selectableValue => selectableValue.IsSelected) ? string.Join(", ", SelectableValues.Where(selectableValue => selectableValue.IsSelected).Select(sv => sv.ObjectData.Value).Distinct().Select(v => string.Format(System.Globalization.CultureInfo.InvariantCulture, "\'{0}\'", v.GroupName?.Replace("'", "''")))) : null; }
 		}
 
 		public override void UpdateSelectableValues(DataContractsInterface.Filters.IUnitsBasedFilter unitBaseFilter)
