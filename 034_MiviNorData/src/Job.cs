@@ -84,18 +84,16 @@ namespace MiviNor.Data
         {
             get
             {
-                // This shares the cache and flag with JobAssemblies. Whichever getter runs first
-                // decides the library type passed to the load, so the cache may hold only one kind
-                // until the next refresh.
+                // This shares the cache and flag with JobAssemblies. The load is the same as
+                // JobAssemblies uses, so the cache holds every kind whichever getter runs first.
                 if (_assemblies == null || _assembliesNeedRefresh)
                 {
-                    UpdateToolAssemblies(ToolLibraryType.ToolLibrary);
+                    UpdateToolAssemblies();
                     _assembliesNeedRefresh = false;
                 }
                 // Every read builds a new filtered wrapper over the shared cache, so a caller can
                 // enumerate it while the cache is replaced without the loop being disturbed. The
-                // cache itself was filled with only tool assemblies here, so the filter keeps the
-                // result right even if the cache already held other types.
+                // filter keeps only tool assemblies from the shared cache.
                 return new ToolAssemblyCollection(_assemblies.Where(ta => ta.Info.TargetLibraryType == ToolLibraryType.ToolLibrary));
             }
         }
@@ -111,7 +109,7 @@ namespace MiviNor.Data
             {
                 if (_assemblies == null || _assembliesNeedRefresh)
                 {
-                    UpdateToolAssemblies(ToolLibraryType.WorkholdingLibrary);
+                    UpdateToolAssemblies();
                     _assembliesNeedRefresh = false;
                 }
                 // Same as ToolAssemblies: a new wrapper is built on each read, and the filter
@@ -765,10 +763,11 @@ namespace MiviNor.Data
 
                 if (CurrentToolAssembly != null && CurrentToolAssembly.Info.Id == loadedToolAssembly.Info.Id)
                 {
-                    // Swapping in the new instance makes the setter raise a change event. The
-                    // unlock in that setter runs only if the old value's IsShared is true and the
-                    // job is a MyToolJob.
-                    CurrentToolAssembly = loadedToolAssembly;
+                    // Swapping in the new instance raises a change event. The setter is bypassed
+                    // so the department lock is kept, since the same assembly stays current.
+                    var oldValue = _currentToolAssembly;
+                    _currentToolAssembly = loadedToolAssembly;
+                    RaisePropertyChanged(CurrentToolAssemblyName, oldValue, loadedToolAssembly);
                 }
             }
         }
