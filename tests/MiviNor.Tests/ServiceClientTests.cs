@@ -107,5 +107,17 @@ namespace MiviNor.Tests
             Assert.Equal("Please sign in again", faultEx.Detail.EndUserMessage);
             Assert.True(sessionEnded);
         }
+
+        [Fact]
+        public void FaultWithoutDetailIsReportedWithItsReason()
+        {
+            var body = "<Fault xmlns=\"http://schemas.microsoft.com/ws/2005/05/envelope/none\"><Code><Value>Receiver</Value></Code>"
+                       + "<Reason><Text xml:lang=\"en-US\">Report service stopped</Text></Reason></Fault>";
+            var (client, _) = Serve(HttpStatusCode.InternalServerError, body);
+
+            var ex = Assert.Throws<ClientWebServiceException>(() => new UserReportServiceClient(client).UpdateTask(Settings, 5, true, false));
+
+            Assert.Contains(InnerMessages(ex), m => m.Contains("Report service stopped"));
+        }
     }
 }
