@@ -34,6 +34,13 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void DownloadFileNameIsReadWhenTheHeaderCarriesBothFilenameForms()
+        {
+            Assert.Equal("Job report.xlsx", DeserializeUtil.ExtractFileNameFromContentDispositionHeader(
+                "attachment; filename=\"Job%20report.xlsx\"; filename*=UTF-8''Job%20report.xlsx"));
+        }
+
+        [Fact]
         public void GzipEncodedResponseBodyIsDecompressed()
         {
             var gz = new MemoryStream();
