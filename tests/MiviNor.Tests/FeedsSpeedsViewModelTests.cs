@@ -43,6 +43,21 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void TapApplicationPickedAgainAfterTheModelChangedItIsApplied()
+        {
+            var values = new Dictionary<string, object>();
+            var model = new FeedAndSpeedTapModel(JobViewModelsTests.Fake.Create<IToolAssembly>(values), Units.Metric, JobViewModelsTests.Fake.Create<IFeedAndSpeedHelper>(values));
+            values["FeedsAndSpeedsDataModel"] = model;
+            var vm = new TapFeedsSpeedsViewModel(JobViewModelsTests.Fake.Create<IToolAssembly>(values));
+
+            vm.SelectedApplication = Enumerations.Pub.FeedSpeedApplicationType.Through;
+            model.ApplicationType = Enumerations.Pub.FeedSpeedApplicationType.Blind;
+            vm.SelectedApplication = Enumerations.Pub.FeedSpeedApplicationType.Through;
+
+            Assert.Equal(Enumerations.Pub.FeedSpeedApplicationType.Through, model.ApplicationType);
+        }
+
+        [Fact]
         public void NewSpeedRecalculatesAndShowsTheNewResults()
         {
             var (vm, _, values) = CreateReamer();
