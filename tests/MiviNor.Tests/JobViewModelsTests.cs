@@ -81,5 +81,16 @@ namespace MiviNor.Tests
             Assert.Equal(new[] { "Other" }, Titles(OrderManagementPane.AddItemToOtherCarts));
             Assert.Equal(new[] { "Placed" }, Titles(OrderManagementPane.Orders));
         }
+
+        [Fact]
+        public void ImportedFeaturesFileGivesEveryFeatureWithAllItsParameters()
+        {
+            var xml = "<features><machiningFeature name=\"A\"><parameter name=\"d\"/><parameter name=\"l\"/></machiningFeature>" +
+                      "<machiningFeature name=\"B\"/></features>";
+            var features = new MiviNor.Client.Infrastructure.Services.Xml.MachiningFeatureXmlReader(System.Xml.XmlReader.Create(new StringReader(xml))).ToList();
+
+            Assert.Equal(new[] { "A", "B" }, features.Select(f => f.Name));
+            Assert.Equal(2, features[0].Count());
+        }
     }
 }
