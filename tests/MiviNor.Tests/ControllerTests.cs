@@ -36,6 +36,15 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void ClosingWhenNoJobIsCurrentDoesNotFail()
+        {
+            var values = new Dictionary<string, object> { ["GetCurrentJob"] = null, ["CheckForIndustrialSolutionTemplateJob"] = true };
+            var jobs = new JobController(Fake.Create<IApplicationContext>(values), null, null, null);
+
+            jobs.CloseCurrentJob();
+        }
+
+        [Fact]
         public void ItemShownForReplacingGoesToTheLeafAsACopyAndTheToolItemStaysUnchanged()
         {
             var leaf = new TreeItemsLeafSourceInfo(10, Brand.Undefined, "Node", null, null, new List<IToolItemInfoExtended>(), AssemblyToolItemSide.Invalid, null);
