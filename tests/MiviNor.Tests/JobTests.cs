@@ -398,6 +398,13 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void AJobsToolAssembliesScreenWhoseLoadFailedIsDestroyedWithoutACrash()
+        {
+            var failed = Task.FromException<MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob.AssemblySummaryMobileViewModel>(new WebException("down"));
+            new MiviNor.UI.Droid.FinalScreens.Jobs.JobToolAssembliesFragment(failed).OnDestroy();
+        }
+
+        [Fact]
         public void JobsAreTheUsersOwnAndAnotherJobIsRefused()
         {
             _user.AddJob(new JobInfo("Bracket", "W-17", "Steel flange", null));
