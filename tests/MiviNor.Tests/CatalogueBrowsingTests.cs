@@ -146,6 +146,27 @@ namespace MiviNor.Tests
             Assert.Equal("[70] <= 10", filter.ToString().Trim());
         }
 
+        private class FilterDropDown : MiviNor.UI.Droid.Infrastructure.DropDownListFiltersAdapter<decimal>
+        {
+            public void Pick(MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> item) => SetItemSelected(item, true);
+        }
+
+        [Fact]
+        public void AValuePickedInAGroupOfASingleChoiceFilterStaysPicked()
+        {
+            MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> Value(decimal v, MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> group = null) =>
+                new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(v, null, 0, 1, "{0}"), false, group);
+            var group = Value(0);
+            var six = Value(6, group);
+            group.SubGroups.Add(six);
+            var dropDown = new FilterDropDown { AllValues = new() { group, Value(12) } };
+
+            dropDown.Pick(six);
+
+            Assert.True(six.IsSelected);
+            Assert.Same(six, dropDown.SelectedValue);
+        }
+
         [Fact]
         public void TheDocumentsTabListsTheSelectedItemsDocumentsOnceAndOnlyWhenSelected()
         {
