@@ -188,6 +188,29 @@ namespace MiviNor.Tests
             Assert.Equal(Brand.MiviNor, document.BrandedImage.Brand);
         }
 
+        private class PlainPanel : MiviNor.CommonMobile.Presenters.ProductView.ISidePanelTabMobileViewModel
+        {
+            public string Title => "Panel";
+            public string Icon => null;
+            public string Badge => null;
+        }
+
+        [Fact]
+        public void TheSidePanelShowsOneTabHeadPerPanelOfItsLatestModel()
+        {
+            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= System.IO.Path.GetFullPath(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../026_MiviNorUIDroid/Resources"));
+            var app = new MiviNor.UI.Droid.MainApplication();
+            app.OnCreate();
+            MiviNor.CommonMobile.Presenters.ProductView.SidePanelContainerModel Model(int panels) => new() { Panels = new(Enumerable.Range(0, panels).Select(_ => (MiviNor.CommonMobile.Presenters.ProductView.ISidePanelTabMobileViewModel)new PlainPanel())) };
+            var sidebar = new MiviNor.UI.Droid.Infrastructure.SidebarLayout(app) { Model = Model(2) };
+
+            // A panel of a kind with no content of its own, then a model with one panel in place of two.
+            sidebar.Model = Model(1);
+
+            // The handle: its arrow, then one tab head per panel.
+            Assert.Equal(2, ((Android.Views.ViewGroup)sidebar.GetChildAt(1)).ChildCount);
+        }
+
         [Fact]
         public void BlankQuickSearchTextAsksTheServerNothing()
         {
