@@ -376,6 +376,26 @@ namespace MiviNor.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => controller.GetInventoryViewModels(true).ToList());
         }
 
+        [Fact]
+        public void TheMatrixSystemTheAppTurnsOffIsStillListedOnTheSecondRead()
+        {
+            var matrix = new InventorySystemModel(3, MiviNor.Enumerations.User.InventorySystemType.MatrixControl, "Matrix", true);
+            var client = DataTests.Fake<MiviNor.Client.ServicesInterface.RemoteWrapper.IInventoryServiceClientWrapper>.Of((m, a) =>
+                new List<MiviNor.DataContractsInterface.InventoryServices.IInventorySystemInfo> { matrix });
+            var provider = new MiviNor.API.Provider.InventoryDataProvider(null, client, null);
+            var before = MiviNor.API.Provider.InventoryDataProvider.IsMatrixInventorySystemEnabled;
+            MiviNor.API.Provider.InventoryDataProvider.IsMatrixInventorySystemEnabled = false;
+            try
+            {
+                provider.GetInventorySystemTypes();
+                Assert.False(Assert.Single(provider.GetInventorySystemTypes()).IsEnabled);
+            }
+            finally
+            {
+                MiviNor.API.Provider.InventoryDataProvider.IsMatrixInventorySystemEnabled = before;
+            }
+        }
+
         private class InlineDispatcher : MiviNor.MobilePresenters.DalOverrides.DispatcherContextBase
         {
             protected override void DoInvoke(Action method) => method();
