@@ -146,6 +146,27 @@ namespace MiviNor.Tests
             Assert.Equal("[70] <= 10", filter.ToString().Trim());
         }
 
+        private class FilterDropDown : MiviNor.UI.Droid.Infrastructure.DropDownListFiltersAdapter<decimal>
+        {
+            public void Pick(MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> item) => SetItemSelected(item, true);
+        }
+
+        [Fact]
+        public void AValuePickedInAGroupOfASingleChoiceFilterStaysPicked()
+        {
+            MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> Value(decimal v, MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>> group = null) =>
+                new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(v, null, 0, 1, "{0}"), false, group);
+            var group = Value(0);
+            var six = Value(6, group);
+            group.SubGroups.Add(six);
+            var dropDown = new FilterDropDown { AllValues = new() { group, Value(12) } };
+
+            dropDown.Pick(six);
+
+            Assert.True(six.IsSelected);
+            Assert.Same(six, dropDown.SelectedValue);
+        }
+
         [Fact]
         public void TheDocumentsTabListsTheSelectedItemsDocumentsOnceAndOnlyWhenSelected()
         {
@@ -165,6 +186,29 @@ namespace MiviNor.Tests
             Assert.Equal("Data sheet (a.pdf)", document.DisplayText);
             // A default icon is MiviNor's, not the item's brand's.
             Assert.Equal(Brand.MiviNor, document.BrandedImage.Brand);
+        }
+
+        private class PlainPanel : MiviNor.CommonMobile.Presenters.ProductView.ISidePanelTabMobileViewModel
+        {
+            public string Title => "Panel";
+            public string Icon => null;
+            public string Badge => null;
+        }
+
+        [Fact]
+        public void TheSidePanelShowsOneTabHeadPerPanelOfItsLatestModel()
+        {
+            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= System.IO.Path.GetFullPath(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../026_MiviNorUIDroid/Resources"));
+            var app = new MiviNor.UI.Droid.MainApplication();
+            app.OnCreate();
+            MiviNor.CommonMobile.Presenters.ProductView.SidePanelContainerModel Model(int panels) => new() { Panels = new(Enumerable.Range(0, panels).Select(_ => (MiviNor.CommonMobile.Presenters.ProductView.ISidePanelTabMobileViewModel)new PlainPanel())) };
+            var sidebar = new MiviNor.UI.Droid.Infrastructure.SidebarLayout(app) { Model = Model(2) };
+
+            // A panel of a kind with no content of its own, then a model with one panel in place of two.
+            sidebar.Model = Model(1);
+
+            // The handle: its arrow, then one tab head per panel.
+            Assert.Equal(2, ((Android.Views.ViewGroup)sidebar.GetChildAt(1)).ChildCount);
         }
 
         [Fact]

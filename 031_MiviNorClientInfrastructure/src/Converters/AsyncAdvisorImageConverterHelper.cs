@@ -30,7 +30,7 @@ namespace MiviNor.Client.Infrastructure.Converters
 
         public static int GetSourceId(DependencyObject dependencyObject)
         {
-            return (int)dependencyObject.GetValue(SourceIdProperty);
+            return (dependencyObject.GetValue(SourceIdProperty) as int?).GetValueOrDefault();
         }
 
         public static void SetSourceId(DependencyObject dependencyObject, int? value)
@@ -75,7 +75,7 @@ namespace MiviNor.Client.Infrastructure.Converters
                 var imageCacheInstance = ApplicationObjectsProvider.Instance.Get<IImageCacheService>();
                 // Placeholder comes from the default group under the same id, with 0 used when the
                 // id is null.
-                return imageCacheInstance.FindNonCachedLocalById(DataSourceObject.GetValueOrDefault(), Enumerations.Constants.ImageGroup.DefaultGroup);
+                return imageCacheInstance != null ? imageCacheInstance.FindNonCachedLocalById(DataSourceObject.GetValueOrDefault(), Enumerations.Constants.ImageGroup.DefaultGroup) : null;
             }
         }
     }
