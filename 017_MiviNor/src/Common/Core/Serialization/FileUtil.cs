@@ -265,8 +265,8 @@ namespace MiviNor.Common.Core.Serialization
             var eof = false;
             while (!eof)
             {
-                var first_read = ReadFull(first, first_bytes, bufferSize);
-                var second_read = ReadFull(second, second_bytes, bufferSize);
+                var first_read = first.ReadAtLeast(first_bytes, bufferSize, false);
+                var second_read = second.ReadAtLeast(second_bytes, bufferSize, false);
 
                 // Each read fills the buffer unless the stream ends, so a short read marks the
                 // real end.
@@ -290,14 +290,6 @@ namespace MiviNor.Common.Core.Serialization
             }
 
             return pass;
-        }
-
-        private static int ReadFull(Stream stream, byte[] buffer, int count)
-        {
-            int total = 0, read;
-            while (total < count && (read = stream.Read(buffer, total, count - total)) > 0)
-                total += read;
-            return total;
         }
 
         private static List<string> __zipExts = new List<string> { ".zip", ".gzip", ".zipx"};
