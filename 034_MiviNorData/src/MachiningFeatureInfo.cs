@@ -116,8 +116,8 @@ namespace MiviNor.Data
 
             Tolerance = new MachiningNumericToleranceExt(machiningFeatureNumericProperty.Tolerance);
             ValidRange = new MachiningNumericRangeExt(machiningFeatureNumericProperty.ValidRange);
-            // DefaultValue must not be null here, since its Value is read directly.
-            DefaultValue = new MachiningNumericDefaultValue { Value = machiningFeatureNumericProperty.DefaultValue.Value };
+            // A missing DefaultValue leaves the wrapped Value empty.
+            DefaultValue = new MachiningNumericDefaultValue { Value = machiningFeatureNumericProperty.DefaultValue?.Value };
             IsIntegerOnly = machiningFeatureNumericProperty.IsIntegerOnly;
         }
 
@@ -197,8 +197,8 @@ namespace MiviNor.Data
         }
 
         /// <summary>
-        /// Parts are parsed with the current culture, and text the regex has not checked can throw
-        /// here.
+        /// Fraction parts are parsed with the current culture and plain decimals with the invariant
+        /// culture, and text the regex has not checked can throw here.
         /// </summary>
         private bool TryParse(out decimal converteDecimalValue)
         {
@@ -207,12 +207,21 @@ namespace MiviNor.Data
                 var textFractionalSplitedArray = DisplayTextValue.Split('-');
                 if (textFractionalSplitedArray.Length == 2 && textFractionalSplitedArray[1].Contains("/"))
                 {
-                    var textSplitedLeftValue = int.Parse(textFractionalSplitedArray[0]);
+                    if (!int.TryParse(textFractionalSplitedArray[0], out int textSplitedLeftValue))
+                    {
+                        converteDecimalValue = 0;
+                        return false;
+                    }
 
                     var textFractionalSplitedRightArray = textFractionalSplitedArray[1].Split('/');
 
                     decimal numerator = decimal.Parse(textFractionalSplitedRightArray[0]);
                     decimal denominator = decimal.Parse(textFractionalSplitedRightArray[1]);
+                    if (denominator == 0)
+                    {
+                        converteDecimalValue = 0;
+                        return false;
+                    }
                     // Example: "17-3/64" gives 3/64 = 0.046875, rounded to 0.047, so the result is
                     // 17.047.
                     decimal result = Math.Round(numerator / denominator, 3);
@@ -229,12 +238,17 @@ namespace MiviNor.Data
 
                 decimal numerator = decimal.Parse(textFractionalSplitedArray[0]);
                 decimal denominator = decimal.Parse(textFractionalSplitedArray[1]);
+                if (denominator == 0)
+                {
+                    converteDecimalValue = 0;
+                    return false;
+                }
                 converteDecimalValue = Math.Round(numerator / denominator, 3);
                 return numerator < denominator;
             }
             // Reached also for a dash without a slash, where decimal.Parse throws on text such as
             // "1-2".
-            converteDecimalValue = decimal.Parse(DisplayTextValue);
+            converteDecimalValue = decimal.Parse(DisplayTextValue, CultureInfo.InvariantCulture);
             return true;
         }
         private string ConvertDisplayValueToActualValue()
