@@ -129,7 +129,7 @@ namespace MiviNor.Data
 
             // Moving to another page needs the backward handlers' consent. Seeking the current
             // page only trims the forward pages.
-            if (Cursor != historyPage && !CanMoveBackward())
+            if (Cursor != historyPage && !CanMoveBackward(historyPage))
             {
                 return;
             }
@@ -160,7 +160,7 @@ namespace MiviNor.Data
 
             // Captured before the cursor moves, for the moved-backward event.
             var fromPageCurrentPage = Cursor;
-            if (!CanMoveBackward())
+            if (!CanMoveBackward(Book.ElementAt(CursorPosition - 1)))
             {
                 return;
             }
@@ -194,14 +194,14 @@ namespace MiviNor.Data
             Book.Add(pageToAdd);
         }
 
-        private bool CanMoveBackward()
+        private bool CanMoveBackward(IHistoryPage toPage)
         {
             if (BreadCrumbGoingBackwardEvent != null)
             {
                 var e = new CancelEventArgs();
-                // Handlers get the current page and the one before it, and set Cancel to veto.
+                // Handlers get the current page and the destination page, and set Cancel to veto.
                 // With no handlers the move is allowed.
-                BreadCrumbGoingBackwardEvent(Cursor, Book.ElementAt(CursorPosition - 1), e);
+                BreadCrumbGoingBackwardEvent(Cursor, toPage, e);
                 return !e.Cancel;
             }
 
