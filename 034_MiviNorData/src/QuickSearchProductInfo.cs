@@ -48,9 +48,9 @@ namespace MiviNor.Data
             CustomerPartNumber = customerPartNumber;
             ImageName = imageName;
             IsActive = isActive;
-            // HasReplacement is true whenever a value is passed, whether that value is true or
-            // false. It is false only for null.
-            HasReplacement = hasReplacement.HasValue;
+            // HasReplacement is true only when true is passed. It is false for false
+            // or null.
+            HasReplacement = hasReplacement == true;
             ParentInfo = parentInfo;
         }
     }
