@@ -460,7 +460,7 @@ namespace MiviNor.Data.eCommerce
                 _orderToToolItemsIdMap[Info.OrderId] = new HashSet<long>(itemsInOrder);
             }
 
-            return new HashSet<long>();
+            return _orderToToolItemsIdMap[Info.OrderId];
         }
 
         public HashSet<long> GetMiscItemsInOrder()
@@ -471,7 +471,7 @@ namespace MiviNor.Data.eCommerce
                 _orderToAdditonalItemsIdMap[Info.OrderId] = new HashSet<long>(itemsInOrder);
             }
 
-            return new HashSet<long>();
+            return _orderToAdditonalItemsIdMap[Info.OrderId];
         }
 
         public HashSet<long> GetSparePartsInOrder()
@@ -482,7 +482,7 @@ namespace MiviNor.Data.eCommerce
                 _orderToSpareItemsIdMap[Info.OrderId] = new HashSet<long>(itemsInOrder);
             }
 
-            return new HashSet<long>();
+            return _orderToSpareItemsIdMap[Info.OrderId];
         }
 
         public  bool IsToolItemInOrder(long itemId)
@@ -510,8 +510,7 @@ namespace MiviNor.Data.eCommerce
                 // Reload cart info with the latest data
                 WarningsAndErrors = operationResult.WarningsAndErrors;
                 Info = new OrderInfoExtended(operationResult.Model, Info.Owner);
-                // This path has no null check on Info.OrderItems, unlike GetOrderInfoForReview.
-                _orderItems = Info.OrderItems.Select(orderItemInfo => OrderItemInfoExtended.CreateOrderItemInfoExtended(orderItemInfo, this, orderItemInfo.Brand, orderItemInfo.OtherBrandDescription)).ToList();
+                _orderItems = Info.OrderItems?.Select(orderItemInfo => OrderItemInfoExtended.CreateOrderItemInfoExtended(orderItemInfo, this, orderItemInfo.Brand, orderItemInfo.OtherBrandDescription)).ToList() ?? new List<IOrderItemInfoExtended>();
 
                 // Only cleared on success. After a failure the next OrderItems read still reloads.
                 _shouldUpdateOrderItems = false;
@@ -539,7 +538,7 @@ namespace MiviNor.Data.eCommerce
             // Info is replaced before the item list is rebuilt, because the list is built from
             // Info.OrderItems.
             Info = new OrderInfoExtended(orderInfo.Model, Info.Owner);
-            _orderItems = Info.OrderItems.Select(orderItemInfo => OrderItemInfoExtended.CreateOrderItemInfoExtended(orderItemInfo, this, orderItemInfo.Brand, orderItemInfo.OtherBrandDescription)).ToList();
+            _orderItems = Info.OrderItems?.Select(orderItemInfo => OrderItemInfoExtended.CreateOrderItemInfoExtended(orderItemInfo, this, orderItemInfo.Brand, orderItemInfo.OtherBrandDescription)).ToList() ?? new List<IOrderItemInfoExtended>();
             // Cleared last, so a reload that throws earlier leaves the flag set and the next read
             // tries again.
             _shouldUpdateOrderItems = false;
