@@ -144,7 +144,7 @@ namespace MiviNor.Data.eCommerce
 
         /// <summary>
         /// Copies an existing item into a new extended item under the given owner and brand. The
-        /// brand comes from the argument, but the other-brand description comes from the source
+        /// brand and the other-brand description come from the arguments, not the source
         /// item. Catalog object ids, created-by and modified-by are not copied, so they end up
         /// null. The price object and the messages dictionary are shared by reference with the
         /// source, not cloned.
@@ -168,7 +168,7 @@ namespace MiviNor.Data.eCommerce
                     SetSparePartImageFileName(orderItemInfo.SparePartImageFileName).SetOrderItemType(orderItemInfo.OrderItemType).
                     SetItemOriginType(orderItemInfo.ItemOriginType).SetPartNo(orderItemInfo.PartNo).SetAssemblyMiscItemId(orderItemInfo.AssemblyMiscItemId).
                     SetJobId(orderItemInfo.JobId).SetJobTitle(orderItemInfo.JobTitle).SetMessages(orderItemInfo.Messages).SetObjectId(((DataContractsInterface.IDatabaseObject)orderItemInfo).ObjectId).
-                    SetOrderItemImageName(orderItemInfo.OrderItemImageName).SetOtherBrandDescription(orderItemInfo.OtherBrandDescription);
+                    SetOrderItemImageName(orderItemInfo.OrderItemImageName).SetOtherBrandDescription(otherBrandDescription);
             return builder.Build();
         }
 
