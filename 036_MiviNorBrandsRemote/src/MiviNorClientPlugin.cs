@@ -45,8 +45,8 @@ namespace MiviNor.Brands.Remote
         private volatile object _featureTreeDataLock = new object(); // Lock for feature tree data
         /// <summary>
         /// Keyed by the concrete plugin type, so each brand subclass has its own node index even
-        /// across instances. The outer Dictionary is not thread-safe, and the getter adds entries
-        /// outside any lock.
+        /// across instances. The outer Dictionary is not thread-safe, so every access to it locks
+        /// on the dictionary itself.
         /// </summary>
         private static Dictionary<Type, ConcurrentDictionary<long, ClientToolProductTreeNode>> _productTreeNodesDictionaryStatic = new Dictionary<Type, ConcurrentDictionary<long, ClientToolProductTreeNode>>();
         /// <summary>
@@ -418,16 +418,22 @@ namespace MiviNor.Brands.Remote
                 // GetType() gives the runtime subclass, so each brand gets its own dictionary from
                 // the shared static map.
                 var type = GetType();
-                if (!_productTreeNodesDictionaryStatic.ContainsKey(type))
+                lock (_productTreeNodesDictionaryStatic)
                 {
-                    _productTreeNodesDictionaryStatic[type] = new ConcurrentDictionary<long, ClientToolProductTreeNode>();
+                    if (!_productTreeNodesDictionaryStatic.ContainsKey(type))
+                    {
+                        _productTreeNodesDictionaryStatic[type] = new ConcurrentDictionary<long, ClientToolProductTreeNode>();
+                    }
+                    return _productTreeNodesDictionaryStatic[type];
                 }
-                return _productTreeNodesDictionaryStatic[type];
             }
             set
             {
                 var type = GetType();
-                _productTreeNodesDictionaryStatic[type]= value;
+                lock (_productTreeNodesDictionaryStatic)
+                {
+                    _productTreeNodesDictionaryStatic[type]= value;
+                }
             }
 
         }
@@ -448,17 +454,23 @@ namespace MiviNor.Brands.Remote
             {
                 // Returns null until LoadToolTree has stored a tree for this concrete type.
                 var type = GetType();
-                if (!_productTrees.ContainsKey(type))
+                lock (_productTrees)
                 {
-                    return null;
-                }
+                    if (!_productTrees.ContainsKey(type))
+                    {
+                        return null;
+                    }
 
-                return _productTrees[type];
+                    return _productTrees[type];
+                }
             }
             set
             {
                 var type = GetType();
-                _productTrees[type] = value;
+                lock (_productTrees)
+                {
+                    _productTrees[type] = value;
+                }
             }
         }
 
