@@ -46,7 +46,7 @@ namespace MiviNor.Client.UI.Helpers
 			return (IRankingViewModel)obj.GetValue(ColumnsProperty);
 		}
 
-		public static void SetColumns(DependencyObject obj, bool value)
+		public static void SetColumns(DependencyObject obj, IRankingViewModel value)
 		{
 			obj.SetValue(ColumnsProperty, value);
 		}
