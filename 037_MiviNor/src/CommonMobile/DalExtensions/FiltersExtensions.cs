@@ -457,8 +457,8 @@ namespace MiviNor.CommonMobile.DalExtensions
                 // Values are converted across units and rounded to FilterDecimalRoundDigits
                 // places. With five digits, 1 inch becomes 25.4 mm, and 10 mm becomes about 0.3937
                 // in (0.39370 rounded).
-                otherValue = val1 != null ? decFlt.Units == Units.Inch ? Math.Round(UnitsHelper.ConvertFromIncToMm(val1.Value), FilterDecimalRoundDigits) : Math.Round(UnitsHelper.ConvertFromMmToInc(val1.Value), FilterDecimalRoundDigits) : (decimal?)null;
-                otherValue2 = val2 != null ? decFlt.Units == Units.Inch ? Math.Round(UnitsHelper.ConvertFromIncToMm(val2.Value), FilterDecimalRoundDigits) : Math.Round(UnitsHelper.ConvertFromMmToInc(val2.Value), FilterDecimalRoundDigits) : (decimal?)null;
+                otherValue = val1 != null ? decFlt.Units == Units.Inch ? Math.Round(UnitsHelper.ConvertFromMmToInc(val1.Value), FilterDecimalRoundDigits) : Math.Round(UnitsHelper.ConvertFromIncToMm(val1.Value), FilterDecimalRoundDigits) : (decimal?)null;
+                otherValue2 = val2 != null ? decFlt.Units == Units.Inch ? Math.Round(UnitsHelper.ConvertFromMmToInc(val2.Value), FilterDecimalRoundDigits) : Math.Round(UnitsHelper.ConvertFromIncToMm(val2.Value), FilterDecimalRoundDigits) : (decimal?)null;
             }
             else
             {
@@ -471,10 +471,9 @@ namespace MiviNor.CommonMobile.DalExtensions
 
                 if (val1 != null)
                 {
-                    // When the target is inch, the incoming value is metric, and the search for
-                    // the closest inch value in decFlt is named from the target's side. The
-                    // reverse holds for a metric target.
-                    var toInch = decFlt.Units == Units.Inch ? FindClosestToInchValueFromMetric(val1.Value, oppositeVals) : FindClosestToMetricValueFromInch(val1.Value, oppositeVals);
+                    // When the target is inch, the incoming value is metric and the candidates in
+                    // decFlt are inch values. The reverse holds for a metric target.
+                    var toInch = decFlt.Units == Units.Inch ? FindClosestToMetricValueFromInch(val1.Value, oppositeVals) : FindClosestToInchValueFromMetric(val1.Value, oppositeVals);
                     if (toInch != null)
                     {
                         toInch.IsSelected = true;
@@ -483,7 +482,7 @@ namespace MiviNor.CommonMobile.DalExtensions
                 }
                 if (val2 != null)
                 {
-                    var toInch2 = decFlt.Units == Units.Inch ? FindClosestToInchValueFromMetric(val2.Value, oppositeVals) : FindClosestToMetricValueFromInch(val2.Value, oppositeVals);
+                    var toInch2 = decFlt.Units == Units.Inch ? FindClosestToMetricValueFromInch(val2.Value, oppositeVals) : FindClosestToInchValueFromMetric(val2.Value, oppositeVals);
                     if (toInch2 != null)
                     {
                         toInch2.IsSelected = true;
@@ -562,6 +561,7 @@ namespace MiviNor.CommonMobile.DalExtensions
                 decimal? valHigh = string.IsNullOrEmpty(filterItem.Value2) ? (decimal?)null : filterItem.Value2.ToDecimal();
                 if (hasUnitsConverted)
                 {
+                    foreach (var v in decFlt.GetSelectableValues()) v.IsSelected = false;
                     foreach(var dec in valDecList)
                     {
                         UpdateFilterValueWithOppositeUnit(decFlt, dec, valHigh);
