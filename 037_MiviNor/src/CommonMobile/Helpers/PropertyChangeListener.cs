@@ -22,6 +22,7 @@ namespace MiviNor.CommonMobile.Helpers
         where TModel : INotifyPropertyChanged
     {
         private readonly TModel _model;
+        private readonly Action _unsubscribe;
 
         // Example: Key: "Properties"
         //          Value: A list of methods calls: model => viewModel.IsDirty = model.IsDirty;
@@ -32,7 +33,7 @@ namespace MiviNor.CommonMobile.Helpers
             _model = model;
 
             // The model only gets a weak subscription, so it does not keep this listener alive.
-            WeakEventManager
+            _unsubscribe = WeakEventManager
                 .SetPropertyChangedHandler(this,
                 e => model.PropertyChanged += e,
                 e => model.PropertyChanged -= e,
@@ -98,7 +99,8 @@ namespace MiviNor.CommonMobile.Helpers
         private void ModelOnPropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
             // Events for names with no handlers, including a null or empty name, are ignored.
-            if (_bindings.ContainsKey(propertyChangedEventArgs.PropertyName))
+            if (propertyChangedEventArgs.PropertyName != null &&
+                _bindings.ContainsKey(propertyChangedEventArgs.PropertyName))
             {
                 var actions = _bindings[propertyChangedEventArgs.PropertyName];
                 foreach (var action in actions)
@@ -110,7 +112,7 @@ namespace MiviNor.CommonMobile.Helpers
 
         public void Dispose()
         {
-            _model.PropertyChanged -= ModelOnPropertyChanged;
+            _unsubscribe();
         }
 
         public void Apply()
