@@ -131,9 +131,12 @@ namespace MiviNor.CommonMobile.Helpers
         public static Action SetPropertyChangedHandler<T>(this T subscriber, INotifyPropertyChanged source, PropertyChangedEventHandler action)
             where T : class
         {
-            // The source is captured strongly by add and remove; only the subscriber is weak. The
-            // subscriber argument is ignored and only sender and args reach the action.
-            return subscriber.SetAnyHandler<T, PropertyChangedEventHandler, PropertyChangedEventArgs>(h => (s, e) => h(s, e), h => source.PropertyChanged += h, h => source.PropertyChanged -= h, (T h, object s, PropertyChangedEventArgs e) => action(s, e));
+            // The source is captured strongly by add and remove; only the subscriber is weak. When
+            // the action is an instance method of the subscriber, only its method is kept and it is
+            // invoked on the weakly held subscriber; otherwise only sender and args reach the action.
+            var method = action.Method;
+            var other = ReferenceEquals(action.Target, subscriber) ? null : action;
+            return subscriber.SetAnyHandler<T, PropertyChangedEventHandler, PropertyChangedEventArgs>(h => (s, e) => h(s, e), h => source.PropertyChanged += h, h => source.PropertyChanged -= h, (T h, object s, PropertyChangedEventArgs e) => { if (other != null) other(s, e); else method.Invoke(h, new object[] { s, e }); });
         }
 
         /// <summary>
