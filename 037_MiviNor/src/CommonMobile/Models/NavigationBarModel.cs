@@ -100,7 +100,7 @@ namespace MiviNor.CommonMobile.Models
             // The constructor that runs next then keeps the rest of the history.
             ForwardPressed = _defaultForwardAction = () =>
             {
-                if (!IsForwardActive) return;
+                if (!IsForwardActive || _forwardActions.Count == 0) return;
 
                 Action action = _forwardActions[0];
                 _forwardActions.RemoveAt(0);
