@@ -286,11 +286,11 @@ namespace MiviNor.CommonMobile
                 if (_disableScreenSwitching != null)
                 {
                     // A supplied task that has completed ends the suppression at once, whatever
-                    // count is left; otherwise the post-decrement means a count of 1 lets two
-                    // screen changes pass before it is cleared.
+                    // count is left; otherwise it is cleared once its count of screen changes is
+                    // used up.
                     if (_disableScreenSwitching.UntilTaskFinished != null && _disableScreenSwitching.UntilTaskFinished.IsCompleted)
                         _disableScreenSwitching = null;
-                    else if (_disableScreenSwitching.Times-- <= 0)
+                    else if (--_disableScreenSwitching.Times <= 0)
                         _disableScreenSwitching = null; 
                 }
             }
