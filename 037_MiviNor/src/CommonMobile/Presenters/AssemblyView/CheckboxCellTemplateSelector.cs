@@ -104,7 +104,8 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
 
 			var checkableCell = new CheckableCellModel("", DropDownState.ChildRow, 0) { SelectorType = SelectorType };
 
-			_selectableRows.Add(toolItemRow);
+			if (!_selectableRows.Contains(toolItemRow))
+				_selectableRows.Add(toolItemRow);
 
 			if (_selectedItems.Contains(toolItemRow))
 			{
