@@ -236,10 +236,10 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
                                 FirstCellModel newFirstCell = newCellModel as FirstCellModel;
                                 if (newFirstCell != null)
                                 {
-                                    // The flag records whether the old and new text were equal,
-                                    // and each later cell overwrites it, so only the last cell
-                                    // checked decides the refresh.
-                                    somethingFoundToUpdate = firstCell.Text == newFirstCell.Text;
+                                    // The flag is set when the old and new text differ and stays
+                                    // set for later cells, so any changed cell triggers the
+                                    // refresh.
+                                    somethingFoundToUpdate |= firstCell.Text != newFirstCell.Text;
                                     firstCell.Text = newFirstCell.Text;
                                 }
                             }
@@ -248,10 +248,8 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
                                 StringCellModel newCell = newCellModel as StringCellModel;
                                 if (newCell != null)
                                 {
+                                    somethingFoundToUpdate |= cell.StringValue != newCell.StringValue;
                                     cell.Value = newCell.Value;
-                                    // Compared after Value is assigned, so the result depends on
-                                    // how StringValue reacts when Value is set.
-                                    somethingFoundToUpdate = cell.StringValue == newCell.StringValue;
                                 }
                             }
                         }
