@@ -74,7 +74,14 @@ namespace MiviNor.CommonMobile.Presenters.ECommerce
                 // reflects the DAL model's value when tapped.
                 return this._findDistributorCommand
                        ?? (this._findDistributorCommand =
-                            new SimpleCommand(x => this._workflowAggregator.OpenUrl(this.DalViewModel.DistributorUrl)));
+                            new SimpleCommand(
+                                x =>
+                                    {
+                                        if (this.DalViewModel != null)
+                                        {
+                                            this._workflowAggregator.OpenUrl(this.DalViewModel.DistributorUrl);
+                                        }
+                                    }));
             }
         }
 
