@@ -451,15 +451,14 @@ namespace MiviNor.CommonMobile.Presenters.Filters
                             var filterSValuesVm = singleFilter as FilterSelectableStringValuesViewModel;
                             var filterDValuesVm = singleFilter as FilterSelectableDecimalValuesViewModel;
                             var filterDMultiSelectVm = singleFilter as FilterDecimalMultiSelectableViewModel;
-                            var filterSValuesVm2 = singleFilter as FilterSelectableStringValuesViewModel;
+                            var filterSValuesVm2 = singleFilter.FilterPropertyId == PropId.WorkpieceMaterial ? filterSValuesVm : null;
                             var filterRangeVm = singleFilter as FilterRangeViewModel;
                             var filterDecVm = singleFilter as FilterDecimalViewModel;
 
                             ISingleFilterBaseInternal singleFilterM;
 
-                            // filterSValuesVm2 is the same cast as filterSValuesVm, so every
-                            // string-values filter becomes SingleFilterMaterials, and the
-                            // combo-box branch below is reached only when that cast fails.
+                            // Only workpiece material filters become SingleFilterMaterials;
+                            // other string-values filters reach the combo-box branch below.
                             if (filterSValuesVm2 != null)
                             {
                                 singleFilterM = new SingleFilterMaterials(filterSValuesVm2, _defaultBrand)
