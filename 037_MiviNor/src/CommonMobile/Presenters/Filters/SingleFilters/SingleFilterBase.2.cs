@@ -218,7 +218,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
         /// Reading Result blocks until the load finishes if the task is still running.
         /// </summary>
         public virtual bool IsStateValid =>
-            IsSelectionChanged || (SelectableValuesFilled && GetSelectableValues().Value.Result.Any(x => x.IsSelected));
+            (IsSelectionChanged && !IsMandatory) || (SelectableValuesFilled && GetSelectableValues().Value.Result.Any(x => x.IsSelected));
 
         //Add and Refresh buttons
         public virtual bool AddButtonVisible => IsSelectionChanged && !FilterActive && IsStateValid;

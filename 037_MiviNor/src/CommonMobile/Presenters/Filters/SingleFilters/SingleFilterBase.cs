@@ -157,12 +157,12 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
         protected abstract void DownloadSelectableValues();
 
         /// <summary>
-        /// With no pending change, the state is valid only if the loaded choices have at least one
+        /// With no pending change, or for a mandatory filter, the state is valid only if the loaded choices have at least one
         /// selected item. Reading .Result on a finished task does not block.
         /// </summary>
         public virtual bool IsStateValid {
             get {
-                if (!IsSelectionChanged) {
+                if (!IsSelectionChanged || IsMandatory) {
                     if (SelectableValuesFilled){
                         return GetSelectableValues().Value.Result.Any(x => x.IsSelected);
                     }
