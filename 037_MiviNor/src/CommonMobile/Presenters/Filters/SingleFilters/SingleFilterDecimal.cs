@@ -33,6 +33,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
             set
             {
                 _value = value;
+                SelectionDidChanged();
             }
         }
 
