@@ -241,13 +241,13 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                 Task<List<ISelectableObject<IObjectDisplayInfo<decimal>>>> continuation = null;
                 // The second list offers only values strictly above the current lower value. When
                 // the lower value is null or zero no continuation is built and the Lazy yields
-                // null rather than a task.
+                // the unfiltered list.
                 if (((FilterDecimalSelectableViewModel)Filter).NumericValue != null && ((FilterDecimalSelectableViewModel)Filter).NumericValue != 0)
                 {
                     continuation = TaskHelper.ContinueWithSynchronously(result, x=>x.Result.Where(z=>((SelectableObject<IObjectDisplayInfo<decimal>>)z).ObjectData.Value > ((FilterDecimalSelectableViewModel)Filter).NumericValue).Cast<ISelectableObject<IObjectDisplayInfo<decimal>>>().ToList());
                 }
 
-                return continuation;
+                return continuation ?? result;
             });
         }
 
