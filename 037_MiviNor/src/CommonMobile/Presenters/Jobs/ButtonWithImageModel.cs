@@ -145,7 +145,16 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
             // left by an earlier click.
             TaskHelper.LastTask = null;
 
-            var task = Action();
+            Task task;
+            try
+            {
+                task = Action?.Invoke() ?? TaskHelper.CompletedTask;
+            }
+            catch
+            {
+                _handlingClick = false;
+                throw;
+            }
             // An action that finishes at once may still have recorded background work in LastTask;
             // the guard is released only when that work ends.
             if (task.IsCompleted)
