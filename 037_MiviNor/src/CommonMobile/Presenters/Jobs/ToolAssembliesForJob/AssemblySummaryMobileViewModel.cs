@@ -65,6 +65,8 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
 
         private bool _isFirstLoad = true;
 
+        private bool _exportStateHandlerSet;
+
         public bool DownEnabled => DalViewModel.MoveAssemblyDownCommand.CanExecute(null);
 
         public List<ButtonWithImageModel> Menu { get; internal set; }
@@ -300,11 +302,19 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
             AddToCartButton.Enabled = DalViewModel.AddItemToCartCommand.CanExecute(null);
             CheckAvailabilityButton.Enabled = DalViewModel.CheckAvailabilityCommand.CanExecute(null);
             SendCopyToButton.Enabled = DalViewModel.SendCopyToCommand.CanExecute(null);
-            DalViewModel.ExportAssemblyCommand.CanExecuteChanged += (sender, e) =>
+            if (!_exportStateHandlerSet)
             {
-                ExportButton.Enabled = DalViewModel.ExportAssemblyCommand.CanExecute(DalViewModel.SelectedAssembly);
-                ExportButton.Tooltip = DalViewModel.ExportAssemblyButtonToolTip;
-            };
+                _exportStateHandlerSet = true;
+                WeakEventManager.SetAnyHandler<AssemblySummaryMobileViewModel>(
+                    this,
+                    e => DalViewModel.ExportAssemblyCommand.CanExecuteChanged += e,
+                    e => DalViewModel.ExportAssemblyCommand.CanExecuteChanged -= e,
+                    (host, sender, e) =>
+                    {
+                        host.ExportButton.Enabled = host.DalViewModel.ExportAssemblyCommand.CanExecute(host.DalViewModel.SelectedAssembly);
+                        host.ExportButton.Tooltip = host.DalViewModel.ExportAssemblyButtonToolTip;
+                    });
+            }
 
         }
 
