@@ -181,7 +181,7 @@ namespace MiviNor.CommonMobile.Presenters.Machines
                     Title = Resource.GeneralMachineInformation,
                     IsDeletable = false
                 };
-                group.Properties = CreateProperties(ViewModel.Properties);
+                group.Properties = CreateProperties(ViewModel.Properties).ToList();
 
                 // If it doesn't exist add it to list
                 if (_firstGroup==null)
