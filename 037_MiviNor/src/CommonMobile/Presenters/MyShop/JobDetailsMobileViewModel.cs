@@ -79,9 +79,14 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
                 var presenterToUse = _workflowAggregator.Container.Resolve<ToolAssembliesTabPresenter>();
                 // The model is built on a background task and assigned inside it, so
                 // CurrentViewModel changes only when the task runs.
+                var toolAssemblySummary = (ToolAssemblySummaryViewModel)DalViewModel.CurrentViewModel;
                 var toolAssemblyEditSummaryModelTask = TaskHelper.StartNewFromCreateModel(() =>
                 {
-                    CurrentViewModel = presenterToUse.CreateToolAssembliesModelAsync((ToolAssemblySummaryViewModel)DalViewModel.CurrentViewModel);
+                    var model = presenterToUse.CreateToolAssembliesModelAsync(toolAssemblySummary);
+                    if (ReferenceEquals(DalViewModel.CurrentViewModel, toolAssemblySummary))
+                    {
+                        CurrentViewModel = model;
+                    }
                     return CurrentViewModel;
                 });
                 // Handing the task to the data model lets it track the asynchronous load.
@@ -92,9 +97,14 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
             if (DalViewModel.CurrentViewModel is WorkholdingAssemblySummaryViewModel)
             {
                 var presenterToUse = _workflowAggregator.Container.Resolve<ToolAssembliesTabPresenter>();
+                var workholdingAssemblySummary = (WorkholdingAssemblySummaryViewModel)DalViewModel.CurrentViewModel;
                 var workholdingAssemblyEditSummaryModelTask = TaskHelper.StartNewFromCreateModel(() =>
                 {
-                    CurrentViewModel = presenterToUse.CreateWorkholdingAssembliesModelAsync((WorkholdingAssemblySummaryViewModel)DalViewModel.CurrentViewModel);
+                    var model = presenterToUse.CreateWorkholdingAssembliesModelAsync(workholdingAssemblySummary);
+                    if (ReferenceEquals(DalViewModel.CurrentViewModel, workholdingAssemblySummary))
+                    {
+                        CurrentViewModel = model;
+                    }
                     return CurrentViewModel;
                 });
                 DalViewModel.ExecuteAsyncTask = workholdingAssemblyEditSummaryModelTask;
@@ -112,9 +122,14 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
             if (DalViewModel.CurrentViewModel is JobFeaturesViewModel)
             {
                 var presenterToUse = _workflowAggregator.Container.Resolve<FeaturesForJobPresenter>();
+                var jobFeatures = (JobFeaturesViewModel) DalViewModel.CurrentViewModel;
                 var featuresModelTask = TaskHelper.StartNewFromCreateModel(() =>
                 {
-                    CurrentViewModel = presenterToUse.CreateModel((JobFeaturesViewModel) DalViewModel.CurrentViewModel);
+                    var model = presenterToUse.CreateModel(jobFeatures);
+                    if (ReferenceEquals(DalViewModel.CurrentViewModel, jobFeatures))
+                    {
+                        CurrentViewModel = model;
+                    }
                     return CurrentViewModel;
                 });
                 DalViewModel.ExecuteAsyncTask = featuresModelTask;
