@@ -26,7 +26,7 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
             get { return _currentViewModel; }
             set
             {
-                if (_currentViewModel != null)
+                if (_currentViewModel != null && !ReferenceEquals(_currentViewModel, value))
                 {
                     // The old model is closed before the new one is stored; only the latest
                     // closing task is kept, so an earlier one still running is no longer awaited.
