@@ -153,10 +153,15 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
         }
 
         /// <summary>
-        /// Relies on UpdateSpreadSheet having run first; before that the selector is still null.
+        /// Does nothing until UpdateSpreadSheet has run; before that the selector is still null.
         /// </summary>
         private void SelectRowAccordingToDal()
         {
+            if (_chekboxCellTemplateSelector == null)
+            {
+                return;
+            }
+
             _chekboxCellTemplateSelector.SelectSingleNode(DalViewModel.SelectedOrder);
         }
 
