@@ -69,7 +69,7 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
                     return false;
                 }
 
-                return DalViewModel.Jobs.Count == 0;
+                return DalViewModel.Jobs == null || DalViewModel.Jobs.Count == 0;
             }
         }
 
