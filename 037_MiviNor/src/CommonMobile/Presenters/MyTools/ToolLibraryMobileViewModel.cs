@@ -151,6 +151,7 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
 
         protected void CreateSpreadsheetItems()
         {
+            _itemsSpreadsheetCreator?.Dispose();
             _itemsSpreadsheetCreator = GetSpreadSheetCreatorForItems();
             var spreadSheetModel = _itemsSpreadsheetCreator.CreateSpreadsheetFromListOfKeyValueModels(DalViewModel.MyItems);
 
@@ -204,6 +205,7 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
 
         protected void CreateSpreadsheetAssemblies()
         {
+            _assembliesSpreadsheetCreator?.Dispose();
             _assembliesSpreadsheetCreator = GetSpreadSheetCreatorForAssemblies();
             var spreadSheetModel = _assembliesSpreadsheetCreator.CreateSpreadsheetFromListOfKeyValueModels(DalViewModel.AssembliesFolderCollection);
 
