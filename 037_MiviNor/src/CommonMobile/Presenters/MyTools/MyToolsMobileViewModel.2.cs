@@ -81,13 +81,13 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
             CreateNewButton = new ButtonWithImageModel("/Icons/FromDesktop/assembly.png", Resource.CreateNewAssembly,
                 () =>
                 {
-                    // The command runs on a worker task, and the busy indicator is bound to
-                    // DalViewModel.ExecuteAsyncTask right after. The handler returns a completed
+                    // The command runs on a worker task; the busy indicator is bound to that task and
+                    // the DalViewModel.ExecuteAsyncTask it starts. The handler returns a completed
                     // task at once, so the button does not wait on the command; progress is shown
                     // through LoadingTask instead.
-                    Task.Factory.StartNew(() => DalViewModel.CreateAssemblyCloneCommand.Execute(null));
+                    var createTask = Task.Factory.StartNew(() => { DalViewModel.CreateAssemblyCloneCommand.Execute(null); return DalViewModel.ExecuteAsyncTask ?? TaskHelper.CompletedTask; }).Unwrap();
                     LoadingMessage = DalViewModel.WaitMessage;
-                    LoadingTask = DalViewModel.ExecuteAsyncTask;
+                    LoadingTask = createTask;
                     return TaskHelper.CompletedTask;
                 });
 
@@ -103,10 +103,10 @@ namespace MiviNor.CommonMobile.Presenters.MyTools
                 {
                     // Same pattern as Create New: run the command off the UI thread, then show the
                     // view model's wait message and task as the loading state.
-                    Task.Factory.StartNew(() => DalViewModel.EditAssemblyCommand.Execute(null));
+                    var openTask = Task.Factory.StartNew(() => { DalViewModel.EditAssemblyCommand.Execute(null); return DalViewModel.ExecuteAsyncTask ?? TaskHelper.CompletedTask; }).Unwrap();
 
                     LoadingMessage = DalViewModel.WaitMessage;
-                    LoadingTask = DalViewModel.ExecuteAsyncTask;
+                    LoadingTask = openTask;
                     return TaskHelper.CompletedTask;
                 });
 

@@ -51,15 +51,15 @@ namespace MiviNor.CommonMobile.Presenters.MyWorkholdings
           // The command runs on a worker thread and the handler returns a completed task at once;
           // the real work is reported by handing DalViewModel.ExecuteAsyncTask to LoadingTask so
           // the screen shows the wait message until it ends.
-          Task.Factory.StartNew(() =>
+          var createTask = Task.Factory.StartNew(() =>
           {
             DalViewModel.CreateAssemblyCloneCommand.Execute(null);
-          });
-          // LoadingMessage and LoadingTask are read right after StartNew, so they may be taken
-          // before the command has started or replaced its task; the ordering between them is not
-          // enforced here.
+            return DalViewModel.ExecuteAsyncTask ?? TaskHelper.CompletedTask;
+          }).Unwrap();
+          // LoadingTask covers the command and the task it reports once it has run; LoadingMessage
+          // is read right after StartNew.
           LoadingMessage = DalViewModel.WaitMessage;
-          LoadingTask = DalViewModel.ExecuteAsyncTask;
+          LoadingTask = createTask;
           return TaskHelper.CompletedTask;
         }
       );
@@ -75,12 +75,13 @@ namespace MiviNor.CommonMobile.Presenters.MyWorkholdings
       OpenButton = new ButtonWithImageModel("/Icons/FromDesktop/toolopen.png", ClientLocalizableResources.Resource.Open,
         () =>
         {
-          Task.Factory.StartNew(() =>
+          var openTask = Task.Factory.StartNew(() =>
           {
             DalViewModel.EditAssemblyCommand.Execute(null);
-          });
+            return DalViewModel.ExecuteAsyncTask ?? TaskHelper.CompletedTask;
+          }).Unwrap();
           LoadingMessage = DalViewModel.WaitMessage;
-          LoadingTask = DalViewModel.ExecuteAsyncTask;
+          LoadingTask = openTask;
           return TaskHelper.CompletedTask;
         }
       );
