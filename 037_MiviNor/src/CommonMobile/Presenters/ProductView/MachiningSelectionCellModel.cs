@@ -59,13 +59,13 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         }
 
         /// <summary>
-        /// Calling this twice, or on an instance made by the protected constructor, invokes a null
-        /// delegate.
+        /// An instance made by the protected constructor has no subscription, so there is nothing
+        /// to unsubscribe.
         /// </summary>
         public void Dispose()
         {
             _displayedAssembly = null;
-            _unsubscribe();
+            _unsubscribe?.Invoke();
         }
     }
 }
