@@ -55,7 +55,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         /// </summary>
         public bool ApplicationIconsExist => this.ApplicationIcons2 != null
                                              && this.ApplicationIcons2.IsValueCreated
-                                             && this.ApplicationIcons2.Value.IsCompleted
+                                             && this.ApplicationIcons2.Value.Status == TaskStatus.RanToCompletion
                                              && this.ApplicationIcons2.Value.Result.Any();
 
         public string Description { get; set; }
