@@ -58,7 +58,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         {
             get
             {
-                // Created once on first use and kept for the presenter's lifetime; the selection
+                // Created on first use and kept while the same page view model is shown; the selection
                 // callback wraps the row in an expando with a Model property, the shape
                 // SelectedItem is given here.
                 return _checkableCellTemplateSelector ?? (_checkableCellTemplateSelector =
@@ -121,6 +121,10 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
             // is read only after other cache users are done; this is repeated after Descriptions
             // is read.
             _session.SynchronizePropertyCacheAccess(() => { });
+            if (!ReferenceEquals(_toolItemArtworkViewModel, toolItemArtworkViewModel))
+            {
+                _checkableCellTemplateSelector = null;
+            }
             _toolItemArtworkViewModel = toolItemArtworkViewModel;
             IsDetailsView = _toolItemArtworkViewModel.IsDetailsView;
             var descriptions = _toolItemArtworkViewModel.Descriptions;
@@ -162,8 +166,8 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
                 result = CreateSpreadSheetModel2(toolItemArtworkViewModel);
                 var checkbox = CheckableCellTemplateSelector;
                 // The handler is registered through the weak event manager and its removal is
-                // added to UnsubscribeAction, so the selector, which lives as long as the
-                // presenter, does not keep the page model alive.
+                // added to UnsubscribeAction, so the selector, which may outlive the page
+                // model, does not keep the page model alive.
                 model.UnsubscribeAction += WeakEventManager.SetAnyHandler(model, eh => checkbox.CheckableStateChanged += eh, eh => checkbox.CheckableStateChanged -= eh, (host, sender, e) =>
                 {
                     host.RefreshButtonsState();
