@@ -179,7 +179,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
             /// This is false until the lazy task has been started and has finished, so reading it
             /// never forces or blocks the load.
             /// </summary>
-            public bool ApplicationIconsExist { get { return ApplicationIcons2 != null && ApplicationIcons2.IsValueCreated && ApplicationIcons2.Value.IsCompleted && ApplicationIcons2.Value.Result.Any(); } }
+            public bool ApplicationIconsExist { get { return ApplicationIcons2 != null && ApplicationIcons2.IsValueCreated && ApplicationIcons2.Value.Status == TaskStatus.RanToCompletion && ApplicationIcons2.Value.Result.Any(); } }
 
             /// <summary>
             /// Item description - in case if set, shows instead of spread sheet view
