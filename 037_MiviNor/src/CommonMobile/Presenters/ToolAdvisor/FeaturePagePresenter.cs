@@ -27,7 +27,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 {
     /// <summary>
     /// Builds the feature page with cutting options and machine and turret selection; Dispose
-    /// releases the static binder set up for the machine group.
+    /// releases the binder this presenter set up for the machine group.
     /// </summary>
     public class FeaturePagePresenter : IDisposable
     {
@@ -44,10 +44,12 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
         ToolAdvisorSearchController _toolAdvisorSearchController;
 
         /// <summary>
-        /// Static, so only the binder from the latest CreateMachineGroup call is kept and disposed;
+        /// Static, so only the binder from the latest CreateMachineGroup call is kept;
         /// creating a second page replaces it.
         /// </summary>
         public static PropertyChangeListener<MachineOptionsSelectionViewModel> _modelBinder;
+
+        PropertyChangeListener<MachineOptionsSelectionViewModel> _pageModelBinder;
 
         public FeaturePagePresenter(
             IWorkflowAggregator workflowAggregator,
@@ -115,6 +117,8 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
                     }
 
                     var presenterModel = CreateCalculatedModel(toolAssembly, viewModel, model);
+                    if (presenterModel == null)
+                        return null;
                     presenterModel.NavigationBarModel = navigationBarModel;
 
                     return presenterModel;
@@ -165,6 +169,8 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
                     }
 
                     var presenterModel = CreateCalculatedModel(toolAssembly, viewModel, model);
+                    if (presenterModel == null)
+                        return null;
                     presenterModel.NavigationBarModel = navigationBarModel;
 
                     return presenterModel;
@@ -204,8 +210,18 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
             return new FeaturePageViewModel(viewModel, model, _workflowAggregator, toolAssembly, this)
             {
                 CuttingOptionsGroups = CreateCuttingGroups(viewModel),
-                MachineOptionsGroup = CreateMachineGroup(viewModel.MachineOptionViewModel)
+                MachineOptionsGroup = CreatePageMachineGroup(viewModel.MachineOptionViewModel)
             };
+        }
+
+        /// <summary>
+        /// Builds the machine group for this presenter's page and keeps its binder for Dispose.
+        /// </summary>
+        internal FeaturePagePropertyGroup CreatePageMachineGroup(MachineOptionsSelectionViewModel machineViewModel)
+        {
+            var result = CreateMachineGroup(machineViewModel);
+            _pageModelBinder = _modelBinder;
+            return result;
         }
 
         internal List<FeaturePagePropertyGroup> CreateCuttingGroups(MachiningFeaturePageViewModel viewModel)
@@ -251,9 +267,13 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 
             var machineProperty = new UnboundComboboxFeaturePageProperty(Common.ClientLocalizableResources.Resource.Machine);
 
-            // Unlike the component combo, this handler assumes a selected value is always present.
+            // Like the component combo, an empty selection clears the selected machine.
             WeakEventManager.SetAnyHandler(machineViewModel, (e) => machineProperty.SelectedValueChanged += e, (e) => machineProperty.SelectedValueChanged -= e,
-                (host, sender, e) => host.SelectedMachine = (MachineViewModel)((UnboundComboboxFeaturePageProperty)sender).SelectedValue.Key
+                (host, sender, e) =>
+                {
+                    var selectedMachineValue = ((UnboundComboboxFeaturePageProperty)sender).SelectedValue;
+                    host.SelectedMachine = selectedMachineValue == null ? null : (MachineViewModel)selectedMachineValue.Key;
+                }
             );
             machineProperty.CommandTitle = Common.ClientLocalizableResources.Resource.AddNewMachine;
             machineProperty.Command = machineViewModel.AddNewMachineCommand;
@@ -326,9 +346,8 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 
         public void Dispose()
         {
-            // Disposes the static binder, which may belong to a page created later than this
-            // presenter.
-            _modelBinder.Dispose();
+            // Disposes the binder created for this presenter's page, if any.
+            _pageModelBinder?.Dispose();
         }
 
 

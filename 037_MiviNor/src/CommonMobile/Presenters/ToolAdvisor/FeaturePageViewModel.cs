@@ -150,7 +150,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
                 {
                     _viewModel.Units = unit;
                     CuttingOptionsGroups = _featurePagePresenter.CreateCuttingGroups(_viewModel);
-                    MachineOptionsGroup = FeaturePagePresenter.CreateMachineGroup(_viewModel.MachineOptionViewModel);
+                    MachineOptionsGroup = _featurePagePresenter.CreatePageMachineGroup(_viewModel.MachineOptionViewModel);
                 }
                 catch (Exception e)
                 {

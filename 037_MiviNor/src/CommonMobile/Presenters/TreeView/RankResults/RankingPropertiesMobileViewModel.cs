@@ -41,6 +41,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
 
         private SidePanelContainerModel _sidePanel;
         private IEnumerable<FeaturePagePropertyGroup> _groups;
+        private IDisposable _machineGroupBinder;
 
         public SidePanelContainerModel SidePanelMobileViewModel
         {
@@ -246,9 +247,9 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
 
         public override Task Close()
         {
-            // _modelBinder is static on FeaturePagePresenter and may never have been created,
-            // hence the null check.
-            FeaturePagePresenter._modelBinder?.Dispose();
+            // Disposes only the binder of this page's machine group, which may never have been
+            // created, hence the null check.
+            _machineGroupBinder?.Dispose();
             return base.Close();
         }
 
@@ -328,6 +329,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
             if (DalViewModel is RankingPropertiesViewModel)
             {
                 var machineGroup = FeaturePagePresenter.CreateMachineGroup(DalRankingViewModel.MachineOptionViewModel);
+                _machineGroupBinder = FeaturePagePresenter._modelBinder;
                 mergedGroups.Add(machineGroup);
             }
             foreach (var originalGroup in DalGroups)
