@@ -65,11 +65,11 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
             Description = Resource.PleaseEnterFeatureParameters;
 
 
-            // Both delegates subscribe with +=, so the change handler is never detached from the
-            // view model.
+            // The first delegate attaches the change handler to the view model and the second
+            // detaches it.
             this.SetPropertyChangedHandler(
                 e => viewModel.PropertyChanged += e,
-                e => viewModel.PropertyChanged += e,
+                e => viewModel.PropertyChanged -= e,
                 (host, sender, e) => host.ViewModelOnPropertyChanged(sender, e));
         }
 
