@@ -93,7 +93,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
 
         public override string ToString()
         {
-            return string.Format("{0} - {1}", base.ToString(), SelectedValue.Caption);
+            return string.Format("{0} - {1}", base.ToString(), SelectedValue == null ? null : SelectedValue.Caption);
         }
         #endregion
         #region command
