@@ -58,7 +58,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
         {
             // Builds on the base text. A title "Depth", value "12" and item caption "mm" give
             // "Depth - 12 - mm".
-            return string.Format("{0} - {1}", base.ToString(), SelectedValue.Caption);
+            return string.Format("{0} - {1}", base.ToString(), SelectedValue != null ? SelectedValue.Caption : null);
         }
 
         #endregion
