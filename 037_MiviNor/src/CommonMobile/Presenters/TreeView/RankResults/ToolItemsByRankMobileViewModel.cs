@@ -160,7 +160,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
         }
 
         /// <summary>
-        /// With no ranked items the table is emptied and refreshed at once. Otherwise the columns
+        /// With no ranked items the table is emptied and refreshed on the UI thread. Otherwise the columns
         /// come from the grid built for the result view, keeping only visible ones, so the table
         /// matches that grid.
         /// </summary>
@@ -169,8 +169,11 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
             var rows = new List<SpreadSheetRow>();
             if (DalViewModel?.RankedToolItems?.FirstOrDefault() == null)
             {
-                SpreadSheet.AllRowsIncludingHidden = rows;
-                SpreadSheet.RefreshVisibleRows();
+                TaskHelper.BeginInvokeOnUIThread(() =>
+                {
+                    SpreadSheet.AllRowsIncludingHidden = rows;
+                    SpreadSheet.RefreshVisibleRows();
+                });
                 return;
             }
             var grid = new RadTreeListView();
