@@ -329,19 +329,21 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                     IToolsSourceInfo firstUnitSourceInfo;
                     if (GetUser().Preferences.BaseUnit == Units.Metric)
                     {
-                        // First throws if no child is named "Inch". The Any check above can pass
-                        // on a "Metric" child alone, so this relies on the catch at the end, which
-                        // returns the still unfinished result.
-                        firstUnitSourceInfo = toolsSourceInfos.First(t => t.Name.Equals("Inch"));
+                        // FirstOrDefault gives null if no child is named "Inch". The Any check above
+                        // can pass on a "Metric" child alone, and then the list is shown as is.
+                        firstUnitSourceInfo = toolsSourceInfos.FirstOrDefault(t => t.Name == "Inch");
                     }
                     else
                     {
-                        firstUnitSourceInfo = toolsSourceInfos.First(t => t.Name.Equals("Metric"));
+                        firstUnitSourceInfo = toolsSourceInfos.FirstOrDefault(t => t.Name == "Metric");
                     }
 
-                    result.DalViewModel._observableTreeRootNodeId = firstUnitSourceInfo.NodeId;
-                    assembly.CurrentNavigationHistory.AddHistoryPage(firstUnitSourceInfo);
-                    return null;
+                    if (firstUnitSourceInfo != null)
+                    {
+                        result.DalViewModel._observableTreeRootNodeId = firstUnitSourceInfo.NodeId;
+                        assembly.CurrentNavigationHistory.AddHistoryPage(firstUnitSourceInfo);
+                        return null;
+                    }
                 }
 
                 if (fastForward)
