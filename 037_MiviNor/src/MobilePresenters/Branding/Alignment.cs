@@ -7,6 +7,6 @@ namespace MiviNor.MobilePresenters.Branding
 	{
 		Left,
 		Center,
-		Right = Center
+		Right
 	}
 }
