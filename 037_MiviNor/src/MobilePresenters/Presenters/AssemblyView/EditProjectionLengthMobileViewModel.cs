@@ -136,8 +136,8 @@ namespace MiviNor.MobilePresenters.Presenters.AssemblyView
                 // When the selection is not the first entry, including when it is missing and
                 // IndexOf gives -1, the first entry is raised briefly and then the real selection,
                 // so a bound picker re-reads the value after its items were replaced. An empty
-                // list throws at CatalogNumbers[0].
-                if (CatalogNumbers.IndexOf(DalModel.SelectedToolItemKeyValuePair) != 0)
+                // list skips this step.
+                if (CatalogNumbers.Count > 0 && CatalogNumbers.IndexOf(DalModel.SelectedToolItemKeyValuePair) != 0)
                 {
                     _forcedCatalogNumber = CatalogNumbers[0];
                     OnPropertyChanged(nameof(SelectedCatalogNumber));
