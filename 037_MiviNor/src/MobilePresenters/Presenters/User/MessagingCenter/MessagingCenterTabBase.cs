@@ -48,6 +48,7 @@ namespace MiviNor.MobilePresenters.Presenters.User.MessagingCenter
             FillSpreadSheet();
             dalModel.PropertyChanged += DalModelOnPropertyChanged;
             dalModel.MarkAllAsReadCommand.CanExecuteChanged += MarkAllCanExecuteChanged;
+            CanMarkAllAsRead = dalModel.MarkAllAsReadCommand.CanExecute(null);
         }
 
         private void MarkAllCanExecuteChanged(object sender, EventArgs e)
@@ -150,8 +151,12 @@ namespace MiviNor.MobilePresenters.Presenters.User.MessagingCenter
                         }
                     }
                     break;
+                case NotifyCollectionChangedAction.Reset:
+                    SpreadSheet.AllRowsIncludingHidden.Clear();
+                    SpreadSheet.AllRowsIncludingHidden.AddRange(_messages.Select(CreateRow));
+                    break;
             }
-            // Replace, Move and Reset change no rows, but the visible rows are still refreshed.
+            // Replace and Move change no rows, but the visible rows are still refreshed.
             SpreadSheet.RefreshVisibleRows();
         }
 
