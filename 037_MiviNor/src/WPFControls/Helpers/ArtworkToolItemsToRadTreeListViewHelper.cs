@@ -20,26 +20,23 @@ namespace MiviNor.WPFControls.Helpers
 
         public static readonly DependencyProperty ArtworkViewModelProperty =
             DependencyProperty.RegisterAttached("ArtworkViewModel", typeof(ToolItemArtworkPageViewModel), typeof(ArtworkToolItemsToRadTreeListViewHelper),
-                new FrameworkPropertyMetadata(null));
+                new FrameworkPropertyMetadata(OnViewModelChangedCallback));
 
         /// <summary>
-        /// Registered with no change callback, so setting this property does not run
+        /// Registered with a change callback, so setting this property runs
         /// PropertyChangedCallback below.
         /// </summary>
         public static readonly DependencyProperty ItemToBeSelectedProperty =
-            DependencyProperty.RegisterAttached("ItemToBeSelected", typeof(ToolItemViewModel), typeof(ArtworkToolItemsToRadTreeListViewHelper), new PropertyMetadata(null, null));
+            DependencyProperty.RegisterAttached("ItemToBeSelected", typeof(ToolItemViewModel), typeof(ArtworkToolItemsToRadTreeListViewHelper), new PropertyMetadata(null, PropertyChangedCallback));
 
         public static ToolItemArtworkPageViewModel GetArtworkViewModel(DependencyObject obj)
         {
-            // Reads ViewModelProperty, a property inherited from the base helper, not
-            // ArtworkViewModelProperty, so the value comes from the same slot the base class uses.
-            return (ToolItemArtworkPageViewModel)obj.GetValue(ViewModelProperty);
+            return (ToolItemArtworkPageViewModel)obj.GetValue(ArtworkViewModelProperty);
         }
 
         public static void SetArtworkViewModel(DependencyObject obj, ToolItemArtworkPageViewModel value)
         {
-            // Writes ViewModelProperty, not ArtworkViewModelProperty, to match the getter above.
-            obj.SetValue(ViewModelProperty, value);
+            obj.SetValue(ArtworkViewModelProperty, value);
         }
 
         public static void SetItemToBeSelected(DependencyObject element, ToolItemViewModel value)
