@@ -65,9 +65,10 @@ namespace MiviNor.WPFControls.Helpers
             var locationToImageId = (availabilityViewModel as GlobalAvailabilityViewModel)?.LocationToImage;
 
             var columns = GetColumns(availabilityViewModel.ItemToColumnInfoKeyValuePair);
+            listView.Columns.Clear();
             CreateGridViewColumns(listView, columns, locationToImageId);
-            // Columns are added on every view model change and never cleared, so the data source
-            // must match the accumulated columns.
+            // Columns are rebuilt on every view model change, so the data source
+            // must match the current columns.
             listView.ItemsSource = GetListViewItemSource(availabilityViewModel.ItemToColumnInfoKeyValuePair, columns);
         }
 
