@@ -30,7 +30,7 @@ namespace MiviNor.WPFControls.Helpers
     /// </summary>
     public class KeyValueListToRadTreeListViewSourceHelper
     {
-        public static readonly DependencyProperty ItemsProperty = DependencyProperty.RegisterAttached("Items", typeof (List<KeyValueModel>), typeof (KeyValueListToRadTreeListViewSourceHelper), new FrameworkPropertyMetadata(null));
+        public static readonly DependencyProperty ItemsProperty = DependencyProperty.RegisterAttached("Items", typeof (List<KeyValueModel>), typeof (KeyValueListToRadTreeListViewSourceHelper), new FrameworkPropertyMetadata(OnItemsChangedCallback));
         public static readonly DependencyProperty CanUserSortProperty = DependencyProperty.RegisterAttached("CanUserSort", typeof (bool), typeof (KeyValueListToRadTreeListViewSourceHelper));
         public static readonly DependencyProperty InitializeSelectedItemProperty = DependencyProperty.RegisterAttached("InitializeSelectedItem", typeof(bool), typeof(KeyValueListToRadTreeListViewSourceHelper));
         public static readonly DependencyProperty OwnerProperty = DependencyProperty.RegisterAttached("Owner", typeof(string), typeof(KeyValueListToRadTreeListViewSourceHelper));
@@ -242,9 +242,10 @@ namespace MiviNor.WPFControls.Helpers
             foreach (IDictionary<string, object> row in rows)
             {
                 string path = column.DataMemberBinding.Path.Path;
-                if (!values.Contains(row[path]))
+                object value;
+                if (row.TryGetValue(path, out value) && !values.Contains(value))
                 {
-                    values.Add(row[path]);
+                    values.Add(value);
                 }
 
                 if (row["Children"] != null)
@@ -740,10 +741,8 @@ namespace MiviNor.WPFControls.Helpers
             }
             else if (toolItemViewModel.Items != null && toolItemViewModel.Items.Any())
             {
-                // First throws if no child has a ToolItem, so Items must hold at least one when
-                // this branch runs.
                 toolLibType =
-                    toolItemViewModel.Items.First(item => item.ToolItem != null).ToolLibraryType;
+                    toolItemViewModel.Items.FirstOrDefault(item => item.ToolItem != null)?.ToolLibraryType ?? ToolLibraryType.Unknown;
             }
 
             // Unknown means neither this item nor its children belong to a library, so the library
@@ -957,9 +956,8 @@ namespace MiviNor.WPFControls.Helpers
                         return true;
                     }
 
-                    // Every child must have a ToolItem here, because IsNew is called on it with no
-                    // null check.
-                    if (item.Items.Any(x => x.ToolItem.IsNew()))
+                    // Children without a ToolItem, such as nested groups, are skipped.
+                    if (item.Items.Any(x => x.ToolItem != null && x.ToolItem.IsNew()))
                         return true;
 
                     // Best Fit
@@ -990,15 +988,15 @@ namespace MiviNor.WPFControls.Helpers
 
             // Recurses into the children of group rows (no order number but with children), then
             // appends this level's leaf entries. GroupBy keeps the first value per order number,
-            // so a child's link wins over a duplicate at this level. Within leafItems,
-            // ToDictionary throws on a duplicate order number.
+            // so a child's link wins over a duplicate at this level, and within leafItems the
+            // first entry wins.
             return GetMaterialNumberToHyperlinkMap(
                     source.Where(item => item != null && item.OrderNumber.IsNullOrEmpty() && item.Items.AnyOpt())
                     .SelectMany(item => item.Items))
                 .Concat(
                     leafItems
-                        .ToDictionary(item => item.OrderNumber,
-                            item => item.ModelProperties.GetValueOrDefault(PropId.Part_Number_Link)))
+                        .Select(item => new KeyValuePair<string, string>(item.OrderNumber,
+                            item.ModelProperties.GetValueOrDefault(PropId.Part_Number_Link))))
                 .GroupBy(item => item.Key)
                 .ToDictionary(g => g.Key, g => g.Select(item => item.Value).FirstOrDefault());
 
