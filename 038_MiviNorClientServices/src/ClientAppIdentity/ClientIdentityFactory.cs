@@ -177,7 +177,8 @@ namespace MiviNor.Client.Services.ClientAppIdentity
           clientIdentity = new ClientIdentityZenleVia();
           break;
         case ClientAppPrivateLabel.Cyrino:
-          return new ClientIdentityCyrino();
+          clientIdentity = new ClientIdentityCyrino();
+          break;
         case ClientAppPrivateLabel.BridaZo:
           clientIdentity = new ClientIdentityBridaZo();
           break;
