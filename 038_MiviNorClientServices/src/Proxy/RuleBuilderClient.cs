@@ -270,15 +270,16 @@ namespace MiviNor.Client.Services.Proxy
 
             if (node != null)
             {
-                // For a category, a child with no children of its own becomes a group already
-                // filled with Items; any other child becomes a category to browse further.
+                // For a category, a child whose own children (if any) are all leaves becomes a group
+                // already filled with those children as Items; any other child becomes a category to
+                // browse further.
                 if (item is ItemCategory)
                 {
                     foreach (ClientFeatureTreeNode tn in node.ClassNodes)
                     {
                         ItemBase pv = null;
 
-                        if (tn.ClassNodes.Count == 0)
+                        if (tn.ClassNodes.All(child => child.ClassNodes.Count == 0))
                         {
                             var ps = FindFeaturesInCacheOrInWebService(tn);
                             ItemGroup pvTemp = new ItemGroup(tn.NodeName, tn.ID);
