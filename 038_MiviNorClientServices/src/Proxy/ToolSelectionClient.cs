@@ -371,12 +371,19 @@ namespace MiviNor.Client.Services.Proxy
                     {
                         _propertyLoadingTask = taskStep2 = new Task(() =>
                         {
-                            LoadPropertyCache(brand);
-                            _miviNorClient.PropCache =
-                                _brandCatalogsManager.GetPropertyCache(brand);
-                            // Cleared once the cache is in place, so later calls take the
-                            // IsPropCacheLoaded branch instead of reusing a finished task.
-                            _propertyLoadingTask = null;
+                            try
+                            {
+                                LoadPropertyCache(brand);
+                                _miviNorClient.PropCache =
+                                    _brandCatalogsManager.GetPropertyCache(brand);
+                            }
+                            finally
+                            {
+                                // Cleared once the load ends, so later calls take the
+                                // IsPropCacheLoaded branch or start a new load instead of
+                                // reusing a finished task.
+                                _propertyLoadingTask = null;
+                            }
                         },
                             TaskCreationOptions.LongRunning);
 
