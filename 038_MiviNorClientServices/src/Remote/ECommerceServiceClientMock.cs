@@ -176,20 +176,18 @@ ICarrierInfo carrierInfo, ICredentialsBase credentials, List<Brand> brands, OnRe
                     return 0;
                 }
 
-                // New item ids are the order's highest item id plus one, starting at 1, so ids are
-                // only unique within one order. Item 1 of order A and item 1 of order B share the
-                // same key in _orderItemToIdMap.
-                long newOrderItemId = orderInfoObj.OrderItems.Any()
-                    ? orderInfoObj.OrderItems.Select(p => p.OrderItemId).Max() + 1
+                // New item ids are the highest item id in _orderItemToIdMap plus one, starting at 1,
+                // so ids are unique across all orders and each order's items have their own keys.
+                long newOrderItemId = this._orderItemToIdMap.Any()
+                    ? this._orderItemToIdMap.Keys.Max() + 1
                     : 1;
 
                 IOrderItemInfo orderItemInfo = this.CreateOrderItem(orderInfoObj.OrderId, newOrderItemId);
                 lock (this._orderItemLock)
                 {
                     IOrderItemInfo newOrderItemInfo = orderItemInfo;
-                    // GetOrAdd keeps whatever item is already stored under this id. When another
-                    // order already used this id, the item stored for that order is the one
-                    // appended here, and quantity updates then reach both orders.
+                    // GetOrAdd keeps whatever item is already stored under this id. Since ids are
+                    // not reused across orders, the newly created item is the one stored here.
                     orderItemInfo = this._orderItemToIdMap.GetOrAdd(newOrderItemId, (key) => newOrderItemInfo);
                 }
 
@@ -366,7 +364,7 @@ ICarrierInfo carrierInfo, ICredentialsBase credentials, List<Brand> brands, OnRe
 
         private IOrderItemInfo CreateOrderItem(long orderId, long orderItemId)
         {
-            // The cast truncates ids above Int32.MaxValue. Ids grow by one per item per order, so
+            // The cast truncates ids above Int32.MaxValue. Ids grow by one per item added, so
             // in practice they stay small.
             int tIndex = (int)orderItemId;
             IOrderItemInfo orderItemInfo = new OrderItemInfo(tIndex, orderId.ToString(), 0, 0, "title_" + tIndex.ToString(), 0, "jobtitle_" + tIndex.ToString(),
