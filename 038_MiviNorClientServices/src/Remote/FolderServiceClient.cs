@@ -92,7 +92,7 @@ namespace MiviNor.Client.Services.Remote
                     }
                 });
 
-                ((DeleteJobsAndFoldersResult)result).Jobs = jobsResults;
+                if (result != null) ((DeleteJobsAndFoldersResult)result).Jobs = jobsResults;
 
                 return result;
             }
@@ -134,7 +134,7 @@ namespace MiviNor.Client.Services.Remote
                     }
                 });
 
-                ((DeleteToolsAndFoldersResult)result).Tools = toolsResults;
+                if (result != null) ((DeleteToolsAndFoldersResult)result).Tools = toolsResults;
 
                 return result;
             }
