@@ -501,7 +501,7 @@ namespace MiviNor.Client.Services.Remote
         {
             try
             {
-                return this.DataServiceClient.GetUniqPropsForObjsFreeForm( this.CurrentSettings, "[" + propertyId.ToString() + "] = " + value.ToString() );
+                return this.DataServiceClient.GetUniqPropsForObjsFreeForm( this.CurrentSettings, "[" + propertyId.ToString() + "] = " + value.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
             }
             catch( Exception ex )
             {
