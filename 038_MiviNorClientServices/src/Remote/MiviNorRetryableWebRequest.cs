@@ -72,18 +72,20 @@ namespace MiviNor.Client.Services.Remote
 			{
 				// Captured before the first attempt so every retry resends the body from the same
 				// starting point.
-				var startPosition = stream.Position;
+				var startPosition = stream.CanSeek ? stream.Position : 0L;
+				var firstAttempt = true;
 				return RetrySynchronously(uriBase, () =>
 				{
 					// Rewinds only when an earlier attempt moved the stream, so a non-seekable
 					// stream still works if it succeeds on the first attempt.
-					if (startPosition != stream.Position)
+					if (!firstAttempt && (!stream.CanSeek || startPosition != stream.Position))
 					{
 						if (!stream.CanSeek)
 							throw new ArgumentOutOfRangeException("stream", "Stream must be seekable for use with retry logic.");
 
 						stream.Position = startPosition;
 					}
+					firstAttempt = false;
 					// Passes false for disposal so the stream stays open for later attempts; the
 					// finally block disposes it once, after all attempts.
 					return base.PostOrPut<T>(stream, postOrPut, uriBase, webMethod, queryParmsOpt, contentTypeOpt, false, responseFileInfo);
@@ -107,7 +109,10 @@ namespace MiviNor.Client.Services.Remote
 
 		public override T Delete<T>(Uri uri, string webMethod, string queryParmsOpt = null, OnResult<T> onResult = null)
 		{
-			return base.Delete(uri, null, queryParmsOpt, onResult);
+			if (onResult != null)
+				return base.Delete(uri, webMethod, queryParmsOpt, onResult);
+
+			return RetrySynchronously(uri, () => base.Delete(uri, webMethod, queryParmsOpt, onResult));
 		}
 
 		private T RetrySynchronously<T>(Uri uriThatWillBeTrimmed, Func<T> function)
