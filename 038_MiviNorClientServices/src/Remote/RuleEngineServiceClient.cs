@@ -371,7 +371,7 @@ namespace MiviNor.Client.Services.Remote
                 .AddOwnerOperationId(ownerOperId)
                 .AddConstraintName(constraintName)
                 .AddConstraintDescription(constraintDescription)
-                .AddConstraintType(RuleConstraintTypes.Query.ToString())
+                .AddConstraintType(constraintType.ToString())
                 .AddQueryScript(/* call to ConvertToHttpHeaderSavedString is here */ ConvertToHttpHeaderSavedString(queryScript))
                 .AddRuleType(ruleType)
                 .AddToolAdvisorProviderIdOpt(applicationSettings.ToolAdvisorProviderIdCsv)
@@ -1829,9 +1829,8 @@ namespace MiviNor.Client.Services.Remote
         private string ConvertToHttpHeaderSavedString(string src)
         {
             // Inserts a space between '<' and the character after it, e.g. "a<b" becomes "a< b".
-            // Because the pattern is greedy and spans the whole string, one call changes only the
-            // last '<' that is directly followed by a word character or quote. Earlier ones such
-            // as in "x<1 and y<2" stay as "x<1". A null src makes Regex.Replace throw.
+            // Every '<' that is directly followed by a word character or quote is changed, so
+            // "x<1 and y<2" becomes "x< 1 and y< 2". A null src makes Regex.Replace throw.
             return _regexltWithNoTrailingSpacePattern.Replace(
                 src,
                 "$1$2 $3$4");
@@ -1869,19 +1868,18 @@ namespace MiviNor.Client.Services.Remote
         }
 
         /// <summary>
-        /// Pattern in four groups: any prefix, a '&lt;', one word character or double quote, any
-        /// suffix. Groups 1 and 4 are greedy, so with Singleline each match takes the whole input
-        /// and anchors on the last qualifying '&lt;' only.
+        /// Pattern in four groups: an empty group, a '&lt;', one word character or double quote,
+        /// an empty group. Each qualifying '&lt;' in the input is a separate match.
         /// </summary>
         private const string _ltThenWordWithNoSpaceInBetwPattern =
-            @"(.*)"     // RE1
+            @"()"     // RE1
             + @"([\<])" // RE2
             + @"([\w\" + "\"" + @"])"     // RE3
-            + @"(.*)";  // RE4
+            + @"()";  // RE4
 
         /// <summary>
-        /// Built once per client instance and compiled. Singleline lets '.' cross newlines, so
-        /// multi-line scripts still match as one whole string.
+        /// Built once per client instance and compiled. Multi-line scripts are matched the same
+        /// way as single-line ones.
         /// </summary>
         private readonly System.Text.RegularExpressions.Regex _regexltWithNoTrailingSpacePattern =
             new System.Text.RegularExpressions.Regex(
