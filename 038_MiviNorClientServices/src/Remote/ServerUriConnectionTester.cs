@@ -212,7 +212,7 @@ namespace MiviNor.Client.Services.Remote
             {
                 int msSinceWinnerComplete = (int)(DateTime.UtcNow - winner.CompletedUtc.Value).TotalMilliseconds;
                 if (isLastTick || msSinceWinnerComplete >= _maxSecondsToWaitForPrimaryWhenSecondaryRespondsFirst * 1000)
-                    return winner.DerivedFromUriBases.First().UriBase;
+                    return winner.UriBase;
             }
 
             return null;    // not found, but keep going (polling).
