@@ -14,7 +14,7 @@ namespace MiviNor.Client.Services.Remote
         {
             // In progress only between a start and an end; EndSession clears the start, so an
             // ended session never reads as in progress.
-            get { return SessionStartedAt.HasValue && !SessionEndedAt.HasValue; }
+            get { return SessionStartedAt.HasValue && (!SessionEndedAt.HasValue || SessionEndedAt.Value < SessionStartedAt.Value); }
         }
 
         public DateTime? SessionStartedAt { get; set; }
