@@ -34,9 +34,9 @@ namespace MiviNor.Client.Services.Remote
 
         public UserAdminDataOverviewInfo GetUserAdminDataOverviewInfo(long userId, OnResult<UserAdminDataOverviewInfo> cb = null)
         {
-            // The userId argument is not put into the query string, so this request carries no
-            // user selection from the caller.
-            return WebAccessor.Get<UserAdminDataOverviewInfo>(ServiceName, "GetUserAdminDataOverviewInfo", null, cb, null, _initializationWebServiceApiTimeout);
+            // The userId argument is put into the query string, so the request selects that user.
+            var queryStringBuilder = new QueryStringBuilder((IQueryContextFields)null).AddUserId(userId);
+            return WebAccessor.Get<UserAdminDataOverviewInfo>(ServiceName, "GetUserAdminDataOverviewInfo", queryStringBuilder.ToString(), cb, null, _initializationWebServiceApiTimeout);
         }
 
         public IVersionInformation GetVersion(OnResult<IVersionInformation> cb = null)
