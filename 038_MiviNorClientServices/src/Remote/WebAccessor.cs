@@ -156,7 +156,8 @@ namespace MiviNor.Client.Services.Remote
 		/// </summary>
 		public IList<T> FetchEnumerableUrlResults<T> (string uriString, OnResult<IEnumerable<T>> onResult = null)
 		{
-			return FetchEnumerableUrlResults<T> (new Uri(uriString));
+			return FetchEnumerableUrlResults<T> (new Uri(uriString),
+				onResult == null ? null : new OnResult<IList<T>> ((list, ex) => onResult (list, ex)));
 		}
 
 		/// <summary>
@@ -312,7 +313,7 @@ namespace MiviNor.Client.Services.Remote
 						// status will be not modified if result comes from the cache
 						onResult(t, optCacheContext, ex);
 					}
-				}), null);
+				}), responseInspectorOpt);
 			return ret2;
 		}
 
