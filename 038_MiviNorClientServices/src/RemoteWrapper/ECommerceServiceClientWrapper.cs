@@ -117,9 +117,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     null,
                     eCommerceServiceResult.WarningsAndErrors);
 
-                // A failed or empty lookup caches null for this order, so later calls return a
-                // failed result without asking the service again until an item add, a recipient
-                // update or part add removes the entry.
+                // A failed or empty lookup returns null, and that null entry is removed after
+                // GetOrAdd so the next call asks the service again.
                 IOrderPriceInformation orderPriceInfo = null;
 
                 if (eCommerceServiceResult.IsSuccess && orderInfo != null)
@@ -134,6 +133,12 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
                 return orderPriceInfo;
             });
+
+            if (priceAndAvailabilityInformation == null)
+            {
+                IOrderPriceInformation removedPriceInfo;
+                _priceAndAvailabilityMap.TryRemove(orderId, out removedPriceInfo);
+            }
 
             // On a miss the result built inside the factory keeps the service warnings and errors.
             // On a hit only the cached value remains, and success means it is not null.
@@ -189,6 +194,9 @@ namespace MiviNor.Client.Services.RemoteWrapper
             IOrderInfo _;
             // The cache key is taken from order, while the new field values come from orderInfo.
             _orderIdToOrderInfoMap.TryRemove(order.Info.OrderId, out _);
+
+            IOrderPriceInformation price;
+            _priceAndAvailabilityMap.TryRemove(order.Info.OrderId, out price);
 
             return UpdateOrder(
                 order.Info.OrderId,
@@ -247,6 +255,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
         public long AddMiscItemToOrder(IOrderItemInfoExtended itemInfo, IApplicationSettings applicationSettings)
         {
+            IOrderPriceInformation price;
+            _priceAndAvailabilityMap.TryRemove(itemInfo.Owner.Info.OrderId, out price);
             return AddMiscItemToOrder(itemInfo.Owner.Info.OrderId, itemInfo.AssemblyMiscItemId, itemInfo.ItemOriginType, applicationSettings,
                 itemInfo.Brand);
         }
@@ -273,9 +283,12 @@ namespace MiviNor.Client.Services.RemoteWrapper
             IApplicationSettings applicationSettings)
         {
             IOrderInfo _;
-            // Only the order info cache is cleared here; the cached price and availability entry
-            // for the order is kept.
+            // Both the order info cache and the cached price and availability entry for the order
+            // are cleared here.
             _orderIdToOrderInfoMap.TryRemove(orderItemInfo.Owner.Info.OrderId, out _);
+
+            IOrderPriceInformation price;
+            _priceAndAvailabilityMap.TryRemove(orderItemInfo.Owner.Info.OrderId, out price);
 
             return RemoveOrderItem(orderItemInfo.OrderItemId, applicationSettings, orderItemInfo.Brand);
         }
@@ -292,6 +305,9 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 {
                     IOrderInfo _;
                     _orderIdToOrderInfoMap.TryRemove(x.Owner.Info.OrderId, out _);
+
+                    IOrderPriceInformation price;
+                    _priceAndAvailabilityMap.TryRemove(x.Owner.Info.OrderId, out price);
                 });
 
                 // All items are removed with the brand of the first item, so the list is expected
@@ -475,6 +491,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
         public long AddItemToOrderUsingMaterialNumber(string materialNumber, long orderId, IApplicationSettings applicationSettings, Brand brand, string otherBrandDescription, int quantity)
         {
+            IOrderPriceInformation price;
+            _priceAndAvailabilityMap.TryRemove(orderId, out price);
             return AddMaterialNumberToOrder(orderId, materialNumber, applicationSettings, brand, otherBrandDescription, quantity);
         }
 
