@@ -360,7 +360,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
         }
 
         /// <summary>
-        /// The isTemp parameter is not passed on. The call always sends true for that argument.
+        /// The isTemp parameter is passed on and decides whether the copy is temporary.
         /// </summary>
         public IToolAssemblyWithToolItemTreeCopyResult CreateToolAssemblyWithToolItemTreeCopy(long toolAssemblyId,
             long extremityToolItemIdToExclude, bool isTemp, IApplicationSettings applicationSettings)
@@ -385,7 +385,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     ToolAssemblyInfoRequests.ConnectivityError,
                     ToolAssemblyInfoRequests.ToolTree
                 };
-            return CreateToolAssemblyWithToolItemTreeCopy(toolAssemblyId, extremityToolItemIdToExclude, true, applicationSettings, toolAssemblyInfoRequests);
+            return CreateToolAssemblyWithToolItemTreeCopy(toolAssemblyId, extremityToolItemIdToExclude, isTemp, applicationSettings, toolAssemblyInfoRequests);
         }      
 
         /// <summary>
