@@ -776,7 +776,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     null, null);
 
             var propColumns = ProcessObjectPropertyValues(opvListLocal, calloutValues,
-                propertiesLocal, propertiesExtLocal.Keys.ToList(),
+                propertiesLocal, propertiesExtLocal?.Keys.ToList(),
                 gradeMaterialGroupInfoLocal, propertyCalloutsLocal);
             var calloutValuesLocal = new NodeCallOutChildrenProperties(propertiesLocal, propertiesExtLocal, productBrandsLocal, applicationsLocal, footnotesLocal,
                                                     propColumns, propertyTooltipsLocal, nodeNameLocal, productsToFlagLocal,
@@ -786,7 +786,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
             // Only nodes found in the client tree are cached; tables for unknown ids are rebuilt
             // on every call.
-            if (node != null)
+            if (node != null && !optMsObjectId.HasValue && !isValidationRequired)
                 node.SetCacheCalloutValueTable(cacheId, calloutValuesLocal);
             return calloutValuesLocal;
         }
