@@ -122,10 +122,13 @@ namespace MiviNor.Client.Serializable.Api
 
             // The parallel query has no ordering, so when several nodes share a name, the one
             // returned can vary between calls.
-            return
-                (from kvp in NodeIdToTreeNode.AsParallel()
-                 where kvp.Value.NodeName == nodeName
-                 select kvp.Value).FirstOrDefault();
+            lock (TreeMutex)
+            {
+                return
+                    (from kvp in _nodeIdToTreeNode.AsParallel()
+                     where kvp.Value.NodeName == nodeName
+                     select kvp.Value).FirstOrDefault();
+            }
         }
 
         /// <summary>
@@ -136,10 +139,13 @@ namespace MiviNor.Client.Serializable.Api
         /// <returns>The Tree Node</returns>
         public ClientToolProductTreeNode FindTreeNodeGivenUniqueName(string nodeNameUnique)
         {
-            return
-                (from kvp in NodeIdToTreeNode.AsParallel()
-                 where kvp.Value.NodeNameUnique == nodeNameUnique
-                 select kvp.Value).FirstOrDefault();
+            lock (TreeMutex)
+            {
+                return
+                    (from kvp in _nodeIdToTreeNode.AsParallel()
+                     where kvp.Value.NodeNameUnique == nodeNameUnique
+                     select kvp.Value).FirstOrDefault();
+            }
         }
 
         /// <summary>
