@@ -25,9 +25,9 @@ namespace MiviNor.Client.Serializable.Types
         }
 
         /// <summary>
-        /// Equality here holds only against a plain string equal to WhereClause. Two QueryString
-        /// instances with the same clause are not equal, which makes Equals not symmetric with
-        /// itself.
+        /// Equality here holds against another QueryString or a plain string with the same
+        /// WhereClause. Equality against a plain string is not symmetric, since string does not
+        /// compare itself with QueryString.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -35,6 +35,11 @@ namespace MiviNor.Client.Serializable.Types
             if (obj == null)
             {
                 return false;
+            }
+            var other = obj as QueryString;
+            if (other != null)
+            {
+                return other.WhereClause == WhereClause;
             }
             // If parameter cannot be cast to string return false.
             var qryString = obj as string;
