@@ -52,13 +52,13 @@ namespace MiviNor.Client.Infrastructure.Model3D
             }
             catch (Exception e)
             {
-                // Here meshes is still null whenever GenerateMeshes did not complete, so most
-                // parse errors come back as a null result rather than an exception.
-                if (meshes == null || meshes.Any())
+                // Here meshes is still null whenever GenerateMeshes did not complete, so the
+                // parse error is passed on to the caller with its cause.
+                if (meshes != null && meshes.Any())
                 {
                     return meshes;
                 }
-                throw new FileLoadException(string.Format("Error reading {0} - {1}", path, e));
+                throw new FileLoadException(string.Format("Error reading {0} - {1}", path, e.Message), e);
             }
 
             return meshes;

@@ -59,12 +59,12 @@ namespace MiviNor.Client.Infrastructure.Model3D
             catch (Exception e)
             {
                 // When GenerateMeshes did not complete, meshes is still null, so the error is
-                // swallowed and null is returned.
-                if (meshes == null || meshes.Any())
+                // passed on to the caller with its cause.
+                if (meshes != null && meshes.Any())
                 {
                     return meshes;
                 }
-                throw new Exception(string.Format("Error reading {0} - {1}", path, e));
+                throw new Exception(string.Format("Error reading {0} - {1}", path, e.Message), e);
             }
 
             return meshes;
@@ -179,7 +179,7 @@ namespace MiviNor.Client.Infrastructure.Model3D
                     vertices.Add(_vertices[oldLookup[i]]);
                 }
                 // The material id is used directly as an index into the material table. An id
-                // outside the table throws, and the catch block turns that into a null result.
+                // outside the table throws, and the catch block passes that on to the caller.
                 var mesh = new Mesh(vertices, indices, _materials[indexSet.Key]);
                 result.Add(mesh);
             }
