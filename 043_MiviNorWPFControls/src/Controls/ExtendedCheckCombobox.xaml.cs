@@ -260,9 +260,9 @@ namespace MiviNor.WPFControls.Controls
                         selectedItem.IsSelected = true;
                 }
 
-                // A change with nothing added clears SelectedItem, so picking the same entry again
+                // A change that adds an item clears SelectedItem afterwards, so picking the same entry again
                 // raises a new change and toggles it once more.
-                if (e.AddedItems.Count == 0)
+                if (e.AddedItems.Count > 0)
                     SelectedItem = null;
 
                 // The text binding is refreshed after the next layout pass rather than here, since
