@@ -32,8 +32,7 @@ namespace MiviNor.WPFControls.Controls
     /// <param name="routedEventArgs">The trigger argument</param>
     private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
     {
-      // The collection is built only on load, so it starts with any errors already gathered, and
-      // errors raised before loading would find it null.
+      // The collection is built only on load, so it starts with any errors already gathered.
       _errorMsgCollection = new ObservableCollection<string>(_errorMessages.Values);
       ItemsControl.ItemsSource = _errorMsgCollection;
     }
@@ -63,6 +62,10 @@ namespace MiviNor.WPFControls.Controls
       // The whole logical subtree of the sender is rescanned, so errors that were cleared are
       // dropped and the summary is not only appended to.
       GetErrorsRecursive(sender as FrameworkElement, _errorMessages);
+      if (_errorMsgCollection == null)
+      {
+        return;
+      }
 
       // The visible list is rebuilt from the dictionary in full, because a changed message for one
       // element must replace its old text.
