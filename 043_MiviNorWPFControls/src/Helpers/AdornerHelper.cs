@@ -51,6 +51,17 @@ namespace MiviNor.WPFControls.Helpers
                 return;
             }
 
+            if (!(bool)e.NewValue)
+            {
+                thumb.DataContextChanged -= ThumbDataContextChanged;
+                AdornerLayer layer = AdornerLayer.GetAdornerLayer(thumb);
+                if (layer != null)
+                {
+                    RemoveRecommendationMarker(layer, thumb);
+                }
+                return;
+            }
+
             // Make sure that the thumb's data context is not null.
             // In some cases this event will fire when making the thumb visible in the UI but before databinding occurs.
             // When this happens, the data context will have its original value set in xaml. When databinding does occur
@@ -101,6 +112,8 @@ namespace MiviNor.WPFControls.Helpers
             }
 
 
+            RemoveRecommendationMarker(adornerLayer, thumb);
+
             // TryFindResource returns null when no SliderMarkerControlTemplate is in scope. The
             // control then has no template and draws nothing.
             var decorator = new Control
@@ -115,6 +128,22 @@ namespace MiviNor.WPFControls.Helpers
             // position.
             var adorner = new ExtendedAdorner(decorator, thumb, AdornerPlacement.Center, AdornerPlacement.Center, 1, 18);
             adornerLayer.Add(adorner);
+        }
+
+        private static void RemoveRecommendationMarker(AdornerLayer adornerLayer, Thumb thumb)
+        {
+            Adorner[] adorners = adornerLayer.GetAdorners(thumb);
+            if (adorners == null)
+            {
+                return;
+            }
+            foreach (var existing in adorners)
+            {
+                if (existing is ExtendedAdorner)
+                {
+                    adornerLayer.Remove(existing);
+                }
+            }
         }
     }
 }
