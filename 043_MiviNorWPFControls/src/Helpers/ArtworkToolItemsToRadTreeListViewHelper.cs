@@ -45,7 +45,7 @@ namespace MiviNor.WPFControls.Helpers
         /// <returns>Returns the dependency property with the view model.</returns>
         public static ToolItemArtworkPageViewModel GetArtworkViewModel(DependencyObject obj)
         {
-            return (ToolItemArtworkPageViewModel)obj.GetValue(ViewModelProperty);
+            return (ToolItemArtworkPageViewModel)obj.GetValue(ArtworkViewModelProperty);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace MiviNor.WPFControls.Helpers
         /// <param name="value">Value to be assigned.</param>
         public static void SetArtworkViewModel(DependencyObject obj, ToolItemArtworkPageViewModel value)
         {
-            obj.SetValue(ViewModelProperty, value);
+            obj.SetValue(ArtworkViewModelProperty, value);
         }
 
         public static void SetItemToBeSelected(DependencyObject element, ToolItemViewModel value)
