@@ -120,6 +120,7 @@ namespace MiviNor.WPFControls.Helpers
         {
             // OrderNumber is added by hand as the first column with an empty header, so the loop
             // skips that key when it comes up again.
+            listView.Columns.Clear();
             var createdColumns = new HashSet<string>();
 
             GridViewColumn orderNumberColumn = new GridViewDataColumn
