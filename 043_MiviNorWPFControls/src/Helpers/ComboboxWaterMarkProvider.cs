@@ -49,7 +49,7 @@ namespace MiviNor.WPFControls.Helpers
             {
                 // The watermark text is stored in Tag and read back from there by AddAdorner. Any
                 // other use of Tag on this combo box conflicts with it.
-                comboBox.Tag = e.NewValue.ToString();
+                comboBox.Tag = (e.NewValue ?? string.Empty).ToString();
                 comboBox.Loaded += ComboboxLoaded;
                 comboBox.Unloaded += CombboxUnloaded;
             }
