@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -95,8 +96,16 @@ namespace MiviNor.WPFControls.Helpers
             if (sdsc != null)
             {
                 // The popup re-runs placement on every layout pass of its chrome while it is open.
-                // A new LayoutUpdated handler is added each time the popup opens.
-                sdsc.LayoutUpdated += (sender1, eventArgs1) => HandlePlacement(popup, sdsc, cb);
+                // A LayoutUpdated handler is added each time the popup opens and removed when it closes.
+                EventHandler layoutHandler = (sender1, eventArgs1) => HandlePlacement(popup, sdsc, cb);
+                EventHandler closedHandler = null;
+                closedHandler = (sender2, eventArgs2) =>
+                {
+                    sdsc.LayoutUpdated -= layoutHandler;
+                    popup.Closed -= closedHandler;
+                };
+                sdsc.LayoutUpdated += layoutHandler;
+                popup.Closed += closedHandler;
             }
         }
 
