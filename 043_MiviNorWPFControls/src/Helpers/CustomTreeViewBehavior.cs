@@ -153,9 +153,21 @@ namespace MiviNor.WPFControls.Helpers
         /// <param name="e">arguments</param>
         private void TreeViewUnloaded(object sender, RoutedEventArgs e)
         {
-            // Only this instance's handlers are removed, so a later reload does not redraw unless
-            // the property changes to true again.
+            // Only this instance's handlers are removed; they are attached again when the tree
+            // view is loaded again.
             DetachHandlers();
+            _treeView.Loaded += TreeViewLoaded;
+        }
+
+        /// <summary>
+        /// attach handlers again when tree view is loaded after being unloaded
+        /// </summary>
+        /// <param name="sender">sender</param>
+        /// <param name="e">arguments</param>
+        private void TreeViewLoaded(object sender, RoutedEventArgs e)
+        {
+            _treeView.Loaded -= TreeViewLoaded;
+            AttachHandlers();
         }
 
         /// <summary>
@@ -200,8 +212,13 @@ namespace MiviNor.WPFControls.Helpers
                 TopMostGrid.Children.Remove(graphEdge);
             }
 
-            // Item 0 is taken as the root, so an empty tree throws here; the tree arrows are drawn
-            // first and the two side arrows after them.
+            if (_treeView.Items.Count == 0)
+            {
+                return;
+            }
+
+            // Item 0 is taken as the root; the tree arrows are drawn first and the two side
+            // arrows after them.
             DrawArrowFromParentToChild(parentNodeDataContext: _treeView.Items[0] as ToolItemHierarchicalGroupViewModel);
             DrawArrowFromRootNodeToLeafNode(rootNode: _treeView.Items[0] as ToolItemHierarchicalGroupViewModel);
         }
