@@ -82,10 +82,25 @@ namespace MiviNor.WPFControls.Helpers
         private static void OnComboBoxUnloaded(object sender, RoutedEventArgs e)
         {
             var control = (CheckComboBox)sender;
-            // Both handlers are removed on unload, so a control loaded again needs IsSupported to
-            // be set again.
+            // Both handlers are removed on unload and are attached again when the control is
+            // loaded again.
             control.KeyUp -= OnComboBoxKeyUp;
             control.Unloaded -= OnComboBoxUnloaded;
+            control.Loaded -= OnComboBoxLoaded;
+            control.Loaded += OnComboBoxLoaded;
+        }
+
+        private static void OnComboBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            var control = (CheckComboBox)sender;
+            control.Loaded -= OnComboBoxLoaded;
+            if (GetIsSupported(control))
+            {
+                control.KeyUp -= OnComboBoxKeyUp;
+                control.Unloaded -= OnComboBoxUnloaded;
+                control.KeyUp += OnComboBoxKeyUp;
+                control.Unloaded += OnComboBoxUnloaded;
+            }
         }
     }
 }
