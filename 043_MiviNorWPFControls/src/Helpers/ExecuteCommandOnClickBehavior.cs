@@ -18,7 +18,7 @@ namespace MiviNor.WPFControls.Helpers
 
         /// <summary>
         /// Only the string value "Right" changes behaviour. Any other value, or no value, runs the
-        /// command for every single click.
+        /// command for every single left click.
         /// </summary>
         public static readonly DependencyProperty MouseButtonProperty = DependencyProperty.RegisterAttached("MouseButton", typeof(string),
             typeof(ExecuteCommandOnClickBehavior));
@@ -60,19 +60,32 @@ namespace MiviNor.WPFControls.Helpers
             if (eventArgs.NewValue != null)
             {
                 FrameworkElement element = (FrameworkElement)depObject;
+                element.RemoveHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
+                element.Unloaded -= OnUnloaded;
                 
                 // Passing true for handledEventsToo means the command still runs when a child has
                 // already handled the mouse-down.
-                element.AddHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
+                element.AddHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
                 element.Unloaded += OnUnloaded;
+                element.Loaded -= OnLoaded;
+                element.Loaded += OnLoaded;
             }
+        }
+
+        private static void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement element = (FrameworkElement)sender;
+            element.RemoveHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
+            element.Unloaded -= OnUnloaded;
+            element.AddHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
+            element.Unloaded += OnUnloaded;
         }
 
         private static void OnUnloaded(object sender, RoutedEventArgs e)
         {
             FrameworkElement element = (FrameworkElement)sender;
             element.Unloaded -= OnUnloaded;
-            element.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
+            element.RemoveHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
         }
 
         private static void PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -80,16 +93,20 @@ namespace MiviNor.WPFControls.Helpers
             if (e.ClickCount == 1)
             {
                 FrameworkElement element = (FrameworkElement)sender;
-                // This handler only receives PreviewMouseLeftButtonDown, whose ChangedButton is
-                // Left. Because of that, a MouseButton of "Right" makes every click return here.
-                if (GetMouseButton(element) == "Right" && e.ChangedButton != MouseButton.Right)
+                // This handler receives every PreviewMouseDown; only the button selected by
+                // MouseButton (Right for "Right", otherwise Left) goes on to run the command.
+                if (e.ChangedButton != (GetMouseButton(element) == "Right" ? MouseButton.Right : MouseButton.Left))
                 {
                     return;
                 }
                 // The command is executed without a parameter and without checking CanExecute. It
                 // runs only on the first press, so the second click of a double click does not run
                 // it again.
-                GetCommand(element).Execute(null);
+                ICommand command = GetCommand(element);
+                if (command != null)
+                {
+                    command.Execute(null);
+                }
             }
         }
     }
