@@ -42,8 +42,8 @@ namespace MiviNor.WPFControls.Helpers
         }
 
         /// <summary>
-        /// A null command adds no handler, and setting another command later adds a second handler,
-        /// which can run the command twice per double click.
+        /// A null command adds no handler, and setting another command later replaces the existing
+        /// handler, so the command runs once per double click.
         /// </summary>
         private static void OnCommandChangedCallback(DependencyObject depObject, DependencyPropertyChangedEventArgs eventArgs)
         {
@@ -52,9 +52,21 @@ namespace MiviNor.WPFControls.Helpers
                 var element = (FrameworkElement)depObject;
                 // Preview tunnelling with handledEventsToo catches the click even when a child
                 // control, such as a grid row, handles the mouse down.
+                element.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
                 element.AddHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), handledEventsToo: true);
+                element.Unloaded -= OnUnloaded;
                 element.Unloaded += OnUnloaded;
+                element.Loaded -= OnLoaded;
+                element.Loaded += OnLoaded;
             }
+        }
+
+        private static void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var element = (FrameworkElement)sender;
+            element.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
+            if (GetCommand(element) != null)
+                element.AddHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), handledEventsToo: true);
         }
 
         private static void OnUnloaded(object sender, RoutedEventArgs e)
@@ -74,7 +86,7 @@ namespace MiviNor.WPFControls.Helpers
                 var commandParameter = GetCommandParameter(element);
 
                 // CanExecute is not checked, so the command runs whenever a double click happens.
-                command.Execute(commandParameter);
+                command?.Execute(commandParameter);
             }
         }
     }
