@@ -55,6 +55,7 @@ namespace MiviNor.WPFControls.Helpers
       {
         treeListView.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
         treeListView.Unloaded -= OnRadTreeListViewUnloaded;
+        treeListView.Loaded -= OnRadTreeListViewLoaded;
       }
     }
 
@@ -77,6 +78,7 @@ namespace MiviNor.WPFControls.Helpers
         {
           radTreeListView.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
           radTreeListView.Unloaded -= OnRadTreeListViewUnloaded;
+          radTreeListView.Loaded -= OnRadTreeListViewLoaded;
         }
       }
     }
@@ -85,6 +87,15 @@ namespace MiviNor.WPFControls.Helpers
     {
       var treeListView = (RadTreeListView)sender;
       treeListView.RemoveHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
+      treeListView.Loaded -= OnRadTreeListViewLoaded;
+      treeListView.Loaded += OnRadTreeListViewLoaded;
+    }
+
+    private static void OnRadTreeListViewLoaded(object sender, RoutedEventArgs e)
+    {
+      var treeListView = (RadTreeListView)sender;
+      treeListView.Loaded -= OnRadTreeListViewLoaded;
+      treeListView.AddHandler(UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
     }    
 
     private static void PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -122,6 +133,7 @@ namespace MiviNor.WPFControls.Helpers
       // The column Tag is passed as text to DownloadItemFile. The click stops here only when that
       // call returns true; a false result falls through to the expand toggle.
       if (targetGridViewCellRow != null && targetGridViewCellRow.DataColumn != null && targetGridViewCellRow.DataColumn.Tag != null
+        && toolItemArtworkPageViewModel != null
         && toolItemArtworkPageViewModel.DownloadItemFile(targetGridViewCellRow.DataContext as ExpandoObject, targetGridViewCellRow.DataColumn.Tag.ToString()))
       {
         return;
