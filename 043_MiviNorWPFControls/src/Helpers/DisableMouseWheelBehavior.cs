@@ -44,6 +44,15 @@ namespace MiviNor.WPFControls.Helpers
         {
             var element = (FrameworkElement)sender;
             element.RemoveHandler(UIElement.PreviewMouseWheelEvent, new MouseWheelEventHandler(OnPreviewMouseWheel));
+            element.Loaded -= OnLoaded;
+            element.Loaded += OnLoaded;
+        }
+
+        static void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var element = (FrameworkElement)sender;
+            element.Loaded -= OnLoaded;
+            element.AddHandler(UIElement.PreviewMouseWheelEvent, new MouseWheelEventHandler(OnPreviewMouseWheel), handledEventsToo: true);
         }
 
         private static void OnPreviewMouseWheel(object sender, MouseWheelEventArgs e)

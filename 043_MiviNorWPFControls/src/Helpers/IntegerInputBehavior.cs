@@ -54,6 +54,15 @@ namespace MiviNor.WPFControls.Helpers
       var textBox = (TextBox)sender;
       textBox.PreviewKeyDown -= OnPreviewKeyDown;
       textBox.Unloaded -= OnUnloaded;
+      textBox.Loaded += OnLoaded;
+    }
+
+    private static void OnLoaded(object sender, RoutedEventArgs e)
+    {
+      var textBox = (TextBox)sender;
+      textBox.Loaded -= OnLoaded;
+      textBox.PreviewKeyDown += OnPreviewKeyDown;
+      textBox.Unloaded += OnUnloaded;
     }
   }
 }
