@@ -210,9 +210,10 @@ namespace MiviNor.WPFControls.Helpers
             foreach (IDictionary<string, object> row in rows)
             {
                 var property = column.DataMemberBinding.Path.Path;
-                if (!values.Contains(row[property]))
+                object value;
+                if (row.TryGetValue(property, out value) && !values.Contains(value))
                 {
-                    values.Add(row[property]);
+                    values.Add(value);
                 }
 
                 // Every row built by GetHierarchicalItems has a Children entry, which is an empty
@@ -535,8 +536,11 @@ namespace MiviNor.WPFControls.Helpers
                 }
                 else if(toolItemViewModel.Items != null && toolItemViewModel.Items.Any())
                 {
-                    var toolItemWithParentGroupViewModel = toolItemViewModel.Items.First(item => item.ToolItem != null);
-                    toolLibraryType = toolItemWithParentGroupViewModel.ToolLibraryType;
+                    var toolItemWithParentGroupViewModel = toolItemViewModel.Items.FirstOrDefault(item => item.ToolItem != null);
+                    if (toolItemWithParentGroupViewModel != null)
+                    {
+                        toolLibraryType = toolItemWithParentGroupViewModel.ToolLibraryType;
+                    }
                 }
                 dict["IsToolLibraryVisible"] = toolLibraryType != ToolLibraryType.Unknown;
                 switch (toolLibraryType)
