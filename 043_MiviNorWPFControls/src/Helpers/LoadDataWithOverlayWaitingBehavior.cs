@@ -52,7 +52,7 @@ namespace MiviNor.WPFControls.Helpers
             var viewModel = element.DataContext as ISupportsDataUpdate;
             var activityService = ApplicationObjectsProvider.Instance.Get<IActivity>();
 
-            if (activityService != null && activityService.ApplicationActions != null)
+            if (viewModel != null && activityService != null && activityService.ApplicationActions != null)
             {
                 // The overlay starts on the UI thread before the worker task, so it is already
                 // visible while UpdateData runs.
