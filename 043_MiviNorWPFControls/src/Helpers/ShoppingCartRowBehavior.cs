@@ -50,6 +50,10 @@ namespace MiviNor.WPFControls.Helpers
         private static void OnRowLoaded(object sender, RoutedEventArgs e)
         {
             var row = (TreeListViewRow)sender;
+            row.IsExpandedChanged -= OnRowIsExpandedChanged;
+            row.IsExpandedChanged += OnRowIsExpandedChanged;
+            row.Unloaded -= OnRowUnloaded;
+            row.Unloaded += OnRowUnloaded;
             var shoppingCartNode = row.Item as ShoppingCartNodeViewModel;
 
             if (shoppingCartNode == null)
@@ -87,8 +91,8 @@ namespace MiviNor.WPFControls.Helpers
         private static void OnRowUnloaded(object sender, RoutedEventArgs e)
         {
             var row = (TreeListViewRow)sender;
-            // Loaded stays attached here, so a row loaded again still restores its state but no
-            // longer records changes.
+            // Loaded stays attached here, so a row loaded again restores its state and attaches
+            // these handlers again.
             row.IsExpandedChanged -= OnRowIsExpandedChanged;
             row.Unloaded -= OnRowUnloaded;
         }
