@@ -341,6 +341,29 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void TheNotificationsTableOffersMarkAllReadForAnUnreadMessageAndEmptiesWhenTheMessagesAreCleared()
+        {
+            var provider = DataTests.Fake<IUserNotificationMessageDataProvider>.Of((m, a) => m.ReturnType == typeof(bool) ? true : null);
+            MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Set<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>(new InlineDispatcher());
+            var context = JobViewModelsTests.Fake.Create<IContext>(new() { ["GetProvider"] = provider });
+            UserInformationMessageViewModel Message(int id, bool read) => new UserInformationMessageViewModel(new UserNotificationInformationMessage(
+                new UserNotificationMessage { MessageId = id, IsRead = read, NotificationTexts = new List<INotificationText> { new NotificationText("m" + id) } }), _ => { });
+            var tab = new UserInformationMessagesTabViewModel(context, "Notifications")
+            {
+                Messages = new ObservableCollection<UserInformationMessageViewModel> { Message(4, true), Message(9, false) },
+                IsSelected = true
+            };
+
+            // The tab is shown already selected, so no requery comes after the table is made.
+            var table = new MiviNor.MobilePresenters.Presenters.User.MessagingCenter.NotificationTabModel(tab);
+            Assert.True(table.CanMarkAllAsRead);
+            Assert.Equal(2, table.SpreadSheet.AllRowsIncludingHidden.Count);
+
+            tab.Messages.Clear();
+            Assert.Empty(table.SpreadSheet.AllRowsIncludingHidden);
+        }
+
+        [Fact]
         public void MyWorkshopsInventoryTabOpensMyInventoryOverTheApplicationContext()
         {
             var values = new Dictionary<string, object>();
