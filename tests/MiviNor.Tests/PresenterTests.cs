@@ -70,5 +70,18 @@ namespace MiviNor.Tests
             Assert.True(filter.IsFilterPassed("BC"));
             Assert.False(filter.IsFilterPassed("abcde"));
         }
+
+        [Fact]
+        public void AMenuButtonWithoutAnActionTakesATapAndStillRunsTheActionGivenLater()
+        {
+            // As the checkout method screen's "Return to shopping cart" button is made.
+            var button = new MiviNor.CommonMobile.Presenters.Jobs.ButtonWithImageModel("/Icons/FromDesktop/plus.png", "Return to shopping cart") { Enabled = true };
+            Assert.True(button.Click().IsCompleted);
+
+            var clicks = 0;
+            button.Action = () => { clicks++; return Task.CompletedTask; };
+            button.Click();
+            Assert.Equal(1, clicks);
+        }
     }
 }
