@@ -60,13 +60,7 @@ namespace MiviNor.WPFControls.Helpers
             if (eventArgs.NewValue != null)
             {
                 FrameworkElement element = (FrameworkElement)depObject;
-                element.RemoveHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
-                element.Unloaded -= OnUnloaded;
-                
-                // Passing true for handledEventsToo means the command still runs when a child has
-                // already handled the mouse-down.
-                element.AddHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
-                element.Unloaded += OnUnloaded;
+                OnLoaded(element, null);
                 element.Loaded -= OnLoaded;
                 element.Loaded += OnLoaded;
             }
@@ -77,6 +71,9 @@ namespace MiviNor.WPFControls.Helpers
             FrameworkElement element = (FrameworkElement)sender;
             element.RemoveHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown));
             element.Unloaded -= OnUnloaded;
+
+            // Passing true for handledEventsToo means the command still runs when a child has
+            // already handled the mouse-down.
             element.AddHandler(UIElement.PreviewMouseDownEvent, new MouseButtonEventHandler(PreviewMouseLeftButtonDown), true);
             element.Unloaded += OnUnloaded;
         }
