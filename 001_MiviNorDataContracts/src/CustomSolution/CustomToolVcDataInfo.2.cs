@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-using MiviNor.DataContractsInterface.CustomSolution;
-
-namespace MiviNor.DataContracts.CustomSolution
-{
-    public partial class CustomToolVcDataInfo : ICustomToolVcDataInfo
-    {
-    }
-}

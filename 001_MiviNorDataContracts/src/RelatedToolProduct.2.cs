@@ -1,6 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace MiviNor.DataContracts;
-public partial class RelatedToolProduct : DataContractsInterface.IRelatedToolProduct
-{
-}
