@@ -25,9 +25,9 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // Units other than Inch or mm leave CuttingDiameter unchanged. In the mm branch, 6 ×
             // 0.03937… = 0.2362.
             if (this.Units == Units.Inch)
-                CuttingDiameter *= (decimal)25.4;
+                CuttingDiameter *= InToMm;
             else if (this.Units == Units.mm)
-                CuttingDiameter *= 0.0393700787401574803149606299m;
+                CuttingDiameter *= MmToIn;
         }
     }
 }

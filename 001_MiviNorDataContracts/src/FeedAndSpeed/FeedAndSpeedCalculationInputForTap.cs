@@ -31,9 +31,9 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // In the mm branch, 12 × 0.03937… = 0.4724; other units leave CuttingDiameter as it
             // is.
             if (this.Units == Units.Inch)
-                CuttingDiameter *= (decimal)25.4;
+                CuttingDiameter *= InToMm;
             else if (this.Units == Units.mm)
-                CuttingDiameter *= 0.0393700787401574803149606299m;
+                CuttingDiameter *= MmToIn;
         }
     }
 }

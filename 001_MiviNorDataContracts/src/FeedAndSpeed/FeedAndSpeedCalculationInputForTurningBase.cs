@@ -24,9 +24,9 @@ namespace MiviNor.DataContracts.FeedAndSpeed
             // Units other than Inch or mm leave FeatureDiameter unchanged. In the mm branch, 10 ×
             // 0.03937… = 0.3937.
             if (this.Units == Units.Inch)
-                FeatureDiameter *= (decimal)25.4;
+                FeatureDiameter *= InToMm;
             else if (this.Units == Units.mm)
-                FeatureDiameter *= 0.0393700787401574803149606299m;
+                FeatureDiameter *= MmToIn;
         }
     }
 }
