@@ -19,7 +19,7 @@ public partial class TypedProperty : DataContractsInterface.ITypedProperty
     {
         // Assigning through the PropId properties stores the ints in the private serialized
         // fields.
-        var tp = new TypedProperty
+        return new TypedProperty
                  {
                      Callout = callout,
                      ColumnName = columnName,
@@ -43,6 +43,5 @@ public partial class TypedProperty : DataContractsInterface.ITypedProperty
                      ValueIsRange = valueIsRange,
                      Units = units
                  };
-        return tp;
     }
 }
