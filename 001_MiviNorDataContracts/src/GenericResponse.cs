@@ -87,7 +87,7 @@ namespace MiviNor.DataContracts
         /// Goes through the decimal overload. A whole decimal prints without a fraction, so
         /// long.Parse reads it back, for example 42 to "42" to 42.
         /// </summary>
-        public long Id64 { get { return GetInt64("Id64"); } set { Add("Id64", (decimal)value); } }
+        public long Id64 { get { return GetInt64("Id64"); } set { Add("Id64", value); } }
 
         public string MD5 { get { return GetElseNull("MD5"); } set { Add("MD5", value); } }
         //
