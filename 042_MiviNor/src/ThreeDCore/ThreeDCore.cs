@@ -249,23 +249,22 @@ namespace MiviNor.ThreeDCore
 
             foreach (var buffer in _objectBuffers)
             {
-                var currentBuffer = buffer;
-                GL.Uniform4(_ambientColor, currentBuffer.Material.ambientMat);
-                GL.Uniform4(_diffuseColor, currentBuffer.Material.diffuseMat);
-                GL.Uniform4(_specularColor, currentBuffer.Material.specMat);
+                GL.Uniform4(_ambientColor, buffer.Material.ambientMat);
+                GL.Uniform4(_diffuseColor, buffer.Material.diffuseMat);
+                GL.Uniform4(_specularColor, buffer.Material.specMat);
 
                 GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
                 GL.BindBuffer(BufferTarget.ElementArrayBuffer, 0);
 
-                GL.BindBuffer(BufferTarget.ArrayBuffer, currentBuffer.NormalBufferId);
+                GL.BindBuffer(BufferTarget.ArrayBuffer, buffer.NormalBufferId);
                 GL.VertexAttribPointer(_vertexNormAttribute, 3, VertexAttribPointerType.Float, false, 0, IntPtr.Zero);
-                GL.BindBuffer(BufferTarget.ArrayBuffer, currentBuffer.VertexBufferId);
+                GL.BindBuffer(BufferTarget.ArrayBuffer, buffer.VertexBufferId);
                 GL.VertexAttribPointer(_vertexPosAttribute, 3, VertexAttribPointerType.Float, false, 0, IntPtr.Zero);
 
-                GL.BindBuffer(BufferTarget.ElementArrayBuffer, currentBuffer.IndexBufferId);
+                GL.BindBuffer(BufferTarget.ElementArrayBuffer, buffer.IndexBufferId);
                 // Indices are uploaded as 16-bit values, so each mesh can address at most 65536
                 // vertices.
-                GL.DrawElements(BeginMode.Triangles, currentBuffer.IndicesCount, DrawElementsType.UnsignedShort, IntPtr.Zero);
+                GL.DrawElements(BeginMode.Triangles, buffer.IndicesCount, DrawElementsType.UnsignedShort, IntPtr.Zero);
             }
 
             GL.BindBuffer(BufferTarget.ArrayBuffer, 0);
