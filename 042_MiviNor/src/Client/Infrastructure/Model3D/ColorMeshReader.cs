@@ -113,14 +113,14 @@ namespace MiviNor.Client.Infrastructure.Model3D
             {
                 // The key is the colour of the face's last vertex, and every face with that colour
                 // lands in the same group.
-                var faceNormalIndices = ReadFace(); // Color
-                if (_indices.ContainsKey(faceNormalIndices.Key))
+                var face = ReadFace(); // Color
+                if (_indices.ContainsKey(face.Key))
                 {
-                    _indices[faceNormalIndices.Key].AddRange(faceNormalIndices.Value);
+                    _indices[face.Key].AddRange(face.Value);
                 }
                 else
                 {
-                    _indices.Add(faceNormalIndices.Key, faceNormalIndices.Value);
+                    _indices.Add(face.Key, face.Value);
                 }
             }
         }

@@ -122,14 +122,14 @@ namespace MiviNor.Client.Infrastructure.Model3D
             {
                 // Faces are grouped by material id, and each group's index lists are concatenated
                 // in file order.
-                var faceNormalIndices = ReadFace();
-                if (_indices.ContainsKey(faceNormalIndices.Key))
+                var face = ReadFace();
+                if (_indices.ContainsKey(face.Key))
                 {
-                    _indices[faceNormalIndices.Key].AddRange(faceNormalIndices.Value);
+                    _indices[face.Key].AddRange(face.Value);
                 }
                 else
                 {
-                    _indices.Add(faceNormalIndices.Key, faceNormalIndices.Value);
+                    _indices.Add(face.Key, face.Value);
                 }
             }
         }
