@@ -150,7 +150,7 @@ namespace MiviNor.Client.Infrastructure.Model3D
                 {
                     vertices.Add(_vertices[oldLookup[i]].Position);
                 }
-                var mesh = new Mesh(vertices, indices, ReadMaterialColor(indexSet.Key));
+                var mesh = new Mesh(vertices, indices, MaterialFromColor(indexSet.Key));
                 result.Add(mesh);
             }
             return result;
@@ -215,7 +215,7 @@ namespace MiviNor.Client.Infrastructure.Model3D
         /// Builds a material from a face colour. Diffuse takes that colour and specular is always
         /// white.
         /// </summary>
-        private MaterialProperties ReadMaterialColor(Tuple<byte,byte,byte> color)
+        private MaterialProperties MaterialFromColor(Tuple<byte,byte,byte> color)
         {
             var r = color.Item1;
             var g = color.Item2;
