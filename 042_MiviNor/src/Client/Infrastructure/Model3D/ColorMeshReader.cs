@@ -221,13 +221,11 @@ namespace MiviNor.Client.Infrastructure.Model3D
             var g = color.Item2;
             var b = color.Item3;
             
-            var material = new MaterialProperties
+            return new MaterialProperties
             {
                 Diffuse = Color.FromRgb(r, g, b),
                 Specular = Colors.White
             };
-
-            return material;
         }
     }
 }
