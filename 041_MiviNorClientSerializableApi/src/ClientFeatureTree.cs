@@ -67,9 +67,8 @@ namespace MiviNor.Client.Serializable.Api
         {
 
             // SingleOrDefault throws InvalidOperationException when two nodes share the name, and
-            // returns null when none match. The Cast is a no-op over the dictionary's own pair
-            // type.
-            return (from kvp in FeatureIdToTreeNode.Cast<KeyValuePair<long, ClientFeatureTreeNode>>()
+            // returns null when none match.
+            return (from kvp in FeatureIdToTreeNode
                 where kvp.Value.NodeName == nodeName
                 select kvp.Value).SingleOrDefault();
         }
