@@ -155,7 +155,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
         /// </summary>
         public IEnumerable<string> GetRegisteredProperties()
         {
-            return (from ppEntry in _prdPropMapEntries.Cast<ProductPropMapEntry>()
+            return (from ppEntry in _prdPropMapEntries
                     select ppEntry.EndUserName);
         }
         #endregion
@@ -216,7 +216,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
                 {
                     // The first entry that holds the id wins. Its name is the same for every entry
                     // sharing the id, and isForInsert and index are not used in this search.
-                    return (from ppEntry in _prdPropMapEntries.Cast<ProductPropMapEntry>().Where(ppEntry => ppEntry.PropertyIds.Contains(propertyId))
+                    return (from ppEntry in _prdPropMapEntries.Where(ppEntry => ppEntry.PropertyIds.Contains(propertyId))
                             select ppEntry.EndUserName).FirstOrDefault();
                 }
                 else
@@ -255,7 +255,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
         private IEnumerable<Constants.Units> RecursiveGetSupportedUnitsForProperty(string endUserName, string productName)
         {
             IEnumerable<Constants.Units> supportedUnits = null;
-            IEnumerable<ProductPropMapEntry> ppEntries = (from ppEntry in _prdPropMapEntries.Cast<ProductPropMapEntry>()
+            IEnumerable<ProductPropMapEntry> ppEntries = (from ppEntry in _prdPropMapEntries
                                                               where ppEntry.EndUserName == endUserName 
                                                               && ppEntry.ProductName == productName
                                                               select ppEntry);
@@ -266,7 +266,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
             {
                 // Units are not made distinct. Each matching entry adds its unit, so a family
                 // registered for INCH and METRIC yields two values.
-                supportedUnits = (from ppEntry in ppEntries.Cast<ProductPropMapEntry>() select ppEntry.PropertyUnits);
+                supportedUnits = (from ppEntry in ppEntries select ppEntry.PropertyUnits);
             }
 
             // Child nodes are searched only when the node itself has no entry for this name. The
@@ -351,7 +351,7 @@ namespace MiviNor.Common.RuleEngineCommonInfrastructure
             {
                 // This is a linear scan, not a hash lookup, and it returns the first match or
                 // null.
-                return (from ppEntry in _prdPropMapEntries.Cast<ProductPropMapEntry>().Where(ppEntry =>
+                return (from ppEntry in _prdPropMapEntries.Where(ppEntry =>
                         ppEntry.EndUserName == endUserName && ppEntry.ProductName == productName
                         && ppEntry.PropertyUnits == units && ppEntry.IsForInsert == isForInsert)
                         select ppEntry).FirstOrDefault();
