@@ -10,8 +10,8 @@ namespace MiviNor.Client.Serializable.Api
 
         IEnumerator<ObjectIdPair> IEnumerable<ObjectIdPair>.GetEnumerator()
         {
-            // The cast boxes the list's struct enumerator.
-            return (IEnumerator<ObjectIdPair>)_items.GetEnumerator();
+            // Returned as the interface, the list's struct enumerator is boxed.
+            return _items.GetEnumerator();
         }
         IEnumerator IEnumerable.GetEnumerator()
         {
