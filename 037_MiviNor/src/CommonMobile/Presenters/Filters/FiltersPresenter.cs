@@ -334,7 +334,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters
                 if (_currentFilters == null)
                     return;
 
-                foreach (var activeFilter in _currentFilters.SelectedFilters.Where(x => Converters.IsCompatibleUnitsSystem(((IUnitsBasedFilterBase)x).Units, units)).ToList())
+                foreach (var activeFilter in _currentFilters.SelectedFilters.Where(x => Converters.IsCompatibleUnitsSystem(x.Units, units)).ToList())
                 {
                     ActiveFilterBase af = null;
 

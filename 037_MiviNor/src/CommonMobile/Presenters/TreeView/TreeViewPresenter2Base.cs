@@ -537,7 +537,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
             if (((treeNode.Brand == Enumerations.Enum.Brand.SwissToolM && treeNode.NodeId == 3549607) ||
                 (treeNode.Brand == Enumerations.Enum.Brand.Vanguard && treeNode.NodeId == 3544848)) && (treeNode.FilterList != null && treeNode.FilterList.FlatFilters != null))
             {
-                var filterToHide = treeNode.FilterList.FlatFilters.FirstOrDefault(x => ((IUnitsBasedFilterBase)x).FilterPropertyId == PropId.PumpTypeForToolSearch);
+                var filterToHide = treeNode.FilterList.FlatFilters.FirstOrDefault(x => x.FilterPropertyId == PropId.PumpTypeForToolSearch);
                 if (filterToHide != null)
                 {
                     filterToHide.IsSelected = false;

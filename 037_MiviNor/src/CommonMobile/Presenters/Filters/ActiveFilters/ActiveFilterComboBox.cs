@@ -21,12 +21,12 @@ namespace MiviNor.CommonMobile.Presenters.Filters.ActiveFilters
         {
             SelectedValues = new List<ActiveFilterComboBoxValue>();
 
-            PropertyName = ((IUnitsBasedFilterBase)filter).Name;
+            PropertyName = filter.Name;
 
             const Enumerations.Pub.ImageSize imageSize = Enumerations.Pub.ImageSize.SMALLQUESTION;
             // One display entry per current value, in the order CurrentValueInformation lists
             // them.
-            foreach (var valueInfo in ((IUnitsBasedFilterBase) filter).CurrentValueInformation)
+            foreach (var valueInfo in filter.CurrentValueInformation)
             {
                 // An image is used only when the small size is present and its value is not zero;
                 // otherwise Image stays null and only the text is shown.

@@ -19,7 +19,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.ActiveFilters
         {
             var filter   = dalFilter.Filter;
 
-            PropertyName   = ((IUnitsBasedFilterBase) filter).Name;
+            PropertyName   = filter.Name;
 
             var list = dalFilter.SelectedSelectableValues.Select(x => x.ObjectData.Description).ToList();
             // The descriptions are copied into a separate list when the object is built, so later

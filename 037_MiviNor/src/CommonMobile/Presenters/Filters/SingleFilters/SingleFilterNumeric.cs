@@ -43,7 +43,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                         return;
                     }
 
-                    ((FilterDecimalSelectableViewModel) Filter).SelectedOperator = value;
+                    Filter.SelectedOperator = value;
                     _selectedOperation = value;
                     SelectionDidChanged();
                     // Switching to or from "R" shows or hides the second value, so the view must
@@ -67,7 +67,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                         var v = (SelectableObject<IObjectDisplayInfo<decimal>>)value;
                         if (v != null)
                         {
-                        ((FilterDecimalSelectableViewModel)Filter).NumericValue = v.ObjectData.Value;
+                        Filter.NumericValue = v.ObjectData.Value;
                         }
                     }
                     _selectedValue1 = value;
@@ -132,20 +132,20 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
         public SingleFilterNumeric(FilterRangeViewModel filter, Enumerations.Enum.Brand brand)
             : base(filter, brand)
         {
-            Operations = ((FilterDecimalSelectableViewModel) Filter).Operators;
+            Operations = Filter.Operators;
 
             // The field is set directly, skipping the setter's validation and change notification
             // while the object is being built.
-            _selectedOperation = ((FilterDecimalSelectableViewModel) Filter).SelectedOperator;
+            _selectedOperation = Filter.SelectedOperator;
 
             var decFormat = FilterDecimalSelectable.GetDecimalFormat(filter.Units);
 
-            if (((FilterDecimalSelectableViewModel) Filter).NumericValue.HasValue)
+            if (Filter.NumericValue.HasValue)
             {
                 // Restored values are shown with the unit's decimal format, so they display the
                 // same way as values picked from the list.
-                var displayValue = string.Format(decFormat, ((FilterDecimalSelectableViewModel) Filter).NumericValue);
-                SelectedValue1 = new SelectableObject<IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(((FilterDecimalSelectableViewModel) Filter).NumericValue.Value, displayValue, 0, null, "{0}"), false, null);
+                var displayValue = string.Format(decFormat, Filter.NumericValue);
+                SelectedValue1 = new SelectableObject<IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(Filter.NumericValue.Value, displayValue, 0, null, "{0}"), false, null);
             }
             if (Filter.HighNumericValue.HasValue && Filter.HighNumericValueVisible)
             {
@@ -182,7 +182,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                 // The first value is matched against the first entry of CurrentValueInformation
                 // and the upper bound against the second, so a range filter expects at least two
                 // entries there.
-                SelectedValue1 = layoutToBePopulated.Where(x=> x is SelectableObject<IObjectDisplayInfo<decimal>>).FirstOrDefault(x => ((SelectableObject<IObjectDisplayInfo<decimal>>)x).ObjectData.Value == ((IUnitsBasedFilterBase)filter).CurrentValueInformation[0].NumericValue);
+                SelectedValue1 = layoutToBePopulated.Where(x=> x is SelectableObject<IObjectDisplayInfo<decimal>>).FirstOrDefault(x => ((SelectableObject<IObjectDisplayInfo<decimal>>)x).ObjectData.Value == filter.CurrentValueInformation[0].NumericValue);
                 if (SelectedValue1 != null)
                 {
                     SelectedValue1.IsSelected = true;
@@ -191,7 +191,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
 
             if (numericFilter.HighValue.HasValue && Filter.HighNumericValueVisible)
             {
-                SelectedValue2 = layoutToBePopulated.Where(x => x is SelectableObject<IObjectDisplayInfo<decimal>>).FirstOrDefault(x => ((SelectableObject<IObjectDisplayInfo<decimal>>)x).ObjectData.Value == ((IUnitsBasedFilterBase)filter).CurrentValueInformation[1].NumericValue);
+                SelectedValue2 = layoutToBePopulated.Where(x => x is SelectableObject<IObjectDisplayInfo<decimal>>).FirstOrDefault(x => ((SelectableObject<IObjectDisplayInfo<decimal>>)x).ObjectData.Value == filter.CurrentValueInformation[1].NumericValue);
                 if (SelectedValue2 != null)
                 {
                     SelectedValue2.IsSelected = true;
@@ -242,9 +242,9 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                 // The second list offers only values strictly above the current lower value. When
                 // the lower value is null or zero no continuation is built and the Lazy yields
                 // the unfiltered list.
-                if (((FilterDecimalSelectableViewModel)Filter).NumericValue != null && ((FilterDecimalSelectableViewModel)Filter).NumericValue != 0)
+                if (Filter.NumericValue != null && Filter.NumericValue != 0)
                 {
-                    continuation = TaskHelper.ContinueWithSynchronously(result, x=>x.Result.Where(z=>((SelectableObject<IObjectDisplayInfo<decimal>>)z).ObjectData.Value > ((FilterDecimalSelectableViewModel)Filter).NumericValue).Cast<ISelectableObject<IObjectDisplayInfo<decimal>>>().ToList());
+                    continuation = TaskHelper.ContinueWithSynchronously(result, x=>x.Result.Where(z=>((SelectableObject<IObjectDisplayInfo<decimal>>)z).ObjectData.Value > Filter.NumericValue).Cast<ISelectableObject<IObjectDisplayInfo<decimal>>>().ToList());
                 }
 
                 return continuation ?? result;
@@ -257,7 +257,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
         public override void AddOrRefresh()
         {
 
-            ((FilterDecimalSelectableViewModel) Filter).SelectedOperator = SelectedOperation;
+            Filter.SelectedOperator = SelectedOperation;
 
             if (Filter is FilterDecimalMultiSelectableViewModel)
             {
@@ -270,7 +270,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
                 var v1 = (SelectableObject<IObjectDisplayInfo<decimal>>)SelectedValue1;
                 if (v1.ObjectData != null)
                 {
-                    ((FilterDecimalSelectableViewModel)Filter).NumericValue = v1.ObjectData.Value;
+                    Filter.NumericValue = v1.ObjectData.Value;
                 }
 
                 if (SecondValueVisible && SelectedValue2 != null)

@@ -83,7 +83,7 @@ namespace MiviNor.CommonMobile.Presenters.Filters.SingleFilters
         {
             // The selection is taken from the view model's selected values, not from the filter
             // passed in.
-            _selectedValues = ((FilterDecimalSelectableViewModel)Filter).SelectedSelectableValues.ToList();
+            _selectedValues = Filter.SelectedSelectableValues.ToList();
         }
     }
 }
