@@ -28,7 +28,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
             }
             else
             {
-                return () => ((ITreeViewWorkflowManager)_workflowAggregator).ShowTree(node.ID);
+                return () => _workflowAggregator.ShowTree(node.ID);
             }
         }
 
@@ -165,7 +165,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
 
         private void GoBack(ClientToolProductTreeNode node)
         {
-            ((ITreeViewWorkflowManager) _workflowAggregator).ShowTree(node.ID);
+            _workflowAggregator.ShowTree(node.ID);
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                     Text = displayString,
                     FullText = node.NodeName,
                     TreeId = treeId,
-                    OnClick = lastItem ? (Action)null : () => ((ITreeViewWorkflowManager)_workflowAggregator).ShowTree(treeId)
+                    OnClick = lastItem ? (Action)null : () => _workflowAggregator.ShowTree(treeId)
                 });
                 node = GetParentNodeForNavigation(node);
                 lastItem = false;

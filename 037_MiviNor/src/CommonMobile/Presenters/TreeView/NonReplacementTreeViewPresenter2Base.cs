@@ -36,7 +36,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
             // The cast assumes every tool assembly passed here also implements INavigationPointer;
             // one that does not throws InvalidCastException. The tree node is not used in building
             // this navigation.
-            return _navigationBarModelProducer.GenerateNavigation((INavigationPointer)toolAssembly);
+            return _navigationBarModelProducer.GenerateNavigation(toolAssembly);
         }
 
         public TreeViewPresenter2.Model CreateModelAsync(IToolAssembly toolAssembly, ItemsSourceInfo parentTreeNodeId)
@@ -58,7 +58,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
             // The cast assumes the related node is a TreeItemsNodeSourceInfo; any other
             // ItemsSourceInfo throws InvalidCastException before the model is built.
             Logger.Log.Info("RelatedTreeViewPresenter2.CreateModel: RelatedItemId-{0}, IsMachineSide-{1}",
-                ((TreeItemsNodeSourceInfo)treeNode).NodeId, treeNode.IsMachineSideRelated);
+                treeNode.NodeId, treeNode.IsMachineSideRelated);
 
             var model = CreateModelBase(toolAssembly, treeNode, parentModel);
 
@@ -161,14 +161,14 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
         {
             // The cast assumes T also implements IToolsSourceInfo; a node type without it throws
             // InvalidCastException.
-            return TreeViewPresenter2Base<IHistoryPage>.GetFilters((IToolsSourceInfo)treeNode);
+            return TreeViewPresenter2Base<IHistoryPage>.GetFilters(treeNode);
         }
 
         protected override FiltersIntegration CreateFiltersIntegration(IToolAssembly toolAssembly, T treeNode)
         {
             // The filters are bound to this tool assembly and node, so a change in the filters
             // applies to this tree view.
-            return new FiltersIntegration(_filtersPresenter, _session, toolAssembly, (IToolsSourceInfo)treeNode);
+            return new FiltersIntegration(_filtersPresenter, _session, toolAssembly, treeNode);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
         /// </summary>
         protected override IEnumerable<IToolsSourceInfo> GetTreeChildren(IToolAssembly toolAssembly, T treeNode, IGroupedFilters filters, Client.Infrastructure.ViewModels.ToolItemNodeViewModel dalViewModel)
         {
-            var result = _toolItemsProvider.GetTreeChildren((IToolsSourceInfo)treeNode, filters, _user.Preferences.FilterUnit);
+            var result = _toolItemsProvider.GetTreeChildren(treeNode, filters, _user.Preferences.FilterUnit);
             SetFiltersInAssembly(toolAssembly, dalViewModel, result);
             return result.ToolsSourceInfos;
         }

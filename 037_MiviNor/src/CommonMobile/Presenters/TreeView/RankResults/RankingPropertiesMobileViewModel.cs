@@ -362,9 +362,9 @@ namespace MiviNor.CommonMobile.Presenters.TreeView.RankResults
             // The wrapper's underlying group is pushed to the DAL model as its selected group. The
             // cast requires the group to implement that interface.
             if (DalRankingViewModel != null)
-                DalRankingViewModel.SelectedGroup = (IMachiningFeaturePropertyGroupViewModel<IMachiningFeaturePropertyGroup>)group.Group;
+                DalRankingViewModel.SelectedGroup = group.Group;
             else
-                DalAdapterViewModel.SelectedGroup = (IMachiningFeaturePropertyGroupViewModel<IMachiningFeaturePropertyGroup>)group.Group;
+                DalAdapterViewModel.SelectedGroup = group.Group;
         }
 
         public FeaturePagePresenter.PropertyInformationBlock ActivePropertyInformation
