@@ -157,7 +157,7 @@ namespace MiviNor.CommonMobile
                         // close possbile message center
                         if (WorkflowAggregator.MessagingCenterViewModel != null)
                         {
-                            ((AsyncEnabledViewModel)WorkflowAggregator.MessagingCenterViewModel.DalModel).ClosePopupWindowTaskCompletionSource.TrySetResult(true);
+                            WorkflowAggregator.MessagingCenterViewModel.DalModel.ClosePopupWindowTaskCompletionSource.TrySetResult(true);
                             WorkflowAggregator.MessagingCenterViewModel = null;
                         }
                         return;
@@ -182,7 +182,7 @@ namespace MiviNor.CommonMobile
                     {
                         if (WorkflowAggregator.MessagingCenterViewModel != null)
                         {
-                            ((AsyncEnabledViewModel)WorkflowAggregator.MessagingCenterViewModel.DalModel).ClosePopupWindowTaskCompletionSource.TrySetResult(true);
+                            WorkflowAggregator.MessagingCenterViewModel.DalModel.ClosePopupWindowTaskCompletionSource.TrySetResult(true);
                             WorkflowAggregator.MessagingCenterViewModel = null;
                         }
                     }

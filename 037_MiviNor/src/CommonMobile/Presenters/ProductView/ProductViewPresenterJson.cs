@@ -119,7 +119,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
 
             // The spreadsheet and icons are already computed here. The lazy tasks only wrap the
             // finished results.
-            return new ProductViewPresenterBase.Model(_session, new ProductViewUnitsChangerDefault(_workflowAggregator, _session, TreeItemHelper.LeafItemFromId(((ItemBase)item).ID, _workflowAggregator.CurrentBrand)))
+            return new ProductViewPresenterBase.Model(_session, new ProductViewUnitsChangerDefault(_workflowAggregator, _session, TreeItemHelper.LeafItemFromId(item.ID, _workflowAggregator.CurrentBrand)))
             {
                 // Spreadsheet information
                 SpreadSheetViewModel = new Lazy<Task<SpreadSheetModel>>(() => gradeCollection.FromResult()),

@@ -287,7 +287,7 @@ namespace MiviNor.CommonMobile.Presenters.QuickSearch
             DalViewModel.SearchCommand.Execute(null);
             // This assumes the DAL view model is an AsyncEnabledViewModel, and it waits only if
             // the command started an asynchronous task.
-            if (((AsyncEnabledViewModel)DalViewModel).ExecuteAsyncTask != null) await ((AsyncEnabledViewModel)DalViewModel).ExecuteAsyncTask;
+            if (DalViewModel.ExecuteAsyncTask != null) await DalViewModel.ExecuteAsyncTask;
             OnPropertyChanged("Results");
         }
 

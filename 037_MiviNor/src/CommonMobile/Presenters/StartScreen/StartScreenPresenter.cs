@@ -70,7 +70,7 @@ namespace MiviNor.CommonMobile.Presenters.StartScreen
                 NavigationBarModel = navigationBarModel,
                 CustomLogo = _workflowAggregator.CurrentBranding?.CustomLogo,
                 WebAppInvitationVisible = ApplicationObjectsProvider.Instance.Get<IClientAppIdentity>().PrivateLabel.IsMcApp(),
-                LaunchWebApp = () => ((IUrlOpener)_workflowAggregator).OpenUrl(ApplicationObjectsProvider.Instance.Get<IApplicationConfiguration>().AppIdentity.GetPrivateLabelSettingValue(ClientAppPrivateLabelSettingType.LandingPageUrl)),
+                LaunchWebApp = () => _workflowAggregator.OpenUrl(ApplicationObjectsProvider.Instance.Get<IApplicationConfiguration>().AppIdentity.GetPrivateLabelSettingValue(ClientAppPrivateLabelSettingType.LandingPageUrl)),
             };
 
             // Menu items are added in a fixed order (search, industry, tool advisor, configure

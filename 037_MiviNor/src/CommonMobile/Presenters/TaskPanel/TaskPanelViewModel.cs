@@ -545,7 +545,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                        ContinueButton = new ButtonWithImageModel("", "tst"),
                        LoadingMessage = "zxc",
                        Units = Units.ENGLISH,
-                       CalculatedModel = TaskHelper.FromResult((FeaturePageViewModel) model)
+                       CalculatedModel = TaskHelper.FromResult(model)
                    };
         }
 
@@ -725,7 +725,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
         /// <summary>
         /// True when any configured client brand matches this one Brand value.
         /// </summary>
-        public bool IsMyWorkholdingsButtonVisible { get { return ClientBranding.Instance.Brands.Any(b => (Brand)b.Brand == Brand.Selvinex); } }
+        public bool IsMyWorkholdingsButtonVisible { get { return ClientBranding.Instance.Brands.Any(b => b.Brand == Brand.Selvinex); } }
 
         public int ScrollToButtonIndex { get; set; }
 

@@ -71,7 +71,7 @@ namespace MiviNor.CommonMobile.Presenters.ToolAdvisor
         public FeaturePagePropertyBase(T property)
         {
             Property = property;
-            ((INotifyPropertyChanged)Property).PropertyChanged += PropertyOnPropertyChanged;
+            Property.PropertyChanged += PropertyOnPropertyChanged;
             Title = Property.Caption;
             // The code is appended only when it is non-empty and differs from the caption. For
             // example, caption "Depth" and code "ap" give "Depth (ap)".

@@ -116,7 +116,7 @@ namespace MiviNor.CommonMobile.Presenters.User
                 {
                     // The job is saved before it is sent, so the copy that goes out reflects its
                     // current state.
-                    var activity = ((ActivityViewModel) menu.DalViewModel).Get<IActivity>();
+                    var activity = menu.DalViewModel.Get<IActivity>();
                     activity.JobActions.SaveJob(job.Info);
                     activity.JobActions.SendJob(job, null);
                 }

@@ -111,7 +111,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView.Availability
 											.ToList();
 										// The tree list view is only a scratch control used to
 										// derive columns and items, and it is never shown.
-										var lv = new RadTreeListView {DataContext = ((MiviNor.Client.Infrastructure.ViewModels.AvailabilityViewModel)globalAvailabilityViewModel).ItemToColumnInfoKeyValuePair};
+										var lv = new RadTreeListView {DataContext = globalAvailabilityViewModel.ItemToColumnInfoKeyValuePair};
 										available.SpreadSheet = CreateSpreadsheet(lv, dalTab);
 										available.AreRowsVisible = globalAvailabilityViewModel.IsAnyAvailabilityWithNoLocation;
 										available.IsSpreadsheetVisible = globalAvailabilityViewModel.IsAnyAvailabilityWithLocation;
