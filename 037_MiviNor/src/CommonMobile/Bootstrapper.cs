@@ -268,7 +268,7 @@ namespace MiviNor.CommonMobile
             container.Register<ClientBrandingItem>(c => c.Resolve<ClientBranding>().SelectedBrand);
             
             // Register Session
-            container.Register<ISession>(c => ((IContext)c.Resolve<IApplicationContext>()).GetSession());
+            container.Register<ISession>(c => c.Resolve<IApplicationContext>().GetSession());
             container.Register<ISessionInfo>(c => c.Resolve<ISession>().Info);
 
             // Register Client

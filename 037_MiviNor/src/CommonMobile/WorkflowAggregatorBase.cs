@@ -812,14 +812,14 @@ namespace MiviNor.CommonMobile
         {
 	        var viewModel = Container.Resolve<AddToolToMobileViewModel>();
 	        viewModel.Initialize(addToolToViewModel);
-			ShowAddToolToDialog((IAddToolToMobileViewModel)viewModel);
+			ShowAddToolToDialog(viewModel);
         }
 
 		private void ShowAddItemToOtherOrders(AddItemToOtherOrdersViewModel dalViewModel)
 		{
 			var viewModel = Container.Resolve<AddToolOtherOrdersMobileViewModel>();
 			viewModel.Initialize(dalViewModel);
-			ShowAddToolToDialog((IAddToolToMobileViewModel)viewModel);
+			ShowAddToolToDialog(viewModel);
 		}
 
 		/// <summary>
@@ -1104,7 +1104,7 @@ namespace MiviNor.CommonMobile
 		{
 			await Task.Factory.StartNew(() =>
 			{
-				ShoppingCartSignInViewModel.ShowSignInDialog((IContext)ApplicationContext, order, false, null);
+				ShoppingCartSignInViewModel.ShowSignInDialog(ApplicationContext, order, false, null);
 			});
 			return IsUserLoggedInEcommerce(order);
 		}
@@ -1185,7 +1185,7 @@ namespace MiviNor.CommonMobile
 
 		private bool IsUserLoggedInEcommerce(IOrder order)
 		{
-			return _container.Resolve<Activity>().UserAccountActions.GetEcommerceLoginCredentials(((IOrderInfoBase)order.Info).Brands, order.Info.PurchasingAccountInfoExt) != null;
+			return _container.Resolve<Activity>().UserAccountActions.GetEcommerceLoginCredentials(order.Info.Brands, order.Info.PurchasingAccountInfoExt) != null;
 		}
 
 		public virtual async Task ShowOrderManagement(OrdersManagementViewModel dalViewModel)
@@ -1331,7 +1331,7 @@ namespace MiviNor.CommonMobile
 
 		public async void ShowAssemblyView(ToolAssemblyPageViewModel viewModel)
 		{
-			if (!await _screenSwitchManager.AboutToShowNewScreen(new AssemblyViewScreenArguments(TaskHelper.FromResult<IToolAssembly>(((ActivityViewModel)viewModel).GetCurrentAssembly()))))
+			if (!await _screenSwitchManager.AboutToShowNewScreen(new AssemblyViewScreenArguments(TaskHelper.FromResult<IToolAssembly>(viewModel.GetCurrentAssembly()))))
 			{
 				return;
 			}

@@ -58,7 +58,7 @@ namespace MiviNor.MobilePresenters.Presenters.ECommerce
 			return TaskHelper.StartNewFromCreateModel(() => CreateModel(() =>
 			{
 				// initialized here to do all the logic in task!
-				((ActivityViewModel)dalViewModel).Enter(null);
+				dalViewModel.Enter(null);
 				return dalViewModel;
 			}, isPopup));
 		}
@@ -86,7 +86,7 @@ namespace MiviNor.MobilePresenters.Presenters.ECommerce
 							navigationBarModel = new NavigationBarModel(() => _workflowAggregator.ShowShoppingCart(order));
 							orderControllerMobile.ShowShoppingCartMobile(order);
 							viewModel = orderControllerMobile._orderDetailsViewModel;
-							((ActivityViewModel) viewModel).Enter(null);
+							viewModel.Enter(null);
 							break;
 
 						case ShoppingCartMode.Review:
