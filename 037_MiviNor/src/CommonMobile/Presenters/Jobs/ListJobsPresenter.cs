@@ -344,7 +344,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
                                 // or empty shows no arrow, because a null from the
                                 // null-conditional is not equal to true.
                                 var hasChildren = itemBaseViewModel is FolderViewModel
-                                    && (bool?)folder.ChildrenModels?.Any() == true;
+                                    && folder.ChildrenModels?.Any() == true;
 
                                 return new FirstCellModel(itemBaseViewModel.Title,
                                     hasChildren

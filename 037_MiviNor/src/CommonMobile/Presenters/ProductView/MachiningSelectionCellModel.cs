@@ -21,7 +21,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
         /// <summary>
         /// The property name is taken from an expression, so a rename cannot leave it stale.
         /// </summary>
-        private static readonly string IsSelectedPropertyName = PropertyHelper.ExtractPropertyName((Expression<Func<ResultItemViewModel, bool>>)((ResultItemViewModel x) => x.IsSelected));
+        private static readonly string IsSelectedPropertyName = PropertyHelper.ExtractPropertyName((ResultItemViewModel x) => x.IsSelected);
 
         public override bool IsChecked
         {

@@ -266,7 +266,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                              Columns = new List<ISpreadSheetCellModel>
                                                        {
                                                            new StringCellModel("row1"),
-                                                           new StringCellModel((object)value1)
+                                                           new StringCellModel(value1)
                                                        },
                                          },
                                          new SpreadSheetRow()
@@ -274,7 +274,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                              Columns = new List<ISpreadSheetCellModel>
                                                        {
                                                            new StringCellModel("row2"),
-                                                           new StringCellModel((object)value2)
+                                                           new StringCellModel(value2)
                                                        },
                                          },
                                          new SpreadSheetRow()
@@ -282,7 +282,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                              Columns = new List<ISpreadSheetCellModel>
                                                        {
                                                            new StringCellModel("row3"),
-                                                           new StringCellModel((object)value3)
+                                                           new StringCellModel(value3)
                                                        },
                                          },
                                           new SpreadSheetRow()
@@ -290,7 +290,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                                              Columns = new List<ISpreadSheetCellModel>
                                                        {
                                                            new StringCellModel("row4"),
-                                                           new StringCellModel((object)nullableInt)
+                                                           new StringCellModel(nullableInt)
                                                        },
                                          },
                                      });
