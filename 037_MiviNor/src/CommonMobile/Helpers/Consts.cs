@@ -13,8 +13,7 @@ namespace MiviNor.CommonMobile.Helpers
         /// </summary>
         public static string GetDesktopIconPath(string imageFileName)
         {
-            string path = DesktopIcons + imageFileName.ToLower();
-            return path;
+            return DesktopIcons + imageFileName.ToLower();
         }
     }
 }

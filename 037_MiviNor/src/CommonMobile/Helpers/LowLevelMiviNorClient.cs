@@ -43,8 +43,7 @@ namespace MiviNor.CommonMobile.Helpers
         public string MakeEndSessionRequest()
         {
             // Asks the server to end the session identified by MiviNorSessionId.
-            string data = MakeRequest("Base.svc/EndSession");
-            return data;
+            return MakeRequest("Base.svc/EndSession");
         }
     }
 }

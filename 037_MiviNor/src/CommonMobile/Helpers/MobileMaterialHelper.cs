@@ -73,8 +73,7 @@ namespace MiviNor.CommonMobile.Helpers
         {
             // Order matters: an explicit selection wins, then the localized no-preference entry,
             // then the first item; an empty list gives null.
-            var selection = list.FirstOrDefault(m => m.IsSelected) ?? list.FirstOrDefault(m => m.ObjectData.Description == Resource.NoPreference) ?? list.FirstOrDefault();
-            return selection;
+            return list.FirstOrDefault(m => m.IsSelected) ?? list.FirstOrDefault(m => m.ObjectData.Description == Resource.NoPreference) ?? list.FirstOrDefault();
         }
     }
 }

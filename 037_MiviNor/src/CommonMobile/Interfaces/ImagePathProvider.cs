@@ -38,8 +38,7 @@ namespace MiviNor.CommonMobile.Interfaces
             // brand has been resolved yet.
             if (brand == Brand.Default)
             {
-                string byDefault = Dictionary.First().Value + "/" + image;
-                return byDefault;
+                return Dictionary.First().Value + "/" + image;
             }
 
             string path = Dictionary.GetValueOrDefault(brand, null);

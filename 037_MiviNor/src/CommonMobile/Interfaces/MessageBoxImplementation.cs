@@ -72,8 +72,7 @@ namespace MiviNor.CommonMobile.Interfaces
             }
 
 
-            var result = Show(message, caption, dialogButton).Result;
-            return result;
+            return Show(message, caption, dialogButton).Result;
         }
 
         public System.Windows.MessageBoxResult Show(string message, string caption, string checkBoxCaption, System.Windows.MessageBoxButton dialogButton, System.Windows.MessageBoxImage dialogImage, out bool isCheckBoxChecked)

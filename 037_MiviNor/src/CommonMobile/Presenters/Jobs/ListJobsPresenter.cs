@@ -621,9 +621,8 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
 
         public async Task<IListJobsModelBase> CreateModelAsync(JobManagementViewModel dalViewModel)
         {
-            var model = await TaskHelper.StartNewFromCreateModel(
+            return await TaskHelper.StartNewFromCreateModel(
                 () => CreateModel(dalViewModel));
-            return model;
         }
         public IListJobsModelBase CreateModel()
         {

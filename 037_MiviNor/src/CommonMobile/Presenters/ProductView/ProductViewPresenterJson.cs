@@ -416,8 +416,7 @@ namespace MiviNor.CommonMobile.Presenters.ProductView
             // Each entry is grouped under its upper-cased first character. For example,
             // "P01,P10,M20" gives P → "P01,P10" and M → "M20". Empty entries are dropped before
             // this, so Substring never sees an empty string.
-            var materialDictionary = majorList.ToDictionary(x => x, x => string.Join(",", minor.Where(m => m.StartsWith(x))));
-            return materialDictionary;
+            return majorList.ToDictionary(x => x, x => string.Join(",", minor.Where(m => m.StartsWith(x))));
         }
 
         /// <summary>

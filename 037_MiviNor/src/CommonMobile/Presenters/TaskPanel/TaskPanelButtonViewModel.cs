@@ -51,8 +51,7 @@ namespace MiviNor.CommonMobile.Presenters.TaskPanel
                 {
                     try
                     {
-                        var taskPanelSubmenuItems = value();
-                        return taskPanelSubmenuItems;
+                        return value();
                     }
                     catch (Exception ex)
                     {

@@ -73,8 +73,7 @@ namespace MiviNor.MobilePresenters.Presenters.AssemblyView
 
             // The creator converts the list into grid rows using the two column definitions.
             var creator = new SpreadsheetFromDalModelCreator<FreeFormConnectionViewModel>(null, columns);
-            var dalToVmConverter = creator.CreateSpreadsheetFromListOfKeyValueModels(list);
-            return dalToVmConverter;
+            return creator.CreateSpreadsheetFromListOfKeyValueModels(list);
         }
 
         /// <summary>
