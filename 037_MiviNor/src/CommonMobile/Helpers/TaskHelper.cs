@@ -372,7 +372,7 @@ namespace MiviNor.CommonMobile.Helpers
         /// </summary>
         public static Task ComplexTask(this IModelWithDalViewModel mobileViewModel, Func<bool> terminateFunction = null)
         {
-            return mobileViewModel.ComplexTask(60, terminateFunction);
+            return mobileViewModel.ComplexTask(ComplexTaskParams.DefaultMaxWait, terminateFunction);
         }
 
         public static Task ComplexTask(this IModelWithDalViewModel mobileViewModel, int timeout, Func<bool> terminateFunction = null)
@@ -405,7 +405,7 @@ namespace MiviNor.CommonMobile.Helpers
             return ComplexTask(terminateFunction, new ComplexTaskParams { LoadingTaskFunctions = loadingTaskFunctions });
         }
 
-        public static Task ComplexTask(Func<bool> terminateFunction, int maxWait = 60, params Func<Task>[] loadingTaskFunctions)
+        public static Task ComplexTask(Func<bool> terminateFunction, int maxWait = ComplexTaskParams.DefaultMaxWait, params Func<Task>[] loadingTaskFunctions)
         {
             return ComplexTask(terminateFunction, new ComplexTaskParams { MaxWait = maxWait, LoadingTaskFunctions = loadingTaskFunctions });
         }
