@@ -176,9 +176,9 @@ namespace MiviNor.CommonMobile.Presenters.TreeView
                     // Item-source nodes take their children and filters from the item provider
                     // instead of GetTreeChildren. Here itemsSourceInfo is always non-null, so the
                     // fallback group label follows IsMachineSideRelated.
-                    var result_1 = GetProvider<IToolItemsProvider>().GetToolItems(toolsSourceInfo as ITreeItemsNodeSourceInfo, itemsSourceInfo == null ? null : (itemsSourceInfo.IsMachineSideRelated ? Resource.UnknownMachineGroup : Resource.UnknownWorkpieceGroup), this._session);
-                    treeChildren = result_1.ToolsSourceInfos;
-                    TreeViewPresenter2Base<T>.SetFiltersInAssembly(toolAssembly, dalViewModel, result_1);
+                    var toolsSourceInfoAndGroupedFilters = GetProvider<IToolItemsProvider>().GetToolItems(toolsSourceInfo as ITreeItemsNodeSourceInfo, itemsSourceInfo == null ? null : (itemsSourceInfo.IsMachineSideRelated ? Resource.UnknownMachineGroup : Resource.UnknownWorkpieceGroup), this._session);
+                    treeChildren = toolsSourceInfoAndGroupedFilters.ToolsSourceInfos;
+                    TreeViewPresenter2Base<T>.SetFiltersInAssembly(toolAssembly, dalViewModel, toolsSourceInfoAndGroupedFilters);
                 }
                 else
                 {
