@@ -418,17 +418,17 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
                 Description = Description ?? "";
                 var title = Job.Info.Title ?? "";
                 var description = Job.Info.Description ?? "";
-                // Despite its name, same_material starts true and is cleared only when both
-                // materials exist and their description and group name match, so a true value
-                // means "save needed" and also covers either material or its Info being null.
-                var same_material = true;
+                // materialMayHaveChanged starts true and is cleared only when both materials
+                // exist and their description and group name match, so a true value means
+                // "save needed" and also covers either material or its Info being null.
+                var materialMayHaveChanged = true;
                 if (Material != null && Job.Info.Material != null &&
                     Material.Info != null && Job.Info.Material.Info != null)
                 {
                     if (Material.Info.Description == Job.Info.Material.Info.Description &&
                         Material.Info.GroupName == Job.Info.Material.Info.GroupName)
                     {
-                        same_material = false;
+                        materialMayHaveChanged = false;
                     }
                 }
 
@@ -436,7 +436,7 @@ namespace MiviNor.CommonMobile.Presenters.Jobs
                 // the material comparison above did not prove equality; trimming nulls to empty
                 // strings first keeps a null and an empty title from counting as a change.
                 if ((Title != title || Description != description) ||
-                    same_material)
+                    materialMayHaveChanged)
                 {
                     // Saving waits for any pending image update so UpdateJob sees the new ImageId;
                     // with no image update the chain starts from an already completed task.
