@@ -4,17 +4,17 @@ using MiviNor.Interface;
 namespace MiviNor.MobilePresenters
 {
     /// <summary>
-    /// Counts as an assembly-related screen. ItemsLeafSourceInfo holds an IToolAssembly despite its
-    /// name, alongside the tree leaf.
+    /// Counts as an assembly-related screen. ToolAssembly holds the assembly, alongside the tree
+    /// leaf.
     /// </summary>
     public class RelatedProductViewScreenArguments : IScreenArguments
     {
-        public IToolAssembly ItemsLeafSourceInfo { get; set; }
+        public IToolAssembly ToolAssembly { get; set; }
         public TreeItemsLeafSourceInfo TreeItemsLeafSourceInfo { get; set; }
 
-        public RelatedProductViewScreenArguments(IToolAssembly itemsLeafSourceInfo, TreeItemsLeafSourceInfo treeItemsLeafSourceInfo)
+        public RelatedProductViewScreenArguments(IToolAssembly toolAssembly, TreeItemsLeafSourceInfo treeItemsLeafSourceInfo)
         {
-            ItemsLeafSourceInfo = itemsLeafSourceInfo;
+            ToolAssembly = toolAssembly;
             TreeItemsLeafSourceInfo = treeItemsLeafSourceInfo;
         }
     }
