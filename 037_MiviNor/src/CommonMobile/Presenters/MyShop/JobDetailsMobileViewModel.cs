@@ -82,7 +82,7 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
                 var toolAssemblySummary = (ToolAssemblySummaryViewModel)DalViewModel.CurrentViewModel;
                 var toolAssemblyEditSummaryModelTask = TaskHelper.StartNewFromCreateModel(() =>
                 {
-                    var model = presenterToUse.CreateToolAssembliesModelAsync(toolAssemblySummary);
+                    var model = presenterToUse.CreateToolAssembliesModel(toolAssemblySummary);
                     if (ReferenceEquals(DalViewModel.CurrentViewModel, toolAssemblySummary))
                     {
                         CurrentViewModel = model;
@@ -100,7 +100,7 @@ namespace MiviNor.CommonMobile.Presenters.MyShop
                 var workholdingAssemblySummary = (WorkholdingAssemblySummaryViewModel)DalViewModel.CurrentViewModel;
                 var workholdingAssemblyEditSummaryModelTask = TaskHelper.StartNewFromCreateModel(() =>
                 {
-                    var model = presenterToUse.CreateWorkholdingAssembliesModelAsync(workholdingAssemblySummary);
+                    var model = presenterToUse.CreateWorkholdingAssembliesModel(workholdingAssemblySummary);
                     if (ReferenceEquals(DalViewModel.CurrentViewModel, workholdingAssemblySummary))
                     {
                         CurrentViewModel = model;

@@ -50,10 +50,10 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
         #region Public Methods
 
         /// <summary>
-        /// Despite the Async suffix, this overload builds the model synchronously on the caller's
-        /// thread. The job is read from the application context rather than passed in.
+        /// Builds the model synchronously on the caller's thread. The job is read from the
+        /// application context rather than passed in.
         /// </summary>
-        public ToolAssemblySummaryMobileViewModel CreateToolAssembliesModelAsync(ToolAssemblySummaryViewModel dalViewModel)
+        public ToolAssemblySummaryMobileViewModel CreateToolAssembliesModel(ToolAssemblySummaryViewModel dalViewModel)
         {
             var job = _workflowAggregator.ApplicationContext.GetCurrentJob();
             var model = new ToolAssemblySummaryMobileViewModel(job, _workflowAggregator, _renameDialog, 
@@ -64,10 +64,10 @@ namespace MiviNor.CommonMobile.Presenters.Jobs.ToolAssembliesForJob
         }
 
         /// <summary>
-        /// Synchronous counterpart for workholding assemblies. Like the tool overload, it takes the
-        /// job from the application context and runs on the caller's thread.
+        /// Synchronous counterpart for workholding assemblies. Like CreateToolAssembliesModel, it
+        /// takes the job from the application context and runs on the caller's thread.
         /// </summary>
-        public WorkholdingAssemblySummaryMobileViewModel CreateWorkholdingAssembliesModelAsync(WorkholdingAssemblySummaryViewModel dalViewModel)
+        public WorkholdingAssemblySummaryMobileViewModel CreateWorkholdingAssembliesModel(WorkholdingAssemblySummaryViewModel dalViewModel)
         {
             var job = _workflowAggregator.ApplicationContext.GetCurrentJob();
             var model = new WorkholdingAssemblySummaryMobileViewModel(job, _workflowAggregator, _renameDialog, 
