@@ -228,8 +228,8 @@ namespace MiviNor.API.Provider
             // ids.
             IList<IToolSelectorSequenceExt> toolSelectors = this._ruleClient.GetMachiningFeatureSequences(AppSettings, feature, featureParameters, units, includeInActiveCstSupport);
 
-            var foo = toolSelectors.GroupBy(p => new { p.Info.SequenceGroupInfo });
-            var grouped = foo.Select(item => new MachiningSequenceGroup(item.Key.SequenceGroupInfo.Value, item.ToList(), feature.ObjectId, featureParameters, units, machineId, machineComponentId)).Cast<IMachiningSequenceGroup>().ToList();
+            var selectorsBySequenceGroup = toolSelectors.GroupBy(p => new { p.Info.SequenceGroupInfo });
+            var grouped = selectorsBySequenceGroup.Select(item => new MachiningSequenceGroup(item.Key.SequenceGroupInfo.Value, item.ToList(), feature.ObjectId, featureParameters, units, machineId, machineComponentId)).Cast<IMachiningSequenceGroup>().ToList();
 
             return grouped;
         }
