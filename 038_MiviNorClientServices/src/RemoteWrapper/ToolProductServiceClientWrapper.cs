@@ -650,7 +650,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             Dictionary<ProductFlag, List<long>> productsToFlagLocal = null;
             Dictionary<PropId, PropId> publisherPropertyMappingLocal = null;
             Dictionary<long, ICustomerPartNumbersInfo> cpnsLocal = null;
-            List<long> prdInInventOry = null;
+            List<long> productsInInventory = null;
             IList<IAdditionalDocument> additionalDocumentsLocal = null;
 
             AssemblyConnectionContext assemblyConnectionContext =
@@ -708,7 +708,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     publisherPropertyMappingLocal = call.PublisherPropertyMapping;
                     cpnsLocal = call.CustomerPartNumbers;
 
-                    prdInInventOry = call.ProductsInInventory;
+                    productsInInventory = call.ProductsInInventory;
                     additionalDocumentsLocal = call.AdditionalDocuments;
                 }
             }
@@ -763,7 +763,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                         productsToFlagLocal = call.ProductsToFlag;
                         publisherPropertyMappingLocal = call.PublisherPropertyMapping;
                         cpnsLocal = call.CustomerPartNumbers;
-                        prdInInventOry = call.ProductsInInventory;
+                        productsInInventory = call.ProductsInInventory;
                         additionalDocumentsLocal = call.AdditionalDocuments;
                     }
                 }
@@ -780,7 +780,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 gradeMaterialGroupInfoLocal, propertyCalloutsLocal);
             var calloutValuesLocal = new NodeCallOutChildrenProperties(propertiesLocal, propertiesExtLocal, productBrandsLocal, applicationsLocal, footnotesLocal,
                                                     propColumns, propertyTooltipsLocal, nodeNameLocal, productsToFlagLocal,
-                                                    cpnsLocal, prdInInventOry, targetLibraryTypeLocal, publisherPropertyMappingLocal, additionalDocumentsLocal);
+                                                    cpnsLocal, productsInInventory, targetLibraryTypeLocal, publisherPropertyMappingLocal, additionalDocumentsLocal);
             calloutValuesLocal.InformationBullets = GetInformationBullets(node, footnotesLocal);
             calloutValuesLocal.ProductImagePropertyValues = GetProductImagePropertyValues(productPropertyValues);
 
@@ -1364,13 +1364,13 @@ namespace MiviNor.Client.Services.RemoteWrapper
             foreach (var val in calloutValues.Keys)
             {
                 int i = 0;
-                foreach (var ded in calloutValues[val])
+                foreach (var calloutValue in calloutValues[val])
                 {
                     // A null slot still produces a column when some other object has a value at
                     // the same index, so every object's row gets the same set of columns.
-                    if (ded != null || (propertyOder != null && ToolProductTreeHelper.PropertyHasValue(calloutValues, i)))
+                    if (calloutValue != null || (propertyOder != null && ToolProductTreeHelper.PropertyHasValue(calloutValues, i)))
                     {
-                        var propertyId = ded?.PropertyId ?? propertyOder[i];
+                        var propertyId = calloutValue?.PropertyId ?? propertyOder[i];
                         var prop = _miviNorClient.PropCache.GetPropById(propertyId);
                         if (!typedPropList.Contains(prop))
                             typedPropList.Add(prop);
