@@ -69,8 +69,8 @@ namespace MiviNor.Client.Services.Remote
             var queryString =
             (
                 new QueryStringBuilder( // need to replace the brands of the current approved one with the given one
-                    brand == Brand.Undefined ? new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext) :
-                    new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext,
+                    brand == Brand.Undefined ? new QueryContext(applicationSettings.CurrentQueryContext) :
+                    new QueryContext(applicationSettings.CurrentQueryContext,
                     new List<Brand>() {brand } /* the one chosen */, null, null, null, null)
 
                     ) // current
@@ -111,7 +111,7 @@ namespace MiviNor.Client.Services.Remote
             var queryString =
             (
                 new QueryStringBuilder(
-                    new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null)
+                    new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null)
                 )
                 .AddFeatureId((int)featureId)
                 .AddFeatureParameters(csvParmsInput)
@@ -150,7 +150,7 @@ namespace MiviNor.Client.Services.Remote
             var queryString =
             (
                 new QueryStringBuilder(
-                    new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null)
+                    new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null)
                 )
                 .AddFeatureId((int)featureId)
                 .AddToolAdvisorProviderIdOpt(applicationSettings.ToolAdvisorProviderIdCsv)
@@ -165,7 +165,7 @@ namespace MiviNor.Client.Services.Remote
             IApplicationSettings applicationSettings, Units units, long msObjectId, Dictionary<string, string> featureParameterToValue)
         {
             var queryContextFields =
-                new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null);
+                new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null);
 
             string csvParmsInput;
             string csvValuesInput;
@@ -209,7 +209,7 @@ namespace MiviNor.Client.Services.Remote
             var queryString =
             (
                 new QueryStringBuilder(
-                    new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null)
+                    new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null)
                 )
                 .AddFeatureGroupId(featureGroupId)
                 .AddDoRecursiveSearch(false)
@@ -917,7 +917,7 @@ namespace MiviNor.Client.Services.Remote
                     out rkInputCsvValues);
                 var queryString =
                 (
-                    new QueryStringBuilder(new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null))
+                    new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null))
                     .AddRuleComponentIds(ruleCompIds)
                     .AddRuleComponentTypes(ruleCompTypes)
                     .AddFeatureId((int)featureId)
@@ -972,7 +972,7 @@ namespace MiviNor.Client.Services.Remote
                     rankingInputParameterToValue, ',', out rkInputCsvParams, out rkInputCsvValues);
                 var queryString =
                 (
-                    new QueryStringBuilder(new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null))
+                    new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null))
                     .AddFeatureParameters(csvParms)
                     .AddFeatureValues(csvValues)
                     .AddRankingInputParameter(rkInputCsvParams)
@@ -1034,7 +1034,7 @@ namespace MiviNor.Client.Services.Remote
         {
             var queryString =
             (
-                new QueryStringBuilder(new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null))
+                new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null))
                 .AddCutterObjectId(cutterObjectId)
                 .AddInsertObjectIdCsv(insertObjectIds.ToCsvOpt(returnNullCsv: MiviNor.Common.ReturnNullCsv.WhenNullOrEmpty, joinSeparator: ","))
             );
@@ -1214,7 +1214,7 @@ namespace MiviNor.Client.Services.Remote
                     out rkInputCsvValues);
                 var queryString =
                 (
-                    new QueryStringBuilder(new QueryContext((IQueryContextFields)applicationSettings.CurrentQueryContext, null, null, null, units, null))
+                    new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, null, null, null, units, null))
                     .AddRuleId(ruleId)
                     .AddFeatureId((int)featureId)
                     .AddOptToolItemId(toolItemId)
