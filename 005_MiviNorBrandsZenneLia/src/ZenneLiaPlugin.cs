@@ -29,13 +29,12 @@ namespace MiviNor.Brands.ZenneLia
         private readonly IBrandImageResources _imageResources = new ZenneLiaImageResources();
         private readonly IBrandCatalogFeatures _features = new ZenneLiaFeatures();
         /// <summary>
-        /// The casts pick the base constructor overload by parameter type; all four loaders are
-        /// passed as null.
+        /// All four loaders are passed as null.
         /// </summary>
-        public ZenneLiaPlugin() : base((ProductTreeLoader)null,
-                                    (PropertyLoader)null,
-                                    (FeatureTreeLoader)null,
-                                    (IndustrySolutionTreeLoader)null)
+        public ZenneLiaPlugin() : base(null,
+                                    null,
+                                    null,
+                                    null)
         {
             #region Brand Specific Default Settings
             // Brand defaults keyed by setting type; each setting type is added once here.

@@ -16,11 +16,10 @@ namespace MiviNor.Brands.Fenvito
     public class FenvitoPlugin : MiviNorClientPlugin
     {
         /// <summary>
-        /// All four loaders are passed as null; the casts pick which base constructor overload
-        /// applies.
+        /// All four loaders are passed as null.
         /// </summary>
         public FenvitoPlugin()
-            : base((ProductTreeLoader)null, (PropertyLoader)null, (FeatureTreeLoader)null, (IndustrySolutionTreeLoader)null)
+            : base(null, null, null, null)
         {
             DefaultBrandSettingToValues.Add(BrandSettingType.SupportVideoLink, "https://videos.toolcatalog.example/support-playlist");
             DefaultBrandSettingToValues.Add(BrandSettingType.SupportEmail, "support@toolcatalog.example");

@@ -27,10 +27,9 @@ namespace MiviNor.Brands.Melvirix
         private readonly IBrandCatalogFeatures _features = new MelvirixFeatures();
 
         /// <summary>
-        /// All four loaders are passed as null; the casts pick the intended base constructor
-        /// overload.
+        /// All four loaders are passed as null.
         /// </summary>
-        public MelvirixPlugin() : base((ProductTreeLoader)null, (PropertyLoader)null, (FeatureTreeLoader)null, (IndustrySolutionTreeLoader)null)
+        public MelvirixPlugin() : base(null, null, null, null)
         {
             // Add throws on a duplicate key, so each setting type may appear only once here.
             DefaultBrandSettingToValues.Add(BrandSettingType.YoutubeURL, @"https://www.youtube.com/playlist?list=EXAMPLE_PLAYLIST");

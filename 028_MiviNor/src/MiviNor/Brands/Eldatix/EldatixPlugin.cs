@@ -38,14 +38,13 @@ namespace MiviNor.Brands.Eldatix
         public override string EULA => string.Empty;
 
         /// <summary>
-        /// Every loader is passed as null; the casts pick which base constructor overload is
-        /// called.
+        /// Every loader is passed as null.
         /// </summary>
         public EldatixPlugin()
-            : base((ProductTreeLoader)null,
-                   (PropertyLoader)null,
-                   (FeatureTreeLoader)null,
-                   (IndustrySolutionTreeLoader)null)
+            : base(null,
+                   null,
+                   null,
+                   null)
         {
             // These defaults apply per setting type; Add throws if the base class already holds a
             // key, so each type appears once.
