@@ -574,14 +574,12 @@ namespace MiviNor.API
 
         public IUserOperation ResetUserPassword(string emailAddress)
         {
-            IUserOperation result = _baseClient.ResetUserPassword(CurrentSettings, emailAddress);
-            return result;
+            return _baseClient.ResetUserPassword(CurrentSettings, emailAddress);
         }
 
         public IUserOperation ChangeUserPassword(string oldPassword, string newPassword)
         {
-            IUserOperation result = _baseClient.ChangeUserPassword(oldPassword, newPassword);
-            return result;
+            return _baseClient.ChangeUserPassword(oldPassword, newPassword);
         }
 
         public void SynchronizePropertyCacheAccess(Action action)

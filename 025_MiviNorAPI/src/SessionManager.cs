@@ -29,13 +29,11 @@ namespace MiviNor.API
         {
             // Neither credentials nor an authenticated user are passed, so the session starts with
             // both null.
-            ISession session = new Session(_sessionHandler, null, null);
-            return session;
+            return new Session(_sessionHandler, null, null);
         }
         public ISession OpenSession(ICredentials credentials)
         {
-            ISession session = new Session(_sessionHandler, credentials, null);
-            return session;
+            return new Session(_sessionHandler, credentials, null);
         }
 
         /// <summary>
@@ -43,8 +41,7 @@ namespace MiviNor.API
         /// </summary>
         public ISession OpenSession(DataContractsInterface.IAuthenticatedUser authenticatedUser)
         {
-            ISession session = new Session(_sessionHandler, null, authenticatedUser);
-            return session;
+            return new Session(_sessionHandler, null, authenticatedUser);
         }
 
         /// <summary>

@@ -166,8 +166,7 @@ namespace MiviNor.API
             {
                 // Reads the assembly back by id so the caller gets the stored state, bound to the
                 // job the info belongs to.
-                IToolAssembly toolAssembly = GetToolAssemblyById(toolAssemblyInfoExtended.JobOwner, toolAssemblyId);
-                return toolAssembly;
+                return GetToolAssemblyById(toolAssemblyInfoExtended.JobOwner, toolAssemblyId);
             }
 
             return null;
@@ -304,15 +303,13 @@ namespace MiviNor.API
             // Both library getters differ only in the library type asked for; the result is
             // wrapped with the shared item manager and the given user.
             IToolLibraryInfo toolLibInfo = _toolLibraryServiceClient.GetToolLibraryInfo(_applicationSettings, Enumerations.User.ToolLibraryType.Tools);
-            IToolLibraryInfoExt toolLibInfoExt = new ToolLibraryInfoExt(toolLibInfo, _toolItemManager, user);
-            return toolLibInfoExt;
+            return new ToolLibraryInfoExt(toolLibInfo, _toolItemManager, user);
         }
 
         public IToolLibraryInfoExt GetMyWorkholdingsInfo(IUser user)
         {
             IToolLibraryInfo toolLibInfo = _toolLibraryServiceClient.GetToolLibraryInfo(_applicationSettings, Enumerations.User.ToolLibraryType.Workholdings);
-            IToolLibraryInfoExt toolLibInfoExt = new ToolLibraryInfoExt(toolLibInfo, _toolItemManager, user);
-            return toolLibInfoExt;
+            return new ToolLibraryInfoExt(toolLibInfo, _toolItemManager, user);
         }
 
         public ICollaborationServiceResult CopyTool(long toolAssemblyId)
