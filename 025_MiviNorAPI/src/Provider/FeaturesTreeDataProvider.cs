@@ -205,8 +205,7 @@ namespace MiviNor.API.Provider
         /// <returns>A list of IMachiningFeaturePropertyGroupOfProperties containing the group information</returns>
         public IList<IMachiningFeaturePropertyGroupOfProperties> GetFeatureGroupsByFeatureId(Constants.Units unit, long featureId)
         {
-            IList<IMachiningFeaturePropertyGroupOfProperties> groups = this._ruleClient.GetMachiningFeaturePropertyGroupsByFeatureId(AppSettings, featureId, unit).Cast<IMachiningFeaturePropertyGroupOfProperties>().ToList();
-            return groups;
+            return this._ruleClient.GetMachiningFeaturePropertyGroupsByFeatureId(AppSettings, featureId, unit).Cast<IMachiningFeaturePropertyGroupOfProperties>().ToList();
         }
 
         /// <summary>
@@ -229,9 +228,7 @@ namespace MiviNor.API.Provider
             IList<IToolSelectorSequenceExt> toolSelectors = this._ruleClient.GetMachiningFeatureSequences(AppSettings, feature, featureParameters, units, includeInActiveCstSupport);
 
             var selectorsBySequenceGroup = toolSelectors.GroupBy(p => new { p.Info.SequenceGroupInfo });
-            var grouped = selectorsBySequenceGroup.Select(item => new MachiningSequenceGroup(item.Key.SequenceGroupInfo.Value, item.ToList(), feature.ObjectId, featureParameters, units, machineId, machineComponentId)).Cast<IMachiningSequenceGroup>().ToList();
-
-            return grouped;
+            return selectorsBySequenceGroup.Select(item => new MachiningSequenceGroup(item.Key.SequenceGroupInfo.Value, item.ToList(), feature.ObjectId, featureParameters, units, machineId, machineComponentId)).Cast<IMachiningSequenceGroup>().ToList();
         }
 
         /// <summary>
@@ -426,8 +423,7 @@ namespace MiviNor.API.Provider
         /// <returns>smart search data</returns>
         public ISmartSearchData GetSmartSearchRankingData(long cutterObjectId, List<long> insertObjectIds, Constants.Units units)
         {
-            ISmartSearchData smartData = _ruleClient.GetSmartSearchRankingData(AppSettings, units, cutterObjectId, insertObjectIds);
-            return smartData;
+            return _ruleClient.GetSmartSearchRankingData(AppSettings, units, cutterObjectId, insertObjectIds);
         }
 
         /// <summary>

@@ -174,8 +174,7 @@ namespace MiviNor.API.Provider
             var jobs = _industrySolutionServiceClient.ListTemplateJobs(nodeId, AppSettings);
             // Each service job is wrapped as a JobInfo and then a JobExt, keeping the service
             // order.
-            var retVal = jobs.Select(j => new JobInfo(j, null, true)).Select(job => (IJob)new JobExt(job, null, null)).ToList();
-            return retVal;
+            return jobs.Select(j => new JobInfo(j, null, true)).Select(job => (IJob)new JobExt(job, null, null)).ToList();
         }
 
         #endregion

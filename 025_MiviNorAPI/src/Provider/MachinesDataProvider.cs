@@ -256,8 +256,7 @@ namespace MiviNor.API.Provider
             var propertyGroups = _machineClient.GetMachinePropertyGroups(_applicationSettings);
             // OfType silently drops any element that is not a property group, including nulls, so
             // the result can be shorter than the service list.
-            var res = propertyGroups.OfType<IMachiningFeaturePropertyGroupOfProperties>().ToList();
-            return res;
+            return propertyGroups.OfType<IMachiningFeaturePropertyGroupOfProperties>().ToList();
         }
     }
 }

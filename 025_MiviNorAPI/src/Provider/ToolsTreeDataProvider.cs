@@ -719,8 +719,7 @@ namespace MiviNor.API.Provider
 
         public Stream GetImageStream(string imageName, Enum.Brand brand, out DateTime? lastModifiedUtc, DateTime? ifModifiedSinceUtc = null)
         {
-            var ret = _fileClient.FindImage(imageName, out lastModifiedUtc, _applicationSettings, brand, ifModifiedSinceUtc);
-            return ret;
+            return _fileClient.FindImage(imageName, out lastModifiedUtc, _applicationSettings, brand, ifModifiedSinceUtc);
         }
 
         public Stream GetImageStream(int imageId, Enum.Brand brand, bool useRuleArea, out DateTime? lastModifiedUtc, DateTime? ifModifiedSinceUtc = null)

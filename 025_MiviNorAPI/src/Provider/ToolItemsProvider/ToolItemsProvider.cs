@@ -330,8 +330,7 @@ namespace MiviNor.API.Provider.ToolItemsProvider
                 .SelectMany(group => group.Value.Filters));
             groupedFilters.QuickSearchString = filters != null ? filters.QuickSearchString : "";
 
-            var toolsSourceInfoAndGroupedFilters = new ToolsSourceInfoAndGroupedFilters(toolList, groupedFilters);
-            return toolsSourceInfoAndGroupedFilters;
+            return new ToolsSourceInfoAndGroupedFilters(toolList, groupedFilters);
         }
 
         /// <summary>
