@@ -665,8 +665,7 @@ namespace MiviNor.Brands.Remote
         {
             // One property cache file per language, e.g. language "en" gives
             // MiviNorPropertyen.pData.
-            var path = Path.Combine(CommonUtil.GetCachePath(), String.Format("MiviNorProperty{0}.pData", CurrentAppSettings.CurrentLanguage));
-            return path;
+            return Path.Combine(CommonUtil.GetCachePath(), String.Format("MiviNorProperty{0}.pData", CurrentAppSettings.CurrentLanguage));
         }
 
         private string GetFeatureTreeCachePath()

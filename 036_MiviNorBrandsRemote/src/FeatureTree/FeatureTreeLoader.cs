@@ -56,8 +56,7 @@ namespace MiviNor.Brands.Remote.FeatureTree
 
         private bool CheckValidityOfFeatureTreeCache(string featureTreeCacheFilePath)
         {
-            var ret = File.Exists(featureTreeCacheFilePath);
-            return ret;
+            return File.Exists(featureTreeCacheFilePath);
         }
         
     }
