@@ -42,14 +42,12 @@ namespace MiviNor.API.Provider
 
         public string FindImageUri(int imageName, Enum.Brand brand, bool useRuleArea, DateTime? lastModifiedUtc)
         {
-            string url = _fileClient.FileUri(_applicationSettings, imageName, useRuleArea, brand);
-            return url;
+            return _fileClient.FileUri(_applicationSettings, imageName, useRuleArea, brand);
         }
 
         public string FindImageUri(string imageName, Enum.Brand brand, DateTime? lastModifiedUtc = null)
         {
-            string url = _fileClient.FileUri(_applicationSettings, imageName, brand);
-            return url;
+            return _fileClient.FileUri(_applicationSettings, imageName, brand);
 
         }
 
