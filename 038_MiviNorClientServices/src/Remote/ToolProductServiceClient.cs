@@ -120,8 +120,7 @@ namespace MiviNor.Client.Services.Remote
             var queryStringBuilder =
                new QueryStringBuilder(applicationSettings.CurrentQueryContext)
                   .AddWithinNodeId(nodeId.DbKey);
-            var retVal = WebAccessor.GetEnumerable<int>(ServiceName, "ListNodeCalloutPropertyIds", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.GetEnumerable<int>(ServiceName, "ListNodeCalloutPropertyIds", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -233,8 +232,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddQueryString(queryString)
                   .AddLimitQueryStringToSeeThroughs(limitQueryStringToSeeThroughs);
 
-            var retVal = WebAccessor.GetEnumerable<IParentChildObject>(ServiceName, "FindToolItemInserts", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.GetEnumerable<IParentChildObject>(ServiceName, "FindToolItemInserts", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -302,8 +300,7 @@ namespace MiviNor.Client.Services.Remote
                      .AddNodeId(productNode.ID)
                      .AddQueryString(queryString);
 
-            var retVal = WebAccessor.GetEnumerable<IParentChildObject>(ServiceName, "FindInsertsForNodeToolItems", queryStringBuilder.ToString());
-            return retVal;
+            return WebAccessor.GetEnumerable<IParentChildObject>(ServiceName, "FindInsertsForNodeToolItems", queryStringBuilder.ToString());
          }
          catch (Exception ex)
          {
@@ -327,8 +324,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddAssemblyItemGroupOpt(assemblyItemGroupOpt)
                   .AddIncludeValues(includeValues);
 
-            var retVal = WebAccessor.Get<IConnectableItemsGroupInformation>(ServiceName, "GetWorkpieceConnectableItemsInformation", queryStringBuilder.ToString());
-            return retVal;
+            return WebAccessor.Get<IConnectableItemsGroupInformation>(ServiceName, "GetWorkpieceConnectableItemsInformation", queryStringBuilder.ToString());
          }
          catch (Exception ex)
          {
@@ -348,8 +344,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddAssemblyItemGroupOpt(assemblyItemGroupOpt)
                   .AddIncludeValues(includeValues);
 
-            var retVal = WebAccessor.Get<IConnectableItemsGroupInformation>(ServiceName, "GetMachineConnectableItemsInformation", queryStringBuilder.ToString());
-            return retVal;
+            return WebAccessor.Get<IConnectableItemsGroupInformation>(ServiceName, "GetMachineConnectableItemsInformation", queryStringBuilder.ToString());
          }
          catch (Exception ex)
          {
@@ -395,8 +390,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddLimitQueryStringToSeeThroughs(limitQueryStringToSeeThroughsOpt)
                   .AddAssemblyItemGroupOpt(assemblyItemGroupOpt);
 
-            var retVal = WebAccessor.GetEnumerable<IObjectPropertyValue>(ServiceName, "ListValuesForWorkPieceConnectableItems", queryStringBuilder.ToString());
-            return retVal;
+            return WebAccessor.GetEnumerable<IObjectPropertyValue>(ServiceName, "ListValuesForWorkPieceConnectableItems", queryStringBuilder.ToString());
          }
          catch (Exception ex)
          {
@@ -416,8 +410,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddLimitQueryStringToSeeThroughs(limitQueryStringToSeeThroughsOpt)
                   .AddAssemblyItemGroupOpt(assemblyItemGroupOpt);
 
-            var retVal = WebAccessor.GetEnumerable<IObjectPropertyValue>(ServiceName, "ListValuesForMachineConnectableItems", queryStringBuilder.ToString());
-            return retVal;
+            return WebAccessor.GetEnumerable<IObjectPropertyValue>(ServiceName, "ListValuesForMachineConnectableItems", queryStringBuilder.ToString());
          }
          catch (Exception ex)
          {
@@ -436,8 +429,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddIgnoreCache(ignoreCache)
                   .AddQueryString(queryString)
                   .AddIncludeValues(includeValues);
-            var retVal = WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListGroupedFiltersInformationForNode", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListGroupedFiltersInformationForNode", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -456,8 +448,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddIgnoreCache(ignoreCache)
                   .AddQueryString(queryString)
                   .AddPropertyIds(propertyIds);
-            var retVal = WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListFilterValuesAndCountsForNode", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListFilterValuesAndCountsForNode", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -505,8 +496,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddToolItemIds(toolItemIds)
                   .AddIncludeValues(includeValues);
 
-            var retVal = WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListGroupedFiltersInformationForToolItems", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IGroupedFiltersInformation>(ServiceName, "ListGroupedFiltersInformationForToolItems", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -524,8 +514,7 @@ namespace MiviNor.Client.Services.Remote
                new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { brand }))
                   .AddObjectId(objectId)
                   .AddGetExpandedData(getExpandedData);
-            var retVal = WebAccessor.Get<IObjectFilesInfo>(ServiceName, "ListObjectFiles", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IObjectFilesInfo>(ServiceName, "ListObjectFiles", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -564,8 +553,7 @@ namespace MiviNor.Client.Services.Remote
                   .AddRootName(applicationSettings.CurrentBrand.ToString())            
                   .AddIgnoreCache(ignoreCache);
 
-            var retVal = WebAccessor.Get<IToolProductTree>(ServiceName, "GetToolProductTree", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IToolProductTree>(ServiceName, "GetToolProductTree", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -581,8 +569,7 @@ namespace MiviNor.Client.Services.Remote
           new QueryStringBuilder(new QueryContext(applicationSettings.CurrentQueryContext, new List<Brand> { brand }))
              .AddToolItemId(toolItemId)
              .AddGetExpandedData(getExpandedData);
-         var retVal = WebAccessor.GetEnumerable<IToolProductSparePart>(ServiceName, "ListSpareParts", queryStringBuilder.ToString(), onResult);
-         return retVal;
+         return WebAccessor.GetEnumerable<IToolProductSparePart>(ServiceName, "ListSpareParts", queryStringBuilder.ToString(), onResult);
       }
 
       public IToolProductTree GetToolProductTreeIfNeeded(IApplicationSettings applicationSettings, Brand brand, DateTime? lastModifiedUtc, OnCachableResult<IToolProductTree> onResult = null)
@@ -617,8 +604,7 @@ namespace MiviNor.Client.Services.Remote
                new QueryStringBuilder(applicationSettings.CurrentQueryContext)
                   .AddObjectId(objectId);
 
-            var retVal = WebAccessor.Get<IProductCategory>(ServiceName, "GetProductCategory", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IProductCategory>(ServiceName, "GetProductCategory", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -637,8 +623,7 @@ namespace MiviNor.Client.Services.Remote
             var queryStringBuilder =
                new QueryStringBuilder(applicationSettings.CurrentQueryContext)
                   .AddSearchString(searchString);
-            var retVal = WebAccessor.Get<IQuickSearchResult>(ServiceName, "QuickSearch", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IQuickSearchResult>(ServiceName, "QuickSearch", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
@@ -727,8 +712,7 @@ namespace MiviNor.Client.Services.Remote
 
             // The endpoint name is ListObjectParents, not the method's name, and the single-brand
             // context decides which tree's parents come back.
-            var retVal = WebAccessor.Get<IList<long>>(ServiceName, "ListObjectParents", queryStringBuilder.ToString(), onResult);
-            return retVal;
+            return WebAccessor.Get<IList<long>>(ServiceName, "ListObjectParents", queryStringBuilder.ToString(), onResult);
          }
          catch (Exception ex)
          {
