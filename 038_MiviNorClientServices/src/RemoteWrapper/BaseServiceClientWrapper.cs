@@ -239,8 +239,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
 
             // The result is returned without checking UserOperationResult and no token is saved;
             // callers must inspect the outcome themselves.
-            var user = this.CreateUser(createUser, null);
-            return user;
+            return this.CreateUser(createUser, null);
         }
 
         public bool VerifyUserInfo(ICredentials credentials)

@@ -156,8 +156,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             {
                 applicationSettings = _clientState.ApplicationSettings;
             }
-            var jobs = ListCurrentUserJobs(applicationSettings);
-            return jobs;
+            return ListCurrentUserJobs(applicationSettings);
         }
 
         /// <summary>
@@ -559,9 +558,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 CloseMsPort = toolItemInfo.CloseMsPort,
                 ToolItemConnectionMode = toolItemConnectionMode
             };
-            IList<long> operationIds = AddToolItemExt(clientAddToolItemContext);
-
-            return operationIds;
+            return AddToolItemExt(clientAddToolItemContext);
         }
 
         /// <summary>
@@ -591,8 +588,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 ToolItemConnectionMode = toolItemConnectionMode
             };
 
-            var operationId = InsertToolItem(clientInsertToolItemContext);
-            return operationId;
+            return InsertToolItem(clientInsertToolItemContext);
         }
 
         /// <summary>
@@ -620,8 +616,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 ToolItemConnectionMode = toolItemConnectionMode
             };
 
-            var operationId = SwapToolItem(clientSwapToolItemContext);
-            return operationId;
+            return SwapToolItem(clientSwapToolItemContext);
         }
 
         /// <summary>

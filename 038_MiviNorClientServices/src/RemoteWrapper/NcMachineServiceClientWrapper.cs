@@ -73,9 +73,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             NcMachineClient machineClient = new NcMachineClient(_miviNorClient.NcMachineServiceClient, applicationSettings);
 
             // The new spindle is created under the given machine and returned.
-            INcSpindle spindle = machineClient.AddNcSpindle(machine);
-
-            return spindle;
+            return machineClient.AddNcSpindle(machine);
         }
 
         public void UpdateNcSpindle(IApplicationSettings applicationSettings,INcSpindle spindle)
@@ -96,9 +94,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             NcMachineClient machineClient = new NcMachineClient(_miviNorClient.NcMachineServiceClient, applicationSettings);
 
             // The new turret is created under the given machine and returned.
-            INcTurret turret = machineClient.AddNcTurret(machine);
-
-            return turret;
+            return machineClient.AddNcTurret(machine);
         }
         public void UpdateNcTurret(IApplicationSettings applicationSettings, INcTurret turret)
         {

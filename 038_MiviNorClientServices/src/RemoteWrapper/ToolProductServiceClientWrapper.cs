@@ -396,8 +396,7 @@ namespace MiviNor.Client.Services.RemoteWrapper
             { SetCustomToolsFilter = isForCustomToolSearch };
             // lastFiltersUsed is dereferenced when the context is built, so the null-conditional
             // on this line never catches a null filter set.
-            IGroupedFilters retVal = new GroupedFilters(GetGroupedFiltersInformationExt(param, onResult).FilterGroups, selectedFilterUnit) { QuickSearchString = lastFiltersUsed?.QuickSearchString };
-            return retVal;
+            return new GroupedFilters(GetGroupedFiltersInformationExt(param, onResult).FilterGroups, selectedFilterUnit) { QuickSearchString = lastFiltersUsed?.QuickSearchString };
         }
 
         public IUnitsBasedFilters GetFilterValuesAndCounts(IApplicationSettings applicationSettings,
