@@ -84,8 +84,7 @@ namespace MiviNor.Client.Services.Proxy
 
          // The returned object mirrors the defaults just sent, so its values stay in step with the
          // property list above.
-         INcMachine newNcMachine = new MiviNor.Data.NcMachine.NcMachine(ncMachineId, ncMachinePropertyGroupId, "Default", "", 0, "", 0, 0);
-         return newNcMachine;
+         return new MiviNor.Data.NcMachine.NcMachine(ncMachineId, ncMachinePropertyGroupId, "Default", "", 0, "", 0, 0);
          }
 
       public IList<INcMachine> GetNcMachinesForCurrentUser()

@@ -299,8 +299,7 @@ namespace MiviNor.Client.Services.Remote
                 var result = WebAccessor.Get<ToolExtensionInfoDictionary>(ServiceName, "GetToolItemsExtensionLengthInfos", builder.ToString());
                 // The cast only widens each value to IToolExtensionInfo; keys and entries are
                 // copied unchanged into a new dictionary.
-                var toolItemsExtensionLengthInfo = result.ToolExtensionInfos.ToDictionary(p => p.Key, p => (IToolExtensionInfo)p.Value);
-                return toolItemsExtensionLengthInfo;
+                return result.ToolExtensionInfos.ToDictionary(p => p.Key, p => (IToolExtensionInfo)p.Value);
             }
             catch (Exception exc)
             {
