@@ -51,16 +51,16 @@ namespace MiviNor.API.ModelVisualization
 
                     // The cached file's date is sent with the request only if the cache holds a
                     // non-empty copy.
-                    DateTime? temp = null;
+                    DateTime? cachedFileLastModifiedUtc = null;
                     if (_cache.IsAssemblyInCache(filename))
                     {
-                        temp = _cache.GetCachedFileLastModifiedUtc(filename);
+                        cachedFileLastModifiedUtc = _cache.GetCachedFileLastModifiedUtc(filename);
                     }
 
                     // serverModifiedDate is filled with the server's modification time when it
                     // provides one.
                     var modelStream = _toolAssemblyClient.DownloadAssemblyAsMesh(assembly, zipped, assembly.ToolAssemblyVisualization.TriangulationCoefficient,
-                        false, out serverModifiedDate, complexity, supportsSelectedItemsView, temp, _applicationSettings);
+                        false, out serverModifiedDate, complexity, supportsSelectedItemsView, cachedFileLastModifiedUtc, _applicationSettings);
                     // A null or empty stream means nothing new was returned, so any cached file is
                     // kept as it is.
                     if (modelStream != null && modelStream.Length > 0)
