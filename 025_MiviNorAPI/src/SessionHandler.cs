@@ -244,11 +244,10 @@ namespace MiviNor.API
             }
             // GetWebServiceVersion is called twice, once for each version field. If it goes to the
             // server, the two values may come from separate responses.
-            var createdSessionInfo = new SessionInfo(sessionToken, CreateUser(authenticatedUser, out userProfileOptions),
+            return new SessionInfo(sessionToken, CreateUser(authenticatedUser, out userProfileOptions),
                                 new VersionInformation(_toolSelectionClient.GetWebServiceVersion().ServerVersion,
                                                 _toolSelectionClient.GetWebServiceVersion().ClientServerCompatibilityVersion),
                                 userProfileOptions, isImpersonated, authenticatedUser?.SessionBrands, authenticatedUser?.IsGdprConsentRequired ?? false);
-            return createdSessionInfo;
         }
 
         private User CreateUser(IAuthenticatedUser authenticatedUser, out IUserProfileOptions serializableUserProfileOptions)
@@ -344,10 +343,9 @@ namespace MiviNor.API
         {
             // A null user counts as a guest, and so do unregistered and undefined user types.
             // UserInformation is assumed non-null whenever the user itself is non-null.
-            var isGuestUser = authenticatedUser == null ||
+            return authenticatedUser == null ||
                          authenticatedUser.UserInformation.UserType.IsUnregisteredKind() ||
                          authenticatedUser.UserInformation.UserType == UserType.UndefinedUserType;
-            return isGuestUser;
         }
 
         /// <summary>
@@ -518,12 +516,11 @@ namespace MiviNor.API
 
             // This session uses the new user's token, not the tool selection client's current
             // session token.
-            var sessionInfo = new SessionInfo(authenticatedUser.NewUserToken,
+            return new SessionInfo(authenticatedUser.NewUserToken,
                 ConvertAuthenticatedUserToUser(authenticatedUser),
                 new VersionInformation(_toolSelectionClient.GetWebServiceVersion().ServerVersion,
                     _toolSelectionClient.GetWebServiceVersion().ClientServerCompatibilityVersion),
                     null, false, null, authenticatedUser.IsGdprConsentRequired);
-            return sessionInfo;
         }
 
         public bool CanOpenSessionWithSavedUser()

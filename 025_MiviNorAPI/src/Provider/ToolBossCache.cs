@@ -89,7 +89,7 @@ namespace MiviNor.API.Provider
             if (string.IsNullOrWhiteSpace(token)) return null;
             // Only the caller that flips the flag from 0 to 1 starts a reload.
             if (Interlocked.CompareExchange(ref _isLoading, 1, 0) != 0) return null;
-            var result = Task.Factory.StartNew(() =>
+            return Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -118,7 +118,6 @@ namespace MiviNor.API.Provider
                     Interlocked.Exchange(ref _isLoading, 0);
                 }
             });
-            return result;
         }
 
 

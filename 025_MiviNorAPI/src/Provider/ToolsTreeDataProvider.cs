@@ -257,7 +257,7 @@ namespace MiviNor.API.Provider
             CreateFlattedTreeViewOfAssembly(baseItemNode, toolItems);
             var taskMachCh = new Task<IList<IRelatedItemsGroup>>(() =>
             {
-                var relatedGroups = toolItems.Where(ti => ((IToolItemInfo)ti.Info).IsWpsOpen).SelectMany(ti=> GetRelatedGroups(ti,
+                return toolItems.Where(ti => ((IToolItemInfo)ti.Info).IsWpsOpen).SelectMany(ti=> GetRelatedGroups(ti,
                                                                                                                                 Constants.AssemblyToolItemSide.OtherModuleWorkpieceNeighbor,
                                                                                                                                 filters,
                                                                                                                                 true,
@@ -265,7 +265,6 @@ namespace MiviNor.API.Provider
                                                                                                                                 replacingAssemblyToolItemIdOpt,
                                                                                                                                 filterMergeMode
                         )).ToList();
-                return relatedGroups;
             });
 
             var taskWpsCh = new Task<IList<IRelatedItemsGroup>>(() =>

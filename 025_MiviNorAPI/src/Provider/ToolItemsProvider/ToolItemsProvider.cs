@@ -344,13 +344,12 @@ namespace MiviNor.API.Provider.ToolItemsProvider
             {
                 var term = new ItemGroup(node.NodeName, node.ID, node.ImageTypeToId, node.NodeNameEnglish, node.SecondaryNodeName);
                 IToolsSourceInfo sourceInfo = PopulateToolsSourceInfo(AssemblyToolItemSide.None, term, nodeId.Brand, null);
-                ITreeItemsLeafSourceInfo srcInfo = new TreeItemsLeafSourceInfo(sourceInfo.NodeId, sourceInfo.Brand, sourceInfo.Name, sourceInfo.ImageName,
+                return new TreeItemsLeafSourceInfo(sourceInfo.NodeId, sourceInfo.Brand, sourceInfo.Name, sourceInfo.ImageName,
                                                         sourceInfo.ArtworkImageName, sourceInfo.ToolItemsList, AssemblyToolItemSide.None, null, 
                                                         imageTypeToNameDictionary: sourceInfo.ImageTypeToNameDictionary,
                                                         isForCustomTool: isForCustomTool, 
                                                         nameEnglish: sourceInfo.NameEnglish, 
                                                         secondaryName:  sourceInfo.SecondaryName);
-                return srcInfo;
             }
             return null;
         }
