@@ -96,9 +96,8 @@ namespace MiviNor.Brands.Remote.PropertiesLoader
         /// </summary>
         private bool CheckValidityOfPropertyCache(string propertyCacheFilePath, DateTime lastFileSerializationFormatChangeUtc)
         {
-            var ret = File.Exists(propertyCacheFilePath) &&
+            return File.Exists(propertyCacheFilePath) &&
                 File.GetLastWriteTimeUtc(propertyCacheFilePath) > lastFileSerializationFormatChangeUtc;
-            return ret;
         }
     }
 }
