@@ -461,22 +461,20 @@ namespace MiviNor.Client.Services.Remote
       /// </summary>
       public IGroupedFiltersInformation GetGroupedFiltersInformationExt(GetGroupedFiltersInformationContext getGroupedFiltersInformationContext, OnResult<IGroupedFiltersInformation> onResult = null)
       {
-         var retVal = WebAccessor.Post<GetGroupedFiltersInformationContext, IGroupedFiltersInformation>(ServiceName, 
+         return WebAccessor.Post<GetGroupedFiltersInformationContext, IGroupedFiltersInformation>(ServiceName, 
                                                                                                         "GetGroupedFiltersInformationExt", 
                                                                                                         null, 
                                                                                                         getGroupedFiltersInformationContext,
                                                                                                         onResult);
-         return retVal;
       }
 
       public IUnitsBasedFilters GetFilterValuesAndCounts(GetGroupedFiltersInformationContext groupedFiltersInformationContext, OnResult<IUnitsBasedFilters> onResult = null)
       {
-         var retVal = WebAccessor.Post<GetGroupedFiltersInformationContext, IUnitsBasedFilters>(ServiceName,
+         return WebAccessor.Post<GetGroupedFiltersInformationContext, IUnitsBasedFilters>(ServiceName,
                                                                                                "GetFilterValuesAndCounts",
                                                                                                null,
                                                                                                groupedFiltersInformationContext,
                                                                                                onResult);
-         return retVal;
       }
 
       /// <summary>

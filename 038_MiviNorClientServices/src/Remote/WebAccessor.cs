@@ -303,7 +303,7 @@ namespace MiviNor.Client.Services.Remote
 				return ret;
 			}
 
-			var ret2 = DownloadCachableResponse<T> (uri, optCacheContext,
+			return DownloadCachableResponse<T> (uri, optCacheContext,
 				getMethodOpt, acceptHeaderOpt, timeoutMillisOpt, retryCountOpt, secondsBetweenRetriesOpt,
 				new OnCachableResult<T> ((t, cacheContext, ex) =>
 				{
@@ -314,7 +314,6 @@ namespace MiviNor.Client.Services.Remote
 						onResult(t, optCacheContext, ex);
 					}
 				}), responseInspectorOpt);
-			return ret2;
 		}
 
 		/// <summary>

@@ -89,9 +89,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 ToolAssemblyInfoRequests.ConnectivityError,
                 ToolAssemblyInfoRequests.ToolTree
             };
-            var result = ListJobsToolAssemblies(job.Info.Id, toolLibraryType, applicationSettings, toolAssemblyInfoRequests)
+            return ListJobsToolAssemblies(job.Info.Id, toolLibraryType, applicationSettings, toolAssemblyInfoRequests)
                 .Select(toolAssemblyInfo => new ToolAssemblyInfoExtended(toolAssemblyInfo, job, true));
-            return result;
         }
 
         /// <summary>
@@ -244,9 +243,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 applicationSettings = _clientState.ApplicationSettings;
             }
 
-            var result = ListJobsToolAssemblies(job.Info.Id, toolLibraryType, applicationSettings)
+            return ListJobsToolAssemblies(job.Info.Id, toolLibraryType, applicationSettings)
                 .Select(toolAssemblyInfo => new ToolAssemblyInfoExtended(toolAssemblyInfo, job, true));
-            return result;
 
         }
 
@@ -523,11 +521,9 @@ namespace MiviNor.Client.Services.RemoteWrapper
                 applicationSettings = _clientState.ApplicationSettings;
             }
 
-            var operationIds = AddToolItem(applicationSettings, toolItemInfo.ObjectId,
+            return AddToolItem(applicationSettings, toolItemInfo.ObjectId,
                 toolItemInfo.ParentNodeId, toolItemInfo.Owner.Info.Id, toolItemInfo.Side == AssemblyToolItemSide.Ms,
                 ToolItemConnectionMode.AutoConnect);
-
-            return operationIds;
         }
 
         /// <summary>
@@ -669,9 +665,8 @@ namespace MiviNor.Client.Services.RemoteWrapper
                     ToolAssemblyInfoRequests.ToolTree
                 };
 
-            var result = GetToolAssemblyInfo(assemblyId, applicationSettings, toolAssemblyInfoRequests,
+            return GetToolAssemblyInfo(assemblyId, applicationSettings, toolAssemblyInfoRequests,
                 libraryTypes, filteredInventoryIds);
-            return result;
         }
 
         public long CopyJobForUser(IApplicationSettings applicationSettings, IJobInfo jobInfo)
