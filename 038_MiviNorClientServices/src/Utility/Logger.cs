@@ -143,7 +143,7 @@ namespace MiviNor.Client.Services.Utility
             {
                 // Runs even when the entry was dropped, so each increment is matched by one
                 // decrement and the level returns to its previous value.
-                var b = Interlocked.Decrement(ref _logRecursionLevel);
+                Interlocked.Decrement(ref _logRecursionLevel);
             }
         }
 
