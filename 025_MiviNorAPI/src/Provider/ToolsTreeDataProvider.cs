@@ -115,7 +115,7 @@ namespace MiviNor.API.Provider
         {
             var group = new ItemGroup(searchTreeLeafData.Name, 
                                       searchTreeLeafData.NodeId, 
-                                      ((IToolsSourceInfo)searchTreeLeafData).ToolItemsList.Where(toolItemInfo => toolItemInfo.Side == Constants.AssemblyToolItemSide.WorkpieceSideMachineNeighbor
+                                      searchTreeLeafData.ToolItemsList.Where(toolItemInfo => toolItemInfo.Side == Constants.AssemblyToolItemSide.WorkpieceSideMachineNeighbor
                                                                                                                   || toolItemInfo.Side == Constants.AssemblyToolItemSide.OtherModuleWorkpieceNeighbor
                                                                                                                   || toolItemInfo.Side == Constants.AssemblyToolItemSide.MachineSideItem
                                                                                                                   || toolItemInfo.Side == Constants.AssemblyToolItemSide.OtherModuleMachineNeighbor)
@@ -257,7 +257,7 @@ namespace MiviNor.API.Provider
             CreateFlattedTreeViewOfAssembly(baseItemNode, toolItems);
             var taskMachCh = new Task<IList<IRelatedItemsGroup>>(() =>
             {
-                return toolItems.Where(ti => ((IToolItemInfo)ti.Info).IsWpsOpen).SelectMany(ti=> GetRelatedGroups(ti,
+                return toolItems.Where(ti => ti.Info.IsWpsOpen).SelectMany(ti=> GetRelatedGroups(ti,
                                                                                                                                 Constants.AssemblyToolItemSide.OtherModuleWorkpieceNeighbor,
                                                                                                                                 filters,
                                                                                                                                 true,
