@@ -248,7 +248,7 @@ namespace MiviNor.Common.DrateDex
         /// </summary>
         public string ToQueryString()
         {
-            return HttpQueryStringBuilder.ToQueryString((IQueryContextFields)this);
+            return HttpQueryStringBuilder.ToQueryString(this);
         }
 
         /// <summary>
