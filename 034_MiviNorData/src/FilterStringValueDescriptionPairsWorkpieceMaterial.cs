@@ -39,7 +39,7 @@ namespace MiviNor.Data
 				var description = abstractProperty.Description;
 				// A value counts as already picked only when a current value matches both its
 				// string and its description; a null current string never matches.
-				var isModified = ((DataContractsInterface.Filters.IUnitsBasedFilterBase)unitBaseFilter).CurrentValueInformation.AnyOpt(cvi => cvi.StringValue != null && cvi.StringValue == stringValue && cvi.Description == description);
+				var isModified = unitBaseFilter.CurrentValueInformation.AnyOpt(cvi => cvi.StringValue != null && cvi.StringValue == stringValue && cvi.Description == description);
 				var v = new MaterialInfo(stringValue, description, abstractProperty.StandardMaterialId, abstractProperty.MaterialStandard);
 				var desc = description;
 				var imgId = imageId;
