@@ -58,9 +58,7 @@ namespace MiviNor.Data.IndustrySolution
         {
             get
             {
-                // Requires the tree node to also implement IDatabaseObject, otherwise this throws
-                // InvalidCastException.
-                return ((IDatabaseObject)this._industrySolutionTreeNode).ObjectId;
+                return this._industrySolutionTreeNode.ObjectId;
             }
         }
 

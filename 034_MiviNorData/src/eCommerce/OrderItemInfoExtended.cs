@@ -156,8 +156,7 @@ namespace MiviNor.Data.eCommerce
             string otherBrandDescription)
         {
             var builder = new OrderItemInfoBuilder();
-            // The cast to IDatabaseObject throws InvalidCastException if the source item does not
-            // implement that interface. The setters run in one chain, and since each one only
+            // The setters run in one chain, and since each one only
             // stores a field, their order does not matter.
             builder.SetOwner(ownerOrder).SetBrand(brand).SetItemRowNumber(orderItemInfo.ItemRowNumber).SetOrderNumber(orderItemInfo.OrderNumber).
                     SetAssemblyToolItemId(orderItemInfo.AssemblyToolItemId).SetAssemblyId(orderItemInfo.AssemblyId).SetAssemblyTitle(orderItemInfo.AssemblyTitle).
@@ -167,7 +166,7 @@ namespace MiviNor.Data.eCommerce
                     SetDescription(orderItemInfo.Description).SetParentNodeId(orderItemInfo.ParentNodeId).SetSparePartObjectId(orderItemInfo.SparePartObjectId).
                     SetSparePartImageFileName(orderItemInfo.SparePartImageFileName).SetOrderItemType(orderItemInfo.OrderItemType).
                     SetItemOriginType(orderItemInfo.ItemOriginType).SetPartNo(orderItemInfo.PartNo).SetAssemblyMiscItemId(orderItemInfo.AssemblyMiscItemId).
-                    SetJobId(orderItemInfo.JobId).SetJobTitle(orderItemInfo.JobTitle).SetMessages(orderItemInfo.Messages).SetObjectId(((DataContractsInterface.IDatabaseObject)orderItemInfo).ObjectId).
+                    SetJobId(orderItemInfo.JobId).SetJobTitle(orderItemInfo.JobTitle).SetMessages(orderItemInfo.Messages).SetObjectId(orderItemInfo.ObjectId).
                     SetOrderItemImageName(orderItemInfo.OrderItemImageName).SetOtherBrandDescription(otherBrandDescription);
             return builder.Build();
         }
