@@ -41,12 +41,10 @@ namespace MiviNor.Data
 				// string and its description; a null current string never matches.
 				var isModified = unitBaseFilter.CurrentValueInformation.AnyOpt(cvi => cvi.StringValue != null && cvi.StringValue == stringValue && cvi.Description == description);
 				var v = new MaterialInfo(stringValue, description, abstractProperty.StandardMaterialId, abstractProperty.MaterialStandard);
-				var desc = description;
-				var imgId = imageId;
 				// Tool counts are shown only when the filter supports them; otherwise the count is
 				// null.
 				int? pc = SupportsToolCounts ? (int?) abstractProperty.DistinctToolItemCount : null;
-				return (MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>>) new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>>(new ObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>(v, desc, imgId, pc, "{0}"), isModified);
+				return (MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>>) new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>>(new ObjectDisplayInfo<MiviNor.Interface.IMaterialInfo>(v, description, imageId, pc, "{0}"), isModified);
 			}).ToList());
 			// Rebuilding keeps picks from the current filter; a filter that is neither selected
 			// nor hidden drops them again.
