@@ -62,10 +62,9 @@ namespace MiviNor.WPFControls.Helpers
             var comboBox = sender as ComboBox;
             if (comboBox != null)
             {
-                var cb = comboBox;
                 // An open ComboBox drop-down still scrolls with the wheel; only a closed ComboBox
                 // has its wheel input blocked.
-                e.Handled = !cb.IsDropDownOpen;
+                e.Handled = !comboBox.IsDropDownOpen;
             }
         }
     }
