@@ -238,8 +238,7 @@ namespace MiviNor.Data.eCommerce
         public IAddItemsToOrderResult AddItemsToOrder(ItemOriginType originType, List<IAddItemByIdContext> toolItemIds = null,
             List<IAddItemByIdContext> miscItemIds = null, List<IAddItemByIdContext> sparePartObjectIds = null, List<IAddItemByIdContext> productObjectIds = null, List<IInventoryItemInfo> inventoryItems = null)
         {
-            var addOrderItemsResult = _orderItemManager.AddItemsToOrder(Info.OrderId, originType, toolItemIds, miscItemIds, sparePartObjectIds, productObjectIds, inventoryItems);
-            return addOrderItemsResult;
+            return _orderItemManager.AddItemsToOrder(Info.OrderId, originType, toolItemIds, miscItemIds, sparePartObjectIds, productObjectIds, inventoryItems);
         }
 
         public bool DeleteOrderItem(IOrderItemInfoExtended orderItemInfo)
@@ -360,28 +359,24 @@ namespace MiviNor.Data.eCommerce
 
         public IList<IRecipientInfo> GetAllRecipients()
         {
-            var recipients = _orderItemManager.GetAllRecipients(Info.OrderId, Info.Brands, this);       
-            return recipients;
+            return _orderItemManager.GetAllRecipients(Info.OrderId, Info.Brands, this);
         }
 
         public IList<IShippingAddress> GetShippingAddresses(IRecipientInfo recipientInfo)
         {
-            var shippingAddress = _orderItemManager.GetShippingAddresses(recipientInfo, Info.Brands, this);
-            return shippingAddress;
+            return _orderItemManager.GetShippingAddresses(recipientInfo, Info.Brands, this);
         }
 
         public IList<ICarrierInfo> GetCarrierShippingOptions(IRecipientInfo recipientInfo, IShippingAddress shippingAddress)
         {
             // Retrieve from back end server
-            var carrierOptions = _orderItemManager.GetCarrierShippingOptions(recipientInfo, shippingAddress, Info.Brands, this);
-            return carrierOptions;
+            return _orderItemManager.GetCarrierShippingOptions(recipientInfo, shippingAddress, Info.Brands, this);
         }
 
         public bool UpdateOrderRecipientDetails(IRecipientInfoBase recipientInfo, IShippingAddress shippingAddress, ICarrierInfo carrierInfo)
         {
             // Ready to update recipient information
-            var result = _orderItemManager.UpdateOrderRecipientDetails(this, recipientInfo, shippingAddress, carrierInfo);
-            return result;
+            return _orderItemManager.UpdateOrderRecipientDetails(this, recipientInfo, shippingAddress, carrierInfo);
         }
 
         public IOperationResult<IOrderInfo> SubmitOrder(long orderId)
