@@ -856,8 +856,7 @@ namespace MiviNor.Common.Core {
 					selector = v => v.ToString();
 				}
 			}
-			var result = string.Join(joinSeparator, values.Select(v => selector(v)));
-			return result;
+			return string.Join(joinSeparator, values.Select(v => selector(v)));
 		}
 
 		public static string AddLineBreaks(this string text, int maxLineLength, string indent = "\t") {
