@@ -26,8 +26,7 @@ namespace MiviNor.Client.Services.Remote
                 return webResponse.GetResponseStream();
             }
             bool shouldUnzip = webResponse.UnzipContent;
-            var responseStream = DecompressResponseStreamIfNeeded(shouldUnzip, webResponse.GetResponseStream());
-            return responseStream;
+            return DecompressResponseStreamIfNeeded(shouldUnzip, webResponse.GetResponseStream());
         }
 
         /// <summary>
