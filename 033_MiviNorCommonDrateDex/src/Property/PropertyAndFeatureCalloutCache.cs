@@ -158,7 +158,7 @@ namespace MiviNor.Common.DrateDex.Property
             {
                 // Id and column maps are rebuilt first, because GetPropById below reads the
                 // freshly built id map.
-                int xx = RebuildMaps(typedProperties);
+                int propertyCount = RebuildMaps(typedProperties);
 
                 StringBuilder errors = new StringBuilder();
                 var propsByFeatureCallout = new Dictionary<FeatureIdCallout, ITypedProperty>();
@@ -192,7 +192,7 @@ namespace MiviNor.Common.DrateDex.Property
                     throw new ArgumentOutOfRangeException("FeatureId/Callouts", errors.ToString());
                 }
 
-                return xx;
+                return propertyCount;
             }
         }
     }
