@@ -95,7 +95,7 @@ namespace MiviNor.Common.DrateDex.Exceptions {
         /// </summary>
         private static FaultException ConvertMessageToFault(Message msg) {
             FaultException newFaultException = null;
-            var ns = msg.Version.Envelope;
+            var envelope = msg.Version.Envelope;
             var fault = MessageFault.CreateFault(msg, 65536);
             if (fault.HasDetail) {
                 var faultDetailDictionaryReader = fault.GetReaderAtDetailContents();
