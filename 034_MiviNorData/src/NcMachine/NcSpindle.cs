@@ -81,7 +81,7 @@ namespace MiviNor.Data.NcMachine
         /// The setters run virtually here, so for an NcTurret these values land under the turret
         /// PropIds, not the spindle ones.
         /// </summary>
-        public NcSpindle(INcMachine machine, long id, string name = DefaultName, int maxSpeed = DefaultMaxSpeed, decimal maxPower = 0, decimal maxTorque = 0)
+        public NcSpindle(INcMachine machine, long id, string name = DefaultName, int maxSpeed = DefaultMaxSpeed, decimal maxPower = DefaultMaxPower, decimal maxTorque = DefaultMaxTorque)
         {
             this.Machine = machine;
             this.Id = id;

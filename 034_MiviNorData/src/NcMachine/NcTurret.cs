@@ -108,8 +108,8 @@ namespace MiviNor.Data.NcMachine
         /// The base constructor sets the shared values first, through these overrides; capacity and
         /// connections are set afterwards.
         /// </summary>
-        public NcTurret(INcMachine machine, long id, string name = DefaultName, int maxSpeed = DefaultMaxSpeed, decimal maxPower = 0,
-                        decimal maxTorque = 0, int maxToolCapacity = DefaultMaxToolCapacity, string connections = DefaultConnections)
+        public NcTurret(INcMachine machine, long id, string name = DefaultName, int maxSpeed = DefaultMaxSpeed, decimal maxPower = DefaultMaxPower,
+                        decimal maxTorque = DefaultMaxTorque, int maxToolCapacity = DefaultMaxToolCapacity, string connections = DefaultConnections)
             : base(machine, id, name, maxSpeed, maxPower, maxTorque)
         {
             this.MaxToolCapacity = maxToolCapacity;
