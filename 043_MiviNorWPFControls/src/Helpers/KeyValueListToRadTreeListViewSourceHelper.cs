@@ -443,8 +443,8 @@ namespace MiviNor.WPFControls.Helpers
                 object catalogNumber;
                 dict.TryGetValue(propId.ToString(), out catalogNumber);
                 var customToolType =  toolItemViewModel.ParentGroup != null
-                    ? ((KeyValueModel)toolItemViewModel.ParentGroup).ModelProperties[PropId.CustomToolConfiguration].ToEnum<UserCustomToolType>()
-                    : ((KeyValueModel)toolItemViewModel).ModelProperties[PropId.CustomToolConfiguration].ToEnum<UserCustomToolType>();
+                    ? toolItemViewModel.ParentGroup.ModelProperties[PropId.CustomToolConfiguration].ToEnum<UserCustomToolType>()
+                    : toolItemViewModel.ModelProperties[PropId.CustomToolConfiguration].ToEnum<UserCustomToolType>();
 
                 if (customToolType != UserCustomToolType.Unknown)
                 {
