@@ -94,7 +94,7 @@ namespace MiviNor.Interface.ApiManagers
         /// limitQueryStringToSeeThroughs narrows the related-item query; the nullable arguments
         /// mean no group restriction or no replacement.
         /// </summary>
-        IList<IRelatedItemsGroup> GetRelatedGroups(IToolItem toolItemId, AssemblyToolItemSide side, IGroupedFilters filters, bool limitQueryStringToSeeThroughs,
+        IList<IRelatedItemsGroup> GetRelatedGroups(IToolItem assemblyToolItem, AssemblyToolItemSide side, IGroupedFilters filters, bool limitQueryStringToSeeThroughs,
             AssemblyItemGroup? assemblyItemGroupOpt, long? replacingAssemblyToolItemIdOpt, FilterMergeMode filterMergeMode);
 
         /// <summary>
