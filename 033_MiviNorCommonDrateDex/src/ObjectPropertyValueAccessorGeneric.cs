@@ -498,7 +498,7 @@ namespace MiviNor.Common.DrateDex
                 // The comparison is false when altLanguageId is null, so the fallback runs only
                 // for a set language whose numeric value is above 0, and only when the first
                 // language found nothing.
-                if (!values.Any() && altLanguageId > (LanguageId)0)
+                if (!values.Any() && altLanguageId > LanguageId.Undefined)
                 {
                     values = GetList(objectId, property.PropertyId, altLanguageId);
                 }

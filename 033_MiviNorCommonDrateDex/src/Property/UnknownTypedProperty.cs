@@ -18,7 +18,7 @@ namespace MiviNor.Common.DrateDex.Property
         {
             get
             {
-                return (PropId)0;
+                return PropId.Undefined;
             }
             set
             {
