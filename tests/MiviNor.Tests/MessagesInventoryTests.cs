@@ -18,7 +18,7 @@ using static MiviNor.Tests.Host;
 namespace MiviNor.Tests
 {
     /// <summary>
-    /// Issue 22's screens: About, the task manager, the messaging centre, My workshop's inventory with its
+    /// About, the task manager, the messaging centre, My workshop's inventory with its
     /// management pane, a product table in inches and a product added to an inventory from it, and the crash reports' log attachment.
     /// </summary>
     [Collection("WebServices")]
