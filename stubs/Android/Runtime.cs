@@ -221,12 +221,12 @@ namespace Android.Runtime
 		{
 			if (Peek(src) is Array a) Array.Copy(a, dest, Math.Min(a.Length, dest.Length));
 		}
-		public static void CopyArray<T>(IntPtr src, T[] dest) => CopyArray(src, (Array)dest, typeof(T));
+		public static void CopyArray<T>(IntPtr src, T[] dest) => CopyArray(src, dest, typeof(T));
 		public static void CopyArray(Array src, Type elementType, IntPtr dest)
 		{
 			if (Peek(dest) is Array d) Array.Copy(src, d, Math.Min(src.Length, d.Length));
 		}
-		public static void CopyArray<T>(T[] src, IntPtr dest) => CopyArray((Array)src, typeof(T), dest);
+		public static void CopyArray<T>(T[] src, IntPtr dest) => CopyArray(src, typeof(T), dest);
 
 		public static IntPtr StartCreateInstance(string jniClassName, string signature, params JValue[] args) => NewHandle();
 		public static void FinishCreateInstance(IntPtr instance, string signature, params JValue[] args) { }
@@ -250,7 +250,7 @@ namespace Android.Runtime
 		{
 			var sig = NameOf(method) ?? "";
 			var n = Java.Interop.JniPeerMembers.ParamCount(sig.Substring(sig.IndexOf('.') + 1));
-			Call(instance, method, n == 1 ? args[0].j : (object)Args(args, n));
+			Call(instance, method, n == 1 ? args[0].j : Args(args, n));
 		}
 	}
 
@@ -434,8 +434,8 @@ namespace Java.Interop
 		public JniArgumentValue(long value) : this() { j = value; }
 		public JniArgumentValue(float value) : this() { d = value; }
 		public JniArgumentValue(double value) : this() { d = value; }
-		public JniArgumentValue(IntPtr value) : this() { j = (long)value; }
-		public JniArgumentValue(JniObjectReference value) : this() { j = (long)value.Handle; }
+		public JniArgumentValue(IntPtr value) : this() { j = value; }
+		public JniArgumentValue(JniObjectReference value) : this() { j = value.Handle; }
 		internal object Boxed(char kind) => kind == 'D' || kind == 'F' ? d : (object)j;
 	}
 

@@ -1322,7 +1322,7 @@ namespace Android.Widget
 		}
 
 		public static long GetPackedPositionForGroup(int groupPosition) => ((long)groupPosition & 0x7fffffff) << 32 | 0xffffffffL;
-		public static long GetPackedPositionForChild(int groupPosition, int childPosition) => long.MinValue | ((long)groupPosition & 0x7fffffff) << 32 | ((long)childPosition & 0xffffffffL);
+		public static long GetPackedPositionForChild(int groupPosition, int childPosition) => long.MinValue | ((long)groupPosition & 0x7fffffff) << 32 | (childPosition & 0xffffffffL);
 		public static int GetPackedPositionGroup(long packed) => (int)((packed & 0x7fffffff00000000L) >> 32);
 		public static int GetPackedPositionChild(long packed) => (packed & long.MinValue) == 0 ? -1 : (int)(packed & 0xffffffffL);
 		public int GetFlatListPosition(long packedPosition) => _flat.IndexOf(packedPosition);
@@ -1675,7 +1675,7 @@ namespace Android.Support.V7.Widget
 			public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
 			public LayoutParams(MarginLayoutParams source) : base(source) { }
 			public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-			public LayoutParams(LayoutParams source) : base((ViewGroup.LayoutParams)source) { }
+			public LayoutParams(LayoutParams source) : base(source) { }
 			protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 			internal ViewHolder Holder;
 			public int ViewAdapterPosition => Holder?.AdapterPosition ?? NoPosition;
