@@ -79,7 +79,7 @@ namespace MiviNorServer
                     if (item == null)
                         return false;
                     if (request.Quantity != null)
-                        item.Quantity = request.Quantity.Length == 0 ? (int?)null : quantity;
+                        item.Quantity = request.Quantity.Length == 0 ? null : quantity;
                     if (request.CustomerPartNumber != null)
                         item.ItemNumber = request.CustomerPartNumber;
                     item.ModifiedUtc = DateTime.UtcNow;

@@ -164,7 +164,7 @@ namespace MiviNorServer
                 ? new MachiningFeatureNumericProperty
                 {
                     Tolerance = new MachiningNumericTolerance(),
-                    ValidRange = new MachiningNumericRange { LowRangeLimit = entry.Values.TryGetValue("min", out value) ? decimal.Parse(value, CultureInfo.InvariantCulture) : (decimal?)null, IsLowRangeInclusive = true },
+                    ValidRange = new MachiningNumericRange { LowRangeLimit = entry.Values.TryGetValue("min", out value) ? decimal.Parse(value, CultureInfo.InvariantCulture) : null, IsLowRangeInclusive = true },
                     DefaultValue = new MachiningNumericDefaultValue(),
                     IsIntegerOnly = entry.Values.ContainsKey("integer")
                 }
@@ -193,7 +193,7 @@ namespace MiviNorServer
                         NcMachinePropertyGroupId = v.NcMachinePropertyGroupId,
                         PropertyId = (PropId)id,
                         StringValue = v.StringValue,
-                        NumericValue = decimal.TryParse(v.StringValue, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number : (decimal?)null
+                        NumericValue = decimal.TryParse(v.StringValue, NumberStyles.Number, CultureInfo.InvariantCulture, out number) ? number : null
                     };
                 })).ToList();
             var name = group.NcMachineGroupPropertyValues.FirstOrDefault(v => v.PropertyId == PropId.MachineFileName);

@@ -364,7 +364,7 @@ namespace MiviNorServer
         private static string Value(CatalogueEntry entry, string name) => entry.Values.TryGetValue(name, out var value) ? value : null;
 
         private static decimal? Number(CatalogueEntry entry, string name) =>
-            decimal.TryParse(Value(entry, name), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : (decimal?)null;
+            decimal.TryParse(Value(entry, name), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : null;
 
         /// <summary>
         /// What the projection length of an item may be: only an item whose catalogue entry gives its overall length and
