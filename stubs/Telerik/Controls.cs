@@ -58,7 +58,7 @@ namespace Telerik.Windows.Controls
         {
             return CellTemplate != null
                 ? new ContentPresenter { Content = dataItem, ContentTemplate = CellTemplate }
-                : (FrameworkElement)new TextBlock();
+                : new TextBlock();
         }
 
         public virtual IColumnFilterDescriptor CreateColumnFilterDescriptor()

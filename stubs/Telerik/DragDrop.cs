@@ -134,7 +134,7 @@ namespace Telerik.Windows.DragDrop
                     return;
                 }
                 var init = new DragInitializeEventArgs(DragInitializeEvent, e.OriginalSource);
-                ((UIElement)e.OriginalSource as UIElement ?? element).RaiseEvent(init);
+                ((UIElement)e.OriginalSource ?? element).RaiseEvent(init);
                 if (init.Cancel || init.Data == null)
                 {
                     return;
