@@ -55,45 +55,38 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
 
         private static FilterBaseViewModel CreateFilterSelectableStringValuesViewModel(FilterStringValueDescriptionPairs<string> filterSelectableValues)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterSelectableStringValuesViewModel(filterSelectableValues);
-            return filterBaseViewModel;
+            return new FilterSelectableStringValuesViewModel(filterSelectableValues);
         }
 
         private static FilterBaseViewModel CreateFilterStringDecimalValueUnitDependentViewModel(FilterStringDecimalValueUnitDependent<string> filterSelectableValues)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterSelectableStringDecimalValueUnitDependentViewModel(filterSelectableValues);
-            return filterBaseViewModel;
+            return new FilterSelectableStringDecimalValueUnitDependentViewModel(filterSelectableValues);
         }
 
         private static FilterBaseViewModel CreateFilterSelectableDecimalValuesViewModel(FilterStringValueDescriptionPairs<decimal> filterSelectableValues)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterSelectableDecimalValuesViewModel(filterSelectableValues);
-            return filterBaseViewModel;
+            return new FilterSelectableDecimalValuesViewModel(filterSelectableValues);
         }
 
 
         private static FilterBaseViewModel CreateFilterMultiSelectableDecimalValuesViewModel(FilterDecimalMultiSelectable filterSelectableValues)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterDecimalMultiSelectableViewModel(filterSelectableValues);
-            return filterBaseViewModel;
+            return new FilterDecimalMultiSelectableViewModel(filterSelectableValues);
         }
 
         private static FilterBaseViewModel CreateFilterWorkpieceMaterialViewModel(FilterStringValueDescriptionPairsWorkpieceMaterial filterSelectableValues)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterWorkpieceMaterialViewModel(filterSelectableValues);
-            return filterBaseViewModel;
+            return new FilterWorkpieceMaterialViewModel(filterSelectableValues);
         }
 
         private static FilterBaseViewModel CreateFilterRangeViewModel(FilterDecimalSelectable filterDecimal)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterRangeViewModel(filterDecimal);
-            return filterBaseViewModel;
+            return new FilterRangeViewModel(filterDecimal);
         }
 
         private static FilterBaseViewModel CreateFilterDecimalViewModel(FilterDecimal filterDecimalNonSelect)
         {
-            FilterBaseViewModel filterBaseViewModel = new FilterDecimalViewModel(filterDecimalNonSelect);
-            return filterBaseViewModel;
+            return new FilterDecimalViewModel(filterDecimalNonSelect);
         }
     }
 }
