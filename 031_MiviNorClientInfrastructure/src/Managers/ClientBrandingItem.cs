@@ -108,8 +108,7 @@ namespace MiviNor.Client.Infrastructure.Managers
             get
             {
                 // This is returned as stored and is null when the brand has no such setting.
-                var setting = _catalogActions.GetBrandPluginSettingValue(this.Brand,BrandSettingType.ExplicitItemQuerySupplierCode);
-                return setting;
+                return _catalogActions.GetBrandPluginSettingValue(this.Brand,BrandSettingType.ExplicitItemQuerySupplierCode);
             }
         }
 
@@ -181,8 +180,7 @@ namespace MiviNor.Client.Infrastructure.Managers
         {
             get
             {
-                var setting = _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.Logo);
-                return setting;
+                return _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.Logo);
             }
         }
 
@@ -319,8 +317,7 @@ namespace MiviNor.Client.Infrastructure.Managers
         /// </summary>
         public ClientBrandingItem Clone()
         {
-            ClientBrandingItem cloneBrandingItem = new ClientBrandingItem(this.Brand, this._catalogActions);
-            return cloneBrandingItem;
+            return new ClientBrandingItem(this.Brand, this._catalogActions);
         }
 
         #region IComparable Implementation
@@ -367,8 +364,7 @@ namespace MiviNor.Client.Infrastructure.Managers
         {
             get
             {
-                var tooltip = _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.PreferredLogoToolTip);
-                return tooltip;
+                return _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.PreferredLogoToolTip);
             }
         }
 
