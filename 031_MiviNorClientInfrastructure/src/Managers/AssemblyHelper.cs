@@ -96,14 +96,12 @@ namespace MiviNor.Client.Infrastructure.Managers
 
         public static AssemblyToolItemViewModel CreateAssemblyToolItemViewModel(IContext context, IToolAssembly toolAssembly, IToolItem toolItem, Constants.Units unit, ICommand shoppingCartCommand, ItemOriginType targetType)
         {
-            var item = new AssemblyToolItemViewModel(context, toolAssembly, toolItem, unit, shoppingCartCommand, targetType);
-            return item;
+            return new AssemblyToolItemViewModel(context, toolAssembly, toolItem, unit, shoppingCartCommand, targetType);
         }
 
         public static SparePartViewModel CreateSparePartViewModel(IToolProductSparePart sparePart, AssemblyNodeViewModel parent, IImageCacheService imageCacheService, ICommand shoppingCartCommand, ItemOriginType targetType)
         {
-            var item = new SparePartViewModel(sparePart, parent, sparePart.ObjectId, imageCacheService, shoppingCartCommand, targetType);
-            return item;
+            return new SparePartViewModel(sparePart, parent, sparePart.ObjectId, imageCacheService, shoppingCartCommand, targetType);
         }
 
         /// <summary>
