@@ -112,8 +112,7 @@ namespace MiviNor.Client.Infrastructure.Services
 			{
 				imageUri = FindSynchronous(imageId, imageGroup, brand, useRuleArea);
 
-				bool result = imageUri != null;
-				return result;
+				return imageUri != null;
 			}
 			catch (Exception)
 			{
@@ -129,8 +128,7 @@ namespace MiviNor.Client.Infrastructure.Services
 			{
 				imageUri = FindSynchronous(imageName, imageType, brand);
 
-				bool result = imageUri != null;
-				return result;
+				return imageUri != null;
 			}
 			catch (Exception)
 			{
@@ -272,8 +270,7 @@ namespace MiviNor.Client.Infrastructure.Services
 		{
 			// For example, id 1234 gives "<prefix>_1234", where the prefix comes from the group.
 			// Invariant culture keeps the name the same in every locale.
-			string fileName = string.Format("{0}_{1}", DataHelpers.ToImagePrefix(group), imageId.ToString(CultureInfo.InvariantCulture));
-			return fileName;
+			return string.Format("{0}_{1}", DataHelpers.ToImagePrefix(group), imageId.ToString(CultureInfo.InvariantCulture));
 		}
 
 		Uri Set(Stream stream, string toolName, DateTime? lastModifiedUtc)
