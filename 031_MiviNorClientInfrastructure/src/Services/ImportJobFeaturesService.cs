@@ -26,8 +26,7 @@ namespace MiviNor.Client.Infrastructure.Services
 
 		Task ExecuteAsync(Action action)
 		{
-			var result = new TaskFactory(TaskScheduler).StartNew(action);
-			return result;
+			return new TaskFactory(TaskScheduler).StartNew(action);
 		}
 
 		/// <summary>

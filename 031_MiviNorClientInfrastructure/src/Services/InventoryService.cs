@@ -69,8 +69,7 @@ namespace MiviNor.Client.Infrastructure.Services
 				return null;
 
 			// The provider receives the brand's supplier code rather than the brand enum.
-			var result = _session.Info.User.DataProvider.InventoryDataProvider.GetMatrixLocalAvailability(orderNumbers, selectedBrand.BrandSupplierCode);
-			return result;
+			return _session.Info.User.DataProvider.InventoryDataProvider.GetMatrixLocalAvailability(orderNumbers, selectedBrand.BrandSupplierCode);
 		}
 
 		public IInventoryItemInfo FindToolBossItem(long objectId, Enum.Brand brand)
