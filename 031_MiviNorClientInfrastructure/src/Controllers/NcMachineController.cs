@@ -173,8 +173,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
 
         public INcMachineService GetNcMachineService()
         {
-            var machineService = new NcMachineService(_context.GetProvider<IMachinesDataProvider>());
-            return machineService;
+            return new NcMachineService(_context.GetProvider<IMachinesDataProvider>());
         }
 
         public void CurrentMachineChangedNotification(INcMachineExt machine)

@@ -1947,8 +1947,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
         {
             var updateStatus = _context.Get<ISoftwareUpdateStatusInfo>();
 
-            var result = updateStatus != null && updateStatus.UpdateStatus != SoftwareUpdateStatus.NotAvailable;
-            return result;
+            return updateStatus != null && updateStatus.UpdateStatus != SoftwareUpdateStatus.NotAvailable;
         }
 
         public bool IsCurrentSoftwareVersionExpired()
