@@ -139,8 +139,7 @@ namespace MiviNor.Client.Infrastructure.Data
                                                                          new XElement("Name", item.Key.ToString()),
                                                                          new XElement("Value", Items[item.Key]))));
             }
-            var root = new XElement("Properties", elements);
-            return root;
+            return new XElement("Properties", elements);
         }
 
         #endregion

@@ -530,8 +530,7 @@ namespace MiviNor.Client.Infrastructure.Material
             var par = CreateMaterial(majorMaterialGroup, description);
             if (par == null)
             {
-                IList<IMaterialDescription> tmps = new List<IMaterialDescription>();
-                return tmps;
+                return new List<IMaterialDescription>();
             }
 
             // For a major group this yields its minor groups. For a minor group it yields only

@@ -27,8 +27,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.DataViewModels
         // that equality symbol.
         var equality = Operations.Contains("=") ? "=" : "≈";
 
-        var selectValue = filter.Operator == FilterSelectType.Normal.ToString() ? equality : OperatorStringHelper.ConvertOperatorStringToSymbol(filter.Operator);
-        return selectValue;
+        return filter.Operator == FilterSelectType.Normal.ToString() ? equality : OperatorStringHelper.ConvertOperatorStringToSymbol(filter.Operator);
       }
       set
       {
