@@ -316,8 +316,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Assemblies
                 if (currentJob == null)
                     return null;
 
-                var results = user.CopyToolsToJob(AssembliesToCopy.Select(x => x.Info.Id).ToList(), currentJob.Info.Id);
-                return results;
+                return user.CopyToolsToJob(AssembliesToCopy.Select(x => x.Info.Id).ToList(), currentJob.Info.Id);
             }, HandleException)
             .ContinueWith(t =>
             {

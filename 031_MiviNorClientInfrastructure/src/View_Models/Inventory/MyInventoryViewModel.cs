@@ -533,8 +533,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Inventory
             List<IToolItemInfoExtended> toolItems = entityToSend as List<IToolItemInfoExtended>;
             List<ISendJobResult> sendJobResults = GetUser().CreateAndSendJob(emailAddresses, emailMessage, null, null, toolItems, null);
 
-            ISendOperationResults sendOperationResults = DataHelpers.ConvertToOperationResults(sendJobResults);
-            return sendOperationResults;
+            return DataHelpers.ConvertToOperationResults(sendJobResults);
         }
 
         private bool CanSendCopyTo(object obj)

@@ -40,8 +40,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
          {
             // Returns a default pair (Key default, Value null) when the selected brand is not in
             // the list, e.g. when brand selection is hidden.
-            var item = BrandDescriptions.FirstOrDefault(x => x.Key == SelectedBrand);
-            return item;
+            return BrandDescriptions.FirstOrDefault(x => x.Key == SelectedBrand);
          }
          set
          {
