@@ -17,8 +17,7 @@ namespace System.Configuration
         /// ILocalFilePathHandler must be registered before any settings object is created.
         /// </summary>
         private readonly Lazy<string> _basePath = new Lazy<string>(() => {
-            var path = (MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>()).UserBaseDirectory;
-            return path;
+            return (MiviNor.Common.Core.ApplicationObjectsProvider.Instance.Get<ILocalFilePathHandler>()).UserBaseDirectory;
         });
 
         public ApplicationSettingsBaseMobile()
