@@ -531,7 +531,7 @@ namespace MiviNor.Client.Infrastructure.Controllers
                         // The advisor is restarted only for these two brands. Every other brand
                         // falls back to the catalog search.
                         if (ClientBranding.Instance.SelectedBrand.Brand == Brand.MiviNorDiscovery
-                            || ClientBranding.Instance.SelectedBrand.Brand == Brand.LORDEFEN) // #249
+                            || ClientBranding.Instance.SelectedBrand.Brand == Brand.LORDEFEN)
                         {
                             StartToolAdvisor();
                         }
