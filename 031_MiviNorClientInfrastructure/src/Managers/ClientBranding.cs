@@ -142,7 +142,7 @@ namespace MiviNor.Client.Infrastructure.Managers
             ComingSoonBrands.Clear();
 
             Brands.AddRange(catalogActions.LoadedBrands.Where(brandList.Contains).Select(brand => new ClientBrandingItem(brand, catalogActions)));
-            var csbString = (string)ApplicationObjectsProvider.Instance.Get<IApplicationConfiguration>().AppIdentity.GetPrivateLabelSettingValue(ClientAppPrivateLabelSettingType.ComingSoonBrands);
+            var csbString = ApplicationObjectsProvider.Instance.Get<IApplicationConfiguration>().AppIdentity.GetPrivateLabelSettingValue(ClientAppPrivateLabelSettingType.ComingSoonBrands);
             ComingSoonBrands.AddRange(csbString.SplitCsv());
             _catalogActions = catalogActions;
             if (Brands != null)
