@@ -98,7 +98,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
 
             // Only the transition to DataReady being true resyncs the fields. Other model changes
             // leave them as they were until the next ready signal.
-            if ((e.PropertyName != "DataReady") || !((IFeedsAndSpeedsDataModel)ModelInfo).DataReady)
+            if ((e.PropertyName != "DataReady") || !ModelInfo.DataReady)
             {
                 return;
             }

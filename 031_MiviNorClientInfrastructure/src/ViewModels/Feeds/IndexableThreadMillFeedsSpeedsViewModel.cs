@@ -77,7 +77,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
         {
             base.HandleModelInfoPropertyChanged(sender, e);
 
-            if (e.PropertyName != "DataReady" || !((IFeedsAndSpeedsDataModel)ModelInfo).DataReady)
+            if (e.PropertyName != "DataReady" || !ModelInfo.DataReady)
             {
                 return;
             }

@@ -127,7 +127,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Feeds
             base.HandleModelInfoPropertyChanged(sender, e);
 
             // Fields resync only when DataReady turns true; other model changes are ignored here.
-            if ((e.PropertyName != "DataReady") || !((IFeedsAndSpeedsDataModel)ModelInfo).DataReady)
+            if ((e.PropertyName != "DataReady") || !ModelInfo.DataReady)
             {
                 return;
             }
