@@ -132,7 +132,7 @@ namespace MiviNor.Client.Infrastructure.Managers
 
             // The Contains check keeps a folder from being added to the same parent twice.
             if (parentFolderViewModel != null && 
-                !parentFolderViewModel.GetChildrenCollection().Contains((ItemBaseViewModel) folderToProcess))
+                !parentFolderViewModel.GetChildrenCollection().Contains(folderToProcess))
             {
                 folderToProcess.ParentFolder = parentFolderViewModel;
                 parentFolderViewModel.AddChild(folderToProcess);

@@ -36,7 +36,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Job
         public ShoppingCartSignInViewModel(IContext context, IOrder order, bool cacheCredentialsOnly, string errorMessage)
         {
             _context = context;
-            _brands = ((IOrderInfoBase)order.Info).Brands;
+            _brands = order.Info.Brands;
             _purchasingAccountInfo = order.Info.PurchasingAccountInfoExt;
             _cacheCredentialsOnly = cacheCredentialsOnly;
             _errorMessage = errorMessage;

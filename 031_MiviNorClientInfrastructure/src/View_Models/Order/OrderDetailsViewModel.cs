@@ -77,7 +77,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Order
                         var order = this.Order;
                         // The title comes from the first item of the group. A null title falls
                         // back to the localized "individual items" text.
-                        var assemblyTitle = ((IOrderItemInfo)orderItemList[0]).AssemblyTitle ?? Common.ClientLocalizableResources.Resource.IndividualItems;
+                        var assemblyTitle = orderItemList[0].AssemblyTitle ?? Common.ClientLocalizableResources.Resource.IndividualItems;
                         var newParentNode = new ShoppingCartNodeViewModel(order, assemblyTitle, null, model_OnOrderItemQuantityModified, model_OnOrderItemPartNumberModified, _imageCacheService, _dataProvider, inventoryService, null, orderItemList, group.Key, parentNode, null)
                         {
                             IsExpanded = isExpanded
