@@ -88,7 +88,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
             {
                 if (SetProperty(ref _viewType, value, nameof(ViewType)) && value != FindView.RankView)
                 {
-                    _assembly.CurrentNavigationHistory.SeekToPage((IHistoryPage)_rankingPropertiesSourceInfo.SourceInfo);
+                    _assembly.CurrentNavigationHistory.SeekToPage(_rankingPropertiesSourceInfo.SourceInfo);
                 }
             }
         }

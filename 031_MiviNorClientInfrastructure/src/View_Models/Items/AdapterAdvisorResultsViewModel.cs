@@ -165,7 +165,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Items
             {
                 // If the assembly's pointer is not a ranked-items source, the result is null, so
                 // there are no results and no message.
-                var dataSource = ((IDataPointer) assembly).Pointer as IAdapterAdvisorRankedItemsSourceInfo;
+                var dataSource = assembly.Pointer as IAdapterAdvisorRankedItemsSourceInfo;
                 if (dataSource != null)
                 {
                     var evaluateResult = GetProvider<IFeaturesTreeDataProvider>()

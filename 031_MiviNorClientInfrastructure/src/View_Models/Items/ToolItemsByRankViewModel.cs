@@ -171,7 +171,7 @@ namespace MiviNor.Client.Infrastructure.View_Models.Items
             // When the current pointer is not ranking data, no navigation happens.
             if (pointer != null)
             {
-                toolAssembly.CurrentNavigationHistory.SeekToPage((IHistoryPage)pointer.SourceInfo);
+                toolAssembly.CurrentNavigationHistory.SeekToPage(pointer.SourceInfo);
             }
         }
 
