@@ -98,12 +98,12 @@ namespace MiviNor.Client.Infrastructure.AppSettings
 
         private void Save()
         {
-            var dat = new DataContractSerializer(typeof(Dictionary<string, string>));
+            var serializer = new DataContractSerializer(typeof(Dictionary<string, string>));
             // FileMode.Create truncates an existing file, so each save replaces its previous
             // contents.
             using (var fs = File.Open(this.ConfigPath, FileMode.Create, FileAccess.Write))
             {
-                dat.WriteObject(fs, this._valueHolder);
+                serializer.WriteObject(fs, this._valueHolder);
             }
         }
 
