@@ -213,352 +213,349 @@ namespace MiviNor.UI.Droid
                 case "/Icons/FromDesktop/boring_workflow.png":
                     return Resource.Drawable.boring_workflow;
                 case "/Icons/FromDesktop/branding/cyteto/artworkbottom.png":
-                    // These vendor artwork entries return fixed integer ids instead of
-                    // Resource.Drawable fields. They are passed on as drawable ids, so they must
-                    // stay in step with the resource table the app is built with.
-                    return 2131099769;
+                    return Resource.Drawable.branding__cyteto__artworkbottom;
                 case "/Icons/FromDesktop/branding/cyteto/logo.png":
-                    return 2131099770;
+                    return Resource.Drawable.branding__cyteto__logo;
                 case "/Icons/FromDesktop/branding/cyteto/tilebottom.png":
-                    return 2131099771;
+                    return Resource.Drawable.branding__cyteto__tilebottom;
                 case "/Icons/FromDesktop/branding/cyteto/tilelogoright.png":
-                    return 2131099772;
+                    return Resource.Drawable.branding__cyteto__tilelogoright;
                 case "/Icons/FromDesktop/branding/allied/logo.png":
-                    return 2131099773;
+                    return Resource.Drawable.branding__allied__logo;
                 case "/Icons/FromDesktop/branding/talrario/logo.png":
-                    return 2131099774;
+                    return Resource.Drawable.branding__talrario__logo;
                 case "/Icons/FromDesktop/branding/talrario/tilelogoright.png":
-                    return 2131099775;
+                    return Resource.Drawable.branding__talrario__tilelogoright;
                 case "/Icons/FromDesktop/branding/zenlevia/logo.png":
-                    return 2131099776;
+                    return Resource.Drawable.branding__zenlevia__logo;
                 case "/Icons/FromDesktop/branding/selratia/logo.png":
-                    return 2131099777;
+                    return Resource.Drawable.branding__selratia__logo;
                 case "/Icons/FromDesktop/branding/command/artworkbottom.png":
-                    return 2131099778;
+                    return Resource.Drawable.branding__command__artworkbottom;
                 case "/Icons/FromDesktop/branding/command/logo.png":
-                    return 2131099779;
+                    return Resource.Drawable.branding__command__logo;
                 case "/Icons/FromDesktop/branding/command/tilebottom.png":
-                    return 2131099780;
+                    return Resource.Drawable.branding__command__tilebottom;
                 case "/Icons/FromDesktop/branding/command/tilelogo.png":
-                    return 2131099781;
+                    return Resource.Drawable.branding__command__tilelogo;
                 case "/Icons/FromDesktop/branding/garvarix/artworkbottom.png":
-                    return 2131099782;
+                    return Resource.Drawable.branding__garvarix__artworkbottom;
                 case "/Icons/FromDesktop/branding/garvarix/logo.png":
-                    return 2131099783;
+                    return Resource.Drawable.branding__garvarix__logo;
                 case "/Icons/FromDesktop/branding/garvarix/tilelogo.png":
-                    return 2131099784;
+                    return Resource.Drawable.branding__garvarix__tilelogo;
                 case "/Icons/FromDesktop/branding/garvarix/tilelogoright.png":
-                    return 2131099785;
+                    return Resource.Drawable.branding__garvarix__tilelogoright;
                 case "/Icons/FromDesktop/branding/selbeno/artworkbottom.png":
-                    return 2131099786;
+                    return Resource.Drawable.branding__selbeno__artworkbottom;
                 case "/Icons/FromDesktop/branding/selbeno/logo.png":
-                    return 2131099787;
+                    return Resource.Drawable.branding__selbeno__logo;
                 case "/Icons/FromDesktop/branding/selbeno/tilebottom.png":
-                    return 2131099788;
+                    return Resource.Drawable.branding__selbeno__tilebottom;
                 case "/Icons/FromDesktop/branding/selbeno/tilelogoright.png":
-                    return 2131099789;
+                    return Resource.Drawable.branding__selbeno__tilelogoright;
                 case "/Icons/FromDesktop/branding/destiny/artworkbottom.png":
-                    return 2131099790;
+                    return Resource.Drawable.branding__destiny__artworkbottom;
                 case "/Icons/FromDesktop/branding/destiny/logo.png":
-                    return 2131099791;
+                    return Resource.Drawable.branding__destiny__logo;
                 case "/Icons/FromDesktop/branding/destiny/tilebottom.png":
-                    return 2131099792;
+                    return Resource.Drawable.branding__destiny__tilebottom;
                 case "/Icons/FromDesktop/branding/destiny/tilelogo.png":
-                    return 2131099793;
+                    return Resource.Drawable.branding__destiny__tilelogo;
                 case "/Icons/FromDesktop/branding/destiny/tilelogoright.png":
-                    return 2131099794;
+                    return Resource.Drawable.branding__destiny__tilelogoright;
                 case "/Icons/FromDesktop/branding/zaltelio/logo.png":
-                    return 2131099795;
+                    return Resource.Drawable.branding__zaltelio__logo;
                 case "/Icons/FromDesktop/branding/caltelin/artworkbottom.png":
-                    return 2131099796;
+                    return Resource.Drawable.branding__caltelin__artworkbottom;
                 case "/Icons/FromDesktop/branding/caltelin/logo.png":
-                    return 2131099797;
+                    return Resource.Drawable.branding__caltelin__logo;
                 case "/Icons/FromDesktop/branding/caltelin/tilelogoright.png":
-                    return 2131099798;
+                    return Resource.Drawable.branding__caltelin__tilelogoright;
                 case "/Icons/FromDesktop/branding/ews/artworkbottom.png":
-                    return 2131099799;
+                    return Resource.Drawable.branding__ews__artworkbottom;
                 case "/Icons/FromDesktop/branding/ews/logo.png":
-                    return 2131099800;
+                    return Resource.Drawable.branding__ews__logo;
                 case "/Icons/FromDesktop/branding/ews/tilebottom.png":
-                    return 2131099801;
+                    return Resource.Drawable.branding__ews__tilebottom;
                 case "/Icons/FromDesktop/branding/ews/tilelogobackground.png":
-                    return 2131099802;
+                    return Resource.Drawable.branding__ews__tilelogobackground;
                 case "/Icons/FromDesktop/branding/ews/tilelogoright.png":
-                    return 2131099803;
+                    return Resource.Drawable.branding__ews__tilelogoright;
                 case "/Icons/FromDesktop/branding/quarofen/logo.png":
-                    return 2131099804;
+                    return Resource.Drawable.branding__quarofen__logo;
                 case "/Icons/FromDesktop/branding/braririo/artworkbottom.png":
-                    return 2131099805;
+                    return Resource.Drawable.branding__braririo__artworkbottom;
                 case "/Icons/FromDesktop/branding/braririo/logo.png":
-                    return 2131099806;
+                    return Resource.Drawable.branding__braririo__logo;
                 case "/Icons/FromDesktop/branding/braririo/tilebottom.png":
-                    return 2131099807;
+                    return Resource.Drawable.branding__braririo__tilebottom;
                 case "/Icons/FromDesktop/branding/braririo/tilelogobackground.png":
-                    return 2131099808;
+                    return Resource.Drawable.branding__braririo__tilelogobackground;
                 case "/Icons/FromDesktop/branding/braririo/tilelogoright.png":
-                    return 2131099809;
+                    return Resource.Drawable.branding__braririo__tilelogoright;
                 case "/Icons/FromDesktop/branding/solriria/artworkbottom.png":
-                    return 2131099810;
+                    return Resource.Drawable.branding__solriria__artworkbottom;
                 case "/Icons/FromDesktop/branding/solriria/logo.png":
-                    return 2131099811;
+                    return Resource.Drawable.branding__solriria__logo;
                 case "/Icons/FromDesktop/branding/solriria/tilelogo.png":
-                    return 2131099812;
+                    return Resource.Drawable.branding__solriria__tilelogo;
                 case "/Icons/FromDesktop/branding/solriria/tilelogoright.png":
-                    return 2131099813;
+                    return Resource.Drawable.branding__solriria__tilelogoright;
                 case "/Icons/FromDesktop/branding/briberix/artworkbottom.png":
-                    return 2131099814;
+                    return Resource.Drawable.branding__briberix__artworkbottom;
                 case "/Icons/FromDesktop/branding/briberix/logo.png":
-                    return 2131099815;
+                    return Resource.Drawable.branding__briberix__logo;
                 case "/Icons/FromDesktop/branding/briberix/tilebottom.png":
-                    return 2131099816;
+                    return Resource.Drawable.branding__briberix__tilebottom;
                 case "/Icons/FromDesktop/branding/briberix/tilelogoright.png":
-                    return 2131099817;
+                    return Resource.Drawable.branding__briberix__tilelogoright;
                 case "/Icons/FromDesktop/branding/lanmetor/logo.png":
-                    return 2131099818;
+                    return Resource.Drawable.branding__lanmetor__logo;
                 case "/Icons/FromDesktop/branding/lanmetor/tilelogo.png":
-                    return 2131099819;
+                    return Resource.Drawable.branding__lanmetor__tilelogo;
                 case "/Icons/FromDesktop/branding/lanmetor/tilelogoright.png":
-                    return 2131099820;
+                    return Resource.Drawable.branding__lanmetor__tilelogoright;
                 case "/Icons/FromDesktop/branding/draviria/artworkbottom.png":
-                    return 2131099821;
+                    return Resource.Drawable.branding__draviria__artworkbottom;
                 case "/Icons/FromDesktop/branding/draviria/logo.png":
-                    return 2131099822;
+                    return Resource.Drawable.branding__draviria__logo;
                 case "/Icons/FromDesktop/branding/draviria/tilebottom.png":
-                    return 2131099823;
+                    return Resource.Drawable.branding__draviria__tilebottom;
                 case "/Icons/FromDesktop/branding/draviria/tilelogoright.png":
-                    return 2131099824;
+                    return Resource.Drawable.branding__draviria__tilelogoright;
                 case "/Icons/FromDesktop/branding/fenvito/artworkbottom.png":
-                    return 2131099825;
+                    return Resource.Drawable.branding__fenvito__artworkbottom;
                 case "/Icons/FromDesktop/branding/fenvito/logo.png":
-                    return 2131099826;
+                    return Resource.Drawable.branding__fenvito__logo;
                 case "/Icons/FromDesktop/branding/fenvito/tilebottom.png":
-                    return 2131099827;
+                    return Resource.Drawable.branding__fenvito__tilebottom;
                 case "/Icons/FromDesktop/branding/fenvito/tilelogoright.png":
-                    return 2131099828;
+                    return Resource.Drawable.branding__fenvito__tilelogoright;
                 case "/Icons/FromDesktop/branding/quavarix/artworkbottom.png":
-                    return 2131099829;
+                    return Resource.Drawable.branding__quavarix__artworkbottom;
                 case "/Icons/FromDesktop/branding/quavarix/customlogo.png":
-                    return 2131099830;
+                    return Resource.Drawable.branding__quavarix__customlogo;
                 case "/Icons/FromDesktop/branding/quavarix/logo.png":
-                    return 2131099831;
+                    return Resource.Drawable.branding__quavarix__logo;
                 case "/Icons/FromDesktop/branding/quavarix/tilelogo.png":
-                    return 2131099832;
+                    return Resource.Drawable.branding__quavarix__tilelogo;
                 case "/Icons/FromDesktop/branding/quavarix/tilelogoright.png":
-                    return 2131099833;
+                    return Resource.Drawable.branding__quavarix__tilelogoright;
                 case "/Icons/FromDesktop/branding/talrodex/artworkbottom.png":
-                    return 2131099834;
+                    return Resource.Drawable.branding__talrodex__artworkbottom;
                 case "/Icons/FromDesktop/branding/talrodex/customlogo.png":
-                    return 2131099835;
+                    return Resource.Drawable.branding__talrodex__customlogo;
                 case "/Icons/FromDesktop/branding/talrodex/logo.png":
-                    return 2131099836;
+                    return Resource.Drawable.branding__talrodex__logo;
                 case "/Icons/FromDesktop/branding/talrodex/tilebottom.png":
-                    return 2131099837;
+                    return Resource.Drawable.branding__talrodex__tilebottom;
                 case "/Icons/FromDesktop/branding/talrodex/tilelogo.png":
-                    return 2131099838;
+                    return Resource.Drawable.branding__talrodex__tilelogo;
                 case "/Icons/FromDesktop/branding/talrodex/tilelogoright.png":
-                    return 2131099839;
+                    return Resource.Drawable.branding__talrodex__tilelogoright;
                 case "/Icons/FromDesktop/branding/privebex/logo.png":
-                    return 2131099840;
+                    return Resource.Drawable.branding__privebex__logo;
                 case "/Icons/FromDesktop/branding/ixrivik/artworkbottom.png":
-                    return 2131099841;
+                    return Resource.Drawable.branding__ixrivik__artworkbottom;
                 case "/Icons/FromDesktop/branding/ixrivik/customlogo.png":
-                    return 2131099842;
+                    return Resource.Drawable.branding__ixrivik__customlogo;
                 case "/Icons/FromDesktop/branding/ixrivik/logo.png":
-                    return 2131099843;
+                    return Resource.Drawable.branding__ixrivik__logo;
                 case "/Icons/FromDesktop/branding/ixrivik/tilebottom.png":
-                    return 2131099844;
+                    return Resource.Drawable.branding__ixrivik__tilebottom;
                 case "/Icons/FromDesktop/branding/ixrivik/tilelogo.png":
-                    return 2131099845;
+                    return Resource.Drawable.branding__ixrivik__tilelogo;
                 case "/Icons/FromDesktop/branding/ixrivik/tilelogoright.png":
-                    return 2131099846;
+                    return Resource.Drawable.branding__ixrivik__tilelogoright;
                 case "/Icons/FromDesktop/branding/cyvinor/logo.png":
-                    return 2131099847;
+                    return Resource.Drawable.branding__cyvinor__logo;
                 case "/Icons/FromDesktop/branding/melrodex/artworkbottom.png":
-                    return 2131099848;
+                    return Resource.Drawable.branding__melrodex__artworkbottom;
                 case "/Icons/FromDesktop/branding/melrodex/logo.png":
-                    return 2131099849;
+                    return Resource.Drawable.branding__melrodex__logo;
                 case "/Icons/FromDesktop/branding/melrodex/tilebottom.png":
-                    return 2131099850;
+                    return Resource.Drawable.branding__melrodex__tilebottom;
                 case "/Icons/FromDesktop/branding/melrodex/tilelogoright.png":
-                    return 2131099851;
+                    return Resource.Drawable.branding__melrodex__tilelogoright;
                 case "/Icons/FromDesktop/branding/jalrovik/artworkbottom.png":
-                    return 2131099852;
+                    return Resource.Drawable.branding__jalrovik__artworkbottom;
                 case "/Icons/FromDesktop/branding/jalrovik/logo.png":
-                    return 2131099853;
+                    return Resource.Drawable.branding__jalrovik__logo;
                 case "/Icons/FromDesktop/branding/jalrovik/tilelogo.png":
-                    return 2131099854;
+                    return Resource.Drawable.branding__jalrovik__tilelogo;
                 case "/Icons/FromDesktop/branding/jalrovik/tilelogoright.png":
-                    return 2131099855;
+                    return Resource.Drawable.branding__jalrovik__tilelogoright;
                 case "/Icons/FromDesktop/branding/jalroviksgs/artworkbottom.png":
-                    return 2131099856;
+                    return Resource.Drawable.branding__jalroviksgs__artworkbottom;
                 case "/Icons/FromDesktop/branding/jalroviksgs/logo.png":
-                    return 2131099857;
+                    return Resource.Drawable.branding__jalroviksgs__logo;
                 case "/Icons/FromDesktop/branding/jalroviksgs/tilelogo.png":
-                    return 2131099858;
+                    return Resource.Drawable.branding__jalroviksgs__tilelogo;
                 case "/Icons/FromDesktop/branding/jalroviksgs/tilelogoright.png":
-                    return 2131099859;
+                    return Resource.Drawable.branding__jalroviksgs__tilelogoright;
                 case "/Icons/FromDesktop/branding/lmtonsrud/artworkbottom.png":
-                    return 2131099860;
+                    return Resource.Drawable.branding__lmtonsrud__artworkbottom;
                 case "/Icons/FromDesktop/branding/lmtonsrud/logo.png":
-                    return 2131099861;
+                    return Resource.Drawable.branding__lmtonsrud__logo;
                 case "/Icons/FromDesktop/branding/lmtonsrud/tilebottom.png":
-                    return 2131099862;
+                    return Resource.Drawable.branding__lmtonsrud__tilebottom;
                 case "/Icons/FromDesktop/branding/lmtonsrud/tilelogoright.png":
-                    return 2131099863;
+                    return Resource.Drawable.branding__lmtonsrud__tilelogoright;
                 case "/Icons/FromDesktop/branding/miletix/logo.png":
-                    return 2131099864;
+                    return Resource.Drawable.branding__miletix__logo;
                 case "/Icons/FromDesktop/branding/miletix/tilebottom.png":
-                    return 2131099865;
+                    return Resource.Drawable.branding__miletix__tilebottom;
                 case "/Icons/FromDesktop/branding/ixbelia/artworkbottom.png":
-                    return 2131099866;
+                    return Resource.Drawable.branding__ixbelia__artworkbottom;
                 case "/Icons/FromDesktop/branding/ixbelia/logo.png":
-                    return 2131099867;
+                    return Resource.Drawable.branding__ixbelia__logo;
                 case "/Icons/FromDesktop/branding/cyrino/logo.png":
-                    return 2131099868;
+                    return Resource.Drawable.branding__cyrino__logo;
                 case "/Icons/FromDesktop/branding/cyrino/tilelogoright.png":
-                    return 2131099869;
+                    return Resource.Drawable.branding__cyrino__tilelogoright;
                 case "/Icons/FromDesktop/branding/norvavia/artworkbottom.png":
-                    return 2131099870;
+                    return Resource.Drawable.branding__norvavia__artworkbottom;
                 case "/Icons/FromDesktop/branding/norvavia/logo.png":
-                    return 2131099871;
+                    return Resource.Drawable.branding__norvavia__logo;
                 case "/Icons/FromDesktop/branding/norvavia/tilelogoright.png":
-                    return 2131099872;
+                    return Resource.Drawable.branding__norvavia__tilelogoright;
                 case "/Icons/FromDesktop/branding/pelvavel/logo.png":
-                    return 2131099873;
+                    return Resource.Drawable.branding__pelvavel__logo;
                 case "/Icons/FromDesktop/branding/melvirix/logo.png":
-                    return 2131099874;
+                    return Resource.Drawable.branding__melvirix__logo;
                 case "/Icons/FromDesktop/branding/melvirix/tilebottom.png":
-                    return 2131099875;
+                    return Resource.Drawable.branding__melvirix__tilebottom;
                 case "/Icons/FromDesktop/branding/talvivan/logo.png":
-                    return 2131099876;
+                    return Resource.Drawable.branding__talvivan__logo;
                 case "/Icons/FromDesktop/branding/osgtool/artworkbottom.png":
-                    return 2131099877;
+                    return Resource.Drawable.branding__osgtool__artworkbottom;
                 case "/Icons/FromDesktop/branding/osgtool/logo.png":
-                    return 2131099878;
+                    return Resource.Drawable.branding__osgtool__logo;
                 case "/Icons/FromDesktop/branding/osgtool/tilebottom.png":
-                    return 2131099879;
+                    return Resource.Drawable.branding__osgtool__tilebottom;
                 case "/Icons/FromDesktop/branding/osgtool/tilelogoright.png":
-                    return 2131099880;
+                    return Resource.Drawable.branding__osgtool__tilelogoright;
                 case "/Icons/FromDesktop/branding/zennelia/logo.png":
-                    return 2131099881;
+                    return Resource.Drawable.branding__zennelia__logo;
                 case "/Icons/FromDesktop/branding/zennelia/tilelogo.png":
-                    return 2131099882;
+                    return Resource.Drawable.branding__zennelia__tilelogo;
                 case "/Icons/FromDesktop/branding/velrazo/logo.png":
-                    return 2131099883;
+                    return Resource.Drawable.branding__velrazo__logo;
                 case "/Icons/FromDesktop/branding/raptor/logo.png":
-                    return 2131099884;
+                    return Resource.Drawable.branding__raptor__logo;
                 case "/Icons/FromDesktop/branding/raptor/sublogo.png":
-                    return 2131099885;
+                    return Resource.Drawable.branding__raptor__sublogo;
                 case "/Icons/FromDesktop/branding/raptor/tilebottom.png":
-                    return 2131099886;
+                    return Resource.Drawable.branding__raptor__tilebottom;
                 case "/Icons/FromDesktop/branding/raptor/tilelogo.png":
-                    return 2131099887;
+                    return Resource.Drawable.branding__raptor__tilelogo;
                 case "/Icons/FromDesktop/branding/raptor/tilelogoright.png":
-                    return 2131099888;
+                    return Resource.Drawable.branding__raptor__tilelogoright;
                 case "/Icons/FromDesktop/branding/redline/artworkbottom.png":
-                    return 2131099889;
+                    return Resource.Drawable.branding__redline__artworkbottom;
                 case "/Icons/FromDesktop/branding/redline/logo.png":
-                    return 2131099890;
+                    return Resource.Drawable.branding__redline__logo;
                 case "/Icons/FromDesktop/branding/redline/tilebottom.png":
-                    return 2131099891;
+                    return Resource.Drawable.branding__redline__tilebottom;
                 case "/Icons/FromDesktop/branding/redline/tilelogo.png":
-                    return 2131099892;
+                    return Resource.Drawable.branding__redline__tilelogo;
                 case "/Icons/FromDesktop/branding/redline/tilelogoright.png":
-                    return 2131099893;
+                    return Resource.Drawable.branding__redline__tilelogoright;
                 case "/Icons/FromDesktop/branding/meltazo/logo.png":
-                    return 2131099894;
+                    return Resource.Drawable.branding__meltazo__logo;
                 case "/Icons/FromDesktop/branding/caltelor/artworkbottom.png":
-                    return 2131099895;
+                    return Resource.Drawable.branding__caltelor__artworkbottom;
                 case "/Icons/FromDesktop/branding/caltelor/logo.png":
-                    return 2131099896;
+                    return Resource.Drawable.branding__caltelor__logo;
                 case "/Icons/FromDesktop/branding/caltelor/tilebottom.png":
-                    return 2131099897;
+                    return Resource.Drawable.branding__caltelor__tilebottom;
                 case "/Icons/FromDesktop/branding/caltelor/tilelogo.png":
-                    return 2131099898;
+                    return Resource.Drawable.branding__caltelor__tilelogo;
                 case "/Icons/FromDesktop/branding/caltelor/tilelogoright.png":
-                    return 2131099899;
+                    return Resource.Drawable.branding__caltelor__tilelogoright;
                 case "/Icons/FromDesktop/branding/eldatix/artworkbottom.png":
-                    return 2131099900;
+                    return Resource.Drawable.branding__eldatix__artworkbottom;
                 case "/Icons/FromDesktop/branding/eldatix/tilebottom.png":
-                    return 2131099901;
+                    return Resource.Drawable.branding__eldatix__tilebottom;
                 case "/Icons/FromDesktop/branding/eldatix/tilelogo.png":
-                    return 2131099902;
+                    return Resource.Drawable.branding__eldatix__tilelogo;
                 case "/Icons/FromDesktop/branding/eldatix/tilelogoright.png":
-                    return 2131099903;
+                    return Resource.Drawable.branding__eldatix__tilelogoright;
                 case "/Icons/FromDesktop/branding/valvilia/artworkbottom.png":
-                    return 2131099904;
+                    return Resource.Drawable.branding__valvilia__artworkbottom;
                 case "/Icons/FromDesktop/branding/valvilia/logo.png":
-                    return 2131099905;
+                    return Resource.Drawable.branding__valvilia__logo;
                 case "/Icons/FromDesktop/branding/valvilia/tilebottom.png":
-                    return 2131099906;
+                    return Resource.Drawable.branding__valvilia__tilebottom;
                 case "/Icons/FromDesktop/branding/valvilia/tilelogo.png":
-                    return 2131099907;
+                    return Resource.Drawable.branding__valvilia__tilelogo;
                 case "/Icons/FromDesktop/branding/valvilia/tilelogoright.png":
-                    return 2131099908;
+                    return Resource.Drawable.branding__valvilia__tilelogoright;
                 case "/Icons/FromDesktop/branding/soltezo/logo.png":
-                    return 2131099909;
+                    return Resource.Drawable.branding__soltezo__logo;
                 case "/Icons/FromDesktop/branding/dalnovio/artworkbottom.png":
-                    return 2131099910;
+                    return Resource.Drawable.branding__dalnovio__artworkbottom;
                 case "/Icons/FromDesktop/branding/dalnovio/logo.png":
-                    return 2131099911;
+                    return Resource.Drawable.branding__dalnovio__logo;
                 case "/Icons/FromDesktop/branding/dalnovio/tilelogo.png":
-                    return 2131099912;
+                    return Resource.Drawable.branding__dalnovio__tilelogo;
                 case "/Icons/FromDesktop/branding/dalnovio/tilelogoright.png":
-                    return 2131099913;
+                    return Resource.Drawable.branding__dalnovio__tilelogoright;
                 case "/Icons/FromDesktop/branding/tapextension/artworkbottom.png":
-                    return 2131099914;
+                    return Resource.Drawable.branding__tapextension__artworkbottom;
                 case "/Icons/FromDesktop/branding/tapextension/logo.png":
-                    return 2131099915;
+                    return Resource.Drawable.branding__tapextension__logo;
                 case "/Icons/FromDesktop/branding/tapextension/tilelogoright.png":
-                    return 2131099916;
+                    return Resource.Drawable.branding__tapextension__tilelogoright;
                 case "/Icons/FromDesktop/branding/bridazo/artworkbottom.png":
-                    return 2131099917;
+                    return Resource.Drawable.branding__bridazo__artworkbottom;
                 case "/Icons/FromDesktop/branding/bridazo/logo.png":
-                    return 2131099918;
+                    return Resource.Drawable.branding__bridazo__logo;
                 case "/Icons/FromDesktop/branding/bridazo/tilebottom.png":
-                    return 2131099919;
+                    return Resource.Drawable.branding__bridazo__tilebottom;
                 case "/Icons/FromDesktop/branding/bridazo/tilelogoright.png":
-                    return 2131099920;
+                    return Resource.Drawable.branding__bridazo__tilelogoright;
                 case "/Icons/FromDesktop/branding/totem/artworkbottom.png":
-                    return 2131099921;
+                    return Resource.Drawable.branding__totem__artworkbottom;
                 case "/Icons/FromDesktop/branding/totem/logo.png":
-                    return 2131099922;
+                    return Resource.Drawable.branding__totem__logo;
                 case "/Icons/FromDesktop/branding/totem/tilelogo.png":
-                    return 2131099923;
+                    return Resource.Drawable.branding__totem__tilelogo;
                 case "/Icons/FromDesktop/branding/totem/tilelogoright.png":
-                    return 2131099924;
+                    return Resource.Drawable.branding__totem__tilelogoright;
                 case "/Icons/FromDesktop/branding/jaltalin/logo.png":
-                    return 2131099925;
+                    return Resource.Drawable.branding__jaltalin__logo;
                 case "/Icons/FromDesktop/branding/jaltalin/tilelogo.png":
-                    return 2131099926;
+                    return Resource.Drawable.branding__jaltalin__tilelogo;
                 case "/Icons/FromDesktop/branding/jaltalin/tilelogoright.png":
-                    return 2131099927;
+                    return Resource.Drawable.branding__jaltalin__tilelogoright;
                 case "/Icons/FromDesktop/branding/zalvivia/artworkbottom.png":
-                    return 2131099928;
+                    return Resource.Drawable.branding__zalvivia__artworkbottom;
                 case "/Icons/FromDesktop/branding/zalvivia/logo.png":
-                    return 2131099929;
+                    return Resource.Drawable.branding__zalvivia__logo;
                 case "/Icons/FromDesktop/branding/zalvivia/tilebottom.png":
-                    return 2131099930;
+                    return Resource.Drawable.branding__zalvivia__tilebottom;
                 case "/Icons/FromDesktop/branding/zalvivia/tilelogo.png":
-                    return 2131099931;
+                    return Resource.Drawable.branding__zalvivia__tilelogo;
                 case "/Icons/FromDesktop/branding/zalvivia/tilelogoright.png":
-                    return 2131099932;
+                    return Resource.Drawable.branding__zalvivia__tilelogoright;
                 case "/Icons/FromDesktop/branding/dalnovel/artworkbottom.png":
-                    return 2131099933;
+                    return Resource.Drawable.branding__dalnovel__artworkbottom;
                 case "/Icons/FromDesktop/branding/dalnovel/customlogo.png":
-                    return 2131099934;
+                    return Resource.Drawable.branding__dalnovel__customlogo;
                 case "/Icons/FromDesktop/branding/dalnovel/logo.png":
-                    return 2131099935;
+                    return Resource.Drawable.branding__dalnovel__logo;
                 case "/Icons/FromDesktop/branding/dalnovel/tilebottom.png":
-                    return 2131099936;
+                    return Resource.Drawable.branding__dalnovel__tilebottom;
                 case "/Icons/FromDesktop/branding/dalnovel/tilelogo.png":
-                    return 2131099937;
+                    return Resource.Drawable.branding__dalnovel__tilelogo;
                 case "/Icons/FromDesktop/branding/dalnovel/tilelogoright.png":
-                    return 2131099938;
+                    return Resource.Drawable.branding__dalnovel__tilelogoright;
                 case "/Icons/FromDesktop/branding/alviria/logo.png":
-                    return 2131099939;
+                    return Resource.Drawable.branding__alviria__logo;
                 case "/Icons/FromDesktop/branding/alviria/tilelogo.png":
-                    return 2131099940;
+                    return Resource.Drawable.branding__alviria__tilelogo;
                 case "/Icons/FromDesktop/briefcase.png":
                     return Resource.Drawable.briefcase;
                 case "/Icons/FromDesktop/briefcaseadd.png":
@@ -774,9 +771,7 @@ namespace MiviNor.UI.Droid
                 case "/Icons/FromDesktop/new_small.png":
                     return Resource.Drawable.new_small;
                 case "/Icons/FromDesktop/new.png":
-                    // This entry, like the other numeric returns, gives a fixed drawable id
-                    // instead of a generated field.
-                    return 2131100089;
+                    return Resource.Drawable.new_;
                 case "/Icons/FromDesktop/newfolder.png":
                     return Resource.Drawable.newfolder;
                 case "/Icons/FromDesktop/newsevents.png":
@@ -820,8 +815,7 @@ namespace MiviNor.UI.Droid
                 case "/Icons/FromDesktop/recyclingbin.png":
                     return Resource.Drawable.recyclingbin;
                 case "/Icons/FromDesktop/red_gradient_box.9.png":
-                    // This entry also returns a fixed id instead of a generated field.
-                    return 2131100125;
+                    return Resource.Drawable.red_gradient_box;
                 case "/Icons/FromDesktop/redlight.png":
                     return Resource.Drawable.redlight;
                 case "/Icons/FromDesktop/refresh.png":
@@ -1015,115 +1009,115 @@ namespace MiviNor.UI.Droid
                 case "/Icons/FromDesktop/theme/bluebackview.png":
                     // The theme icons below all return fixed numeric ids instead of
                     // Resource.Drawable fields.
-                    return 2131100247;
+                    return Resource.Drawable.theme__bluebackview;
                 case "/Icons/FromDesktop/theme/bluebottomview.png":
-                    return 2131100248;
+                    return Resource.Drawable.theme__bluebottomview;
                 case "/Icons/FromDesktop/theme/bluefrontview.png":
-                    return 2131100249;
+                    return Resource.Drawable.theme__bluefrontview;
                 case "/Icons/FromDesktop/theme/bluegtmmodel.png":
-                    return 2131100250;
+                    return Resource.Drawable.theme__bluegtmmodel;
                 case "/Icons/FromDesktop/theme/blueleftview.png":
-                    return 2131100251;
+                    return Resource.Drawable.theme__blueleftview;
                 case "/Icons/FromDesktop/theme/bluelwmmodel.png":
-                    return 2131100252;
+                    return Resource.Drawable.theme__bluelwmmodel;
                 case "/Icons/FromDesktop/theme/bluemove.png":
-                    return 2131100253;
+                    return Resource.Drawable.theme__bluemove;
                 case "/Icons/FromDesktop/theme/blueperspectiveview.png":
-                    return 2131100254;
+                    return Resource.Drawable.theme__blueperspectiveview;
                 case "/Icons/FromDesktop/theme/bluerightview.png":
-                    return 2131100255;
+                    return Resource.Drawable.theme__bluerightview;
                 case "/Icons/FromDesktop/theme/bluerotate.png":
-                    return 2131100256;
+                    return Resource.Drawable.theme__bluerotate;
                 case "/Icons/FromDesktop/theme/bluetopview.png":
-                    return 2131100257;
+                    return Resource.Drawable.theme__bluetopview;
                 case "/Icons/FromDesktop/theme/blueview.png":
-                    return 2131100258;
+                    return Resource.Drawable.theme__blueview;
                 case "/Icons/FromDesktop/theme/bluezoomplus.png":
-                    return 2131100259;
+                    return Resource.Drawable.theme__bluezoomplus;
                 case "/Icons/FromDesktop/theme/copyblue.png":
-                    return 2131100260;
+                    return Resource.Drawable.theme__copyblue;
                 case "/Icons/FromDesktop/theme/deleteblue.png":
-                    return 2131100261;
+                    return Resource.Drawable.theme__deleteblue;
                 case "/Icons/FromDesktop/theme/jobaddblue.png":
-                    return 2131100262;
+                    return Resource.Drawable.theme__jobaddblue;
                 case "/Icons/FromDesktop/theme/jobexitblue.png":
-                    return 2131100263;
+                    return Resource.Drawable.theme__jobexitblue;
                 case "/Icons/FromDesktop/theme/openfolderblue.png":
-                    return 2131100264;
+                    return Resource.Drawable.theme__openfolderblue;
                 case "/Icons/FromDesktop/theme/rankedactiveicon.png":
-                    return 2131100265;
+                    return Resource.Drawable.theme__rankedactiveicon;
                 case "/Icons/FromDesktop/theme/refreshblue.png":
-                    return 2131100266;
+                    return Resource.Drawable.theme__refreshblue;
                 case "/Icons/FromDesktop/theme/sendblue.png":
-                    return 2131100267;
+                    return Resource.Drawable.theme__sendblue;
                 case "/Icons/FromDesktop/theme/taskmenubaraddtojobassembly.png":
-                    return 2131100268;
+                    return Resource.Drawable.theme__taskmenubaraddtojobassembly;
                 case "/Icons/FromDesktop/theme/taskmenubarcancelassembly.png":
-                    return 2131100269;
+                    return Resource.Drawable.theme__taskmenubarcancelassembly;
                 case "/Icons/FromDesktop/theme/taskmenubarchat.png":
-                    return 2131100270;
+                    return Resource.Drawable.theme__taskmenubarchat;
                 case "/Icons/FromDesktop/theme/taskmenubarhelp.png":
-                    return 2131100271;
+                    return Resource.Drawable.theme__taskmenubarhelp;
                 case "/Icons/FromDesktop/theme/taskmenubarhome.png":
-                    return 2131100272;
+                    return Resource.Drawable.theme__taskmenubarhome;
                 case "/Icons/FromDesktop/theme/taskmenubarindustrysolution.png":
-                    return 2131100273;
+                    return Resource.Drawable.theme__taskmenubarindustrysolution;
                 case "/Icons/FromDesktop/theme/taskmenubarjob.png":
-                    return 2131100274;
+                    return Resource.Drawable.theme__taskmenubarjob;
                 case "/Icons/FromDesktop/theme/taskmenubarjobexit.png":
-                    return 2131100275;
+                    return Resource.Drawable.theme__taskmenubarjobexit;
                 case "/Icons/FromDesktop/theme/taskmenubarjobreturn.png":
-                    return 2131100276;
+                    return Resource.Drawable.theme__taskmenubarjobreturn;
                 case "/Icons/FromDesktop/theme/taskmenubarmyshop.png":
-                    return 2131100277;
+                    return Resource.Drawable.theme__taskmenubarmyshop;
                 case "/Icons/FromDesktop/theme/taskmenubarquicksearch.png":
-                    return 2131100278;
+                    return Resource.Drawable.theme__taskmenubarquicksearch;
                 case "/Icons/FromDesktop/theme/taskmenubarreturntojob.png":
-                    return 2131100279;
+                    return Resource.Drawable.theme__taskmenubarreturntojob;
                 case "/Icons/FromDesktop/theme/taskmenubarreturntomytools.png":
-                    return 2131100280;
+                    return Resource.Drawable.theme__taskmenubarreturntomytools;
                 case "/Icons/FromDesktop/theme/taskmenubarreturntomyworkholdings.png":
-                    return 2131100281;
+                    return Resource.Drawable.theme__taskmenubarreturntomyworkholdings;
                 case "/Icons/FromDesktop/theme/taskmenubarsearch.png":
-                    return 2131100282;
+                    return Resource.Drawable.theme__taskmenubarsearch;
                 case "/Icons/FromDesktop/theme/taskmenubarsearchbyproduct.png":
-                    return 2131100283;
+                    return Resource.Drawable.theme__taskmenubarsearchbyproduct;
                 case "/Icons/FromDesktop/theme/taskmenubarsearchwithgenius.png":
-                    return 2131100284;
+                    return Resource.Drawable.theme__taskmenubarsearchwithgenius;
                 case "/Icons/FromDesktop/theme/taskmenubarshoppingcart.png":
-                    return 2131100285;
+                    return Resource.Drawable.theme__taskmenubarshoppingcart;
                 case "/Icons/FromDesktop/theme/taskmenubarshoppingcartreturn.png":
-                    return 2131100286;
+                    return Resource.Drawable.theme__taskmenubarshoppingcartreturn;
                 case "/Icons/FromDesktop/theme/taskmenubarsupport.png":
-                    return 2131100287;
+                    return Resource.Drawable.theme__taskmenubarsupport;
                 case "/Icons/FromDesktop/theme/taskmenubartips.png":
-                    return 2131100288;
+                    return Resource.Drawable.theme__taskmenubartips;
                 case "/Icons/FromDesktop/theme/taskmenubartoolassembly.png":
-                    return 2131100289;
+                    return Resource.Drawable.theme__taskmenubartoolassembly;
                 case "/Icons/FromDesktop/theme/taskmenubarvideo.png":
-                    return 2131100290;
+                    return Resource.Drawable.theme__taskmenubarvideo;
                 case "/Icons/FromDesktop/theme/tilesactiveicon.png":
-                    return 2131100291;
+                    return Resource.Drawable.theme__tilesactiveicon;
                 case "/Icons/FromDesktop/theme/whitefrontview.png":
-                    return 2131100292;
+                    return Resource.Drawable.theme__whitefrontview;
                 case "/Icons/FromDesktop/theme/whitegtmmodel.png":
-                    return 2131100293;
+                    return Resource.Drawable.theme__whitegtmmodel;
                 case "/Icons/FromDesktop/theme/whitelwmmodel.png":
-                    return 2131100294;
+                    return Resource.Drawable.theme__whitelwmmodel;
                 case "/Icons/FromDesktop/theme/whitemove.png":
-                    return 2131100295;
+                    return Resource.Drawable.theme__whitemove;
                 case "/Icons/FromDesktop/theme/whiteperspectiveview.png":
-                    return 2131100296;
+                    return Resource.Drawable.theme__whiteperspectiveview;
                 case "/Icons/FromDesktop/theme/whiterankedactiveicon.png":
-                    return 2131100297;
+                    return Resource.Drawable.theme__whiterankedactiveicon;
                 case "/Icons/FromDesktop/theme/whiterotate.png":
-                    return 2131100298;
+                    return Resource.Drawable.theme__whiterotate;
                 case "/Icons/FromDesktop/theme/whitetilesactiveicon.png":
-                    return 2131100299;
+                    return Resource.Drawable.theme__whitetilesactiveicon;
                 case "/Icons/FromDesktop/theme/whitezoomplus.png":
-                    return 2131100300;
+                    return Resource.Drawable.theme__whitezoomplus;
                 case "/Icons/FromDesktop/theme/zoomtofitwhite.png":
-                    return 2131100301;
+                    return Resource.Drawable.theme__zoomtofitwhite;
                 case "/Icons/FromDesktop/tilesactiveicon.png":
                     return Resource.Drawable.tilesactiveicon;
                 case "/Icons/FromDesktop/tips.png":
