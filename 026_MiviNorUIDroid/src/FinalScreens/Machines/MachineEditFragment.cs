@@ -59,7 +59,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Machines
 		{
 			InitBindingContext(inflater);
 
-			var view = inflater.Inflate(2131296351, container, false);
+			var view = inflater.Inflate(Resource.Layout.machine_edit, container, false);
 
 			return view;
 		}
@@ -218,62 +218,62 @@ namespace MiviNor.UI.Droid.FinalScreens.Machines
 
 		public RelativeLayout FeaturePage
 		{
-			get { return _featurePage ?? (_featurePage = AndroidDesignerExtensions.FindViewById<RelativeLayout>(this, 2131165365)); }
+			get { return _featurePage ?? (_featurePage = AndroidDesignerExtensions.FindViewById<RelativeLayout>(this, Resource.Id.FeaturePage)); }
 		}
 
 		public FlowLayout MenuLayoutTop
 		{
-			get { return _menuLayoutTop ?? (_menuLayoutTop = AndroidDesignerExtensions.FindViewById<FlowLayout>(this, 2131165602)); }
+			get { return _menuLayoutTop ?? (_menuLayoutTop = AndroidDesignerExtensions.FindViewById<FlowLayout>(this, Resource.Id.MenuLayoutTop)); }
 		}
 
 		public UnitSwitch UnitsSwitch
 		{
-			get { return _unitsSwitch ?? (_unitsSwitch = AndroidDesignerExtensions.FindViewById<UnitSwitch>(this, 2131165867)); }
+			get { return _unitsSwitch ?? (_unitsSwitch = AndroidDesignerExtensions.FindViewById<UnitSwitch>(this, Resource.Id.UnitsSwitch)); }
 		}
 
 		public LinearLayout MainLayout
 		{
-			get { return _mainLayout ?? (_mainLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, 2131165568)); }
+			get { return _mainLayout ?? (_mainLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, Resource.Id.MainLayout)); }
 		}
 
 		public RelativeLayout RightPane
 		{
-			get { return _rightPane ?? (_rightPane = AndroidDesignerExtensions.FindViewById<RelativeLayout>(this, 2131165717)); }
+			get { return _rightPane ?? (_rightPane = AndroidDesignerExtensions.FindViewById<RelativeLayout>(this, Resource.Id.RightPane)); }
 		}
 
 		public ImageViewEx Image
 		{
-			get { return _image ?? (_image = AndroidDesignerExtensions.FindViewById<ImageViewEx>(this, 2131165487)); }
+			get { return _image ?? (_image = AndroidDesignerExtensions.FindViewById<ImageViewEx>(this, Resource.Id.Image)); }
 		}
 
 		public LinearLayout ChooseImageLayout
 		{
-			get { return _chooseImageLayout ?? (_chooseImageLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, 2131165256)); }
+			get { return _chooseImageLayout ?? (_chooseImageLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, Resource.Id.ChooseImageLayout)); }
 		}
 
 		public TextView ChooseImageCaption
 		{
-			get { return _chooseImageCaption ?? (_chooseImageCaption = AndroidDesignerExtensions.FindViewById<TextView>(this, 2131165255)); }
+			get { return _chooseImageCaption ?? (_chooseImageCaption = AndroidDesignerExtensions.FindViewById<TextView>(this, Resource.Id.ChooseImageCaption)); }
 		}
 
 		public Android.Widget.ProgressBar ImageProgressBar
 		{
-			get { return _imageProgressBar ?? (_imageProgressBar = AndroidDesignerExtensions.FindViewById<Android.Widget.ProgressBar>(this, 2131165493)); }
+			get { return _imageProgressBar ?? (_imageProgressBar = AndroidDesignerExtensions.FindViewById<Android.Widget.ProgressBar>(this, Resource.Id.ImageProgressBar)); }
 		}
 
 		public TextView ErrorTextView
 		{
-			get { return _errorTextView ?? (_errorTextView = AndroidDesignerExtensions.FindViewById<TextView>(this, 2131165344)); }
+			get { return _errorTextView ?? (_errorTextView = AndroidDesignerExtensions.FindViewById<TextView>(this, Resource.Id.ErrorTextView)); }
 		}
 
 		public LinearLayout ProgressBar
 		{
-			get { return _progressBar ?? (_progressBar = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, 2131165679)); }
+			get { return _progressBar ?? (_progressBar = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, Resource.Id.ProgressBar)); }
 		}
 
 		public TextView LoadingMessage
 		{
-			get { return _loadingMessage ?? (_loadingMessage = AndroidDesignerExtensions.FindViewById<TextView>(this, 2131165550)); }
+			get { return _loadingMessage ?? (_loadingMessage = AndroidDesignerExtensions.FindViewById<TextView>(this, Resource.Id.LoadingMessage)); }
 		}
 
 		/// <summary>

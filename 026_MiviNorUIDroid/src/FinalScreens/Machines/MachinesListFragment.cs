@@ -56,7 +56,7 @@ namespace MiviNor.UI.Droid.FinalScreens.Machines
 		{
 			InitBindingContext(inflater);
 
-			var view = AndroidBindingContext.BindingInflate(2131296352, container, false);
+			var view = AndroidBindingContext.BindingInflate(Resource.Layout.machines_list, container, false);
 
 			return view;
 		}
@@ -246,52 +246,52 @@ namespace MiviNor.UI.Droid.FinalScreens.Machines
 
 		public LinearLayout MenuLayoutTop
 		{
-			get { return _menuLayoutTop ?? (_menuLayoutTop = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, 2131165602)); }
+			get { return _menuLayoutTop ?? (_menuLayoutTop = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, Resource.Id.MenuLayoutTop)); }
 		}
 
 		public GridView GridView
 		{
-			get { return _gridView ?? (_gridView = AndroidDesignerExtensions.FindViewById<GridView>(this, 2131165458)); }
+			get { return _gridView ?? (_gridView = AndroidDesignerExtensions.FindViewById<GridView>(this, Resource.Id.GridView)); }
 		}
 
 		public LinearLayout DetailsLayout
 		{
-			get { return _detailsLayout ?? (_detailsLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, 2131165316)); }
+			get { return _detailsLayout ?? (_detailsLayout = AndroidDesignerExtensions.FindViewById<LinearLayout>(this, Resource.Id.DetailsLayout)); }
 		}
 
 		public TextView DetailsTitle
 		{
-			get { return _detailsTitle ?? (_detailsTitle = AndroidDesignerExtensions.FindViewById<TextView>(this, 2131165319)); }
+			get { return _detailsTitle ?? (_detailsTitle = AndroidDesignerExtensions.FindViewById<TextView>(this, Resource.Id.DetailsTitle)); }
 		}
 
 		public FrameLayout scrollView1
 		{
-			get { return _scrollView1 ?? (_scrollView1 = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, 2131166014)); }
+			get { return _scrollView1 ?? (_scrollView1 = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, Resource.Id.scrollView1)); }
 		}
 
 		public TableLayout DetailsTable
 		{
-			get { return _detailsTable ?? (_detailsTable = AndroidDesignerExtensions.FindViewById<TableLayout>(this, 2131165318)); }
+			get { return _detailsTable ?? (_detailsTable = AndroidDesignerExtensions.FindViewById<TableLayout>(this, Resource.Id.DetailsTable)); }
 		}
 
 		public FrameLayout LoginPrompt
 		{
-			get { return _loginPrompt ?? (_loginPrompt = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, 2131165553)); }
+			get { return _loginPrompt ?? (_loginPrompt = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, Resource.Id.LoginPrompt)); }
 		}
 
 		public Button LoginPromptText
 		{
-			get { return _loginPromptText ?? (_loginPromptText = AndroidDesignerExtensions.FindViewById<Button>(this, 2131165554)); }
+			get { return _loginPromptText ?? (_loginPromptText = AndroidDesignerExtensions.FindViewById<Button>(this, Resource.Id.LoginPromptText)); }
 		}
 
 		public FrameLayout ProgressBar
 		{
-			get { return _progressBar ?? (_progressBar = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, 2131165679)); }
+			get { return _progressBar ?? (_progressBar = AndroidDesignerExtensions.FindViewById<FrameLayout>(this, Resource.Id.ProgressBar)); }
 		}
 
 		public TextView LoadingMessage
 		{
-			get { return _loadingMessage ?? (_loadingMessage = AndroidDesignerExtensions.FindViewById<TextView>(this, 2131165550)); }
+			get { return _loadingMessage ?? (_loadingMessage = AndroidDesignerExtensions.FindViewById<TextView>(this, Resource.Id.LoadingMessage)); }
 		}
 
 		public override void OnDestroyView()
