@@ -74,8 +74,8 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
                 // 10 dp is applied as left and right padding; on a density-2 screen that is 20 px.
                 int padding = ViewHelper.DpToPx(10);
 
-                GroupTabButton.SetBackgroundResource(DataContext.IsGroupTabSelected ? 2131100065 : 2131100066);
-                StandardTabButton.SetBackgroundResource(DataContext.IsAdvancedDescriptionTabSelected ? 2131100065 : 2131100066);
+                GroupTabButton.SetBackgroundResource(DataContext.IsGroupTabSelected ? Resource.Drawable.machining_strategy_tab_active : Resource.Drawable.machining_strategy_tab_inactive);
+                StandardTabButton.SetBackgroundResource(DataContext.IsAdvancedDescriptionTabSelected ? Resource.Drawable.machining_strategy_tab_active : Resource.Drawable.machining_strategy_tab_inactive);
 
                 // Setting the background resource can replace the padding, so the horizontal
                 // padding is set again after it, keeping the top and bottom values.
@@ -236,17 +236,17 @@ namespace MiviNor.UI.Droid.FinalScreens.Jobs.Materials
         /// </summary>
         public FrameLayout FragmentContent => _fragmentContent ?? (_fragmentContent = this.FindViewById<FrameLayout>(Resource.Id.fragment_content));
         public LinearLayout TabLayout => _tabLayout ?? (_tabLayout = this.FindViewById<LinearLayout>(Resource.Id.tabLayout));
-        public Button StandardTabButton => _standardTabButton ?? (_standardTabButton = this.FindViewById<Button>(2131165791));
-        public Button GroupTabButton => _groupTabButton ?? (_groupTabButton = this.FindViewById<Button>(2131165460));
-        public TextView DescriptionLabel => _descriptionLabel ?? (_descriptionLabel = this.FindViewById<TextView>(2131165311));
-        public TextView MaterialGroupLabel => _materialGroupLabel ?? (_materialGroupLabel = this.FindViewById<TextView>(2131165576));
-        public TextView MaterialGroup => _materialGroup ?? (_materialGroup = this.FindViewById<TextView>(2131165575));
-        public TextView MaterialSubGroupLabel => _materialSubGroupLabel ?? (_materialSubGroupLabel = this.FindViewById<TextView>(2131165592));
-        public TextView MaterialSubGroup => _materialSubGroup ?? (_materialSubGroup = this.FindViewById<TextView>(2131165589));
-        public TextView HardnessHBLabel => _hardnessHBLabel ?? (_hardnessHBLabel = this.FindViewById<TextView>(2131165464));
-        public TextView HardnessHB => _hardnessHB ?? (_hardnessHB = this.FindViewById<TextView>(2131165463));
-        public TextView HardnessHRCLabel => _hardnessHRCLabel ?? (_hardnessHRCLabel = this.FindViewById<TextView>(2131165466));
-        public TextView HardnessHRC => _hardnessHRC ?? (_hardnessHRC = this.FindViewById<TextView>(2131165465));
+        public Button StandardTabButton => _standardTabButton ?? (_standardTabButton = this.FindViewById<Button>(Resource.Id.StandardTabButton));
+        public Button GroupTabButton => _groupTabButton ?? (_groupTabButton = this.FindViewById<Button>(Resource.Id.GroupTabButton));
+        public TextView DescriptionLabel => _descriptionLabel ?? (_descriptionLabel = this.FindViewById<TextView>(Resource.Id.DescriptionLabel));
+        public TextView MaterialGroupLabel => _materialGroupLabel ?? (_materialGroupLabel = this.FindViewById<TextView>(Resource.Id.MaterialGroupLabel));
+        public TextView MaterialGroup => _materialGroup ?? (_materialGroup = this.FindViewById<TextView>(Resource.Id.MaterialGroup));
+        public TextView MaterialSubGroupLabel => _materialSubGroupLabel ?? (_materialSubGroupLabel = this.FindViewById<TextView>(Resource.Id.MaterialSubGroupLabel));
+        public TextView MaterialSubGroup => _materialSubGroup ?? (_materialSubGroup = this.FindViewById<TextView>(Resource.Id.MaterialSubGroup));
+        public TextView HardnessHBLabel => _hardnessHBLabel ?? (_hardnessHBLabel = this.FindViewById<TextView>(Resource.Id.HardnessHBLabel));
+        public TextView HardnessHB => _hardnessHB ?? (_hardnessHB = this.FindViewById<TextView>(Resource.Id.HardnessHB));
+        public TextView HardnessHRCLabel => _hardnessHRCLabel ?? (_hardnessHRCLabel = this.FindViewById<TextView>(Resource.Id.HardnessHRCLabel));
+        public TextView HardnessHRC => _hardnessHRC ?? (_hardnessHRC = this.FindViewById<TextView>(Resource.Id.HardnessHRC));
         public FrameLayout ProgressBar => _progressBar ?? (_progressBar = this.FindViewById<FrameLayout>(Resource.Id.progressShield));
         public TextView LoadingMessage => _loadingMessage ?? (_loadingMessage = this.FindViewById<TextView>(Resource.Id.loadingMessage));
 
