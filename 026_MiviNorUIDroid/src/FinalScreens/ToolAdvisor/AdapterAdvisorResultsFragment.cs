@@ -80,9 +80,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ToolAdvisor
             // Init binding
             InitBindingContext(inflater);
 
-            // The layout is referenced by its raw generated id, which has to match the current
-            // resource table.
-            return AndroidBindingContext.BindingInflate(2131296286, container, false);
+            return AndroidBindingContext.BindingInflate(Resource.Layout.adapter_advisor_results, container, false);
         }
 
         public override void OnInitialViewSetup() { }
