@@ -94,15 +94,15 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 				.Measuring(x => (x.Value?.Length ?? 0) + 2, x => x.Value?.GetHashCode() ?? 0),
 			Entry
 				.Create<EditableFirstCellModel>((v, c) => new SpreadSheetCellFirstEditable(v, c),
-					2131296451)
+					Resource.Layout.scell_first_editable)
 				.Measuring(MeasureFirstCell, HashFirstCell),
 			Entry
 				.Create((v, c) => new SpreadSheetHolderCheckable<MachiningSelectionCellModel>(v, c),
-					2131296449)
+					Resource.Layout.scell_checkable)
 				.Measuring(x => x.DeepLevel * 3 + 6, null, true),
 			Entry
 				.Create((v, c) => new SpreadSheetHolderCheckable<CheckableCellModel>(v, c),
-					2131296449)
+					Resource.Layout.scell_checkable)
 				.Measuring(x => x.DeepLevel * 3 + 6, null, true),
 			Entry
 				.Create((v, c) => new SpreadSheetHolderFirst<FirstCellModel>(v, c),
@@ -130,11 +130,11 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 				.Measuring(MeasureActionCell, HashActionCell),
 			Entry
 				.Create((v, c) => new SpreadSheetHolderString(v, c),
-					2131296450)
+					Resource.Layout.scell_string)
 				.Measuring(x => x.StringValue?.Length ?? 0, x => x.StringValue?.GetHashCode() ?? 0),
 			Entry
 				.Create((v, c) => new SpreadSheetHolderString(v, c),
-					2131296450)
+					Resource.Layout.scell_string)
 				.Measuring(x => x.StringValue?.Length ?? 0, x => x.StringValue?.GetHashCode() ?? 0),
 		};
 

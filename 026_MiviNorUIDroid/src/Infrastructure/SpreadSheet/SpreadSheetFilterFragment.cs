@@ -57,7 +57,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 		{
 			var dialog = new FocusRevokingAlertDialog(new ContextThemeWrapper(Activity, 16973941));
 			InitBindingContext(LayoutInflater.From(Activity));
-			var view = AndroidBindingContext.BindingInflate(2131296455, null);
+			var view = AndroidBindingContext.BindingInflate(Resource.Layout.spreadsheet_filter, null);
 
 			if (ViewHelper.IsDeviceTall)
 			{
@@ -97,7 +97,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 			}
 
 			InitBindingContext(inflater);
-			return AndroidBindingContext.BindingInflate(2131296455, container);
+			return AndroidBindingContext.BindingInflate(Resource.Layout.spreadsheet_filter, container);
 		}
 
 		public override void OnInitialViewSetup()
@@ -216,7 +216,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
 				int measuredHeight = FragmentView.MeasuredHeight;
 
-				var view = LayoutInflater.From(_parentView.Context).Inflate(2131296364, FragmentView as ViewGroup, false);
+				var view = LayoutInflater.From(_parentView.Context).Inflate(Resource.Layout.spreadsheet_filter_item, FragmentView as ViewGroup, false);
 				// One list row is inflated only to measure it. A negative width or height is a
 				// match/wrap constant, so the list width or an unspecified height is used instead.
 				view.Measure(view.LayoutParameters.Width < 0 ? View.MeasureSpec.MakeMeasureSpec(ListView.MeasuredWidth, MeasureSpecMode.Exactly) : View.MeasureSpec.MakeMeasureSpec(view.LayoutParameters.Width, MeasureSpecMode.Exactly),
@@ -551,47 +551,47 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 		/// </summary>
 		public EditText SearchString
 		{
-			get { return _searchString ?? (_searchString = this.FindViewById<EditText>(2131165731)); }
+			get { return _searchString ?? (_searchString = this.FindViewById<EditText>(Resource.Id.SearchString)); }
 		}
 
 		public RangeSeekBar RangeControl
 		{
-			get { return _rangeControl ?? (_rangeControl = this.FindViewById<RangeSeekBar>(2131165697)); }
+			get { return _rangeControl ?? (_rangeControl = this.FindViewById<RangeSeekBar>(Resource.Id.RangeControl)); }
 		}
 
 		public LinearLayout RangeEditLayout
 		{
-			get { return _rangeEditLayout ?? (_rangeEditLayout = this.FindViewById<LinearLayout>(2131165698)); }
+			get { return _rangeEditLayout ?? (_rangeEditLayout = this.FindViewById<LinearLayout>(Resource.Id.RangeEditLayout)); }
 		}
 
 		public EditText LowerValue
 		{
-			get { return _lowerValue ?? (_lowerValue = this.FindViewById<EditText>(2131165558)); }
+			get { return _lowerValue ?? (_lowerValue = this.FindViewById<EditText>(Resource.Id.LowerValue)); }
 		}
 
 		public ImageButton LowerPicker
 		{
-			get { return _lowerPicker ?? (_lowerPicker = this.FindViewById<ImageButton>(2131165557)); }
+			get { return _lowerPicker ?? (_lowerPicker = this.FindViewById<ImageButton>(Resource.Id.LowerPicker)); }
 		}
 
 		public EditText HigherValue
 		{
-			get { return _higherValue ?? (_higherValue = this.FindViewById<EditText>(2131165480)); }
+			get { return _higherValue ?? (_higherValue = this.FindViewById<EditText>(Resource.Id.HigherValue)); }
 		}
 
 		public ImageButton HigherPicker
 		{
-			get { return _higherPicker ?? (_higherPicker = this.FindViewById<ImageButton>(2131165479)); }
+			get { return _higherPicker ?? (_higherPicker = this.FindViewById<ImageButton>(Resource.Id.HigherPicker)); }
 		}
 
 		public CheckBox SelectAllCheckBox
 		{
-			get { return _selectAllCheckBox ?? (_selectAllCheckBox = this.FindViewById<CheckBox>(2131165739)); }
+			get { return _selectAllCheckBox ?? (_selectAllCheckBox = this.FindViewById<CheckBox>(Resource.Id.SelectAllCheckBox)); }
 		}
 
 		public MvxListView ListView
 		{
-			get { return _listView ?? (_listView = this.FindViewById<MvxListView>(2131165549)); }
+			get { return _listView ?? (_listView = this.FindViewById<MvxListView>(Resource.Id.ListView)); }
 		}
 
 		/// <summary>

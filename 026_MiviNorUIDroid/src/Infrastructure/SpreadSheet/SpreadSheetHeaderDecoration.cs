@@ -12,7 +12,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
         public SpreadSheetHeaderDecoration(Android.Content.Context ctx)
         {
 
-            Android.Content.Res.TypedArray styledAttributes = ctx.Theme.ObtainStyledAttributes(new[] { 2130837512 });
+            Android.Content.Res.TypedArray styledAttributes = ctx.Theme.ObtainStyledAttributes(new[] { Resource.Attribute.spreadsheetHeaderLineColor });
             _linePaint = new Paint()
             {
                 Color = styledAttributes.GetColor(0, (int)Color.Transparent),

@@ -358,10 +358,8 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
         public SpreadSheetHolderAddRelated(View itemView, IRowEventsCallback parent)
             : base(itemView, parent)
         {
-            // Resource identifiers are used as literal numbers, so they must match the app's
-            // generated resource table.
-            TextView = ItemView.FindViewById<TextView>(2131165837);
-            ImageView = ItemView.FindViewById<ImageViewEx>(2131165487);
+            TextView = ItemView.FindViewById<TextView>(Resource.Id.Title);
+            ImageView = ItemView.FindViewById<ImageViewEx>(Resource.Id.Image);
         }
 
         protected override void BindCell(AddRelatedItemCellModel cell)
@@ -619,19 +617,19 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
         public SpreadSheetHolderFirst(View itemView, IRowEventsCallback parent)
             : base(itemView, parent)
         {
-            OffsetView = ItemView.FindViewById(2131165787);
-            ExpanderImage = ItemView.FindViewById<ImageViewEx>(2131165784);
+            OffsetView = ItemView.FindViewById(Resource.Id.SpreadSheetViewRowOffset);
+            ExpanderImage = ItemView.FindViewById<ImageViewEx>(Resource.Id.SpreadSheetViewRowExpandable);
             if (ExpanderImage != null)
             {
                 ExpanderImage.Click += ExpanderOnClick;
             }
-            ImageView = ItemView.FindViewById<ImageViewEx>(2131165785);
-            CurrentImage = ItemView.FindViewById(2131165488);
+            ImageView = ItemView.FindViewById<ImageViewEx>(Resource.Id.SpreadSheetViewRowImage);
+            CurrentImage = ItemView.FindViewById(Resource.Id.ImageCurrent);
             if (CurrentImage != null)
             {
                 CurrentImage.Click += CurrentImageOnClick;
             }
-            TextView = ItemView.FindViewById<TextView>(2131165789);
+            TextView = ItemView.FindViewById<TextView>(Resource.Id.SpreadSheetViewRowText);
             OnPropertyChangedEventHandler += ModelOnPropertyChanged;
         }
 
@@ -695,11 +693,11 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
             // unlisted state removes it.
             if (model.DropDownState == DropDownState.Collapsed)
             {
-                ExpanderImage.SetImageResource(2131099956);
+                ExpanderImage.SetImageResource(Resource.Drawable.collapsed_hq);
             }
             else if (model.DropDownState == DropDownState.Expanded)
             {
-                ExpanderImage.SetImageResource(2131100006);
+                ExpanderImage.SetImageResource(Resource.Drawable.expanded_hq);
             }
             else if (model.DropDownState == DropDownState.NoData)
             {
@@ -746,10 +744,10 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
         public SpreadSheetHolderCheckable(View itemView, IRowEventsCallback parent)
             : base(itemView, parent)
         {
-            _radioButton = ItemView.FindViewById<RadioButton>(2131165788);
+            _radioButton = ItemView.FindViewById<RadioButton>(Resource.Id.SpreadSheetViewRowSelection);
             _radioButton.CheckedChange += CheckButtonOnCheckedChange;
 
-            _checkBox = ItemView.FindViewById<CheckBox>(2131165783);
+            _checkBox = ItemView.FindViewById<CheckBox>(Resource.Id.SpreadSheetViewRowCheck);
             _checkBox.CheckedChange += CheckButtonOnCheckedChange;
             OnPropertyChangedEventHandler += ModelOnPropertyChanged;
         }

@@ -23,12 +23,12 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
         public SpreadSheetHolderHeader(View itemView, IRowEventsCallback parent) : base(itemView, parent)
         {
-            ContainerView = ItemView.FindViewById(2131165471);
+            ContainerView = ItemView.FindViewById(Resource.Id.HeaderLayout);
             ContainerView.Click += ContainerViewClick;
             ContainerView.LongClick += ContainerViewLongClick;
-            InnerContainerView = ItemView.FindViewById(2131165500);
-            TextView = ItemView.FindViewById<TextView>(2131165473);
-            FilterImage = ItemView.FindViewById<ImageViewEx>(2131165413);
+            InnerContainerView = ItemView.FindViewById(Resource.Id.InnerContainer);
+            TextView = ItemView.FindViewById<TextView>(Resource.Id.HeaderText);
+            FilterImage = ItemView.FindViewById<ImageViewEx>(Resource.Id.FilterImage);
             _isStyleFractional = true;
             IsStyleFractional = false;
 
@@ -37,24 +37,24 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
                 FilterImage.Click += FilterImageClick;
             }
 
-            SortImageView = ItemView.FindViewById<ImageView>(2131165768);
+            SortImageView = ItemView.FindViewById<ImageView>(Resource.Id.SortImage);
 
-            TooltipImageView = ItemView.FindViewById<ImageView>(2131165336);
+            TooltipImageView = ItemView.FindViewById<ImageView>(Resource.Id.EllipsisImage);
 
-            CollapseImageView = ItemView.FindViewById<ImageViewEx>(2131165267);
+            CollapseImageView = ItemView.FindViewById<ImageViewEx>(Resource.Id.CollapseImage);
             if (CollapseImageView != null)
             {
                 CollapseImageView.Click += CollapseImageClick;
             }
 
-            CheckBox = ItemView.FindViewById<CheckBox>(2131165469);
+            CheckBox = ItemView.FindViewById<CheckBox>(Resource.Id.HeaderCheck);
             if (CheckBox != null)
             {
                 CheckBox.CheckedChange += CheckBoxCheckedChange;
             }
 
             OnPropertyChangedEventHandler += ModelOnPropertyChanged;
-            HeaderImage = ItemView.FindViewById<ImageViewEx>(2131165470);
+            HeaderImage = ItemView.FindViewById<ImageViewEx>(Resource.Id.HeaderImage);
         }
 
         public TextView TextView { get; }
@@ -192,7 +192,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
             if (filteringHeader.SortingVisible)
             {
-                SortImageView.SetImageResource(2131100009);
+                SortImageView.SetImageResource(Resource.Drawable.expanderVertical_hq);
                 SortImageView.SetPadding(0, 0, 0, 0);
                 // Descending uses the image as drawn; ascending turns it upside down.
                 SortImageView.Rotation = filteringHeader.HeaderSortingState == HeaderSortingState.ActiveDescending ? 0 : 180;
@@ -225,7 +225,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
                     _isStyleFractional = value;
                     var styledAttributes = ItemView.Context.ObtainStyledAttributes(new[]
                     {
-                        value ? 2130837793 : 2130837792
+                        value ? Resource.Attribute.spreadsheetHeaderBackgroundFractional : Resource.Attribute.spreadsheetHeaderBackground
                     });
                     var drawable = styledAttributes.GetDrawable(0);
                     ContainerView.Background = drawable;
@@ -324,7 +324,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
         {
             var isVisible = filteringHeader.CollapseAvailable ? ViewStates.Visible : ViewStates.Gone;
             CollapseImageView.Visibility = isVisible;
-            int imageResource = filteringHeader.HeaderCollapseState == HeaderCollapseState.Collapsed ? 2131099956 : 2131100006;
+            int imageResource = filteringHeader.HeaderCollapseState == HeaderCollapseState.Collapsed ? Resource.Drawable.collapsed_hq : Resource.Drawable.expanded_hq;
             CollapseImageView.SetImageResource(imageResource);
             // Tag holds 1 for collapsed and 0 otherwise, matching the image chosen above.
             CollapseImageView.Tag = filteringHeader.HeaderCollapseState == HeaderCollapseState.Collapsed ? 1 : 0;

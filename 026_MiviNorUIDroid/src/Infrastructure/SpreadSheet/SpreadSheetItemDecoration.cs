@@ -78,7 +78,7 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
                 StrokeWidth = ViewHelper.DpToPx(4f)
             };
 
-            var sharedAttrs = ctx.Theme.ObtainStyledAttributes(new int[] { 2130837511 });
+            var sharedAttrs = ctx.Theme.ObtainStyledAttributes(new int[] { Resource.Attribute.spreadsheetRowLineColor });
             _rowLineThickness = ViewHelper.DpToPx(1f);
             _rowLinePaint = new Paint
             {
