@@ -9,9 +9,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 	{
         protected override string GetItemText(ISelectableObject<IObjectDisplayInfo<string>> item)
 		{
-            var sd = item.ObjectData;
-            var text = sd.Value;
-		    return text;
+		    return item.ObjectData.Value;
 		}
 
 		protected override string GetItemMaterialCode(ISelectableObject<IObjectDisplayInfo<string>> item)
