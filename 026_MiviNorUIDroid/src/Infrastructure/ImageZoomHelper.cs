@@ -29,8 +29,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 			if(parentView.Drawable == null)
 				return null;
 
-			var helper = new ImageZoomHelper(parentView, container);
-			return helper;
+			return new ImageZoomHelper(parentView, container);
 		}
 
 		private ImageZoomHelper(ImageView parentView, FrameLayout container)

@@ -76,8 +76,7 @@ namespace MiviNor.UI.Droid.Infrastructure
 
             this.InitBindingContext(inflater);
 
-            var view = AndroidBindingContext.BindingInflate(Resource.Layout.view_popup_input, container, false);
-            return view;
+            return AndroidBindingContext.BindingInflate(Resource.Layout.view_popup_input, container, false);
         }
 
         public override void OnInitialViewSetup()

@@ -42,8 +42,7 @@ namespace MiviNor.UI.Droid.FinalScreens.NavigationBar
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.NavigationBarNew, container, false);
-            return view;
+            return inflater.Inflate(Resource.Layout.NavigationBarNew, container, false);
         }
 
         public override void OnInitialViewSetup()
