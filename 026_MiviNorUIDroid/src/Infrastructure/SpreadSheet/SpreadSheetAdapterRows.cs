@@ -642,10 +642,10 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
 		private static int MeasureActionCell(UserMessageWithActionCellModel x)
 		{
-			var strLenght = x.StringValue;
+			var stringValue = x.StringValue;
 			var cellSize = 0;
-			if (strLenght != null)
-				cellSize += strLenght.Length;
+			if (stringValue != null)
+				cellSize += stringValue.Length;
 			if (!string.IsNullOrEmpty(x.Image))
 			{
 				cellSize += 6; // Width of image approx. Depends on scell_first layouting
