@@ -96,10 +96,10 @@ namespace MiviNor.UI.Droid.Infrastructure
         bool IsEventOutside(MotionEvent ev)
         {
             View decor = Window.DecorView;
-            var insidi = new Rect(0, 0, decor.Width, decor.Height);
+            var inside = new Rect(0, 0, decor.Width, decor.Height);
             int slop = ViewConfiguration.Get(Context).ScaledTouchSlop;
-            insidi.Inset(-slop, -slop);
-            return !insidi.Contains((int)ev.GetX(), (int)ev.GetY());
+            inside.Inset(-slop, -slop);
+            return !inside.Contains((int)ev.GetX(), (int)ev.GetY());
         }
 
         /// <summary>
