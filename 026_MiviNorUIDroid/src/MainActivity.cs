@@ -120,7 +120,7 @@ namespace MiviNor.UI.Droid
             }
         }
 
-        // MULT-44067 - Encapsulate unified results processing mechanism.
+        // Result handlers of the activities started by StartActivityForResultEx, by request code.
         private readonly Dictionary<int, Action<Result, Intent>> _handlers = 
             new Dictionary<int, Action<Result, Intent>>();
 
@@ -139,7 +139,7 @@ namespace MiviNor.UI.Droid
                 recreation = true;
                 Log.Warn("  Activity was recreated, purging saved state.");
 
-                // MULT-45059: recreation without an app restart confuses some fragments - bounce to a clean/replayable start
+                // Recreation without an app restart confuses some fragments - bounce to a clean/replayable start
                 // please note that there are places which expect WorkflowAggregator to exist - even if it's in an UI-less state
                 bundle.Remove("android:support:fragments");
                 bundle.Remove("android:viewHierarchyState");
@@ -684,7 +684,7 @@ namespace MiviNor.UI.Droid
                 return;
             }
 
-            //MULT-46618 - Fix crash related to OnPause using the modern Android BeginTransaction's in this class
+            // Fix crash related to OnPause using the modern Android BeginTransaction's in this class
             var waa = Bootstrapper.Container.Resolve<WorkflowAggregatorAndroid>();
             SupportFragmentManager
                 .BeginTransaction()
@@ -818,7 +818,7 @@ namespace MiviNor.UI.Droid
         public IMvxBindingContext BindingContext { get; set; }
 
 
-        #region [MULT-40857] StartActivityForResults is brought back here
+        #region StartActivityForResults
 
         public void StartActivityForResultEx(Intent intent, Action<Result, Intent> handler)
         {
@@ -880,7 +880,7 @@ namespace MiviNor.UI.Droid
 
         #endregion
 
-        #region [MULT-49995] ENABLE SCREEN ROTATION IN MainActivity
+        #region ENABLE SCREEN ROTATION IN MainActivity
         public bool IsUILocked
         {
             get
