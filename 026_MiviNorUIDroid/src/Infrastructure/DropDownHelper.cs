@@ -195,7 +195,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                         button.SetTextSize(ComplexUnitType.Sp, 16f);
                         button.Text = label;
                         button.Click += TopButtonOnClick;
-                        _buttonFrame.AddView(button, new ViewGroup.MarginLayoutParams(-2, -2) { RightMargin = ViewHelper.DpToPx(3) });
+                        _buttonFrame.AddView(button, new ViewGroup.MarginLayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent) { RightMargin = ViewHelper.DpToPx(3) });
                     }
                     typedArray.Recycle();
                 }

@@ -65,7 +65,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             _parentLayout = parentLayout;
             _inflater = inflater ?? LayoutInflater.From(parentLayout.Context);
             // Every editor is 200dp wide; -2 is WrapContent, so its height follows its content.
-            _editableLayoutParams = new LinearLayout.LayoutParams(ViewHelper.DpToPx(200f), -2);
+            _editableLayoutParams = new LinearLayout.LayoutParams(ViewHelper.DpToPx(200f), ViewGroup.LayoutParams.WrapContent);
 
         }
 

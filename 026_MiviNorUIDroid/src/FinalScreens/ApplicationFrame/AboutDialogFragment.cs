@@ -93,7 +93,7 @@ namespace MiviNor.UI.Droid.FinalScreens.ApplicationFrame
             {
                 // Example: 580 dp at density 2.0 gives a width of 1160 px; -2 is the wrap_content
                 // layout value.
-                Dialog.Window.SetLayout(580f.DpToPx(), -2); // Fixed width, height equal to wrap_content
+                Dialog.Window.SetLayout(580f.DpToPx(), ViewGroup.LayoutParams.WrapContent); // Fixed width, height equal to wrap_content
             }
         }
 
