@@ -21,9 +21,9 @@ namespace MiviNor.UI.Droid.Infrastructure.SpreadSheet
 
         public SpreadSheetHolderUserMessageAction(View itemView, IRowEventsCallback parent) : base(itemView, parent)
         {
-            Image = ItemView.FindViewById<ImageViewEx>(16908294);
-            Text = ItemView.FindViewById<TextView>(16908308);
-            Button = ItemView.FindViewById<Button>(16908313);
+            Image = ItemView.FindViewById<ImageViewEx>(Android.Resource.Id.Icon);
+            Text = ItemView.FindViewById<TextView>(Android.Resource.Id.Text1);
+            Button = ItemView.FindViewById<Button>(Android.Resource.Id.Button1);
             Button.Click += ButtonOnClick;
         }
 
