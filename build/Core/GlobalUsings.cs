@@ -1,3 +1,3 @@
-// ApplicationObjectsProvider stands in 007 (MiviNor.Common) and, fuller, in 017 (MiviNor.Common.Core): files that
-// import both namespaces, or only 007's from outside it, get the fuller one.
+// ApplicationObjectsProvider stands in MiviNor.Common and, fuller, in MiviNor.Common.Core: files that
+// import both namespaces, or only MiviNor.Common from outside it, get the fuller one.
 global using ApplicationObjectsProvider = MiviNor.Common.Core.ApplicationObjectsProvider;

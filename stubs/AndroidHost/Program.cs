@@ -26,7 +26,7 @@ namespace AndroidHost
 			var resources = Environment.GetEnvironmentVariable("ANDROID_RESOURCES_DIR") ?? FindResources();
 			if (resources == null || !Directory.Exists(Path.Combine(resources, "layout")))
 			{
-				Console.Error.WriteLine("The app's resources (026_MiviNorUIDroid/Resources) were not found; set ANDROID_RESOURCES_DIR.");
+				Console.Error.WriteLine("The app's resources (src/MiviNor.UI.Droid/Resources) were not found; set ANDROID_RESOURCES_DIR.");
 				return 2;
 			}
 			Environment.SetEnvironmentVariable("ANDROID_RESOURCES_DIR", resources);
@@ -257,12 +257,12 @@ namespace AndroidHost
 			}
 		}
 
-		/// <summary>The repository's 026_MiviNorUIDroid/Resources, looked for upwards from the program's folder.</summary>
+		/// <summary>The repository's src/MiviNor.UI.Droid/Resources, looked for upwards from the program's folder.</summary>
 		static string FindResources()
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			{
-				var path = Path.Combine(dir.FullName, "026_MiviNorUIDroid", "Resources");
+				var path = Path.Combine(dir.FullName, "src", "MiviNor.UI.Droid", "Resources");
 				if (Directory.Exists(path)) return path;
 			}
 			return null;

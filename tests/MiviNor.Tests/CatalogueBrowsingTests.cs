@@ -198,7 +198,7 @@ namespace MiviNor.Tests
         [Fact]
         public void TheSidePanelShowsOneTabHeadPerPanelOfItsLatestModel()
         {
-            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= System.IO.Path.GetFullPath(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../026_MiviNorUIDroid/Resources"));
+            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= System.IO.Path.GetFullPath(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../src/MiviNor.UI.Droid/Resources"));
             var app = new MiviNor.UI.Droid.MainApplication();
             app.OnCreate();
             MiviNor.CommonMobile.Presenters.ProductView.SidePanelContainerModel Model(int panels) => new() { Panels = new(Enumerable.Range(0, panels).Select(_ => (MiviNor.CommonMobile.Presenters.ProductView.ISidePanelTabMobileViewModel)new PlainPanel())) };

@@ -11,7 +11,7 @@ using Fake = MiviNor.Tests.JobViewModelsTests.Fake;
 
 namespace MiviNor.Tests
 {
-    // Rules of the 031 controllers that the order and job flows rest on.
+    // Rules of the client infrastructure's controllers that the order and job flows rest on.
     public class ControllerTests
     {
         [Fact]

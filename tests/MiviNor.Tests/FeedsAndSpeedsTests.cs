@@ -14,8 +14,8 @@ namespace MiviNor.Tests
 {
     /// <summary>
     /// The feeds-and-speeds calculation of an assembly as the screens drive it: the brand helper's data
-    /// model (034) loading through the material provider (025) and Material.svc client (038) from the
-    /// stand-in, the screen's view model (031) and presenter (037).
+    /// model loading through the material provider and the Material.svc client from the
+    /// stand-in, the screen's view model and presenter.
     /// </summary>
     [Collection("WebServices")]
     public class FeedsAndSpeedsTests : IDisposable

@@ -39,7 +39,7 @@ namespace MiviNor.Tests
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
             };
             start.Environment["MIVINOR_SERVER_URI"] = Server.BaseUri + "WebServices";
-            start.Environment["ANDROID_RESOURCES_DIR"] = Path.Combine(Repo, "026_MiviNorUIDroid/Resources");
+            start.Environment["ANDROID_RESOURCES_DIR"] = Path.Combine(Repo, "src/MiviNor.UI.Droid/Resources");
             start.Environment["HOME"] = _home;
             // The device reaches the custom tool configurator's host names on this machine and trusts its certificate.
             start.Environment["MIVINOR_WEB_HOSTS"] = Server.Configurator.Hosts;

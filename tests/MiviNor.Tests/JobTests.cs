@@ -25,7 +25,7 @@ namespace MiviNor.Tests
 {
     /// <summary>
     /// Jobs and machines: through the host as a person uses them, and through the app's data layer (the user's jobs,
-    /// 025's machines data provider) against the web services stand-in on a free 127.0.0.1 port.
+    /// the machines data provider) against the web services stand-in on a free 127.0.0.1 port.
     /// </summary>
     [Collection("WebServices")]
     public class JobTests : IDisposable

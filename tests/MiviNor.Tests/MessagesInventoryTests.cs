@@ -430,7 +430,7 @@ namespace MiviNor.Tests
         public void AnExceptionNoCodeCaughtShowsTheErrorScreenUntilItIsClosed()
         {
             Android.Runtime.StandInDevice.BecomeUiThread();
-            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../026_MiviNorUIDroid/Resources"));
+            Android.Content.Res.ResourceRegistry.ResourceDirectory ??= Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../src/MiviNor.UI.Droid/Resources"));
             var app = new MiviNor.UI.Droid.MainApplication();
             app.OnCreate();
             // The app's container as Setup makes it (the error handler registered) and a screen of the app on show.

@@ -16,7 +16,7 @@ using Xunit;
 namespace MiviNor.Tests
 {
     /// <summary>
-    /// My tools' tool library calls (038's ToolLibraryServiceClient) against the web services stand-in: a signed-in
+    /// My tools' tool library calls (ToolLibraryServiceClient) against the web services stand-in: a signed-in
     /// user's tools made from catalogue items, copied into one of her jobs, removed.
     /// </summary>
     [Collection("WebServices")]
@@ -67,7 +67,7 @@ namespace MiviNor.Tests
         }
 
         /// <summary>
-        /// An assembly's Add to menu (031's copy view model) offers My tools when it copies into the tools library
+        /// An assembly's Add to menu (its copy view model) offers My tools when it copies into the tools library
         /// (as the assembly page does), and not for a job's tools.
         /// </summary>
         [Fact]

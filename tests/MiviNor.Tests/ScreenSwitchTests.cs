@@ -10,7 +10,7 @@ using Fake = MiviNor.Tests.JobViewModelsTests.Fake;
 
 namespace MiviNor.Tests
 {
-    // 037's screen switching: when the current screen is closed and when the switch is refused.
+    // The presenters' screen switching: when the current screen is closed and when the switch is refused.
     public class ScreenSwitchTests
     {
         private class Screen : IModel, IClosingAwareModel, IDisposable

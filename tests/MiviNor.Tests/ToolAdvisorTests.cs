@@ -16,7 +16,7 @@ using static MiviNor.Tests.Host;
 namespace MiviNor.Tests
 {
     /// <summary>
-    /// The tool advisor's rule engine calls (038's RuleEngineServiceClient) against the web services stand-in:
+    /// The tool advisor's rule engine calls (RuleEngineServiceClient) against the web services stand-in:
     /// the sequences offered are those whose every operation finds a tool for the entered parameters.
     /// </summary>
     [Collection("WebServices")]

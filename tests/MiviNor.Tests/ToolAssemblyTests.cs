@@ -25,7 +25,7 @@ namespace MiviNor.Tests
 {
     /// <summary>
     /// Tool assemblies as the app's data layer builds them (the signed-in user's job, its assembly, catalogue items
-    /// added to it, projection lengths, the name, problem reports, the 3D model through 025's ModelStore and 042's
+    /// added to it, projection lengths, the name, problem reports, the 3D model through ModelStore and the
     /// mesh reader), against the web services stand-in on a free 127.0.0.1 port.
     /// </summary>
     [Collection("WebServices")]

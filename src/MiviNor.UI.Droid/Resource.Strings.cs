@@ -1,5 +1,5 @@
 // The app's own texts that code in MiviNor.UI.Droid reads as Resource.X: there Resource names the generated Android
-// resource class, so each forwards to the shared client texts (022).
+// resource class, so each forwards to the shared client texts (MiviNor.Common.ClientLocalizableResources).
 namespace MiviNor.UI.Droid
 {
     public partial class Resource
