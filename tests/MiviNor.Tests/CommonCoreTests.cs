@@ -96,6 +96,21 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void DanishUiCultureIsDetectedAsDanish()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("da-DK");
+            try
+            {
+                Assert.Equal(MiviNor.Enumerations.Oav.LanguageId.Danish, CommonUtil.GetLanguageIdForCurrentCulture());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+            }
+        }
+
+        [Fact]
         public void ListThreadSafeCanBeChangedWhileBeingWalked()
         {
             var tasks = new ListThreadSafe<int> { 1, 2, 3 };

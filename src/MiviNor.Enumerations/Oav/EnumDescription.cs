@@ -67,10 +67,8 @@ namespace MiviNor.Enumerations.Oav
                 case LanguageId.Turkish:
                     description = @"tr";
                     break;
-                // Codes are returned exactly as written here. Callers comparing against other
-                // language-code lists should match these literals.
                 case LanguageId.Danish:
-                    description = @"dk";
+                    description = @"da";
                     break;
                 case LanguageId.Dutch:
                     description = @"nl";
