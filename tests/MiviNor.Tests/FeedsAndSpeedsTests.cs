@@ -115,6 +115,23 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void TheCalculationInformationIsAskedForInTheUnitGiven()
+        {
+            Units? asked = null;
+            _sessions.Server.Router.Add("Material", "GetFeedAndSpeedCalculationInfo", call =>
+            {
+                asked = call.Read<MiviNor.DataContracts.FeedAndSpeed.GetFeedAndSpeedCalculationInfoAndDefaultContext>().QueryContextFields.Unit;
+                return new MiviNorServer.Reply(new MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInfo(), typeof(MiviNor.DataContracts.FeedAndSpeed.FeedAndSpeedCalculationInfo));
+            });
+            var assembly = JobViewModelsTests.Fake.Create<IToolAssembly>(new() { ["Id"] = 1L, ["Brands"] = new List<Brand> { Brand.Ixrivik }, ["FeedsAndSpeedsDataModel"] = null });
+
+            // The user's base unit is metric; the caller asks in inches.
+            _user.DataProvider.MaterialDataProvider.GetFeedsAndSpeedsCalculationInformation(Units.Inch, assembly);
+
+            Assert.Equal(Units.Inch, asked);
+        }
+
+        [Fact]
         public void AnotherMaterialGivesItsOwnRangeAndResults()
         {
             var (vm, _) = Open<ReamerFeedsSpeedsViewModel>(220002);

@@ -157,7 +157,7 @@ namespace MiviNor.API.Provider
             // inside the service call.
             if (assembly == null)
                 throw new System.ArgumentNullException("assembly");
-            return _materialServiceClient.GetFeedAndSpeedCalulationInformation(_applicationSettings, assembly);
+            return _materialServiceClient.GetFeedAndSpeedCalulationInformation(_applicationSettings, assembly, unit);
         }
 
         /// <summary>

@@ -249,14 +249,13 @@ namespace MiviNor.Client.Services.RemoteWrapper
         /// </summary>
         /// <param name="applicationSettings"></param>
         /// <param name="assembly"></param>
+        /// <param name="unit">the units the information is asked in</param>
         /// <returns></returns>
-        public IFeedAndSpeedCalculationInfo GetFeedAndSpeedCalulationInformation(IApplicationSettings applicationSettings, IToolAssembly assembly)
+        public IFeedAndSpeedCalculationInfo GetFeedAndSpeedCalulationInformation(IApplicationSettings applicationSettings, IToolAssembly assembly, Units unit)
         {
             Brand cuttingToolBrand = assembly.Info.Brands.Any() ? assembly.Info.Brands.First() : applicationSettings.CurrentBrand;
 
-            // When the assembly has no feeds-and-speeds model, the current application units are
-            // used, so the calculation info is still fetched.
-            var feedAndSpeedCalculationInfo = GetFeedAndSpeedCalculationInfo(applicationSettings, cuttingToolBrand, assembly.Info.Id, assembly.FeedsAndSpeedsDataModel?.Unit ?? applicationSettings.CurrentUnits);
+            var feedAndSpeedCalculationInfo = GetFeedAndSpeedCalculationInfo(applicationSettings, cuttingToolBrand, assembly.Info.Id, unit);
 
             // feedAndSpeedCalculationInfo itself is not null-checked, so this line assumes the
             // service always returns an object.

@@ -15,7 +15,7 @@ namespace MiviNor.Client.ServicesInterface.RemoteWrapper
         IFeedAndSpeedInfo ComputeFeedsAndSpeedsRelatedInfo(IApplicationSettings applicationSettings, IToolAssembly assembly);
         IList<IMaterialDescription> FindWorkpieceMaterials(Brand brand, string groupFilter = null);
         IFeedAndSpeedDefaults GetDefaultsForFeedAndSpeed(IApplicationSettings applicationSettings, IToolAssembly assembly);
-        IFeedAndSpeedCalculationInfo GetFeedAndSpeedCalulationInformation(IApplicationSettings applicationSettings, IToolAssembly assembly);
+        IFeedAndSpeedCalculationInfo GetFeedAndSpeedCalulationInformation(IApplicationSettings applicationSettings, IToolAssembly assembly, Units unit);
         IList<IFeedAndSpeedInfo> GetFeedAndSpeedInformationForAssembly(IApplicationSettings applicationSettings, IToolAssembly assembly, Dictionary<string, string> machineParameters);
         IList<string> GetMaterialByStandards(string standard, Brand brand = Brand.AllBrands);
         IList<IGradeMaterialGroupInfo> GetMaterialGroupInformation(IApplicationSettings applicationSettings, string gradeFilter, IList<long> objectIds);
