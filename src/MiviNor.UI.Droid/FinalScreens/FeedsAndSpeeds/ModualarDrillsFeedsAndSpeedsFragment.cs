@@ -21,7 +21,7 @@ namespace MiviNor.UI.Droid.FinalScreens.FeedsAndSpeeds
         protected override void InitializeParameters(ModularDrillsFeedsAndSpeedsPresenter.Model model)
         {
             var speedRange = new FeedsAndSpeedsRange(Activity);
-            speedRange.Initialize(model.ViewModel.Speed, model.StartingFeedFormat, model.ViewModel);
+            speedRange.Initialize(model.ViewModel.Speed, model.StartingSpeedFormat, model.ViewModel);
             ParametersContainer.AddView(speedRange);
 
             var feedRange = new FeedsAndSpeedsRange(Activity);
