@@ -44,20 +44,12 @@ namespace MiviNor.UI.Droid.Infrastructure
 		private static void SetEnabled<TView>(ViewGroup view) where TView : View
 		{
 			var iv = FindChild<TView>(view);
-			try
-			{
-				if(iv == null)
-					return;
-				if(view.Enabled)
-					iv.Alpha = 1;
-				else
-					iv.Alpha = DisabledAlpha;
-			}
-			finally
-			{
-				// This releases only the managed wrapper. The Java view stays in the layout.
-				iv?.Dispose();
-			}
+			if(iv == null)
+				return;
+			if(view.Enabled)
+				iv.Alpha = 1;
+			else
+				iv.Alpha = DisabledAlpha;
 		}
 
 		public static TChild FindChild<TChild>(ViewGroup container) where TChild : View
@@ -67,8 +59,6 @@ namespace MiviNor.UI.Droid.Infrastructure
 				var child = container.GetChildAt(i);
 				if(child is TChild)
 					return child as TChild;
-				// Wrappers for children that are not returned are released right away.
-				child.Dispose();
 			}
 
 			return null;
