@@ -168,6 +168,20 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void AMultiSelectFilterGivesTheValuesPickedNowEachOnce()
+        {
+            var values = new List<decimal> { 6, 10, 12 }.Select(v => (MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>)
+                new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(v, null, 0, 1, "{0}"), v == 6)).ToList();
+            // 6 was picked when the panel showed the filter; then 6 is unpicked and 10 picked.
+            var dropDown = new FilterDropDown { SupportsMultiselect = true, InitialSelectedValues = new() { values[0] }, AllValues = values };
+
+            values[0].IsSelected = false;
+            dropDown.Pick(values[1]);
+
+            Assert.Equal(new[] { values[1] }, dropDown.GetSelectedValues());
+        }
+
+        [Fact]
         public void TheDocumentsTabListsTheSelectedItemsDocumentsOnceAndOnlyWhenSelected()
         {
             MiviNor.DataContractsInterface.IAdditionalDocument Document(long item, string path, string description) =>

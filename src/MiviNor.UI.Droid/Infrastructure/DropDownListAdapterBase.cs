@@ -236,18 +236,18 @@ namespace MiviNor.UI.Droid.Infrastructure
                         {
                             yield return item;
                         }
-                        else if (this.InitialSelectedValues != null)
-                        {
-                            foreach (var v in this.InitialSelectedValues)
-                            {
-                                yield return v;
-                            }
-                        }
-                        else if (this.SelectedValue != null)
-                        {
-                            yield return this.SelectedValue;
-                        }
                     }
+                }
+                else if (this.InitialSelectedValues != null)
+                {
+                    foreach (var v in this.InitialSelectedValues)
+                    {
+                        yield return v;
+                    }
+                }
+                else if (this.SelectedValue != null)
+                {
+                    yield return this.SelectedValue;
                 }
             }
             else if (this.SelectedValue != null)
@@ -505,8 +505,7 @@ namespace MiviNor.UI.Droid.Infrastructure
                 }
             }
 
-            // Before loading, GetSelectedValues would yield nothing in multiselect, so the pick or
-            // the initial values are shown.
+            // Before loading, the pick or the initial values are shown.
             var selectedValues = _allValues == null
                 ? (SelectedValue != null ? new List<T>{SelectedValue} : InitialSelectedValues)
                 : GetSelectedValues().ToList();
