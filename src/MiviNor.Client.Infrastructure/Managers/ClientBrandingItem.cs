@@ -286,7 +286,7 @@ namespace MiviNor.Client.Infrastructure.Managers
         /// </summary>
         public string ConfigureToolsUrl => _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.CustomToolConfigurationUrl);
 
-        public string OnlineChatUrl => _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.LiveChatDisplayName);
+        public string OnlineChatUrl => _catalogActions.GetBrandPluginSettingValue(Brand, BrandSettingType.OnlineChatUrl);
 
         public bool ReplaceBreadcrumbOnFastForward => _catalogActions.GetAvailableFeatures(Brand).ReplaceBreadcrumbOnFastForward;
 
