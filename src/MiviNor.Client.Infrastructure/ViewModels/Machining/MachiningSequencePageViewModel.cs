@@ -1075,12 +1075,11 @@ namespace MiviNor.Client.Infrastructure.ViewModels.Machining
             if (invalidParams.Any())
             {
                 // The dialog is awaited inside the dispatcher call, so the add continues only
-                // after it closes.
+                // after it closes, and only when the user confirmed it.
                 GetDispatcherContext().Invoke(false, () =>
                 {
                     var incompleteAssemblyDlg = GetExportedService<IIncompleteAssemblyView>();
-                    incompleteAssemblyDlg.ShowDialog().Wait();
-                    abort = false;
+                    abort = incompleteAssemblyDlg.ShowDialog().Result != true;
                 });
             }
 

@@ -25,7 +25,8 @@ namespace MiviNor.Client.UI.Views.Notifications
 
         private void CloseCommandHandler(object sender, ExecutedRoutedEventArgs e)
         {
-            Close();
+            // OK confirms; setting the result closes the dialog.
+            DialogResult = true;
         }
     }
 }
