@@ -292,9 +292,10 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 GetSearchResultViewModel,
                 (tok, result) =>
                 {
-                    // A cancelled search writes null instead of its result, so results from a
-                    // superseded or abandoned search are never shown.
-                    ResultViewModel = tok.IsCancellationRequested ? null : result;
+                    // A cancelled search leaves the result as it is, so results from a superseded
+                    // or abandoned search are never shown and never replace a newer one.
+                    if (!tok.IsCancellationRequested)
+                        ResultViewModel = result;
                     activity.ApplicationActions.CanSwitchBrand = true;
                 },
                 Resource.SearchingResults);
