@@ -18,8 +18,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
 
         private List<SubscriptionViewModel> _subscribedProducts;
         /// <summary>
-        /// The list is replaced rather than changed in place, and no change notification is raised
-        /// for it.
+        /// The list is replaced rather than changed in place, with a change notification for it.
         /// </summary>
         public List<SubscriptionViewModel> SubscribedProducts => _subscribedProducts;
 
@@ -39,6 +38,7 @@ namespace MiviNor.Client.Infrastructure.ViewModels
                 _subscribedProducts.AddRange(mcUserSubscriptionInfo.SubscriptionInfo.McProductInfos.Select(p => {
                     return new SubscriptionViewModel(p);
                 }));
+                RaisePropertyChanged(() => SubscribedProducts);
             }
         }
 
