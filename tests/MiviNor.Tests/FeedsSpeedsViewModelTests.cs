@@ -58,6 +58,20 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void AnIndexableDrillWhoseHelperBuiltTheIndexableDrillModelGetsItsScreen()
+        {
+            // As TalrodexFeedAndSpeedHelper builds it for ProductGroup.IndexableDrill.
+            var values = new Dictionary<string, object>();
+            var model = new FeedAndSpeedIndexableDrillModel(JobViewModelsTests.Fake.Create<IToolAssembly>(values), Units.Metric, JobViewModelsTests.Fake.Create<IFeedAndSpeedHelper>(values));
+            typeof(FeedsAndSpeedsDataModel).GetProperty("CalculationInfo").SetValue(model, new FeedAndSpeedCalculationInfo { FeedAndSpeedType = Enumerations.Pub.ProductGroup.IndexableDrill });
+            values["FeedsAndSpeedsDataModel"] = model;
+
+            var container = FeedsSpeedsViewModelHelper.CreateFeedsAndSpeedsViewModel(Enumerations.Pub.ProductGroup.IndexableDrill, JobViewModelsTests.Fake.Create<IToolAssembly>(values));
+
+            Assert.IsType<IndexableDrillFeedsSpeedsViewModel>(container.DataViewModel);
+        }
+
+        [Fact]
         public void NewSpeedRecalculatesAndShowsTheNewResults()
         {
             var (vm, _, values) = CreateReamer();

@@ -46,6 +46,9 @@ namespace MiviNor.Client.Infrastructure.View_Models.Feeds
                     ret.DataViewModel = new DrillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.IndexableDrill:
+                    // Some brands' helpers build the indexable drill model for this group.
+                    if (assembly.FeedsAndSpeedsDataModel is IFeedAndSpeedIndexableDrillModel)
+                        goto case ProductGroup.ModularDrill;
                     ret.DataViewModel = new ModularDrillFeedsSpeedsViewModel(assembly);
                     break;
                 case ProductGroup.TurningTool:
