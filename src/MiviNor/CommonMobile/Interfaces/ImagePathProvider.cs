@@ -4,6 +4,7 @@ using MiviNor.Common.Core;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Enum;
 using MiviNor.Client.Infrastructure.Controllers;
+using MiviNor.Client.Infrastructure.Managers;
 
 namespace MiviNor.CommonMobile.Interfaces
 {
@@ -34,11 +35,10 @@ namespace MiviNor.CommonMobile.Interfaces
             if (string.IsNullOrEmpty(image))
                 return "";
 
-            // Default reuses the path of whichever brand was cached first. First() throws if no
-            // brand has been resolved yet.
+            // Default stands for the brand in use: the selected one, else the app's default brand.
             if (brand == Brand.Default)
             {
-                return Dictionary.First().Value + "/" + image;
+                brand = ClientBranding.Instance.SelectedBrand?.Brand ?? ClientBranding.Instance.DefaultBrand;
             }
 
             string path = Dictionary.GetValueOrDefault(brand, null);
