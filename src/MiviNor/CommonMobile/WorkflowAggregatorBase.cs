@@ -380,8 +380,9 @@ namespace MiviNor.CommonMobile
 		}
 
 		/// <summary>
-		/// Waits for brand logos, hides the manufacturer in the header, then reads the choice from
-		/// the view model stored by the overload below. The field is cleared afterwards so the next
+		/// Waits for brand logos, shows the manufacturer chooser through the header off the UI thread
+		/// (its window view stores its view model through the overload below and returns once the
+		/// user has chosen), then reads the choice. The field is cleared afterwards so the next
 		/// call cannot see a stale choice.
 		/// </summary>
 		public async Task<Brand> ShowBrandChoosingScreen(BrandChoiceCaller from)

@@ -43,8 +43,8 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
 
 			if (addRelatedItemRow != null)
 			{
-				// The row here is not an AssemblyNodeViewModel, so assemblyNodeRow is null when
-				// passed to the image lookup.
+				// AddRelatedItemViewModel derives from AssemblyNodeViewModel, so assemblyNodeRow is
+				// this row when passed to the image lookup.
 				return new AddRelatedItemCellModel(addRelatedItemRow.CatalogNumber, GetImageForFirstColumn(assemblyNodeRow),
 					() =>
 					{
