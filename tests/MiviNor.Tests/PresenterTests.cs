@@ -69,6 +69,13 @@ namespace MiviNor.Tests
             filter.Value = "abcd";
             Assert.True(filter.IsFilterPassed("BC"));
             Assert.False(filter.IsFilterPassed("abcde"));
+
+            // Matching case instead tells the sheet to filter again.
+            var changes = 0;
+            filter.Changed += (s, e) => changes++;
+            ((StringFilterDescriptor)filter).IsCaseSensitive = true;
+            Assert.Equal(1, changes);
+            Assert.False(filter.IsFilterPassed("BC"));
         }
 
         [Fact]

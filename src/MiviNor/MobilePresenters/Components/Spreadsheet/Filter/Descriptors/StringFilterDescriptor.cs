@@ -44,6 +44,11 @@ namespace MiviNor.MobilePresenters.Components.Spreadsheet.Filter.Descriptors
 
                 _isCaseSensitive = value;
                 OnPropertyChanged(nameof(IsCaseSensitive));
+
+                if (IsEnabled)
+                {
+                    OnChanged();
+                }
             }
         }
 
