@@ -119,5 +119,34 @@ namespace MiviNor.Tests
 
             Assert.Contains(InnerMessages(ex), m => m.Contains("Report service stopped"));
         }
+
+        [Fact]
+        public void DeleteToolsAndFoldersSendsTheCustomToolObjectIds()
+        {
+            var reply = new StringWriter();
+            using (var writer = XmlWriter.Create(reply))
+                new DataContractSerializer(typeof(DeleteToolsAndFoldersResult)).WriteObject(writer, new DeleteToolsAndFoldersResult());
+            var (client, requestUrl) = Serve(HttpStatusCode.OK, reply.ToString());
+
+            new FolderServiceClient(client).DeleteToolsAndFolders(new List<long> { 7 }, new List<int>(), Settings, new List<long> { 41, 42 });
+
+            Assert.Contains("deleteCustomToolObjectIdCsv='41%2C42'", requestUrl.Result);
+        }
+
+        [Fact]
+        public void StreamPostWithACallbackSendsItsBody()
+        {
+            var reply = new StringWriter();
+            using (var writer = XmlWriter.Create(reply))
+                new DataContractSerializer(typeof(TaskInformation)).WriteObject(writer, new TaskInformation { TaskId = 5 });
+            var (client, _) = Serve(HttpStatusCode.OK, reply.ToString());
+            var result = new TaskCompletionSource<Exception>();
+
+            new MiviNorWebRequest(new RemoteExceptionHandler((WebAccessor)client.WebAccessor)).PostOrPut<TaskInformation>(
+                new MemoryStream(new byte[] { 1, 2, 3 }), MiviNorWebRequest.HttpPostOrPut.Post, new Uri(client.ActiveUriBaseName + "/File.svc"), "UploadFile",
+                onResult: (task, ex) => result.SetResult(ex));
+
+            Assert.Null(result.Task.Result);
+        }
     }
 }

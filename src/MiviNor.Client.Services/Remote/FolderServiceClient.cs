@@ -106,7 +106,8 @@ namespace MiviNor.Client.Services.Remote
             // tools in chunks of up to 500.
             if (toolAssemblyIds.Count < 500)
             {
-                var qsb = new QueryStringBuilder(applicationSettings.CurrentQueryContext).AddToolAssemblyIds(toolAssemblyIds).AddFolderIds(folderIds);
+                var qsb = new QueryStringBuilder(applicationSettings.CurrentQueryContext).AddToolAssemblyIds(toolAssemblyIds).AddFolderIds(folderIds)
+                    .AddDeleteCustomToolObjectIdCsv(deleteCustomToolObjectIds.AnyOpt() ? deleteCustomToolObjectIds.ToCsv() : "");
 
                 return WebAccessor.Get<IDeleteToolsAndFoldersResult>(ServiceName, "DeleteToolsAndFolders", qsb.ToString(), cb: cb);
             }
@@ -122,7 +123,8 @@ namespace MiviNor.Client.Services.Remote
 
                 toolAssemblyIds.SplitIds(500).ForEach(toolAssemblyIdsInChunk =>
                 {
-                    var qsb1 = new QueryStringBuilder(applicationSettings.CurrentQueryContext).AddToolAssemblyIds(toolAssemblyIdsInChunk);
+                    var qsb1 = new QueryStringBuilder(applicationSettings.CurrentQueryContext).AddToolAssemblyIds(toolAssemblyIdsInChunk)
+                        .AddDeleteCustomToolObjectIdCsv(deleteCustomToolObjectIds.AnyOpt() ? deleteCustomToolObjectIds.ToCsv() : "");
 
                     var toolResult = WebAccessor.Get<IDeleteToolsAndFoldersResult>(ServiceName, "DeleteToolsAndFolders", qsb1.ToString(), cb: cb);
 

@@ -178,8 +178,8 @@ namespace MiviNor.Client.Services.Remote
             Put,
         }
         /// <summary>
-        /// Streams a request body. The stream is disposed in the finally block when disposeStream
-        /// is true, even on the async path, before the background send may have read it.
+        /// Streams a request body. When disposeStream is true the stream is disposed on return, or on
+        /// the async path once the background send has finished with it.
         /// </summary>
         public virtual T PostOrPut<T>(Stream stream, HttpPostOrPut postOrPut, Uri uriBase, string webMethod, string queryParmsOpt = null, string contentTypeOpt = null, bool disposeStream = true, FileInfo responseFileInfo = null, OnResult<T> onResult = null)
         {
@@ -224,6 +224,8 @@ namespace MiviNor.Client.Services.Remote
                 {
                     HttpClientWebHandler.GetResponse(req, stream).ContinueWith(x =>
                     {
+                        if (disposeStream == true)
+                            stream.Dispose();
                         try
                         {
                             using (var response = _remoteExceptionHandler.TryCatchExtractAndRethrowFaults(() =>
@@ -244,7 +246,7 @@ namespace MiviNor.Client.Services.Remote
             }
             finally
             {
-                if (disposeStream == true)
+                if (disposeStream == true && onResult == null)
                     stream.Dispose();
             }
         }
