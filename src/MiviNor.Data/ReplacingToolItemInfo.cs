@@ -40,13 +40,14 @@ namespace MiviNor.Data
                    infoExtended.Brand,
                    infoExtended.ToolStatus, 
                    infoExtended.HasReplacement, 
-                   false,
+                   infoExtended.IsCustomTool,
                    infoExtended.AssemblyItemGroup,
-                   false, false, null,
-                   infoExtended.IsMsOpen, false, infoExtended.MsToolItemId, infoExtended.ToolItemConnectionMode, null)
+                   infoExtended.IsDeletable, infoExtended.IsEditable, infoExtended.OtherBrandDescription,
+                   infoExtended.IsMsOpen, infoExtended.DrivesFeedAndSpeed, infoExtended.MsToolItemId, infoExtended.ToolItemConnectionMode,
+                   infoExtended.OverrideWpsPortNumberOrder, infoExtended.Offset)
         {
-            // Several flags are passed to the base as fixed false or null rather than copied from
-            // infoExtended.
+            CloseMsPort = infoExtended.CloseMsPort;
+            IsBestFit = infoExtended.IsBestFit;
             ToolCompatibility = compatibility;
         }
 

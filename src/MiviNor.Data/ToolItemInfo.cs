@@ -16,7 +16,7 @@ namespace MiviNor.Data
     {
         public long Id { get; private set; }
 
-        public bool IsBestFit { get; }
+        public bool IsBestFit { get; protected set; }
 
         public string ImageName { get; private set; }
 
@@ -75,7 +75,7 @@ namespace MiviNor.Data
 
         public string Name { get; private set; }
 
-        public bool CloseMsPort { get; private set; }
+        public bool CloseMsPort { get; protected set; }
 
         public bool IsDeletable { get; }
 
@@ -136,9 +136,7 @@ namespace MiviNor.Data
         }
 
         /// <summary>
-        /// Copies from another item. MsToolItemId, ToolItemConnectionMode,
-        /// OverrideWpsPortNumberOrder, Offset, CloseMsPort and IsBestFit are not copied and take
-        /// their defaults: null, Normal, null, 0, false and false.
+        /// Copies from another item.
         /// </summary>
         public ToolItemInfo(IToolItemInfoExtended infoExtended)
             : this(
@@ -151,8 +149,11 @@ namespace MiviNor.Data
                 infoExtended.HasReplacement, infoExtended.IsCustomTool, infoExtended.AssemblyItemGroup,
                 infoExtended.IsDeletable, infoExtended.IsEditable, infoExtended.OtherBrandDescription,
                 infoExtended.IsMsOpen,
-                infoExtended.DrivesFeedAndSpeed)
+                infoExtended.DrivesFeedAndSpeed, infoExtended.MsToolItemId, infoExtended.ToolItemConnectionMode,
+                infoExtended.OverrideWpsPortNumberOrder, infoExtended.Offset)
         {
+            CloseMsPort = infoExtended.CloseMsPort;
+            IsBestFit = infoExtended.IsBestFit;
         }
 
         /// <summary>

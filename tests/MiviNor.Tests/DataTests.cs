@@ -127,6 +127,18 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void AnItemTurnedIntoAReplacingItemAndBackKeepsItsConnectionOffsetAndFlags()
+        {
+            var item = new ToolItem(new MiviNor.Data.ToolItemInfo(5, 50, null, "N", null, null, AssemblyToolItemSide.Extremity, 1, default, default, null, null,
+                isDeletable: true, msToolItemId: 4, toolItemConnectionMode: ToolItemConnectionMode.FreeForm, offset: 12.5m));
+            item.ConvertToReplacingItem();
+            item.ConvertToNormalItem();
+
+            Assert.Equal((4L, ToolItemConnectionMode.FreeForm, 12.5m, true),
+                (item.Info.MsToolItemId, item.Info.ToolItemConnectionMode, item.Info.Offset, item.Info.IsDeletable));
+        }
+
+        [Fact]
         public void ReplacingAMiscItemTheAssemblyDoesNotHaveThrows()
         {
             var assembly = new ToolAssembly(new ToolAssemblyInfoExtended(), new FakeToolItemManager());
@@ -243,6 +255,5 @@ namespace MiviNor.Tests
             Assert.True(result.IsInMyTools);
             Assert.Null(result.Group);
         }
-
     }
 }
