@@ -255,5 +255,23 @@ namespace MiviNor.Tests
             Assert.True(result.IsInMyTools);
             Assert.Null(result.Group);
         }
+
+        [Fact]
+        public void TheLoadedFeatureTreeRootShowsItsOwnFeature()
+        {
+            var root = new MiviNor.DataContracts.MachiningFeature.MachiningFeatureNode
+            {
+                FeatureInformation = new MiviNor.DataContracts.MachiningFeature.MachiningFeature { ObjectId = 5000, FeatureClass = "Machining features", FeatureImageId = 7, IsActive = true },
+                FeatureSubClassNodes = new List<MiviNor.DataContractsInterface.MachiningFeature.IMachiningFeatureNodeBase>()
+            };
+            var client = JobViewModelsTests.Fake.Create<MiviNor.Client.Services.Proxy.IToolSelectionClient>(new() { ["GetFeatureTreeRoot"] = root, ["CanAccessToolAdvisor"] = true });
+            var provider = new MiviNor.API.Provider.FeaturesTreeDataProvider(client, null, JobViewModelsTests.Fake.Create<MiviNor.Client.ServicesInterface.Settings.IApplicationSettings>(new()), null);
+
+            provider.LoadFeatureTree(MiviNor.Enumerations.Enum.Brand.Ixrivik);
+
+            var shown = provider.GetFeatureTreeRoot(MiviNor.Enumerations.Enum.Brand.Ixrivik);
+            Assert.Equal(("Machining features", false), (shown.Name, shown.IsDisabled));
+            Assert.Equal(7, provider.GetFeatureImageByFeatureId(5000, MiviNor.Enumerations.Enum.Brand.Ixrivik));
+        }
     }
 }

@@ -25,8 +25,8 @@ namespace MiviNor.Data.DataHistory
             get { return _featureNode; } set { }
         }
 
-        public bool IsDisabled => _featureNode == null || _featureNode.FeatureInformation == null
-                                  || !_featureNode.FeatureInformation.IsActive;
+        public bool IsDisabled => FeatureNode == null || FeatureNode.FeatureInformation == null
+                                  || !FeatureNode.FeatureInformation.IsActive;
 
         /// <summary>
         /// Returns 0 when no node or feature information is present.
@@ -35,9 +35,9 @@ namespace MiviNor.Data.DataHistory
         {
             get
             {
-                if (_featureNode?.FeatureInformation != null)
+                if (FeatureNode?.FeatureInformation != null)
                 {
-                    return _featureNode.FeatureInformation.FeatureImageId;
+                    return FeatureNode.FeatureInformation.FeatureImageId;
                 }
                 return 0;
             }
@@ -77,10 +77,10 @@ namespace MiviNor.Data.DataHistory
 
         /// <summary>
         /// Only the node is checked for null; the constructor that sets it also guarantees
-        /// FeatureInformation.
+        /// FeatureInformation, and the tree root the root entry is given carries it too.
         /// </summary>
-        public string Name => _featureNode != null ? _featureNode.FeatureInformation.FeatureClass : string.Empty;
-        public string NameEnglish => _featureNode != null ? _featureNode.FeatureInformation.FeatureClassEnglish : string.Empty; 
+        public string Name => FeatureNode != null ? FeatureNode.FeatureInformation.FeatureClass : string.Empty;
+        public string NameEnglish => FeatureNode != null ? FeatureNode.FeatureInformation.FeatureClassEnglish : string.Empty; 
 
         /// <summary>
         /// Never set here, so it stays false.
