@@ -20,34 +20,8 @@ namespace MiviNor.Data
         /// 适用于刀块之间替换指示
         /// </summary>
         public ReplacingToolItemInfo(IToolItemInfoExtended infoExtended, ToolReplaceCompatibility compatibility = ToolReplaceCompatibility.None)
-            : base(infoExtended.ObjectId,
-                   infoExtended.ParentNodeId,
-                   infoExtended.Owner,
-                   infoExtended.Name,
-                   infoExtended.ImageName,
-                   infoExtended.Description,
-                   infoExtended.Side,
-                   infoExtended.Quantity,
-                   infoExtended.DateCreated,
-                   infoExtended.DateModified,
-                   infoExtended.CreatedBy,
-                   infoExtended.ModifiedBy,
-                   infoExtended.Id,
-                   infoExtended.MsPortNumber,
-                   infoExtended.IsWpsOpen,
-                   infoExtended.ProductInfo,
-                   infoExtended.ToolExtensionInfo,
-                   infoExtended.Brand,
-                   infoExtended.ToolStatus, 
-                   infoExtended.HasReplacement, 
-                   infoExtended.IsCustomTool,
-                   infoExtended.AssemblyItemGroup,
-                   infoExtended.IsDeletable, infoExtended.IsEditable, infoExtended.OtherBrandDescription,
-                   infoExtended.IsMsOpen, infoExtended.DrivesFeedAndSpeed, infoExtended.MsToolItemId, infoExtended.ToolItemConnectionMode,
-                   infoExtended.OverrideWpsPortNumberOrder, infoExtended.Offset)
+            : base(infoExtended)
         {
-            CloseMsPort = infoExtended.CloseMsPort;
-            IsBestFit = infoExtended.IsBestFit;
             ToolCompatibility = compatibility;
         }
 

@@ -16,7 +16,7 @@ namespace MiviNor.Data
     {
         public long Id { get; private set; }
 
-        public bool IsBestFit { get; protected set; }
+        public bool IsBestFit { get; }
 
         public string ImageName { get; private set; }
 
@@ -75,7 +75,7 @@ namespace MiviNor.Data
 
         public string Name { get; private set; }
 
-        public bool CloseMsPort { get; protected set; }
+        public bool CloseMsPort { get; private set; }
 
         public bool IsDeletable { get; }
 
