@@ -148,5 +148,20 @@ namespace MiviNor.Tests
 
             Assert.Null(result.Task.Result);
         }
+
+        [Fact]
+        public void ANotModifiedReplyThatComesAsAWebExceptionIsACacheHit()
+        {
+            var (client, _) = Serve(HttpStatusCode.NotModified, "");
+            var cache = new CachedHttpGetContext(DateTime.UtcNow);
+
+#pragma warning disable SYSLIB0014
+            var result = new RemoteExceptionHandler((WebAccessor)client.WebAccessor).TryCatchExtractNotModified304s<System.Net.Http.HttpResponseMessage>(cache,
+                () => { WebRequest.Create(client.ActiveUriBaseName + "/Data.svc/GetPropertyDefinitions").GetResponse(); return null; });
+#pragma warning restore SYSLIB0014
+
+            Assert.Null(result);
+            Assert.Equal(HttpStatusCode.NotModified, cache.HttpStatusCode);
+        }
     }
 }

@@ -50,8 +50,7 @@ namespace MiviNor.Client.Services.Remote
                 {
                     var httpWebResp = (exc as WebException)?.Response as HttpWebResponse;
 
-                    // Starts null, so only the MobileWebException path can supply a response here.
-                    IWebResponse webRespOpt = null;
+                    IWebResponse webRespOpt = httpWebResp != null ? new WebResponseWrapper(httpWebResp) : null;
 
                     if (webRespOpt == null && exc.InnerException is MobileWebException)
                         webRespOpt = (exc.InnerException as MobileWebException).Response;
