@@ -163,5 +163,16 @@ namespace MiviNor.Tests
             Assert.Null(result);
             Assert.Equal(HttpStatusCode.NotModified, cache.HttpStatusCode);
         }
+
+        [Fact]
+        public void TheGradeReportIsAskedForInTheUsersLanguage()
+        {
+            var (client, requestUrl) = Serve(HttpStatusCode.OK, "");
+            var settings = new QueryContextWrapper(new QueryContext(new List<Brand> { Brand.Alviria }) { LanguageId = MiviNor.Enumerations.Oav.LanguageId.German });
+
+            new ToolServiceClient(client).DownLoadNextBestToolGradeReport(settings, "AL-100", "Alviria", "Metric", "DIN", "C45", 150, 200, "HB", null);
+
+            Assert.Contains("language='German'", requestUrl.Result);
+        }
     }
 }

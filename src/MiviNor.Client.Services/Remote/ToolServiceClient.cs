@@ -68,7 +68,7 @@ namespace MiviNor.Client.Services.Remote
                 .AddOrderNumbers(orderNumbers)
                 .AddBrandList(brandList)
                 .AddUnits(unitsEnum)
-                .AddLanguage(LanguageId.en_us)
+                .AddLanguage(applicationSettings.CurrentLanguage)
                 .AddMaterialStandard(materialStandard)
                 .AddMaterialName(materialName)
                 .AddHardnessLowLimit(hardnessLowLimit)
