@@ -150,6 +150,21 @@ namespace MiviNor.Tests
         }
 
         [Fact]
+        public void ADataContractPostWithACallbackAnswersThroughIt()
+        {
+            var reply = new StringWriter();
+            using (var writer = XmlWriter.Create(reply))
+                new DataContractSerializer(typeof(long)).WriteObject(writer, 12L);
+            var (client, _) = Serve(HttpStatusCode.OK, reply.ToString());
+            var answer = new TaskCompletionSource<long>();
+
+            new NcMachineServiceClient(client).UpsertMachine(Settings, new MiviNor.DataContracts.NcMachine.NcMachineContext(), (id, ex) => answer.SetResult(id));
+
+            Assert.True(answer.Task.Wait(10000));
+            Assert.Equal(12, answer.Task.Result);
+        }
+
+        [Fact]
         public void ANotModifiedReplyThatComesAsAWebExceptionIsACacheHit()
         {
             var (client, _) = Serve(HttpStatusCode.NotModified, "");

@@ -427,7 +427,7 @@ namespace MiviNor.Client.Services.Remote
 
 			return mcwr.PostOrPut<T> (dataMemoryStream, postOrPut, new Uri(uriBase), webMethod,
 				queryParmsOpt: queryStringOpt,
-				contentTypeOpt: "application/xml", responseFileInfo: responseFileInfo);
+				contentTypeOpt: "application/xml", responseFileInfo: responseFileInfo, onResult: onResult);
 		}
 
 		/// <summary>
