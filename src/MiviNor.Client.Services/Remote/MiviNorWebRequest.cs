@@ -52,9 +52,8 @@ namespace MiviNor.Client.Services.Remote
             {
                 _timeoutMillisOpt = 16000;
             }
-            // This overwrites the UTF-8 initializer, so passing no encoding leaves the encoding
-            // null.
-            _encodingOpt = encodingOpt;
+            // Without an encoding the UTF-8 initializer stays.
+            _encodingOpt = encodingOpt ?? _encodingOpt;
         }
 
         public static bool ShouldApplyProxyCredentials()
