@@ -273,5 +273,29 @@ namespace MiviNor.Tests
             Assert.Equal(("Machining features", false), (shown.Name, shown.IsDisabled));
             Assert.Equal(7, provider.GetFeatureImageByFeatureId(5000, MiviNor.Enumerations.Enum.Brand.Ixrivik));
         }
+
+        [Fact]
+        public void AHierarchicalProductTreePutsEachNodeUnderTheParentThatListsIt()
+        {
+            HierarchicalTreeItemsNodeSourceInfo Node(long level, long id, params long[] children) =>
+                new(level, children.ToList(), id, MiviNor.Enumerations.Enum.Brand.Ixrivik, children.Length, "Node " + id, null, null);
+            var branding = MiviNor.Client.Infrastructure.Managers.ClientBranding.Instance;
+            var brandBefore = branding.SelectedBrand;
+            branding.SetDefaultBrand(new MiviNor.Client.Infrastructure.Managers.ClientBrandingItem(MiviNor.Enumerations.Enum.Brand.Ixrivik, null));
+            try
+            {
+                var tree = MiviNor.Client.Infrastructure.Factories.DataToViewModelFactory.CreateToolItemHierarchicalGroupViewModels(
+                    new List<IToolsSourceInfo> { Node(1, 1, 10, 20), Node(2, 10, 100), Node(2, 20, 200), Node(3, 100), Node(3, 200) },
+                    JobViewModelsTests.Fake.Create<IContext>(new()));
+
+                var root = Assert.Single(tree);
+                Assert.Equal(new[] { "Node 10", "Node 20" }, root.ChildNodes.Select(n => n.Name));
+                Assert.Equal(new[] { "Node 100", "Node 200" }, root.ChildNodes.Select(n => Assert.Single(n.ChildNodes).Name));
+            }
+            finally
+            {
+                branding.SetDefaultBrand(brandBefore);
+            }
+        }
     }
 }

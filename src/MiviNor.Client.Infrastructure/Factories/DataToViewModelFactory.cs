@@ -84,10 +84,10 @@ namespace MiviNor.Client.Infrastructure.Factories
 			IList<IHierarchicalTreeItemsNodeSourceInfo> toolsSourceInfoList, IContext context,
 			Action<long, long> actionForParent = default(Action<long, long>))
 		{
-			// Children are chosen by level alone, so every node one level deeper than this parent
-			// is attached to it.
+			// The children are the nodes one level deeper that this parent lists as its logical children.
 			var childNodes = toolsSourceInfoList
-					.Where(x => x.LogicalLevel == parent.HierarchicalTreeItemsNodeSourceInfo.LogicalLevel + 1)
+					.Where(x => x.LogicalLevel == parent.HierarchicalTreeItemsNodeSourceInfo.LogicalLevel + 1
+						&& parent.HierarchicalTreeItemsNodeSourceInfo.LogicalChildren?.Contains(x.NodeId) == true)
 					.ToList();
 		
             if (childNodes.Any())
