@@ -189,22 +189,25 @@ namespace MiviNor.CommonMobile.Presenters.AssemblyView
                     // runs its command and switches screens, and no property change is raised.
                     // _activeRow2 still holds this row, so assigning the same row again returns
                     // early at the equality check.
-                    if (_activeRow2.Model is AddRelatedItemViewModel)
+                    if (_activeRow2?.Model is AddRelatedItemViewModel)
                     {
                         ((AddRelatedItemViewModel)_activeRow2.Model).PressedCommand.Execute(null);
                         _workflowAggregator.ShowScreenFromToolAssemblyCursor(ToolAssembly);
                     }
                     else
                     {
-                        // Rows whose model is not an AssemblyNodeViewModel set SelectedNode to
-                        // null here, because the "as" cast yields null.
-                        DalModel.SelectedNode = value.Model as AssemblyNodeViewModel;
+                        // No row, or a row whose model is not an AssemblyNodeViewModel, sets
+                        // SelectedNode to null here, because the "as" cast yields null.
+                        DalModel.SelectedNode = value?.Model as AssemblyNodeViewModel;
                         if (SpreadSheet != null)
                         {
-                            // All rows are cleared first, hidden ones included, so exactly one row
+                            // All rows are cleared first, hidden ones included, so at most one row
                             // stays selected even when the new row was hidden by filtering.
                             SpreadSheet.AllRowsIncludingHidden.ForEach(x => x.IsSelected = false);
-                            _activeRow2.IsSelected = true;
+                            if (_activeRow2 != null)
+                            {
+                                _activeRow2.IsSelected = true;
+                            }
                         }
 
                         // Button states are refreshed before "ActiveRow2" is raised, so views
