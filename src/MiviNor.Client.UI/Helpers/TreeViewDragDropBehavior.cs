@@ -4,6 +4,7 @@ using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.ImageResources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows;
@@ -23,10 +24,10 @@ namespace MiviNor.Client.UI.Helpers
     public class TreeViewDragDropBehavior
     {
         /// <summary>
-        /// Instances are never removed, so each tree list that is used stays referenced by this
-        /// dictionary.
+        /// Holds each tree list weakly, so a closed view's tree list and its behavior can be
+        /// collected.
         /// </summary>
-        private static readonly Dictionary<RadTreeListView, TreeViewDragDropBehavior> __instances;
+        private static readonly ConditionalWeakTable<RadTreeListView, TreeViewDragDropBehavior> __instances;
 
         public static readonly DependencyProperty IsEnabledProperty;
         static TreeViewDragDropBehavior()
@@ -34,7 +35,7 @@ namespace MiviNor.Client.UI.Helpers
             IsEnabledProperty = DependencyProperty.RegisterAttached("IsEnabled", typeof(bool), typeof(TreeViewDragDropBehavior),
                  new PropertyMetadata(OnIsEnabledPropertyChanged));
 
-            __instances = new Dictionary<RadTreeListView, TreeViewDragDropBehavior>();
+            __instances = new ConditionalWeakTable<RadTreeListView, TreeViewDragDropBehavior>();
         }
 
         public static bool GetIsEnabled(DependencyObject obj)
@@ -66,17 +67,12 @@ namespace MiviNor.Client.UI.Helpers
 
         private static TreeViewDragDropBehavior GetAttachedBehavior(RadTreeListView gridview)
         {
-            if (!__instances.ContainsKey(gridview))
+            // One instance per control keeps handler delegates identical, which Remove needs
+            // to detach them.
+            return __instances.GetValue(gridview, x => new TreeViewDragDropBehavior()
             {
-                // One instance per control keeps handler delegates identical, which Remove needs
-                // to detach them.
-                __instances[gridview] = new TreeViewDragDropBehavior()
-                {
-                    AssociatedObject = gridview
-                };
-            }
-
-            return __instances[gridview];
+                AssociatedObject = x
+            });
         }
 
         private void Initialize()
