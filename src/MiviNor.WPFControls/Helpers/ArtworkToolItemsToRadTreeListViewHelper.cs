@@ -128,9 +128,10 @@ namespace MiviNor.WPFControls.Helpers
             if (transfer?.ViewModel != null && componentNumber != null)
             {
                 // This expects the element to be a RadTreeListView whose ItemsSource is an
-                // IList<dynamic>, and the item to have a ToolItem. A top-level match is selected;
-                // a nested match only expands its parent.
+                // IList<dynamic>, and the item to have a ToolItem. As on loading, a nested match's
+                // parent is expanded first, then the match is selected.
                 SetSelection(null, listView, (IList<dynamic>)listView.ItemsSource, componentNumber.ToolItem.Item.ID, transfer.ViewModel, true);
+                SetSelection(null, listView, (IList<dynamic>)listView.ItemsSource, componentNumber.ToolItem.Item.ID, transfer.ViewModel, false);
 
                 listView.ScrollIntoViewAsync(listView.SelectedItem, fe => { }, false);
             }

@@ -112,7 +112,9 @@ namespace MiviNor.WPFControls.Helpers
             {
                 // Casting ItemsSource to IList<object> throws if the source is another collection
                 // type; a null source is ignored by the recursive SetSelection.
+                // As on loading, a nested match's parent is expanded first, then the match is selected.
                 SetSelection(null, listView, (IList<object>) listView.ItemsSource, itemToSelect.ToolItem.Item.ID, dataTransfer.ViewModel, true);
+                SetSelection(null, listView, (IList<object>) listView.ItemsSource, itemToSelect.ToolItem.Item.ID, dataTransfer.ViewModel, false);
 
                 listView.ScrollIntoViewAsync(listView.SelectedItem, fe => { }, false);
             }
