@@ -47,6 +47,8 @@ namespace MiviNor.UI.Droid.Infrastructure
 
         private AbsListView _parentListView;
 
+        private Task _load;
+
         public bool StrictSearch { get; set; } = true;
 
         protected DropDownListAdapterBase()
@@ -84,14 +86,14 @@ namespace MiviNor.UI.Droid.Infrastructure
         private Task Load()
         {
             // Load starts the task only once, because after the first Value access IsValueCreated
-            // is true and later calls return a completed task.
+            // is true and later calls return the load that first call started.
             if (this._valuesLazyTask != null && !this._valuesLazyTask.IsValueCreated)
             {
                 // The result is assigned through the dispatcher so AllValues changes on the UI
-                // thread; x.Result rethrows if the loading task faulted.
-                return this._valuesLazyTask.Value.ContinueWith(x => ApplicationObjectsProvider.Instance.Get<IDispatcherContext>().BeginInvoke(new Action(() => this.AllValues = x.Result)));
+                // thread; a faulted or cancelled loading task leaves AllValues null.
+                return this._load = this._valuesLazyTask.Value.ContinueWith(x => ApplicationObjectsProvider.Instance.Get<IDispatcherContext>().BeginInvoke(new Action(() => this.AllValues = x.Status == TaskStatus.RanToCompletion ? x.Result : null)));
             }
-            else return TaskHelper.CompletedTask;
+            else return this._load ?? TaskHelper.CompletedTask;
         }
 
         public void LoadAndRun(Action<Task> afterLoad)
@@ -437,7 +439,7 @@ namespace MiviNor.UI.Droid.Infrastructure
             var spec = View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
             // One pictured item reserves image space on every row so all measured rows share the
             // same layout.
-            bool anyItemPricture = AllValues.Any(ItemHasImage);
+            bool anyItemPricture = AllValues != null && AllValues.Any(ItemHasImage);
             itemCheckBox.Visibility = SupportsMultiselect ? ViewStates.Visible :   ViewStates.Gone;
             itemImage.Visibility = anyItemPricture ? ViewStates.Visible : ViewStates.Gone;
             if (AllValues != null)
