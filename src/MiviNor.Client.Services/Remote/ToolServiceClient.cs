@@ -4,7 +4,6 @@ using MiviNor.Common.Core;
 using MiviNor.Common.DrateDex;
 using MiviNor.Enumerations;
 using MiviNor.Enumerations.Constants;
-using MiviNor.Enumerations.Oav;
 using System;
 using System.IO;
 

@@ -2,7 +2,6 @@ using MiviNor.Client.Infrastructure.Data;
 using MiviNor.Client.Infrastructure.View_Interfaces;
 using MiviNor.Client.Infrastructure.View_Models.Core;
 using MiviNor.Client.ImageResources;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
