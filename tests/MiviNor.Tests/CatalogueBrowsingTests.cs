@@ -181,26 +181,17 @@ namespace MiviNor.Tests
             Assert.Equal(new[] { values[1] }, dropDown.GetSelectedValues());
         }
 
-        /// <summary>A UI thread that runs what is posted to it when the test says so.</summary>
-        private class UiThread : MiviNor.MobilePresenters.DalOverrides.DispatcherContextBase
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new();
-            protected override void DoInvoke(Action method) => method();
-            protected override void DoBeginInvoke(Action method) => _posted.Enqueue(method);
-            public override bool CheckAccess() => true;
-            public void Run() { while (_posted.TryDequeue(out var method)) method(); }
-        }
-
         [Fact]
         public void AFilterDropsOnlyOnceItsValuesAreInAndSurvivesValuesThatFailToLoad()
         {
+            Android.Runtime.StandInDevice.BecomeUiThread();
             Android.Content.Res.ResourceRegistry.ResourceDirectory ??= System.IO.Path.GetFullPath(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../src/MiviNor.UI.Droid/Resources"));
             var app = new MiviNor.UI.Droid.MainApplication();
             app.OnCreate();
             var provider = MiviNor.Common.Core.ApplicationObjectsProvider.Instance;
             var dispatcher = provider.Get<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>();
-            var ui = new UiThread();
-            provider.Set<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>(ui);
+            // The app's dispatcher, as Setup registers it: the values are assigned on the UI thread, which the test pumps.
+            provider.Set<MiviNor.Client.Infrastructure.Controllers.IDispatcherContext>(new MiviNor.UI.Droid.AndroidDispatcherContext());
             try
             {
                 var loading = new System.Threading.Tasks.TaskCompletionSource<List<MiviNor.Interface.ISelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>>>();
@@ -214,7 +205,7 @@ namespace MiviNor.Tests
 
                 loading.SetResult(new() { new SelectableObject<MiviNor.Interface.IObjectDisplayInfo<decimal>>(new ObjectDisplayInfo<decimal>(6, null, 0, 1, "{0}"), false) });
                 Assert.True(dropped.Task.Wait(5000));
-                ui.Run();
+                Android.Runtime.StandInDevice.PumpUntilIdle();
                 Assert.Equal(1, dropDown.Count);
 
                 // Values that fail to load leave the list empty instead of failing on the UI thread.
@@ -223,7 +214,7 @@ namespace MiviNor.Tests
                 var failed = new System.Threading.Tasks.TaskCompletionSource<bool>();
                 failing.LoadAndRun(_ => failed.SetResult(true));
                 Assert.True(failed.Task.Wait(5000));
-                ui.Run();
+                Android.Runtime.StandInDevice.PumpUntilIdle();
                 Assert.Equal(0, failing.Count);
             }
             finally
